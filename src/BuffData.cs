@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// バフデータ
+/// </summary>
+[System.Serializable]
+public class BuffData : EffectDataBase
+{
+
+}

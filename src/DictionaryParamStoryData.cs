@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Serializable wrapper holding the story entries as one field.
+/// </summary>
+[Serializable]
+public class DictionaryParamStoryData
+{
+	[SerializeField]
+	public List<DictionaryStoryData> list_ = new List<DictionaryStoryData>();
+}

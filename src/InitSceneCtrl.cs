@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Scene controller placeholder. Awake does nothing.
+/// </summary>
+public class InitSceneCtrl : MonoBehaviour
+{
+	void Awake()
+	{
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using tmEditor;
+
+/// <summary>
+/// It carries no state, and constructing it has no effect.
+/// </summary>
+public class KeychainSystem {
+	public KeychainSystem()
+	{
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+
+public class MenuGetActiveSpeedrunItemAPI : MenuPrefabBase
+{
+    protected void Start()
+    {
+        // No request is sent; the state moves on at once.
+        NextState("Success");
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+using WebClient.API.memoria;
+using WebClient.Struct;
+using static MemoriaInformationMain;
+using static UnitCache;
+
+namespace MenuMemoria {
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+/// <summary>
+/// リザルト経験値情報プレート.
+/// </summary>
+public class ResultExpInfoPlate : MenuPrefabBase
+{
+	#region MonoBehaviour継承
+	/// <summary>
+	/// Left empty. The plate's content is not filled by this class.
+	/// </summary>
+	private void Awake()
+	{
+	}
+	#endregion
+	
+	#region PrefabBase継承
+	/// <summary>
+	/// スポーン時コール.
+	/// </summary>		
+	private void OnSpawned()
+	{
+	}
+	
+	/// <summary>
+	/// デスポーン時コール.
+	/// </summary>		
+	private void OnDespawned()
+	{
+	}
+	#endregion
+}

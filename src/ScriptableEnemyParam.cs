@@ -1,0 +1,182 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// Dictionaryのparamの参照をscriptable objectから行うためにListをwrapしたクラスを用意
+/// </summary>
+[Serializable]
+public class DictionaryParamEnemyParam
+{
+	[SerializeField]public List<BattleParam.CharacterParam> list_ = new List<BattleParam.CharacterParam>() ;
+}
+
+/// <summary>
+/// scriptable objectに敵キャラデータを登録して管理する
+/// </summary>
+[Serializable]
+public class DictionaryDataEnemyParam : DictionaryDataBase<DictionaryDataEnemyParamObj, DictionaryParamEnemyParam, BattleParam.CharacterParam>
+{
+	/// <summary>
+	/// Awake replaces param_ with the params of every registered asset, in list order.
+	/// </summary>
+	public void Awake()
+	{
+		/// 複数あるENEMYLIST達を一つのリストにまとめる
+		param_.list_.Clear();
+		foreach(var enemy in list_)
+		{
+			param_.list_.Add(enemy.param_);
+		}
+	}
+	public void Start()
+	{
+		Init() ;
+	}
+    /// <summary>
+    /// Turns the server enemy list into battle parameters, replacing the current list.
+    /// </summary>
+    public void SetDictionaryData(List<WebClient.Struct.DicEnemy> dic_enemy)
+    {
+        param_.list_.Clear();
+
+        foreach (var hoge in dic_enemy)
+        {
+            BattleParam.CharacterParam buf = new BattleParam.CharacterParam();
+            buf.instance_id = hoge.enemy_id;
+            buf.OriginalCharacterID = hoge.avatar_id;
+            buf.kind_ = CharacterKind.kEnemy;
+            buf.level_ = hoge.level;
+            // The server element counts from 1 while Attribute counts from 0, so element 1 maps to
+            // Attribute value 0.
+            buf.attribute_defense_ = (Attribute)(hoge.element - 1);
+            buf.max_hp_ = hoge.default_hp;
+            buf.attack_ = hoge.default_atk;
+            buf.defense_ = hoge.default_def;
+            buf.speed_ = hoge.agi;
+            buf.penetration_ = hoge.through_rate;
+            buf.guard_rate_ = hoge.guard_rate;
+            buf.critical_rate_ = hoge.critical_rate;
+            buf.critical_power_ = hoge.critical;
+
+            for (int cnt = 0; cnt < hoge.type_match_list.Count; cnt++)
+            {
+                var data = new BattleParam.WeaknessParam();
+                data.weaknes = (AttackAttribyute)hoge.type_match_list[cnt].type;
+                data.waknes_power = hoge.type_match_list[cnt].value;
+                buf.weakness.Add(data);
+            }
+
+            for (int cnt = 0; cnt < hoge.attack_type.Count; cnt++)
+            {
+                buf.attack_weakness.Add((AttackAttribyute)hoge.attack_type[cnt]);
+            }
+
+            // Only the first ID in each skill entry is kept; an empty skill_id array throws.
+            foreach(var skill in hoge.skill_list)
+            {
+                buf.sub_skill_id_list.Add(skill.skill_id[0]) ;
+            }
+
+
+            buf.enemy_parameter_type = (ENEMY_PARAMETER_TYPE)hoge.characteristic;            
+
+            // The new list is overwritten on the next line, so only the parsed priorities are
+            // used.
+            var temp_priority = new List<TargetPriority>();
+            temp_priority = GetEnemyAiPriority(hoge.ai_id);
+
+            /// 行動回数の取得
+            buf.action_count_ = GetEnemyActionCount(hoge.ai_id);
+
+            // Exactly two priorities are copied, which matches the two that GetEnemyAiPriority
+            // always returns.
+            for(int i = 0; i < 2; i++)
+            {
+                buf.priority.Add(temp_priority[i]);
+            }
+
+            // The variable ranges run from the default stats as the minimum up to the hp, atk and
+            // def fields as the maximum.
+            buf.enemy_variable_parameter.variable_max_hp_ = hoge.hp;
+            buf.enemy_variable_parameter.variable_min_hp_ = hoge.default_hp;
+            buf.enemy_variable_parameter.variable_max_attack_ = hoge.atk;
+            buf.enemy_variable_parameter.variable_min_attack_ = hoge.default_atk;
+            buf.enemy_variable_parameter.variable_max_defense_ = hoge.def;
+            buf.enemy_variable_parameter.variable_min_defense_ = hoge.default_def;
+            for(int i = 0; i < hoge.status_ailment_list.Count; i++)
+            {
+                // Ailment types of 100 or less are skipped; type 103 writes resistance slot 3.
+                if(hoge.status_ailment_list[i].type - 100 <= 0)
+                {
+                    continue;
+                }
+                buf.condition_resist_parameter.condition_resist[hoge.status_ailment_list[i].type - 100] = hoge.status_ailment_list[i].value;
+            }
+
+            param_.list_.Add(buf);
+        }    
+    }
+	public override void SetParam(DictionaryParamEnemyParam in_param)
+	{
+		param_.list_.Clear();
+		foreach(var data in in_param.list_)
+		{
+			var buf = data.Clone() as BattleParam.CharacterParam ;
+			param_.list_.Add(buf) ;
+		}
+	}
+
+    /// <summary>
+    /// Reads two target priorities from fixed digit positions of the AI ID's decimal text. IDs of
+    /// 100 or less use 111011101. That default gives kind 1 and 1, targetting 1 and 1, and rate 10
+    /// and 01, so rate 10 and 1.
+    /// </summary>
+    public List<TargetPriority> GetEnemyAiPriority(int id)
+    {
+        List<TargetPriority> list = new List<TargetPriority>();
+
+        if(id <= 100)
+        {
+            id = 111011101 ;
+        }
+        // The ID needs at least nine digits, or Substring throws; the rate pairs overlap the kind
+        // and targetting digits.
+        string data = id.ToString();
+        string[] kind = new string[]{
+            data.Substring(1,1),
+            data.Substring(4,1)
+        };
+        string[] targetting = new string[]{
+            data.Substring(2,1),
+            data.Substring(5,1)
+        };
+        string[] rate = new string[]{
+            data.Substring(3,2),
+            data.Substring(7,2)
+        };
+
+        for (int i = 0; i < 2; i++)
+        {
+            TargetPriority prio = new TargetPriority();
+            prio.rate = int.Parse(rate[i]);
+            prio.pri_state = (TargetPriorityState)int.Parse(kind[i]);
+            prio.HighState = int.Parse(targetting[i]) != 0;
+            list.Add(prio);
+        }
+        return list;
+    }
+    /// <summary>
+    /// The action count is the digit at position 10^8 and above, so 211011101 gives 2; zero or less
+    /// becomes 1.
+    /// </summary>
+    public int GetEnemyActionCount(int id)
+    {
+        int action_count = id / 100000000 ;
+        if(action_count <= 0)
+        {
+            action_count = 1 ;
+        }
+        return action_count;
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using Tutorial;
+using SkillEffectDataTable;
+
+public class SkillController : MonoBehaviour {
+
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Relies entirely on the base frame setup.
+/// </summary>
+public class SpeedrunEpisodeWindow : SpeedrunWindowBase
+{
+	public override void Start()
+	{
+		base.Start();
+	}
+}

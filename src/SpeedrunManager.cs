@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no state or behaviour.
+/// </summary>
+public class SpeedrunManager : MonoBehaviour {
+}

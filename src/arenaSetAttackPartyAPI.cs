@@ -1,0 +1,45 @@
+using WebClient.API.arena;
+using UnityEngine;
+
+/// <summary>
+/// Sends four members as costume and weapon pairs in member order.
+/// </summary>
+public class arenaSetAttackPartyAPI : MenuAPIBase<WebClient.API.arena.setAttackPartyResponse, WebClient.API.arena.setAttackPartyAPI>
+{
+	override protected void Success(WebClient.API.arena.setAttackPartyResponse res)
+	{
+		base.Success(res);
+
+		// A zero result is only logged and is not treated as a failure.
+		if (res.result == 0)
+		{
+			Debug.Log("データにエラーがありそうです");
+		}
+	}
+
+	public void Request(
+		int member1_cos,
+		int member1_weapon,
+		int member2_cos,
+		int member2_weapon,
+		int member3_cos,
+		int member3_weapon,
+		int member4_cos,
+		int member4_weapon
+		)
+	{
+		Initialize();
+
+		this.API_.Request(
+			session_id,
+			member1_cos,
+			member1_weapon,
+			member2_cos,
+			member2_weapon,
+			member3_cos,
+			member3_weapon,
+			member4_cos,
+			member4_weapon
+			);
+	}
+}
