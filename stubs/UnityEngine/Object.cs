@@ -1,0 +1,5 @@
+// The Unity engine stand-in: UnityEngine.Object.
+namespace UnityEngine
+{
+    public class Object { }
+}
