@@ -1,6 +1,5 @@
 using UnityEngine;
 
-public delegate void ArenaRecordPlateCallBack (ArenaRecordPlate in_plate, int in_number);
 
 /// <summary>
 /// Plate for one battle-history entry. It shows the opponent's costume and weapon icons, name,

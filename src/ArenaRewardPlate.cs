@@ -1,6 +1,5 @@
 using UnityEngine;
 
-public delegate void ArenaRewardPlateCallBack (ArenaRewardPlate in_plate, int in_number);
 
 /// <summary>
 /// One row of the ranking reward table: a rank range and up to two rewards.
