@@ -1,0 +1,168 @@
+// Part of the Unity engine stand-in: EngineHost, the host's controls (NOT a Unity type: the player and the tests drive frames with it).
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// Not a Unity type. The host of the stand-in (stubs/Player, tests) registers scenes, loads the first one and
+    /// runs frames; Reset clears everything between runs in one process.
+    /// </summary>
+    public static class EngineHost
+    {
+        private static string s_DataPath;
+
+        /// <summary>The game's data folder (Resources, AssetBundle folders, TextAssets). By default src/Resources
+        /// of the repository, found by walking up from the program's folder to the folder holding src/Game.csproj.</summary>
+        public static string DataPath
+        {
+            get
+            {
+                if (s_DataPath == null) s_DataPath = FindDefaultDataPath();
+                return s_DataPath;
+            }
+            set { s_DataPath = value; Resources.ClearCache(); }
+        }
+
+        /// <summary>Application.persistentDataPath (PlayerPrefs live there); by default a temporary folder of the run.</summary>
+        public static string PersistentDataPath
+        {
+            get { return Application.persistentDataPath; }
+            set
+            {
+                Application.s_PersistentDataPath = value;
+                Application.s_TemporaryCachePath = value == null ? null : Path.Combine(value, "cache");
+                PlayerPrefs.Reload();
+            }
+        }
+
+        /// <summary>Seconds per frame (default 1/30).</summary>
+        public static float FrameStep
+        {
+            get { return Time.s_Step; }
+            set { Time.s_Step = value > 0f ? value : 1f / 30f; }
+        }
+
+        /// <summary>Set once Application.Quit was called.</summary>
+        public static bool QuitRequested { get { return Application.s_QuitRequested; } }
+
+        /// <summary>The last URL given to Application.OpenURL.</summary>
+        public static string LastOpenedUrl { get { return Application.s_LastOpenedUrl; } }
+
+        /// <summary>Frames run since the start or the last Reset.</summary>
+        public static int FrameCount { get { return Time.frameCount; } }
+
+        /// <summary>Adds (or replaces) a scene; build creates the scene's root objects.</summary>
+        public static void RegisterScene(string name, Action build)
+        {
+            UnityEngine.SceneManagement.SceneManager.Register(name, build);
+        }
+
+        /// <summary>Loads a registered scene at once (Awake and OnEnable run now; Start on the first Step).</summary>
+        public static void LoadFirstScene(string name)
+        {
+            UnityEngine.SceneManagement.SceneManager.LoadNow(name, UnityEngine.SceneManagement.LoadSceneMode.Single);
+        }
+
+        /// <summary>Runs frames: pending Starts, FixedUpdate, Update, coroutines, Invokes, LateUpdate, end-of-frame yields,
+        /// destroys, a requested scene load, then time advances by FrameStep.</summary>
+        public static void Step(int frames = 1)
+        {
+            for (int i = 0; i < frames; i++) Engine.Frame();
+        }
+
+        /// <summary>Runs as many frames as cover the given (unscaled) seconds.</summary>
+        public static void RunSeconds(float seconds)
+        {
+            int frames = (int)Math.Ceiling(seconds / Time.s_Step - 1E-4);
+            Step(Math.Max(frames, 0));
+        }
+
+        /// <summary>Sends OnApplicationPause(paused) to every active script.</summary>
+        public static void SetPaused(bool paused)
+        {
+            Engine.SendToAll("OnApplicationPause", paused);
+        }
+
+        /// <summary>Destroys every object and resets time, Random, the scene, the log flags, the quit flag and caches.
+        /// The scene table, DataPath and PersistentDataPath stay.</summary>
+        public static void Reset()
+        {
+            Engine.DestroyAll();
+            UnityEngine.SceneManagement.SceneManager.Reset();
+            Time.Reset();
+            Random.InitState(Random.DefaultSeed);
+            Debug.ResetLogger();
+            Application.Reset();
+            Resources.ClearCache();
+            AssetBundle.UnloadAllAssetBundles(true);
+            PlayerPrefs.Reload();
+            Input.Reset();
+            Screen.Reset();
+        }
+
+        private static string FindDefaultDataPath()
+        {
+            string dir = AppContext.BaseDirectory;
+            while (!string.IsNullOrEmpty(dir))
+            {
+                if (File.Exists(Path.Combine(dir, "src", "Game.csproj"))) return Path.Combine(dir, "src", "Resources");
+                string parent = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar));
+                if (parent == dir) break;
+                dir = parent;
+            }
+            return Path.Combine(AppContext.BaseDirectory, "Resources");
+        }
+    }
+
+    /// <summary>Finds classes by simple or full name across the loaded assemblies (Resources prefabs, CreateInstance).</summary>
+    internal static class TypeIndex
+    {
+        private static readonly System.Collections.Generic.Dictionary<string, Type> s_Cache = new System.Collections.Generic.Dictionary<string, Type>();
+
+        internal static Type Find(string name, Type baseType)
+        {
+            if (string.IsNullOrEmpty(name)) return null;
+            string key = baseType.FullName + "|" + name;
+            lock (s_Cache)
+            {
+                if (s_Cache.TryGetValue(key, out Type cached)) return cached;
+            }
+            Type found = null;
+            foreach (System.Reflection.Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                if (asm.IsDynamic) continue;
+                Type[] types;
+                try { types = asm.GetTypes(); }
+                catch (System.Reflection.ReflectionTypeLoadException e) { types = e.Types; }
+                foreach (Type t in types)
+                {
+                    if (t == null || t.IsAbstract || t.IsGenericTypeDefinition || !baseType.IsAssignableFrom(t)) continue;
+                    if (t.Name != name && t.FullName != name) continue;
+                    if (found == null || (found.Assembly == typeof(Object).Assembly && t.Assembly != found.Assembly)) found = t;
+                }
+            }
+            lock (s_Cache) s_Cache[key] = found;
+            return found;
+        }
+    }
+
+    public class UnityException : Exception
+    {
+        public UnityException() { }
+        public UnityException(string message) : base(message) { }
+        public UnityException(string message, Exception innerException) : base(message, innerException) { }
+    }
+
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException() { }
+        public MissingReferenceException(string message) : base(message) { }
+    }
+
+    public class MissingComponentException : Exception
+    {
+        public MissingComponentException() { }
+        public MissingComponentException(string message) : base(message) { }
+    }
+}
