@@ -69,7 +69,6 @@ namespace UnityEngine
         internal float m_NormalizedTime;
         internal float m_Length;
         internal float m_Speed;
-        internal bool m_Loop;
 
         /// <summary>True for the name (or "Layer.name" path) of the state last played.</summary>
         public bool IsName(string name)
@@ -86,7 +85,7 @@ namespace UnityEngine
         public float speed { get { return m_Speed; } }
         public float speedMultiplier { get { return 1f; } }
         public int tagHash { get { return 0; } }
-        public bool loop { get { return m_Loop; } }
+        public bool loop { get { return false; } }
         public bool IsTag(string tag) { return false; }
     }
 

@@ -48,8 +48,6 @@ namespace UnityEngine
             return name + " (" + GetType().FullName + ")";
         }
 
-        internal bool IsAlive { get { return !m_Destroyed; } }
-
         private static bool CompareBaseObjects(Object lhs, Object rhs)
         {
             bool lhsNull = ReferenceEquals(lhs, null);

@@ -102,16 +102,15 @@ namespace UnityEngine
 
     public struct RaycastHit
     {
-        internal Collider m_Collider;
         public Vector3 point { get; set; }
         public Vector3 normal { get; set; }
         public float distance { get; set; }
         public Vector2 textureCoord { get { return Vector2.zero; } }
         public Vector3 barycentricCoordinate { get; set; }
         public int triangleIndex { get { return -1; } }
-        public Collider collider { get { return m_Collider; } }
-        public Transform transform { get { return m_Collider == null ? null : m_Collider.transform; } }
-        public Rigidbody rigidbody { get { return m_Collider == null ? null : m_Collider.attachedRigidbody; } }
+        public Collider collider { get { return null; } }
+        public Transform transform { get { return null; } }
+        public Rigidbody rigidbody { get { return null; } }
     }
 
     public struct LayerMask

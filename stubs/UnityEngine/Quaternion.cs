@@ -149,7 +149,7 @@ namespace UnityEngine
             a %= 360f;
             if (a < 0f) a += 360f;
             if (a >= 360f - 1E-4f) a = 0f;
-            return a;
+            return a + 0f;
         }
 
         public void SetEulerAngles(Vector3 e) { this = Euler(e); }

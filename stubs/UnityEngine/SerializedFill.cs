@@ -34,7 +34,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(Flags))
                 {
-                    if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsNotSerialized) continue;
+                    if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
                     if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     if (!IsSerializableType(f.FieldType)) continue;
                     list.Add(f);
@@ -60,7 +60,7 @@ namespace UnityEngine
             if (t.IsInterface || t.IsAbstract) return false;
             if (t.IsGenericTypeDefinition) return false;
             if (t.Assembly == typeof(object).Assembly) return false;
-            return t.IsSerializable;
+            return t.IsDefined(typeof(SerializableAttribute), false);
         }
 
         internal static Type ListElement(Type t)
