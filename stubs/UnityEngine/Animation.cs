@@ -334,6 +334,9 @@ namespace UnityEngine
             foreach (LayerState s in m_Layers.Values) s.startTime -= deltaTime;
         }
 
+        /// <summary>Stops playback mode (the engine's old name for StopPlayback).</summary>
+        public void Stop() { StopPlayback(); }
+
         public void StopPlayback() { }
         public void StartPlayback() { }
         public void StartRecording(int frameCount) { }

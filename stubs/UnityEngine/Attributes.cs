@@ -4,11 +4,9 @@ using System;
 namespace UnityEngine
 {
     /// <summary>Marks a non-public field as serialized (the stand-in fills and clones it).</summary>
-    [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute { }
 
     /// <summary>A serialized field that no inspector shows (the stand-in leaves it unfilled).</summary>
-    [AttributeUsage(AttributeTargets.Field)]
     public sealed class HideInInspector : Attribute { }
 
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]

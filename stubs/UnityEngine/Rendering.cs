@@ -530,6 +530,9 @@ namespace UnityEngine
         public RenderTextureFormat format { get; set; }
         public int antiAliasing { get; set; } = 1;
         public bool useMipMap { get; set; }
+        public bool generateMips { get; set; } = true;
+        public bool autoGenerateMips { get { return generateMips; } set { generateMips = value; } }
+        public bool enableRandomWrite { get; set; }
         public bool IsCreated() { return m_Created; }
         private bool m_Created;
         public bool Create() { m_Created = true; return true; }
