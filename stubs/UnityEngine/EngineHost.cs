@@ -78,6 +78,34 @@ namespace UnityEngine
             Step(Math.Max(frames, 0));
         }
 
+        /// <summary>The on-screen keyboard opened by the game and not finished yet, or null.</summary>
+        public static TouchScreenKeyboard OpenKeyboard
+        {
+            get
+            {
+                TouchScreenKeyboard k = TouchScreenKeyboard.s_Current;
+                return k != null && !k.done ? k : null;
+            }
+        }
+
+        /// <summary>Types text into the open keyboard and closes it as done; false when none is open.</summary>
+        public static bool SubmitKeyboard(string text)
+        {
+            TouchScreenKeyboard k = OpenKeyboard;
+            if (k == null) return false;
+            k.Finish(text ?? "", false);
+            return true;
+        }
+
+        /// <summary>Closes the open keyboard as cancelled; false when none is open.</summary>
+        public static bool CancelKeyboard()
+        {
+            TouchScreenKeyboard k = OpenKeyboard;
+            if (k == null) return false;
+            k.Finish(null, true);
+            return true;
+        }
+
         /// <summary>Sends OnApplicationPause(paused) to every active script.</summary>
         public static void SetPaused(bool paused)
         {
