@@ -85,7 +85,7 @@ public class ArenaSystem : MonoBehaviour
     int select_search_offset_ = 0;
     int before_select_search_offset_ = 0;
 
-    List<ArenaReward> reward_prize_list_ = new List<ArenaReward>();
+    List<WebClient.Struct.ArenaReward> reward_prize_list_ = new List<WebClient.Struct.ArenaReward>();
 
     int add_score_ = 0;
     int add_medal_ = 0;
@@ -256,7 +256,7 @@ public class ArenaSystem : MonoBehaviour
 
     public int connect_number { get { return connect_number_; } set { connect_number_ = value; } }
 
-    public List<ArenaReward> reward_prize_list { get { return reward_prize_list_; } set { reward_prize_list_ = value; } }
+    public List<WebClient.Struct.ArenaReward> reward_prize_list { get { return reward_prize_list_; } set { reward_prize_list_ = value; } }
 
     public bool flg_paid_update { get { return flg_paid_update_; } set { flg_paid_update_ = value; } }
     public bool flg_allwin_update { get { return flg_allwin_update_; } set { flg_allwin_update_ = value; } }
@@ -788,7 +788,7 @@ public class ArenaSystem : MonoBehaviour
                 reward_data.border_bottom_ = border_reward.border_bottom;
                 reward_data.border_top_    = border_reward.border_top;
                 reward_data.reward_        = new List<ArenaRewardSoloData>();
-                foreach( ArenaReward arena_reward in border_reward.arena_reward)
+                foreach( WebClient.Struct.ArenaReward arena_reward in border_reward.arena_reward)
                 {
                     ArenaRewardSoloData solo_data = new ArenaRewardSoloData();
                     {

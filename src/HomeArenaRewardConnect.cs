@@ -79,7 +79,7 @@ public class HomeArenaRewardConnect : MenuPrefabBase
 		arena_system.ranking = 1;
 		arena_system.reward_prize_list.Clear();
 		// 報酬を振り分ける
-		ArenaReward ar = new ArenaReward();
+		WebClient.Struct.ArenaReward ar = new WebClient.Struct.ArenaReward();
 		// Adds the same ArenaReward object four times, so all four entries share one instance.
 		ar.reward_master_id = 70800001;
 		ar.reward_count = 1;

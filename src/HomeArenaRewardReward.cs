@@ -245,7 +245,7 @@ public class HomeArenaRewardReward : MenuPrefabBase
 
             ArenaSystem arena_system = GameSystem.instance.data_system.arena_system;
 
-            foreach (ArenaReward reward in arena_system.reward_prize_list)
+            foreach (WebClient.Struct.ArenaReward reward in arena_system.reward_prize_list)
             {
                 int master_id = reward.reward_master_id;
                 Transform item_tr = null;

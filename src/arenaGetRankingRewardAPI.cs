@@ -26,7 +26,7 @@ public class arenaGetRankingRewardAPI : MenuAPIBase<WebClient.API.arena.getRanki
 
 		// The previous prizes are cleared first so repeated calls do not append duplicates.
 		arena_system.reward_prize_list.Clear();
-		foreach (ArenaReward a in res.arena_ranking_reward.arena_reward)
+		foreach (WebClient.Struct.ArenaReward a in res.arena_ranking_reward.arena_reward)
 		{
 			arena_system.reward_prize_list.Add(a);
 		}

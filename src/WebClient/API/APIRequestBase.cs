@@ -8,7 +8,7 @@ using WebClient;
 
 namespace WebClient.API
 {
-	public class ErrorClass{
+	public partial class ErrorClass{
 		public string code;
 		public int command;
 		public string message;

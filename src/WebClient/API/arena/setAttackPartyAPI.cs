@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+using WebClient.Struct;
+
+namespace WebClient.API.arena
+{
+	/// <summary>POST parameters of arena/setAttackParty.</summary>
+	public class setAttackPartyRequest
+	{
+		public string session_id;
+		public int member1_cos;
+		public int member1_weapon;
+		public int member2_cos;
+		public int member2_weapon;
+		public int member3_cos;
+		public int member3_weapon;
+		public int member4_cos;
+		public int member4_weapon;
+
+		public setAttackPartyRequest(string session_id, int member1_cos, int member1_weapon, int member2_cos, int member2_weapon, int member3_cos, int member3_weapon, int member4_cos, int member4_weapon)
+		{
+			this.session_id = session_id;
+			this.member1_cos = member1_cos;
+			this.member1_weapon = member1_weapon;
+			this.member2_cos = member2_cos;
+			this.member2_weapon = member2_weapon;
+			this.member3_cos = member3_cos;
+			this.member3_weapon = member3_weapon;
+			this.member4_cos = member4_cos;
+			this.member4_weapon = member4_weapon;
+		}
+	}
+
+	/// <summary>The call arena/setAttackParty.</summary>
+	public class setAttackParty : ApiRequest<setAttackPartyRequest, setAttackPartyResponse>
+	{
+		public setAttackParty(setAttackPartyRequest in_request, DelegateSuccess<setAttackPartyResponse> in_success, DelegateFailure in_failure, DelegateTimeOut in_time_out)
+			: base(in_request, in_success, in_failure, in_time_out)
+		{
+		}
+
+		public override string Path { get { return "arena/setAttackParty"; } }
+	}
+
+	/// <summary>Request of arena/setAttackParty, answered with a setAttackPartyResponse.</summary>
+	public class setAttackPartyAPI : AppAPIRequest<setAttackPartyResponse>
+	{
+		public void Request(string session_id, int member1_cos, int member1_weapon, int member2_cos, int member2_weapon, int member3_cos, int member3_weapon, int member4_cos, int member4_weapon)
+		{
+			Send(new setAttackParty(new setAttackPartyRequest(session_id, member1_cos, member1_weapon, member2_cos, member2_weapon, member3_cos, member3_weapon, member4_cos, member4_weapon), Success, Failure, TimeOut));
+		}
+	}
+
+	/// <summary>Answer of arena/setAttackParty.</summary>
+	public class setAttackPartyResponse : ApiStructBase
+	{
+		public int result;
+	}
+}

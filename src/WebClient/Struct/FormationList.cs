@@ -1,0 +1,7 @@
+namespace WebClient.Struct
+{
+	/// <summary>A formation entry (nothing reads its fields).</summary>
+	public class FormationList : ApiStructBase
+	{
+	}
+}

@@ -1,0 +1,7 @@
+namespace WebClient.Struct
+{
+	/// <summary>A room record (nothing reads its fields).</summary>
+	public class RoomData : ApiStructBase
+	{
+	}
+}

@@ -1,0 +1,7 @@
+namespace WebClient.Struct
+{
+	/// <summary>A room list (nothing reads its fields).</summary>
+	public class RoomList : ApiStructBase
+	{
+	}
+}
