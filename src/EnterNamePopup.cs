@@ -57,7 +57,7 @@ public class EnterNamePopup : PopupBase
 		// succeeded or failed.
 		var origin_state = button_system.state;
 
-		var api = new WebClient.API.user.renameAPI();
+		var api = new renameAPI();
 		api.on_end += game_system.loading.end;
 		api.on_end += () => {
 			button_system.state = origin_state;

@@ -54,7 +54,7 @@ public class QuestResultStateCtrl : StateContextBase<
 		QuestResultStateCtrl	state_ctrl_;
 		GameSystem				game_system_		= null;
 
-		private WebClient.API.quest.questResultAPI quest_result_api_ = new WebClient.API.quest.questResultAPI();
+		private questResultAPI quest_result_api_ = new questResultAPI();
 		private PieceAPI.PieceGetRestorationList piece_api_ = new PieceAPI.PieceGetRestorationList();
 
 		/// <summary>
@@ -89,7 +89,7 @@ public class QuestResultStateCtrl : StateContextBase<
 
 			string session_id = dataSystem.user_param.session_id;
 			string missionAction = "";
-			WebClient.API.quest.questResultAPI.MissionAction actionData = new WebClient.API.quest.questResultAPI.MissionAction();
+			questResultAPI.MissionAction actionData = new questResultAPI.MissionAction();
 			// Starts as a retire, so kNONE and any unlisted result are reported as a retire.
 			GameDefine.MISSION_RESULT_TYPE resultStatus = GameDefine.MISSION_RESULT_TYPE.RESULT_RETIRE;
 			BattleDataSystem battleDataSystem = game_system_.data_system.battle_data_system;
@@ -117,7 +117,7 @@ public class QuestResultStateCtrl : StateContextBase<
 			case BattleDataSystem.BATTLE_RESULT.kDEADPARTY:		resultStatus = GameDefine.MISSION_RESULT_TYPE.RESULT_RETIRE;	break;
 			}
 			// 戦闘の撃破数(種別)を送信
-			actionData.enemy_kill_List = new System.Collections.Generic.List< WebClient.API.quest.questResultAPI.BattleNumber >();
+			actionData.enemy_kill_List = new System.Collections.Generic.List< questResultAPI.BattleNumber >();
 			// This assignment replaces the empty list created on the line above, so the sent list
 			// is the battle result's own list.
 			actionData.enemy_kill_List = game_system_.data_system.battle_data_system.battle_result.enemy_knock_down_list;

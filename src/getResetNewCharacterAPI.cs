@@ -10,7 +10,7 @@ using WebClient.API;
 /// Sends the character ids whose new marks should be cleared; the response carries nothing used
 /// here.
 /// </summary>
-public class getResetNewCharacterAPI : MenuAPIBase<resetNewCharacterResponse, resetNewCharacterAPI>
+public class getResetNewCharacterAPI : MenuAPIBase<resetNewCharacterResponse, WebClient.API.character.resetNewCharacterAPI>
 {
 	public void Request(string in_character_ids)
     {
