@@ -1,5 +1,4 @@
 using UnityEngine;
-using WebClient.Entity;
 using WebClient.Struct;
 
 /// <summary>

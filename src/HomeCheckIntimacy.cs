@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 using WebClient;
-using WebAPI;
 
 /// <summary>
 /// Shows a rank-up popup for each affection result one after another, then moves on; the newbie

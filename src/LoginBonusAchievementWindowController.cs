@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using WebClient.Entity;
 using WebClient.Struct;
 
 /// <summary>

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using WebClient.API;
 using WebClient.API.user;
-using WebClient.API.inventory;
-using WebClient.API.sell;
 using System.Security.Cryptography;
 using FollowAPI;
 

@@ -4,8 +4,6 @@ using UnityEngine;
 using WebClient;
 using WebClient.API;
 using WebClient.API.user;
-using WebClient.API.inventory;
-using WebClient.API.sell;
 using System.Security.Cryptography;
 using FollowAPI;
 

@@ -6,8 +6,6 @@ using UnityEngine;
 using WebClient;
 using WebClient.API;
 using WebClient.API.user;
-using WebClient.API.inventory;
-using WebClient.API.sell;
 using System.Security.Cryptography;
 
 /// <summary>

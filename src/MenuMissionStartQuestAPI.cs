@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using WebClient.API;
 using WebClient.API.user;
-using WebClient.API.sell;
 using WebClient.API.quest;
 
 /// <summary>

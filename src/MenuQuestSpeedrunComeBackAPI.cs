@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using WebClient.API;
 using WebClient.API.user;
-using WebClient.API.speed_run;
 
 /// <summary>
 /// Sends the speed run return request behind the loading display.

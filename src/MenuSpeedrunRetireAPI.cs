@@ -2,8 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using WebClient.API;
-using WebClient.API.sell;
-using WebClient.API.speed_run;
 
 /// <summary>
 /// Sends the speed run retire request with an empty string and 0.

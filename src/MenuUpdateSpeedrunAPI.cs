@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using WebClient.API;
 using WebClient.API.user;
-using WebClient.API.sell;
-using WebClient.API.speed_run;
 
 /// <summary>
 /// Sends the speed run update request behind the loading display.

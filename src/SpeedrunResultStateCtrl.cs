@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using WebClient.API.adventure;
 using WebClient.API.quest;
 
 /// <summary>

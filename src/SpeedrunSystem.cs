@@ -4,13 +4,7 @@ using WebClient;
 using WebClient.API;
 using WebClient.API.speedrun;
 using WebClient.API.quest;
-using WebClient.API.present;
-using WebClient.API.gacha;
-using WebClient.API.release;
-using WebClient.API.common;
-using WebClient.API.password;
 using WebClient.API.character;
-using WebClient.API.serve;
 using WebClient.Struct;
 
 /// <summary>

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 using UnityEngine;
-using WebClient.Constant;
 using WebClient.Enum;
 
 namespace AlbumAPI
