@@ -19,7 +19,7 @@ namespace Follow
 			/// 通信なしで開けるようになったので、POSTのREQUESTはしてない。
 		}
 
-		private void OnSucceeded( follow.getFriendMainResponse res)
+		private void OnSucceeded( WebClient.API.follow.getFriendMainResponse res)
 		{
 			/// 通信なしで開けるようになったので、POSTのREQUESTはしてない。
 		}

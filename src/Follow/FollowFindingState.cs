@@ -28,7 +28,7 @@ namespace Follow
 			button_system.state = ButtonState.Normal;
 		}
 
-		private void OnSuceeded( follow.findUserResponse response)
+		private void OnSuceeded( WebClient.API.follow.findUserResponse response)
 		{
 			OnCommunicationEnded();
 			// Only the first result is used. An empty response would throw here.

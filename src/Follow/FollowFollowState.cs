@@ -20,7 +20,7 @@ namespace Follow
 			follow_api.on_failed += OnFollowFailed;
 			follow_api.Request( argument.friend_code);
 		}
-		public void OnFollowSucceeded( follow.addUserResponse response)
+		public void OnFollowSucceeded( WebClient.API.follow.addUserResponse response)
 		{
 			loading.end();
 			button_system.state = ButtonState.Normal;

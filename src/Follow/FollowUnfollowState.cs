@@ -49,7 +49,7 @@ namespace Follow
 			unfollow.Request( argument.friend_code);
 		}
 
-		private void OnSucceeded( follow.releaseUserResponse response)
+		private void OnSucceeded( WebClient.API.follow.releaseUserResponse response)
 		{
 			loading.end();
 			button_system.state = ButtonState.Normal;
