@@ -40,5 +40,6 @@ namespace WebClient.API.user
 	public class getUserInfoResponse : ApiStructBase
 	{
 		public int result;
+		public UserInfo user_info;
 	}
 }
