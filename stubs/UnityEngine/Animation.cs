@@ -4,61 +4,16 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum AnimatorCullingMode { AlwaysAnimate = 0, CullUpdateTransforms = 1, CullCompletely = 2, BasedOnRenderers = 1 }
-    public enum AnimatorUpdateMode { Normal = 0, AnimatePhysics = 1, UnscaledTime = 2 }
-    public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
+    public enum AnimatorCullingMode { AlwaysAnimate = 0, CullUpdateTransforms = 1, CullCompletely = 2 }
 
     public class RuntimeAnimatorController : Object
     {
         public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
     }
 
-    public class AnimatorOverrideController : RuntimeAnimatorController
-    {
-        private readonly Dictionary<string, AnimationClip> m_Overrides = new Dictionary<string, AnimationClip>();
-        public AnimatorOverrideController() { }
-        public AnimatorOverrideController(RuntimeAnimatorController controller) { runtimeAnimatorController = controller; }
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-
-        public AnimationClip this[string name]
-        {
-            get { return m_Overrides.TryGetValue(name, out AnimationClip c) ? c : null; }
-            set { m_Overrides[name] = value; }
-        }
-
-        public AnimationClip this[AnimationClip clip]
-        {
-            get { return clip == null ? null : this[clip.name]; }
-            set { if (clip != null) this[clip.name] = value; }
-        }
-    }
-
     public sealed class AnimationClip : Object
     {
         public float length { get; set; } = 1f;
-        public float frameRate { get; set; } = 30f;
-        public WrapMode wrapMode { get; set; }
-        public bool legacy { get; set; }
-        public bool isLooping { get { return wrapMode == WrapMode.Loop; } }
-        public AnimationEvent[] events { get; set; } = new AnimationEvent[0];
-        public void AddEvent(AnimationEvent evt) { List<AnimationEvent> l = new List<AnimationEvent>(events) { evt }; events = l.ToArray(); }
-        public void SampleAnimation(GameObject go, float time) { }
-    }
-
-    public sealed class AnimationEvent
-    {
-        public string functionName { get; set; }
-        public float time { get; set; }
-        public string stringParameter { get; set; }
-        public float floatParameter { get; set; }
-        public int intParameter { get; set; }
-        public Object objectReferenceParameter { get; set; }
-    }
-
-    public struct AnimatorClipInfo
-    {
-        public AnimationClip clip { get; internal set; }
-        public float weight { get; internal set; }
     }
 
     public struct AnimatorStateInfo
@@ -68,7 +23,6 @@ namespace UnityEngine
         internal int m_FullPath;
         internal float m_NormalizedTime;
         internal float m_Length;
-        internal float m_Speed;
 
         /// <summary>True for the name (or "Layer.name" path) of the state last played.</summary>
         public bool IsName(string name)
@@ -78,41 +32,21 @@ namespace UnityEngine
         }
 
         public int fullPathHash { get { return m_FullPath; } }
-        public int nameHash { get { return m_Path; } }
         public int shortNameHash { get { return m_Name; } }
         public float normalizedTime { get { return m_NormalizedTime; } }
         public float length { get { return m_Length; } }
-        public float speed { get { return m_Speed; } }
-        public float speedMultiplier { get { return 1f; } }
-        public int tagHash { get { return 0; } }
-        public bool loop { get { return false; } }
-        public bool IsTag(string tag) { return false; }
     }
 
+    /// <summary>No transitions happen in the stand-in.</summary>
     public struct AnimatorTransitionInfo
     {
         public float normalizedTime { get { return 0f; } }
-        public bool IsName(string name) { return false; }
-        public bool IsUserName(string name) { return false; }
-        public int nameHash { get { return 0; } }
-        public bool anyState { get { return false; } }
-    }
-
-    public enum AnimatorControllerParameterType { Float = 1, Int = 3, Bool = 4, Trigger = 9 }
-
-    public sealed class AnimatorControllerParameter
-    {
-        public string name { get; set; }
-        public AnimatorControllerParameterType type { get; set; }
-        public int nameHash { get { return Animator.StringToHash(name); } }
-        public float defaultFloat { get; set; }
-        public int defaultInt { get; set; }
-        public bool defaultBool { get; set; }
     }
 
     /// <summary>
     /// Keeps parameters and triggers, and per layer the state last given to Play/CrossFade; its normalizedTime grows
-    /// with time (a state lasts one second at speed 1) so waits for "animation finished" end.
+    /// with time (a state lasts one second at speed 1) so waits for "animation finished" end. No state machine:
+    /// triggers and parameters change no state.
     /// </summary>
     public class Animator : Behaviour
     {
@@ -123,7 +57,6 @@ namespace UnityEngine
             public string name = "";
             public float startTime;
             public float startNormalized;
-            public float weight = 1f;
         }
 
         private readonly Dictionary<int, float> m_Floats = new Dictionary<int, float>();
@@ -135,40 +68,23 @@ namespace UnityEngine
         private float m_Speed = 1f;
 
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-        public Avatar avatar { get; set; }
         public bool applyRootMotion { get; set; }
         public AnimatorCullingMode cullingMode { get; set; }
-        public AnimatorUpdateMode updateMode { get; set; }
-        public bool keepAnimatorControllerStateOnDisable { get; set; }
-        public bool logWarnings { get; set; } = true;
-        public bool fireEvents { get; set; } = true;
-        public bool isInitialized { get { return true; } }
-        public bool hasBoundPlayables { get { return runtimeAnimatorController != null; } }
-        public bool isHuman { get { return false; } }
-        public bool isOptimizable { get { return false; } }
-        public int layerCount { get { return Math.Max(1, m_Layers.Count); } }
         public int parameterCount { get { return m_Floats.Count + m_Ints.Count + m_Bools.Count + m_Triggers.Count; } }
-        public Vector3 deltaPosition { get { return Vector3.zero; } }
-        public Quaternion deltaRotation { get { return Quaternion.identity; } }
-        public Vector3 rootPosition { get { return transform.position; } set { transform.position = value; } }
-        public Quaternion rootRotation { get { return transform.rotation; } set { transform.rotation = value; } }
-        public float playbackTime { get; set; }
 
         public float speed
         {
             get { return m_Speed; }
             set
             {
-                foreach (var kv in m_Layers)
+                foreach (LayerState l in m_Layers.Values)
                 {
-                    kv.Value.startNormalized = NormalizedTime(kv.Value);
-                    kv.Value.startTime = Now;
+                    l.startNormalized = NormalizedTime(l);
+                    l.startTime = Time.time;
                 }
                 m_Speed = value;
             }
         }
-
-        private float Now { get { return updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledTime : Time.time; } }
 
         public static int StringToHash(string name)
         {
@@ -191,46 +107,13 @@ namespace UnityEngine
         // ---- parameters ----
 
         public void SetFloat(string name, float value) { m_Floats[Key(name)] = value; }
-        public void SetFloat(int id, float value) { m_Floats[id] = value; }
-        public void SetFloat(string name, float value, float dampTime, float deltaTime) { SetFloat(name, value); }
-        public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
-        public float GetFloat(int id) { return m_Floats.TryGetValue(id, out float v) ? v : 0f; }
+        public float GetFloat(string name) { return m_Floats.TryGetValue(StringToHash(name), out float v) ? v : 0f; }
         public void SetInteger(string name, int value) { m_Ints[Key(name)] = value; }
-        public void SetInteger(int id, int value) { m_Ints[id] = value; }
-        public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
-        public int GetInteger(int id) { return m_Ints.TryGetValue(id, out int v) ? v : 0; }
+        public int GetInteger(string name) { return m_Ints.TryGetValue(StringToHash(name), out int v) ? v : 0; }
         public void SetBool(string name, bool value) { m_Bools[Key(name)] = value; }
-        public void SetBool(int id, bool value) { m_Bools[id] = value; }
-        public bool GetBool(string name) { return GetBool(StringToHash(name)); }
-        public bool GetBool(int id) { return m_Bools.TryGetValue(id, out bool v) && v; }
+        public bool GetBool(string name) { return m_Bools.TryGetValue(StringToHash(name), out bool v) && v; }
         public void SetTrigger(string name) { m_Triggers.Add(Key(name)); }
-        public void SetTrigger(int id) { m_Triggers.Add(id); }
         public void ResetTrigger(string name) { m_Triggers.Remove(StringToHash(name)); }
-        public void ResetTrigger(int id) { m_Triggers.Remove(id); }
-
-        /// <summary>Whether the trigger is set (a stand-in helper for hosts and tests; not a Unity member).</summary>
-        internal bool IsTriggerSet(string name) { return m_Triggers.Contains(StringToHash(name)); }
-
-        public AnimatorControllerParameter[] parameters
-        {
-            get
-            {
-                List<AnimatorControllerParameter> l = new List<AnimatorControllerParameter>();
-                foreach (var kv in m_Floats) l.Add(new AnimatorControllerParameter { name = NameOf(kv.Key), type = AnimatorControllerParameterType.Float, defaultFloat = kv.Value });
-                foreach (var kv in m_Ints) l.Add(new AnimatorControllerParameter { name = NameOf(kv.Key), type = AnimatorControllerParameterType.Int, defaultInt = kv.Value });
-                foreach (var kv in m_Bools) l.Add(new AnimatorControllerParameter { name = NameOf(kv.Key), type = AnimatorControllerParameterType.Bool, defaultBool = kv.Value });
-                foreach (int t in m_Triggers) l.Add(new AnimatorControllerParameter { name = NameOf(t), type = AnimatorControllerParameterType.Trigger });
-                return l.ToArray();
-            }
-        }
-
-        public AnimatorControllerParameter GetParameter(int index)
-        {
-            AnimatorControllerParameter[] p = parameters;
-            return index >= 0 && index < p.Length ? p[index] : null;
-        }
-
-        private string NameOf(int hash) { return m_Names.TryGetValue(hash, out string n) ? n : hash.ToString(); }
 
         // ---- states ----
 
@@ -239,7 +122,7 @@ namespace UnityEngine
             if (layer < 0) layer = 0;
             if (!m_Layers.TryGetValue(layer, out LayerState s))
             {
-                s = new LayerState { startTime = Now };
+                s = new LayerState { startTime = Time.time };
                 m_Layers[layer] = s;
             }
             return s;
@@ -247,122 +130,73 @@ namespace UnityEngine
 
         private float NormalizedTime(LayerState s)
         {
-            return s.startNormalized + (Now - s.startTime) * m_Speed / StateLength;
+            return s.startNormalized + (Time.time - s.startTime) * m_Speed / StateLength;
         }
 
         public void Play(string stateName) { Play(stateName, -1, float.NegativeInfinity); }
         public void Play(string stateName, int layer) { Play(stateName, layer, float.NegativeInfinity); }
 
+        /// <summary>Makes the state current on the layer; normalizedTime (negative infinity: keep a state already
+        /// playing, else start at 0) sets where it starts.</summary>
         public void Play(string stateName, int layer, float normalizedTime)
         {
             LayerState s = Layer(layer);
+            stateName = stateName ?? "";
             if (!float.IsNegativeInfinity(normalizedTime) || s.name != stateName)
             {
                 s.startNormalized = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime;
-                s.startTime = Now;
+                s.startTime = Time.time;
             }
-            s.name = StripLayer(stateName ?? "");
+            s.name = stateName;
         }
 
-        public void Play(int stateNameHash) { Play(NameOf(stateNameHash), -1, float.NegativeInfinity); }
-        public void Play(int stateNameHash, int layer) { Play(NameOf(stateNameHash), layer, float.NegativeInfinity); }
-        public void Play(int stateNameHash, int layer, float normalizedTime) { Play(NameOf(stateNameHash), layer, normalizedTime); }
-        public void PlayInFixedTime(string stateName, int layer = -1, float fixedTime = float.NegativeInfinity)
+        public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity)
         {
-            Play(stateName, layer, float.IsNegativeInfinity(fixedTime) ? fixedTime : fixedTime / StateLength);
+            Play(m_Names.TryGetValue(stateNameHash, out string n) ? n : stateNameHash.ToString(), layer, normalizedTime);
         }
 
         public void CrossFade(string stateName, float normalizedTransitionDuration) { CrossFade(stateName, normalizedTransitionDuration, -1, 0f); }
         public void CrossFade(string stateName, float normalizedTransitionDuration, int layer) { CrossFade(stateName, normalizedTransitionDuration, layer, 0f); }
 
+        /// <summary>As Play (the fade takes no time).</summary>
         public void CrossFade(string stateName, float normalizedTransitionDuration, int layer, float normalizedTimeOffset)
         {
             Play(stateName, layer, normalizedTimeOffset);
         }
 
-        public void CrossFade(int stateHashName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = 0f)
-        {
-            Play(NameOf(stateHashName), layer, normalizedTimeOffset);
-        }
-
-        public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration, int layer = -1, float fixedTimeOffset = 0f)
-        {
-            Play(stateName, layer, fixedTimeOffset / StateLength);
-        }
-
-        private static string StripLayer(string name)
-        {
-            return name;
-        }
-
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             LayerState s = Layer(layerIndex);
-            string full = s.name.Contains(".") ? s.name : "Base Layer." + s.name;
-            string shortName = s.name.Contains(".") ? s.name.Substring(s.name.LastIndexOf('.') + 1) : s.name;
+            int dot = s.name.LastIndexOf('.');
+            string shortName = dot >= 0 ? s.name.Substring(dot + 1) : s.name;
             return new AnimatorStateInfo
             {
                 m_Name = StringToHash(shortName),
                 m_Path = StringToHash(s.name),
-                m_FullPath = StringToHash(full),
+                m_FullPath = StringToHash(dot >= 0 ? s.name : "Base Layer." + s.name),
                 m_NormalizedTime = Math.Max(0f, NormalizedTime(s)),
-                m_Length = StateLength,
-                m_Speed = m_Speed
+                m_Length = StateLength
             };
         }
 
-        public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return default(AnimatorStateInfo); }
         public AnimatorTransitionInfo GetAnimatorTransitionInfo(int layerIndex) { return default(AnimatorTransitionInfo); }
         public bool IsInTransition(int layerIndex) { return false; }
-        public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex) { return new AnimatorClipInfo[0]; }
-        public AnimatorClipInfo[] GetNextAnimatorClipInfo(int layerIndex) { return new AnimatorClipInfo[0]; }
-        public int GetCurrentAnimatorClipInfoCount(int layerIndex) { return 0; }
-        public bool HasState(int layerIndex, int stateID) { return true; }
-        public float GetLayerWeight(int layerIndex) { return Layer(layerIndex).weight; }
-        public void SetLayerWeight(int layerIndex, float weight) { Layer(layerIndex).weight = weight; }
-        public string GetLayerName(int layerIndex) { return layerIndex == 0 ? "Base Layer" : "Layer " + layerIndex; }
-        public int GetLayerIndex(string layerName) { return layerName == "Base Layer" ? 0 : -1; }
 
+        /// <summary>Back to the first state: no state played, triggers cleared.</summary>
         public void Rebind()
         {
             m_Layers.Clear();
             m_Triggers.Clear();
         }
 
+        /// <summary>Moves the states on by deltaTime seconds.</summary>
         public void Update(float deltaTime)
         {
             foreach (LayerState s in m_Layers.Values) s.startTime -= deltaTime;
         }
 
-        /// <summary>Stops playback mode (the engine's old name for StopPlayback).</summary>
-        public void Stop() { StopPlayback(); }
-
-        public void StopPlayback() { }
-        public void StartPlayback() { }
-        public void StartRecording(int frameCount) { }
-        public void StopRecording() { }
-        public T GetBehaviour<T>() where T : StateMachineBehaviour { return null; }
-        public T[] GetBehaviours<T>() where T : StateMachineBehaviour { return new T[0]; }
-        public Transform GetBoneTransform(HumanBodyBones humanBoneId) { return null; }
-        public void SetLookAtPosition(Vector3 lookAtPosition) { }
-        public void SetLookAtWeight(float weight) { }
-        public void MatchTarget(Vector3 matchPosition, Quaternion matchRotation, AvatarTarget targetBodyPart, MatchTargetWeightMask weightMask, float startNormalizedTime) { }
-    }
-
-    public enum HumanBodyBones { Hips = 0, Head = 10, LastBone = 55 }
-    public enum AvatarTarget { Root = 0, Body = 1, LeftFoot = 2, RightFoot = 3, LeftHand = 4, RightHand = 5 }
-
-    public struct MatchTargetWeightMask
-    {
-        public MatchTargetWeightMask(Vector3 positionXYZWeight, float rotationWeight) { this.positionXYZWeight = positionXYZWeight; this.rotationWeight = rotationWeight; }
-        public Vector3 positionXYZWeight { get; set; }
-        public float rotationWeight { get; set; }
-    }
-
-    public sealed class Avatar : Object
-    {
-        public bool isValid { get { return true; } }
-        public bool isHuman { get { return false; } }
+        /// <summary>Stops playback mode (no effect on the states).</summary>
+        public void Stop() { }
     }
 
     /// <summary>Script attached to animator states; the stand-in has no state machine, so its calls never come.</summary>
@@ -371,10 +205,6 @@ namespace UnityEngine
         public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
         public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
         public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateMove(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateIK(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateMachineEnter(Animator animator, int stateMachinePathHash) { }
-        public virtual void OnStateMachineExit(Animator animator, int stateMachinePathHash) { }
     }
 
     [Serializable]
@@ -392,10 +222,9 @@ namespace UnityEngine
         public float value { get { return m_Value; } set { m_Value = value; } }
         public float inTangent { get { return m_InTangent; } set { m_InTangent = value; } }
         public float outTangent { get { return m_OutTangent; } set { m_OutTangent = value; } }
-        public int tangentMode { get; set; }
     }
 
-    /// <summary>A curve of keys evaluated with cubic Hermite segments (the keys' tangents).</summary>
+    /// <summary>A curve of keys evaluated with cubic Hermite segments (the keys' tangents), clamped at both ends.</summary>
     [Serializable]
     public class AnimationCurve
     {
@@ -403,9 +232,6 @@ namespace UnityEngine
 
         public AnimationCurve() { }
         public AnimationCurve(params Keyframe[] keys) { if (keys != null) { m_Keys.AddRange(keys); Sort(); } }
-
-        public WrapMode preWrapMode { get; set; } = WrapMode.ClampForever;
-        public WrapMode postWrapMode { get; set; } = WrapMode.ClampForever;
 
         public Keyframe[] keys
         {
@@ -448,12 +274,6 @@ namespace UnityEngine
             if (n == 0) return 0f;
             if (n == 1) return m_Keys[0].value;
             float start = m_Keys[0].time, end = m_Keys[n - 1].time;
-            float span = end - start;
-            if (span > 0f)
-            {
-                if (time > end) time = Wrap(time, start, span, postWrapMode);
-                else if (time < start) time = Wrap(time, start, span, preWrapMode);
-            }
             if (time <= start) return m_Keys[0].value;
             if (time >= end) return m_Keys[n - 1].value;
             for (int i = 0; i < n - 1; i++)
@@ -469,16 +289,6 @@ namespace UnityEngine
                 return h00 * a.value + h10 * dt * a.outTangent + h01 * b.value + h11 * dt * b.inTangent;
             }
             return m_Keys[n - 1].value;
-        }
-
-        private static float Wrap(float time, float start, float span, WrapMode mode)
-        {
-            switch (mode)
-            {
-                case WrapMode.Loop: return start + Mathf.Repeat(time - start, span);
-                case WrapMode.PingPong: return start + Mathf.PingPong(time - start, span);
-                default: return time;
-            }
         }
 
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)

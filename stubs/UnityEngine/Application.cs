@@ -21,41 +21,14 @@ namespace UnityEngine
         Hungarian = 18
     }
 
-    public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2, High = 4 }
-
     public static class Application
     {
-        public delegate void LogCallback(string condition, string stackTrace, LogType type);
-
-        public static event LogCallback logMessageReceived;
-        public static event Action quitting;
-        public static event Action<bool> focusChanged;
-
-        internal static void RaiseLogMessage(string msg, LogType type)
-        {
-            LogCallback cb = logMessageReceived;
-            if (cb != null) cb(msg, "", type);
-        }
-
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static bool isMobilePlatform { get { return true; } }
-        public static bool isEditor { get { return false; } }
         public static bool isPlaying { get { return true; } }
-        public static bool isFocused { get { return true; } }
-        public static bool runInBackground { get; set; }
         public static string version { get; set; } = "1.0.0";
-        public static string unityVersion { get { return "5.6.0f3"; } }
-        public static string productName { get; set; } = "Game";
-        public static string companyName { get; set; } = "Company";
-        public static string identifier { get; set; } = "com.company.game";
-        public static string bundleIdentifier { get { return identifier; } }
-        public static string cloudProjectId { get { return ""; } }
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.Japanese;
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static int targetFrameRate { get; set; } = -1;
-        public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.Normal;
-        public static bool genuine { get { return true; } }
-        public static bool genuineCheckAvailable { get { return false; } }
 
         /// <summary>The engine's Pro licence (the stand-in has none).</summary>
         public static bool HasProLicense() { return false; }
@@ -90,8 +63,6 @@ namespace UnityEngine
 
         public static string streamingAssetsPath { get { return Path.Combine(EngineHost.DataPath, "StreamingAssets"); } }
 
-        public static string absoluteURL { get { return ""; } }
-
         // ---- quit and URLs, recorded for the host ----
 
         internal static bool s_QuitRequested;
@@ -101,37 +72,18 @@ namespace UnityEngine
         {
             if (s_QuitRequested) return;
             s_QuitRequested = true;
-            Action q = quitting;
-            if (q != null) q();
             Engine.SendToAll("OnApplicationQuit", null);
         }
-
-        public static void Quit(int exitCode) { Quit(); }
 
         public static void OpenURL(string url) { s_LastOpenedUrl = url; }
 
         public static void CaptureScreenshot(string filename) { }
         public static void CaptureScreenshot(string filename, int superSize) { }
 
-        [Obsolete("use SceneManager.LoadScene")]
-        public static void LoadLevel(string name) { SceneManagement.SceneManager.LoadScene(name); }
-
-        [Obsolete("use SceneManager.GetActiveScene().name")]
-        public static string loadedLevelName { get { return SceneManagement.SceneManager.GetActiveScene().name; } }
-
-        internal static void RaiseFocus(bool focus)
-        {
-            Action<bool> f = focusChanged;
-            if (f != null) f(focus);
-        }
-
         internal static void Reset()
         {
             s_QuitRequested = false;
             s_LastOpenedUrl = null;
-            logMessageReceived = null;
-            quitting = null;
-            focusChanged = null;
             targetFrameRate = -1;
         }
     }

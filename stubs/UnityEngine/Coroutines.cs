@@ -43,24 +43,6 @@ namespace UnityEngine
         public virtual void Reset() { }
     }
 
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        private float m_WaitUntil = -1f;
-        public float waitTime { get; set; }
-        public WaitForSecondsRealtime(float time) { waitTime = time; }
-
-        public override bool keepWaiting
-        {
-            get
-            {
-                if (m_WaitUntil < 0f) m_WaitUntil = Time.realtimeSinceStartup + waitTime;
-                bool wait = Time.realtimeSinceStartup < m_WaitUntil - 1E-5f;
-                if (!wait) m_WaitUntil = -1f;
-                return wait;
-            }
-        }
-    }
-
     public sealed class WaitUntil : CustomYieldInstruction
     {
         private readonly Func<bool> m_Predicate;
@@ -81,40 +63,21 @@ namespace UnityEngine
         internal bool m_IsDone;
         internal float m_Progress;
         internal bool m_AllowSceneActivation = true;
-        private Action<AsyncOperation> m_Completed;
 
         public bool isDone { get { return m_IsDone; } }
         public float progress { get { return m_IsDone ? 1f : m_Progress; } }
-        public int priority { get; set; }
 
+        /// <summary>While false, a scene load waits at progress 0.9.</summary>
         public bool allowSceneActivation
         {
             get { return m_AllowSceneActivation; }
             set { m_AllowSceneActivation = value; }
         }
 
-        public event Action<AsyncOperation> completed
-        {
-            add
-            {
-                if (m_IsDone) value(this);
-                else m_Completed += value;
-            }
-            remove { m_Completed -= value; }
-        }
-
         internal void Complete()
         {
-            if (m_IsDone) return;
             m_IsDone = true;
             m_Progress = 1f;
-            Action<AsyncOperation> c = m_Completed;
-            m_Completed = null;
-            if (c != null)
-            {
-                try { c(this); }
-                catch (Exception e) { Debug.LogException(e); }
-            }
         }
     }
 

@@ -6,25 +6,20 @@ namespace UnityEngine
 {
     public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
 
-    public interface ILogHandler
+    internal interface ILogHandler
     {
         void LogFormat(LogType logType, Object context, string format, params object[] args);
         void LogException(Exception exception, Object context);
     }
 
-    public interface ILogger : ILogHandler
+    public interface ILogger
     {
-        ILogHandler logHandler { get; set; }
         bool logEnabled { get; set; }
         LogType filterLogType { get; set; }
         bool IsLogTypeAllowed(LogType logType);
         void Log(LogType logType, object message);
         void Log(object message);
-        void Log(string tag, object message);
-        void LogWarning(string tag, object message);
-        void LogError(string tag, object message);
         void LogException(Exception exception);
-        void LogFormat(LogType logType, string format, params object[] args);
     }
 
     /// <summary>Writes each message as one line on standard error.</summary>
@@ -53,11 +48,10 @@ namespace UnityEngine
                 default: prefix = ""; break;
             }
             Console.Error.WriteLine(prefix + msg);
-            Application.RaiseLogMessage(msg, type);
         }
     }
 
-    public class Logger : ILogger
+    internal sealed class Logger : ILogger
     {
         public Logger(ILogHandler logHandler)
         {
@@ -86,11 +80,7 @@ namespace UnityEngine
 
         public void Log(LogType logType, object message) { if (IsLogTypeAllowed(logType)) logHandler.LogFormat(logType, null, "{0}", Text(message)); }
         public void Log(LogType logType, object message, Object context) { if (IsLogTypeAllowed(logType)) logHandler.LogFormat(logType, context, "{0}", Text(message)); }
-        public void Log(LogType logType, string tag, object message) { if (IsLogTypeAllowed(logType)) logHandler.LogFormat(logType, null, "{0}: {1}", tag, Text(message)); }
         public void Log(object message) { Log(LogType.Log, message); }
-        public void Log(string tag, object message) { Log(LogType.Log, tag, message); }
-        public void LogWarning(string tag, object message) { Log(LogType.Warning, tag, message); }
-        public void LogError(string tag, object message) { Log(LogType.Error, tag, message); }
         public void LogException(Exception exception) { if (logEnabled) logHandler.LogException(exception, null); }
         public void LogException(Exception exception, Object context) { if (logEnabled) logHandler.LogException(exception, context); }
 
@@ -114,9 +104,6 @@ namespace UnityEngine
         [Obsolete("use Debug.unityLogger")]
         public static ILogger logger { get { return s_Logger; } }
 
-        public static bool isDebugBuild { get { return true; } }
-        public static bool developerConsoleVisible { get; set; }
-
         internal static void ResetLogger()
         {
             s_Logger.logEnabled = true;
@@ -129,12 +116,8 @@ namespace UnityEngine
         public static void LogFormat(Object context, string format, params object[] args) { s_Logger.LogFormat(LogType.Log, context, format, args); }
         public static void LogWarning(object message) { s_Logger.Log(LogType.Warning, message); }
         public static void LogWarning(object message, Object context) { s_Logger.Log(LogType.Warning, message, context); }
-        public static void LogWarningFormat(string format, params object[] args) { s_Logger.LogFormat(LogType.Warning, format, args); }
-        public static void LogWarningFormat(Object context, string format, params object[] args) { s_Logger.LogFormat(LogType.Warning, context, format, args); }
         public static void LogError(object message) { s_Logger.Log(LogType.Error, message); }
         public static void LogError(object message, Object context) { s_Logger.Log(LogType.Error, message, context); }
-        public static void LogErrorFormat(string format, params object[] args) { s_Logger.LogFormat(LogType.Error, format, args); }
-        public static void LogErrorFormat(Object context, string format, params object[] args) { s_Logger.LogFormat(LogType.Error, context, format, args); }
         public static void LogException(Exception exception) { s_Logger.LogException(exception, null); }
         public static void LogException(Exception exception, Object context) { s_Logger.LogException(exception, context); }
         public static void LogAssertion(object message) { s_Logger.Log(LogType.Assert, message); }
@@ -142,17 +125,6 @@ namespace UnityEngine
         public static void Assert(bool condition) { if (!condition) s_Logger.Log(LogType.Assert, "Assertion failed"); }
         public static void Assert(bool condition, object message) { if (!condition) s_Logger.Log(LogType.Assert, message); }
         public static void Assert(bool condition, string message) { if (!condition) s_Logger.Log(LogType.Assert, message); }
-        public static void Assert(bool condition, object message, Object context) { if (!condition) s_Logger.Log(LogType.Assert, message, context); }
-        public static void AssertFormat(bool condition, string format, params object[] args) { if (!condition) s_Logger.LogFormat(LogType.Assert, format, args); }
-
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-        public static void Break() { }
-        public static void ClearDeveloperConsole() { }
     }
 }
 

@@ -113,7 +113,6 @@ namespace UnityEngine
                 return null;
             }
             if (type == typeof(Transform)) return go.m_Transform;
-            if (type == typeof(RectTransform)) return EnsureRectTransform(go);
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (Type req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
                     if (req != null && go.GetComponent(req) == null) AddComponent(go, req);
@@ -141,29 +140,6 @@ namespace UnityEngine
             go.m_Components.Add(c);
             if (c is MonoBehaviour mb) s_Behaviours.Add(mb);
             return c;
-        }
-
-        internal static RectTransform EnsureRectTransform(GameObject go)
-        {
-            if (go.m_Transform is RectTransform rt) return rt;
-            Transform old = go.m_Transform;
-            RectTransform n = new RectTransform();
-            n.m_GameObject = go;
-            n.m_LocalPosition = old.m_LocalPosition;
-            n.m_LocalRotation = old.m_LocalRotation;
-            n.m_LocalScale = old.m_LocalScale;
-            n.m_Parent = old.m_Parent;
-            if (old.m_Parent != null)
-            {
-                int i = old.m_Parent.m_Children.IndexOf(old);
-                old.m_Parent.m_Children[i] = n;
-            }
-            foreach (Transform c in old.m_Children) { c.m_Parent = n; n.m_Children.Add(c); }
-            old.m_Children.Clear();
-            go.m_Components[0] = n;
-            go.m_Transform = n;
-            old.m_Destroyed = true;
-            return n;
         }
 
         internal static ScriptableObject CreateScriptableObject(Type type)

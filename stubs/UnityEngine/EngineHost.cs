@@ -187,10 +187,4 @@ namespace UnityEngine
         public MissingReferenceException() { }
         public MissingReferenceException(string message) : base(message) { }
     }
-
-    public class MissingComponentException : Exception
-    {
-        public MissingComponentException() { }
-        public MissingComponentException(string message) : base(message) { }
-    }
 }

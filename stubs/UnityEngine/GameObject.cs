@@ -1,13 +1,10 @@
 // Part of the Unity engine stand-in: GameObject (components, activation, Find, messages).
 using System;
 using System.Collections.Generic;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
     public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
-
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
     public sealed class GameObject : Object
     {
@@ -40,15 +37,6 @@ namespace UnityEngine
             Engine.RegisterGameObject(this);
         }
 
-        public static GameObject CreatePrimitive(PrimitiveType type)
-        {
-            GameObject go = new GameObject(type.ToString());
-            go.AddComponent<MeshFilter>();
-            go.AddComponent<MeshRenderer>();
-            if (type == PrimitiveType.Cube) go.AddComponent<BoxCollider>();
-            return go;
-        }
-
         public GameObject gameObject { get { return this; } }
 
         public Transform transform { get { return m_Transform; } }
@@ -67,10 +55,6 @@ namespace UnityEngine
             set { m_Layer = value; }
         }
 
-        public bool isStatic { get; set; }
-
-        public Scene scene { get { return m_IsAsset ? default(Scene) : SceneManager.GetActiveScene(); } }
-
         // ---- activation ----
 
         public bool activeSelf { get { return m_ActiveSelf; } }
@@ -85,13 +69,6 @@ namespace UnityEngine
             }
         }
 
-        [Obsolete("use activeSelf / SetActive")]
-        public bool active
-        {
-            get { return activeInHierarchy; }
-            set { SetActive(value); }
-        }
-
         public void SetActive(bool value)
         {
             if (m_Destroyed || m_ActiveSelf == value) return;
@@ -99,12 +76,6 @@ namespace UnityEngine
             m_ActiveSelf = value;
             bool now = activeInHierarchy;
             if (was != now) Engine.ActivationChanged(this, now);
-        }
-
-        [Obsolete("use SetActive")]
-        public void SetActiveRecursively(bool state)
-        {
-            foreach (Transform t in GetComponentsInChildren<Transform>(true)) t.gameObject.SetActive(state);
         }
 
         // ---- components ----
@@ -130,19 +101,6 @@ namespace UnityEngine
         {
             Component c = GetComponent(typeof(T));
             return c == null ? default(T) : (T)(object)c;
-        }
-
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in m_Components)
-                if (!c.m_Destroyed && (c.GetType().Name == type || c.GetType().FullName == type)) return c;
-            return null;
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null && !(component is Object o && o == null);
         }
 
         public Component[] GetComponents(Type type)
@@ -358,23 +316,6 @@ namespace UnityEngine
                 if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
             }
             return null;
-        }
-
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (GameObject go in Engine.LiveGameObjects())
-                if (go.m_Tag == tag && go.activeInHierarchy) return go;
-            return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> list = new List<GameObject>();
-            foreach (GameObject go in Engine.LiveGameObjects())
-                if (go.m_Tag == tag && go.activeInHierarchy) list.Add(go);
-            return list.ToArray();
         }
     }
 }

@@ -13,9 +13,6 @@ namespace UnityEngine
         internal bool m_StartQueued;
         internal readonly List<Coroutine> m_Coroutines = new List<Coroutine>();
 
-        public bool useGUILayout { get; set; }
-        public bool runInEditMode { get; set; }
-
         public static void print(object message) { Debug.Log(message); }
 
         // ---- Invoke ----
@@ -56,9 +53,6 @@ namespace UnityEngine
             return Coroutines.Start(this, routine, methodName);
         }
 
-        [Obsolete("use StartCoroutine")]
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
-
         public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(this, routine); }
         public void StopCoroutine(Coroutine routine) { Coroutines.Stop(this, routine); }
         public void StopCoroutine(string methodName) { Coroutines.Stop(this, methodName); }
@@ -88,6 +82,5 @@ namespace UnityEngine
             return (T)Engine.CreateScriptableObject(typeof(T));
         }
 
-        public void SetDirty() { }
     }
 }

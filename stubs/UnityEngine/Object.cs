@@ -4,12 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum HideFlags
-    {
-        None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8,
-        DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61
-    }
-
     /// <summary>Base of every engine object. A destroyed object compares equal to null, as in Unity.</summary>
     public class Object
     {
@@ -29,8 +23,6 @@ namespace UnityEngine
             get { return m_Name ?? ""; }
             set { m_Name = value; }
         }
-
-        public HideFlags hideFlags { get; set; }
 
         public int GetInstanceID() { return m_InstanceID; }
 
@@ -80,9 +72,6 @@ namespace UnityEngine
         }
 
         public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
-
-        public static void DestroyObject(Object obj) { Destroy(obj); }
-        public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
 
         /// <summary>Keeps the object's root across scene loads.</summary>
         public static void DontDestroyOnLoad(Object target)

@@ -1,4 +1,4 @@
-// Part of the Unity engine stand-in: Quaternion and Matrix4x4 (computed for real; Euler order Z, X, Y as in Unity).
+// Part of the Unity engine stand-in: Quaternion (computed for real; Euler order Z, X, Y as in Unity) and an internal Matrix4x4.
 using System;
 using System.Globalization;
 
@@ -253,7 +253,8 @@ namespace UnityEngine
     }
 
     [Serializable]
-    public struct Matrix4x4 : IEquatable<Matrix4x4>
+    /// <summary>Used inside the stand-in (Transform, Camera); the scripts use none.</summary>
+    internal struct Matrix4x4 : IEquatable<Matrix4x4>
     {
         public float m00, m10, m20, m30;
         public float m01, m11, m21, m31;

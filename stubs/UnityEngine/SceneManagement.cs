@@ -14,12 +14,8 @@ namespace UnityEngine.SceneManagement
         internal int m_Handle;
 
         public string name { get { return m_Name; } }
-        public string path { get { return m_Name == null ? null : "Assets/Scenes/" + m_Name + ".unity"; } }
         public int buildIndex { get { return m_Name == null ? -1 : m_BuildIndex; } }
-        public int handle { get { return m_Handle; } }
         public bool isLoaded { get { return m_Name != null && m_Handle == SceneManager.s_Active.m_Handle; } }
-        public bool isDirty { get { return false; } }
-        public int rootCount { get { return GetRootGameObjects().Length; } }
         public bool IsValid() { return m_Name != null; }
 
         /// <summary>The scene's root objects (those kept by DontDestroyOnLoad are not in it).</summary>
@@ -30,12 +26,6 @@ namespace UnityEngine.SceneManagement
             foreach (GameObject go in Engine.SceneRoots())
                 if (!go.m_DontDestroyOnLoad) list.Add(go);
             return list.ToArray();
-        }
-
-        public void GetRootGameObjects(List<GameObject> rootGameObjects)
-        {
-            rootGameObjects.Clear();
-            rootGameObjects.AddRange(GetRootGameObjects());
         }
 
         public bool Equals(Scene other) { return m_Handle == other.m_Handle; }
@@ -55,17 +45,10 @@ namespace UnityEngine.SceneManagement
         private static AsyncOperation s_PendingOp;
 
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-        public static event UnityAction<Scene> sceneUnloaded;
-        public static event UnityAction<Scene, Scene> activeSceneChanged;
 
-        public static int sceneCount { get { return s_Active.IsValid() ? 1 : 0; } }
         public static int sceneCountInBuildSettings { get { return s_Table.Count; } }
 
         public static Scene GetActiveScene() { return s_Active; }
-        public static bool SetActiveScene(Scene scene) { return scene == s_Active; }
-        public static Scene GetSceneAt(int index) { return s_Active; }
-        public static Scene GetSceneByName(string name) { return s_Active.m_Name == name ? s_Active : default(Scene); }
-        public static Scene GetSceneByBuildIndex(int buildIndex) { return s_Active.m_BuildIndex == buildIndex ? s_Active : default(Scene); }
 
         internal static int IndexOf(string name)
         {
@@ -131,15 +114,6 @@ namespace UnityEngine.SceneManagement
             return LoadSceneAsync(n, mode);
         }
 
-        public static AsyncOperation UnloadSceneAsync(string sceneName)
-        {
-            AsyncOperation op = new AsyncOperation();
-            op.Complete();
-            return op;
-        }
-
-        public static AsyncOperation UnloadSceneAsync(Scene scene) { return UnloadSceneAsync(scene.name); }
-
         private static void Queue(string name, LoadSceneMode mode, AsyncOperation op)
         {
             if (s_PendingOp != null && s_PendingOp != op) s_PendingOp.Complete();
@@ -171,11 +145,9 @@ namespace UnityEngine.SceneManagement
                 Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings.");
                 return;
             }
-            Scene old = s_Active;
             if (mode == LoadSceneMode.Single)
             {
                 Engine.DestroySceneObjects();
-                if (old.IsValid() && sceneUnloaded != null) sceneUnloaded(old);
                 s_Active = new Scene { m_Name = name, m_BuildIndex = index, m_Handle = ++s_NextHandle };
                 Time.MarkLevelLoad();
             }
@@ -185,7 +157,6 @@ namespace UnityEngine.SceneManagement
                 try { build(); }
                 catch (Exception e) { Debug.LogException(e); }
             }
-            if (mode == LoadSceneMode.Single && activeSceneChanged != null) activeSceneChanged(old, s_Active);
             if (sceneLoaded != null) sceneLoaded(s_Active, mode);
             if (mode == LoadSceneMode.Single) Engine.SendToAll("OnLevelWasLoaded", index);
         }
@@ -196,8 +167,6 @@ namespace UnityEngine.SceneManagement
             s_PendingName = null;
             s_PendingOp = null;
             sceneLoaded = null;
-            sceneUnloaded = null;
-            activeSceneChanged = null;
         }
     }
 }

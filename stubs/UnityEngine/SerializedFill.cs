@@ -225,7 +225,6 @@ namespace UnityEngine
             g.tag = src.tag;
             g.layer = src.layer;
             g.m_ActiveSelf = src.m_ActiveSelf;
-            if (src.m_Transform is RectTransform) Engine.EnsureRectTransform(g);
             m_Map[src] = g;
             m_Map[src.m_Transform] = g.m_Transform;
             m_Pairs.Add(new KeyValuePair<Component, Component>(src.m_Transform, g.m_Transform));

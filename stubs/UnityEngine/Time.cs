@@ -17,20 +17,12 @@ namespace UnityEngine
         public static float deltaTime { get { return s_Step * s_TimeScale; } }
         public static float unscaledDeltaTime { get { return s_Step; } }
         public static float smoothDeltaTime { get { return s_Step * s_TimeScale; } }
-        public static float fixedTime { get { return s_Time; } }
-        public static float fixedUnscaledTime { get { return s_UnscaledTime; } }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float fixedUnscaledDeltaTime { get { return fixedDeltaTime; } }
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
-        public static float maximumParticleDeltaTime { get; set; } = 0.03f;
-        public static int captureFramerate { get; set; }
-        public static bool inFixedTimeStep { get { return false; } }
 
         /// <summary>Advances with the frames, by the fixed step (not the wall clock).</summary>
         public static float realtimeSinceStartup { get { return s_Realtime; } }
 
         public static int frameCount { get { return s_FrameCount; } }
-        public static int renderedFrameCount { get { return s_FrameCount; } }
 
         public static float timeScale
         {

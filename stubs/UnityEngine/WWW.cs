@@ -114,10 +114,6 @@ namespace UnityEngine
             Send(url, postData, headers);
         }
 
-        public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
-        public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) { return new WWW(url); }
-        public static WWW LoadFromCacheOrDownload(string url, Hash128 hash) { return new WWW(url); }
-
         private void Send(string url, byte[] postData, Dictionary<string, string> headers)
         {
             try
@@ -175,11 +171,9 @@ namespace UnityEngine
         public bool isDone { get { return true; } }
         public float progress { get { return 1f; } }
         public float uploadProgress { get { return 1f; } }
-        public int bytesDownloaded { get { return m_Bytes.Length; } }
         public string error { get { return m_Error; } }
         public byte[] bytes { get { return m_Bytes; } }
         public Dictionary<string, string> responseHeaders { get { return m_ResponseHeaders; } }
-        public ThreadPriority threadPriority { get; set; }
 
         public string text
         {
@@ -204,10 +198,6 @@ namespace UnityEngine
             }
         }
 
-        public Texture2D textureNonReadable { get { return texture; } }
-
-        public void LoadImageIntoTexture(Texture2D tex) { if (tex != null) tex.LoadImage(m_Bytes); }
-
         public AssetBundle assetBundle
         {
             get
@@ -217,27 +207,11 @@ namespace UnityEngine
             }
         }
 
-        public AudioClip GetAudioClip() { return AudioClip.Create(AssetFactory.LastSegment(url), 0, 1, 44100, false); }
-        public AudioClip GetAudioClip(bool threeD) { return GetAudioClip(); }
-        public AudioClip GetAudioClip(bool threeD, bool stream) { return GetAudioClip(); }
-        public AudioClip GetAudioClip(bool threeD, bool stream, AudioType audioType) { return GetAudioClip(); }
-
         public override bool keepWaiting { get { return !isDone; } }
 
         public void Dispose() { }
 
         public static string EscapeURL(string s) { return s == null ? null : WebUtility.UrlEncode(s); }
-        public static string EscapeURL(string s, Encoding e) { return EscapeURL(s); }
         public static string UnEscapeURL(string s) { return s == null ? null : WebUtility.UrlDecode(s); }
-        public static string UnEscapeURL(string s, Encoding e) { return UnEscapeURL(s); }
-    }
-
-    public struct Hash128
-    {
-        private readonly string m_Text;
-        private Hash128(string text) { m_Text = text; }
-        public static Hash128 Parse(string hashString) { return new Hash128(hashString); }
-        public bool isValid { get { return !string.IsNullOrEmpty(m_Text); } }
-        public override string ToString() { return m_Text ?? "00000000000000000000000000000000"; }
     }
 }
