@@ -1,6 +1,8 @@
 // Part of the Unity engine stand-in: EngineHost, the host's controls (NOT a Unity type: the player and the tests drive frames with it).
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -143,35 +145,51 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Finds classes by simple or full name across the loaded assemblies (Resources prefabs, CreateInstance).</summary>
+    /// <summary>Finds engine-object classes by simple or full name across the loaded assemblies (Resources prefabs,
+    /// CreateInstance); a class outside the engine wins over an engine class of the same name.</summary>
     internal static class TypeIndex
     {
-        private static readonly System.Collections.Generic.Dictionary<string, Type> s_Cache = new System.Collections.Generic.Dictionary<string, Type>();
+        private static readonly Dictionary<string, List<Type>> s_ByName = new Dictionary<string, List<Type>>();
+        private static readonly HashSet<Assembly> s_Indexed = new HashSet<Assembly>();
+
+        private static void IndexNewAssemblies()
+        {
+            foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                if (asm.IsDynamic || !s_Indexed.Add(asm)) continue;
+                Type[] types;
+                try { types = asm.GetTypes(); }
+                catch (ReflectionTypeLoadException e) { types = e.Types; }
+                foreach (Type t in types)
+                {
+                    if (t == null || t.IsAbstract || t.IsGenericTypeDefinition || !typeof(Object).IsAssignableFrom(t)) continue;
+                    Add(t.Name, t);
+                    if (t.FullName != t.Name) Add(t.FullName, t);
+                }
+            }
+        }
+
+        private static void Add(string key, Type t)
+        {
+            if (!s_ByName.TryGetValue(key, out List<Type> l)) s_ByName[key] = l = new List<Type>();
+            l.Add(t);
+        }
 
         internal static Type Find(string name, Type baseType)
         {
             if (string.IsNullOrEmpty(name)) return null;
-            string key = baseType.FullName + "|" + name;
-            lock (s_Cache)
+            lock (s_ByName)
             {
-                if (s_Cache.TryGetValue(key, out Type cached)) return cached;
-            }
-            Type found = null;
-            foreach (System.Reflection.Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                if (asm.IsDynamic) continue;
-                Type[] types;
-                try { types = asm.GetTypes(); }
-                catch (System.Reflection.ReflectionTypeLoadException e) { types = e.Types; }
-                foreach (Type t in types)
+                IndexNewAssemblies();
+                if (!s_ByName.TryGetValue(name, out List<Type> list)) return null;
+                Type found = null;
+                foreach (Type t in list)
                 {
-                    if (t == null || t.IsAbstract || t.IsGenericTypeDefinition || !baseType.IsAssignableFrom(t)) continue;
-                    if (t.Name != name && t.FullName != name) continue;
+                    if (!baseType.IsAssignableFrom(t)) continue;
                     if (found == null || (found.Assembly == typeof(Object).Assembly && t.Assembly != found.Assembly)) found = t;
                 }
+                return found;
             }
-            lock (s_Cache) s_Cache[key] = found;
-            return found;
         }
     }
 
