@@ -7,18 +7,19 @@ using System.Reflection;
 namespace UnityEngine
 {
     /// <summary>
-    /// A scene or prefab would have filled a script's serialized object references. The stand-in fills each such field
-    /// left null (public or [SerializeField], not [HideInInspector]) whose type is a component class, GameObject or a
-    /// ScriptableObject class with a blank object: a child GameObject named after the field (carrying a new component of
-    /// the field's type), or a new ScriptableObject. Arrays and lists of such types left null become empty. Once per
-    /// object, at most <see cref="MaxDepth"/> levels deep (a type that refers back to itself stops there).
+    /// A scene or prefab would have filled a script's serialized fields. The stand-in fills each such field left null
+    /// (public or [SerializeField], not [NonSerialized]): a component class, GameObject or ScriptableObject class (not
+    /// [HideInInspector]) gets a blank object, a child GameObject named after the field (carrying a new component of
+    /// the field's type) or a new ScriptableObject, at most <see cref="MaxDepth"/> levels deep (a type that refers back
+    /// to itself stops there); arrays and lists become empty; a plain [Serializable] class gets a new instance, as
+    /// Unity's loader makes one. Once per object, before Awake.
     /// </summary>
     internal static class SerializedFill
     {
         internal const int MaxDepth = 3;
         private const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         private static int s_Depth;
-        private static readonly Dictionary<Type, FieldInfo[]> s_FillFields = new Dictionary<Type, FieldInfo[]>();
+        private static readonly Dictionary<Type, FillField[]> s_FillFields = new Dictionary<Type, FillField[]>();
         private static readonly Dictionary<Type, FieldInfo[]> s_SerializedFields = new Dictionary<Type, FieldInfo[]>();
         private static readonly Assembly s_Engine = typeof(Object).Assembly;
 
@@ -78,16 +79,34 @@ namespace UnityEngine
             return false;
         }
 
-        private static FieldInfo[] FillFields(Type type)
+        private enum FillKind { Reference, Collection, Plain }
+
+        private struct FillField
         {
-            if (s_FillFields.TryGetValue(type, out FieldInfo[] r)) return r;
-            List<FieldInfo> list = new List<FieldInfo>();
+            public FieldInfo field;
+            public FillKind kind;
+        }
+
+        /// <summary>Whether the type is a plain [Serializable] class that Unity's loader would create for a field.</summary>
+        private static bool IsPlainSerializable(Type t)
+        {
+            return t.IsClass && !t.IsAbstract && t != typeof(string) && !t.IsArray && ListElement(t) == null
+                && !typeof(Object).IsAssignableFrom(t) && IsSerializableType(t);
+        }
+
+        private static FillField[] FillFields(Type type)
+        {
+            if (s_FillFields.TryGetValue(type, out FillField[] r)) return r;
+            List<FillField> list = new List<FillField>();
             foreach (FieldInfo f in SerializedFields(type))
             {
-                if (f.GetCustomAttribute<HideInInspector>() != null) continue;
                 Type ft = f.FieldType;
-                Type e = ft.IsArray ? ft.GetElementType() : ListElement(ft);
-                if (IsFillable(ft) || (e != null && (IsFillable(e) || e.IsAbstract && typeof(Object).IsAssignableFrom(e)))) list.Add(f);
+                if (ft.IsArray || ListElement(ft) != null) list.Add(new FillField { field = f, kind = FillKind.Collection });
+                else if (IsFillable(ft))
+                {
+                    if (f.GetCustomAttribute<HideInInspector>() == null) list.Add(new FillField { field = f, kind = FillKind.Reference });
+                }
+                else if (IsPlainSerializable(ft)) list.Add(new FillField { field = f, kind = FillKind.Plain });
             }
             r = list.ToArray();
             s_FillFields[type] = r;
@@ -99,7 +118,7 @@ namespace UnityEngine
             if (c.m_Filled) return;
             c.m_Filled = true;
             if (c.GetType().Assembly == s_Engine) return;
-            FillFieldsOf(c, c.m_GameObject);
+            FillFieldsOf(c, c.m_GameObject, 0);
         }
 
         internal static void Fill(ScriptableObject so)
@@ -107,38 +126,59 @@ namespace UnityEngine
             if (so.m_Filled) return;
             so.m_Filled = true;
             if (so.GetType().Assembly == s_Engine) return;
-            FillFieldsOf(so, null);
+            FillFieldsOf(so, null, 0);
         }
 
-        private static void FillFieldsOf(object target, GameObject owner)
+        /// <summary>Fills the null serialized fields of a script, or (plainDepth &gt; 0) of a plain [Serializable]
+        /// object inside it: references (components levels deep at most), empty arrays and lists, new plain objects
+        /// (whose own fields are filled in turn, 7 levels at most, as Unity's loader does).</summary>
+        private static void FillFieldsOf(object target, GameObject owner, int plainDepth)
         {
-            FieldInfo[] fields = FillFields(target.GetType());
+            FillField[] fields = FillFields(target.GetType());
             if (fields.Length == 0) return;
-            if (s_Depth >= MaxDepth) return;
-            s_Depth++;
+            bool references = s_Depth < MaxDepth;
+            if (plainDepth == 0) s_Depth++;
             try
             {
-                foreach (FieldInfo f in fields)
+                foreach (FillField ff in fields)
                 {
-                    if (f.GetValue(target) != null) continue;
+                    FieldInfo f = ff.field;
+                    object current = f.GetValue(target);
                     Type ft = f.FieldType;
-                    object value = null;
-                    if (ft.IsArray) value = Array.CreateInstance(ft.GetElementType(), 0);
-                    else if (ListElement(ft) != null) value = Activator.CreateInstance(ft);
-                    else if (typeof(ScriptableObject).IsAssignableFrom(ft)) value = Engine.CreateScriptableObject(ft);
-                    else
+                    switch (ff.kind)
                     {
-                        GameObject child = MakeChild(owner, f.Name);
-                        if (ft == typeof(GameObject)) value = child;
-                        else if (ft == typeof(Transform)) value = child.transform;
-                        else value = Engine.AddComponent(child, ft);
+                        case FillKind.Collection:
+                            if (current == null)
+                                f.SetValue(target, ft.IsArray ? Array.CreateInstance(ft.GetElementType(), 0) : Activator.CreateInstance(ft));
+                            break;
+                        case FillKind.Plain:
+                            if (current == null)
+                            {
+                                try { current = Activator.CreateInstance(ft, true); }
+                                catch (Exception) { current = null; }
+                                if (current != null) f.SetValue(target, current);
+                            }
+                            if (current != null && plainDepth < 7) FillFieldsOf(current, owner, plainDepth + 1);
+                            break;
+                        default:
+                            if (current != null || !references) break;
+                            object value;
+                            if (typeof(ScriptableObject).IsAssignableFrom(ft)) value = Engine.CreateScriptableObject(ft);
+                            else
+                            {
+                                GameObject child = MakeChild(owner, f.Name);
+                                if (ft == typeof(GameObject)) value = child;
+                                else if (ft == typeof(Transform)) value = child.transform;
+                                else value = Engine.AddComponent(child, ft);
+                            }
+                            if (value != null) f.SetValue(target, value);
+                            break;
                     }
-                    if (value != null) f.SetValue(target, value);
                 }
             }
             finally
             {
-                s_Depth--;
+                if (plainDepth == 0) s_Depth--;
             }
         }
 
