@@ -4,23 +4,22 @@ namespace UnityEngine
     public static class Time
     {
         internal static float s_Step = 1f / 30f;
-        private static float s_Time;
-        private static float s_UnscaledTime;
-        private static float s_Realtime;
-        private static float s_LevelLoadTime;
+        private static double s_Time;
+        private static double s_UnscaledTime;
+        private static double s_LevelLoadTime;
         private static int s_FrameCount;
         private static float s_TimeScale = 1f;
 
-        public static float time { get { return s_Time; } }
-        public static float unscaledTime { get { return s_UnscaledTime; } }
-        public static float timeSinceLevelLoad { get { return s_Time - s_LevelLoadTime; } }
+        public static float time { get { return (float)s_Time; } }
+        public static float unscaledTime { get { return (float)s_UnscaledTime; } }
+        public static float timeSinceLevelLoad { get { return (float)(s_Time - s_LevelLoadTime); } }
         public static float deltaTime { get { return s_Step * s_TimeScale; } }
         public static float unscaledDeltaTime { get { return s_Step; } }
         public static float smoothDeltaTime { get { return s_Step * s_TimeScale; } }
         public static float fixedDeltaTime { get; set; } = 0.02f;
 
         /// <summary>Advances with the frames, by the fixed step (not the wall clock).</summary>
-        public static float realtimeSinceStartup { get { return s_Realtime; } }
+        public static float realtimeSinceStartup { get { return (float)s_UnscaledTime; } }
 
         public static int frameCount { get { return s_FrameCount; } }
 
@@ -37,19 +36,17 @@ namespace UnityEngine
 
         internal static void EndFrame()
         {
-            s_Time += s_Step * s_TimeScale;
+            s_Time += (double)s_Step * s_TimeScale;
             s_UnscaledTime += s_Step;
-            s_Realtime += s_Step;
         }
 
         internal static void MarkLevelLoad() { s_LevelLoadTime = s_Time; }
 
         internal static void Reset()
         {
-            s_Time = 0f;
-            s_UnscaledTime = 0f;
-            s_Realtime = 0f;
-            s_LevelLoadTime = 0f;
+            s_Time = 0.0;
+            s_UnscaledTime = 0.0;
+            s_LevelLoadTime = 0.0;
             s_FrameCount = 0;
             s_TimeScale = 1f;
             fixedDeltaTime = 0.02f;
