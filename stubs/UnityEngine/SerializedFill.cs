@@ -345,7 +345,7 @@ namespace UnityEngine
                 for (int i = 0; i < n.Length; i++) if (n.GetValue(i) is Object eo) n.SetValue(Remap(eo), i);
                 return n;
             }
-            if (v is ICloneable c && !(v is string)) return c.Clone();
+            if (v is AnimationCurve curve) return new AnimationCurve(curve.keys);
             return v;
         }
 
@@ -355,7 +355,9 @@ namespace UnityEngine
             if (v is Object o) return Remap(o);
             Type t = v.GetType();
             if (t.IsPrimitive || t.IsEnum || v is string) return v;
-            if (t.Assembly == s_Engine) return v is ICloneable c ? c.Clone() : v;
+            if (v is AnimationCurve curve) return new AnimationCurve(curve.keys);
+            if (v is GUIStyle style) return new GUIStyle(style);
+            if (t.Assembly == s_Engine) return v;
             if (depth > 10) return null;
             if (t.IsArray)
             {
