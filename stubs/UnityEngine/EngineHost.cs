@@ -115,7 +115,7 @@ namespace UnityEngine
         }
 
         /// <summary>Destroys every object and resets time, Random, the scene, the log flags, the quit flag and caches.
-        /// The scene table, DataPath and PersistentDataPath stay.</summary>
+        /// The scene table, DataPath, PersistentDataPath (and so the PlayerPrefs file) and FrameStep stay.</summary>
         public static void Reset()
         {
             Engine.DestroyAll();
@@ -129,6 +129,7 @@ namespace UnityEngine
             PlayerPrefs.Reload();
             Input.Reset();
             Screen.Reset();
+            Social.Reset();
         }
 
         private static string FindDefaultDataPath()

@@ -29,6 +29,12 @@ namespace UnityEngine
         }
 
         public static void ShowLeaderboardUI() { }
+
+        internal static void Reset()
+        {
+            s_User.authenticated = false;
+            s_Scores.Clear();
+        }
     }
 }
 
