@@ -80,6 +80,11 @@ namespace UnityEngine
             Step(Math.Max(frames, 0));
         }
 
+        /// <summary>Answers the game's Java calls (AndroidJavaObject/Class Call, CallStatic, Get, GetStatic): given the
+        /// Java class name, the method or field name, the arguments and the expected return type, returns the value
+        /// (null: the type's default). Unset: every call returns the default. Reset keeps it.</summary>
+        public static Func<string, string, object[], Type, object> JavaCallHandler { get; set; }
+
         /// <summary>The on-screen keyboard opened by the game and not finished yet, or null.</summary>
         public static TouchScreenKeyboard OpenKeyboard
         {
