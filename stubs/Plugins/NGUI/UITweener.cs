@@ -46,7 +46,6 @@ public abstract class UITweener : MonoBehaviour
 
 	bool mStarted = false;
 	float mDelayLeft = 0f;
-	float mAmountPerDelta = 1000f;
 	float mFactor = 0f;
 	bool mForward = true;
 
