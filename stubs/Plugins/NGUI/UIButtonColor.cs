@@ -8,7 +8,7 @@ public class UIButtonColor : MonoBehaviour
 	public enum State { Normal, Hover, Pressed, Disabled }
 
 	/// <summary>Object whose widget is tinted; this object when null.</summary>
-	public GameObject tweenTarget;
+	[HideInInspector] public GameObject tweenTarget;
 
 	public Color hover = new Color(225f / 255f, 200f / 255f, 150f / 255f, 1f);
 	public Color pressed = new Color(183f / 255f, 163f / 255f, 123f / 255f, 1f);

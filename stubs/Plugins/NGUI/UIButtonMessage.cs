@@ -8,7 +8,7 @@ public class UIButtonMessage : MonoBehaviour
 	public enum Trigger { OnClick, OnMouseOver, OnMouseOut, OnPress, OnRelease, OnDoubleClick }
 
 	/// <summary>Receiver; this object when null.</summary>
-	public GameObject target;
+	[HideInInspector] public GameObject target;
 
 	/// <summary>Message sent.</summary>
 	public string functionName;

@@ -5,5 +5,5 @@ using UnityEngine;
 public class UIDragDropContainer : MonoBehaviour
 {
 	/// <summary>Parent given to dropped items; this object when null.</summary>
-	public Transform reparentTarget;
+	[HideInInspector] public Transform reparentTarget;
 }

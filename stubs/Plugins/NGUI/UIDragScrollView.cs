@@ -6,7 +6,7 @@ using UnityEngine;
 public class UIDragScrollView : MonoBehaviour
 {
 	/// <summary>Scroll view driven; found in the parents when null.</summary>
-	public UIScrollView scrollView;
+	[HideInInspector] public UIScrollView scrollView;
 
 	UIScrollView Target()
 	{

@@ -13,7 +13,7 @@ public class UILabel : UIWidget
 
 	[SerializeField] string mText = "";
 	[SerializeField] int mFontSize = 16;
-	[SerializeField] UIFont mFont;
+	[HideInInspector][SerializeField] UIFont mFont;
 	[SerializeField] Overflow mOverflow = Overflow.ShrinkContent;
 	[SerializeField] bool mEncoding = true;
 	[SerializeField] int mSpacingX = 0;

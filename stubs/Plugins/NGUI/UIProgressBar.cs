@@ -20,13 +20,13 @@ public class UIProgressBar : MonoBehaviour
 	public OnDragFinished onDragFinished;
 
 	/// <summary>Widget that shows the value.</summary>
-	public UIWidget foregroundWidget;
+	[HideInInspector] public UIWidget foregroundWidget;
 
 	/// <summary>Widget behind it, giving the full length.</summary>
-	public UIWidget backgroundWidget;
+	[HideInInspector] public UIWidget backgroundWidget;
 
 	/// <summary>Handle moved along the bar.</summary>
-	public Transform thumb;
+	[HideInInspector] public Transform thumb;
 
 	/// <summary>Number of allowed values (0: any).</summary>
 	public int numberOfSteps = 0;

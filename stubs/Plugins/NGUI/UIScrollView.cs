@@ -37,7 +37,8 @@ public class UIScrollView : MonoBehaviour
 	/// <summary>Corner of the content shown by ResetPosition.</summary>
 	public UIWidget.Pivot contentPivot = UIWidget.Pivot.TopLeft;
 
-	public UIProgressBar horizontalScrollBar;
+	[HideInInspector] public UIProgressBar horizontalScrollBar;
+	// Callers use the vertical bar without a null check, so it is left to the serialized fill (a blank bar).
 	public UIProgressBar verticalScrollBar;
 	public ShowCondition showScrollBars = ShowCondition.OnlyIfNeeded;
 
@@ -107,6 +108,8 @@ public class UIScrollView : MonoBehaviour
 	{
 		if (horizontalScrollBar != null) EventDelegate.Add(horizontalScrollBar.onChange, OnScrollBar);
 		if (verticalScrollBar != null) EventDelegate.Add(verticalScrollBar.onChange, OnScrollBar);
+		// The bars start out showing where the content is.
+		UpdateScrollbars(true);
 	}
 
 	/// <summary>Forgets the cached content bounds.</summary>

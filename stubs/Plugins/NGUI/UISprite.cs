@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>A widget showing one sprite of an atlas, by name.</summary>
 public class UISprite : UIBasicSprite
 {
-	[SerializeField] UIAtlas mAtlas;
+	[HideInInspector][SerializeField] UIAtlas mAtlas;
 	[SerializeField] string mSpriteName;
 
 	/// <summary>Atlas the sprite comes from.</summary>

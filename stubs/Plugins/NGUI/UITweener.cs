@@ -39,7 +39,7 @@ public abstract class UITweener : MonoBehaviour
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
 	/// <summary>Object that gets callWhenFinished at the end.</summary>
-	public GameObject eventReceiver;
+	[HideInInspector] public GameObject eventReceiver;
 
 	/// <summary>Message sent to eventReceiver at the end.</summary>
 	public string callWhenFinished;

@@ -6,7 +6,7 @@ using UnityEngine;
 public class UIViewport : MonoBehaviour
 {
 	/// <summary>Camera that draws the UI the corners belong to.</summary>
-	public Camera sourceCamera;
+	[HideInInspector] public Camera sourceCamera;
 
 	/// <summary>Top-left corner of the rectangle.</summary>
 	public Transform topLeft;

@@ -31,7 +31,7 @@ public class UIWrapContent : MonoBehaviour
 	protected Transform mTrans;
 	protected UIPanel mPanel;
 	/// <summary>The scroll view moving the children.</summary>
-	public UIScrollView mScroll;
+	[HideInInspector] public UIScrollView mScroll;
 	protected bool mHorizontal = false;
 	protected bool mFirstTime = true;
 	protected List<Transform> mChildren = new List<Transform>();
