@@ -64,7 +64,7 @@ public static class NGUITools
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
 		if (prefab == null) return null;
-		GameObject go = Object.Instantiate(prefab);
+		GameObject go = parent != null ? Object.Instantiate(prefab, parent.transform, false) : Object.Instantiate(prefab);
 		Attach(parent, go);
 		return go;
 	}
