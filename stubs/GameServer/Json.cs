@@ -22,9 +22,16 @@ namespace GameServer
 			JsonValueKind kind = node.GetValueKind();
 			if (kind == JsonValueKind.Number)
 			{
+				// Values parsed from text convert freely; values set from code keep their own type.
+				JsonValue value = node.AsValue();
 				long whole;
-				if (node.AsValue().TryGetValue(out whole)) return whole;
-				return (long)node.GetValue<double>();
+				int small;
+				double real;
+				if (value.TryGetValue(out whole)) return whole;
+				if (value.TryGetValue(out small)) return small;
+				if (value.TryGetValue(out real)) return (long)real;
+				double parsed;
+				return double.TryParse(node.ToJsonString(), NumberStyles.Float, CultureInfo.InvariantCulture, out parsed) ? (long)parsed : 0;
 			}
 			if (kind == JsonValueKind.String)
 			{

@@ -16,7 +16,8 @@ namespace GameServer
 		public const int PaidGem = 70100002;
 		/// <summary>The gem count the shop and the gacha read: free and paid gems together.</summary>
 		public const int Gem = 70100003;
-		public const int Coin = 70200001;
+		/// <summary>The strengthening stone: the cost of levels, what selling memorias gives.</summary>
+		public const int Stone = 70200001;
 		public const int FriendPoint = 70600001;
 		public const int Medal = 70800001;
 		public const int SpeedrunPoint = 71000002;
@@ -255,15 +256,18 @@ namespace GameServer
 			return list;
 		}
 
-		/// <summary>The highest level of a rarity (rarity_list[rarity - 1].max_level, its first value), 1 when unknown.</summary>
-		public static int MaxLevel(GameState state, int rarity, int rack)
+		/// <summary>
+		/// The highest level of a memoria or symbol: the master rarity_list holds one row per kind
+		/// from kind 2 (costume, weapon, symbol) whose max_level is indexed by rarity - 1.
+		/// </summary>
+		public static int MaxLevel(GameState state, long master_id, int rarity)
 		{
-			JsonArray rarities = state.Master["rarity_list"] as JsonArray;
-			if (rarities == null || rarity < 1 || rarity > rarities.Count) return 99;
-			JsonArray levels = rarities[rarity - 1]["max_level"] as JsonArray;
-			if (levels == null || levels.Count == 0) return 99;
-			int index = Math.Min(Math.Max(rack - 1, 0), levels.Count - 1);
-			return (int)Json.ToLong(levels[index]);
+			JsonArray rows = state.Master["rarity_list"] as JsonArray;
+			int index = GameState.Kind(master_id) - 2;
+			if (rows == null || index < 0 || index >= rows.Count) return 1;
+			JsonArray levels = rows[index]["max_level"] as JsonArray;
+			if (levels == null || rarity < 1 || rarity > levels.Count) return 1;
+			return (int)Json.ToLong(levels[rarity - 1]);
 		}
 
 		// ---- characters ----

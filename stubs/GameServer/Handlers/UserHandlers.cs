@@ -159,6 +159,7 @@ namespace GameServer
 			string today = DateTime.Now.ToString("yyyy-MM-dd");
 			if (Json.Str(user, "last_bonus_date") == today) return;
 			user["last_bonus_date"] = today;
+			SocialHandlers.Progress(user, "login", 1);
 			JsonObject days = Json.Obj(user, "loginbonus_days");
 			JsonArray shown = new JsonArray();
 			foreach (JsonObject campaign in Json.Objects(Json.Arr(state.File("home"), "loginbonus")))
@@ -256,7 +257,7 @@ namespace GameServer
 			}
 			foreach (JsonObject achievement in Json.Objects(Json.Arr(user, "achievements")))
 			{
-				if (Json.Int(achievement, "status") == 1)
+				if (Json.Int(achievement, "status") == 3)
 				{
 					launcher[6]["new_badge"] = -1;
 				}
