@@ -110,12 +110,16 @@ namespace GameServer
 
 	/// <summary>
 	/// Decodes the `param` field, finds the handler of the path, and encodes the envelope
-	/// {response, error, game_config}. Calls are served one at a time.
+	/// {response, error, game_config}. Calls are served one at a time. A call the client sends
+	/// again (same session, path and one_time_code: its retry after a lost answer) gets the
+	/// first answer again instead of running twice.
 	/// </summary>
 	public class Dispatcher
 	{
 		private readonly Dictionary<string, Handler> handlers_ = new Dictionary<string, Handler>();
 		private readonly object lock_ = new object();
+		/// <summary>Per session id: the key (path and one_time_code) and the body of its last answer.</summary>
+		private readonly Dictionary<string, KeyValuePair<string, string>> last_answers_ = new Dictionary<string, KeyValuePair<string, string>>();
 
 		public Dispatcher(GameState state)
 		{
@@ -141,6 +145,7 @@ namespace GameServer
 				Call call = null;
 				JsonObject response = null;
 				ApiError error = null;
+				string repeat_key = null;
 				try
 				{
 					call = new Call(path, Decode(param), State);
@@ -148,6 +153,16 @@ namespace GameServer
 					if (!string.IsNullOrEmpty(session_id))
 					{
 						call.Session = State.FindSession(session_id);
+					}
+					string code = call.Str("one_time_code");
+					if (call.Session != null && !string.IsNullOrEmpty(code))
+					{
+						repeat_key = path + " " + code;
+						KeyValuePair<string, string> last;
+						if (last_answers_.TryGetValue(call.Session.Id, out last) && last.Key == repeat_key)
+						{
+							return last.Value;
+						}
 					}
 					Handler handler;
 					if (!handlers_.TryGetValue(path, out handler))
@@ -165,7 +180,12 @@ namespace GameServer
 					Console.Error.WriteLine("GameServer: " + path + ": " + e);
 					error = new ApiError(ApiError.Cancel, "10500", "サーバでエラーが発生しました。");
 				}
-				return Encode(call, response, error);
+				string answer = Encode(call, response, error);
+				if (repeat_key != null)
+				{
+					last_answers_[call.Session.Id] = new KeyValuePair<string, string>(repeat_key, answer);
+				}
+				return answer;
 			}
 		}
 

@@ -175,6 +175,30 @@ namespace GameServer
 
 		// ---- memorias (costumes and weapons) ----
 
+		/// <summary>
+		/// A new symbol (level 1) set on the user's main weapon when quest/equipSymbol chose place 2,
+		/// else on the main costume: symbols live on memorias.
+		/// </summary>
+		public static JsonObject NewSymbol(JsonObject user, long master_id)
+		{
+			JsonObject equip = MainEquip(user, Json.Int(user, "symbol_equip_place") == 2 ? "weapons" : "costumes");
+			if (equip == null) return null;
+			long instance_id = Json.Long(user, "next_instance_id");
+			user["next_instance_id"] = instance_id + 1;
+			JsonObject symbol = new JsonObject
+			{
+				["instance_id"] = instance_id,
+				["master_id"] = master_id,
+				["level"] = 1,
+				["sub_effect"] = new JsonArray(),
+				["status"] = 0,
+				["item_type"] = GameState.Kind(Json.Long(equip, "master_id")),
+				["item"] = Json.Long(equip, "instance_id"),
+			};
+			Json.Arr(equip, "symbol").Add(symbol);
+			return symbol;
+		}
+
 		/// <summary>"costumes" for kind 2, "weapons" for kind 3.</summary>
 		public static string EquipListName(long master_id_or_kind)
 		{
@@ -309,6 +333,9 @@ namespace GameServer
 					break;
 				case GameState.KindCharacter:
 					AddCharacter(state, user, master_id);
+					break;
+				case GameState.KindSymbol:
+					for (int i = 0; i < Math.Max(1, count); i++) NewSymbol(user, master_id);
 					break;
 				default:
 					AddItem(user, master_id, count);

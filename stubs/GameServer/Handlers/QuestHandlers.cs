@@ -496,7 +496,6 @@ namespace GameServer
 			JsonObject floor = Floor(state, "speedrun", mission_id);
 			run["mission_id"] = mission_id;
 			run["floor"] = floor.DeepClone();
-			run["finished"] = false;
 			return new JsonObject
 			{
 				["result"] = 1,
@@ -535,7 +534,8 @@ namespace GameServer
 		/// <summary>
 		/// The result of a floor: a clear gives experience, the floor's points (speedrun.json
 		/// floor_point, plus its bonuses) and drops, and names the next floor (0 after the last);
-		/// a retire or a wiped party ends the floor without them (next_floor 0).
+		/// a retire or a wiped party ends the floor without them (next_floor is then the failed
+		/// floor, whose number the client shows).
 		/// </summary>
 		private static JsonObject SpeedRunResult(Call call)
 		{
@@ -560,9 +560,9 @@ namespace GameServer
 				["damage_bonus"] = 0,
 				["item_list"] = new JsonArray(),
 			};
-			run["finished"] = true;
 			if (status != 1 && status != 2)
 			{
+				answer["next_floor"] = mission_id;
 				return answer;
 			}
 			int exp = Json.Int(floor, "exp");
