@@ -111,14 +111,14 @@ namespace GameServer
 	/// <summary>
 	/// Decodes the `param` field, finds the handler of the path, and encodes the envelope
 	/// {response, error, game_config}. Calls are served one at a time. A call the client sends
-	/// again (same session, path and one_time_code: its retry after a lost answer) gets the
-	/// first answer again instead of running twice.
+	/// again unchanged (same session, path and parameters with the same one_time_code: its retry
+	/// after a lost answer) gets the first answer again instead of running twice.
 	/// </summary>
 	public class Dispatcher
 	{
 		private readonly Dictionary<string, Handler> handlers_ = new Dictionary<string, Handler>();
 		private readonly object lock_ = new object();
-		/// <summary>Per session id: the key (path and one_time_code) and the body of its last answer.</summary>
+		/// <summary>Per session id: the key (path and parameters) and the body of its last answer.</summary>
 		private readonly Dictionary<string, KeyValuePair<string, string>> last_answers_ = new Dictionary<string, KeyValuePair<string, string>>();
 
 		public Dispatcher(GameState state)
@@ -157,7 +157,7 @@ namespace GameServer
 					string code = call.Str("one_time_code");
 					if (call.Session != null && !string.IsNullOrEmpty(code))
 					{
-						repeat_key = path + " " + code;
+						repeat_key = path + "\n" + param;
 						KeyValuePair<string, string> last;
 						if (last_answers_.TryGetValue(call.Session.Id, out last) && last.Key == repeat_key)
 						{
