@@ -96,15 +96,6 @@ namespace GameServer
 			return null;
 		}
 
-		public static JsonObject FindStr(JsonArray array, string key, string value)
-		{
-			if (array == null) return null;
-			foreach (JsonNode item in array)
-			{
-				if (item is JsonObject && Str(item, key) == value) return (JsonObject)item;
-			}
-			return null;
-		}
 
 		public static List<JsonObject> Objects(JsonArray array)
 		{
@@ -117,10 +108,6 @@ namespace GameServer
 			return list;
 		}
 
-		public static JsonNode Clone(JsonNode node)
-		{
-			return node == null ? null : node.DeepClone();
-		}
 
 		/// <summary>A copy of the object with only the named fields (those it has).</summary>
 		public static JsonObject Pick(JsonObject source, params string[] keys)
@@ -128,7 +115,7 @@ namespace GameServer
 			JsonObject copy = new JsonObject();
 			foreach (string key in keys)
 			{
-				if (source.ContainsKey(key)) copy[key] = Clone(source[key]);
+				if (source.ContainsKey(key)) copy[key] = source[key] == null ? null : source[key].DeepClone();
 			}
 			return copy;
 		}
@@ -140,11 +127,5 @@ namespace GameServer
 			return array;
 		}
 
-		public static JsonArray CloneAll(IEnumerable<JsonObject> items)
-		{
-			JsonArray array = new JsonArray();
-			foreach (JsonObject item in items) array.Add(item.DeepClone());
-			return array;
-		}
 	}
 }

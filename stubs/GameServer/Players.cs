@@ -18,6 +18,7 @@ namespace GameServer
 		public const int Gem = 70100003;
 		/// <summary>The strengthening stone: the cost of levels, what selling memorias gives.</summary>
 		public const int Stone = 70200001;
+		public const int Ticket = 70500001;
 		public const int FriendPoint = 70600001;
 		public const int Medal = 70800001;
 		public const int SpeedrunPoint = 71000002;

@@ -193,7 +193,7 @@ namespace GameServer
 			{
 				["gem_count"] = Players.ItemCount(user, Players.Gem),
 				["friend_point_count"] = Players.ItemCount(user, Players.FriendPoint),
-				["ticket_count"] = Players.ItemCount(user, Json.Long(user, "gacha_ticket_item")),
+				["ticket_count"] = Players.ItemCount(user, Players.Ticket),
 				["coin_count"] = Json.Int(user, "coin"),
 			};
 		}
