@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using WebClient.Struct;
 
-using BattleDeck;
 
 public class HomeArenaRewardReward : MenuPrefabBase
 {

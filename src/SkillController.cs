@@ -1,6 +1,5 @@
 using UnityEngine;
 using Tutorial;
-using SkillEffectDataTable;
 
 public class SkillController : MonoBehaviour {
 
