@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using ConditionParam = ConditionManager.ConditionParam;
 
 /// <summary>
 /// Drives one battle fighter: aiming, attacks and counters, healing, condition list with matching

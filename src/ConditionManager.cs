@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using BattleParam;
 using UnityEngine;
 
-public class ConditionManager : MonoBehaviour
+public partial class ConditionManager : MonoBehaviour
 {
 	[SerializeField]
 	private BattleStateManager battle_state_manager_;

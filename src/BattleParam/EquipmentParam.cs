@@ -6,7 +6,7 @@ namespace BattleParam
 	/// status windows show.
 	/// </summary>
 	[System.Serializable]
-	public class EquipmentParam : CharacterParameterBase
+	public class EquipmentParam : ParamBase
 	{
 		public EquipmentParam() { }
 
