@@ -24,11 +24,13 @@ public class AttackParamBase : KindParamBase
 	/// <summary>
 	/// The body's controller; set once the bundle has loaded.
 	/// </summary>
+	[System.NonSerialized]
 	public RuntimeAnimatorController motion_controller_;
 
 	/// <summary>
 	/// The battle camera's controller for this kind's motions; may stay null.
 	/// </summary>
+	[System.NonSerialized]
 	public RuntimeAnimatorController camera_controller_;
 
 	private bool is_loaded_ = false;

@@ -10,6 +10,7 @@ public class FaceControl : MonoBehaviour
 	/// <summary>
 	/// The motion control of the body this sits on.
 	/// </summary>
+	[System.NonSerialized]
 	public BattleModelMotionControl ctrl;
 
 	[SerializeField]

@@ -12,6 +12,7 @@ public class HeadLookController : MonoBehaviour
 	/// <summary>
 	/// The body the angles are measured in.
 	/// </summary>
+	[System.NonSerialized]
 	public Transform rootNode;
 
 	public BendingSegment[] segments = new BendingSegment[0];

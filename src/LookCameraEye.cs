@@ -10,6 +10,7 @@ public class LookCameraEye : MonoBehaviour
 	/// <summary>
 	/// The face whose eyes move.
 	/// </summary>
+	[System.NonSerialized]
 	public FaceResourceReference ctrl_;
 
 	private Transform target_;

@@ -10,11 +10,13 @@ public class ModelControl : MonoBehaviour
 	/// <summary>
 	/// The character's motion control (set by HomeCharacterArrangement).
 	/// </summary>
+	[System.NonSerialized]
 	public MotionControl motion_ctrl;
 
 	/// <summary>
 	/// The character's resources (set by HomeCharacterArrangement).
 	/// </summary>
+	[System.NonSerialized]
 	public CharacterResourcesManager resources_manager;
 
 	private Transform this_transform_;
