@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
+
 /// <summary>
 /// Groups per-condition sound assets; has no asset menu entry here.
 /// </summary>
