@@ -45,6 +45,14 @@ public class HeadLookController : MonoBehaviour
 	private Quaternion[] rest_rotations_ = new Quaternion[0];
 
 	/// <summary>
+	/// Per segment, the pose before the last bend and the pose the bend left; when nothing
+	/// (no animation) has posed the bone since, the bend is taken back before the next one, so
+	/// bends never pile up.
+	/// </summary>
+	private Quaternion[] unbent_rotations_ = new Quaternion[0];
+	private Quaternion[] bent_rotations_ = new Quaternion[0];
+
+	/// <summary>
 	/// The transform looked at; setting it (null too) forgets a position set before, so null
 	/// means looking ahead.
 	/// </summary>
@@ -81,10 +89,14 @@ public class HeadLookController : MonoBehaviour
 			rootNode = transform;
 		}
 		rest_rotations_ = new Quaternion[segments.Length];
+		unbent_rotations_ = new Quaternion[segments.Length];
+		bent_rotations_ = new Quaternion[segments.Length];
 		for (int i = 0; i < segments.Length; i++)
 		{
 			Transform bone = segments[i] != null ? segments[i].lastTransform : null;
 			rest_rotations_[i] = bone != null ? bone.localRotation : Quaternion.identity;
+			unbent_rotations_[i] = rest_rotations_[i];
+			bent_rotations_[i] = rest_rotations_[i];
 		}
 	}
 
@@ -114,6 +126,11 @@ public class HeadLookController : MonoBehaviour
 			{
 				bone.localRotation = rest_rotations_[i];
 			}
+			else if (bone.localRotation == bent_rotations_[i])
+			{
+				bone.localRotation = unbent_rotations_[i];
+			}
+			unbent_rotations_[i] = bone.localRotation;
 
 			// The angles wanted: toward the target, else straight ahead.
 			float wanted_h = 0f;
@@ -157,6 +174,7 @@ public class HeadLookController : MonoBehaviour
 				* Quaternion.AngleAxis(-AngleV, world_right)
 				* Quaternion.AngleAxis(AngleZ, world_forward);
 			bone.rotation = bend * bone.rotation;
+			bent_rotations_[i] = bone.localRotation;
 		}
 	}
 }
