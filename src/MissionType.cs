@@ -1,0 +1,12 @@
+/// <summary>
+/// クエストの種類（クエスト選択画面で選ばれている一覧）
+/// </summary>
+public enum MissionType
+{
+	None = 0,
+	MissionSelect = 1,
+	StoryMission = 2,
+	SpecialMission = 3,
+	AdventMission = 4,
+	SpeedrunMission = 5,
+}
