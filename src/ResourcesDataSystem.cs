@@ -1,0 +1,293 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+/// <summary>
+/// The resource data that the game keeps as assets rather than master data: character model
+/// parts, enemy and weapon models, the skill sets of each weapon and enemy kind, passive action
+/// motions, arena streak bonuses, battle voices, battle backgrounds and view-mode expressions.
+/// The assets are registered on the component; load() builds the lookup tables and raises
+/// is_load. A lookup that finds nothing logs an error and returns null, as the dictionary tables
+/// do.
+/// </summary>
+public class ResourcesDataSystem : MonoBehaviour
+{
+	[SerializeField]
+	private List<ResourcesAvatar> character_avatar_list_ = new List<ResourcesAvatar>();
+	[SerializeField]
+	private List<AvatarEquipment> enemy_model_list_ = new List<AvatarEquipment>();
+	[SerializeField]
+	private List<AvatarEquipment> weapon_avatar_list_ = new List<AvatarEquipment>();
+	[SerializeField]
+	private List<EnemyKindParam> enemy_kind_list_ = new List<EnemyKindParam>();
+	[SerializeField]
+	private List<WeaponKindParam> weapon_kind_list_ = new List<WeaponKindParam>();
+	[SerializeField]
+	private List<PassiveActionSkillMotionParam> passive_action_motion_list_ = new List<PassiveActionSkillMotionParam>();
+	[SerializeField]
+	private List<ArenaStatusBonusParamObj> arena_status_bonus_list_ = new List<ArenaStatusBonusParamObj>();
+	[SerializeField]
+	private List<SoundIdList> battle_voice_list_ = new List<SoundIdList>();
+	/// <summary>
+	/// Battle backgrounds; each asset is named after its background id.
+	/// </summary>
+	[SerializeField]
+	private List<BattleBackGroundParamObj> battle_back_ground_list_ = new List<BattleBackGroundParamObj>();
+	[SerializeField]
+	private List<ResourcesViewModeFacialMotion> view_mode_facial_motion_list_ = new List<ResourcesViewModeFacialMotion>();
+
+	private Dictionary<int, ResourcesAvatar> character_avatar_dict_ = new Dictionary<int, ResourcesAvatar>();
+	private Dictionary<int, AvatarEquipment> enemy_model_dict_ = new Dictionary<int, AvatarEquipment>();
+	private Dictionary<int, AvatarEquipment> weapon_avatar_dict_ = new Dictionary<int, AvatarEquipment>();
+	private Dictionary<int, EnemyKindParam> enemy_kind_dict_ = new Dictionary<int, EnemyKindParam>();
+	private Dictionary<int, WeaponKindParam> weapon_kind_dict_ = new Dictionary<int, WeaponKindParam>();
+	private Dictionary<int, PassiveActionSkillMotionParam> passive_action_motion_dict_ = new Dictionary<int, PassiveActionSkillMotionParam>();
+
+	private bool is_load_ = false;
+	private bool is_built_ = false;
+
+	/// <summary>
+	/// True once load() has built the tables.
+	/// </summary>
+	public bool is_load { get { return is_load_; } }
+
+	/// <summary>
+	/// Builds the lookup tables from the registered assets; is_load turns true the frame after.
+	/// </summary>
+	public void load()
+	{
+		is_load_ = false;
+		StartCoroutine(LoadCoroutine());
+	}
+
+	private IEnumerator LoadCoroutine()
+	{
+		Build();
+		yield return null;
+		is_load_ = true;
+	}
+
+	private void Build()
+	{
+		character_avatar_dict_.Clear();
+		foreach (ResourcesAvatar avatar in character_avatar_list_)
+		{
+			if (avatar != null && !character_avatar_dict_.ContainsKey(avatar.character_id))
+			{
+				character_avatar_dict_.Add(avatar.character_id, avatar);
+			}
+		}
+		AddEquipments(enemy_model_dict_, enemy_model_list_);
+		AddEquipments(weapon_avatar_dict_, weapon_avatar_list_);
+
+		enemy_kind_dict_.Clear();
+		foreach (EnemyKindParam kind in enemy_kind_list_)
+		{
+			if (kind != null && !enemy_kind_dict_.ContainsKey(kind.enemy_id_))
+			{
+				enemy_kind_dict_.Add(kind.enemy_id_, kind);
+			}
+		}
+
+		weapon_kind_dict_.Clear();
+		foreach (WeaponKindParam kind in weapon_kind_list_)
+		{
+			if (kind != null && !weapon_kind_dict_.ContainsKey((int)kind.weapon_kaind_))
+			{
+				weapon_kind_dict_.Add((int)kind.weapon_kaind_, kind);
+			}
+		}
+
+		passive_action_motion_dict_.Clear();
+		foreach (PassiveActionSkillMotionParam motion in passive_action_motion_list_)
+		{
+			if (motion != null && !passive_action_motion_dict_.ContainsKey(motion.skill_motion_id))
+			{
+				passive_action_motion_dict_.Add(motion.skill_motion_id, motion);
+			}
+		}
+
+		is_built_ = true;
+	}
+
+	private static void AddEquipments(Dictionary<int, AvatarEquipment> dict, List<AvatarEquipment> list)
+	{
+		dict.Clear();
+		foreach (AvatarEquipment equipment in list)
+		{
+			if (equipment != null && !dict.ContainsKey(equipment.id))
+			{
+				dict.Add(equipment.id, equipment);
+			}
+		}
+	}
+
+	private void BuildIfNeeded()
+	{
+		if (!is_built_)
+		{
+			Build();
+		}
+	}
+
+	/// <summary>
+	/// Model parts of a character; in_character_id may be the full id (10000000 + n) or the short
+	/// one.
+	/// </summary>
+	public ResourcesAvatar GetCharacterAvatarDictionary(int in_character_id)
+	{
+		BuildIfNeeded();
+		ResourcesAvatar avatar;
+		if (!character_avatar_dict_.TryGetValue(in_character_id % 10000000, out avatar))
+		{
+			Debug.LogError("GetCharacterAvatarDictionary Find Error!! " + in_character_id);
+		}
+		return avatar;
+	}
+
+	/// <summary>
+	/// Model of an enemy. Enemies that differ only in attribute (the last digit) share a model,
+	/// so the id with a last digit of 0 is tried when the exact id has none.
+	/// </summary>
+	public AvatarEquipment GetEnemyModel(int in_id)
+	{
+		BuildIfNeeded();
+		AvatarEquipment model;
+		if (!enemy_model_dict_.TryGetValue(in_id, out model) && !enemy_model_dict_.TryGetValue(in_id - in_id % 10, out model))
+		{
+			Debug.LogError("GetEnemyModel Find Error!! " + in_id);
+		}
+		return model;
+	}
+
+	/// <summary>
+	/// Model of a weapon by its master id.
+	/// </summary>
+	public AvatarEquipment GetWeaponAvaterData(int in_weapon_id)
+	{
+		BuildIfNeeded();
+		AvatarEquipment model;
+		if (!weapon_avatar_dict_.TryGetValue(in_weapon_id, out model))
+		{
+			Debug.LogError("GetWeaponAvaterData Find Error!! " + in_weapon_id);
+		}
+		return model;
+	}
+
+	/// <summary>
+	/// Skill set of an enemy kind.
+	/// </summary>
+	public EnemyKindParam GetEnemyKindParam(int in_kind)
+	{
+		BuildIfNeeded();
+		EnemyKindParam kind;
+		if (!enemy_kind_dict_.TryGetValue(in_kind, out kind))
+		{
+			Debug.LogError("GetEnemyKindParam Find Error!! " + in_kind);
+		}
+		return kind;
+	}
+
+	/// <summary>
+	/// Skill set of a weapon kind.
+	/// </summary>
+	public WeaponKindParam GetWeaponKindParam(int in_weapon_kind)
+	{
+		BuildIfNeeded();
+		WeaponKindParam kind;
+		if (!weapon_kind_dict_.TryGetValue(in_weapon_kind, out kind))
+		{
+			Debug.LogError("GetWeaponKindParam Find Error!! " + in_weapon_kind);
+		}
+		return kind;
+	}
+
+	/// <summary>
+	/// Motion of a weapon kind's skill (basic attack, kizuna attacks...).
+	/// </summary>
+	public MotionParam GetWeaponSkillData(int in_weapon_kind, int in_skill_id)
+	{
+		WeaponKindParam kind = GetWeaponKindParam(in_weapon_kind);
+		if (kind == null)
+		{
+			return null;
+		}
+		MotionParam motion = kind.GetMotionParam(in_skill_id);
+		if (motion == null)
+		{
+			Debug.LogError("GetWeaponSkillData Find Error!! " + in_weapon_kind + " " + in_skill_id);
+		}
+		return motion;
+	}
+
+	/// <summary>
+	/// Motion of a passive action by its motion id.
+	/// </summary>
+	public PassiveActionSkillMotionParam GerPassiveActionSkillMotionParam(int in_motion_id)
+	{
+		BuildIfNeeded();
+		PassiveActionSkillMotionParam motion;
+		if (!passive_action_motion_dict_.TryGetValue(in_motion_id, out motion))
+		{
+			Debug.LogError("GerPassiveActionSkillMotionParam Find Error!! " + in_motion_id);
+		}
+		return motion;
+	}
+
+	/// <summary>
+	/// Status bonuses of an arena win streak: those of the highest streak step reached (empty
+	/// below the first step).
+	/// </summary>
+	public List<BonusParameter> GerArenaStatusBonusParamList(int in_win_count)
+	{
+		ArenaStatusBonusParam reached = null;
+		foreach (ArenaStatusBonusParamObj obj in arena_status_bonus_list_)
+		{
+			if (obj == null || obj.param_ == null)
+			{
+				continue;
+			}
+			if (obj.param_.win_count <= in_win_count && (reached == null || obj.param_.win_count > reached.win_count))
+			{
+				reached = obj.param_;
+			}
+		}
+		return (reached == null) ? new List<BonusParameter>() : new List<BonusParameter>(reached.bonus_list);
+	}
+
+	/// <summary>
+	/// Battle voice table: entry i is for the voice type i + 1.
+	/// </summary>
+	public List<SoundIdList> GerBattleVoiceParamList()
+	{
+		return battle_voice_list_;
+	}
+
+	/// <summary>
+	/// Background of a battle field by its background id.
+	/// </summary>
+	public BattleBackGroundParam GetBattleBackGroundParam(int in_bg_id)
+	{
+		string name = in_bg_id.ToString();
+		BattleBackGroundParamObj obj = battle_back_ground_list_.Find(_s => _s != null && _s.name == name);
+		if (obj == null)
+		{
+			Debug.LogError("GetBattleBackGroundParam Find Error!! " + in_bg_id);
+			return null;
+		}
+		return obj.param_;
+	}
+
+	/// <summary>
+	/// A view-mode expression by id.
+	/// </summary>
+	public ResourcesViewModeFacialMotion GetViewModeFacialMotion(int in_id)
+	{
+		ResourcesViewModeFacialMotion data = view_mode_facial_motion_list_.Find(_s => _s.id == in_id);
+		if (data == null)
+		{
+			Debug.LogError("GetViewModeFacialMotion Find Error!! " + in_id);
+		}
+		return data;
+	}
+}
