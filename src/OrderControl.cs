@@ -1,5 +1,5 @@
 using UnityEngine;
-using BackupSystem;
+using static BackupSystem;
 
 /// <summary>
 /// 行動順制御クラス

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.Linq;
 using Tutorial;
-using BackupSystem;
+using static BackupSystem;
 
 public class TimeLineController : MonoBehaviour
 {

@@ -1,0 +1,6 @@
+/// <summary>
+/// Namespace that the screens import; it holds no types of its own.
+/// </summary>
+namespace GrowParam
+{
+}
