@@ -110,7 +110,7 @@ public class MenuCommonIcon : TextureRequestorBase {
         icon_kind_ = IconKind.OTHER;
         string philename;
         string elementname;
-        switch (type)
+        switch ((GameDefine.TYPE)type)
         {
             case GameDefine.TYPE.DICTIONARY_CHARACTER:
                 {

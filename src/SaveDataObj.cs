@@ -463,15 +463,22 @@ public class UserEquipParam
 
 	public MemoriaKind kind_
 	{
-		// The kind comes from the id's leading digits: an id divided by 10000000 equal to 2 is a
-		// weapon, and anything else is a costume. For example, 21234567 / 10000000 = 2, so it is a
-		// weapon.
-		get { return (2 == id / 10000000) ? MemoriaKind.Weapon : MemoriaKind.Costume; }
+		// The kind comes from the id's leading digits (id / 10000000): 2 is a costume, 3 a weapon,
+		// anything else neither. For example, 31234567 / 10000000 = 3, so it is a weapon.
+		get
+		{
+			switch (id / 10000000)
+			{
+				case (int)MemoriaKind.Costume: return MemoriaKind.Costume;
+				case (int)MemoriaKind.Weapon: return MemoriaKind.Weapon;
+				default: return MemoriaKind.Other;
+			}
+		}
 	}
 
 	public Attribute attribute
 	{
-		// Weapons take their attribute from the last digit of id, so id 21234563 gives attribute
+		// Weapons take their attribute from the last digit of id, so id 31234563 gives attribute
 		// 3. Costumes always get 0.
 		get { return (Attribute)((kind_ == MemoriaKind.Weapon) ? id % 10 : 0); }
 	}
