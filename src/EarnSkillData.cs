@@ -14,6 +14,10 @@ public class EarnSkillData
 		public int earn_rarity;
 		public int master_id;
 
+		public RarityIDPair()
+		{
+		}
+
 		public RarityIDPair(int earn_rarity, int master_id)
 		{
 			this.earn_rarity = earn_rarity;
@@ -25,16 +29,19 @@ public class EarnSkillData
 	public List<int> skill_master_ids = new List<int>();
 
 	/// <summary>
-	/// Each skill of skill_master_ids paired with earn_rarity, in list order.
+	/// Each skill of skill_master_ids paired with earn_rarity, in list order (a new list on each
+	/// read).
 	/// </summary>
-	public IEnumerable<RarityIDPair> rarity_id_pair
+	public List<RarityIDPair> rarity_id_pair
 	{
 		get
 		{
+			List<RarityIDPair> pairs = new List<RarityIDPair>(skill_master_ids.Count);
 			foreach (int master_id in skill_master_ids)
 			{
-				yield return new RarityIDPair(earn_rarity, master_id);
+				pairs.Add(new RarityIDPair(earn_rarity, master_id));
 			}
+			return pairs;
 		}
 	}
 
