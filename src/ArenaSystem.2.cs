@@ -34,6 +34,9 @@ public class ArenaSystem : MonoBehaviour
     {
         kPVP,
         kBOSS,
+        // Other names of the PvP opponent (a player's team, fought as an NPC).
+        NORMAL = kPVP,
+        Npc = kPVP,
     }
 
     bool reload_status_ = false;

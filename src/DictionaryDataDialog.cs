@@ -30,7 +30,7 @@ public class DictionaryDataDialog : DictionaryDataBase<DictionaryDataDialogObj, 
             // The log text starts empty and is never filled from the server.
             set_data.log_text = string.Empty;
             // The raw log_type integer is cast straight to the enum, with no range check.
-            set_data.log_type_ = (DIALOG_LOG_TYPE_ID)_dialog.log_type;
+            set_data.log_type_ = (DictionaryCommon.DIALOG_LOG_TYPE_ID)_dialog.log_type;
             set_data.good_job_flag = _dialog.nice_flag;
             set_data.talk_priority = _dialog.priority;
             set_data.request_orde_number = _dialog.send_num;

@@ -65,6 +65,36 @@ public class DictionaryEquipBase
 	}
 
 	/// <summary>
+	/// Status of the item at in_level (of in_max_level) and rarity in_rare, before any rank,
+	/// symbol or character bonus: HP, attack and defense grow from a fifth of the top value at
+	/// level 0 to the top value at the highest level, scaled by the rarity factor
+	/// (2 r^2 + 1.8 r + 17.2 percent); the other values are the top values.
+	/// </summary>
+	public BattleParam.EquipmentParam GetParam(int in_level, int in_rare, int in_max_level)
+	{
+		BattleParam.EquipmentParam param = new BattleParam.EquipmentParam();
+		param.max_hp_ = CalculateBasicStatus(max_param_.max_hp_, in_level, in_rare, in_max_level);
+		param.attack_ = CalculateBasicStatus(max_param_.attack_, in_level, in_rare, in_max_level);
+		param.defense_ = CalculateBasicStatus(max_param_.defense_, in_level, in_rare, in_max_level);
+		param.speed_ = max_param_.speed_;
+		param.critical_rate_ = max_param_.critical_rate_;
+		param.critical_power_ = max_param_.critical_power_;
+		param.penetration_ = max_param_.penetration_;
+		param.guard_rate_ = max_param_.guard_rate_;
+		return param;
+	}
+
+	private static int CalculateBasicStatus(float in_max_value, int in_level, int in_rare, int in_max_level)
+	{
+		float min_value = in_max_value / 5f;
+		float diff_value = in_max_value - min_value;
+		float param_value = (in_max_level > 0) ? min_value + (diff_value / in_max_level) * in_level : in_max_value;
+		float rarity = in_rare;
+		float rarity_factor = 2.00f * (rarity * rarity) + 1.80f * rarity + 17.20f;
+		return (int)((param_value * rarity_factor) / 100f);
+	}
+
+	/// <summary>
 	/// Copy with its own lists; the status block and the type-match entries are shared, as master
 	/// data is only read.
 	/// </summary>

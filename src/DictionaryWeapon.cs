@@ -6,6 +6,19 @@ using System.Collections.Generic;
 [System.Serializable]
 public class DictionaryWeapon : DictionaryEquipBase
 {
+	/// <summary>
+	/// Names of the weapon attributes (the values of attribute).
+	/// </summary>
+	public static class ATTRIBUTE
+	{
+		public const Attribute kNONE = Attribute.Non;
+		public const Attribute kFIRE = Attribute.Fire;
+		public const Attribute kWATER = Attribute.Water;
+		public const Attribute kWIND = Attribute.Wind;
+		public const Attribute kSHINE = Attribute.Shine;
+		public const Attribute kDARK = Attribute.Dark;
+	}
+
 	public Weapon weapon_kind;
 	public Attribute attribute;
 	/// <summary>

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class GachaSystem : MonoBehaviour {
+public partial class GachaSystem : MonoBehaviour {
 	const string default_skill_name = "なし";
 
 	public const int ITEM_ID_GEM		= 70100003;	//ジェム

@@ -68,7 +68,7 @@ public static class GameDefine
 		ITEM_KIND_WEAPON = 3,
 		ITEM_KIND_FRIEND = 6,
 		ITEM_KIND_MEDAL = 8,
-		ITEM_KIND_TICKET = 9,
+		ITEM_KIND_TICKET = 5,
 	}
 
 	/// <summary>

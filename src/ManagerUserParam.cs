@@ -13,7 +13,7 @@ public class AvatarSaveList
 }
 
 [System.Serializable]
-public class UserParam
+public partial class UserParam
 {
 	/// <summary>
 	/// Every save-backed property below reads and writes GameSystem's live save data, not a copy,

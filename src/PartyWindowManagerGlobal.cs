@@ -682,7 +682,7 @@ public partial class PartyWindowManager : MenuPrefabBase {
 			{
 				UserParam user_param = game_system_.data_system.user_param;
 				string session_id = user_param.session_id;
-				if (arena_system_.Enemy_Type == ArenaSystem.TYPE.NORMAL)
+				if (arena_system_.Enemy_Type == ArenaSystem.ENEMY_TYPE.NORMAL)
 				{
 					int opponent_user_id = arena_system_.battle_Player_id;
 					//アリーナバトル

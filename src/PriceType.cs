@@ -5,5 +5,5 @@ public enum PriceType
 {
 	Gem_ = 1,
 	Kizuna_ = 6,
-	Ticket_ = 9,
+	Ticket_ = 5,
 }

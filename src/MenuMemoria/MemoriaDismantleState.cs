@@ -619,7 +619,7 @@ namespace MenuMemoria {
 			PlayVoice( owner.memoria_main.memoria_param.id );
 
 			// 育成
-			if ( owner.memoria_main.tab_manager.tab_type == MemoriaTopState.TabType.Powerup ) {
+			if ( owner.memoria_main.tab_manager.tab_type == TabType.kTraining ) {
 				owner.memoria_main.select_popup.Close(
 					delegate () {
 						SetState<PowerupTabState>( param_list [ 0 ] );
