@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 [System.Serializable]
-public class QuestEventData : MonoBehaviour
+public partial class QuestEventData : MonoBehaviour
 {
 	private GameSystem game_system_ = null;
 	private bool is_load_ = false;
