@@ -106,6 +106,7 @@ public class BattleDataSystem : MonoBehaviour
 		kCLEAR			= 1,	//クリア
 		kRETIRE			= 2,	//リタイア
 		kDEADPARTY		= 3,	//全滅
+		kFINISH			= 4,	//終了（最後まで進んだ）
 	}
 
 	public enum BATTLE_TYPE
@@ -113,6 +114,9 @@ public class BattleDataSystem : MonoBehaviour
 		NORMAL			= 0,
 		SPEED_RUN		= 1,
 		ARENA			= 2,
+		// Other names of the normal quest battle.
+		QUEST			= NORMAL,
+		ORDER			= NORMAL,
 	}
 
 	public enum EnemyType

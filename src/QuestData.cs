@@ -8,7 +8,7 @@ using System.Collections.Generic;
  * @brief	クエストデータ
  */
 [System.Serializable] /*<! メンバをInspector上で表示させるためつける */
-public class QuestData : MonoBehaviour
+public partial class QuestData : MonoBehaviour
 {
     [System.Serializable] /*<! メンバをInspector上で表示させるためつける */
     public class CharaParam
