@@ -6,8 +6,8 @@ public partial class QuestData
 	/// </summary>
 	public enum PARAM_TYPE_ID
 	{
-		NORMAL = QuestEventData.TYPE.BATTLE,
-		BOSS = QuestEventData.TYPE.BOSS,
+		NORMAL = (int)QuestEventData.TYPE.BATTLE,
+		BOSS = (int)QuestEventData.TYPE.BOSS,
 		PVP = 8,
 		EVENTBOSS = 9,
 	}
