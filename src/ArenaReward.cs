@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Ranking reward screen header showing the player's current score and rank.
 /// </summary>
-public partial class ArenaReward : MonoBehaviour {
+public class ArenaReward : MonoBehaviour {
 	private ArenaMain main_;
 	private ArenaSystem arena_system_;
 
