@@ -167,13 +167,16 @@ public class DataSystem : MonoBehaviour
 	}
 
 	/// <summary>
-	/// データ削除: deletes the save file and starts over from the default values.
+	/// データ削除: deletes the save file and starts over from the default values. The device id
+	/// (uuid) is not user data and is kept.
 	/// </summary>
 	public void ClearParam()
 	{
 		Debug.Log("DataSystem.ClearParam()".Red());
 		GameSystem.instance.thread_file_ctrl.FileDelete(file_path, file_name);
+		string uuid = save_data_.uuid;
 		save_data_ = (save_data_obj_ != null && save_data_obj_.param != null) ? save_data_obj_.param.Clone() : new SaveData();
+		save_data_.uuid = uuid;
 		is_load_ = false;
 	}
 
@@ -209,7 +212,10 @@ public class DataSystem : MonoBehaviour
 			yield return null;
 		}
 
-		ThreadFile thread_file = game_system.thread_file_ctrl.FileWriteText(in_file_path, in_file_name, thread_json.text);
+		// Text that could not be made leaves no file behind, so a later load finds no stale data.
+		ThreadFile thread_file = (thread_json.error == null)
+			? game_system.thread_file_ctrl.FileWriteText(in_file_path, in_file_name, thread_json.text)
+			: game_system.thread_file_ctrl.FileDelete(in_file_path, in_file_name);
 		while (!thread_file.is_end)
 		{
 			yield return null;
@@ -237,7 +243,12 @@ public class DataSystem : MonoBehaviour
 			}
 			if (thread_json.data != null)
 			{
+				string uuid = save_data_.uuid;
 				save_data_ = thread_json.data;
+				if (string.IsNullOrEmpty(save_data_.uuid))
+				{
+					save_data_.uuid = uuid;
+				}
 				is_load_ = true;
 			}
 		}

@@ -117,7 +117,10 @@ public abstract class DictionaryDataBase<TObj, TParam, TData> : MonoBehaviour
 			yield return null;
 		}
 
-		ThreadFile thread_file = game_system.thread_file_ctrl.FileWriteText(in_file_path, in_file_name, thread_json.text);
+		// Text that could not be made leaves no file behind, so a later load finds no stale data.
+		ThreadFile thread_file = (thread_json.error == null)
+			? game_system.thread_file_ctrl.FileWriteText(in_file_path, in_file_name, thread_json.text)
+			: game_system.thread_file_ctrl.FileDelete(in_file_path, in_file_name);
 		while (!thread_file.is_end)
 		{
 			yield return null;
