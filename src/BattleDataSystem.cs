@@ -188,6 +188,13 @@ public class BattleDataSystem : MonoBehaviour
 		kizuna_gauge_[num].fever_turn_count = 0;
 	}
 
+	//全ての絆のリセット
+	public void	ResetHeatGauge(){
+		for( int num = 0; num < kizuna_gauge_.Length; num++ ){
+			ResetHeatGauge( num );
+		}
+	}
+
 
 	// ---------- ここから処理 ----------
 
@@ -831,7 +838,7 @@ public class BattleDataSystem : MonoBehaviour
 		}
 	}
 
-	public SkillLvupParameter GetSkillLevelUpParam( SkillStatus skill_status, bool passive_flag )
+	public SkillLvupParameter GetSkillLevelUpParam( SkillStatus skill_status, bool passive_flag = false )
 	{
 		SkillLvupParameter param = new SkillLvupParameter();
 		int num;
