@@ -3,7 +3,9 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The model parts of one character (bodies, faces, hair, accessories), its height class and how
-/// it reacts to each costume category. Each part is looked up by its id.
+/// it reacts to each costume category. Each part is looked up by its id in a table made from the
+/// registered parts; a part that is not registered is loaded from the game's resources
+/// (ResourcesData/AvatarParts/&lt;id&gt;) the first time it is asked for.
 /// </summary>
 public class ResourcesAvatar : ScriptableObject
 {
@@ -15,6 +17,35 @@ public class ResourcesAvatar : ScriptableObject
 		kLow = 0,
 		kMiddle = 1,
 		kHight = 2,
+	}
+
+	/// <summary>
+	/// Model parts by id. Reading an id that the table lacks loads that part from the resources
+	/// and keeps it.
+	/// </summary>
+	public class PartTable : Dictionary<int, AvatarEquipment>
+	{
+		public const string kRESOURCES_PATH = "ResourcesData/AvatarParts/";
+
+		public new AvatarEquipment this[int in_id]
+		{
+			get
+			{
+				AvatarEquipment part;
+				if (!TryGetValue(in_id, out part))
+				{
+					part = Resources.Load<AvatarEquipment>(kRESOURCES_PATH + in_id);
+					if (part != null && part.id == 0)
+					{
+						part.id = in_id;
+					}
+					Debug.LogWarning("ResourcesAvatar: part " + in_id + " is not registered; loaded from the resources.");
+					base[in_id] = part;
+				}
+				return part;
+			}
+			set { base[in_id] = value; }
+		}
 	}
 
 	/// <summary>
@@ -34,15 +65,19 @@ public class ResourcesAvatar : ScriptableObject
 	/// </summary>
 	public List<CharacterReaction> category_reaction = new List<CharacterReaction>();
 
-	private Dictionary<int, AvatarEquipment> body_data_dictionary_;
-	private Dictionary<int, AvatarEquipment> face_data_dictionary_;
-	private Dictionary<int, AvatarEquipment> hair_data_list_data_dictionary_;
-	private Dictionary<int, AvatarEquipment> accessory_data_list_data_dictionary_;
+	[System.NonSerialized]
+	private PartTable body_data_dictionary_;
+	[System.NonSerialized]
+	private PartTable face_data_dictionary_;
+	[System.NonSerialized]
+	private PartTable hair_data_list_data_dictionary_;
+	[System.NonSerialized]
+	private PartTable accessory_data_list_data_dictionary_;
 
-	public Dictionary<int, AvatarEquipment> body_data_dictionary { get { return GetDictionary(body_list, ref body_data_dictionary_); } }
-	public Dictionary<int, AvatarEquipment> face_data_dictionary { get { return GetDictionary(face_list, ref face_data_dictionary_); } }
-	public Dictionary<int, AvatarEquipment> hair_data_list_data_dictionary { get { return GetDictionary(hair_list, ref hair_data_list_data_dictionary_); } }
-	public Dictionary<int, AvatarEquipment> accessory_data_list_data_dictionary { get { return GetDictionary(accessory_list, ref accessory_data_list_data_dictionary_); } }
+	public PartTable body_data_dictionary { get { return GetTable(body_list, ref body_data_dictionary_); } }
+	public PartTable face_data_dictionary { get { return GetTable(face_list, ref face_data_dictionary_); } }
+	public PartTable hair_data_list_data_dictionary { get { return GetTable(hair_list, ref hair_data_list_data_dictionary_); } }
+	public PartTable accessory_data_list_data_dictionary { get { return GetTable(accessory_list, ref accessory_data_list_data_dictionary_); } }
 
 	public CharacterReaction GetCharacterReaction(CostumeCategory category)
 	{
@@ -55,14 +90,14 @@ public class ResourcesAvatar : ScriptableObject
 	}
 
 	/// <summary>
-	/// The table of a part list by id, built again when the list has changed size. With several
-	/// parts of one id, the first is kept.
+	/// The table of a part list, made on first use. With several parts of one id, the first is
+	/// kept.
 	/// </summary>
-	private static Dictionary<int, AvatarEquipment> GetDictionary(List<AvatarEquipment> list, ref Dictionary<int, AvatarEquipment> cache)
+	private static PartTable GetTable(List<AvatarEquipment> list, ref PartTable cache)
 	{
-		if (cache == null || cache.Count != CountDistinct(list))
+		if (cache == null)
 		{
-			cache = new Dictionary<int, AvatarEquipment>();
+			cache = new PartTable();
 			foreach (AvatarEquipment equipment in list)
 			{
 				if (equipment != null && !cache.ContainsKey(equipment.id))
@@ -72,18 +107,5 @@ public class ResourcesAvatar : ScriptableObject
 			}
 		}
 		return cache;
-	}
-
-	private static int CountDistinct(List<AvatarEquipment> list)
-	{
-		HashSet<int> ids = new HashSet<int>();
-		foreach (AvatarEquipment equipment in list)
-		{
-			if (equipment != null)
-			{
-				ids.Add(equipment.id);
-			}
-		}
-		return ids.Count;
 	}
 }

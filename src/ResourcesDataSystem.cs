@@ -7,8 +7,8 @@ using System.Collections.Generic;
 /// parts, enemy and weapon models, the skill sets of each weapon and enemy kind, passive action
 /// motions, arena streak bonuses, battle voices, battle backgrounds and view-mode expressions.
 /// The assets are registered on the component; load() builds the lookup tables and raises
-/// is_load. A lookup that finds nothing logs an error and returns null, as the dictionary tables
-/// do.
+/// is_load. An asset that is not registered is loaded from the game's resources
+/// (ResourcesData/&lt;kind&gt;/&lt;id&gt;) the first time it is asked for, and kept.
 /// </summary>
 public class ResourcesDataSystem : MonoBehaviour
 {
@@ -45,6 +45,18 @@ public class ResourcesDataSystem : MonoBehaviour
 
 	private bool is_load_ = false;
 	private bool is_built_ = false;
+
+	// Folder of the resources that hold the assets not registered on the component.
+	private const string kRESOURCES_PATH = "ResourcesData/";
+
+	/// <summary>
+	/// Loads an asset that is not registered, logging that it was missing.
+	/// </summary>
+	private static T LoadResource<T>(string in_kind, int in_id) where T : Object
+	{
+		Debug.LogWarning("ResourcesDataSystem: " + in_kind + " " + in_id + " is not registered; loaded from the resources.");
+		return Resources.Load<T>(kRESOURCES_PATH + in_kind + "/" + in_id);
+	}
 
 	/// <summary>
 	/// True once load() has built the tables.
@@ -137,10 +149,16 @@ public class ResourcesDataSystem : MonoBehaviour
 	public ResourcesAvatar GetCharacterAvatarDictionary(int in_character_id)
 	{
 		BuildIfNeeded();
+		int character_id = in_character_id % 10000000;
 		ResourcesAvatar avatar;
-		if (!character_avatar_dict_.TryGetValue(in_character_id % 10000000, out avatar))
+		if (!character_avatar_dict_.TryGetValue(character_id, out avatar))
 		{
-			Debug.LogError("GetCharacterAvatarDictionary Find Error!! " + in_character_id);
+			avatar = LoadResource<ResourcesAvatar>("ResourcesAvatar", character_id);
+			if (avatar != null && avatar.character_id == 0)
+			{
+				avatar.character_id = character_id;
+			}
+			character_avatar_dict_[character_id] = avatar;
 		}
 		return avatar;
 	}
@@ -155,7 +173,12 @@ public class ResourcesDataSystem : MonoBehaviour
 		AvatarEquipment model;
 		if (!enemy_model_dict_.TryGetValue(in_id, out model) && !enemy_model_dict_.TryGetValue(in_id - in_id % 10, out model))
 		{
-			Debug.LogError("GetEnemyModel Find Error!! " + in_id);
+			model = LoadResource<AvatarEquipment>("EnemyModel", in_id);
+			if (model != null && model.id == 0)
+			{
+				model.id = in_id;
+			}
+			enemy_model_dict_[in_id] = model;
 		}
 		return model;
 	}
@@ -169,7 +192,12 @@ public class ResourcesDataSystem : MonoBehaviour
 		AvatarEquipment model;
 		if (!weapon_avatar_dict_.TryGetValue(in_weapon_id, out model))
 		{
-			Debug.LogError("GetWeaponAvaterData Find Error!! " + in_weapon_id);
+			model = LoadResource<AvatarEquipment>("WeaponAvatar", in_weapon_id);
+			if (model != null && model.id == 0)
+			{
+				model.id = in_weapon_id;
+			}
+			weapon_avatar_dict_[in_weapon_id] = model;
 		}
 		return model;
 	}
@@ -183,7 +211,12 @@ public class ResourcesDataSystem : MonoBehaviour
 		EnemyKindParam kind;
 		if (!enemy_kind_dict_.TryGetValue(in_kind, out kind))
 		{
-			Debug.LogError("GetEnemyKindParam Find Error!! " + in_kind);
+			kind = LoadResource<EnemyKindParam>("EnemyKindParam", in_kind);
+			if (kind != null && kind.enemy_id_ == 0)
+			{
+				kind.enemy_id_ = in_kind;
+			}
+			enemy_kind_dict_[in_kind] = kind;
 		}
 		return kind;
 	}
@@ -197,13 +230,19 @@ public class ResourcesDataSystem : MonoBehaviour
 		WeaponKindParam kind;
 		if (!weapon_kind_dict_.TryGetValue(in_weapon_kind, out kind))
 		{
-			Debug.LogError("GetWeaponKindParam Find Error!! " + in_weapon_kind);
+			kind = LoadResource<WeaponKindParam>("WeaponKindParam", in_weapon_kind);
+			if (kind != null)
+			{
+				kind.weapon_kaind_ = (Weapon)in_weapon_kind;
+			}
+			weapon_kind_dict_[in_weapon_kind] = kind;
 		}
 		return kind;
 	}
 
 	/// <summary>
-	/// Motion of a weapon kind's skill (basic attack, kizuna attacks...).
+	/// Motion of a weapon kind's skill (basic attack, kizuna attacks...). A skill the kind lacks is
+	/// loaded from the resources and added to the kind's skills.
 	/// </summary>
 	public MotionParam GetWeaponSkillData(int in_weapon_kind, int in_skill_id)
 	{
@@ -215,7 +254,12 @@ public class ResourcesDataSystem : MonoBehaviour
 		MotionParam motion = kind.GetMotionParam(in_skill_id);
 		if (motion == null)
 		{
-			Debug.LogError("GetWeaponSkillData Find Error!! " + in_weapon_kind + " " + in_skill_id);
+			motion = LoadResource<MotionParam>("MotionParam", in_skill_id);
+			if (motion != null)
+			{
+				motion.instance_id = in_skill_id;
+				kind.skill_list_.Add(motion);
+			}
 		}
 		return motion;
 	}
@@ -229,7 +273,12 @@ public class ResourcesDataSystem : MonoBehaviour
 		PassiveActionSkillMotionParam motion;
 		if (!passive_action_motion_dict_.TryGetValue(in_motion_id, out motion))
 		{
-			Debug.LogError("GerPassiveActionSkillMotionParam Find Error!! " + in_motion_id);
+			motion = LoadResource<PassiveActionSkillMotionParam>("PassiveActionSkillMotionParam", in_motion_id);
+			if (motion != null && motion.skill_motion_id == 0)
+			{
+				motion.skill_motion_id = in_motion_id;
+			}
+			passive_action_motion_dict_[in_motion_id] = motion;
 		}
 		return motion;
 	}
@@ -272,8 +321,13 @@ public class ResourcesDataSystem : MonoBehaviour
 		BattleBackGroundParamObj obj = battle_back_ground_list_.Find(_s => _s != null && _s.name == name);
 		if (obj == null)
 		{
-			Debug.LogError("GetBattleBackGroundParam Find Error!! " + in_bg_id);
-			return null;
+			obj = LoadResource<BattleBackGroundParamObj>("BattleBackGround", in_bg_id);
+			if (obj == null)
+			{
+				return null;
+			}
+			obj.name = name;
+			battle_back_ground_list_.Add(obj);
 		}
 		return obj.param_;
 	}
@@ -286,7 +340,11 @@ public class ResourcesDataSystem : MonoBehaviour
 		ResourcesViewModeFacialMotion data = view_mode_facial_motion_list_.Find(_s => _s.id == in_id);
 		if (data == null)
 		{
-			Debug.LogError("GetViewModeFacialMotion Find Error!! " + in_id);
+			// An expression that is not registered shows the default clips (0).
+			Debug.LogWarning("ResourcesDataSystem: view mode expression " + in_id + " is not registered.");
+			data = new ResourcesViewModeFacialMotion();
+			data.id = in_id;
+			view_mode_facial_motion_list_.Add(data);
 		}
 		return data;
 	}
