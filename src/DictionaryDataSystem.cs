@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 //システムで使用するディクショナリを取得を行うクラス
-public class DictionaryDataSystem : MonoBehaviour
+public partial class DictionaryDataSystem : MonoBehaviour
 {
     [SerializeField]
     DictionaryDataUserRank user_rank_;

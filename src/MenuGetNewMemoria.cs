@@ -319,7 +319,7 @@ public class MenuGetNewMemoria : MonoBehaviour {
 			// was, but CheckGetStill also requires kind 2.
 			if (in_get_still) {
 				still_get_ = true;
-				DictionaryCostumeSet l_costume_set = dic_data_system.GetCostumesetDictionary (in_master_id);
+				DictionaryCostumeset l_costume_set = dic_data_system.GetCostumesetDictionary (in_master_id);
 				still_id_ = l_costume_set.still_id;
 			} else {
 				still_get_ = false;
