@@ -106,6 +106,7 @@ public class BattleDataSystem : MonoBehaviour
 		kCLEAR			= 1,	//クリア
 		kRETIRE			= 2,	//リタイア
 		kDEADPARTY		= 3,	//全滅
+		kFINISH			= 4,	//終了（最後まで進んだ）
 	}
 
 	public enum BATTLE_TYPE
@@ -113,6 +114,9 @@ public class BattleDataSystem : MonoBehaviour
 		NORMAL			= 0,
 		SPEED_RUN		= 1,
 		ARENA			= 2,
+		// Other names of the normal quest battle.
+		QUEST			= NORMAL,
+		ORDER			= NORMAL,
 	}
 
 	public enum EnemyType
@@ -182,6 +186,13 @@ public class BattleDataSystem : MonoBehaviour
 		kizuna_gauge_[num].kizuna_gauge_num = 0;
 		kizuna_gauge_[num].fever_flag = false;
 		kizuna_gauge_[num].fever_turn_count = 0;
+	}
+
+	//全ての絆のリセット
+	public void	ResetHeatGauge(){
+		for( int num = 0; num < kizuna_gauge_.Length; num++ ){
+			ResetHeatGauge( num );
+		}
 	}
 
 
@@ -827,7 +838,7 @@ public class BattleDataSystem : MonoBehaviour
 		}
 	}
 
-	public SkillLvupParameter GetSkillLevelUpParam( SkillStatus skill_status, bool passive_flag )
+	public SkillLvupParameter GetSkillLevelUpParam( SkillStatus skill_status, bool passive_flag = false )
 	{
 		SkillLvupParameter param = new SkillLvupParameter();
 		int num;
