@@ -126,6 +126,19 @@ public class LuaScript
 		return lua_.L_Ref(LuaConstants.LUA_REGISTRYINDEX);
 	}
 
+	/// <summary>True when the script defines a global function of that name.</summary>
+	public bool HasFunction(string in_name)
+	{
+		if (lua_ == null)
+		{
+			return false;
+		}
+		lua_.GetGlobal(in_name);
+		bool ret = lua_.IsFunction(-1);
+		lua_.Pop(1);
+		return ret;
+	}
+
 	/// <summary>Drops a reference StoreMethod gave.</summary>
 	public void ReleaseMethod(int in_ref)
 	{
