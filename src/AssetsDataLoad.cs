@@ -9,11 +9,11 @@ using UnityEngine;
 /// true when the request is over, whether it succeeded (is_load, is_assets) or not; the callback
 /// runs only on success, before is_end.
 ///
-/// The source of every asset is the game's data folder, reached through the engine: a bundle
-/// "path + name" through AssetBundle.LoadFromFile, a loose text or binary file through
-/// Resources.Load&lt;TextAsset&gt;. A fetched text is kept in the local cache (getLocalPath), where
-/// later reads take it while the version list does not mark it stale; a fetched bundle leaves a
-/// marker file there, so callers that test the local copy see it as downloaded.
+/// The source of every asset is the game's data folder, reached through the engine. A bundle
+/// "path + name" is a folder there: its download leaves in the local cache (getLocalPath) a small
+/// file naming that folder, which AssetBundle.LoadFromFile opens. A loose text or binary file comes
+/// through Resources.Load&lt;TextAsset&gt; and is kept in the local cache. Later loads take the local
+/// copy while the version list does not mark it stale.
 /// </summary>
 public class AssetsDataLoad : MonoBehaviour
 {
@@ -311,8 +311,9 @@ public class AssetsDataLoad : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Fetches the bundle from the source and leaves the marker file in the local cache; is_load
-	/// tells whether the source has it.
+	/// Fetches the bundle: its local copy is a small file naming the bundle's folder of the data
+	/// folder (path + name), which AssetBundle.LoadFromFile opens; a bundle the data folder lacks
+	/// opens empty and gives blank assets.
 	/// </summary>
 	IEnumerator DownloadCoroutine(AssetsData in_data)
 	{
@@ -322,22 +323,25 @@ public class AssetsDataLoad : MonoBehaviour
 		{
 			yield break;
 		}
-		AssetBundle bundle = AssetBundle.LoadFromFile(in_data.key);
-		if (bundle == null)
+		string local_path = getLocalPath(in_data);
+		try
 		{
-			Debug.LogWarning("AssetsDataLoad: no asset " + in_data.key);
+			System.IO.Directory.CreateDirectory(local_path);
+			System.IO.File.WriteAllText(local_path + in_data.name, in_data.key);
+		}
+		catch (System.IO.IOException e)
+		{
+			Debug.LogWarning("AssetsDataLoad: cannot write " + local_path + in_data.name + ": " + e.Message);
 			yield break;
 		}
-		bundle.Unload(false);
-		UtilityIO.File.Write.Text(getLocalPath(in_data), in_data.name, in_data.key);
 		MarkLoaded(in_data);
 		in_data.is_load = true;
 	}
 
-	/// <summary>Opens the bundle and fills the data's asset fields; false when it cannot be opened.</summary>
+	/// <summary>Opens the bundle from its local copy and fills the data's asset fields; false when it cannot be opened.</summary>
 	bool OpenBundle(AssetsData in_data)
 	{
-		AssetBundle bundle = AssetBundle.LoadFromFile(in_data.key);
+		AssetBundle bundle = AssetBundle.LoadFromFile(getLocalPath(in_data) + in_data.name);
 		if (bundle == null)
 		{
 			Debug.LogWarning("AssetsDataLoad: cannot open " + in_data.key);

@@ -180,8 +180,10 @@ public class SoundCtrl : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The clip of that name from the loaded sound data; when the data of that name is loaded but
-	/// lists no such clip, its bundle is asked for it.
+	/// The clip of that name from the loaded sound data: one they list, else one a loaded bundle
+	/// holds, else (a bundle with no such file gives a blank clip) from the data it belongs to by
+	/// name: a voice or BGM bundle is named like the start of its clips' names, and sound effects
+	/// ("se_...") come from the data loaded from "se/".
 	/// </summary>
 	AudioClip FindClip(string in_name)
 	{
@@ -197,20 +199,35 @@ public class SoundCtrl : MonoBehaviour
 				return clip;
 			}
 		}
+		SoundData owner = null;
 		foreach (SoundData data in sound_data_dic_.Values)
 		{
-			if (data.is_load && data.assets_data != null && data.assets_data.asset_bundle != null
-				&& (in_name == data.name || in_name.StartsWith(data.name + "_")))
+			AssetBundle bundle = data.assets_data != null ? data.assets_data.asset_bundle : null;
+			if (!data.is_load || bundle == null)
 			{
-				AudioClip clip = data.assets_data.asset_bundle.LoadAsset<AudioClip>(in_name);
-				if (clip != null)
-				{
-					data.clips[in_name] = clip;
-					return clip;
-				}
+				continue;
+			}
+			if (bundle.Contains(in_name))
+			{
+				owner = data;
+				break;
+			}
+			if (owner == null && (in_name == data.name || in_name.StartsWith(data.name + "_")
+				|| (in_name.StartsWith("se_") && data.path.StartsWith("se"))))
+			{
+				owner = data;
 			}
 		}
-		return null;
+		if (owner == null)
+		{
+			return null;
+		}
+		AudioClip found = owner.assets_data.asset_bundle.LoadAsset<AudioClip>(in_name);
+		if (found != null)
+		{
+			owner.clips[in_name] = found;
+		}
+		return found;
 	}
 
 	//--------------------------------------------------------------------------
@@ -225,7 +242,7 @@ public class SoundCtrl : MonoBehaviour
 	public void FadeBGMIn(string in_key, string in_path, string in_name, bool in_loop, float in_fade_frame = 0.0f)
 	{
 		SetupSources();
-		if (bgm_name_ == in_name && bgm_source_.isPlaying)
+		if (bgm_name_ == in_name && IsSounding(bgm_source_))
 		{
 			is_load_BGM_ = true;
 			return;
@@ -335,7 +352,7 @@ public class SoundCtrl : MonoBehaviour
 			Debug.LogWarning("SoundCtrl: no SE " + in_name);
 			return false;
 		}
-		AudioSource source = se_sources_.Find(s => !s.isPlaying);
+		AudioSource source = se_sources_.Find(s => !IsSounding(s));
 		if (source == null)
 		{
 			source = se_sources_[0];
@@ -355,7 +372,7 @@ public class SoundCtrl : MonoBehaviour
 	public bool IsPlaySE(string in_name)
 	{
 		SetupSources();
-		return se_sources_.Exists(s => s.isPlaying && s.clip != null && s.clip.name == in_name);
+		return se_sources_.Exists(s => IsSounding(s) && s.clip.name == in_name);
 	}
 
 	/// <summary>Stops every sound effect.</summary>
@@ -409,7 +426,7 @@ public class SoundCtrl : MonoBehaviour
 	public bool PlayVoiceNow()
 	{
 		SetupSources();
-		return voice_source_.isPlaying;
+		return IsSounding(voice_source_);
 	}
 
 	/// <summary>Stops the voice.</summary>
@@ -488,7 +505,7 @@ public class SoundCtrl : MonoBehaviour
 	public bool isVoiceVolume()
 	{
 		SetupSources();
-		return voice_source_.isPlaying && voice_source_.volume > voice_limit_;
+		return IsSounding(voice_source_) && voice_source_.volume > voice_limit_;
 	}
 
 	//--------------------------------------------------------------------------
@@ -515,6 +532,12 @@ public class SoundCtrl : MonoBehaviour
 		GameObject obj = new GameObject(in_name);
 		obj.transform.parent = transform;
 		return obj.AddComponent<AudioSource>();
+	}
+
+	/// <summary>True while the channel sounds: playing a clip that has a length (or loops).</summary>
+	static bool IsSounding(AudioSource in_source)
+	{
+		return in_source.isPlaying && in_source.clip != null && (in_source.loop || in_source.clip.length > 0.0f);
 	}
 
 	static void StopSource(AudioSource in_source, AudioClip in_clip)
