@@ -6,8 +6,8 @@ using UnityEngine;
 /// <summary>
 /// アセットデータ読み込み. Fetches the game's assets (asset bundles, texts, binaries) into the local
 /// cache and opens them. Every request is an AssetsData the caller keeps and polls: is_end turns
-/// true when the request is over, whether it succeeded (is_load, is_assets) or not; the callback
-/// runs only on success, before is_end.
+/// true when the request is over, whether it succeeded (is_load, is_assets) or not. The callback
+/// runs before is_end: for a bundle whatever the outcome, for a text or binary only on success.
 ///
 /// The source of every asset is the game's data folder, reached through the engine. A bundle
 /// "path + name" is a folder there: its download leaves in the local cache (getLocalPath) a small
@@ -47,7 +47,7 @@ public class AssetsDataLoad : MonoBehaviour
 		public bool is_file = true;
 		/// <summary>Keep a fetched text or binary in the local cache.</summary>
 		public bool is_write = true;
-		/// <summary>Runs once the data is loaded (not on failure).</summary>
+		/// <summary>Runs when the load ends (a text or binary: only when loaded).</summary>
 		public Action<AssetsData> callback = null;
 		/// <summary>Whatever the caller wants back in its callback.</summary>
 		public AssetsArgument argument = null;
@@ -65,7 +65,7 @@ public class AssetsDataLoad : MonoBehaviour
 		public byte[] bytes = null;
 		/// <summary>Every asset of the opened bundle.</summary>
 		public List<UnityEngine.Object> assets_list = new List<UnityEngine.Object>();
-		/// <summary>The bundle's main asset: the one named like the bundle, else the first.</summary>
+		/// <summary>The bundle's main asset: the one named like the bundle, else the first (a blank one when the bundle is empty).</summary>
 		public UnityEngine.Object assets = null;
 		/// <summary>The opened bundle; the caller unloads it when done with it.</summary>
 		public AssetBundle asset_bundle = null;
@@ -161,7 +161,7 @@ public class AssetsDataLoad : MonoBehaviour
 
 	/// <summary>
 	/// Loads a bundle: downloads it unless the local copy is current, opens it, runs the callback
-	/// and sets is_end.
+	/// (also on failure, with is_load false) and sets is_end.
 	/// </summary>
 	public IEnumerator loadAsset(AssetsData in_data)
 	{
@@ -178,10 +178,16 @@ public class AssetsDataLoad : MonoBehaviour
 		if (in_data.is_load && !IsCancelled(in_data))
 		{
 			yield return null;
-			if (!IsCancelled(in_data) && OpenBundle(in_data))
+			if (!IsCancelled(in_data) && !OpenBundle(in_data))
 			{
-				Callback(in_data);
+				in_data.is_load = false;
 			}
+		}
+		// The callback hears of a failed bundle too (is_load false), so it can release what it
+		// holds; a cancelled load calls nobody.
+		if (!IsCancelled(in_data))
+		{
+			Callback(in_data);
 		}
 		End(in_data);
 	}
@@ -366,6 +372,11 @@ public class AssetsDataLoad : MonoBehaviour
 		if (in_data.assets == null && in_data.assets_list.Count > 0)
 		{
 			in_data.assets = in_data.assets_list[0];
+		}
+		if (in_data.assets == null)
+		{
+			// An empty bundle still answers for its main asset, with a blank one.
+			in_data.assets = bundle.LoadAsset(in_data.name);
 		}
 		in_data.is_assets = true;
 		return true;
