@@ -212,15 +212,15 @@ public class TextManager : MonoBehaviour {
 			int font_index = 0;
 			if (current.Contains("Font"))
 			{
-				// MiniJSON yields numbers as long, hence the double cast; an index past
-				// font_data_list_ throws.
+				// MiniJSON yields numbers as long, hence the double cast.
 				font_index = (int)(long)current["Font"];
 			}
 
 			TextData content = new TextData {
 				key = key,
 				text = text,
-				font_ = font_data_list_[font_index]
+				// An index past font_data_list_ (an empty list included) leaves the text without a font.
+				font_ = font_index < font_data_list_.Count ? font_data_list_[font_index] : null
 			};
 
 			tagdata.data.Add(content);
