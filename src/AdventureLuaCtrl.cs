@@ -58,7 +58,7 @@ public class AdventureLuaCtrl : LuaScriptCtrl
 			path = in_path,
 			name = in_file,
 			is_platform = false,
-			callback = d => lua_script_.LoadLua(d.text),
+			callback = d => lua_script_.LoadLua(d.text, d.name),
 		};
 		yield return StartCoroutine(GameSystem.instance.assets_data_load.loadText(data));
 		if (!lua_script_.is_load)

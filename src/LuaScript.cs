@@ -49,9 +49,9 @@ public class LuaScript
 
 	/// <summary>
 	/// Compiles the script text and leaves the chunk for CallLua. Returns false (and logs) on a
-	/// syntax error or an empty text.
+	/// syntax error or an empty text. in_name names the script in error messages.
 	/// </summary>
-	public bool LoadLua(string in_text)
+	public bool LoadLua(string in_text, string in_name = null)
 	{
 		if (lua_ == null)
 		{
@@ -63,7 +63,7 @@ public class LuaScript
 			SetError("LuaScript.LoadLua: empty script");
 			return false;
 		}
-		ThreadStatus status = lua_.L_LoadString(in_text);
+		ThreadStatus status = lua_.L_LoadBuffer(in_text, "=" + (string.IsNullOrEmpty(in_name) ? "script" : in_name));
 		if (status != ThreadStatus.LUA_OK)
 		{
 			SetError("LuaScript.LoadLua: " + PopError());
