@@ -74,13 +74,8 @@ public class AssetsDataLoad : MonoBehaviour
 		public string key { get { return path + name; } }
 	}
 
-	/// <summary>Requests still running; LoadingDataClear cancels them.</summary>
-	readonly List<AssetsData> loading_list_ = new List<AssetsData>();
-	/// <summary>Requests cancelled by LoadingDataClear; each ends at its next step.</summary>
-	readonly HashSet<AssetsData> cancel_list_ = new HashSet<AssetsData>();
-
-	/// <summary>Number of requests still running.</summary>
-	public int loading_count { get { return loading_list_.Count; } }
+	/// <summary>Requests running; LoadingDataClear forgets them all, which cancels them.</summary>
+	readonly HashSet<AssetsData> running_ = new HashSet<AssetsData>();
 
 	//--------------------------------------------------------------------------
 	// Paths
@@ -265,10 +260,7 @@ public class AssetsDataLoad : MonoBehaviour
 	/// </summary>
 	public void LoadingDataClear()
 	{
-		foreach (AssetsData data in loading_list_)
-		{
-			cancel_list_.Add(data);
-		}
+		running_.Clear();
 	}
 
 	//--------------------------------------------------------------------------
@@ -280,23 +272,18 @@ public class AssetsDataLoad : MonoBehaviour
 		in_data.is_end = false;
 		in_data.is_load = false;
 		in_data.is_assets = false;
-		cancel_list_.Remove(in_data);
-		if (!loading_list_.Contains(in_data))
-		{
-			loading_list_.Add(in_data);
-		}
+		running_.Add(in_data);
 	}
 
 	void End(AssetsData in_data)
 	{
-		loading_list_.Remove(in_data);
-		cancel_list_.Remove(in_data);
+		running_.Remove(in_data);
 		in_data.is_end = true;
 	}
 
 	bool IsCancelled(AssetsData in_data)
 	{
-		return cancel_list_.Contains(in_data);
+		return !running_.Contains(in_data);
 	}
 
 	void Callback(AssetsData in_data)
