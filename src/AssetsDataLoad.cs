@@ -241,6 +241,7 @@ public class AssetsDataLoad : MonoBehaviour
 				in_data.is_load = in_data.bytes != null;
 				if (in_data.is_load && in_data.is_write)
 				{
+					EnsureFolder(local_path + in_data.name);
 					UtilityIO.File.Write.Binary(local_path, in_data.name, in_data.bytes);
 					MarkLoaded(in_data);
 				}
@@ -319,7 +320,7 @@ public class AssetsDataLoad : MonoBehaviour
 		string local_path = getLocalPath(in_data);
 		try
 		{
-			System.IO.Directory.CreateDirectory(local_path);
+			EnsureFolder(local_path + in_data.name);
 			System.IO.File.WriteAllText(local_path + in_data.name, in_data.key);
 		}
 		catch (System.IO.IOException e)
@@ -367,6 +368,16 @@ public class AssetsDataLoad : MonoBehaviour
 		}
 		in_data.is_assets = true;
 		return true;
+	}
+
+	/// <summary>Creates the folder a file goes in (a name may hold sub-folders).</summary>
+	static void EnsureFolder(string in_file_path)
+	{
+		string folder = System.IO.Path.GetDirectoryName(in_file_path);
+		if (!string.IsNullOrEmpty(folder))
+		{
+			System.IO.Directory.CreateDirectory(folder);
+		}
 	}
 
 	/// <summary>A loose file of the source, or null when there is none.</summary>
