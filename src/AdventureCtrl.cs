@@ -5,7 +5,8 @@ using UnityEngine;
 /// <summary>
 /// アドベンチャーコントローラ. Plays a story scene: load reads its event script into commands
 /// (command_data), play runs them one after another on the message window, the background, the
-/// sound; is_end turns true when they are done (or end is called).
+/// sound; is_end turns true when they are done (or end is called, or the message window's skip
+/// button is pushed).
 ///
 /// An event script is text, one command a line ("#" starts a comment):
 ///   msg NAME TEXT   a message; NAME "-" shows no name plate; "\n" in TEXT breaks the line
@@ -139,6 +140,13 @@ public class AdventureCtrl : MonoBehaviour
 	{
 		while (true)
 		{
+			// The skip button runs the scene to its end.
+			if (is_skip)
+			{
+				message_ctrl_.is_skip = false;
+				command_data_.Clear();
+				break;
+			}
 			AdventureLuaCommandData.Command command = command_data_.Dequeue();
 			if (command == null || command.kind == AdventureLuaCommandData.Kind.End)
 			{
@@ -191,7 +199,10 @@ public class AdventureCtrl : MonoBehaviour
 			sound_ctrl.PlayVoice(in_command.name);
 			break;
 		case AdventureLuaCommandData.Kind.Wait:
-			yield return new WaitForSeconds(in_command.time);
+			for (float time = 0.0f; time < in_command.time && !is_skip; time += Time.deltaTime)
+			{
+				yield return null;
+			}
 			break;
 		}
 	}
@@ -213,11 +224,13 @@ public class AdventureCtrl : MonoBehaviour
 		is_message_open_ = true;
 		message_obj.setNamePlate(in_name, 0);
 		message_obj.play(null);
-		while (message_obj.is_play)
+		while (message_obj.is_play && !is_skip)
 		{
 			yield return null;
 		}
 	}
+
+	bool is_skip { get { return message_ctrl_ != null && message_ctrl_.is_skip; } }
 
 	IEnumerator CloseMessage()
 	{
