@@ -30,6 +30,8 @@ public class SoundCtrl : MonoBehaviour
 		public bool is_load;
 		public AssetsDataLoad.AssetsData assets_data;
 		public readonly Dictionary<string, AudioClip> clips = new Dictionary<string, AudioClip>();
+		/// <summary>The bundle's clips in its order (by name), for play by number.</summary>
+		public readonly List<AudioClip> clip_list = new List<AudioClip>();
 		public readonly List<Action> callbacks = new List<Action>();
 	}
 
@@ -143,6 +145,7 @@ public class SoundCtrl : MonoBehaviour
 			data.assets_data.asset_bundle = null;
 		}
 		data.clips.Clear();
+		data.clip_list.Clear();
 	}
 
 	IEnumerator LoadSoundData(SoundData in_data)
@@ -161,6 +164,7 @@ public class SoundCtrl : MonoBehaviour
 			if (clip != null && !in_data.clips.ContainsKey(clip.name))
 			{
 				in_data.clips.Add(clip.name, clip);
+				in_data.clip_list.Add(clip);
 			}
 		}
 		in_data.is_load = true;
@@ -352,6 +356,44 @@ public class SoundCtrl : MonoBehaviour
 			Debug.LogWarning("SoundCtrl: no SE " + in_name);
 			return false;
 		}
+		PlaySEClip(clip, in_loop);
+		return true;
+	}
+
+	/// <summary>
+	/// Plays the sound effect number in_id of the sound data in_sheet (its clips in order); a
+	/// number past them asks the data's bundle for the clip named in_sheet + "_" + the number.
+	/// False when the sound data is not loaded.
+	/// </summary>
+	public bool PlaySE(string in_sheet, int in_id, bool in_loop)
+	{
+		SoundData data;
+		if (!sound_data_dic_.TryGetValue(in_sheet, out data) || !data.is_load)
+		{
+			Debug.LogWarning("SoundCtrl: sound data not loaded " + in_sheet);
+			return false;
+		}
+		AudioClip clip = null;
+		if (in_id >= 0 && in_id < data.clip_list.Count)
+		{
+			clip = data.clip_list[in_id];
+		}
+		else if (data.assets_data != null && data.assets_data.asset_bundle != null)
+		{
+			clip = data.assets_data.asset_bundle.LoadAsset<AudioClip>(in_sheet + "_" + in_id);
+		}
+		if (clip == null)
+		{
+			Debug.LogWarning("SoundCtrl: no SE " + in_sheet + " " + in_id);
+			return false;
+		}
+		PlaySEClip(clip, in_loop);
+		return true;
+	}
+
+	void PlaySEClip(AudioClip in_clip, bool in_loop)
+	{
+		SetupSources();
 		AudioSource source = se_sources_.Find(s => !IsSounding(s));
 		if (source == null)
 		{
@@ -361,11 +403,10 @@ public class SoundCtrl : MonoBehaviour
 		se_sources_.Remove(source);
 		se_sources_.Add(source);
 		source.Stop();
-		source.clip = clip;
+		source.clip = in_clip;
 		source.loop = in_loop;
 		source.volume = SeVolume();
 		source.Play();
-		return true;
 	}
 
 	/// <summary>True while the sound effect of that name sounds.</summary>
