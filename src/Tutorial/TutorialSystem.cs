@@ -81,6 +81,12 @@ namespace Tutorial
 		/// <summary>Rank of each weapon kind in the tutorial party lists; null keeps the list's order.</summary>
 		public Dictionary<Weapon, int> force_party_sort_weapon = null;
 
+		/// <summary>
+		/// Outcome forced on the friend (interrupt) skill roll during the tutorial mission: 0 never,
+		/// 1 always, any other value leaves the roll alone.
+		/// </summary>
+		public int friend_skill_lot = -1;
+
 		/// <summary>Everything the tutorial hears (for guidance displays).</summary>
 		public event Action<string> on_communication_ended;
 		/// <summary>Called with the new flag whenever it changes.</summary>
@@ -143,6 +149,12 @@ namespace Tutorial
 
 		/// <summary>True while interrupt (friendship) skills are off: the tutorial mission.</summary>
 		public bool prevent_friendship_skill
+		{
+			get { return is_returning_from_tutorial_mission; }
+		}
+
+		/// <summary>True while one player turn fills the chain gauge: the tutorial mission, so its kizuna drive comes at once.</summary>
+		public bool force_charge_chain
 		{
 			get { return is_returning_from_tutorial_mission; }
 		}
@@ -232,6 +244,12 @@ namespace Tutorial
 			api.Request((int)next);
 		}
 
+		/// <summary>Logs a warning about what the tutorial forces.</summary>
+		public void LOG_WARN(string in_message)
+		{
+			Debug.LogWarning("Tutorial: " + in_message);
+		}
+
 		/// <summary>True when the guidance of that id has been shown to the player.</summary>
 		public bool IsGuidanceEnd(int in_id)
 		{
@@ -262,6 +280,7 @@ namespace Tutorial
 		void ClearRestrictions()
 		{
 			disabled_skill_slots.Clear();
+			friend_skill_lot = -1;
 			force_party_sort_character = null;
 			force_party_sort_weapon = null;
 		}
