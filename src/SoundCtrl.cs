@@ -175,6 +175,12 @@ public class SoundCtrl : MonoBehaviour
 		{
 			yield break;
 		}
+		// A load that did not come through (cancelled by a scene change) is forgotten, so the next
+		// request loads it again; its waiters still hear the end.
+		if (assets_data.asset_bundle == null)
+		{
+			sound_data_dic_.Remove(in_data.name);
+		}
 		List<Action> callbacks = new List<Action>(in_data.callbacks);
 		in_data.callbacks.Clear();
 		foreach (Action callback in callbacks)
