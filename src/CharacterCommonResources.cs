@@ -67,6 +67,12 @@ public class CharacterCommonResources : MonoBehaviour
 		};
 		yield return StartCoroutine(GameSystem.instance.assets_data_load.loadAsset(data));
 
+		// A load cut off by a scene change leaves the shaders unloaded; the next ShadarLoad tries again.
+		if (data.asset_bundle == null)
+		{
+			shader_load_col_ = null;
+			yield break;
+		}
 		shader_dic_.Clear();
 		foreach (Object asset in data.assets_list)
 		{
@@ -150,6 +156,13 @@ public class CharacterCommonResources : MonoBehaviour
 		};
 		yield return StartCoroutine(GameSystem.instance.assets_data_load.loadAsset(data));
 
+		// A load cut off by a scene change is forgotten, so the next request loads it again.
+		if (data.asset_bundle == null)
+		{
+			controlor_load_col_dic_.Remove(in_personality);
+			controlor_load_flag_dic_.Remove(in_personality);
+			yield break;
+		}
 		RuntimeAnimatorController controller = data.assets as RuntimeAnimatorController;
 		if (controller == null)
 		{
