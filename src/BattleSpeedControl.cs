@@ -72,10 +72,10 @@ public class BattleSpeedControl : BattleUIBase
 		// saved settings are.
 		if (GameSystem.instance.tutorial_system.is_newbie_tutorial)
 		{
-			auto_play_button_.state = Common.UI.ButtonState.Off;
+			auto_play_button_.state = ButtonState.Off;
 			auto_play_button_.function_state = false;
 
-			time_toggle.state = Common.UI.ButtonState.Off;
+			time_toggle.state = ButtonState.Off;
 			time_toggle.function_state = false;
 		}
 	}

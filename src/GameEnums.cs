@@ -182,6 +182,8 @@ public enum ButtonState
 	Popup = 3,
 	Tutorial = 4,
 	All = 5,
+	None = 6,
+	Lock = 7,
 }
 
 /// <summary>

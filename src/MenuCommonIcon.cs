@@ -437,7 +437,7 @@ public class MenuCommonIcon : TextureRequestorBase {
         return equip_param;
     }
 
-    public virtual void SetButtonState(Common.UI.ButtonState in_state)
+    public virtual void SetButtonState(ButtonState in_state)
     {
         if (long_press_notifier_ != null)
         {

@@ -46,7 +46,7 @@ public class MenuIconBase : MenuCommonIcon {
 
 	}
 
-    public override void SetButtonState(Common.UI.ButtonState button_state)
+    public override void SetButtonState(ButtonState button_state)
     {
         base.SetButtonState(button_state);
         var button = GetComponent<Common.UI.Button>();
