@@ -1,0 +1,4 @@
+/// <summary>
+/// A gacha price button was pushed: its option index.
+/// </summary>
+public delegate void MenuGachaNewButtonCallBack(int index);

@@ -1,0 +1,4 @@
+/// <summary>
+/// Cancel of a clear-character popup.
+/// </summary>
+public delegate void PiyoCancelCallBack();

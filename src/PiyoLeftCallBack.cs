@@ -1,0 +1,4 @@
+/// <summary>
+/// Left arrow of the character select window.
+/// </summary>
+public delegate void PiyoLeftCallBack();

@@ -1,0 +1,4 @@
+/// <summary>
+/// OK of a clear-character popup.
+/// </summary>
+public delegate void PiyoOkCallBack();
