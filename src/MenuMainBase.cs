@@ -15,10 +15,10 @@ public class MenuMainBase : MonoBehaviour
 	public static MenuMainBase current_scene_main { get { return current_scene_main_; } }
 
 	[SerializeField]
-	protected MenuPrefabManager prefab_manager_;
+	public MenuPrefabManager prefab_manager_;
 
 	[SerializeField]
-	protected MenuStateCtrlManager state_manager_;
+	public MenuStateCtrlManager state_manager_;
 
 	private bool is_end_ = false;
 
