@@ -27,7 +27,11 @@ namespace Common.UI
 			set { state_ = value; }
 		}
 
-		public bool is_pressed { get { return is_pressed_; } }
+		public bool is_pressed
+		{
+			get { return is_pressed_; }
+			set { is_pressed_ = value; }
+		}
 
 		/// <summary>
 		/// True when a tap on the button would be accepted now.
@@ -44,9 +48,17 @@ namespace Common.UI
 			}
 		}
 
-		protected virtual void Awake()
+		public virtual void Awake()
 		{
 			Register();
+		}
+
+		public virtual void Start()
+		{
+		}
+
+		public virtual void Update()
+		{
 		}
 
 		protected virtual void OnDestroy()

@@ -35,7 +35,7 @@ namespace Common.UI
 			base.OnPress(isPressed);
 		}
 
-		public virtual void Update()
+		public override void Update()
 		{
 			if (!is_pressed_) return;
 			if (!is_active)

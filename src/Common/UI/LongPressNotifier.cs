@@ -36,7 +36,7 @@ namespace Common.UI
 			base.OnPress(isPressed);
 		}
 
-		void Update()
+		public override void Update()
 		{
 			if (!is_pressed_ || notified_) return;
 			if (!is_active)

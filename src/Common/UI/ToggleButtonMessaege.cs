@@ -45,8 +45,9 @@ namespace Common.UI
 			}
 		}
 
-		protected virtual void Start()
+		public override void Start()
 		{
+			base.Start();
 			ReflectToggle();
 		}
 

@@ -50,8 +50,9 @@ namespace Common.UI
 			}
 		}
 
-		protected virtual void Start()
+		public override void Start()
 		{
+			base.Start();
 			ReflectToggle();
 		}
 
