@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Text;
 
 public class ArenaBoss : MonoBehaviour {
     private ArenaMain main_;

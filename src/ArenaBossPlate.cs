@@ -1,5 +1,4 @@
 using UnityEngine;
-using Text;
 
 public class ArenaBossPlate : MenuPrefabBase
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Text;
 
 /// <summary>
 /// Empty behaviour. Nothing here reads any data.

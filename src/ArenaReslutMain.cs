@@ -1,6 +1,5 @@
 using UnityEngine;
 using MiniJSON;
-using ObserverPattern;
 
 /// <summary>
 /// Scene root for the arena result menu; holds the prefabs, parents and spawned plate instances

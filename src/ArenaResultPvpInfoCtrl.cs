@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using ObserverPattern;
 
 /// <summary>
 /// Animation and input driver for the PvP plate; each action runs as a coroutine and raises its

@@ -1,9 +1,7 @@
 using UnityEngine;
 
 using Facebook.MiniJSON;
-using StringFunc;
 
-using ObserverPattern;
 
 /// <summary>
 /// Shows both players' win or lose mark, class, rank, name and score change; filled each time the

@@ -4,7 +4,6 @@ using Common.UI;
 using WebClient;
 using System.Collections.Generic;
 using UIParameter;
-using Resource;
 
 public class EpisodeController : MonoBehaviour {
 	

@@ -7,7 +7,6 @@ using MenuMemoria;
 using MemoriaAPI;
 using WebClient.API.memoria;
 using Save;
-using CharacterUtility;
 
 /// <summary>
 /// Detail window for one equipment item; Open must be called after Start has built the skill

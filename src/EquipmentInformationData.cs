@@ -1,8 +1,5 @@
 using UnityEngine;
-using UITween;
 using System.Collections.Generic;
-using CharacterUtility;
-using Result;
 
 /// <summary>
 /// Shows the base stats of another player's weapon and costume side by side.

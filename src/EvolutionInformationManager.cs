@@ -1,8 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using UITween;
-using UIWidgets;
-using MenuGame;
 
 /// <summary>
 /// Lists the skills unlocked at each rarity for one costume or weapon, one pooled row per skill.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using tm;
-using tmEditor;
 
 //---------------------------
 // Fadeエフェクトコントローラー

@@ -3,7 +3,6 @@ using UnityEngine.SocialPlatforms;
 using UnityEngine.SocialPlatforms.GameCenter;
 using tm;
 using tm.Extensions;
-using tmEditor;
 
 /// <summary>
 /// This is a plain class, not a component. It goes through Unity's Social API, so it reports to

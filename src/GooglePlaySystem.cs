@@ -2,7 +2,6 @@ using UnityEngine;
 using GooglePlayGames;
 using GooglePlayGames.BasicApi;
 using tm;
-using tmEditor;
 
 public class GooglePlaySystem : MonoBehaviour {
 	//-------------------

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Security.Cryptography;
 using LitJson;
 using tm;
-using tmEditor;
 
 //---------------------------
 // インヘリットシステム

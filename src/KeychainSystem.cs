@@ -1,5 +1,4 @@
 using UnityEngine;
-using tmEditor;
 
 /// <summary>
 /// It carries no state, and constructing it has no effect.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using tm;
-using tmEditor;
 
 //---------------------------
 //ローディングっぽいもの

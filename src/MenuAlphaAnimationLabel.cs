@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using ExtensionMethods;
 
 // MenuAlphaAnimationのラベル版
 public class MenuAlphaAnimationLabel : AlphaAnimationLabel, IAnimation, IMenuAnimationBase

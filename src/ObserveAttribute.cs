@@ -1,5 +1,4 @@
 using UnityEngine;
-using ObserverPattern;
 
 /// <summary>
 /// Attribute listing callback method names by string, so renaming a method needs the name here

@@ -5,7 +5,6 @@ using WebClient.Enum;
 using WebClient.Struct;
 using tm;
 using tm.Extensions;
-using tm.Localization;
 using System;
 
 /// <summary>

@@ -4,7 +4,6 @@ using WebClient.API;
 using WebClient.Enum;
 using tm;
 using tm.Extensions;
-using tm.Localization;
 using System;
 
 /// <summary>

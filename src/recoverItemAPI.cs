@@ -1,7 +1,6 @@
 using UnityEngine;
 using WebClient.API.shop;
 using tm;
-using tm.Localization;
 
 /// <summary>
 /// Uses one recovery item for sale_item_id; set the property before calling Request.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using WebClient.API.user;
 using tm;
-using tm.Localization;
 
 /// <summary>
 /// Registers the session with an access token; nothing beyond the base handling is stored.

@@ -2,7 +2,6 @@ using UnityEngine;
 using WebClient.API.character;
 using tm;
 using tm.Extensions;
-using tm.Localization;
 
 /// <summary>
 /// Clears the new mark of one character on the server; the id is passed as a string.

@@ -2,7 +2,6 @@ using UnityEngine;
 using WebClient.API.character;
 using tm;
 using tm.Extensions;
-using tm.Localization;
 
 /// <summary>
 /// Clears the new mark of a character's episode; unlike resetNewCharacterAPI the id is an int.

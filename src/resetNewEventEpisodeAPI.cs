@@ -1,7 +1,6 @@
 using UnityEngine;
 using WebClient.API.user;
 using tm;
-using tm.Localization;
 using tm.Extensions;
 
 /// <summary>

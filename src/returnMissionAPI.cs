@@ -1,7 +1,6 @@
 using UnityEngine;
 using WebClient.API.quest;
 using tm;
-using tm.Localization;
 
 /// <summary>
 /// Fetches the mission to return to and keeps the whole reply in data for the caller to read.

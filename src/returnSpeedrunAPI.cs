@@ -1,7 +1,6 @@
 using UnityEngine;
 using WebClient.API.quest;
 using tm;
-using tm.Localization;
 using WebClient.Struct;
 
 /// <summary>

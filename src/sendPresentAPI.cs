@@ -2,7 +2,6 @@ using UnityEngine;
 using WebClient.API.character;
 using tm;
 using tm.Extensions;
-using tm.Localization;
 
 /// <summary>
 /// Sends a present to a character; a result of 0 is only logged.

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using WebClient.API.character;
 using tm;
-using tm.Localization;
 
 /// <summary>
 /// Sets a character's costume, hair and accessories.

@@ -2,7 +2,6 @@ using UnityEngine;
 using WebClient.API.user;
 using tm;
 using tm.Extensions;
-using tm.Localization;
 
 /// <summary>
 /// Sets the profile text; it is logged before sending and only the result is logged back.

@@ -4,7 +4,6 @@ using WebClient.Enum;
 using WebClient.Struct;
 using tm;
 using tm.Extensions;
-using tm.Localization;
 
 /// <summary>
 /// Ends a speed run floor, totals the points earned and merges the items into the running results.

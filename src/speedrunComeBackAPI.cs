@@ -2,7 +2,6 @@ using UnityEngine;
 using WebClient.API.quest;
 using tm;
 using tm.Extensions;
-using tm.Localization;
 
 /// <summary>
 /// Gives out the points held for a speed run come-back.

@@ -3,7 +3,6 @@ using WebClient.API.quest;
 using WebClient.Enum;
 using tm;
 using tm.Extensions;
-using tm.Localization;
 
 /// <summary>
 /// Leaves a speed run and clears its battle backup.

@@ -4,7 +4,6 @@ using WebClient.API.arena;
 using WebClient.Enum;
 using tm;
 using tm.Extensions;
-using tm.Localization;
 using WebClient.Struct;
 using System;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using WebClient.API.arena;
 using WebClient.Enum;
 using tm;
-using tm.Localization;
 using System;
 
 /// <summary>

@@ -2,7 +2,6 @@ using UnityEngine;
 using WebClient.API.quest;
 using WebClient.Enum;
 using tm.Extensions;
-using tm.Localization;
 using System;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using WebClient.API.user;
-using tm.Localization;
 
 /// <summary>
 /// Tells the server speed runs are now open; nothing is stored locally.

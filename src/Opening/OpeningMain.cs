@@ -13,8 +13,6 @@ namespace Opening
 		[SerializeField]
 		private Animator animator_;
 
-		//1ステップの最大待ちフレーム
-		private const int kMaxStepFrames = 600;
 
 		private bool is_end_ = false;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using WebClient.API.debug;
 using tm;
-using tm.Localization;
 
 namespace Tutorial
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using WebClient.API.tutorial;
 using tm;
 using tm.Extensions;
-using tm.Localization;
 using WebClient.Enum;
 
 namespace Tutorial

@@ -4,46 +4,38 @@ using UnityEngine;
 namespace Common.UI
 {
 	/// <summary>
-	/// Endless (wrapping) list: a few child items show the entries minIndex..maxIndex. Each child
-	/// sits at its entry's place (itemSize apart, downwards or to the right) and is handed to
-	/// onInitializeItem(child, wrap index, real index) whenever the entry it shows changes. The
-	/// first shown entry follows the scroll view's position (WrapContent) or WarpTo.
+	/// Endless (wrapping) list on NGUI's wrap content: a few child items show the entries
+	/// minIndex..maxIndex. Each child sits at its entry's place (itemSize apart, downwards or to
+	/// the right) and is handed to onInitializeItem(child, wrap index, real index) whenever the
+	/// entry it shows changes. The first shown entry follows the scroll view's position
+	/// (WrapContent) or WarpTo.
 	/// </summary>
-	public class EndlessScroll : MonoBehaviour
+	public class EndlessScroll : UIWrapContent
 	{
-		public delegate void OnInitializeItem(GameObject go, int wrapIndex, int realIndex);
-
-		//アイテムの間隔
-		public int itemSize = 100;
-
 		//横スクロール
 		[SerializeField]
 		public bool horizontal_ = false;
 
-		//範囲外のアイテムを隠す
-		[SerializeField]
-		public bool cullContent_ = true;
-
-		public int minIndex = 0;
-		public int maxIndex = 0;
-
-		public OnInitializeItem onInitializeItem;
-
-		private UIScrollView scroll_;
 		private List<Transform> children_ = new List<Transform>();
 		private int first_index_ = 0;
 		private float last_offset_ = float.NaN;
 
 		/// <summary>
-		/// The scroll view the list lies in.
+		/// The scroll view the list lies in (mScroll, found above when not set).
 		/// </summary>
-		public UIScrollView mScroll
+		private UIScrollView scroll_view
 		{
 			get
 			{
-				if (scroll_ == null) scroll_ = GetComponentInParent<UIScrollView>();
-				return scroll_;
+				if (mScroll == null) mScroll = GetComponentInParent<UIScrollView>();
+				return mScroll;
 			}
+		}
+
+		protected override void Start()
+		{
+			// The layout is made by SortFromMinIndex / ForceUpdateItem / WarpTo.
+			UIScrollView unused = scroll_view;
 		}
 
 		/// <summary>
@@ -83,7 +75,7 @@ namespace Common.UI
 		{
 			CollectChildren();
 			first_index_ = ClampFirst(index);
-			UIScrollView scroll = mScroll;
+			UIScrollView scroll = scroll_view;
 			if (scroll != null)
 			{
 				Vector3 pos = scroll.transform.localPosition;
@@ -98,7 +90,7 @@ namespace Common.UI
 		/// <summary>
 		/// Makes the first shown entry follow the scroll position.
 		/// </summary>
-		public void WrapContent()
+		public override void WrapContent()
 		{
 			if (itemSize <= 0) return;
 			CollectChildren();
@@ -112,14 +104,14 @@ namespace Common.UI
 
 		void LateUpdate()
 		{
-			if (mScroll == null) return;
+			if (scroll_view == null) return;
 			float offset = ScrollOffset();
 			if (offset != last_offset_) WrapContent();
 		}
 
 		private float ScrollOffset()
 		{
-			UIScrollView scroll = mScroll;
+			UIScrollView scroll = scroll_view;
 			if (scroll == null) return 0.0f;
 			Vector3 pos = scroll.transform.localPosition;
 			return horizontal_ ? -pos.x : pos.y;
@@ -151,7 +143,7 @@ namespace Common.UI
 				child.localPosition = horizontal_
 					? new Vector3(real_index * itemSize, 0.0f, 0.0f)
 					: new Vector3(0.0f, -real_index * itemSize, 0.0f);
-				if (cullContent_ && child.gameObject.activeSelf != in_range)
+				if (cullContent && child.gameObject.activeSelf != in_range)
 				{
 					child.gameObject.SetActive(in_range);
 				}
