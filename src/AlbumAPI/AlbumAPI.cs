@@ -1,7 +1,6 @@
 using System.Linq;
 
 using UnityEngine;
-using M2;
 
 using WebClient.API.album;
 using WebClient.Struct;
