@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class AlphaAnimation : BaseAnimation
 {
-	[SerializeField]
+	[SerializeField, HideInInspector]
 	protected UIWidget sprite_;
 
 	public UIWidget sprite

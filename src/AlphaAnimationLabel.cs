@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class AlphaAnimationLabel : BaseAnimation
 {
-	[SerializeField]
+	[SerializeField, HideInInspector]
 	protected UILabel label_;
 
 	public UILabel label

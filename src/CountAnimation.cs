@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class CountAnimation : MonoBehaviour
 {
-	[SerializeField]
+	[SerializeField, HideInInspector]
 	private UILabel label_;
 
 	public int now = 0;

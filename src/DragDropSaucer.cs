@@ -7,7 +7,7 @@ using UnityEngine;
 public class DragDropSaucer : MonoBehaviour
 {
 	//アイコンを置く場所(無ければ自分)
-	[SerializeField]
+	[SerializeField, HideInInspector]
 	private Transform icon_root_;
 
 	private GameObject icon_;

@@ -19,7 +19,7 @@ public class FixedUISlider : MonoBehaviour
 	[SerializeField]
 	private int number_of_steps_ = 0;
 
-	[SerializeField]
+	[SerializeField, HideInInspector]
 	private GameObject event_receiver_;
 
 	[SerializeField]

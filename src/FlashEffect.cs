@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class FlashEffect : MonoBehaviour
 {
-	[SerializeField]
+	[SerializeField, HideInInspector]
 	private UIWidget widget_;
 
 	private float time_ = 0.0f;

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class LocalizerTextkeyPair : MonoBehaviour
 {
-	[SerializeField]
+	[SerializeField, HideInInspector]
 	private LocalizeUILabel localizer_;
 
 	[SerializeField]

@@ -12,7 +12,7 @@ public class MatrixScroll<TRow, TItem> : MonoBehaviour
 	where TRow : Component
 	where TItem : Component
 {
-	[SerializeField]
+	[SerializeField, HideInInspector]
 	protected Common.UI.EndlessScroll endless_scroll_;
 
 	//行のプレハブ

@@ -8,6 +8,7 @@ public class MenuBackGround : MonoBehaviour
 {
 	public const string kAssetPath = "AssetBundle/BackGround/Menu/";
 
+	[HideInInspector]
 	public AssetBundleSprite sprite_;
 
 	public string asset_data_name_ = string.Empty;

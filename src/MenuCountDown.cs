@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class MenuCountDown : MonoBehaviour
 {
-	[SerializeField]
+	[SerializeField, HideInInspector]
 	private UILabel label_;
 
 	//期限切れで表示するもの(任意)

@@ -20,6 +20,9 @@ public class MenuMainBase : MonoBehaviour
 	[SerializeField]
 	public MenuStateCtrlManager state_manager_;
 
+	[SerializeField]
+	public MenuAnimationManager animation_manager_;
+
 	private bool is_end_ = false;
 
 	protected virtual void Awake()
@@ -27,6 +30,7 @@ public class MenuMainBase : MonoBehaviour
 		current_scene_main_ = this;
 		if (prefab_manager_ == null) prefab_manager_ = GetComponentInChildren<MenuPrefabManager>();
 		if (state_manager_ == null) state_manager_ = GetComponentInChildren<MenuStateCtrlManager>();
+		if (animation_manager_ == null) animation_manager_ = GetComponentInChildren<MenuAnimationManager>();
 	}
 
 	protected virtual void Start()

@@ -48,7 +48,7 @@ public class MenuStateController : MonoBehaviour
 		public string next_scene_ = string.Empty;
 	}
 
-	[SerializeField]
+	[SerializeField, HideInInspector]
 	private MenuPrefabManager prefab_manager_;
 
 	[SerializeField]

@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class MenuStateCtrlManager : MonoBehaviour
 {
-	[SerializeField]
+	[SerializeField, HideInInspector]
 	private MenuStateController main_state_controller_;
 
 	public MenuStateController main_state_controller

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UI.Dungeon;
 
 public class MenuStrategy : MenuPrefabBase {
 

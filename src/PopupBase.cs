@@ -11,6 +11,22 @@ public class PopupBase : WindowLikeUIBase
 	/// </summary>
 	protected bool is_start = false;
 
+	//背景の暗幕(後ろへのタッチを止める)
+	[SerializeField]
+	protected GameObject fade_;
+
+	protected ButtonSystem button_system { get { return GameSystem.instance.button_system; } }
+
+	/// <summary>
+	/// Turns the curtain's collider on (the popup takes the touches behind it) or off.
+	/// </summary>
+	protected void ChangeFadeCollider(bool is_open)
+	{
+		if (fade_ == null) return;
+		BoxCollider collider = fade_.GetComponent<BoxCollider>();
+		if (collider != null) collider.enabled = is_open;
+	}
+
 	public virtual void Awake()
 	{
 		// A popup is closed until Open.

@@ -11,7 +11,7 @@ public class ScrollList : MonoBehaviour
 	public List<Transform> scroll_list_ = new List<Transform>();
 
 	//並べる親(無ければ自分)
-	[SerializeField]
+	[SerializeField, HideInInspector]
 	private Transform root_;
 
 	//1行の列数

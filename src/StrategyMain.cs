@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using UI.Dungeon;
 
 /// <summary>
 /// Wraps one shop dictionary entry with a display text for the strategy screen.

@@ -12,7 +12,7 @@ public abstract class TilingComponentBase<T> : InvalidatingComponentBase
 	[SerializeField]
 	private GameObject tile_prefab_;
 
-	[SerializeField]
+	[SerializeField, HideInInspector]
 	private Transform tile_root_;
 
 	[SerializeField]

@@ -14,9 +14,18 @@ public class WindowLikeUIBase : MonoBehaviour
 	private BaseAnimation animation_;
 
 	/// <summary>
+	/// Called every time the window has closed (the store behind close_callback).
+	/// </summary>
+	protected WindowCallBack close_callback_;
+
+	/// <summary>
 	/// Called every time the window has closed.
 	/// </summary>
-	public WindowCallBack close_callback;
+	public WindowCallBack close_callback
+	{
+		get { return close_callback_; }
+		set { close_callback_ = value; }
+	}
 
 	/// <summary>
 	/// Called every time the window has opened.
@@ -24,9 +33,9 @@ public class WindowLikeUIBase : MonoBehaviour
 	public WindowCallBack open_callback;
 
 	/// <summary>
-	/// True from the end of the open animation to the end of the close animation.
+	/// True from Open until the close animation has ended.
 	/// </summary>
-	protected bool is_open = false;
+	public bool is_open { get; protected set; }
 
 	private bool is_animating_ = false;
 	private bool back_key_pushed_ = false;
@@ -68,7 +77,6 @@ public class WindowLikeUIBase : MonoBehaviour
 		get { return ButtonState.Popup; }
 	}
 
-	public bool is_opened { get { return is_open; } }
 	public bool is_animating { get { return is_animating_; } }
 
 	public virtual void Open()
@@ -85,6 +93,7 @@ public class WindowLikeUIBase : MonoBehaviour
 		ButtonSystem button_system = game_system.button_system;
 		if (!is_animating_ && !is_open) state_before_open_ = button_system.state;
 		button_system.state = ButtonState.Off;
+		is_open = true;
 
 		StopAnimationCoroutine();
 		_animation.play();
@@ -123,7 +132,6 @@ public class WindowLikeUIBase : MonoBehaviour
 		yield return null;
 		while (!_animation.isEnd()) yield return null;
 		is_animating_ = false;
-		is_open = true;
 		animation_coroutine_ = null;
 
 		game_system.button_system.state = state_on_completely_opened;
@@ -145,7 +153,7 @@ public class WindowLikeUIBase : MonoBehaviour
 		game_system.button_system.state = state_before_open_;
 
 		if (one_shot_on_close != null) one_shot_on_close();
-		if (close_callback != null) close_callback();
+		if (close_callback_ != null) close_callback_();
 	}
 
 	private void StopAnimationCoroutine()

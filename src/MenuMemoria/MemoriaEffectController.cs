@@ -39,7 +39,7 @@ namespace MenuMemoria
 			public List<Transform> prefabs_ = new List<Transform>();
 		}
 
-		[SerializeField]
+		[SerializeField, HideInInspector]
 		private Transform effect_root_;
 
 		[SerializeField]

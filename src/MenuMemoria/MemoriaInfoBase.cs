@@ -36,6 +36,40 @@ namespace MenuMemoria
 		/// </summary>
 		public UserEquipParam equip { get; private set; }
 
+		/// <summary>
+		/// The memoria whose 3D model this part shows (put back by LoadModel).
+		/// </summary>
+		protected UserEquipParam model_equip { get; set; }
+
+		private MemoriaModelInitializer model_initializer
+		{
+			get
+			{
+				MemoriaMain main = MenuMainBase.current_scene_main as MemoriaMain;
+				if (main != null && main.state_ctrl != null) return main.state_ctrl.model_initializer;
+				MemoriaStateCtrl state_ctrl = FindObjectOfType<MemoriaStateCtrl>();
+				return state_ctrl != null ? state_ctrl.model_initializer : null;
+			}
+		}
+
+		/// <summary>
+		/// Takes the 3D model away (a detail window covers the screen).
+		/// </summary>
+		protected void ReleaseModel()
+		{
+			MemoriaModelInitializer initializer = model_initializer;
+			if (initializer != null) initializer.Release();
+		}
+
+		/// <summary>
+		/// Shows model_equip's 3D model again.
+		/// </summary>
+		protected void LoadModel()
+		{
+			MemoriaModelInitializer initializer = model_initializer;
+			if (initializer != null && model_equip != null) initializer.Load(model_equip);
+		}
+
 		protected virtual void Awake()
 		{
 			if (is_built_) return;

@@ -9,7 +9,7 @@ namespace Common.UI
 	public class ButtonMessage : ButtonSprite
 	{
 		//メッセージを送る対象
-		[SerializeField]
+		[SerializeField, HideInInspector]
 		public GameObject target_;
 
 		//押下時にコールするメッセージ名

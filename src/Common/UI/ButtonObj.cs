@@ -14,7 +14,7 @@ namespace Common.UI
 		protected bool function_state_ = true;
 
 		//メッセージを送る対象
-		[SerializeField]
+		[SerializeField, HideInInspector]
 		protected GameObject target_;
 
 		//押下時にコールするメッセージ名

@@ -8,7 +8,7 @@ namespace Common.UI
 	public class ButtonSprite : Button
 	{
 		//ボタンのスプライト
-		[SerializeField]
+		[SerializeField, HideInInspector]
 		protected UISprite sprite_;
 
 		//プッシュ中のスプライト名

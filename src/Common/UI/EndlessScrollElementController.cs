@@ -13,9 +13,10 @@ namespace Common.UI
 	public class EndlessScrollElementController : MonoBehaviour
 	{
 		//要素の元
+		[HideInInspector]
 		public GameObject object_to_spawn_;
 
-		[SerializeField]
+		[SerializeField, HideInInspector]
 		private EndlessScroll scroll_;
 
 		//同時に作る要素の最大数

@@ -9,7 +9,7 @@ namespace Common.UI
 	/// </summary>
 	public class LongPressNotifier : Button
 	{
-		[SerializeField]
+		[SerializeField, HideInInspector]
 		public GameObject target_;
 
 		//タップ時のメッセージ名(空なら送らない)
