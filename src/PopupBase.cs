@@ -1,0 +1,54 @@
+using UnityEngine;
+
+/// <summary>
+/// Base of the pooled popups: a WindowLikeUIBase that starts closed (scale y 0) and forgets a
+/// half-finished open or close when it is despawned.
+/// </summary>
+public class PopupBase : WindowLikeUIBase
+{
+	/// <summary>
+	/// Set by popups that open in Start, so OnEnable opens them again only afterwards.
+	/// </summary>
+	protected bool is_start = false;
+
+	//背景の暗幕(後ろへのタッチを止める)
+	[SerializeField]
+	protected GameObject fade_;
+
+	protected ButtonSystem button_system { get { return GameSystem.instance.button_system; } }
+
+	/// <summary>
+	/// Turns the curtain's collider on (the popup takes the touches behind it) or off.
+	/// </summary>
+	protected void ChangeFadeCollider(bool is_open)
+	{
+		if (fade_ == null) return;
+		BoxCollider collider = fade_.GetComponent<BoxCollider>();
+		if (collider != null) collider.enabled = is_open;
+	}
+
+	public virtual void Awake()
+	{
+		// A popup is closed until Open.
+		Vector3 scale = transform.localScale;
+		scale.y = 0.0f;
+		transform.localScale = scale;
+		_animation.init();
+	}
+
+	/// <summary>
+	/// Pool message: the popup was taken from the pool.
+	/// </summary>
+	protected virtual void OnSpawned()
+	{
+		ResetWindowState();
+	}
+
+	/// <summary>
+	/// Pool message: the popup went back to the pool.
+	/// </summary>
+	protected virtual void OnDespawned()
+	{
+		ResetWindowState();
+	}
+}
