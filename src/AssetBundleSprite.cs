@@ -26,7 +26,7 @@ public class AssetBundleSprite : TextureRequestorBase
     public string indicator_path_ = "Prefabs/Indicator";
 
     // テクスチャ読み込みの実行
-    public void LoadTexture(string asset_data_path, string asset_data_name, string file_name, bool allow_hold_on_memory, Action callback = null)
+    public void LoadTexture(string asset_data_path, string asset_data_name, string file_name, bool allow_hold_on_memory = true, Action callback = null)
     {
         // インジケーター作成
         if (indicator_ == null && draw_indicator_)

@@ -51,6 +51,8 @@ public class AssetsDataLoad : MonoBehaviour
 		public Action<AssetsData> callback = null;
 		/// <summary>Whatever the caller wants back in its callback.</summary>
 		public AssetsArgument argument = null;
+		/// <summary>The load to run for this entry, for callers that keep a list of loads.</summary>
+		public Func<AssetsData, IEnumerator> loadcall = null;
 
 		/// <summary>The request is over (success or not).</summary>
 		public bool is_end = false;
@@ -85,7 +87,7 @@ public class AssetsDataLoad : MonoBehaviour
 	/// Root of the server's resources: the resource url the game version answer gave, with the
 	/// platform folder for platform assets.
 	/// </summary>
-	public string getResourcePath(bool is_platform)
+	public string getResourcePath(bool is_platform = false)
 	{
 		string path = string.Empty;
 		GameSystem game_system = GameSystem.instance;

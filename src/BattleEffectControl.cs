@@ -395,7 +395,7 @@ public class BattleEffectControl : EffectControlBase
 	private IEnumerator PassiveSkillBuffEffectsCoroutine(CharacterControl control, PassiveActionSkillMotionParam param)
 	{
 		List<ConditionParam> condition_list = new List<ConditionParam>(param.UseCnditionParam);
-		List<CharacterControl> target_list = control.PassiveActionSkillControl(param.attackTarget);
+		List<CharacterControl> target_list = control.PassiveActionSkillControl(param.StartRange);
 
 		yield return new WaitForSeconds(0.3f);
 

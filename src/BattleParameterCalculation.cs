@@ -16,7 +16,7 @@ public class BattleParameterCalculation : MonoBehaviour {
   /// hp_set_flag resets current HP to the new maximum; without it, current HP is left as it was and
   /// may now exceed a lowered maximum.
   /// </summary>
-  public void SetBattleParameter(CharacterControl target, bool hp_set_flag) {
+  public void SetBattleParameter(CharacterControl target, bool hp_set_flag = false) {
     BattleParam.CharacterParameterBase memoria_basic_param = target.CharaParam.memoria_basic_param;
     BattleParam.AbilityParameterBase ability_basic_param = target.CharaParam.ability_basic_param;
     BattleParam.EquipmentParam arena_param = GetArenaParameter(target);

@@ -92,9 +92,9 @@ public class BattleResourcesLoader : MonoBehaviour
 		AvatarParam avatar_data = null;
 		DictionaryWeapon weapon_data = null;
 
-		// Only kMain and kFriend are set up here. For any other kind, both avatar_data and
+		// Only kPlayer and kFriend are set up here. For any other kind, both avatar_data and
 		// weapon_data stay null when passed to loadCoroutine.
-		if (parent_ctrl.KIND == CharacterKind.kMain)
+		if (parent_ctrl.KIND == CharacterKind.kPlayer)
 		{
 			weapon_data = data_system.dictionary_data_system
 				.GetWeaponDictionary(parent_ctrl.CharaParam.weapon_user_equip_param_.id);

@@ -42,7 +42,7 @@ public class BattleSkillInformationPlate : MonoBehaviour
 	/// <summary>
 	/// Tapping is enabled only when a callback is given; otherwise the collider stays off.
 	/// </summary>
-	public void SetText(int master_id, int level, SkillInfoCallBack call_back, ButtonState button_state = ButtonState.Popup)
+	public void SetText(int master_id, int level = 1, SkillInfoCallBack call_back = null, ButtonState button_state = ButtonState.Popup)
 	{
 		// Prints the previous id and level, since they are assigned below.
 		Debug.Log("SetText_" + skill_id_.ToString() + "____" + skill_level_.ToString());

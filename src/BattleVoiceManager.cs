@@ -61,7 +61,7 @@ public class BattleVoiceManager : MonoBehaviour
 	/// Does nothing for BATTLE_VOICE_NON; a type whose id list is empty plays nothing but is still
 	/// looked up.
 	/// </summary>
-	public void Play(SOUNDTYPE sound_type, string talk_character_id, bool loop)
+	public void Play(SOUNDTYPE sound_type, string talk_character_id, bool loop = false)
 	{
 		if (sound_type == SOUNDTYPE.BATTLE_VOICE_NON)
 		{

@@ -85,7 +85,7 @@ public class BuffNameSpriteManager : BattleDamageBase {
 			buff_string += value.ToString("D5");
 			col = color_pallet.AttackColor;	
 		}else
-		if(buff_type == BuffDeBuffType.NOT){
+		if(buff_type == BuffDeBuffType.NONE){
 			//kSTANDBY__ではなくkNULLなどが出てきたら空文字が入るように(ユーザーが見ない物)
 			buff_string = string.Empty;
 			col = color_pallet.BuffAddMissColor;

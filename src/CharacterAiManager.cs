@@ -239,7 +239,7 @@ public class CharacterAiManager : MonoBehaviour
 				if (state_maanger_.attribute_determination.GetAdvantage (attack_attribute, ch.CharaParam.attribute_defense_) == AttributeAdvantage.Advantageous) {
 					ai_list.Add (ch);
 				}
-				if (ai_list.Count == 0 && state_maanger_.attribute_determination.GetAdvantage (attack_attribute, ch.CharaParam.attribute_defense_) == AttributeAdvantage.Normal) {
+				if (ai_list.Count == 0 && state_maanger_.attribute_determination.GetAdvantage (attack_attribute, ch.CharaParam.attribute_defense_) == AttributeAdvantage.Apposition) {
 					ai_list.Add (ch);
 				}
 				if (ai_list.Count == 0) {

@@ -1413,6 +1413,31 @@ public class CharacterControl : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// The characters a passive (cheer) skill's effects are shown on: the chain members that the
+	/// skill's start range collected, then this character, as the cheer applies its conditions.
+	/// </summary>
+	public List<CharacterControl> PassiveActionSkillControl(TARGET_SIDE start_range)
+	{
+		List<CharacterControl> list = new List<CharacterControl>();
+		if (start_range != TARGET_SIDE.NONE)
+		{
+			list.AddRange(manager_.chain_action_list_);
+		}
+		list.Add(this);
+		return list;
+	}
+
+	/// <summary>
+	/// Kind thresholds for the target markers: from KIND_ENEMY up a character is an enemy; up to
+	/// KIND_DUMMY it is on the player's side and gets no attribute arrow.
+	/// </summary>
+	public static class NameTag
+	{
+		public const CharacterKind KIND_DUMMY = CharacterKind.kFriend;
+		public const CharacterKind KIND_ENEMY = CharacterKind.kEnemy;
+	}
+
 	public CharacterSimpleKind SimpleKind()
 	{
 		switch (KIND)

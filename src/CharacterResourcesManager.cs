@@ -292,7 +292,7 @@ public class CharacterResourcesManager : MonoBehaviour {
   }
 
 
-  public IEnumerator loadCoroutine(AvatarParam avatar_data, ControlType control, DictionaryWeapon weapon_data) {
+  public IEnumerator loadCoroutine(AvatarParam avatar_data, ControlType control, DictionaryWeapon weapon_data = null) {
     if (load_col != null) {
       StopCoroutine(load_col);
     }

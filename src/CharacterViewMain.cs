@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-using ItemAvatarJoin = ViewModeCharacterManager.ItemAvatarJoin;
 
 public class CharacterViewMain : MenuMainBase
 {

@@ -404,8 +404,8 @@ public class DamageController : MonoBehaviour {
 		{
 			damage_list[target_count].total_overkill_damage += damage_count;
 			// Only player and friend deaths are added to the battle-wide overkill total.
-			if(target_character.KIND == CharacterKind.kPLAYER
-			   || target_character.KIND == CharacterKind.kFRIEND)
+			if(target_character.KIND == CharacterKind.kPlayer
+			   || target_character.KIND == CharacterKind.kFriend)
 			{
 				BattleResultController battle_result_controller = target_character.GetManager.battle_main.battle_system_control.battle_result_controller;
 				battle_result_controller.total_overkill_damage += damage_list[target_count].total_overkill_damage;

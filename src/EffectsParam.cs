@@ -287,275 +287,275 @@ using UnityEditor;
 		private void DictionaryInitialization(){
 			EffectsParam e = this;
 			Dictionary<ConditionKind, BattleEffectParam> param = new Dictionary<ConditionKind, BattleEffectParam> ();
-			param.Add (ConditionKind.ATTACK_UP, new BattleEffectParam () {
+			param.Add (ConditionKind.kATTACK_UP, new BattleEffectParam () {
 				effect_gameobject_ = eff_attack_up,
 				se_name_ = "se_bt_00_000_27",
 			});
-			param.Add (ConditionKind.ATTACK_DOWN, new BattleEffectParam () {
+			param.Add (ConditionKind.kATTACK_DOWN, new BattleEffectParam () {
 				effect_gameobject_ = eff_attack_down,
 				se_name_ = "se_bt_02_007_03",
 			});
-			param.Add (ConditionKind.DEFENCE_UP, new BattleEffectParam () {
+			param.Add (ConditionKind.kDEFENSE_UP, new BattleEffectParam () {
 				effect_gameobject_ = eff_defence_up,
 				se_name_ = "se_bt_00_000_27",
 			});
-			param.Add (ConditionKind.DEFENCE_DOWN, new BattleEffectParam () {
+			param.Add (ConditionKind.kDEFENSE_DOWN, new BattleEffectParam () {
 				effect_gameobject_ = eff_defence_down,
 				se_name_ = "se_bt_02_007_03",
 			});
-			param.Add (ConditionKind.SPEED_UP, new BattleEffectParam () {
+			param.Add (ConditionKind.kSPEED_UP, new BattleEffectParam () {
 				effect_gameobject_ = eff_speed_up,
 				se_name_ = "se_bt_00_000_27",
 			});
-			param.Add (ConditionKind.SPEED_DOWN, new BattleEffectParam () {
+			param.Add (ConditionKind.kSPEED_DOWN, new BattleEffectParam () {
 				effect_gameobject_ = eff_speed_down,
 				se_name_ = "se_bt_02_007_03",
 			});
-			param.Add (ConditionKind.CRITICAL_RATE_UP, new BattleEffectParam () {
+			param.Add (ConditionKind.kCRITICAL_RATE_UP, new BattleEffectParam () {
 				effect_gameobject_ = eff_critical_rate_up,
 				se_name_ = "se_bt_00_000_27",
 			});
-			param.Add (ConditionKind.CRITICAL_RATE_DOWN, new BattleEffectParam () {
+			param.Add (ConditionKind.kCRITICAL_RATE_DOWN, new BattleEffectParam () {
 				effect_gameobject_ = eff_critical_rate_down,
 				se_name_ = "se_bt_02_007_03",
 			});
-			param.Add (ConditionKind.CRITICAL_POWER_UP, new BattleEffectParam () {
+			param.Add (ConditionKind.kCRITICAL_POWER_UP, new BattleEffectParam () {
 				effect_gameobject_ = eff_critical_power_up,
 				se_name_ = "se_bt_00_000_27",
 			});
-			param.Add (ConditionKind.CRITICAL_POWER_DOWN, new BattleEffectParam () {
+			param.Add (ConditionKind.kCRITICAL_POWER_DOWN, new BattleEffectParam () {
 				effect_gameobject_ = eff_critical_power_down,
 				se_name_ = "se_bt_02_007_03",
 			});
-			param.Add (ConditionKind.ATTACK_DAMAGE_UP, new BattleEffectParam () {
+			param.Add (ConditionKind.kATTACK_DAMAGE_UP, new BattleEffectParam () {
 				effect_gameobject_ = eff_attack_up,
 				se_name_ = "se_bt_00_000_27",
 			});
-			param.Add (ConditionKind.ATTACK_DAMAGE_DOWN, new BattleEffectParam () {
+			param.Add (ConditionKind.kATTACK_DAMAGE_DOWN, new BattleEffectParam () {
 				effect_gameobject_ = eff_attack_down,
 				se_name_ = "se_bt_02_007_03",
 			});
-			param.Add (ConditionKind.DEFENSE_DAMAGE_UP, new BattleEffectParam () {
+			param.Add (ConditionKind.kDEFENSE_DAMAGE_UP, new BattleEffectParam () {
 				effect_gameobject_ = eff_defense_damage_up,
 				se_name_ = "se_bt_02_007_03",
 			});
-			param.Add (ConditionKind.DEFENSE_DAMAGE_DOWN, new BattleEffectParam () {
+			param.Add (ConditionKind.kDEFENSE_DAMAGE_DOWN, new BattleEffectParam () {
 				effect_gameobject_ = eff_defense_damage_down,
 				se_name_ = "se_bt_00_000_27",
 			});
-			param.Add (ConditionKind.DEFENSE_CRITICAL_RATE_UP, new BattleEffectParam () {
+			param.Add (ConditionKind.kDEFENSE_CRITICAL_RATE_UP, new BattleEffectParam () {
 				effect_gameobject_ = eff_defence_critical_rate_up,
 				se_name_ = "se_bt_02_007_03",
 			});
-			param.Add (ConditionKind.DEFENSE_CRITICAL_RATE_DOWN, new BattleEffectParam () {
+			param.Add (ConditionKind.kDEFENSE_CRITICAL_RATE_DOWN, new BattleEffectParam () {
 				effect_gameobject_ = eff_defence_critical_rate_down,
 				se_name_ = "se_bt_00_000_27",
 			});
-			param.Add (ConditionKind.ATTACK_DAMAGE_INVALID, new BattleEffectParam () {
+			param.Add (ConditionKind.kATTACK_DAMAGE_INVALID, new BattleEffectParam () {
 				effect_gameobject_ = eff_attack_damage_invalid,
 				se_name_ = "se_bt_02_007_03",
 			});
-			param.Add (ConditionKind.DEFENSE_DAMAGE_INVALID, new BattleEffectParam () {
+			param.Add (ConditionKind.kDEFENSE_DAMAGE_INVALID, new BattleEffectParam () {
 				effect_gameobject_ = eff_defense_damage_invalid,
 				se_name_ = "se_bt_00_000_34",
 			});
-			param.Add (ConditionKind.SHIELD, new BattleEffectParam () {
+			param.Add (ConditionKind.kSHIELD, new BattleEffectParam () {
 				effect_gameobject_ = eff_shield,
 				se_name_ = "se_bt_00_000_34",
 			});
-			param.Add (ConditionKind.GUARD_ALWAYS, new BattleEffectParam () {
+			param.Add (ConditionKind.kGUARD_ALWAYS, new BattleEffectParam () {
 				effect_gameobject_ = eff_guard_always,
 				se_name_ = "se_bt_00_000_34",
 			});
-			param.Add (ConditionKind.GUARD_INVALID, new BattleEffectParam () {
+			param.Add (ConditionKind.kGUARD_IMPOSSIBLE, new BattleEffectParam () {
 				effect_gameobject_ = eff_guard_invalid,
 				se_name_ = "se_bt_00_000_33",
 			});
-			param.Add (ConditionKind.GUTS, new BattleEffectParam () {
+			param.Add (ConditionKind.kGUTS, new BattleEffectParam () {
 				effect_gameobject_ = eff_guts,
 				se_name_ = "se_bt_01_000_92",
 				effect_gameobject_loop = eff_guts_loop,
 				effect_position = effect_base_position.head,
 			});
-			param.Add (ConditionKind.AUTO_HEALING, new BattleEffectParam () {
+			param.Add (ConditionKind.kAUTO_HEALING, new BattleEffectParam () {
 				effect_gameobject_ = eff_auto_healing,
 				se_name_ = "se_bt_00_000_05",
 			});
-			param.Add (ConditionKind.HEALING_INVALID, new BattleEffectParam () {
+			param.Add (ConditionKind.kHEALING_INVALID, new BattleEffectParam () {
 				effect_gameobject_ = eff_healing_invalid,
 				se_name_ = "se_bt_00_000_35",
 			});
-			param.Add (ConditionKind.REVIVAL_RESERVE, new BattleEffectParam () {
+			param.Add (ConditionKind.kREVIVAL_RESERVE, new BattleEffectParam () {
 				effect_gameobject_ = eff_revival_reserve,
 				se_name_ = "se_bt_01_000_99",
 				effect_gameobject_loop = eff_revival_reserve_loop,
 				effect_position = effect_base_position.head,
 			});
-			param.Add (ConditionKind.REVIVAL_INVALID, new BattleEffectParam () {
+			param.Add (ConditionKind.kREVIVAL_INVALID, new BattleEffectParam () {
 				effect_gameobject_ = eff_revival_invalid,
 				se_name_ = "se_bt_01_000_89",
 				effect_gameobject_loop = eff_revival_reserve_loop,
 				effect_position = effect_base_position.head,
 			});
-			param.Add (ConditionKind.WEAKEND_DOWN, new BattleEffectParam () {
+			param.Add (ConditionKind.kWEAKENING, new BattleEffectParam () {
 				effect_gameobject_ = eff_weakend_down,
 				se_name_ = "se_bt_00_000_40",
 			});
-			param.Add (ConditionKind.BUFF_INVALID, new BattleEffectParam () {
+			param.Add (ConditionKind.kBUFF_INVALID, new BattleEffectParam () {
 				effect_gameobject_ = eff_buff_invalid,
 				se_name_ = "se_bt_01_000_89",
 				effect_gameobject_loop = eff_buff_invalid_loop,
 				effect_position = effect_base_position.head,
 			});
-			param.Add (ConditionKind.DEBUFF_INVALID, new BattleEffectParam () {
+			param.Add (ConditionKind.kDEBUFF_INVALID, new BattleEffectParam () {
 				effect_gameobject_ = eff_debuff_invalid,
 				se_name_ = "se_bt_01_000_90",
 				effect_gameobject_loop = eff_debuff_invalid_lopp,
 				effect_position = effect_base_position.head,
 			});
-			param.Add (ConditionKind.WAIT_TIME_UP, new BattleEffectParam () {
+			param.Add (ConditionKind.kWAIT_TIME_UP, new BattleEffectParam () {
 				effect_gameobject_ = eff_wait_time_up,
 				se_name_ = "se_bt_01_000_88",
 				effect_gameobject_loop = eff_wait_time_up_loop,
 				effect_position = effect_base_position.head,
 			});
-			param.Add (ConditionKind.WAIT_TIME_DOWN, new BattleEffectParam () {
+			param.Add (ConditionKind.kWAIT_TIME_DOWN, new BattleEffectParam () {
 				effect_gameobject_ = eff_wait_time_down,
 				se_name_ = "se_bt_01_000_88",
 				effect_gameobject_loop = eff_wait_time_down_loop,
 				effect_position = effect_base_position.head,
 			});
-			param.Add (ConditionKind.POISON, new BattleEffectParam () {
+			param.Add (ConditionKind.kPOISON, new BattleEffectParam () {
 				effect_gameobject_ = eff_poison,
 				se_name_ = "se_bt_00_000_37",
 				effect_gameobject_loop = eff_poison_loop,
 				effect_position = effect_base_position.center,
 			});
-			param.Add (ConditionKind.BURN, new BattleEffectParam () {
+			param.Add (ConditionKind.kBURN, new BattleEffectParam () {
 				effect_gameobject_ = eff_burn,
 				se_name_ = "se_bt_00_000_28",
 				effect_gameobject_loop = eff_burn_loop,
 				effect_position =effect_base_position.center,
 			});
-			param.Add (ConditionKind.BOMB, new BattleEffectParam () {
+			param.Add (ConditionKind.kBOMB, new BattleEffectParam () {
 				effect_gameobject_ = eff_bomb,
 				se_name_ = "se_bt_01_000_101",
 				effect_gameobject_loop = eff_bomb,
 				effect_position = effect_base_position.head,
 			});
-			param.Add (ConditionKind.DEATH, new BattleEffectParam () {
+			param.Add (ConditionKind.kDEAD, new BattleEffectParam () {
 				effect_gameobject_ = eff_death,
 				se_name_ = "se_bt_01_000_96",
 			});
-			param.Add (ConditionKind.DEAD_COUNTDOWN, new BattleEffectParam () {
+			param.Add (ConditionKind.kDEAD_COUNTDOWN, new BattleEffectParam () {
 				effect_gameobject_ = eff_dead_countdown,
 				se_name_ = "se_bt_01_000_94",
 				effect_gameobject_loop = eff_dead_countdown_loop,
 				effect_position = effect_base_position.head,
 			});
-			param.Add (ConditionKind.COUNTER_ATTACK, new BattleEffectParam () {
+			param.Add (ConditionKind.kCOUNTER_ATTACK, new BattleEffectParam () {
 				effect_gameobject_ = eff_counter_attack,
 				se_name_ = "se_bt_00_000_27",
 				effect_gameobject_loop = eff_counter_attack_loop,
 				effect_position = effect_base_position.head,
 			});
-			param.Add (ConditionKind.REFLECT_DAMAGE, new BattleEffectParam () {
+			param.Add (ConditionKind.kREFLECT_DAMAGE, new BattleEffectParam () {
 				effect_gameobject_ = eff_reflect_damage,
 				se_name_ = "se_bt_00_000_27",
 				effect_gameobject_loop = eff_reflect_damage_loop,
 				effect_position = effect_base_position.head,
 			});
-			param.Add (ConditionKind.PROVOCATION, new BattleEffectParam () {
+			param.Add (ConditionKind.kPROVOCATION, new BattleEffectParam () {
 				effect_gameobject_ = eff_provocation,
 				se_name_ = "se_bt_01_000_103",
 				effect_gameobject_loop = eff_provocation_loop,
 				effect_position = effect_base_position.head,
 			});
-			param.Add (ConditionKind.SILENCE, new BattleEffectParam () {
+			param.Add (ConditionKind.kSILENCE, new BattleEffectParam () {
 				effect_gameobject_ = eff_silence,
 				se_name_ = "se_bt_01_000_97",
 				effect_gameobject_loop = eff_silence_loop,
 				effect_position = effect_base_position.head,
 			});
-			param.Add (ConditionKind.CONFUSION, new BattleEffectParam () {
+			param.Add (ConditionKind.kCONFUSION, new BattleEffectParam () {
 				effect_gameobject_ = eff_confusion,
 				se_name_ = "se_bt_01_000_100",
 				effect_gameobject_loop = eff_confusion_loop,
 				effect_position = effect_base_position.head,
 			});
-			param.Add (ConditionKind.CHARM, new BattleEffectParam () {
+			param.Add (ConditionKind.kCHARM, new BattleEffectParam () {
 				effect_gameobject_ = eff_charm,
 				se_name_ = "se_bt_01_000_97",
 				effect_gameobject_loop = eff_charm_loop,
 				effect_position = effect_base_position.head,
 			});
-			param.Add (ConditionKind.STUN, new BattleEffectParam () {
+			param.Add (ConditionKind.kSTUN, new BattleEffectParam () {
 				effect_gameobject_ = eff_stun,
 				se_name_ = "se_bt_00_000_38",
 				effect_gameobject_loop = eff_stun_loop,
 				effect_position = effect_base_position.head,
 			});
-			param.Add (ConditionKind.SLEEP, new BattleEffectParam () {
+			param.Add (ConditionKind.kSLEEP, new BattleEffectParam () {
 				effect_gameobject_ = eff_sleep,
 				se_name_ = "se_bt_01_000_95",
 				effect_gameobject_loop = eff_sleep_loop,
 				effect_position = effect_base_position.head,
 			});
-			param.Add (ConditionKind.CURSE, new BattleEffectParam () {
+			param.Add (ConditionKind.kCURSE, new BattleEffectParam () {
 				effect_gameobject_ = eff_curse,
 				se_name_ = "se_bt_00_000_30",
 				effect_gameobject_loop = eff_curse_loop,
 				effect_position = effect_base_position.head,
 			});
-			param.Add (ConditionKind.FREEZE, new BattleEffectParam () {
+			param.Add (ConditionKind.kFREEZE, new BattleEffectParam () {
 				effect_gameobject_ = eff_freeze,
 				se_name_ = "se_bt_01_000_98",
 				effect_gameobject_loop = eff_freeze_loop,
 				effect_position = effect_base_position.head,
 			});
-			param.Add (ConditionKind.AUTOSKIL_INVALID, new BattleEffectParam () {
+			param.Add (ConditionKind.kAUTOSKILL_INVALID, new BattleEffectParam () {
 				effect_gameobject_ = eff_autoskill_invalid,
 				se_name_ = "se_bt_02_007_03",
 				effect_gameobject_loop = eff_autoskill_invalid_loop,
 				effect_position = effect_base_position.head,
 			});
-			param.Add (ConditionKind.BUFF_SHIFT, new BattleEffectParam () {
+			param.Add (ConditionKind.kBUFF_SHIFT, new BattleEffectParam () {
 				effect_gameobject_ = eff_buff_shift,
 				se_name_ = "se_bt_01_000_91",
 				effect_gameobject_loop = eff_buff_shift_loop,
 				effect_position = effect_base_position.head,
 			});
-			param.Add (ConditionKind.DEBUFF_SHIFT, new BattleEffectParam () {
+			param.Add (ConditionKind.kDEBUFF_SHIFT, new BattleEffectParam () {
 				effect_gameobject_ = eff_debuff_shift,
 				se_name_ = "se_bt_01_000_91",
 				effect_gameobject_loop = eff_debuff_shift_loop,
 				effect_position = effect_base_position.head,
 			});
-			param.Add (ConditionKind.BOMB_BOOT, new BattleEffectParam () {
+			param.Add (ConditionKind.kBOMB_BOOT, new BattleEffectParam () {
 				effect_gameobject_ = eff_bomb_boot,
 				se_name_ = "se_bt_01_000_102",
 				effect_gameobject_loop = eff_bomb_boot_loop,
 				effect_position = effect_base_position.head,
 			});
-			param.Add (ConditionKind.CHAIN_POINT_DOWN, new BattleEffectParam () {
+			param.Add (ConditionKind.kCHAIN_POINT_DOWN, new BattleEffectParam () {
 				effect_gameobject_ = eff_chain_point_down,
 				se_name_ = "",
 				effect_gameobject_loop = eff_chain_point_down_loop,
 				effect_position = effect_base_position.head,
 			});
-			param.Add (ConditionKind.ALL_BUFF, new BattleEffectParam () {
+			param.Add (ConditionKind.kALL_BUFF, new BattleEffectParam () {
 				effect_gameobject_ = eff_all_buff,
 				se_name_ = "",
 				effect_gameobject_loop = eff_all_buff_loop,
 				effect_position = effect_base_position.head,
 			});
-			param.Add (ConditionKind.ALL_DEBUFF, new BattleEffectParam () {
+			param.Add (ConditionKind.kALL_DEBUFF, new BattleEffectParam () {
 				effect_gameobject_ = eff_all_debuff,
 				se_name_ = "se_bt_00_000_27",
 				effect_gameobject_loop = eff_all_debuff_loop,
 				effect_position = effect_base_position.head,
 			});
-			param.Add (ConditionKind.ALL_BUFF_DEBUFF, new BattleEffectParam () {
+			param.Add (ConditionKind.kALL_BUFF_DEBUFF, new BattleEffectParam () {
 				effect_gameobject_ = eff_all_buff_debuff,
 				se_name_ = "se_bt_02_007_03",
 				effect_gameobject_loop = eff_all_buff_debuff_loop,

@@ -10,9 +10,9 @@ using UnityEngine;
 public class FigureCtrl : MonoBehaviour
 {
 	/// <summary>Where the main models stand.</summary>
-	public Transform rootMain;
+	public GameObject rootMain;
 	/// <summary>Where the sub models stand.</summary>
-	public Transform rootSub;
+	public GameObject rootSub;
 
 	/// <summary>
 	/// The models of the file loaded last.
@@ -62,8 +62,8 @@ public class FigureCtrl : MonoBehaviour
 		foreach (FigureModelData model_data in FigureModelData.Parse(text))
 		{
 			GameObject model_object = new GameObject(model_data.name);
-			Transform parent = model_data.sub ? rootSub : rootMain;
-			model_object.transform.SetParent(parent != null ? parent : transform, false);
+			GameObject parent = model_data.sub ? rootSub : rootMain;
+			model_object.transform.SetParent(parent != null ? parent.transform : transform, false);
 			FigureModel model = model_object.AddComponent<FigureModel>();
 			model.Init(model_data);
 			figure_model_list.Add(model);

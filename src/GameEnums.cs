@@ -369,6 +369,7 @@ public enum CharacterSimpleKind
 	kNone = -1,
 	kPlayer = 0,
 	kEnemy = 1,
+	kFriend = 2,
 }
 
 /// <summary>
@@ -449,6 +450,8 @@ public enum ConditionKind
 	kALL_BUFF = 99001,
 	kALL_DEBUFF = 99002,
 	kALL_BUFF_DEBUFF = 99003,
+	/// <summary>Shows a buff or debuff hit, guard or miss rather than a condition.</summary>
+	kBUFF_DETECT = 99004,
 }
 
 /// <summary>
@@ -515,6 +518,7 @@ public enum DROP_ITEM_CAPSULE
 /// </summary>
 public enum DamageKind
 {
+	Default = 0,
 	/// <summary>
 	/// Powers of two, so kinds can be stored as a bit mask without needing the [Flags] attribute.
 	/// </summary>

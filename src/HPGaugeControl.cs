@@ -161,7 +161,7 @@ public class HPGaugeControl : BattleUIBase
 	void SetAttribute()
 	{
 		//属性なしなら灰色の四角 属性ありなら属性のアイコンをだす
-		if (character.CharaParam.attribute_attack_ == Attribute.NONE) {
+		if (character.CharaParam.attribute_attack_ == Attribute.Non) {
 			main_attribute_sprite.gameObject.SetActive(false);
 		} else {
 			main_attribute_sprite.gameObject.SetActive(true);

@@ -488,7 +488,7 @@ public class HomeCharacterManager : MonoBehaviour {
         }
     }
 
-    public IEnumerator WaitAlpha (HomeAlphaAnimationCallBack call_back, string messeage) {
+    public IEnumerator WaitAlpha (HomeAlphaAnimationCallBack call_back, string messeage = "") {
         while (!animation_.isEnd ()) {
             yield return null;
         }

@@ -7,6 +7,7 @@ public class MenuPrefabBase : MonoBehaviour {
 
 	protected MenuStateController state_control_;
 	protected ButtonState button_group_ = ButtonState.All;
+	protected GameSystem game_system { get { return GameSystem.instance; } }
 
 
 	public void SetStateController(MenuStateController state){

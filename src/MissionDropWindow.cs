@@ -379,7 +379,7 @@ public class MissionDropWindow : PopupBase
 	/// Unlike SetEnemyPlate, this lists every enemy with no five-plate cap and in source order,
 	/// with no boss-first sorting.
 	/// </summary>
-	public void SetAllEnemyPlate(List<EnemyInfo> info_list, string area_name, bool need_drop_item)
+	public void SetAllEnemyPlate(List<EnemyInfo> info_list, string area_name, bool need_drop_item = false)
 	{
 		title_label_.text = "エリア詳細";
 		PoolSystem pool_system = GameSystem.instance.pool_system;

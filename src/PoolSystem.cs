@@ -53,6 +53,14 @@ public class PoolSystem : MonoBehaviour {
 	}
 
 	/// <summary>
+	/// スポーン処理 (回転なし、親なし)
+	/// </summary>
+	public Transform Spawn(string in_tag_name, Transform in_body, Vector3 in_position = default(Vector3))
+	{
+		return Spawn(in_tag_name, in_body, in_position, Quaternion.identity);
+	}
+
+	/// <summary>
 	/// スポーン処理
 	/// </summary>
 	/// <param name="in_tag_name">タグ名</param>
@@ -60,7 +68,7 @@ public class PoolSystem : MonoBehaviour {
 	/// <param name="in_position">座標</param>
 	/// <param name="in_quaternion">角度</param>
 	/// <param name="in_parent">親obj</param>
-	public Transform Spawn(string in_tag_name, Transform in_body, Vector3 in_position, Quaternion in_quaternion, Transform in_parent)
+	public Transform Spawn(string in_tag_name, Transform in_body, Vector3 in_position, Quaternion in_quaternion, Transform in_parent = null)
 	{
 		Transform return_body = null;
 		// Unlike GetPoolPrefab, Spawn does not create the tag. For an unknown tag it spawns
@@ -95,7 +103,7 @@ public class PoolSystem : MonoBehaviour {
 	/// <param name="in_tag_name">タグ名</param>
 	/// <param name="in_body">リソース</param>
 	/// <param name="in_time">プールするまでの時間</param>
-	public void Despawn(string in_tag_name, Transform in_body, float in_time)
+	public void Despawn(string in_tag_name, Transform in_body, float in_time = 0f)
 	{
 		// タグが作られていれば 
 		var tag_data = GetTagData(in_tag_name);

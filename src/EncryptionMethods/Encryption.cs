@@ -19,5 +19,27 @@ namespace EncryptionMethods
 			int result = var^key_;
 			return result;
 		}
+
+		/// <summary>
+		/// Encodes text for the data files (UtilityIO): each UTF-8 byte XOR the key's bytes, in Base64.
+		/// </summary>
+		public static string EncryptString( string text ){
+			return System.Convert.ToBase64String( XorKey( System.Text.Encoding.UTF8.GetBytes( text ) ) );
+		}
+
+		/// <summary>
+		/// Reverses EncryptString.
+		/// </summary>
+		public static string DecryptString( string text ){
+			return System.Text.Encoding.UTF8.GetString( XorKey( System.Convert.FromBase64String( text ) ) );
+		}
+
+		private static byte[] XorKey( byte[] data ){
+			byte[] key = System.BitConverter.GetBytes( key_ );
+			for( int i = 0; i < data.Length; i++ ){
+				data[i] ^= key[i % key.Length];
+			}
+			return data;
+		}
 	}
 }

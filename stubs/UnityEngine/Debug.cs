@@ -166,3 +166,20 @@ namespace UnityEngine.Assertions
         }
     }
 }
+
+namespace UnityEngine
+{
+    /// <summary>Memory figures: the managed heap of this process.</summary>
+    public static class Profiler
+    {
+        public static uint GetTotalAllocatedMemory()
+        {
+            return (uint)Math.Min(uint.MaxValue, System.GC.GetTotalMemory(false));
+        }
+
+        public static uint GetTotalReservedMemory()
+        {
+            return (uint)Math.Min(uint.MaxValue, System.GC.GetGCMemoryInfo().HeapSizeBytes);
+        }
+    }
+}

@@ -109,6 +109,12 @@ namespace UnityEngine
             fullScreen = fullscreen;
         }
 
+        /// <summary>The same, with a preferred refresh rate that the stand-in ignores.</summary>
+        public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate)
+        {
+            SetResolution(width, height, fullscreen);
+        }
+
         internal static void Reset()
         {
             s_Width = 1280;

@@ -78,6 +78,11 @@ namespace PathologicalGames
 			return null;
 		}
 
+		public Transform Spawn(GameObject prefab)
+		{
+			return Spawn(prefab != null ? prefab.transform : null);
+		}
+
 		public Transform Spawn(Transform prefab)
 		{
 			return Spawn(prefab, Vector3.zero, Quaternion.identity, null);

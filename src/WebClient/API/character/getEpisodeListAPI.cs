@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using WebClient.Struct;
 
 namespace WebClient.API.character
@@ -39,5 +40,6 @@ namespace WebClient.API.character
 	public class getEpisodeListResponse : ApiStructBase
 	{
 		public int result;
+		public List<EpisodeAndStillData> episode_list;
 	}
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using WebClient.Struct;
 
 namespace WebClient.API.user
@@ -37,5 +38,6 @@ namespace WebClient.API.user
 	public class getEventEpisodeResponse : ApiStructBase
 	{
 		public int result;
+		public List<EventEpisodeData> event_episode_list;
 	}
 }
