@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// and the active buffs.
 /// </summary>
 public class BattleParameterCalculation : MonoBehaviour {
-  public ConditionManager conditionManager;
+  [HideInInspector] public ConditionManager conditionManager;
 
   public void Initialize(ConditionManager condition_manager){
     conditionManager = condition_manager;

@@ -49,23 +49,23 @@ public class SpeedrunSystem : MonoBehaviour {
 	public List<SpeedrunActiveItem>				speedrun_active_item_ = new List<SpeedrunActiveItem>();
 	
 	// リセット確認
-	public MenuQuestSpeedrunComeBackAPI menuQuestSpeedrunComeBackAPI = null;
+	[HideInInspector] public MenuQuestSpeedrunComeBackAPI menuQuestSpeedrunComeBackAPI = null;
 	/// <summary>
 	/// Kept alongside the come-back API for its response handling.
 	/// </summary>
 	public int menuQuestSpeedrunComeBackAPI_Response_still = 0;
 	
 	// リタイア確認時
-	public MenuSpeedrunRetireAPI menuSpeedrunRetireAPI = null;
+	[HideInInspector] public MenuSpeedrunRetireAPI menuSpeedrunRetireAPI = null;
 	
 	// ユーザー所持列問い合わせ
-	public MenuGetProductListAPI menuGetProductListAPI = null;
+	[HideInInspector] public MenuGetProductListAPI menuGetProductListAPI = null;
 	
 	// チャレンジクエストのクリアチェック
 	public int difficulty_max = 1;
 	
 	// チェインショップからアイテムを購入
-	public MenuBuySpeedrunShopItemAPI menuBuySpeedrunShopItemAPI = null;
+	[HideInInspector] public MenuBuySpeedrunShopItemAPI menuBuySpeedrunShopItemAPI = null;
 #endregion
 	
 #region プロパティ

@@ -83,6 +83,7 @@ namespace Player
 			log_ = !string.IsNullOrEmpty(log) && log != "0";
 
 			SceneTable.RegisterAll();
+			SceneTable.PrepareResources();
 			EngineHost.LoadFirstScene("Init");
 			KeepLog();
 		}
@@ -217,7 +218,7 @@ namespace Player
 			{
 				foreach (UILabel label in root.GetComponentsInChildren<UILabel>(false))
 				{
-					if (label.enabled) texts.Add(label.text ?? string.Empty);
+					if (label.enabled && !string.IsNullOrEmpty(label.text)) texts.Add(label.text);
 				}
 			}
 			return texts;
@@ -231,8 +232,9 @@ namespace Player
 			if (!t.gameObject.activeInHierarchy) return;
 			foreach (UILabel label in t.GetComponents<UILabel>())
 			{
-				if (!label.enabled) continue;
-				string text = (label.text ?? string.Empty).Replace("\r", "").Replace("\n", "\\n");
+				// An empty label shows nothing on the screen.
+				if (!label.enabled || string.IsNullOrEmpty(label.text)) continue;
+				string text = label.text.Replace("\r", "").Replace("\n", "\\n");
 				sb.Append('\n').Append(PathOf(t)).Append(": ").Append(text);
 			}
 			for (int i = 0; i < t.childCount; i++)

@@ -50,6 +50,20 @@ namespace Player
 			Set(main, "title_scene_ctrl_", scene_ctrl);
 			TitleStateCtrl state_ctrl = Add<TitleStateCtrl>(scene);
 			Set(state_ctrl, "title_main_", main);
+
+			// The name entry: the name label is the field that opens the keyboard (its InputReflector shows the
+			// typed name in it); decide takes the name (its collider is off while the name is blank), cancel
+			// draws another one. The popups stay hidden until their states open them.
+			TitleNamePopup name_popup = scene_ctrl.name_popup;
+			UILabel input_label = Get<UILabel>(name_popup, "input_label_");
+			InputReflector reflector = Add<InputReflector>(input_label.gameObject);
+			Set(reflector, "target_", input_label);
+			Set(reflector, "keyboard_", Get<NativeKeyboard>(name_popup, "keyboard_"));
+			Button(input_label.gameObject, ButtonState.Popup, "CallKeyboard", input_label.gameObject);
+			Button(Get<GameObject>(name_popup, "decide_button_"), ButtonState.Popup, "PushDecide", name_popup.gameObject);
+			Button(Obj("cancel_button_", name_popup.gameObject), ButtonState.Popup, "PushCancel", name_popup.gameObject);
+			name_popup.gameObject.SetActive(false);
+			scene_ctrl.agreement_popup.gameObject.SetActive(false);
 			Activate(scene);
 		}
 
