@@ -11,7 +11,7 @@ public class HomeEventCtrl : MonoBehaviour
 {
 	public const string kScriptPath = "data/adv/home/";
 
-	public HomeAdvMain adventure_main;
+	[HideInInspector] public HomeAdvMain adventure_main;
 
 	private HomeEventLuaControl lua_control_;
 	private bool is_reset_ = false;

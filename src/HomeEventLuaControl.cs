@@ -13,7 +13,7 @@ public class HomeEventLuaControl : LuaScriptCtrl
 	public const string PLAY_FUNCTION = "event_play";
 
 	/// <summary>The home's adventure objects (set by HomeAdvMain).</summary>
-	public HomeAdvMain adventure_main;
+	[HideInInspector] public HomeAdvMain adventure_main;
 
 	LuaScript lua_script_ = null;
 	bool is_play_ = false;

@@ -1,9 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// Base of the menu scene mains. Awake makes it the current scene main; Start hands the end of
+/// Base of the menu scene mains. Awake makes it the current scene main and opens the "Menu"
+/// pool; Start hands the end of
 /// the scene (EndCallBack) to the state controller, puts the back key handler in place and starts
-/// the menu state machine.
+/// the menu state machine on the next frame.
 /// </summary>
 public class MenuMainBase : MonoBehaviour
 {
@@ -28,6 +29,8 @@ public class MenuMainBase : MonoBehaviour
 	protected virtual void Awake()
 	{
 		current_scene_main_ = this;
+		// The pool of the menu prefabs (MenuPrefabManager and the menus spawn under "Menu").
+		GameSystem.instance.pool_system.CreateTag("Menu");
 		if (prefab_manager_ == null) prefab_manager_ = GetComponentInChildren<MenuPrefabManager>();
 		if (state_manager_ == null) state_manager_ = GetComponentInChildren<MenuStateCtrlManager>();
 		if (animation_manager_ == null) animation_manager_ = GetComponentInChildren<MenuAnimationManager>();
@@ -49,7 +52,17 @@ public class MenuMainBase : MonoBehaviour
 			back_key.enabled = true;
 		}
 
-		if (state_manager_ != null) state_manager_.main_state_controller.Play();
+		if (state_manager_ != null) StartCoroutine(PlayAfterStarts());
+	}
+
+	/// <summary>
+	/// Starts the menu state machine one frame later, once every part of the scene (the prefab
+	/// manager with its pool above all) has run its own Start.
+	/// </summary>
+	private System.Collections.IEnumerator PlayAfterStarts()
+	{
+		yield return null;
+		state_manager_.main_state_controller.Play();
 	}
 
 	/// <summary>

@@ -357,15 +357,16 @@ namespace UnityEngine
             if (t.IsPrimitive || t.IsEnum || v is string) return v;
             if (v is AnimationCurve curve) return new AnimationCurve(curve.keys);
             if (v is GUIStyle style) return new GUIStyle(style);
-            if (t.Assembly == s_Engine) return v;
             if (depth > 10) return null;
             if (t.IsArray)
             {
+                // Arrays of engine types (Transform[], GameObject[]...) too: their elements are remapped.
                 Array a = (Array)v;
                 Array n = Array.CreateInstance(t.GetElementType(), a.Length);
                 for (int i = 0; i < a.Length; i++) n.SetValue(CopyValue(a.GetValue(i), depth + 1), i);
                 return n;
             }
+            if (t.Assembly == s_Engine) return v;
             if (SerializedFill.ListElement(t) != null)
             {
                 IList l = (IList)v;

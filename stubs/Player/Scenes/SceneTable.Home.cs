@@ -1,0 +1,177 @@
+// The host's stand-in (the player that Unity's runtime would be): the scene table's Home scene and its Resources prefabs.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Player
+{
+	public static partial class SceneTable
+	{
+		private const string HomePrefabs = "Prefabs/Home/";
+		/// <summary>The menu prefabs that all menu scenes share (API calls and the like).</summary>
+		public const string MenuPrefabs = "Prefabs/Menu/";
+
+		[SceneGroup(20)]
+		private static void RegisterHome()
+		{
+			Scene("Home", BuildHome);
+			ResourcePrefab(HomePrefabs + "HomeMain", BuildHomeMainPrefab);
+			ResourcePrefab(HomePrefabs + "HomeUIManager", BuildHomeUIManagerPrefab);
+		}
+
+		/// <summary>Home: HomeScene loads the HomeMain prefab (Resources "Prefabs/Home/HomeMain") under itself.</summary>
+		private static void BuildHome()
+		{
+			GameObject scene = Obj("HomeScene");
+			Add<HomeScene>(scene);
+			Activate(scene);
+		}
+
+		/// <summary>The HomeMain prefab: HomeMain with its menu state controller (the Home flow below), the UI root
+		/// with the anchors, and HomeStateCtrl.</summary>
+		private static void BuildHomeMainPrefab(GameObject prefab)
+		{
+			HomeMain main = prefab.GetComponent<HomeMain>();
+			MenuStateController controller = main.menu_state_controller;
+			Set(main.state_manager_, "main_state_controller_", controller);
+			controller.prefab_manager = main.prefab_manager_;
+			Transform[] anchors = MenuUI(main);
+
+			// The room: one character arrangement, shared with the character manager; the home story player
+			// (HomeAdvMain) spawns its parts from templates.
+			Set(main.character_arrangement, "model_collider_", Prefab<HomeCharacterControl>("ModelCollider"));
+			HomeCharacterManager characters = main.home_character_manager;
+			Set(characters, "character_arrangement_", main.character_arrangement);
+			Set(characters, "anchor_top_left_", anchors[(int)Anchor.TopLeft]);
+			Set(characters, "anchor_bottom_", anchors[(int)Anchor.Bottom]);
+			HomeAdvMain adv = main.adventure_main;
+			Set(adv, "home_room_camera_", main.home_room_camera);
+			Set(adv, "bg_ctrl_prefab_", PrefabOf<BgCtrl>("BgCtrl"));
+			Set(adv, "message_ctrl_prefab_", PrefabOf<MessageCtrl>("MessageCtrl"));
+			Set(adv, "adv_ctrl_prefab_", PrefabOf<AdventureCtrl>("AdventureCtrl"));
+			Set(adv, "adv_lua_ctrl_prefab_", PrefabOf<AdventureLuaCtrl>("AdventureLuaCtrl"));
+			Set(adv, "home_event_ctrl_prefab", PrefabOf<HomeEventCtrl>("HomeEvent", typeof(HomeEventLuaControl), typeof(HomeSceneCtrl)));
+
+			HomeStateCtrl state_ctrl = Add<HomeStateCtrl>(prefab);
+			Set(state_ctrl, "home_main_", main);
+
+			// The Home flow: the user's data and inventory from the server, an unfinished battle, the characters in the room, badges, login bonus and new
+			// character checks, then the home menu; its launcher buttons lead to the menu scenes.
+			List<MenuStateController.StateData> states = new List<MenuStateController.StateData>
+			{
+				MenuState("GetUserData", MenuPrefabs + "MenuGetUserDataAPI"),
+				MenuState("GetAllInventory", MenuPrefabs + "MenuGetAllInventoryAPI"),
+				MenuState("CheckReturnBattle", HomePrefabs + "HomeCheckReturnBattle"),
+				MenuState("SetCharacter", HomePrefabs + "HomeSetCharacterArrangement"),
+				MenuState("SetBadge", HomePrefabs + "HomeSetBadge"),
+				MenuState("LoginBonusCheck", HomePrefabs + "HomeLoginBonusCheck"),
+				MenuState("NewCharacterCheck", HomePrefabs + "HomeNewCharacterCheck"),
+				MenuState("HomeMain", HomePrefabs + "HomeUIManager", HomePrefabs + "HomeMenuControl"),
+			};
+			List<MenuStateController.Transition> transitions = new List<MenuStateController.Transition>
+			{
+				On("GetUserData", "Success", "GetAllInventory"),
+				On("GetAllInventory", "Success", "CheckReturnBattle"),
+				On("CheckReturnBattle", "Next", "SetCharacter"),
+				On("SetCharacter", "HomeSetCharacterArrangement", "SetBadge"),
+				On("SetBadge", "HomeSetBadge", "LoginBonusCheck"),
+				On("LoginBonusCheck", "HomeMain", "NewCharacterCheck"),
+				On("NewCharacterCheck", "HomeMain", "HomeMain"),
+				On("HomeMain", "HomeMemberIcon", null, "Menu_Party"),
+				On("HomeMain", "HomeGashaIcon", null, "Menu_Gacha"),
+				On("HomeMain", "HomeArenaIcon", null, "Menu_Arena"),
+				On("HomeMain", "HomeMissionIcon", null, "Quest"),
+				On("HomeMain", "HomeGiftIcon", null, "Menu_Present"),
+				On("HomeMain", "HomeChallengeIcon", null, "Menu_Mission"),
+				On("HomeMain", "HomeShopIcon", null, "Menu_Shop"),
+			};
+			MenuData(controller, "GetUserData", states, transitions, string.Empty);
+		}
+
+		/// <summary>The home menu (HomeUIManager): the status bar, the stamina, arena point and gem counters, the
+		/// banner, the dress-up button and the launcher, each spawned from its template.</summary>
+		private static void BuildHomeUIManagerPrefab(GameObject prefab)
+		{
+			HomeUIManager ui = prefab.GetComponent<HomeUIManager>();
+			Set(ui, "status_bar_", PrefabOf<MenuHomeStatus>("StatusBar").transform);
+			List<Transform> user_data = new List<Transform>
+			{
+				StatusPart("Stamina", "stamina_text_", "stamina_time_text_", "stamina_gauge_"),
+				StatusPart("BattlePoint", "arena_text_", "arena_time_text_", "arena_gauge_"),
+				StatusPart("Jem", "jem_text_"),
+			};
+			Set(ui, "user_data_", user_data);
+			Set(ui, "user_data_pos_", new List<Vector3> { Vector3.zero, Vector3.zero, Vector3.zero });
+			SerializableList(ui, "user_data_anim_param_", user_data.Count);
+			Set(ui, "banner", PrefabOf<HomeBanner>("HomeBanner").transform);
+			GameObject coordination = Prefab<MenuPrefabButton>("CoordinationButton");
+			Button(coordination, ButtonState.Normal, "Push");
+			Set(ui, "menu_coordination_button_", coordination.transform);
+			Set(ui, "Launcher_", Launcher().transform);
+		}
+
+		/// <summary>A status counter (MenuStatusBar) that keeps only the given labels and gauges.</summary>
+		private static Transform StatusPart(string name, params string[] keep)
+		{
+			MenuStatusBar bar = PrefabOf<MenuStatusBar>(name);
+			foreach (string field in new[] { "rank_text_", "player_name_", "jem_text_", "money_text_", "friend_point_text_",
+				"medal_text_", "exp_text_", "stamina_text_", "stamina_time_text_", "arena_text_", "arena_time_text_",
+				"stamina_gauge_", "exp_gauge_", "arena_gauge_" })
+			{
+				if (System.Array.IndexOf(keep, field) < 0) Set(bar, field, null);
+			}
+			return bar.transform;
+		}
+
+		/// <summary>The launcher names the buttons after the launcher types, in MenuLauncherManager.PushLancher's order.</summary>
+		private static readonly string[] LauncherNames =
+		{
+			"HomeMemberIcon", "HomeGashaIcon", "HomeMemoriaIcon", "HomeArenaIcon", "HomeMissionIcon", "HomeGiftIcon",
+			"HomeChallengeIcon", "HomeShopIcon",
+		};
+
+		/// <summary>The launcher (MenuLauncherManager): the button templates (HomeUIButton, one per group of
+		/// launchers, a tap sends PushButton) and the package icon, with a name, place and animation per launcher.</summary>
+		private static MenuLauncherManager Launcher()
+		{
+			MenuLauncherManager launcher = PrefabOf<MenuLauncherManager>("Launcher");
+			List<Transform> spawn = new List<Transform>();
+			for (int i = 0; i < 3; i++) spawn.Add(LauncherButton("LauncherButton" + i).transform);
+			GameObject package = Prefab<HomePackageIcon>("PackageIcon");
+			spawn.Add(package.transform);
+			Set(launcher, "spawn_obj_", spawn);
+			Set(launcher, "launcher_button_name_", new List<string>(LauncherNames));
+			int slots = LauncherNames.Length + 8;
+			List<Vector3> positions = new List<Vector3>();
+			List<Anchor> anchors = new List<Anchor>();
+			for (int i = 0; i < slots; i++)
+			{
+				positions.Add(Vector3.zero);
+				anchors.Add(Anchor.BottomRight);
+			}
+			Set(launcher, "launcher_position_", positions);
+			Set(launcher, "launcher_anchor_", anchors);
+			SerializableList(launcher, "anim_param_list_", slots);
+			Set(launcher, "package_window_trans_", Prefab<HomePackage>("HomePackage").transform);
+			return launcher;
+		}
+
+		/// <summary>A launcher button: icon, label and badge; its sprite and text key per launcher type.</summary>
+		private static HomeUIButton LauncherButton(string name)
+		{
+			HomeUIButton button = PrefabOf<HomeUIButton>(name);
+			string[] icons = new string[LauncherNames.Length];
+			string[] keys = new string[LauncherNames.Length];
+			for (int i = 0; i < LauncherNames.Length; i++)
+			{
+				icons[i] = LauncherNames[i];
+				keys[i] = "home_launcher_" + i;
+			}
+			Set(button, "icon_path_", icons);
+			Set(button, "label_key_", keys);
+			Set(button, "collider_", button.gameObject.AddComponent<BoxCollider>());
+			Button(button.gameObject, ButtonState.Normal, "PushButton");
+			if (button.anim_ == null) button.anim_ = button.gameObject.AddComponent<MenuMoveAnimation>();
+			return button;
+		}
+	}
+}
