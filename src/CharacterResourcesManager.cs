@@ -24,7 +24,7 @@ public class CharacterResourcesManager : MonoBehaviour {
     kTalk,
   }
   public RuntimeAnimatorController body_ctrl_;
-  public ShadowContorol shadow_contorol;
+  [HideInInspector] public ShadowContorol shadow_contorol;
   public AttackParamBase animators_ctrl;
   public Animator animator;
   public Animator f_anim;

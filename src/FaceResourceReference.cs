@@ -26,7 +26,7 @@ public class FaceResourceReference : MonoBehaviour
 	/// <summary>
 	/// The face mesh.
 	/// </summary>
-	public SkinnedMeshRenderer face_mesh;
+	[HideInInspector] public SkinnedMeshRenderer face_mesh;
 
 	/// <summary>
 	/// How far the eye texture moves for a full look sideways and up.

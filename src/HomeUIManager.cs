@@ -8,7 +8,7 @@ public class HomeUIManager : MenuPrefabBase {
 	private MenuLauncherManager launcher_manager_ = null;
 
 	private HomeBanner home_banner_ = null;
-	public MenuHomeStatus home_status_bar_ = null;
+	[HideInInspector] public MenuHomeStatus home_status_bar_ = null;
 
 	private bool in_launcher_ = false;
 	private bool is_anim_end_ = false;

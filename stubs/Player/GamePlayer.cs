@@ -83,7 +83,8 @@ namespace Player
 			log_ = !string.IsNullOrEmpty(log) && log != "0";
 
 			SceneTable.RegisterAll();
-			SceneTable.PrepareResources();
+			EngineHost.AssetMade = SceneTable.CompleteAsset;
+			EngineHost.BundleAssets = SceneTable.NameBundleAssets;
 			EngineHost.LoadFirstScene("Init");
 			KeepLog();
 		}

@@ -85,6 +85,25 @@ namespace UnityEngine
         /// (null: the type's default). Unset: every call returns the default. Reset keeps it.</summary>
         public static Func<string, string, object[], Type, object> JavaCallHandler { get; set; }
 
+        /// <summary>Completes assets made without a data file: called once for each prefab template and ScriptableObject
+        /// that Resources.Load or an AssetBundle makes from no file, with its path (the Resources path, or the bundle's
+        /// data-relative path + "/" + the asset name). The host fills in what the prefab or asset file would hold (its
+        /// prefab table). Unset: the blank template or object stays. Reset keeps it.</summary>
+        public static Action<string, Object> AssetMade { get; set; }
+
+        /// <summary>Names the assets of a bundle whose folder the data folder lacks, given the data-relative path its
+        /// file names (e.g. "AssetBundle/Character/body_001"); null: none. Each is then made like any asset without a
+        /// file (AssetMade completes it). Unset: such bundles are empty. Reset keeps it.</summary>
+        public static Func<string, string[]> BundleAssets { get; set; }
+
+        internal static void OnAssetMade(string path, Object asset)
+        {
+            Action<string, Object> host = AssetMade;
+            if (host == null || path == null || asset == null) return;
+            try { host(path, asset); }
+            catch (Exception e) { Debug.LogException(e); }
+        }
+
         /// <summary>The on-screen keyboard opened by the game and not finished yet, or null.</summary>
         public static TouchScreenKeyboard OpenKeyboard
         {

@@ -153,9 +153,12 @@ namespace GameServer
 		/// <summary>
 		/// Once a day (by the server's local date) each login bonus campaign of home.json moves on a
 		/// day; that day's item goes to the mailbox and the campaign is shown by the next user/getUserData.
+		/// Not during the newbie tutorial (tutorial_flag 1 to 99): the client plays no login bonus then.
 		/// </summary>
 		private static void GiveLoginBonus(GameState state, JsonObject user)
 		{
+			int tutorial = Json.Int(user, "tutorial_flag");
+			if (tutorial >= 1 && tutorial < 100) return;
 			string today = DateTime.Now.ToString("yyyy-MM-dd");
 			if (Json.Str(user, "last_bonus_date") == today) return;
 			user["last_bonus_date"] = today;

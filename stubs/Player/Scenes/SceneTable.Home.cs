@@ -43,6 +43,13 @@ namespace Player
 			Set(characters, "character_arrangement_", main.character_arrangement);
 			Set(characters, "anchor_top_left_", anchors[(int)Anchor.TopLeft]);
 			Set(characters, "anchor_bottom_", anchors[(int)Anchor.Bottom]);
+			// The room camera's eye-line anchors, one per screen anchor (Anchor 1..9).
+			Transform[] eye_lines = new Transform[9];
+			for (int i = 0; i < eye_lines.Length; i++)
+			{
+				eye_lines[i] = Obj("eye_line_" + AnchorNames[i + 1], main.home_room_camera.gameObject).transform;
+			}
+			Set(main.home_room_camera, "eye_line_anchor_", eye_lines);
 			HomeAdvMain adv = main.adventure_main;
 			Set(adv, "home_room_camera_", main.home_room_camera);
 			Set(adv, "bg_ctrl_prefab_", PrefabOf<BgCtrl>("BgCtrl"));
@@ -102,7 +109,10 @@ namespace Player
 			Set(ui, "user_data_", user_data);
 			Set(ui, "user_data_pos_", new List<Vector3> { Vector3.zero, Vector3.zero, Vector3.zero });
 			SerializableList(ui, "user_data_anim_param_", user_data.Count);
-			Set(ui, "banner", PrefabOf<HomeBanner>("HomeBanner").transform);
+			HomeBanner banner = PrefabOf<HomeBanner>("HomeBanner");
+			Set(banner, "banner_prefab_", PrefabOf<HomeBannerPlate>("BannerPlate").transform);
+			Set(banner, "banner_page_prefab_", PrefabOf<HomeBannerPagePlate>("BannerPage").transform);
+			Set(ui, "banner", banner.transform);
 			GameObject coordination = Prefab<MenuPrefabButton>("CoordinationButton");
 			Button(coordination, ButtonState.Normal, "Push");
 			Set(ui, "menu_coordination_button_", coordination.transform);
