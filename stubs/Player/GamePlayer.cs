@@ -167,7 +167,7 @@ namespace Player
 		}
 
 		/// <summary>Typed input: taps NAME when no keyboard is open (the field opens it), types VALUE and closes the
-		/// keyboard as done. The argument is "NAME VALUE" (VALUE may hold spaces or be empty).</summary>
+		/// keyboard as done (two frames run). The argument is "NAME VALUE" (VALUE may hold spaces or be empty).</summary>
 		public string Text(string args)
 		{
 			args = args.TrimStart();
@@ -191,11 +191,14 @@ namespace Player
 			}
 			TouchScreenKeyboard keyboard = EngineHost.OpenKeyboard;
 			if (keyboard == null) return "text " + name + ": no keyboard opened";
-			// Typing: the text changes while the keyboard is open (the game reads it frame by frame), then done.
+			// Typing: the text changes while the keyboard is open (the game reads it frame by frame), then done;
+			// a frame more lets the game take the finished input.
 			keyboard.text = value;
 			EngineHost.Step(1);
 			KeepLog();
 			EngineHost.SubmitKeyboard(keyboard.text);
+			EngineHost.Step(1);
+			KeepLog();
 			return string.Empty;
 		}
 

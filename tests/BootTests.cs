@@ -1,0 +1,108 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Text.Json.Nodes;
+using GameServer;
+using Player;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>The boot job, driven through the player as a user would: Init, Opening and Title; a new user
+	/// (whose empty name is refused) reaches Home showing the server's user; the same device then logs in again.</summary>
+	[Collection(EngineCollection.Name)]
+	public class BootTests
+	{
+		/// <summary>Title to the name entry of a new user (the first tap skips the title's intro).</summary>
+		private static readonly string[] ToNameEntry =
+		{
+			"wait 5", "tap start_button_", "wait 1", "tap start_button_", "wait 1", "tap ok_button_", "wait 1",
+			"tap agree_button_", "wait 1",
+		};
+
+		[Fact]
+		public void NewUserReachesHomeAndLogsInAgain()
+		{
+			Stopwatch clock = Stopwatch.StartNew();
+			Server server = new Server();
+			server.Start(0);
+			string device = Path.Combine(Path.GetTempPath(), "boot-test-" + Guid.NewGuid().ToString("N"));
+			try
+			{
+				GamePlayer player = new GamePlayer(server.BaseUrl, device);
+				player.Start();
+				try
+				{
+					Assert.Equal("", player.Run("wait 3"));
+					Assert.Equal("Title", player.SceneName);
+					foreach (string step in ToNameEntry) Assert.Equal("", player.Run(step));
+					Assert.Contains("Title/name_popup_/input_label_:", player.Show());
+
+					// A blank name is refused: the decide button takes no tap.
+					Assert.Equal("", player.Run("text input_label_ "));
+					Assert.Contains("not touchable", player.Run("tap decide_button_"));
+
+					Assert.Equal("", player.Run("text input_label_ Tester"));
+					Assert.Equal("", player.Run("tap decide_button_"));
+					player.Run("wait 15");
+					AssertHomeShows(player, server, "Tester");
+				}
+				finally
+				{
+					player.Stop();
+				}
+
+				// The same device again: the title logs the stored user in.
+				player = new GamePlayer(server.BaseUrl, device);
+				player.Start();
+				try
+				{
+					foreach (string step in new[] { "wait 5", "tap start_button_", "wait 1", "tap start_button_", "wait 15" })
+					{
+						Assert.Equal("", player.Run(step));
+					}
+					AssertHomeShows(player, server, "Tester");
+				}
+				finally
+				{
+					player.Stop();
+				}
+			}
+			finally
+			{
+				server.Stop();
+				try { Directory.Delete(device, true); } catch (IOException) { }
+			}
+			Assert.True(clock.Elapsed < TimeSpan.FromSeconds(20), "boot took " + clock.Elapsed);
+		}
+
+		/// <summary>Home, with the status bar showing the server's record of the user.</summary>
+		private static void AssertHomeShows(GamePlayer player, Server server, string name)
+		{
+			Assert.Equal("Home", player.SceneName);
+			JsonObject user = server.State.Users.Find(u => u["is_player"] != null && (bool)u["is_player"]);
+			Assert.NotNull(user);
+			JsonObject info = Json.Obj(user, "user_info");
+			Assert.Equal(name, Json.Str(info, "name"));
+			Dictionary<string, string> screen = Screen(player.Show());
+			Assert.Equal(name, screen["StatusBar/player_name_"]);
+			Assert.Equal(Json.Int(info, "level").ToString(), screen["StatusBar/rank_text_"]);
+		}
+
+		/// <summary>The screen's labels by the end of their path (parent/name), from the show step.</summary>
+		private static Dictionary<string, string> Screen(string show)
+		{
+			Dictionary<string, string> labels = new Dictionary<string, string>();
+			foreach (string line in show.Split('\n'))
+			{
+				int colon = line.IndexOf(": ", StringComparison.Ordinal);
+				if (colon < 0) continue;
+				string[] path = line.Substring(0, colon).Split('/');
+				if (path.Length < 2) continue;
+				labels[path[path.Length - 2] + "/" + path[path.Length - 1]] = line.Substring(colon + 2);
+			}
+			return labels;
+		}
+	}
+}
