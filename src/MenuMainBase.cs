@@ -2,9 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Base of the menu scene mains. Awake makes it the current scene main and opens the "Menu"
-/// pool; Start hands the end of
-/// the scene (EndCallBack) to the state controller, puts the back key handler in place and starts
-/// the menu state machine on the next frame.
+/// pool; Start hands the end of the scene (EndCallBack) to the state controller, puts the back
+/// key handler in place and starts the menu state machine on the next frame.
 /// </summary>
 public class MenuMainBase : MonoBehaviour
 {
