@@ -91,6 +91,14 @@ namespace UnityEngine
         /// prefab table). Unset: the blank template or object stays. Reset keeps it.</summary>
         public static Action<string, Object> AssetMade { get; set; }
 
+        /// <summary>Runs a build of the host's (a template, a prefab's contents): the scripts it adds are filled as a
+        /// scene's or prefab's would be. Outside scene loads, Resources/AssetBundle assets and this, scripts added at
+        /// run time are not filled, as in Unity.</summary>
+        public static void Build(Action build)
+        {
+            SerializedFill.Build(build);
+        }
+
         /// <summary>Names the assets of a bundle whose folder the data folder lacks, given the data-relative path its
         /// file names (e.g. "AssetBundle/Character/body_001"); null: none. Each is then made like any asset without a
         /// file (AssetMade completes it). Unset: such bundles are empty. Reset keeps it.</summary>

@@ -154,7 +154,7 @@ namespace UnityEngine.SceneManagement
             Action build = s_Table[index].Value;
             if (build != null)
             {
-                try { build(); }
+                try { SerializedFill.Build(build); }
                 catch (Exception e) { Debug.LogException(e); }
             }
             if (sceneLoaded != null) sceneLoaded(s_Active, mode);

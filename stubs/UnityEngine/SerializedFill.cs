@@ -113,11 +113,23 @@ namespace UnityEngine
             return r;
         }
 
+        /// <summary>How many scene or prefab builds are running: only objects made by them are filled. A script
+        /// added or created by the game's own code at run time keeps its fields as its class sets them, as in Unity.</summary>
+        internal static int s_Building;
+
+        /// <summary>Runs a scene or prefab build, in which the objects made are filled.</summary>
+        internal static void Build(Action build)
+        {
+            s_Building++;
+            try { build(); }
+            finally { s_Building--; }
+        }
+
         internal static void Fill(Component c)
         {
             if (c.m_Filled) return;
             c.m_Filled = true;
-            if (c.GetType().Assembly == s_Engine) return;
+            if (s_Building == 0 || c.GetType().Assembly == s_Engine) return;
             FillFieldsOf(c, c.m_GameObject, 0);
         }
 
@@ -125,7 +137,7 @@ namespace UnityEngine
         {
             if (so.m_Filled) return;
             so.m_Filled = true;
-            if (so.GetType().Assembly == s_Engine) return;
+            if (s_Building == 0 || so.GetType().Assembly == s_Engine) return;
             FillFieldsOf(so, null, 0);
         }
 
