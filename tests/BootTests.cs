@@ -14,13 +14,6 @@ namespace Tests
 	[Collection(EngineCollection.Name)]
 	public class BootTests
 	{
-		/// <summary>Title to the name entry of a new user (the first tap skips the title's intro).</summary>
-		private static readonly string[] ToNameEntry =
-		{
-			"wait 5", "tap start_button_", "wait 1", "tap start_button_", "wait 1", "tap ok_button_", "wait 1",
-			"tap agree_button_", "wait 1",
-		};
-
 		[Fact]
 		public void NewUserReachesHomeAndLogsInAgain()
 		{
@@ -36,7 +29,7 @@ namespace Tests
 				{
 					Assert.Equal("", player.Run("wait 3"));
 					Assert.Equal("Title", player.SceneName);
-					foreach (string step in ToNameEntry) Assert.Equal("", player.Run(step));
+					foreach (string step in GameRun.ToNameEntry) Assert.Equal("", player.Run(step));
 					Assert.Contains("Title/name_popup_/input_label_:", player.Show());
 
 					// A blank name is refused: the decide button takes no tap.
@@ -85,24 +78,10 @@ namespace Tests
 			Assert.NotNull(user);
 			JsonObject info = Json.Obj(user, "user_info");
 			Assert.Equal(name, Json.Str(info, "name"));
-			Dictionary<string, string> screen = Screen(player.Show());
+			Dictionary<string, string> screen = GameRun.Labels(player.Show());
 			Assert.Equal(name, screen["StatusBar/player_name_"]);
 			Assert.Equal(Json.Int(info, "level").ToString(), screen["StatusBar/rank_text_"]);
 		}
 
-		/// <summary>The screen's labels by the end of their path (parent/name), from the show step.</summary>
-		private static Dictionary<string, string> Screen(string show)
-		{
-			Dictionary<string, string> labels = new Dictionary<string, string>();
-			foreach (string line in show.Split('\n'))
-			{
-				int colon = line.IndexOf(": ", StringComparison.Ordinal);
-				if (colon < 0) continue;
-				string[] path = line.Substring(0, colon).Split('/');
-				if (path.Length < 2) continue;
-				labels[path[path.Length - 2] + "/" + path[path.Length - 1]] = line.Substring(colon + 2);
-			}
-			return labels;
-		}
 	}
 }

@@ -1,0 +1,79 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using GameServer;
+using Player;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>A game run for a test: the server stand-in and the player on a fresh device; <see cref="ToHome"/>
+	/// boots a new user to Home. Dispose stops both and removes the device's storage.</summary>
+	public sealed class GameRun : IDisposable
+	{
+		/// <summary>Title to the name entry of a new user (the first tap skips the title's intro).</summary>
+		public static readonly string[] ToNameEntry =
+		{
+			"wait 5", "tap start_button_", "wait 1", "tap start_button_", "wait 1", "tap ok_button_", "wait 1",
+			"tap agree_button_", "wait 1",
+		};
+
+		public Server Server { get; private set; }
+		public GamePlayer Player { get; private set; }
+		public string Device { get; private set; }
+
+		public GameRun()
+		{
+			Server = new Server();
+			Server.Start(0);
+			Device = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+			Player = new GamePlayer(Server.BaseUrl, Device);
+			Player.Start();
+		}
+
+		/// <summary>A run whose new user, named name, has reached Home.</summary>
+		public static GameRun ToHome(string name = "Tester")
+		{
+			GameRun run = new GameRun();
+			foreach (string step in ToNameEntry) run.Run(step);
+			run.Run("text input_label_ " + name);
+			run.Run("tap decide_button_");
+			run.Run("wait 15");
+			Assert.Equal("Home", run.Player.SceneName);
+			return run;
+		}
+
+		/// <summary>Runs one step of the player (as a line of its standard input) and returns its output.</summary>
+		public string Run(string step)
+		{
+			return Player.Run(step);
+		}
+
+		/// <summary>The screen's labels by the end of their path (parent/name), from the show step.</summary>
+		public Dictionary<string, string> Screen()
+		{
+			return Labels(Player.Show());
+		}
+
+		public static Dictionary<string, string> Labels(string show)
+		{
+			Dictionary<string, string> labels = new Dictionary<string, string>();
+			foreach (string line in show.Split('\n'))
+			{
+				int colon = line.IndexOf(": ", StringComparison.Ordinal);
+				if (colon < 0) continue;
+				string[] path = line.Substring(0, colon).Split('/');
+				if (path.Length < 2) continue;
+				labels[path[path.Length - 2] + "/" + path[path.Length - 1]] = line.Substring(colon + 2);
+			}
+			return labels;
+		}
+
+		public void Dispose()
+		{
+			if (Player != null) Player.Stop();
+			Server.Stop();
+			try { Directory.Delete(Device, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
+		}
+	}
+}
