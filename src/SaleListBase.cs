@@ -113,7 +113,7 @@ public class SaleListBase : ShopStateCtrl
 			}
 		}
 
-		if( sale_kind != ( int )SaleKind.Package )
+		if( sale_kind != ( int )GameDefine.TYPE.PACKAGE )
 		{
 			trans_ = GameSystem.instance.pool_system.Spawn(
 				"Shop", shop_check_window_, 

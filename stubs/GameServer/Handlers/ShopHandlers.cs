@@ -50,11 +50,15 @@ namespace GameServer
 			return Json.Find(Json.Arr(state.File("shop"), "products"), "sale_item_id", sale_item_id);
 		}
 
-		/// <summary>A product as the client reads it, with the user's purchases so far as status.</summary>
+		/// <summary>A product as the client reads it, with the user's purchases so far as status; a limited product's
+		/// limit_max_pay_count is the number of purchases left (the client counts it down after each purchase).</summary>
 		private static JsonObject ProductFor(JsonObject user, JsonObject product)
 		{
 			JsonObject copy = (JsonObject)product.DeepClone();
-			copy["status"] = Json.Int(Json.Obj(user, "purchases"), Json.Str(product, "sale_item_id"));
+			int bought = Json.Int(Json.Obj(user, "purchases"), Json.Str(product, "sale_item_id"));
+			copy["status"] = bought;
+			int limit = Json.Int(product, "limit_max_pay_count");
+			if (limit > 0) copy["limit_max_pay_count"] = Math.Max(0, limit - bought);
 			return copy;
 		}
 
