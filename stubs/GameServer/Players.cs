@@ -51,16 +51,17 @@ namespace GameServer
 			row["num"] = Math.Max(0, Json.Int(row, "num") + count);
 		}
 
-		/// <summary>Takes count items if the user has them (gems: free ones first); false and nothing taken otherwise.</summary>
+		/// <summary>Takes count items if the user has them (gems: paid ones first, as the client counts a draw's price);
+		/// false and nothing taken otherwise.</summary>
 		public static bool TrySpend(JsonObject user, long item_id, int count)
 		{
 			if (count <= 0) return true;
 			if (ItemCount(user, item_id) < count) return false;
 			if (item_id == Gem)
 			{
-				int free = Math.Min(count, ItemCount(user, FreeGem));
-				AddItem(user, FreeGem, -free);
-				AddItem(user, PaidGem, -(count - free));
+				int paid = Math.Min(count, ItemCount(user, PaidGem));
+				AddItem(user, PaidGem, -paid);
+				AddItem(user, FreeGem, -(count - paid));
 				return true;
 			}
 			AddItem(user, item_id, -count);

@@ -85,8 +85,8 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// A web request. To keep runs repeatable the request is sent and awaited in the constructor, so isDone is true
-    /// at once. file:// URLs read the local file. A failed request sets error ("404 Not Found", or the connection
+    /// A web request. To keep runs repeatable the request is sent and awaited in the constructor; as in Unity, isDone
+    /// (and so a yield on it) turns true no earlier than the next frame. file:// URLs read the local file. A failed request sets error ("404 Not Found", or the connection
     /// failure's message); text and bytes hold the body either way.
     /// </summary>
     public class WWW : CustomYieldInstruction, IDisposable
@@ -111,8 +111,12 @@ namespace UnityEngine
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
             this.url = url;
+            m_Frame = Time.frameCount;
             Send(url, postData, headers);
         }
+
+        /// <summary>The frame the request was made in (the answer is there from the next one).</summary>
+        private readonly int m_Frame;
 
         private void Send(string url, byte[] postData, Dictionary<string, string> headers)
         {
@@ -168,8 +172,8 @@ namespace UnityEngine
         }
 
         public string url { get; private set; }
-        public bool isDone { get { return true; } }
-        public float progress { get { return 1f; } }
+        public bool isDone { get { return Time.frameCount != m_Frame; } }
+        public float progress { get { return isDone ? 1f : 0f; } }
         public float uploadProgress { get { return 1f; } }
         public string error { get { return m_Error; } }
         public byte[] bytes { get { return m_Bytes; } }

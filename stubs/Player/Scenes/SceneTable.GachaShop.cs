@@ -11,7 +11,13 @@ namespace Player
 		private static void RegisterGachaShop()
 		{
 			Scene("Menu_Shop", BuildShop);
+			Scene("Menu_Gacha", BuildGacha);
 			MenuStatusPrefabs();
+			ResourcePrefab(GachaPrefabs + "MenuGachaTop", BuildGachaTopPrefab);
+			ResourcePrefab(GachaPrefabs + "GachaLineup", BuildGachaLineupPrefab);
+			ResourcePrefab(GachaPrefabs + "GachaCheck", BuildGachaCheckPrefab);
+			ResourcePrefab(GachaPrefabs + "GachaShortage", BuildGachaShortagePrefab);
+			ResourcePrefab(GachaPrefabs + "MenuGachaResult", BuildGachaResultPrefab);
 		}
 
 		// ---- the menus' status bar and back button ----
@@ -221,6 +227,210 @@ namespace Player
 			Button(Obj("yes_button_", go), ButtonState.Popup, "PushYesButton", go);
 			Button(Obj("no_button_", go), ButtonState.Popup, "OnBackKey", go);
 			return go;
+		}
+
+		// ---- the gacha (Menu_Gacha) ----
+
+		private const string GachaPrefabs = "Prefabs/Menu/Gacha/";
+
+		/// <summary>
+		/// Menu_Gacha: MenuGachaMain (the result background, the pull's anchors) and its states: the list is read
+		/// (GetList), shown (Top); a price button checks that the user can pay (LotteryCheck), asks (Check), draws
+		/// (Lottery) and shows the capsules (Result: OK back to the list, Retry asks again); a shortage is told
+		/// (GemShortage: yes to the shop's gem tab, no back; FriendShortage: OK back); the lineup button reads and
+		/// shows the lottery's lineup. The back button leads Home.
+		/// </summary>
+		private static void BuildGacha()
+		{
+			MenuStateController controller;
+			MenuGachaMain main = MenuRoot<MenuGachaMain>("MenuGachaMain", out controller);
+			Set(main, "gacha_result_prefab_", Prefab<MenuGachaBgGacha00>("GachaResultBg").transform);
+			Set(main, "debug_prefab_", Prefab<MenuGachaDebug>("GachaDebug").transform);
+			Set(main, "capsule3d_tf_", new Transform[0]);
+
+			string[] status = { MenuPrefabs + "MenuStatusBar", MenuPrefabs + "Stamina", MenuPrefabs + "BattlePoint", MenuPrefabs + "Jem" };
+			Func<string, string[], MenuStateController.StateData> state = (name, prefabs) =>
+			{
+				List<string> paths = new List<string>(prefabs);
+				paths.AddRange(status);
+				return Anchored(MenuState(name, paths.ToArray()), Anchor.TopRight, "Stamina", "BattlePoint", "Jem");
+			};
+			MenuData(controller, "GetList",
+				new[]
+				{
+					state("GetList", new[] { GachaPrefabs + "MenuGachaGetListConnect" }),
+					state("Top", new[] { GachaPrefabs + "MenuGachaTop", MenuPrefabs + "BackButton" }),
+					state("LineupConnect", new[] { GachaPrefabs + "MenuGachaLineupConnect" }),
+					state("Lineup", new[] { GachaPrefabs + "GachaLineup" }),
+					state("LotteryCheck", new[] { GachaPrefabs + "MenuGachaLotteryCheck" }),
+					state("Check", new[] { GachaPrefabs + "GachaCheck" }),
+					state("Lottery", new[] { GachaPrefabs + "MenuGachaLotteryConnect" }),
+					state("Result", new[] { GachaPrefabs + "MenuGachaResult" }),
+					state("GemShortage", new[] { GachaPrefabs + "GachaShortage" }),
+					state("FriendShortage", new[] { GachaPrefabs + "GachaShortage" }),
+				},
+				new[]
+				{
+					On("GetList", "Success", "Top"),
+					On("GetList", "Failed", null, "Home"),
+					On("Top", "Lottery", "LotteryCheck"),
+					On("Top", "Lineup", "LineupConnect"),
+					On("Top", "BackButton", null, "Home"),
+					On("LineupConnect", "Success", "Lineup"),
+					On("LineupConnect", "Failed", "Top"),
+					On("Lineup", "Back", "Top"),
+					On("LotteryCheck", "Success", "Check"),
+					On("LotteryCheck", "GemShortage", "GemShortage"),
+					On("LotteryCheck", "FriendShortage", "FriendShortage"),
+					On("LotteryCheck", "CostumeFull", "Top"),
+					On("LotteryCheck", "WeaponFull", "Top"),
+					On("Check", "OK", "Lottery"),
+					On("Check", "Back", "Top"),
+					On("Lottery", "Success", "Result"),
+					On("Lottery", "Failed", "Top"),
+					On("Result", "OK", "Top"),
+					On("Result", "RETRY", "Check"),
+					On("Result", "GemShortage", "GemShortage"),
+					On("Result", "FriendShortage", "FriendShortage"),
+					On("Result", "CostumeFull", "Top"),
+					On("Result", "WeaponFull", "Top"),
+					On("GemShortage", "OK", null, "Menu_Shop"),
+					On("GemShortage", "Back", "Top"),
+					On("FriendShortage", "OK", "Top"),
+					On("FriendShortage", "Back", "Top"),
+				}, "Home");
+			Activate(main.gameObject);
+		}
+
+		/// <summary>Adds T to a Resources template in a build (its serialized fields get the blank fill).</summary>
+		private static T AddBuilt<T>(GameObject go) where T : Component
+		{
+			T component = go.GetComponent<T>();
+			if (component == null) EngineHost.Build(() => component = go.AddComponent<T>());
+			return component;
+		}
+
+		/// <summary>The list screen (MenuGachaTop): page markers and price buttons from templates, the arrows, the lineup
+		/// button and the drag area.</summary>
+		private static void BuildGachaTopPrefab(GameObject go)
+		{
+			MenuGachaTop top = AddBuilt<MenuGachaTop>(go);
+			GameObject button = Prefab<MenuGachaNewButton>("GachaPriceButton");
+			button.AddComponent<BoxCollider>();
+			MenuGachaNewButton price = button.GetComponent<MenuGachaNewButton>();
+			price.state_ = ButtonState.Normal;
+			Get<UISprite>(price, "icon_common_").atlas = PlaceholderAtlas();
+			Get<UISprite>(price, "icon_menucommon_").atlas = PlaceholderAtlas();
+			Set(top, "button_prefab_", button.transform);
+			Set(top, "page_prefab_", Prefab<MenuGachaNewPagePlate>("GachaPage").transform);
+			Button(Get<GameObject>(top, "left_button_"), ButtonState.Normal, "PushLeftButton", go);
+			Button(Get<GameObject>(top, "right_button_"), ButtonState.Normal, "PushRightButton", go);
+			Button(Obj("lineup_button_", go), ButtonState.Normal, "PushLineupButton", go);
+			Get<MenuGachaDrag>(top, "drag_").gameObject.AddComponent<BoxCollider>();
+		}
+
+		/// <summary>The lineup (MenuGachaLineupWindow on its menu prefab): plates, headings, rarity labels, dividers
+		/// from templates; Back returns.</summary>
+		private static void BuildGachaLineupPrefab(GameObject go)
+		{
+			MenuPrefabBase menu = AddBuilt<MenuPrefabBase>(go);
+			MenuGachaLineupWindow window = AddBuilt<MenuGachaLineupWindow>(go);
+			Set(window, "menu_base_", menu);
+			GameObject plate = Prefab<MenuGachaLineupPlate>("GachaLineupPlate");
+			Set(window, "prefab_", plate.transform);
+			Set(window, "costume_label_prefab_", Prefab<UILabel>("GachaCostumeLabel").transform);
+			Set(window, "weapon_label_prefab_", Prefab<UILabel>("GachaWeaponLabel").transform);
+			Set(window, "rarity_label_prefab_", Prefab<MenuGachaRarity>("GachaRarityLabel").transform);
+			Set(window, "bottom_label_prefab_", Prefab<UILabel>("GachaBottomLabel").transform);
+			Set(window, "white_line_prefab_", Prefab<UISprite>("GachaWhiteLine").transform);
+			Set(window, "costume_detail_prefab_", null);
+			Set(window, "weapon_detail_prefab_", null);
+			Button(Obj("back_button_", go), ButtonState.Popup, "PushBackButton", go);
+		}
+
+		/// <summary>The effect of a memoria got for the first time (MenuGetNewMemoria): its effects from templates,
+		/// the background, the still; a tap on it hurries it and, once the memoria is shown, ends it.</summary>
+		private static Transform NewMemoriaPrefab()
+		{
+			GameObject go = Prefab<MenuGetNewMemoria>("MenuGetNewMemoria");
+			go.AddComponent<BoxCollider>();
+			MenuGetNewMemoria effect = go.GetComponent<MenuGetNewMemoria>();
+			Set(effect, "ef_card_front_", Effects("GachaCardFront", 3));
+			Set(effect, "ef_card_back_", Effects("GachaCardBack", 3));
+			Set(effect, "ef_star_", Effects("GachaStar", 5));
+			Set(effect, "capsule_open_ef_", Effects("GachaCapsuleOpen", 3));
+			Set(effect, "ef_still_line_", Effects("GachaStillLine", 1)[0]);
+			Set(effect, "ef_still_small_", Effects("GachaStillSmall", 1)[0]);
+			Transform scale = Effects("GachaStillScale", 1)[0];
+			Obj("g_still_scale", Obj("body", scale.gameObject));
+			Set(effect, "ef_still_scale_", scale);
+			Set(effect, "menu_back_prefab_", Prefab<GetNewMemoriaBackGround>("GachaNewMemoriaBack").transform);
+			Set(effect, "still_prefab_", Prefab<StillController>("GachaStill").transform);
+			return go.transform;
+		}
+
+		/// <summary>n particle effect templates (name1..namen).</summary>
+		private static Transform[] Effects(string name, int n)
+		{
+			Transform[] effects = new Transform[n];
+			for (int i = 0; i < n; i++) effects[i] = Prefab<ParticleSystem>(name + (i + 1)).transform;
+			return effects;
+		}
+
+		/// <summary>A memoria's icon (MenuEquipIcon) with its rarity sprites' name formats.</summary>
+		private static MenuEquipIcon EquipIconPrefab(string name)
+		{
+			MenuEquipIcon icon = PrefabOf<MenuEquipIcon>(name);
+			Set(icon, "rarity_sprite_format_yellow_", "common_rare_number_yellow_{0}");
+			Set(icon, "rarity_sprite_format_pink_", "common_rare_number_pink_{0}");
+			Set(icon, "rarity_star_format_yellow_", "common_rare_star_yellow");
+			Set(icon, "rarity_star_format_pink_", "common_rare_star_pink");
+			return icon;
+		}
+
+		/// <summary>The draw's confirmation (MenuGachaCheckWindow on its menu prefab): OK draws, Cancel returns.</summary>
+		private static void BuildGachaCheckPrefab(GameObject go)
+		{
+			MenuPrefabBase menu = AddBuilt<MenuPrefabBase>(go);
+			MenuGachaCheckWindow window = AddBuilt<MenuGachaCheckWindow>(go);
+			Set(window, "menu_base_", menu);
+			Button(Obj("ok_button_", go), ButtonState.Popup, "PushOKButton", go);
+			Button(Obj("cancel_button_", go), ButtonState.Popup, "PushBackButton", go);
+		}
+
+		/// <summary>Not enough to pay (MenuGachaShortageWindow on its menu prefab): for gems Yes (to the shop) and No,
+		/// else OK.</summary>
+		private static void BuildGachaShortagePrefab(GameObject go)
+		{
+			MenuPrefabBase menu = AddBuilt<MenuPrefabBase>(go);
+			MenuGachaShortageWindow window = AddBuilt<MenuGachaShortageWindow>(go);
+			Set(window, "menu_base_", menu);
+			GameObject single = Get<GameObject>(window, "single_button_set_obj_");
+			GameObject both = Get<GameObject>(window, "double_button_set_obj_");
+			Button(Obj("ok_button_", single), ButtonState.Popup, "PushOKButton", go);
+			Button(Obj("yes_button_", both), ButtonState.Popup, "PushYesButton", go);
+			Button(Obj("no_button_", both), ButtonState.Popup, "PushNoButton", go);
+		}
+
+		/// <summary>The result (MenuGachaResult): one capsule a memoria drawn (MenuGachaCapsule with its weapon and
+		/// costume icons), the new memoria's effect, OK and Retry, and the whole screen's tap that hurries the capsules.</summary>
+		private static void BuildGachaResultPrefab(GameObject go)
+		{
+			MenuGachaResult result = AddBuilt<MenuGachaResult>(go);
+			GameObject capsule = Prefab<MenuGachaCapsule>("GachaCapsule", typeof(Common.UI.MenuGachaCapsuleButton));
+			MenuGachaCapsule capsule_script = capsule.GetComponent<MenuGachaCapsule>();
+			Set(capsule_script, "prefab_list_", new List<Transform> { EquipIconPrefab("GachaWeaponIcon").transform, EquipIconPrefab("GachaCostumeIcon").transform });
+			Set(capsule_script, "auraeffect_prefab_", new[] { Prefab<ParticleSystem>("GachaAura4").transform, Prefab<ParticleSystem>("GachaAura5").transform });
+			Set(capsule_script, "openeffect_prefab_", Prefab<ParticleSystem>("GachaOpenEffect").transform);
+			Set(capsule.GetComponent<Common.UI.MenuGachaCapsuleButton>(), "collider_", capsule.AddComponent<BoxCollider>());
+			Set(result, "capsule_prefab_", capsule.transform);
+			Set(result, "new_get_memoria_prefab_", NewMemoriaPrefab());
+			Set(result, "costume_detail_prefab_", null);
+			Set(result, "weapon_detail_prefab_", null);
+			Button(Get<GameObject>(result, "ok_button_"), ButtonState.All, "PushOkButton", go);
+			Button(Get<GameObject>(result, "retry_button_"), ButtonState.All, "PushRetryButton", go);
+			BoxCollider whole = Get<BoxCollider>(result, "collider_whole_");
+			Button(whole.gameObject, ButtonState.All, "PushFull", go);
 		}
 	}
 }
