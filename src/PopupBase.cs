@@ -37,11 +37,11 @@ public class PopupBase : WindowLikeUIBase
 	}
 
 	/// <summary>
-	/// Pool message: the popup was taken from the pool.
+	/// Pool message: the popup was taken from the pool. Its state was reset when it went back
+	/// (OnDespawned); an Open that OnEnable started on this spawn is kept.
 	/// </summary>
 	protected virtual void OnSpawned()
 	{
-		ResetWindowState();
 	}
 
 	/// <summary>

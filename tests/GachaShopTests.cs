@@ -133,6 +133,14 @@ namespace Tests
 				Assert.Equal(new List<string> { "30個", "300個" }, user.Labels("GachaPriceButton/price_"));
 				Assert.Equal("300", user.Label("Jem/jem_text_"));
 
+				// The lineup: costumes first, the rarest on top (the lottery's two ★4 costumes; plates further down
+				// show once scrolled to).
+				user.Steps("tap lineup_button_", "wait 3");
+				Assert.Equal("4", user.Labels("GachaRarityLabel/rarity_label_")[0]);
+				Assert.Equal(new List<string> { Text("character_cos_name_20001002"), Text("character_cos_name_20002002") },
+					user.Labels("GachaLineupPlate/name_label_"));
+				user.Steps("tap GachaLineup/back_button_", "wait 2");
+
 				user.Steps("tap GachaPriceButton#1", "wait 2");
 				Assert.Equal("30", user.Label("GachaCheck/cost_text_"));
 				Assert.Equal("300", user.Label("GachaCheck/myitem_text_"));
@@ -219,8 +227,11 @@ namespace Tests
 				Assert.Equal(flag + 1, Json.Int(user.Record, "tutorial_flag"));
 				Assert.Equal(flag + 1, (int)GameSystem.instance.tutorial_system.newbie_tutorial_flag);
 
-				// Once only.
+				// Once only: the server refuses a second draw, and the game shows why.
 				user.Steps("tap GachaPriceButton#1", "wait 2", "tap GachaCheck/ok_button_", "wait 3");
+				Assert.Equal("チュートリアルガチャは引き終わっています。", user.Label("PopupNormal/message_label_"));
+				user.Steps("tap PopupNormal/ok_button_", "wait 2");
+				Assert.Equal("0個", user.Label("GachaPriceButton/price_"));
 				Assert.Equal(before.Count + 1, user.Memorias().Count);
 				Assert.Equal(flag + 1, Json.Int(user.Record, "tutorial_flag"));
 			}
