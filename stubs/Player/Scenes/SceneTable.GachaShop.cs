@@ -23,14 +23,20 @@ namespace Player
 		// ---- the menus' status bar and back button ----
 
 		/// <summary>The status bar parts a menu state spawns (Resources "Prefabs/Menu/NAME"): the user's bar, the
-		/// stamina, battle point and gem counters (the shop finds "Stamina", "BattlePoint", "Jem" by name) and the back
+		/// stamina, battle point and gem counters (the shop finds "Stamina", "BattlePoint", "Jem" by name; the gem
+		/// counter's button opens the shop's gem tab) and the back
 		/// button, whose tap sends "BackButton" to the menu's state controller.</summary>
 		private static void MenuStatusPrefabs()
 		{
 			ResourcePrefab(MenuPrefabs + "MenuStatusBar", go => StatusBarPrefab(go, "rank_text_", "player_name_", "money_text_", "friend_point_text_", "exp_text_", "exp_gauge_"));
 			ResourcePrefab(MenuPrefabs + "Stamina", go => StatusBarPrefab(go, "stamina_text_", "stamina_time_text_", "stamina_gauge_"));
 			ResourcePrefab(MenuPrefabs + "BattlePoint", go => StatusBarPrefab(go, "arena_text_", "arena_time_text_", "arena_gauge_"));
-			ResourcePrefab(MenuPrefabs + "Jem", go => StatusBarPrefab(go, "jem_text_", "button_obj_"));
+			ResourcePrefab(MenuPrefabs + "Jem", go =>
+			{
+				// Its button (PushGem) opens the shop's gem tab.
+				StatusBarPrefab(go, "jem_text_", "button_obj_");
+				Button(Get<GameObject>(go.GetComponent<MenuStatusBar>(), "button_obj_"), ButtonState.Normal, "PushGem", go);
+			});
 			ResourcePrefab(MenuPrefabs + "BackButton", go =>
 			{
 				EngineHost.Build(() => go.AddComponent<MenuPrefabButton>());
@@ -50,12 +56,14 @@ namespace Player
 			}
 		}
 
-		/// <summary>A menu state's prefab at an anchor.</summary>
-		private static MenuStateController.StateData Anchored(MenuStateController.StateData state, Anchor anchor, params string[] names)
+		/// <summary>A menu state whose status bar parts sit where Home has them: the user's bar top left, the counters
+		/// top right (the shop puts its balance beside "Stamina" there).</summary>
+		private static MenuStateController.StateData Anchored(MenuStateController.StateData state)
 		{
 			foreach (MenuStateController.PrefabData prefab in state.prefabs_)
 			{
-				if (Array.IndexOf(names, prefab.name_) >= 0) prefab.anchor_ = (int)anchor;
+				if (prefab.name_ == "MenuStatusBar") prefab.anchor_ = (int)Anchor.TopLeft;
+				if (prefab.name_ == "Stamina" || prefab.name_ == "BattlePoint" || prefab.name_ == "Jem") prefab.anchor_ = (int)Anchor.TopRight;
 			}
 			return state;
 		}
@@ -93,7 +101,7 @@ namespace Player
 				new[]
 				{
 					Anchored(MenuState("ShopMain", MenuPrefabs + "MenuStatusBar", MenuPrefabs + "Stamina", MenuPrefabs + "BattlePoint",
-						MenuPrefabs + "Jem", MenuPrefabs + "BackButton"), Anchor.TopRight, "Stamina", "BattlePoint", "Jem"),
+						MenuPrefabs + "Jem", MenuPrefabs + "BackButton")),
 					MenuState("ShopReturnScene", ShopPrefabs + "ShopReturnScene"),
 				},
 				new[] { On("ShopMain", "BackButton", "ShopReturnScene") });
@@ -253,7 +261,7 @@ namespace Player
 			{
 				List<string> paths = new List<string>(prefabs);
 				paths.AddRange(status);
-				return Anchored(MenuState(name, paths.ToArray()), Anchor.TopRight, "Stamina", "BattlePoint", "Jem");
+				return Anchored(MenuState(name, paths.ToArray()));
 			};
 			MenuData(controller, "GetList",
 				new[]
