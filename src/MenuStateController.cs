@@ -147,6 +147,10 @@ public class MenuStateController : MonoBehaviour
 			else if (!string.IsNullOrEmpty(transition.next_state_))
 			{
 				SetState(transition.next_state_);
+				if (IsArgumentMessage(transition.message_))
+				{
+					SendArgument(text.Substring(transition.message_.Length));
+				}
 			}
 			return;
 		}
@@ -167,11 +171,33 @@ public class MenuStateController : MonoBehaviour
 		Transition any = null;
 		foreach (Transition t in transitions_)
 		{
-			if (t.message_ != text || t.cancel_ != cancel) continue;
+			if (t.cancel_ != cancel) continue;
+			if (t.message_ != text && !(IsArgumentMessage(t.message_) && text.StartsWith(t.message_, StringComparison.Ordinal))) continue;
 			if (t.state_ == current_state_) return t;
 			if (string.IsNullOrEmpty(t.state_) && any == null) any = t;
 		}
 		return any;
+	}
+
+	/// <summary>
+	/// A transition's message ending in ':' ("OPEN_ID:") takes every message that begins so; the rest of
+	/// the message ("3") is the argument handed to the next state's screens.
+	/// </summary>
+	private static bool IsArgumentMessage(string message)
+	{
+		return message.Length > 1 && message[message.Length - 1] == ':';
+	}
+
+	/// <summary>
+	/// Hands a message's argument to the current state's screens, as the menu scripts did by
+	/// Message.Send: each ILuaMessageReciever on them receives it.
+	/// </summary>
+	private void SendArgument(string argument)
+	{
+		foreach (GameObject obj in new List<GameObject>(state_objects_))
+		{
+			if (obj != null) Modules.LuaScript.LuaMessenger.Send(obj, argument);
+		}
 	}
 
 	private StateData FindState(string name)
@@ -180,20 +206,32 @@ public class MenuStateController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Leaves the current state (its screens go back to the pool) and enters state name.
+	/// Leaves the current state and enters state name: the screens the new state lists too stay as
+	/// they are (a screen is made once, as CreatePrefab ignores a name that exists), the others go
+	/// back to the pool.
 	/// </summary>
 	public void SetState(string name)
 	{
 		if (is_scene_end_) return;
 		MenuPrefabManager manager = prefab_manager;
+		StateData state = FindState(name);
+		List<GameObject> kept = new List<GameObject>();
 		foreach (GameObject obj in state_objects_)
 		{
-			if (obj != null && manager != null) manager.Despawn("Menu", obj.transform, 0.0f);
+			if (obj == null) continue;
+			if (state != null && string.IsNullOrEmpty(state.scene_) && state.prefabs_.Exists(p => p.name_ == obj.name))
+			{
+				kept.Add(obj);
+			}
+			else if (manager != null)
+			{
+				manager.Despawn("Menu", obj.transform, 0.0f);
+			}
 		}
 		state_objects_.Clear();
+		state_objects_.AddRange(kept);
 
 		current_state_ = name;
-		StateData state = FindState(name);
 		if (state == null) return;
 
 		if (!string.IsNullOrEmpty(state.scene_))
@@ -208,7 +246,7 @@ public class MenuStateController : MonoBehaviour
 			manager.CreatePrefab(prefab.path_, prefab.name_, prefab.anchor_);
 			GameObject obj = manager.GetPrefab(prefab.name_);
 			if (obj == null) continue;
-			state_objects_.Add(obj);
+			if (!state_objects_.Contains(obj)) state_objects_.Add(obj);
 			manager.SetStateController(prefab.name_, this);
 			manager.SetButtonGroup(prefab.name_, prefab.button_group_);
 		}
