@@ -31,6 +31,10 @@ public class EnterNamePopup : PopupBase
 		Open();
 	}
 
+	// Its buttons are in the Normal group (decide is set Normal or Off in LateUpdate), so the
+	// popup takes input in that state once open.
+	protected override ButtonState state_on_completely_opened { get { return ButtonState.Normal; } }
+
 	void LateUpdate()
 	{
 		// Decide is on only when the name differs from the current one and is not blank.

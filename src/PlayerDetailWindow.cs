@@ -3,8 +3,10 @@ using UnityEngine;
 
 /// <summary>
 /// A player's profile (name, rank, introduction, friend code), read from the server by friend
-/// code when it opens. For the player's own profile the rename button opens the name popup, and
-/// a new name goes to new_name_call_back_. Closing calls the Open callback and end_call_back_.
+/// code when it opens. For the player's own profile the rename button opens the name popup (made
+/// from its template), and a new name goes to new_name_call_back_; a tap on the introduction opens
+/// the keyboard, and the text typed is sent to the server and shown once it is taken. Closing
+/// calls the Open callback and end_call_back_.
 /// </summary>
 public class PlayerDetailWindow : PopupBase
 {
@@ -27,7 +29,18 @@ public class PlayerDetailWindow : PopupBase
 	private Common.UI.ButtonObj rename_button_;
 
 	[SerializeField]
+	private Common.UI.ButtonObj intro_button_;
+
+	[SerializeField]
+	private NativeKeyboard intro_keyboard_;
+
+	/// <summary>
+	/// The rename popup's template; the popup opens when it is spawned.
+	/// </summary>
+	[SerializeField]
 	private EnterNamePopup name_popup_;
+
+	private EnterNamePopup name_popup_instance_;
 
 	/// <summary>
 	/// Runs when the window has closed.
@@ -59,6 +72,8 @@ public class PlayerDetailWindow : PopupBase
 		base.Awake();
 		Wire(close_button_, "PushCloseButton");
 		Wire(rename_button_, "PushRenameButton");
+		Wire(intro_button_, "PushIntroButton");
+		if (intro_keyboard_ != null) intro_keyboard_.on_end_input_ += OnIntroTyped;
 	}
 
 	private void Wire(Common.UI.ButtonObj button, string function_name)
@@ -83,6 +98,7 @@ public class PlayerDetailWindow : PopupBase
 
 		if (friend_code_label_ != null) friend_code_label_.text = friend_code_;
 		if (rename_button_ != null) rename_button_.gameObject.SetActive(is_self);
+		if (intro_button_ != null) intro_button_.gameObject.SetActive(is_self);
 		if (is_self)
 		{
 			UserParam user_param = GameSystem.instance.data_system.user_param;
@@ -122,9 +138,51 @@ public class PlayerDetailWindow : PopupBase
 	{
 		if (!is_self || name_popup_ == null) return;
 		GameSystem.instance.sound_ctrl.PlaySE("se_co_0001");
-		name_popup_.new_name_call_back_ = OnRenamed;
-		name_popup_.gameObject.SetActive(true);
-		name_popup_.Open();
+		DespawnNamePopup();
+		Transform spawned = GameSystem.instance.pool_system.Spawn("Menu", name_popup_.transform, Vector3.zero, Quaternion.identity, transform);
+		spawned.localPosition = Vector3.zero;
+		name_popup_instance_ = spawned.GetComponent<EnterNamePopup>();
+		name_popup_instance_.new_name_call_back_ = OnRenamed;
+	}
+
+	private void DespawnNamePopup()
+	{
+		if (name_popup_instance_ == null) return;
+		GameSystem.instance.pool_system.Despawn("Menu", name_popup_instance_.transform);
+		name_popup_instance_ = null;
+	}
+
+	/// <summary>
+	/// Opens the keyboard on the player's introduction.
+	/// </summary>
+	public void PushIntroButton()
+	{
+		if (!is_self || intro_keyboard_ == null) return;
+		GameSystem.instance.sound_ctrl.PlaySE("se_co_0001");
+		intro_keyboard_.BeginInput(intro_label_ != null ? intro_label_.text : string.Empty);
+	}
+
+	/// <summary>
+	/// A changed introduction goes to the server; the label and the profile show it once the
+	/// server has taken it (a refusal leaves the old one).
+	/// </summary>
+	private void OnIntroTyped(string text)
+	{
+		string current = user_info_ != null ? user_info_.intro : (intro_label_ != null ? intro_label_.text : string.Empty);
+		if (!is_self || text == null || text == current) return;
+		GameSystem game_system = GameSystem.instance;
+		ButtonState origin_state = game_system.button_system.state;
+		var api = new setUserIntroduceAPI();
+		api.on_end += game_system.loading.end;
+		api.on_end += () => game_system.button_system.state = origin_state;
+		api.on_succeeded += (response) =>
+		{
+			if (user_info_ != null) user_info_.intro = text;
+			if (intro_label_ != null) intro_label_.text = text;
+		};
+		game_system.loading.play();
+		game_system.button_system.state = ButtonState.Off;
+		api.Request(text);
 	}
 
 	private void OnRenamed(string new_name)
@@ -153,6 +211,7 @@ public class PlayerDetailWindow : PopupBase
 	protected override void OnDespawned()
 	{
 		base.OnDespawned();
+		DespawnNamePopup();
 		// Owners add their close handlers on every open.
 		end_call_back_ = null;
 		new_name_call_back_ = null;

@@ -1,5 +1,4 @@
 // The host's stand-in (the player that Unity's runtime would be): the scene table's Home scene and its Resources prefabs.
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -92,17 +91,8 @@ namespace Player
 				On("HomeMain", "HomeChallengeIcon", null, "Menu_Mission"),
 				On("HomeMain", "HomeShopIcon", null, "Menu_Shop"),
 			};
-			foreach (Action<HomeMain, List<MenuStateController.StateData>, List<MenuStateController.Transition>> add in HomeFlowAdditions.Values)
-			{
-				add(main, states, transitions);
-			}
 			MenuData(controller, "GetUserData", states, transitions, string.Empty);
 		}
-
-		/// <summary>Other groups' parts of the Home prefab by group name (their states and transitions, added after the
-		/// ones above, groups in name order), run when the HomeMain prefab is built.</summary>
-		public static readonly SortedDictionary<string, Action<HomeMain, List<MenuStateController.StateData>, List<MenuStateController.Transition>>> HomeFlowAdditions =
-			new SortedDictionary<string, Action<HomeMain, List<MenuStateController.StateData>, List<MenuStateController.Transition>>>();
 
 		/// <summary>The home menu (HomeUIManager): the status bar, the stamina, arena point and gem counters, the
 		/// banner, the dress-up button and the launcher, each spawned from its template.</summary>

@@ -13,10 +13,8 @@ namespace Player
 		[SceneGroup(117)]
 		private static void RegisterSocial()
 		{
-			HomeFlowAdditions["social"] = (main, states, transitions) =>
-			{
-				RoomCharacterColliders(main);
-			};
+			ResourcePrefabAddition(HomePrefabs + "HomeMain", "social", prefab => RoomCharacterColliders(prefab.GetComponent<HomeMain>()));
+			ResourcePrefabAddition(HomePrefabs + "HomeUIManager", "social", BuildHomeProfileEntry);
 			Scene("Menu_Present", BuildMailbox);
 			ResourcePrefab(MailboxPrefabs + "MailListWindow", BuildMailListWindow);
 			ResourcePrefab(MailboxPrefabs + "OpenMailFlow", BuildOpenMailFlow);
@@ -46,7 +44,7 @@ namespace Player
 				Transform desks = Get<Transform>(chairs, "chars_object_");
 				for (int row = 0; row < 5; row++)
 				{
-					for (int n = 0; n < 7; n++) Obj("desk_" + row + "_" + n.ToString("D2"), desks.gameObject);
+					for (int n = 0; n < 7; n++) Add<Animator>(Obj("desk_" + row + "_" + n.ToString("D2"), desks.gameObject));
 				}
 			});
 		}
@@ -112,6 +110,55 @@ namespace Player
 			MenuMainBase main = root.GetComponent<MenuMainBase>();
 			MenuData(main.state_manager_.main_state_controller, first_state, states, transitions, back_scene);
 			return root;
+		}
+
+		// ---- profile (the player's: name, rank, introduction, friend code; rename) ----
+
+		/// <summary>Home's status bar (MenuHomeStatus) opens the player's profile when tapped.</summary>
+		private static void BuildHomeProfileEntry(GameObject prefab)
+		{
+			HomeUIManager ui = prefab.GetComponent<HomeUIManager>();
+			MenuHomeStatus bar = Get<Transform>(ui, "status_bar_").GetComponent<MenuHomeStatus>();
+			Set(bar, "profile_window_prefab_", PlayerDetailTemplate().transform);
+			Button(bar.gameObject, ButtonState.Normal, "PushProfileButton");
+		}
+
+		/// <summary>The profile window (PlayerDetailWindow, with its panel): the labels, the close and rename buttons, the
+		/// introduction label that opens the keyboard when tapped, and the rename popup's template.</summary>
+		private static PlayerDetailWindow PlayerDetailTemplate()
+		{
+			PlayerDetailWindow window = PrefabOf<PlayerDetailWindow>("PlayerDetailWindow", typeof(UIPanel));
+			foreach (string button in new[] { "close_button_", "rename_button_" })
+			{
+				Get<Common.UI.ButtonObj>(window, button).gameObject.AddComponent<BoxCollider>();
+			}
+			UILabel intro = Get<UILabel>(window, "intro_label_");
+			intro.gameObject.AddComponent<BoxCollider>();
+			Set(window, "intro_button_", intro.gameObject.AddComponent<Common.UI.ButtonObj>());
+			Set(window, "name_popup_", NamePopupTemplate());
+			return window;
+		}
+
+		/// <summary>The rename popup (EnterNamePopup): the name label is the field that opens the keyboard (its
+		/// InputReflector shows the typed name), decide sends the name (it takes no tap while the name is blank or
+		/// unchanged), cancel closes. Its buttons are in the Normal group, the state the popup takes input in.</summary>
+		private static EnterNamePopup NamePopupTemplate()
+		{
+			EnterNamePopup popup = PrefabOf<EnterNamePopup>("EnterNamePopup");
+			UILabel input = Get<UILabel>(popup, "input_label_");
+			InputReflector reflector = Add<InputReflector>(input.gameObject);
+			Set(reflector, "target_", input);
+			Set(reflector, "keyboard_", Get<NativeKeyboard>(popup, "keyboard_"));
+			Button(input.gameObject, ButtonState.Normal, "CallKeyboard", input.gameObject);
+			Common.UI.ButtonObj decide = Get<Common.UI.ButtonObj>(popup, "decide_button_");
+			decide.gameObject.AddComponent<BoxCollider>();
+			decide.gameObject.AddComponent<UIWidget>();
+			decide.function_name = "PushDecide";
+			decide.target = popup.gameObject;
+			Button(Obj("cancel_button_", popup.gameObject), ButtonState.Normal, "PushCancel", popup.gameObject);
+			Set(popup, "header_key_popup_result", "rename_result_title");
+			Set(popup, "message_key_on_updated", "rename_result_message");
+			return popup;
 		}
 
 		// ---- mailbox (Menu_Present) ----

@@ -1,0 +1,226 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Nodes;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>The social jobs driven through the game as a user would: the player's profile (rename, introduction),
+	/// the mailbox (open one, open all, sort orders), follow, album and episodes, challenges.</summary>
+	[Collection(EngineCollection.Name)]
+	public class SocialTests
+	{
+		// ---- profile ----
+
+		[Fact]
+		public void ProfileRenameAndIntroduction()
+		{
+			using (GameRun run = GameRun.ToHome("Tester"))
+			{
+				OpenProfile(run);
+				Dictionary<string, string> screen = run.Screen();
+				Assert.Equal("Tester", screen["PlayerDetailWindow/name_label_"]);
+				Assert.Equal(Str(Info(run), "friend_id"), screen["PlayerDetailWindow/friend_code_label_"]);
+
+				Assert.Equal("", run.Run("tap rename_button_"));
+				run.Run("wait 1");
+				Assert.Equal("", run.Run("text input_label_ Renamed"));
+				Assert.Equal("", run.Run("tap decide_button_"));
+				run.Run("wait 2");
+				Assert.Equal("", run.Run("tap ok_button_"));
+				run.Run("wait 1");
+				Assert.Equal("Renamed", Str(Info(run), "name"));
+				screen = run.Screen();
+				Assert.Equal("Renamed", screen["PlayerDetailWindow/name_label_"]);
+				Assert.Equal("Renamed", screen["StatusBar/player_name_"]);
+
+				Assert.Equal("", run.Run("text intro_label_ Hello there"));
+				run.Run("wait 1");
+				Assert.Equal("Hello there", Str(Info(run), "intro"));
+				Assert.Equal("Hello there", run.Screen()["PlayerDetailWindow/intro_label_"]);
+
+				Assert.Equal("", run.Run("tap close_button_"));
+				run.Run("wait 1");
+				Assert.DoesNotContain("PlayerDetailWindow/name_label_", run.Screen().Keys);
+			}
+		}
+
+		/// <summary>The rename popup sends nothing for a blank name or the current one; an introduction the server
+		/// refuses (too long) leaves the old one shown.</summary>
+		[Fact]
+		public void RenameRefusesBlankOrSameNameAndTooLongIntroductionIsKept()
+		{
+			using (GameRun run = GameRun.ToHome("Tester"))
+			{
+				OpenProfile(run);
+				run.Run("tap rename_button_");
+				run.Run("wait 1");
+				foreach (string name in new[] { "", "   ", "Tester" })
+				{
+					Assert.Equal("", run.Run("text input_label_ " + name));
+					run.Run("tap decide_button_");
+					run.Run("wait 1");
+					Assert.Equal("Tester", Str(Info(run), "name"));
+					Assert.DoesNotContain("PopupNormal/message_label_", run.Screen().Keys);
+				}
+				run.Run("tap cancel_button_");
+				run.Run("wait 1");
+				Assert.Equal("Tester", run.Screen()["PlayerDetailWindow/name_label_"]);
+
+				string intro = Str(Info(run), "intro");
+				run.Run("text intro_label_ " + new string('x', 41));
+				run.Run("wait 1");
+				Assert.Equal(intro, Str(Info(run), "intro"));
+				Assert.Equal(intro, run.Screen()["PlayerDetailWindow/intro_label_"]);
+			}
+		}
+
+		private static void OpenProfile(GameRun run)
+		{
+			Assert.Equal("", run.Run("tap StatusBar"));
+			run.Run("wait 2");
+		}
+
+		// ---- mailbox ----
+
+		[Fact]
+		public void MailboxOpensOneThenAll()
+		{
+			using (GameRun run = GameRun.ToHome())
+			{
+				int gems = ItemCount(run, 70100001);
+				int costumes = Json.Arr(Player(run), "costumes").Count;
+				OpenMailbox(run);
+				Assert.Equal(new[] { "ようこそ！", "はじめてのメモリア" }, MailSubjects(run));
+
+				Tap(run, "ようこそ！");
+				run.Run("wait 2");
+				Dictionary<string, string> screen = run.Screen();
+				Assert.Equal("ご登録ありがとうございます。ささやかな贈り物です。", screen["GiftPopup/message_label_"]);
+				Assert.Equal(gems + 100, ItemCount(run, 70100001));
+				Assert.Equal((gems + 100).ToString(), screen["Jem/jem_text_"]);
+				run.Run("tap close_button_");
+				run.Run("wait 2");
+				Assert.Equal(new[] { "はじめてのメモリア" }, MailSubjects(run));
+
+				run.Run("tap OpenLumpButton");
+				run.Run("wait 2");
+				Assert.Contains("OpenLumpPopup/scroll_view_/container_/GiftItemIcon(Clone)/item_name_label_", run.Player.Show());
+				run.Run("tap close_button_");
+				run.Run("wait 2");
+				Assert.Empty(MailSubjects(run));
+				Assert.Empty(Json.Arr(Player(run), "gifts"));
+				Assert.Equal(costumes + 1, Json.Arr(Player(run), "costumes").Count);
+
+				run.Run("tap BackButton");
+				run.Run("wait 5");
+				Assert.Equal("Home", run.Player.SceneName);
+			}
+		}
+
+		/// <summary>Unread mails come before read ones; as received is by gift id; by expiration the soonest first and
+		/// mails that never expire last; the order toggle reverses each group. Delete all empties the box.</summary>
+		[Fact]
+		public void MailSortOrdersAndDeleteAll()
+		{
+			using (GameRun run = GameRun.ToHome())
+			{
+				JsonArray gifts = Json.Arr(Player(run), "gifts");
+				gifts.Clear();
+				int now = run.Server.State.Now;
+				AddGift(gifts, 11, "A", 0, false);
+				AddGift(gifts, 12, "B", now + 3 * 86400, false);
+				AddGift(gifts, 13, "C", now + 86400, false);
+				AddGift(gifts, 14, "D", now + 2 * 86400, true);
+				AddGift(gifts, 15, "E", 0, true);
+				OpenMailbox(run);
+				Assert.Equal(new[] { "A", "B", "C", "D", "E" }, MailSubjects(run));
+
+				run.Run("tap SortToggle");
+				run.Run("wait 1");
+				Assert.Equal(new[] { "C", "B", "A", "D", "E" }, MailSubjects(run));
+
+				run.Run("tap OrderToggle");
+				run.Run("wait 1");
+				Assert.Equal(new[] { "A", "B", "C", "E", "D" }, MailSubjects(run));
+
+				run.Run("tap SortToggle");
+				run.Run("wait 1");
+				Assert.Equal(new[] { "C", "B", "A", "E", "D" }, MailSubjects(run));
+
+				run.Run("tap DeleteLumpButton");
+				run.Run("wait 2");
+				Assert.Empty(MailSubjects(run));
+				Assert.Empty(Json.Arr(Player(run), "gifts"));
+			}
+		}
+
+		private static void AddGift(JsonArray gifts, int id, string title, int expires, bool seen)
+		{
+			gifts.Add(new JsonObject
+			{
+				["gift_id"] = id,
+				["item_info"] = new JsonArray { new JsonObject { ["id"] = 70100001, ["cnt"] = 10 } },
+				["title"] = title,
+				["message"] = title,
+				["receipt_period"] = expires,
+				["seen"] = seen ? 1 : 0,
+			});
+		}
+
+		private static void OpenMailbox(GameRun run)
+		{
+			Assert.Equal("", run.Run("tap HomeGiftIcon"));
+			run.Run("wait 4");
+			Assert.Equal("Menu_Present", run.Player.SceneName);
+		}
+
+		/// <summary>The subjects of the mail plates shown, top to bottom.</summary>
+		private static string[] MailSubjects(GameRun run)
+		{
+			GameObject list = GameObject.Find("MailListWindow");
+			Assert.NotNull(list);
+			return list.GetComponentsInChildren<UILabel>(false)
+				.Where(l => l.name == "subject_label_" && !string.IsNullOrEmpty(l.text))
+				.OrderByDescending(l => l.transform.parent.parent.localPosition.y)
+				.Select(l => l.text).ToArray();
+		}
+
+		// ---- shared ----
+
+		/// <summary>Taps the touchable object showing the label of that text (the label or its nearest parent with a collider).</summary>
+		private static void Tap(GameRun run, string text)
+		{
+			UILabel label = UnityEngine.Object.FindObjectsOfType<UILabel>()
+				.FirstOrDefault(l => l.gameObject.activeInHierarchy && l.text == text);
+			Assert.NotNull(label);
+			Transform t = label.transform;
+			while (t != null && t.GetComponent<Collider>() == null) t = t.parent;
+			Assert.NotNull(t);
+			Assert.True(UICamera.Tap(t.gameObject), "not touchable: " + t.name);
+		}
+
+		private static JsonObject Player(GameRun run)
+		{
+			return run.Server.State.Users.Find(u => u["is_player"] != null && (bool)u["is_player"]);
+		}
+
+		private static JsonObject Info(GameRun run)
+		{
+			return Json.Obj(Player(run), "user_info");
+		}
+
+		private static string Str(JsonObject obj, string key)
+		{
+			return Json.Str(obj, key);
+		}
+
+		private static int ItemCount(GameRun run, int id)
+		{
+			return Players.ItemCount(Player(run), id);
+		}
+	}
+}
