@@ -189,7 +189,127 @@ namespace Tests
 				.Select(l => l.text).ToArray();
 		}
 
+		// ---- follow ----
+
+		[Fact]
+		public void FollowByCodeAndUnfollow()
+		{
+			using (GameRun run = GameRun.ToHome())
+			{
+				OpenFollow(run);
+				Assert.Equal("フォロー 0 / 21", run.Screen()["FollowWindow/follow_count"]);
+
+				Find(run, "100000002");
+				Assert.Equal("ツバサ", run.Screen()["plate_/user_name_label_"]);
+				Assert.Equal("", run.Run("tap follow_button_"));
+				run.Run("wait 1");
+				Assert.Equal("Follow result success", run.Screen()["PopupNormal/message_label_"]);
+				run.Run("tap ok_button_");
+				run.Run("wait 2");
+				Assert.Equal(new[] { "100000002" }, Follows(run));
+				Assert.Equal("フォロー 1 / 21", run.Screen()["FollowWindow/follow_count"]);
+
+				run.Run("tap FollowingTab");
+				run.Run("wait 1");
+				Assert.Equal(new[] { "ツバサ" }, PlateNames(run, "FollowingPage(Clone)"));
+				TapIn(run, "FollowingPage(Clone)", "ツバサ", "button_2");
+				run.Run("wait 1");
+				run.Run("tap ok_button_");
+				run.Run("wait 1");
+				Assert.Equal("Unfollow result success", run.Screen()["PopupNormal/message_label_"]);
+				run.Run("tap ok_button_");
+				run.Run("wait 2");
+				Assert.Empty(Follows(run));
+				Assert.Empty(PlateNames(run, "FollowingPage(Clone)"));
+				Assert.Equal("フォロー 0 / 21", run.Screen()["FollowWindow/follow_count"]);
+			}
+		}
+
+		/// <summary>A code that finds nobody, and the player's own code, end in the server's message and no found window;
+		/// a user already followed is found but its follow button takes no tap. The recommended list shows the users not
+		/// followed, the most recently active first.</summary>
+		[Fact]
+		public void FindByCodeRefusalsAndRecommendedOrder()
+		{
+			using (GameRun run = GameRun.ToHome())
+			{
+				OpenFollow(run);
+				run.Run("tap RecommendedTab");
+				run.Run("wait 1");
+				Assert.Equal(new[] { "カナデ", "ミナト", "ツバサ", "ユズ" }, PlateNames(run, "RecommendedPage(Clone)"));
+
+				foreach (string code in new[] { "999999999", Str(Info(run), "friend_id") })
+				{
+					Find(run, code);
+					Assert.Equal("ユーザーが見つかりませんでした。", run.Screen()["PopupNormal/message_label_"]);
+					Assert.False(GameObject.Find("FoundWindow").GetComponent<FoundWindow>().is_open);
+					run.Run("tap ok_button_");
+					run.Run("wait 1");
+				}
+				Assert.Empty(Follows(run));
+
+				// Followed from the recommended list, the user is found again with its follow button off.
+				run.Run("tap RecommendedTab");
+				run.Run("wait 1");
+				TapIn(run, "RecommendedPage(Clone)", "ミナト", "button_2");
+				run.Run("wait 1");
+				run.Run("tap ok_button_");
+				run.Run("wait 2");
+				Assert.Equal(new[] { "100000001" }, Follows(run));
+				Assert.Equal(new[] { "カナデ", "ツバサ", "ユズ" }, PlateNames(run, "RecommendedPage(Clone)"));
+				Find(run, "100000001");
+				Assert.True(GameObject.Find("FoundWindow").GetComponent<FoundWindow>().is_open);
+				Assert.Contains("not touchable", run.Run("tap follow_button_"));
+			}
+		}
+
+		private static void OpenFollow(GameRun run)
+		{
+			Assert.Equal("", run.Run("tap CoordinationBuuton"));
+			run.Run("wait 3");
+			Assert.Equal("", run.Run("tap FollowButton"));
+			run.Run("wait 5");
+			Assert.Equal("Menu_Follow", run.Player.SceneName);
+		}
+
+		private static void Find(GameRun run, string code)
+		{
+			run.Run("tap FindTab");
+			run.Run("wait 1");
+			Assert.Equal("", run.Run("text input_label_ " + code));
+			Assert.Equal("", run.Run("tap search_button_"));
+			run.Run("wait 1");
+		}
+
+		private static string[] Follows(GameRun run)
+		{
+			return Json.Arr(Player(run), "follows").Select(n => n.GetValue<string>()).ToArray();
+		}
+
+		/// <summary>The user names of a list page's plates, top to bottom.</summary>
+		private static string[] PlateNames(GameRun run, string page)
+		{
+			GameObject list = GameObject.Find(page);
+			Assert.NotNull(list);
+			return list.GetComponentsInChildren<UILabel>(false)
+				.Where(l => l.name == "user_name_label_" && !string.IsNullOrEmpty(l.text))
+				.OrderByDescending(l => l.transform.parent.localPosition.y)
+				.Select(l => l.text).ToArray();
+		}
+
 		// ---- shared ----
+
+		/// <summary>Taps the child named child of the plate (parent object) under root showing a label of that text.</summary>
+		private static void TapIn(GameRun run, string root, string text, string child)
+		{
+			GameObject under = GameObject.Find(root);
+			Assert.NotNull(under);
+			UILabel label = under.GetComponentsInChildren<UILabel>(false).FirstOrDefault(l => l.text == text);
+			Assert.NotNull(label);
+			Transform button = label.transform.parent.Find(child);
+			Assert.NotNull(button);
+			Assert.True(UICamera.Tap(button.gameObject), "not touchable: " + child);
+		}
 
 		/// <summary>Taps the touchable object showing the label of that text (the label or its nearest parent with a collider).</summary>
 		private static void Tap(GameRun run, string text)

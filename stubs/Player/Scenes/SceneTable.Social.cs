@@ -8,285 +8,492 @@ namespace Player
 {
 	public static partial class SceneTable
 	{
-		private const string MailboxPrefabs = "Prefabs/Menu/Mailbox/";
-
 		[SceneGroup(117)]
 		private static void RegisterSocial()
 		{
-			ResourcePrefabAddition(HomePrefabs + "HomeMain", "social", prefab => RoomCharacterColliders(prefab.GetComponent<HomeMain>()));
-			ResourcePrefabAddition(HomePrefabs + "HomeUIManager", "social", BuildHomeProfileEntry);
-			Scene("Menu_Present", BuildMailbox);
-			ResourcePrefab(MailboxPrefabs + "MailListWindow", BuildMailListWindow);
-			ResourcePrefab(MailboxPrefabs + "OpenMailFlow", BuildOpenMailFlow);
-			ResourcePrefab(MailboxPrefabs + "OpenLumpFlow", BuildOpenLumpFlow);
-			foreach (string button in new[] { "OpenLumpButton", "DeleteLumpButton", "BackButton" })
-			{
-				ResourcePrefab(MailboxPrefabs + button, MenuButtonPrefab);
-			}
-			foreach (string bar in new[] { "Stamina", "Jem", "BattlePoint" })
-			{
-				ResourcePrefab(MailboxPrefabs + bar, StatusBarPrefab);
-			}
+			Social.Register();
 		}
 
-		// ---- the room's parts that leaving Home needs (HomeMain's EndCallBack despawns them) ----
-
-		/// <summary>The room's background (Resources "Prefabs/Home/bg_classroom_00"): ClassRoomChairManager with its desks
-		/// ("desk_ROW_NN", five rows; the first of each row by name is the teacher's and is dropped). Order 19, so a Home
-		/// group of its own replaces it.</summary>
+		/// <summary>The room's parts leaving Home needs, at order 19 so a Home group of its own replaces them.</summary>
 		[SceneGroup(19)]
-		private static void RegisterHomeRoom()
+		private static void RegisterSocialHomeRoom()
 		{
-			ResourcePrefab("Prefabs/Home/bg_classroom_00", prefab =>
+			Social.RegisterHomeRoom();
+		}
+
+		/// <summary>The social scenes' builders (a nested class, so their names stay apart from other groups').</summary>
+		private static class Social
+		{
+			private const string MailboxPrefabs = "Prefabs/Menu/Mailbox/";
+			private const string FollowPrefabs = "Prefabs/Menu/Follow/";
+
+			internal static void Register()
 			{
-				ClassRoomChairManager chairs = null;
-				EngineHost.Build(() => chairs = prefab.GetComponent<ClassRoomChairManager>() ?? prefab.AddComponent<ClassRoomChairManager>());
-				Transform desks = Get<Transform>(chairs, "chars_object_");
-				for (int row = 0; row < 5; row++)
+				ResourcePrefabAddition(HomePrefabs + "HomeMain", "social", prefab =>
 				{
-					for (int n = 0; n < 7; n++) Add<Animator>(Obj("desk_" + row + "_" + n.ToString("D2"), desks.gameObject));
-				}
-			});
-		}
-
-		/// <summary>Home's room characters are made from the ModelCollider template; leaving Home destroys its two touch
-		/// colliders (the body, and the one under the chin). Gives the template them when it has none.</summary>
-		private static void RoomCharacterColliders(HomeMain main)
-		{
-			GameObject model = Get<GameObject>(main.character_arrangement, "model_collider_");
-			HomeCharacterControl control = model == null ? null : model.GetComponent<HomeCharacterControl>();
-			if (control == null || (control.colliders_ != null && control.colliders_.Length >= 2)) return;
-			HomeCharacterCollider[] colliders = new HomeCharacterCollider[2];
-			for (int i = 0; i < colliders.Length; i++)
-			{
-				GameObject part = Obj(i == 0 ? "BodyCollider" : "ChinCollider", model);
-				HomeCharacterCollider collider = Add<HomeCharacterCollider>(part);
-				Set(collider, "collider_", part.AddComponent<BoxCollider>());
-				Set(collider, "ctrl_", control);
-				Set(collider, "body_", i == 0);
-				colliders[i] = collider;
-			}
-			control.colliders_ = colliders;
-		}
-
-		// ---- shared parts ----
-
-		/// <summary>A menu button prefab (MenuPrefabButton): a tap sends the object's name to the menu's state controller.</summary>
-		private static void MenuButtonPrefab(GameObject prefab)
-		{
-			if (prefab.GetComponent<MenuPrefabButton>() == null) prefab.AddComponent<MenuPrefabButton>();
-			Button(prefab, ButtonState.Normal, "Push");
-		}
-
-		/// <summary>A status counter prefab named after what it counts ("Stamina", "Jem", "BattlePoint"): a MenuStatusBar
-		/// keeping that counter's labels and gauge.</summary>
-		private static void StatusBarPrefab(GameObject prefab)
-		{
-			MenuStatusBar bar = null;
-			EngineHost.Build(() => bar = prefab.AddComponent<MenuStatusBar>());
-			string[] keep = prefab.name == "Stamina" ? new[] { "stamina_text_", "stamina_time_text_", "stamina_gauge_" }
-				: prefab.name == "BattlePoint" ? new[] { "arena_text_", "arena_time_text_", "arena_gauge_" }
-				: new[] { "jem_text_" };
-			foreach (string field in new[] { "rank_text_", "player_name_", "jem_text_", "money_text_", "friend_point_text_",
-				"medal_text_", "exp_text_", "stamina_text_", "stamina_time_text_", "arena_text_", "arena_time_text_",
-				"stamina_gauge_", "exp_gauge_", "arena_gauge_" })
-			{
-				if (Array.IndexOf(keep, field) < 0) Set(bar, field, null);
-			}
-		}
-
-		/// <summary>A popup's button: a tap while popups take input sends function to the popup.</summary>
-		private static void PopupButton(Component popup, string name, string function)
-		{
-			Button(Obj(name, popup.gameObject), ButtonState.Popup, function, popup.gameObject);
-		}
-
-		/// <summary>The root of a menu scene: the named object holding the given components (the first a MenuMainBase),
-		/// its UI root and anchors and its state controller, which gets the states and transitions.</summary>
-		private static GameObject MenuScene(string root_name, Type[] components, string first_state,
-			IEnumerable<MenuStateController.StateData> states, IEnumerable<MenuStateController.Transition> transitions, string back_scene = null)
-		{
-			GameObject root = RootScene(root_name, components);
-			MenuMainBase main = root.GetComponent<MenuMainBase>();
-			MenuData(main.state_manager_.main_state_controller, first_state, states, transitions, back_scene);
-			return root;
-		}
-
-		// ---- profile (the player's: name, rank, introduction, friend code; rename) ----
-
-		/// <summary>Home's status bar (MenuHomeStatus) opens the player's profile when tapped.</summary>
-		private static void BuildHomeProfileEntry(GameObject prefab)
-		{
-			HomeUIManager ui = prefab.GetComponent<HomeUIManager>();
-			MenuHomeStatus bar = Get<Transform>(ui, "status_bar_").GetComponent<MenuHomeStatus>();
-			Set(bar, "profile_window_prefab_", PlayerDetailTemplate().transform);
-			Button(bar.gameObject, ButtonState.Normal, "PushProfileButton");
-		}
-
-		/// <summary>The profile window (PlayerDetailWindow, with its panel): the labels, the close and rename buttons, the
-		/// introduction label that opens the keyboard when tapped, and the rename popup's template.</summary>
-		private static PlayerDetailWindow PlayerDetailTemplate()
-		{
-			PlayerDetailWindow window = PrefabOf<PlayerDetailWindow>("PlayerDetailWindow", typeof(UIPanel));
-			foreach (string button in new[] { "close_button_", "rename_button_" })
-			{
-				Get<Common.UI.ButtonObj>(window, button).gameObject.AddComponent<BoxCollider>();
-			}
-			UILabel intro = Get<UILabel>(window, "intro_label_");
-			intro.gameObject.AddComponent<BoxCollider>();
-			Set(window, "intro_button_", intro.gameObject.AddComponent<Common.UI.ButtonObj>());
-			Set(window, "name_popup_", NamePopupTemplate());
-			return window;
-		}
-
-		/// <summary>The rename popup (EnterNamePopup): the name label is the field that opens the keyboard (its
-		/// InputReflector shows the typed name), decide sends the name (it takes no tap while the name is blank or
-		/// unchanged), cancel closes. Its buttons are in the Normal group, the state the popup takes input in.</summary>
-		private static EnterNamePopup NamePopupTemplate()
-		{
-			EnterNamePopup popup = PrefabOf<EnterNamePopup>("EnterNamePopup");
-			UILabel input = Get<UILabel>(popup, "input_label_");
-			InputReflector reflector = Add<InputReflector>(input.gameObject);
-			Set(reflector, "target_", input);
-			Set(reflector, "keyboard_", Get<NativeKeyboard>(popup, "keyboard_"));
-			Button(input.gameObject, ButtonState.Normal, "CallKeyboard", input.gameObject);
-			Common.UI.ButtonObj decide = Get<Common.UI.ButtonObj>(popup, "decide_button_");
-			decide.gameObject.AddComponent<BoxCollider>();
-			decide.gameObject.AddComponent<UIWidget>();
-			decide.function_name = "PushDecide";
-			decide.target = popup.gameObject;
-			Button(Obj("cancel_button_", popup.gameObject), ButtonState.Normal, "PushCancel", popup.gameObject);
-			Set(popup, "header_key_popup_result", "rename_result_title");
-			Set(popup, "message_key_on_updated", "rename_result_message");
-			return popup;
-		}
-
-		// ---- mailbox (Menu_Present) ----
-
-		/// <summary>The mailbox: MailboxMain with the mail list (MailListHolder) on the root object, which every screen
-		/// finds among its parents. The list is requested, then shown with the sort and order toggles, the open-all and
-		/// delete-all buttons and the status counters; a mail's tap ("OPEN_ID:id") opens it (OpenMailFlow gets the id),
-		/// and each flow ends by reading the list again. The back button returns to Home.</summary>
-		private static void BuildMailbox()
-		{
-			string[] screens = { MailboxPrefabs + "MailListWindow", MailboxPrefabs + "Stamina", MailboxPrefabs + "Jem",
-				MailboxPrefabs + "BattlePoint", MailboxPrefabs + "OpenLumpButton", MailboxPrefabs + "DeleteLumpButton",
-				MailboxPrefabs + "BackButton" };
-			MenuScene("MailboxMain", new[] { typeof(MailboxMain), typeof(MailListHolder) }, "Request",
-				new[]
-				{
-					MenuState("Request", Concat(screens, MailboxPrefabs + "MailListRequestor")),
-					MenuState("List", screens),
-					MenuState("OpenMail", Concat(screens, MailboxPrefabs + "OpenMailFlow")),
-					MenuState("OpenLump", Concat(screens, MailboxPrefabs + "OpenLumpFlow")),
-					MenuState("DeleteLump", Concat(screens, MailboxPrefabs + "DeleteLumpRequestor")),
-				},
-				new[]
-				{
-					On("Request", "MailListRequestor", "List"),
-					On("List", MailListWindow.kBack_message_format.Replace("{0}", string.Empty), "OpenMail"),
-					On("OpenMail", "OpenMailFlow", "Request"),
-					On("List", "OpenLumpButton", "OpenLump"),
-					On("OpenLump", "OpenLumpFlow", "Request"),
-					On("List", "DeleteLumpButton", "DeleteLump"),
-					On("DeleteLump", "DeleteLumpRequestor", "Request"),
+					HomeMain main = prefab.GetComponent<HomeMain>();
+					RoomCharacterColliders(main);
+					AddHomeSocialFlow(main.menu_state_controller);
 				});
-		}
+				ResourcePrefab(HomePrefabs + "ComprehensiveMenu", BuildComprehensiveMenu);
+				ResourcePrefabAddition(HomePrefabs + "HomeUIManager", "social", BuildHomeProfileEntry);
+				Scene("Menu_Present", BuildMailbox);
+				Scene("Menu_Follow", BuildFollow);
+				ResourcePrefab(FollowPrefabs + "BackButton", MenuButtonPrefab);
+				ResourcePrefab(MailboxPrefabs + "MailListWindow", BuildMailListWindow);
+				ResourcePrefab(MailboxPrefabs + "OpenMailFlow", BuildOpenMailFlow);
+				ResourcePrefab(MailboxPrefabs + "OpenLumpFlow", BuildOpenLumpFlow);
+				foreach (string button in new[] { "OpenLumpButton", "DeleteLumpButton", "BackButton" })
+				{
+					ResourcePrefab(MailboxPrefabs + button, MenuButtonPrefab);
+				}
+				foreach (string bar in new[] { "Stamina", "Jem", "BattlePoint" })
+				{
+					ResourcePrefab(MailboxPrefabs + bar, StatusBarPrefab);
+				}
+			}
 
-		/// <summary>The mail list: a scroll view whose endless list shows one element per mail (the gift plate or the
-		/// plain mail plate, made from the two templates), and the sort key and order toggles.</summary>
-		private static void BuildMailListWindow(GameObject prefab)
-		{
-			MailListWindow window = prefab.GetComponent<MailListWindow>();
-			UIScrollView scroll = Get<UIScrollView>(window, "scroll_view_");
-			if (scroll.GetComponent<UIPanel>() == null) scroll.gameObject.AddComponent<UIPanel>();
-			Common.UI.EndlessScroll items = Get<Common.UI.EndlessScroll>(window, "items_root_");
-			items.transform.SetParent(scroll.transform, false);
-			items.itemSize = 120;
-			Set(window, "element_controller_", items.gameObject.AddComponent<Common.UI.EndlessScrollElementController>());
-			Set(window, "gift_prefab_", MailPlate<GiftMail>("GiftMail"));
-			Set(window, "mail_prefab_", MailPlate<JustMail>("JustMail"));
+			// ---- the room's parts that leaving Home needs (HomeMain's EndCallBack despawns them) ----
 
-			// The sort key toggle (as received, by expiration) and the order toggle (ascending first).
-			GameObject sort = Obj("SortToggle", prefab);
-			Common.UI.ToggleButtonMessaege sort_toggle = Toggle(sort, "OnToggled");
-			MailSortToggleButton sort_button = sort.AddComponent<MailSortToggleButton>();
-			Set(sort_button, "toggle_button_", sort_toggle);
-			Set(sort_button, "sortkey_of_indexes_", new List<MailListHolder.MailSortKey> { MailListHolder.MailSortKey.DontSort, MailListHolder.MailSortKey.Expiration });
-			Set(sort_button, "sound_on_push_", "se_co_0001");
-			GameObject order = Obj("OrderToggle", prefab);
-			Common.UI.ToggleButtonMessaege order_toggle = Toggle(order, "OnToggled");
-			MailOrderToggleButton order_button = order.AddComponent<MailOrderToggleButton>();
-			Set(order_button, "toggle_button_", order_toggle);
-			Set(order_button, "toggle_index_of_ascend_", 0);
-			Set(order_button, "sound_on_push_", "se_co_0001");
-		}
+			/// <summary>The room's background (Resources "Prefabs/Home/bg_classroom_00"): ClassRoomChairManager with its desks
+			/// ("desk_ROW_NN", five rows; the first of each row by name is the teacher's and is dropped). Order 19, so a Home
+			/// group of its own replaces it.</summary>
+			internal static void RegisterHomeRoom()
+			{
+				ResourcePrefab("Prefabs/Home/bg_classroom_00", prefab =>
+				{
+					ClassRoomChairManager chairs = null;
+					EngineHost.Build(() => chairs = prefab.GetComponent<ClassRoomChairManager>() ?? prefab.AddComponent<ClassRoomChairManager>());
+					Transform desks = Get<Transform>(chairs, "chars_object_");
+					for (int row = 0; row < 5; row++)
+					{
+						for (int n = 0; n < 7; n++) Add<Animator>(Obj("desk_" + row + "_" + n.ToString("D2"), desks.gameObject));
+					}
+				});
+			}
 
-		/// <summary>A two-way toggle button (with a collider) that sends function to its own object.</summary>
-		private static Common.UI.ToggleButtonMessaege Toggle(GameObject go, string function)
-		{
-			go.AddComponent<BoxCollider>();
-			Common.UI.ToggleButtonMessaege toggle = go.AddComponent<Common.UI.ToggleButtonMessaege>();
-			toggle.state_ = ButtonState.Normal;
-			toggle.functionName_ = function;
-			toggle.target_ = go;
-			return toggle;
-		}
+			/// <summary>Home's room characters are made from the ModelCollider template; leaving Home destroys its two touch
+			/// colliders (the body, and the one under the chin). Gives the template them when it has none.</summary>
+			private static void RoomCharacterColliders(HomeMain main)
+			{
+				GameObject model = Get<GameObject>(main.character_arrangement, "model_collider_");
+				HomeCharacterControl control = model == null ? null : model.GetComponent<HomeCharacterControl>();
+				if (control == null || (control.colliders_ != null && control.colliders_.Length >= 2)) return;
+				HomeCharacterCollider[] colliders = new HomeCharacterCollider[2];
+				for (int i = 0; i < colliders.Length; i++)
+				{
+					GameObject part = Obj(i == 0 ? "BodyCollider" : "ChinCollider", model);
+					HomeCharacterCollider collider = Add<HomeCharacterCollider>(part);
+					Set(collider, "collider_", part.AddComponent<BoxCollider>());
+					Set(collider, "ctrl_", control);
+					Set(collider, "body_", i == 0);
+					colliders[i] = collider;
+				}
+				control.colliders_ = colliders;
+			}
 
-		/// <summary>A mail plate template (GiftMail or JustMail): its labels, and a tap that opens the mail.</summary>
-		private static GameObject MailPlate<T>(string name) where T : Component
-		{
-			GameObject plate = Prefab<T>(name);
-			Button(plate, ButtonState.Normal, "OnClickMail");
-			return plate;
-		}
+			// ---- Home's entries ----
 
-		/// <summary>The flow that opens one mail: the result popups (plain mail, gift) made from templates.</summary>
-		private static void BuildOpenMailFlow(GameObject prefab)
-		{
-			OpenMailFlow flow = prefab.GetComponent<OpenMailFlow>();
-			MailPopup mail = PrefabOf<MailPopup>("MailPopup");
-			PopupButton(mail, "close_button_", "OnPushClose");
-			PopupButton(mail, "delete_button_", "OnPushDelete");
-			Set(flow, "mail_popup_", mail);
-			Set(flow, "gift_popup_", GiftPopupTemplate("GiftPopup"));
-			Set(flow, "inventory_is_full_popup", GiftPopupTemplate("InventoryIsFullPopup"));
-		}
+			/// <summary>Home's social states: the coordination button (HomeUIManager names it "CoordinationBuuton") opens the
+			/// total menu (ComprehensiveMenu), whose back goes to the home menu again and whose buttons lead to follow, the
+			/// album and the member list.</summary>
+			private static void AddHomeSocialFlow(MenuStateController controller)
+			{
+				controller.AddState(MenuState("ComprehensiveMenu", HomePrefabs + "ComprehensiveMenu"));
+				controller.AddTransition(On("HomeMain", "CoordinationBuuton", "ComprehensiveMenu"));
+				controller.AddTransition(On("ComprehensiveMenu", "Back", "HomeMain"));
+				controller.AddTransition(On("ComprehensiveMenu", "Follow", null, "Menu_Follow"));
+				controller.AddTransition(On("ComprehensiveMenu", "Album", null, "Menu_Album"));
+				controller.AddTransition(On("ComprehensiveMenu", "Member", null, "Menu_Member"));
+			}
 
-		private static GiftPopup GiftPopupTemplate(string name)
-		{
-			GiftPopup gift = PrefabOf<GiftPopup>(name);
-			PopupButton(gift, "close_button_", "OnPushClose");
-			return gift;
-		}
+			/// <summary>The total menu: its root menu (MenuCoordinationWindow: "ProfileButton" opens the player's profile;
+			/// "FollowButton", "AlbumButton" and "MemberButton" move the Home menu on), the name board whose back button
+			/// ("back_button_") leaves it, and the profile window's template.</summary>
+			private static void BuildComprehensiveMenu(GameObject prefab)
+			{
+				ComprehensiveMenu menu = prefab.GetComponent<ComprehensiveMenu>();
+				Set(menu, "menu_base_", menu);
 
-		/// <summary>The open-all flow: its result popup lists the received items (GiftItemIcon elements).</summary>
-		private static void BuildOpenLumpFlow(GameObject prefab)
-		{
-			OpenLumpFlow flow = prefab.GetComponent<OpenLumpFlow>();
-			OpenLumpPopup popup = PrefabOf<OpenLumpPopup>("OpenLumpPopup");
-			UIScrollView scroll = Get<UIScrollView>(popup, "scroll_view_");
-			if (scroll.GetComponent<UIPanel>() == null) scroll.gameObject.AddComponent<UIPanel>();
-			Common.UI.EndlessScroll container = Get<Common.UI.EndlessScroll>(popup, "container_");
-			container.transform.SetParent(scroll.transform, false);
-			container.itemSize = 120;
-			Common.UI.EndlessScrollElementController elements = container.gameObject.AddComponent<Common.UI.EndlessScrollElementController>();
-			Set(elements, "object_to_spawn_", Prefab<GiftItemIcon>("GiftItemIcon"));
-			Set(popup, "element_controller_", elements);
-			Set(popup, "text_key_recieved_", "mail_recieved_items");
-			Set(popup, "text_key_no_gift_", "mail_no_gift");
-			Set(popup, "text_key_full_inventory_", "mail_inventory_full");
-			Set(popup, "number_of_list_prefab_", 10);
-			PopupButton(popup, "close_button_", "OnPushClose");
-			Set(flow, "result_popup_", popup);
-		}
+				MenuCoordinationWindow window = PrefabOf<MenuCoordinationWindow>("MenuCoordinationWindow");
+				List<MenuCoordinationButton> buttons = new List<MenuCoordinationButton>();
+				foreach (string state in new[] { "Follow", "Album", "Member" })
+				{
+					GameObject go = Obj(state + "Button", window.gameObject);
+					go.AddComponent<BoxCollider>();
+					MenuCoordinationButton button = go.AddComponent<MenuCoordinationButton>();
+					button.state = ButtonState.Popup;
+					Set(button, "next_state_", state);
+					buttons.Add(button);
+				}
+				Set(window, "button_list_", buttons);
+				Button(Obj("ProfileButton", window.gameObject), ButtonState.Popup, "PushProfileButton", window.gameObject);
+				Set(menu, "root_menu_prefab_", window.transform);
 
-		private static string[] Concat(string[] list, params string[] more)
-		{
-			string[] all = new string[list.Length + more.Length];
-			list.CopyTo(all, 0);
-			more.CopyTo(all, list.Length);
-			return all;
+				HomeNameBoard board = PrefabOf<HomeNameBoard>("HomeNameBoard");
+				Common.UI.ButtonObj back = Get<Common.UI.ButtonObj>(board, "back_button_");
+				back.gameObject.AddComponent<BoxCollider>();
+				back.function_name = "PushBackButton";
+				back.target = board.gameObject;
+				Set(menu, "name_board_prefab_", board.transform);
+
+				PlayerDetailWindow profile = PlayerDetailTemplate();
+				Set(menu, "profile_window_prefab_", profile.transform);
+			}
+
+			// ---- shared parts ----
+
+			/// <summary>A menu button prefab (MenuPrefabButton): a tap sends the object's name to the menu's state controller.</summary>
+			private static void MenuButtonPrefab(GameObject prefab)
+			{
+				if (prefab.GetComponent<MenuPrefabButton>() == null) prefab.AddComponent<MenuPrefabButton>();
+				Button(prefab, ButtonState.Normal, "Push");
+			}
+
+			/// <summary>A status counter prefab named after what it counts ("Stamina", "Jem", "BattlePoint"): a MenuStatusBar
+			/// keeping that counter's labels and gauge.</summary>
+			private static void StatusBarPrefab(GameObject prefab)
+			{
+				MenuStatusBar bar = null;
+				EngineHost.Build(() => bar = prefab.AddComponent<MenuStatusBar>());
+				string[] keep = prefab.name == "Stamina" ? new[] { "stamina_text_", "stamina_time_text_", "stamina_gauge_" }
+					: prefab.name == "BattlePoint" ? new[] { "arena_text_", "arena_time_text_", "arena_gauge_" }
+					: new[] { "jem_text_" };
+				foreach (string field in new[] { "rank_text_", "player_name_", "jem_text_", "money_text_", "friend_point_text_",
+					"medal_text_", "exp_text_", "stamina_text_", "stamina_time_text_", "arena_text_", "arena_time_text_",
+					"stamina_gauge_", "exp_gauge_", "arena_gauge_" })
+				{
+					if (Array.IndexOf(keep, field) < 0) Set(bar, field, null);
+				}
+			}
+
+			/// <summary>A popup's button: a tap while popups take input sends function to the popup.</summary>
+			private static void PopupButton(Component popup, string name, string function)
+			{
+				Button(Obj(name, popup.gameObject), ButtonState.Popup, function, popup.gameObject);
+			}
+
+			/// <summary>The root of a menu scene: the named object holding the given components (the first a MenuMainBase),
+			/// its UI root and anchors and its state controller, which gets the states and transitions.</summary>
+			private static GameObject MenuScene(string root_name, Type[] components, string first_state,
+				IEnumerable<MenuStateController.StateData> states, IEnumerable<MenuStateController.Transition> transitions, string back_scene = null)
+			{
+				GameObject root = RootScene(root_name, components);
+				MenuMainBase main = root.GetComponent<MenuMainBase>();
+				MenuData(main.state_manager_.main_state_controller, first_state, states, transitions, back_scene);
+				return root;
+			}
+
+			// ---- profile (the player's: name, rank, introduction, friend code; rename) ----
+
+			/// <summary>Home's status bar (MenuHomeStatus) opens the player's profile when tapped.</summary>
+			private static void BuildHomeProfileEntry(GameObject prefab)
+			{
+				HomeUIManager ui = prefab.GetComponent<HomeUIManager>();
+				MenuHomeStatus bar = Get<Transform>(ui, "status_bar_").GetComponent<MenuHomeStatus>();
+				Set(bar, "profile_window_prefab_", PlayerDetailTemplate().transform);
+				Button(bar.gameObject, ButtonState.Normal, "PushProfileButton");
+			}
+
+			/// <summary>The profile window (PlayerDetailWindow, with its panel): the labels, the close and rename buttons, the
+			/// introduction label that opens the keyboard when tapped, and the rename popup's template.</summary>
+			private static PlayerDetailWindow PlayerDetailTemplate()
+			{
+				PlayerDetailWindow window = PrefabOf<PlayerDetailWindow>("PlayerDetailWindow", typeof(UIPanel));
+				foreach (string button in new[] { "close_button_", "rename_button_" })
+				{
+					Get<Common.UI.ButtonObj>(window, button).gameObject.AddComponent<BoxCollider>();
+				}
+				UILabel intro = Get<UILabel>(window, "intro_label_");
+				intro.gameObject.AddComponent<BoxCollider>();
+				Set(window, "intro_button_", intro.gameObject.AddComponent<Common.UI.ButtonObj>());
+				Set(window, "name_popup_", NamePopupTemplate());
+				return window;
+			}
+
+			/// <summary>The rename popup (EnterNamePopup): the name label is the field that opens the keyboard (its
+			/// InputReflector shows the typed name), decide sends the name (it takes no tap while the name is blank or
+			/// unchanged), cancel closes. Its buttons are in the Normal group, the state the popup takes input in.</summary>
+			private static EnterNamePopup NamePopupTemplate()
+			{
+				EnterNamePopup popup = PrefabOf<EnterNamePopup>("EnterNamePopup");
+				UILabel input = Get<UILabel>(popup, "input_label_");
+				InputReflector reflector = Add<InputReflector>(input.gameObject);
+				Set(reflector, "target_", input);
+				Set(reflector, "keyboard_", Get<NativeKeyboard>(popup, "keyboard_"));
+				Button(input.gameObject, ButtonState.Normal, "CallKeyboard", input.gameObject);
+				Common.UI.ButtonObj decide = Get<Common.UI.ButtonObj>(popup, "decide_button_");
+				decide.gameObject.AddComponent<BoxCollider>();
+				decide.gameObject.AddComponent<UIWidget>();
+				decide.function_name = "PushDecide";
+				decide.target = popup.gameObject;
+				Button(Obj("cancel_button_", popup.gameObject), ButtonState.Normal, "PushCancel", popup.gameObject);
+				Set(popup, "header_key_popup_result", "rename_result_title");
+				Set(popup, "message_key_on_updated", "rename_result_message");
+				return popup;
+			}
+
+			// ---- mailbox (Menu_Present) ----
+
+			/// <summary>The mailbox: MailboxMain with the mail list (MailListHolder) on the root object, which every screen
+			/// finds among its parents. The list is requested, then shown with the sort and order toggles, the open-all and
+			/// delete-all buttons and the status counters; a mail's tap ("OPEN_ID:id") opens it (OpenMailFlow gets the id),
+			/// and each flow ends by reading the list again. The back button returns to Home.</summary>
+			private static void BuildMailbox()
+			{
+				string[] screens = { MailboxPrefabs + "MailListWindow", MailboxPrefabs + "Stamina", MailboxPrefabs + "Jem",
+					MailboxPrefabs + "BattlePoint", MailboxPrefabs + "OpenLumpButton", MailboxPrefabs + "DeleteLumpButton",
+					MailboxPrefabs + "BackButton" };
+				MenuScene("MailboxMain", new[] { typeof(MailboxMain), typeof(MailListHolder) }, "Request",
+					new[]
+					{
+						MenuState("Request", Concat(screens, MailboxPrefabs + "MailListRequestor")),
+						MenuState("List", screens),
+						MenuState("OpenMail", Concat(screens, MailboxPrefabs + "OpenMailFlow")),
+						MenuState("OpenLump", Concat(screens, MailboxPrefabs + "OpenLumpFlow")),
+						MenuState("DeleteLump", Concat(screens, MailboxPrefabs + "DeleteLumpRequestor")),
+					},
+					new[]
+					{
+						On("Request", "MailListRequestor", "List"),
+						On("List", MailListWindow.kBack_message_format.Replace("{0}", string.Empty), "OpenMail"),
+						On("OpenMail", "OpenMailFlow", "Request"),
+						On("List", "OpenLumpButton", "OpenLump"),
+						On("OpenLump", "OpenLumpFlow", "Request"),
+						On("List", "DeleteLumpButton", "DeleteLump"),
+						On("DeleteLump", "DeleteLumpRequestor", "Request"),
+					});
+			}
+
+			/// <summary>The mail list: a scroll view whose endless list shows one element per mail (the gift plate or the
+			/// plain mail plate, made from the two templates), and the sort key and order toggles.</summary>
+			private static void BuildMailListWindow(GameObject prefab)
+			{
+				MailListWindow window = prefab.GetComponent<MailListWindow>();
+				UIScrollView scroll = Get<UIScrollView>(window, "scroll_view_");
+				if (scroll.GetComponent<UIPanel>() == null) scroll.gameObject.AddComponent<UIPanel>();
+				Common.UI.EndlessScroll items = Get<Common.UI.EndlessScroll>(window, "items_root_");
+				items.transform.SetParent(scroll.transform, false);
+				items.itemSize = 120;
+				Set(window, "element_controller_", items.gameObject.AddComponent<Common.UI.EndlessScrollElementController>());
+				Set(window, "gift_prefab_", MailPlate<GiftMail>("GiftMail"));
+				Set(window, "mail_prefab_", MailPlate<JustMail>("JustMail"));
+
+				// The sort key toggle (as received, by expiration) and the order toggle (ascending first).
+				GameObject sort = Obj("SortToggle", prefab);
+				Common.UI.ToggleButtonMessaege sort_toggle = Toggle(sort, "OnToggled");
+				MailSortToggleButton sort_button = sort.AddComponent<MailSortToggleButton>();
+				Set(sort_button, "toggle_button_", sort_toggle);
+				Set(sort_button, "sortkey_of_indexes_", new List<MailListHolder.MailSortKey> { MailListHolder.MailSortKey.DontSort, MailListHolder.MailSortKey.Expiration });
+				Set(sort_button, "sound_on_push_", "se_co_0001");
+				GameObject order = Obj("OrderToggle", prefab);
+				Common.UI.ToggleButtonMessaege order_toggle = Toggle(order, "OnToggled");
+				MailOrderToggleButton order_button = order.AddComponent<MailOrderToggleButton>();
+				Set(order_button, "toggle_button_", order_toggle);
+				Set(order_button, "toggle_index_of_ascend_", 0);
+				Set(order_button, "sound_on_push_", "se_co_0001");
+			}
+
+			/// <summary>A two-way toggle button (with a collider) that sends function to its own object.</summary>
+			private static Common.UI.ToggleButtonMessaege Toggle(GameObject go, string function)
+			{
+				go.AddComponent<BoxCollider>();
+				Common.UI.ToggleButtonMessaege toggle = go.AddComponent<Common.UI.ToggleButtonMessaege>();
+				toggle.state_ = ButtonState.Normal;
+				toggle.functionName_ = function;
+				toggle.target_ = go;
+				return toggle;
+			}
+
+			/// <summary>A mail plate template (GiftMail or JustMail): its labels, and a tap that opens the mail.</summary>
+			private static GameObject MailPlate<T>(string name) where T : Component
+			{
+				GameObject plate = Prefab<T>(name);
+				Button(plate, ButtonState.Normal, "OnClickMail");
+				return plate;
+			}
+
+			/// <summary>The flow that opens one mail: the result popups (plain mail, gift) made from templates.</summary>
+			private static void BuildOpenMailFlow(GameObject prefab)
+			{
+				OpenMailFlow flow = prefab.GetComponent<OpenMailFlow>();
+				MailPopup mail = PrefabOf<MailPopup>("MailPopup");
+				PopupButton(mail, "close_button_", "OnPushClose");
+				PopupButton(mail, "delete_button_", "OnPushDelete");
+				Set(flow, "mail_popup_", mail);
+				Set(flow, "gift_popup_", GiftPopupTemplate("GiftPopup"));
+				Set(flow, "inventory_is_full_popup", GiftPopupTemplate("InventoryIsFullPopup"));
+			}
+
+			private static GiftPopup GiftPopupTemplate(string name)
+			{
+				GiftPopup gift = PrefabOf<GiftPopup>(name);
+				PopupButton(gift, "close_button_", "OnPushClose");
+				return gift;
+			}
+
+			/// <summary>The open-all flow: its result popup lists the received items (GiftItemIcon elements).</summary>
+			private static void BuildOpenLumpFlow(GameObject prefab)
+			{
+				OpenLumpFlow flow = prefab.GetComponent<OpenLumpFlow>();
+				OpenLumpPopup popup = PrefabOf<OpenLumpPopup>("OpenLumpPopup");
+				UIScrollView scroll = Get<UIScrollView>(popup, "scroll_view_");
+				if (scroll.GetComponent<UIPanel>() == null) scroll.gameObject.AddComponent<UIPanel>();
+				Common.UI.EndlessScroll container = Get<Common.UI.EndlessScroll>(popup, "container_");
+				container.transform.SetParent(scroll.transform, false);
+				container.itemSize = 120;
+				Common.UI.EndlessScrollElementController elements = container.gameObject.AddComponent<Common.UI.EndlessScrollElementController>();
+				Set(elements, "object_to_spawn_", Prefab<GiftItemIcon>("GiftItemIcon"));
+				Set(popup, "element_controller_", elements);
+				Set(popup, "text_key_recieved_", "mail_recieved_items");
+				Set(popup, "text_key_no_gift_", "mail_no_gift");
+				Set(popup, "text_key_full_inventory_", "mail_inventory_full");
+				Set(popup, "number_of_list_prefab_", 10);
+				PopupButton(popup, "close_button_", "OnPushClose");
+				Set(flow, "result_popup_", popup);
+			}
+
+			// ---- follow (Menu_Follow) ----
+
+			/// <summary>Follow: FollowMain with its state context (FollowStateCtrl: lists, construct, wait, follow, unfollow,
+			/// detail, find). The tab window holds the following and recommended lists and the find-by-code page; the found
+			/// window and the profile window are made from templates. The back button (or key) returns to Home.</summary>
+			private static void BuildFollow()
+			{
+				GameObject root = MenuScene("FollowMain", new[] { typeof(Follow.FollowMain), typeof(Follow.FollowStateCtrl) }, "Follow",
+					new[] { MenuState("Follow", FollowPrefabs + "BackButton") },
+					new MenuStateController.Transition[0]);
+				Follow.FollowMain main = root.GetComponent<Follow.FollowMain>();
+				Set(main, "follow_main_window_prefab_", FollowTabWindow());
+				Set(main, "follow_settings_prefab_", FollowSettingsTemplate());
+				Set(main, "found_window_prefab_", FoundWindowTemplate());
+				Set(main, "detail_window_prefab_", PlayerDetailTemplate().transform);
+				Set(main, "message_no_following_", "follow_no_following");
+				Set(main, "message_no_recommended_", "follow_no_recommended");
+			}
+
+			/// <summary>The follow screen's settings: list size and the text keys of its popups.</summary>
+			private static Follow.FollowSettings FollowSettingsTemplate()
+			{
+				Follow.FollowSettings settings = PrefabOf<Follow.FollowSettings>("FollowSettings");
+				settings.api_settings.following_list_unit_ = 50;
+				Follow.TextKeys keys = settings.text_keys;
+				keys.common.follow_ = "do_follow";
+				keys.follow.follow_result_title_ = "follow_result_title";
+				keys.follow.follow_succeeded_ = "follow_result_success";
+				keys.follow.follow_failed_max_following_ = "follow_max_followable";
+				keys.unfollow.agreement_title_ = "cancel_follow";
+				keys.unfollow.agreement_body_ = "cancel_follow";
+				keys.unfollow.result_title_ = "unfollow_result_title";
+				keys.unfollow.succeeded_ = "unfollow_result_success";
+				keys.unfollow.failed_ = "unfollow_result_title";
+				return settings;
+			}
+
+			/// <summary>The tab window (TabManagerForSpawn with the follow counts, FollowStatus): the tabs "FollowingTab",
+			/// "RecommendedTab" and "FindTab" and their pages, made from templates when first shown.</summary>
+			private static GameObject FollowTabWindow()
+			{
+				GameObject window = Prefab<Common.UI.TabManagerForSpawn>("FollowWindow", typeof(FollowStatus));
+				Common.UI.TabManagerForSpawn tabs = window.GetComponent<Common.UI.TabManagerForSpawn>();
+				List<TabController> tab_list = new List<TabController>();
+				foreach (string name in new[] { "FollowingTab", "RecommendedTab", "FindTab" })
+				{
+					GameObject tab = Obj(name, window);
+					tab.AddComponent<BoxCollider>();
+					TabController controller = tab.AddComponent<TabController>();
+					controller.state_ = ButtonState.Normal;
+					tab_list.Add(controller);
+				}
+				Set(tabs, "tabs_", tab_list);
+				Set(tabs, "page_prefabs_", new List<GameObject> { FollowListPage("FollowingPage"), FollowListPage("RecommendedPage"), FindPage() });
+				return window;
+			}
+
+			/// <summary>A list page (FollowListControll): a scroll view whose endless list shows a FollowPlate per user.</summary>
+			private static GameObject FollowListPage(string name)
+			{
+				GameObject page = Prefab<FollowListControll>(name);
+				FollowListControll list = page.GetComponent<FollowListControll>();
+				Common.UI.EndlessScroll scroll = Get<Common.UI.EndlessScroll>(list, "scroll_");
+				GameObject view = Obj("scroll_view_", page);
+				view.AddComponent<UIPanel>();
+				view.AddComponent<UIScrollView>();
+				scroll.transform.SetParent(view.transform, false);
+				scroll.itemSize = 120;
+				Common.UI.EndlessScrollElementController elements = scroll.gameObject.AddComponent<Common.UI.EndlessScrollElementController>();
+				Set(elements, "object_to_spawn_", FollowPlateTemplate("FollowPlate", ButtonState.Normal));
+				Set(list, "element_controller_", elements);
+				return page;
+			}
+
+			/// <summary>A user's plate: name, rank, last login, the weapon and costume icons, and up to three buttons
+			/// ("button_1" detail, "button_2" follow or unfollow) in the given button group.</summary>
+			private static GameObject FollowPlateTemplate(string name, ButtonState group)
+			{
+				GameObject go = Prefab<FollowPlate>(name);
+				FollowPlate plate = go.GetComponent<FollowPlate>();
+				EquipIconFormats(Get<MenuEquipIcon>(plate, "weapon_icon_original_"));
+				EquipIconFormats(Get<MenuEquipIcon>(plate, "costume_icon_original_"));
+				for (int i = 1; i <= 3; i++)
+				{
+					GameObject button = Get<GameObject>(plate, "button_" + i);
+					Button(button, group, "PushButton" + i, go);
+				}
+				return go;
+			}
+
+			/// <summary>An equipment icon's rarity sprite names (number and star, yellow, and pink once its limit is broken).</summary>
+			private static void EquipIconFormats(MenuEquipIcon icon)
+			{
+				Set(icon, "rarity_sprite_format_yellow_", "icon_rare_{0}");
+				Set(icon, "rarity_sprite_format_pink_", "icon_rare_pink_{0}");
+				Set(icon, "rarity_star_format_yellow_", "icon_rare_star");
+				Set(icon, "rarity_star_format_pink_", "icon_rare_star_pink");
+			}
+
+			/// <summary>The find-by-code page: the code label is the field that opens the keyboard, search sends it.</summary>
+			private static GameObject FindPage()
+			{
+				GameObject page = Prefab<FindFriendWindow>("FindPage");
+				FindFriendWindow find = page.GetComponent<FindFriendWindow>();
+				UILabel input = Get<UILabel>(find, "input_label_");
+				NativeKeyboard keyboard = Add<NativeKeyboard>(Obj("keyboard_", page));
+				keyboard.keyboard_type_ = TouchScreenKeyboardType.NumberPad;
+				InputReflector reflector = Add<InputReflector>(input.gameObject);
+				Set(reflector, "target_", input);
+				Set(reflector, "keyboard_", keyboard);
+				Set(reflector, "trim_space_", true);
+				Button(input.gameObject, ButtonState.Normal, "CallKeyboard", input.gameObject);
+				Common.UI.ButtonObj search = Get<Common.UI.ButtonObj>(find, "search_button_");
+				search.gameObject.AddComponent<BoxCollider>();
+				search.state = ButtonState.Normal;
+				return page;
+			}
+
+			/// <summary>The window of a user found by code: the user's plate (its detail button), follow and cancel.</summary>
+			private static FoundWindow FoundWindowTemplate()
+			{
+				FoundWindow found = PrefabOf<FoundWindow>("FoundWindow");
+				GameObject plate = FollowPlateTemplate("plate_", ButtonState.Popup);
+				plate.transform.SetParent(found.transform, false);
+				Set(found, "plate_", plate.GetComponent<FollowPlate>());
+				Set(found, "plate_button1_text_key_", "follow_detail");
+				GameObject follow = Obj("follow_button_", found.gameObject);
+				Button(follow, ButtonState.Popup, "TapNext", found.gameObject);
+				Set(found, "button_follow_sprite_", follow.AddComponent<UISprite>());
+				Set(found, "button_follow_collider_", follow.GetComponent<BoxCollider>());
+				PopupButton(found, "cancel_button_", "TapCancel");
+				return found;
+			}
+
+			private static string[] Concat(string[] list, params string[] more)
+			{
+				string[] all = new string[list.Length + more.Length];
+				list.CopyTo(all, 0);
+				more.CopyTo(all, list.Length);
+				return all;
+			}
 		}
 	}
 }
