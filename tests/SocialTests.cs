@@ -297,6 +297,94 @@ namespace Tests
 				.Select(l => l.text).ToArray();
 		}
 
+		// ---- challenges ----
+
+		[Fact]
+		public void ChallengesListAndRewardReceived()
+		{
+			using (GameRun run = GameRun.ToHome())
+			{
+				JsonObject login = Achievement(run, 1);
+				login["status"] = 3;
+				login["current_point"] = 1;
+				int gifts = Json.Arr(Player(run), "gifts").Count;
+				OpenChallenges(run);
+				Assert.Equal(new[] { "ログインしよう" }, ChallengeTitles(run));
+				Assert.Equal("1/1", run.Screen()["ChallengePlate/progress_label_"]);
+
+				TapIn(run, "MenuChallengeMain", "ログインしよう", "get_item_button_");
+				run.Run("wait 2");
+				Assert.Equal(4, Json.Int(login, "status"));
+				JsonArray box = Json.Arr(Player(run), "gifts");
+				Assert.Equal(gifts + 1, box.Count);
+				Assert.Equal("ログインしよう", Json.Str(box[box.Count - 1], "title"));
+				Transform plate = ChallengePlateOf(run, "ログインしよう");
+				Assert.True(plate.Find("received_mark_").gameObject.activeSelf);
+				Assert.False(plate.Find("get_item_button_").gameObject.activeSelf);
+
+				Tap(run, "Event");
+				run.Run("wait 1");
+				Assert.Equal(new[] { "ミッションを3回クリア", "ガチャを引こう" }, ChallengeTitles(run));
+
+				run.Run("tap BackButton");
+				run.Run("wait 1");
+				Assert.Null(GameObject.Find("MenuChallengeMain"));
+			}
+		}
+
+		/// <summary>Achieved and received challenges come first, then those in progress, then the rest, each by id;
+		/// only an achieved one offers its reward.</summary>
+		[Fact]
+		public void ChallengeSortOrder()
+		{
+			using (GameRun run = GameRun.ToHome())
+			{
+				JsonArray rows = Json.Arr(Player(run), "achievements");
+				foreach (int[] row in new[] { new[] { 8, 5 }, new[] { 7, 1 }, new[] { 6, 3 }, new[] { 5, 4 } })
+				{
+					JsonObject copy = (JsonObject)Achievement(run, 1).DeepClone();
+					copy["achievement_id"] = row[0];
+					copy["status"] = row[1];
+					copy["title"] = "C" + row[0];
+					rows.Add(copy);
+				}
+				Achievement(run, 1)["title"] = "C1";
+				OpenChallenges(run);
+				Assert.Equal(new[] { "C5", "C6", "C1", "C7", "C8" }, ChallengeTitles(run));
+				foreach (string title in new[] { "C1", "C5", "C6", "C7", "C8" })
+				{
+					Assert.Equal(title == "C6", ChallengePlateOf(run, title).Find("get_item_button_").gameObject.activeSelf);
+				}
+			}
+		}
+
+		private static void OpenChallenges(GameRun run)
+		{
+			Assert.Equal("", run.Run("tap HomeChallengeIcon"));
+			run.Run("wait 2");
+			Assert.NotNull(GameObject.Find("MenuChallengeMain"));
+		}
+
+		private static JsonObject Achievement(GameRun run, int id)
+		{
+			return Json.Find(Json.Arr(Player(run), "achievements"), "achievement_id", id);
+		}
+
+		private static string[] ChallengeTitles(GameRun run)
+		{
+			return GameObject.Find("MenuChallengeMain").GetComponentsInChildren<ChallengePlate>(false)
+				.OrderByDescending(p => p.transform.localPosition.y)
+				.Select(p => p.transform.Find("title_label_").GetComponent<UILabel>().text).ToArray();
+		}
+
+		private static Transform ChallengePlateOf(GameRun run, string title)
+		{
+			ChallengePlate plate = GameObject.Find("MenuChallengeMain").GetComponentsInChildren<ChallengePlate>(false)
+				.FirstOrDefault(p => p.transform.Find("title_label_").GetComponent<UILabel>().text == title);
+			Assert.NotNull(plate);
+			return plate.transform;
+		}
+
 		// ---- shared ----
 
 		/// <summary>Taps the child named child of the plate (parent object) under root showing a label of that text.</summary>

@@ -26,6 +26,7 @@ namespace Player
 		{
 			private const string MailboxPrefabs = "Prefabs/Menu/Mailbox/";
 			private const string FollowPrefabs = "Prefabs/Menu/Follow/";
+			private const string ChallengePrefabs = "Prefabs/Menu/Challenge/";
 
 			internal static void Register()
 			{
@@ -36,6 +37,8 @@ namespace Player
 					AddHomeSocialFlow(main.menu_state_controller);
 				});
 				ResourcePrefab(HomePrefabs + "ComprehensiveMenu", BuildComprehensiveMenu);
+				ResourcePrefab(ChallengePrefabs + ChallengeMain.kObjectName, BuildChallengeMain);
+				ResourcePrefab(ChallengePrefabs + "BackButton", MenuButtonPrefab);
 				ResourcePrefabAddition(HomePrefabs + "HomeUIManager", "social", BuildHomeProfileEntry);
 				Scene("Menu_Present", BuildMailbox);
 				Scene("Menu_Follow", BuildFollow);
@@ -105,6 +108,63 @@ namespace Player
 				controller.AddTransition(On("ComprehensiveMenu", "Follow", null, "Menu_Follow"));
 				controller.AddTransition(On("ComprehensiveMenu", "Album", null, "Menu_Album"));
 				controller.AddTransition(On("ComprehensiveMenu", "Member", null, "Menu_Member"));
+
+				// The challenge launcher (type 6, whose new-challenge notice HomeCheckNewChallenge reads) opens the
+				// challenge screen; its back button returns to the home menu.
+				Get<List<MenuStateController.Transition>>(controller, "transitions_").RemoveAll(t => t.state_ == "HomeMain" && t.message_ == "HomeChallengeIcon");
+				controller.AddState(MenuState("Challenge", ChallengePrefabs + ChallengeMain.kObjectName, ChallengePrefabs + "BackButton"));
+				controller.AddTransition(On("HomeMain", "HomeChallengeIcon", "Challenge"));
+				controller.AddTransition(On("Challenge", "BackButton", "HomeMain"));
+			}
+
+			/// <summary>The challenge screen (ChallengeMain, "MenuChallengeMain"): the category tabs (ChallengeTabEvent,
+			/// spawned into a grid), and the plates (ChallengePlate: "plate_button_" shows the detail, "get_item_button_"
+			/// takes an achieved challenge's reward) in an endless scroll, in ChallengePlateSort's order.</summary>
+			private static void BuildChallengeMain(GameObject prefab)
+			{
+				ChallengeMain main = null;
+				EngineHost.Build(() => main = prefab.GetComponent<ChallengeMain>() ?? prefab.AddComponent<ChallengeMain>());
+				ChallengeTabManager tabs = Get<ChallengeTabManager>(main, "tab_manager_");
+				Set(tabs, "spawn_prefab_", ChallengeTab().transform);
+				ChallengePlateManager plates = Get<ChallengePlateManager>(main, "plate_manager_");
+				Set(plates, "tab_manager_", tabs);
+				Set(plates, "spawn_prefab_", ChallengePlateTemplate().transform);
+				Common.UI.EndlessScroll root = Get<Common.UI.EndlessScroll>(plates, "plate_root_");
+				GameObject view = Obj("scroll_view_", plates.gameObject);
+				view.AddComponent<UIPanel>();
+				view.AddComponent<UIScrollView>();
+				root.transform.SetParent(view.transform, false);
+				root.itemSize = 120;
+			}
+
+			/// <summary>A category tab: its title, clear count and new mark; a tap shows the category.</summary>
+			private static GameObject ChallengeTab()
+			{
+				GameObject go = Prefab<ChallengeTabEvent>("ChallengeTab");
+				ChallengeTabEvent tab = go.GetComponent<ChallengeTabEvent>();
+				go.AddComponent<BoxCollider>();
+				tab.state = ButtonState.Normal;
+				tab.function_name = "PushTabButton";
+				tab.target = go;
+				Set(tab, "on_sprite_name_", "challenge_tab_on");
+				Set(tab, "off_sprite_name_", "challenge_tab_off");
+				ExternalizedUILabel title = Get<ExternalizedUILabel>(tab, "top_text_");
+				title.param_objects_ = new List<UIParameter.LabelParamObjectType> { null };
+				return go;
+			}
+
+			/// <summary>A challenge plate: title, progress, reward, and its two buttons.</summary>
+			private static GameObject ChallengePlateTemplate()
+			{
+				GameObject go = Prefab<ChallengePlate>("ChallengePlate");
+				ChallengePlate plate = go.GetComponent<ChallengePlate>();
+				foreach (string name in new[] { "plate_button_", "get_item_button_" })
+				{
+					Common.UI.ButtonObj button = Get<Common.UI.ButtonObj>(plate, name);
+					button.gameObject.AddComponent<BoxCollider>();
+					button.state = ButtonState.Normal;
+				}
+				return go;
 			}
 
 			/// <summary>The total menu: its root menu (MenuCoordinationWindow: "ProfileButton" opens the player's profile;
