@@ -297,6 +297,58 @@ namespace Tests
 				.Select(l => l.text).ToArray();
 		}
 
+		// ---- album ----
+
+		/// <summary>The story stills show, the locked one as such (it takes no tap); an opened still shows and closes on a
+		/// tap, and its new mark is cleared on the server; the speedrun tab shows only opened stills.</summary>
+		[Fact]
+		public void AlbumShowsAStillAndClearsItsNewMark()
+		{
+			using (GameRun run = GameRun.ToHome())
+			{
+				Assert.Equal("", run.Run("tap CoordinationBuuton"));
+				run.Run("wait 3");
+				Assert.Equal("", run.Run("tap AlbumButton"));
+				run.Run("wait 5");
+				Assert.Equal("Menu_Album", run.Player.SceneName);
+				Assert.Equal(new[] { "はじまりの日", "Album still title not open" }, AlbumTitles());
+				Transform opened = AlbumPlateOf("はじまりの日");
+				Transform locked = AlbumPlateOf("Album still title not open");
+				Assert.True(opened.Find("new_icon_").gameObject.activeSelf);
+				Assert.False(UICamera.Tap(locked.gameObject));
+
+				Assert.True(UICamera.Tap(opened.gameObject));
+				run.Run("wait 2");
+				StillController still = UnityEngine.Object.FindObjectOfType<StillController>();
+				Assert.NotNull(still);
+				Assert.True(still.is_open);
+				Assert.Equal("", run.Run("tap StillController"));
+				run.Run("wait 2");
+				Assert.Null(UnityEngine.Object.FindObjectOfType<StillController>());
+				Assert.Contains(1, Json.Arr(Player(run), "album_seen").Select(n => (int)Json.ToLong(n)));
+				Assert.False(AlbumPlateOf("はじまりの日").Find("new_icon_").gameObject.activeSelf);
+
+				Tap(run, "Shop name speedrun");
+				run.Run("wait 1");
+				Assert.Empty(AlbumTitles());
+			}
+		}
+
+		private static string[] AlbumTitles()
+		{
+			return GameObject.Find("AlbumManager").GetComponentsInChildren<AlbumPlate>(false)
+				.OrderByDescending(p => p.transform.localPosition.y)
+				.Select(p => p.transform.Find("title_localize_label").GetComponent<UILabel>().text).ToArray();
+		}
+
+		private static Transform AlbumPlateOf(string title)
+		{
+			AlbumPlate plate = GameObject.Find("AlbumManager").GetComponentsInChildren<AlbumPlate>(false)
+				.FirstOrDefault(p => p.transform.Find("title_localize_label").GetComponent<UILabel>().text == title);
+			Assert.NotNull(plate);
+			return plate.transform;
+		}
+
 		// ---- challenges ----
 
 		[Fact]

@@ -32,6 +32,14 @@ namespace Common.UI
 			}
 		}
 
+		/// <summary>
+		/// Finds the scroll view at once, so a screen set up as it is spawned (before Start) has it.
+		/// </summary>
+		protected virtual void Awake()
+		{
+			UIScrollView unused = scroll_view;
+		}
+
 		protected override void Start()
 		{
 			// The layout is made by SortFromMinIndex / ForceUpdateItem / WarpTo.

@@ -334,7 +334,8 @@ namespace GameServer
 			return true;
 		}
 
-		/// <summary>The user's opened stills of album.json (of a type; 0: all), unseen ones marked new.</summary>
+		/// <summary>The stills of album.json (of a type; 0: all): play_target is the still's picture number once the user
+		/// has opened it, "0" while it is locked (the client shows a locked plate); opened stills not seen yet are new.</summary>
 		private static JsonObject GetAlbumList(Call call)
 		{
 			JsonObject user = call.User;
@@ -345,9 +346,11 @@ namespace GameServer
 			foreach (JsonObject still in Json.Objects(Json.Arr(call.State.File("album"), "stills")))
 			{
 				if (type != 0 && Json.Int(still, "type") != type) continue;
-				if (!Contains(opened, Json.Int(still, "id"))) continue;
+				int id = Json.Int(still, "id");
+				bool open = Contains(opened, id);
 				JsonObject row = (JsonObject)still.DeepClone();
-				row["is_new"] = Contains(seen, Json.Int(still, "id")) ? 0 : 1;
+				if (!open) row["play_target"] = "0";
+				row["is_new"] = open && !Contains(seen, id) ? 1 : 0;
 				list.Add(row);
 			}
 			return new JsonObject { ["result"] = 1, ["list"] = list };

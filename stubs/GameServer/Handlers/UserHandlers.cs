@@ -414,10 +414,9 @@ namespace GameServer
 		private static JsonObject DebugOpenAllStill(Call call)
 		{
 			JsonObject user = call.User;
-			foreach (JsonObject still in Json.Objects(Json.Arr(user, "album")))
+			foreach (JsonObject still in Json.Objects(Json.Arr(call.State.File("album"), "stills")))
 			{
-				if (Json.Int(still, "next_open") != 0) still["next_open"] = 0;
-				if (Json.Int(still, "status") == 0) still["status"] = 1;
+				SocialHandlers.OpenStill(user, Json.Int(still, "id"));
 			}
 			return Ok();
 		}

@@ -27,6 +27,7 @@ namespace Player
 			private const string MailboxPrefabs = "Prefabs/Menu/Mailbox/";
 			private const string FollowPrefabs = "Prefabs/Menu/Follow/";
 			private const string ChallengePrefabs = "Prefabs/Menu/Challenge/";
+			private const string AlbumPrefabs = "Prefabs/Menu/Album/";
 
 			internal static void Register()
 			{
@@ -42,6 +43,10 @@ namespace Player
 				ResourcePrefabAddition(HomePrefabs + "HomeUIManager", "social", BuildHomeProfileEntry);
 				Scene("Menu_Present", BuildMailbox);
 				Scene("Menu_Follow", BuildFollow);
+				Scene("Menu_Album", BuildAlbum);
+				ResourcePrefab(AlbumPrefabs + "AlbumManager", BuildAlbumManager);
+				ResourcePrefab(AlbumPrefabs + "AlbumStillController", BuildAlbumStillController);
+				ResourcePrefab(AlbumPrefabs + "BackButton", MenuButtonPrefab);
 				ResourcePrefab(FollowPrefabs + "BackButton", MenuButtonPrefab);
 				ResourcePrefab(MailboxPrefabs + "MailListWindow", BuildMailListWindow);
 				ResourcePrefab(MailboxPrefabs + "OpenMailFlow", BuildOpenMailFlow);
@@ -545,6 +550,123 @@ namespace Player
 				Set(found, "button_follow_collider_", follow.GetComponent<BoxCollider>());
 				PopupButton(found, "cancel_button_", "TapCancel");
 				return found;
+			}
+
+			// ---- album (Menu_Album) ----
+
+			/// <summary>The album: the scene's menu (a MenuMainBase with its UI and state controller) and AlbumMain on the
+			/// root "AlbumMain". The list is read (AlbumGetListConnection), then the tabs and plates show (the AlbumManager
+			/// prefab); a plate's tap ("PushThumbnail") shows the still (AlbumStillController), a tap on it closes it
+			/// ("PushStillArea") and its new mark is cleared on the server (AlbumResetNewFlagConnection). The speedrun
+			/// stills' replay player (AlbumAdventureStateCtrl) waits inactive until a still of that category opens.</summary>
+			private static void BuildAlbum()
+			{
+				string[] screens = { AlbumPrefabs + "AlbumManager", AlbumPrefabs + "BackButton" };
+				GameObject root = MenuScene("AlbumMain", new[] { typeof(MenuMainBase), typeof(AlbumMain) }, "Connect",
+					new[]
+					{
+						MenuState("Connect", AlbumPrefabs + "AlbumGetListConnection"),
+						MenuState("Album", screens),
+						MenuState("Still", Concat(screens, AlbumPrefabs + "AlbumStillController")),
+						MenuState("Reset", Concat(screens, AlbumPrefabs + "AlbumResetNewFlagConnection")),
+					},
+					new[]
+					{
+						On("Connect", "Success", "Album"),
+						On("Album", "PushThumbnail", "Still"),
+						On("Still", "PushStillArea", "Reset"),
+						On("Reset", "Success", "Album"),
+						On("Reset", "Failure", "Album"),
+					});
+				MenuMainBase menu = root.GetComponent<MenuMainBase>();
+				AlbumMain album = root.GetComponent<AlbumMain>();
+				Set(album, "state_manager_", menu.state_manager_);
+				Set(album, "still_parent_", menu.prefab_manager_.GetAnchor(Anchor.Centor));
+				Set(album, "adventure_state_", AlbumReplay(root));
+			}
+
+			/// <summary>The tabs (AlbumTabManager) and the plates (AlbumPlateManager, "AlbumManager", which the reset
+			/// connection finds by name) of the album, with the still count.</summary>
+			private static void BuildAlbumManager(GameObject prefab)
+			{
+				AlbumPlateManager plates = null;
+				AlbumTabManager tabs = null;
+				EngineHost.Build(() =>
+				{
+					plates = prefab.GetComponent<AlbumPlateManager>() ?? prefab.AddComponent<AlbumPlateManager>();
+					tabs = prefab.AddComponent<AlbumTabManager>();
+				});
+				Set(plates, "prefab_base_", plates);
+				Set(plates, "tab_manager_", tabs);
+				Set(tabs, "plate_manager_", plates);
+				Set(tabs, "spawn_prefab_", AlbumTab().transform);
+				Set(plates, "spawn_obj_", AlbumPlateTemplate().transform);
+				Common.UI.EndlessScroll root = Get<Common.UI.EndlessScroll>(plates, "plate_root_");
+				GameObject view = Obj("scroll_view_", prefab);
+				view.AddComponent<UIPanel>();
+				view.AddComponent<UIScrollView>();
+				root.transform.SetParent(view.transform, false);
+				root.itemSize = 200;
+			}
+
+			/// <summary>A category tab: its title and new mark; a tap shows the category (the shown one takes no tap).</summary>
+			private static GameObject AlbumTab()
+			{
+				GameObject go = Prefab<AlbumTabEvent>("AlbumTab");
+				AlbumTabEvent tab = go.GetComponent<AlbumTabEvent>();
+				tab.box_collider_ = go.AddComponent<BoxCollider>();
+				tab.state = ButtonState.Normal;
+				tab.function_name = "PushTabButton";
+				tab.target = go;
+				Set(tab, "on_sprite_name_", "album_tab_on");
+				Set(tab, "off_sprite_name_", "album_tab_off");
+				return go;
+			}
+
+			/// <summary>A still's plate: thumbnail, title, opening condition and new mark; a tap (an opened still's) shows it.</summary>
+			private static GameObject AlbumPlateTemplate()
+			{
+				GameObject go = Prefab<AlbumPlate>("AlbumPlate");
+				AlbumPlate plate = go.GetComponent<AlbumPlate>();
+				Common.UI.ButtonMessage button = Button(go, ButtonState.Normal, "PushThumbnail");
+				Set(plate, "collider_", go.GetComponent<BoxCollider>());
+				return go;
+			}
+
+			/// <summary>The still shown over the album (StillController; a tap on it closes it).</summary>
+			private static void BuildAlbumStillController(GameObject prefab)
+			{
+				AlbumStillController still = prefab.GetComponent<AlbumStillController>();
+				GameObject viewer = Prefab<StillController>("StillController");
+				viewer.AddComponent<BoxCollider>();
+				Set(still, "spawn_prefab_", viewer.transform);
+			}
+
+			/// <summary>The speedrun stills' replay player: AlbumAdventureStateCtrl with AlbumAdventureMain (the story
+			/// player's parts made from templates), inactive until a still of that category opens.</summary>
+			private static AlbumAdventureStateCtrl AlbumReplay(GameObject root)
+			{
+				GameObject go = Obj("AlbumAdventure", root);
+				go.SetActive(false);
+				AlbumAdventureStateCtrl state = null;
+				AlbumAdventureMain main = null;
+				EngineHost.Build(() =>
+				{
+					state = go.AddComponent<AlbumAdventureStateCtrl>();
+					main = go.AddComponent<AlbumAdventureMain>();
+				});
+				Set(state, "adventure_main_", main);
+				Set(main, "state_obj_", go);
+				Set(main, "prefab_bg_ctrl_", PrefabOf<BgCtrl>("BgCtrl"));
+				Set(main, "prefab_figure_ctrl_", PrefabOf<FigureCtrl>("FigureCtrl"));
+				Set(main, "prefab_message_ctrl_", PrefabOf<MessageCtrl>("MessageCtrl"));
+				Set(main, "prefab_adventure_ctrl_", PrefabOf<AdventureCtrl>("AdventureCtrl"));
+				Set(main, "prefab_adventure_lua_ctrl_", PrefabOf<AdventureLuaCtrl>("AdventureLuaCtrl"));
+				Set(main, "prefab_flash_effect_", PrefabOf<FlashEffect>("FlashEffect"));
+				GameObject start = Prefab<AdvStartButton>("AdvStartButton");
+				start.AddComponent<BoxCollider>();
+				Set(state, "adv_start_button_prefab_", start.transform);
+				return state;
 			}
 
 			private static string[] Concat(string[] list, params string[] more)
