@@ -300,12 +300,13 @@ namespace Tests
 		// ---- album ----
 
 		/// <summary>The story stills show, the locked one as such (it takes no tap); an opened still shows and closes on a
-		/// tap, and its new mark is cleared on the server; the speedrun tab shows only opened stills.</summary>
+		/// tap, and its new mark is cleared on the server; the other tabs show only their opened stills.</summary>
 		[Fact]
 		public void AlbumShowsAStillAndClearsItsNewMark()
 		{
 			using (GameRun run = GameRun.ToHome())
 			{
+				Json.Arr(Player(run), "album_opened").Add(3);
 				Assert.Equal("", run.Run("tap CoordinationBuuton"));
 				run.Run("wait 3");
 				Assert.Equal("", run.Run("tap AlbumButton"));
@@ -329,6 +330,9 @@ namespace Tests
 				Assert.False(AlbumPlateOf("はじまりの日").Find("new_icon_").gameObject.activeSelf);
 
 				Tap(run, "Shop name speedrun");
+				run.Run("wait 1");
+				Assert.Equal(new[] { "星降る夜" }, AlbumTitles());
+				Tap(run, "Ex characard");
 				run.Run("wait 1");
 				Assert.Empty(AlbumTitles());
 			}

@@ -450,6 +450,9 @@ namespace UnityEngine
             try
             {
                 Time.BeginFrame();
+                // Destroys asked between frames (the host's input, e.g. a tap) are done first: Unity takes input
+                // within a frame and destroys at that frame's end, before the coroutines it started resume.
+                RunPendingDestroys();
                 RunStarts();
                 CallOnStarted("FixedUpdate");
                 Coroutines.ResumePass(Coroutines.Phase.FixedUpdate);
