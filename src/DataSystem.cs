@@ -205,6 +205,9 @@ public class DataSystem : MonoBehaviour
 
 	private IEnumerator FileWriteWait(string in_file_path, string in_file_name)
 	{
+		// The write is a background task: it ends on a later frame, never inside SaveParam, so a
+		// caller that starts waiting for is_end right after SaveParam sees the save still running.
+		yield return null;
 		GameSystem game_system = GameSystem.instance;
 		ThreadJson<SaveData> thread_json = game_system.thread_json_ctrl.ToJsonParse<SaveData>(save_data_);
 		while (!thread_json.is_end)

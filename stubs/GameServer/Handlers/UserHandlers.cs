@@ -240,7 +240,8 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The eight home launchers (member, gacha, memoria, arena, mission, shop, challenge, gift):
+		/// The eight home launchers, in the client's launcher types (member, gacha, memoria, arena, mission, gift,
+		/// challenge, shop: MenuLauncherManager.PushLancher):
 		/// new_badge 0 none, -2 "New", -1 "!", n a count.
 		/// </summary>
 		private static JsonArray Launcher(JsonObject user)
@@ -266,7 +267,7 @@ namespace GameServer
 				}
 			}
 			int gifts = Json.Arr(user, "gifts").Count;
-			launcher[7]["new_badge"] = gifts;
+			launcher[5]["new_badge"] = gifts;
 			return launcher;
 		}
 

@@ -16,6 +16,7 @@ namespace Player
 			Scene("Home", BuildHome);
 			ResourcePrefab(HomePrefabs + "HomeMain", BuildHomeMainPrefab);
 			ResourcePrefab(HomePrefabs + "HomeUIManager", BuildHomeUIManagerPrefab);
+			RegisterHomeParts();
 		}
 
 		/// <summary>Home: HomeScene loads the HomeMain prefab (Resources "Prefabs/Home/HomeMain") under itself.</summary>
@@ -39,6 +40,7 @@ namespace Player
 			// The room: one character arrangement, shared with the character manager; the home story player
 			// (HomeAdvMain) spawns its parts from templates.
 			Set(main.character_arrangement, "model_collider_", Prefab<HomeCharacterControl>("ModelCollider"));
+			Set(main.character_arrangement, "probability_params_", WaitProbabilities());
 			HomeCharacterManager characters = main.home_character_manager;
 			Set(characters, "character_arrangement_", main.character_arrangement);
 			Set(characters, "anchor_top_left_", anchors[(int)Anchor.TopLeft]);
@@ -92,6 +94,7 @@ namespace Player
 				On("HomeMain", "HomeShopIcon", null, "Menu_Shop"),
 			};
 			MenuData(controller, "GetUserData", states, transitions, string.Empty);
+			HomeFlow(main, controller);
 		}
 
 		/// <summary>The home menu (HomeUIManager): the status bar, the stamina, arena point and gem counters, the
@@ -110,7 +113,7 @@ namespace Player
 			Set(ui, "user_data_pos_", new List<Vector3> { Vector3.zero, Vector3.zero, Vector3.zero });
 			SerializableList(ui, "user_data_anim_param_", user_data.Count);
 			HomeBanner banner = PrefabOf<HomeBanner>("HomeBanner");
-			Set(banner, "banner_prefab_", PrefabOf<HomeBannerPlate>("BannerPlate").transform);
+			Set(banner, "banner_prefab_", BannerPlate().transform);
 			Set(banner, "banner_page_prefab_", PrefabOf<HomeBannerPagePlate>("BannerPage").transform);
 			Set(ui, "banner", banner.transform);
 			GameObject coordination = Prefab<MenuPrefabButton>("CoordinationButton");
