@@ -3,9 +3,10 @@ using UnityEngine;
 
 /// <summary>
 /// A slider whose value (0..1, snapped to number_of_steps_ when that is 2 or more) is set by
-/// code or by dragging its thumb. Setting value from code only moves the thumb; a drag reports
-/// each new value with function_name_ (OnDragButton) to event_receiver_ (else to this object and
-/// its parents) and calls onDragFinished when the touch is released.
+/// code or by dragging its thumb. Each change of the value, from code (e.g. back to a default) or
+/// by a drag, is reported with function_name_ (OnDragButton) to event_receiver_ (else to this
+/// object and its parents), as an NGUI slider reports its changes; onDragFinished is called when
+/// a drag's touch is released.
 /// </summary>
 public class FixedUISlider : MonoBehaviour
 {
@@ -41,8 +42,7 @@ public class FixedUISlider : MonoBehaviour
 		get { return value_; }
 		set
 		{
-			value_ = Snap(value);
-			Reflect();
+			SetByUser(value);
 		}
 	}
 

@@ -71,6 +71,7 @@ namespace Player
 			ResourcePrefab(HomePrefabs + "LoginBonus3DADV", BuildLoginBonus3DADV);
 			ResourcePrefab(HomePrefabs + "LoginBonusMonthly", BuildLoginBonusMonthly);
 			ResourcePrefab(HomePrefabs + "LoginBonusAchievement", BuildLoginBonusAchievement);
+			ResourcePrefab(HomePrefabs + "ComprehensiveMenu", BuildComprehensiveMenu);
 		}
 
 		/// <summary>
@@ -171,6 +172,23 @@ namespace Player
 			on("Event", "HomeEvent", "HomeMain", null);
 			on("Event", "Adventure", null, "Adventure");
 
+			// The menu button (HomeUIManager's menu coordination button, named "CoordinationBuuton" when spawned)
+			// opens the comprehensive menu; its back button comes back, its shortcuts lead to the menu scenes,
+			// and "Title" (the other menu's back to title) or "Init" (the hub's title button) to the title.
+			// The home menu stays under it (a state's screens that the next state lists too stay as they are).
+			MenuStateController.StateData home = states.Find(st => st.name_ == "HomeMain");
+			List<string> coordination = home.prefabs_.ConvertAll(pr => pr.path_);
+			coordination.Add(HomePrefabs + "ComprehensiveMenu");
+			state("Coordination", coordination.ToArray());
+			on("HomeMain", "CoordinationBuuton", "Coordination", null);
+			on("Coordination", "Back", "HomeMain", null);
+			on("Coordination", "Title", null, "Title");
+			on("Coordination", "Init", null, "Title");
+			foreach (string scene in MenuShortcutScenes)
+			{
+				on("Coordination", scene, null, scene);
+			}
+
 			// The launcher (MenuLauncherManager.PushLancher's names) and the banners' jump scenes.
 			foreach (KeyValuePair<string, string> launch in LauncherScenes)
 			{
@@ -262,6 +280,181 @@ namespace Player
 				// Hidden until a page opens.
 				body.SetActive(false);
 			}
+		}
+
+		/// <summary>The comprehensive menu's shortcut buttons (MenuCoordinationButton, named after the scene they open).</summary>
+		public static readonly string[] MenuShortcutScenes =
+		{
+			"Menu_Profile", "Menu_Member", "Menu_Follow", "Menu_Episode", "Menu_Album", "Menu_Piece", "Menu_Synthesis",
+			ChallengeScene, "Menu_Option",
+		};
+
+		/// <summary>The comprehensive menu (ComprehensiveMenu): the hub (MenuCoordinationWindow) with its shortcuts and
+		/// the buttons of its popups, the name board whose back button leaves, the other menu (cache clear, full
+		/// download, store, legal, back to title), the inheritance popup, the options popup, the official information
+		/// popup and the profile window. The hub sits in the prefab (hidden) so its menu base is this menu.</summary>
+		private static void BuildComprehensiveMenu(GameObject prefab)
+		{
+			EngineHost.Build(() =>
+			{
+				ComprehensiveMenu menu = prefab.GetComponent<ComprehensiveMenu>();
+				menu.menu_base_ = menu;
+				menu.gray_curtain_.SetActive(false);
+
+				// The hub.
+				GameObject hub_object = Obj("MenuCoordinationWindow", prefab);
+				MenuCoordinationWindow hub = Add<MenuCoordinationWindow>(hub_object);
+				Set(hub, "menu_base_", menu);
+				List<MenuCoordinationButton> shortcuts = new List<MenuCoordinationButton>();
+				foreach (string scene in MenuShortcutScenes)
+				{
+					shortcuts.Add(Shortcut(hub_object, scene));
+				}
+				Set(hub, "button_list_", shortcuts);
+				foreach (string push in new[] { "PushInformation", "PushJamButton", "PushHelpButton", "PushProfileButton",
+					"PushOfficialInfoButton", "PushInheritanceButton", "PushOptionButton", "PushOther", "PushTitleButton" })
+				{
+					Button(Obj(ButtonName(push), hub_object), ButtonState.Popup, push, hub_object);
+				}
+				hub_object.SetActive(false);
+				Set(menu, "root_menu_prefab_", hub_object.transform);
+
+				// The name board: its back button is its first collider.
+				HomeNameBoard board = PrefabOf<HomeNameBoard>("HomeNameBoard");
+				Common.UI.ButtonObj back = Get<Common.UI.ButtonObj>(board, "back_button_");
+				back.gameObject.name = "back_button_";
+				back.gameObject.AddComponent<BoxCollider>();
+				back.function_name = "PushBackButton";
+				back.target = board.gameObject;
+				back.state = ButtonState.Popup;
+				Set(menu, "name_board_prefab_", board.transform);
+
+				// The other menu.
+				ComprehensiveMenuOther other = PrefabOf<ComprehensiveMenuOther>("ComprehensiveMenuOther");
+				// Its three big buttons (the list it greys while a confirmation is open; the third is the store's):
+				// the push goes first, so the shortcut part of the button sends nothing more that frame.
+				List<MenuCoordinationButton> other_buttons = new List<MenuCoordinationButton>();
+				string[][] big = { new[] { "cache_clear_button_", "PushCacheClear" }, new[] { "download_button_", "PushDownLoadButton" },
+					new[] { "game_center_button_", "PushGameCentor" } };
+				foreach (string[] b in big)
+				{
+					GameObject go = Obj(b[0], other.gameObject);
+					Button(go, ButtonState.Popup, b[1], other.gameObject);
+					MenuCoordinationButton button = Add<MenuCoordinationButton>(go);
+					button.state = ButtonState.Popup;
+					other_buttons.Add(button);
+				}
+				Set(other, "button_list_", other_buttons);
+				foreach (string push in new[] { "PushLegal", "PushTitleButton" })
+				{
+					Button(Obj(ButtonName(push), other.gameObject), ButtonState.Popup, push, other.gameObject);
+				}
+				Set(menu, "other_menu_prefab_", other.transform);
+
+				Set(menu, "inheritance_popup_prefab_", InheritancePopupPrefab().transform);
+				Set(menu, "option_popup_prefab_", OptionPopupPrefab().transform);
+				OfficialInformationPopup official = PrefabOf<OfficialInformationPopup>("OfficialInformationPopup");
+				Button(Obj("official_back_button_", official.gameObject), ButtonState.Popup, "PushBackButton", official.gameObject);
+				Set(menu, "official_info_prefab_", official.transform);
+				PlayerDetailWindow profile = PrefabOf<PlayerDetailWindow>("PlayerDetailWindow", typeof(UIPanel));
+				Set(menu, "profile_window_prefab_", profile.transform);
+			});
+		}
+
+		/// <summary>"PushOptionButton" -> "option_button_".</summary>
+		private static string ButtonName(string push)
+		{
+			string name = push.StartsWith("Push") ? push.Substring(4) : push;
+			if (name.EndsWith("Button")) name = name.Substring(0, name.Length - 6);
+			System.Text.StringBuilder sb = new System.Text.StringBuilder();
+			foreach (char c in name)
+			{
+				if (char.IsUpper(c) && sb.Length > 0) sb.Append('_');
+				sb.Append(char.ToLowerInvariant(c));
+			}
+			return sb.Append("_button_").ToString();
+		}
+
+		/// <summary>A shortcut of the hub: a tap hands its name (the scene) to the menu.</summary>
+		private static MenuCoordinationButton Shortcut(GameObject parent, string scene)
+		{
+			MenuCoordinationButton button = Add<MenuCoordinationButton>(Obj(scene, parent));
+			button.gameObject.AddComponent<BoxCollider>();
+			button.state = ButtonState.Popup;
+			return button;
+		}
+
+		/// <summary>The inheritance popup (InheritancePopup): the main button (registration or inheritance, set when
+		/// it opens), the help button and the back button.</summary>
+		private static InheritancePopup InheritancePopupPrefab()
+		{
+			InheritancePopup popup = PrefabOf<InheritancePopup>("InheritancePopup");
+			foreach (string field in new[] { "_button_inherit", "_button_help" })
+			{
+				Common.UI.ButtonObj button = Get<Common.UI.ButtonObj>(popup, field);
+				button.gameObject.AddComponent<BoxCollider>();
+				button.target = popup.gameObject;
+				button.state = ButtonState.Popup;
+			}
+			Button(Obj("inheritance_back_button_", popup.gameObject), ButtonState.Popup, "PushBackButton", popup.gameObject);
+			return popup;
+		}
+
+		/// <summary>The options popup (ConfigPopup): four plates of choices (battle wait time shown, battle motions
+		/// played, battle talk shown, image quality), the sound plate with the BGM, SE and voice bars and its default
+		/// button, and the back button. A choice button is named after its plate and value ("battle_motion_0").</summary>
+		public static ConfigPopup OptionPopupPrefab()
+		{
+			ConfigPopup popup = PrefabOf<ConfigPopup>("ConfigPopup");
+			ConfigPlateController controller = Get<ConfigPlateController>(popup, "controller_");
+			List<ConfigPlate> plates = new List<ConfigPlate>();
+			string[] plate_names = { "wait_time", "battle_motion", "battle_talk", "image_quality" };
+			int[] choices = { 2, 2, 2, 3 };
+			for (int p = 0; p < plate_names.Length; p++)
+			{
+				ConfigPlate plate = Add<ConfigPlate>(Obj(plate_names[p], controller.gameObject));
+				List<UISprite> sprites = new List<UISprite>();
+				List<BoxCollider> colliders = new List<BoxCollider>();
+				for (int c = 0; c < choices[p]; c++)
+				{
+					GameObject choice = Obj(plate_names[p] + "_" + c, plate.gameObject);
+					sprites.Add(Add<UISprite>(choice));
+					colliders.Add(Add<BoxCollider>(choice));
+					ConfigPlateButton button = Add<ConfigPlateButton>(choice);
+					Set(button, "button_id_", c);
+					Set(button, "own_plate_", plate);
+					Button(choice, ButtonState.Popup, "Push");
+				}
+				Set(plate, "sprite_", sprites);
+				Set(plate, "button_collider", colliders);
+				Set(plate, "on_sprite_name_", "option_button_on");
+				Set(plate, "off_sprite_name_", "option_button_off");
+				plates.Add(plate);
+			}
+			Set(controller, "plate_list_", plates);
+			ConfigSoundPlate sound = Add<ConfigSoundPlate>(Obj("sound_plate", controller.gameObject));
+			List<OptionVolume> bars = new List<OptionVolume>();
+			foreach (string bar in new[] { "BGMBar", "SEBar", "VoiceBar" })
+			{
+				bars.Add(VolumeBar(bar, sound.gameObject));
+			}
+			Set(sound, "volume_bar_list_", bars);
+			Button(Obj("default_button_", sound.gameObject), ButtonState.Popup, "PushDefaultButton", sound.gameObject);
+			Set(controller, "sound_plate_", sound.transform);
+			Button(Obj("option_back_button_", popup.gameObject), ButtonState.Popup, "PushBackButton", popup.gameObject);
+			Get<GameObject>(popup, "RetireButton").SetActive(false);
+			return popup;
+		}
+
+		/// <summary>A volume bar (OptionVolume): a slider of 11 steps whose drag reports to the bar.</summary>
+		private static OptionVolume VolumeBar(string name, GameObject parent)
+		{
+			OptionVolume bar = Add<OptionVolume>(Obj(name, parent));
+			FixedUISlider slider = Get<FixedUISlider>(bar, "slider_");
+			slider.gameObject.AddComponent<BoxCollider>();
+			Set(slider, "number_of_steps_", 11);
+			Set(slider, "event_receiver_", bar.gameObject);
+			return bar;
 		}
 	}
 }
