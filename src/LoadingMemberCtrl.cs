@@ -5,7 +5,9 @@ using UnityEngine;
 /// <summary>
 /// The loading screen that shows the player's members one after another. loadData() gathers
 /// the members (is_load); play() shows the screen (is_play) until is_stop is set, then hides it
-/// (is_end); loading() plays it for display_time_ seconds on its own (or until is_stop).
+/// (is_end); loading() is the full download of the Loading scene: the screen shows (at least
+/// display_time_ seconds) while every asset of the resource list that the local cache lacks or
+/// holds in an older version is downloaded, the loading gauge showing the share done.
 /// </summary>
 public class LoadingMemberCtrl : MonoBehaviour
 {
@@ -75,11 +77,61 @@ public class LoadingMemberCtrl : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Shows the screen for display_time_ seconds (or until is_stop).
+	/// The full download: shows the screen until every asset of the resource list is current in
+	/// the local cache (and display_time_ seconds have passed), then hides it (is_end).
 	/// </summary>
 	public void loading()
 	{
-		Begin(display_time_);
+		Begin(-1.0f);
+		StartCoroutine(DownloadAllCoroutine());
+	}
+
+	/// <summary>
+	/// The assets the resource list (VersionDataCtrl.getListFileName, on the server) names, against
+	/// the list this device saved: those new or of a newer version are downloaded one by one, the
+	/// gauge showing the share done; the list is saved with what is now current.
+	/// </summary>
+	private IEnumerator DownloadAllCoroutine()
+	{
+		GameSystem game_system = GameSystem.instance;
+		VersionDataCtrl version_data_ctrl = game_system.version_data_ctrl;
+		float started = Time.unscaledTime;
+
+		version_data_ctrl.LoadData();
+		while (!version_data_ctrl.is_end) yield return null;
+		version_data_ctrl.load(version_data_ctrl.getListFileName());
+		while (!version_data_ctrl.is_end) yield return null;
+
+		List<VersionParam> pending = version_data_ctrl.version_data.list.FindAll(p => !p.is_load);
+		LoadingGauge gauge = game_system.loading_gauge;
+		if (gauge != null && pending.Count > 0)
+		{
+			gauge.gauge_rate = 0.0f;
+			gauge.init();
+			gauge.play();
+		}
+		for (int i = 0; i < pending.Count; i++)
+		{
+			VersionParam param = pending[i];
+			AssetsDataLoad.AssetsData data = new AssetsDataLoad.AssetsData
+			{
+				path = param.path.TrimStart('/'),
+				name = param.name,
+				is_platform = true,
+			};
+			yield return StartCoroutine(game_system.assets_data_load.downloadAsset(data));
+			if (gauge != null) gauge.gauge_rate = (float)(i + 1) / pending.Count;
+		}
+		version_data_ctrl.SaveData();
+		while (!version_data_ctrl.is_end) yield return null;
+		if (gauge != null && pending.Count > 0)
+		{
+			gauge.end();
+			while (!gauge.is_end) yield return null;
+		}
+
+		while (Time.unscaledTime - started < display_time_) yield return null;
+		is_stop = true;
 	}
 
 	private void Begin(float duration)

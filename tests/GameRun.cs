@@ -27,7 +27,8 @@ namespace Tests
 			Server = new Server();
 			Server.Start(0);
 			Device = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
-			Player = new GamePlayer(Server.BaseUrl, Device);
+			// The device's storage: persistent data in "persistent", the engine's temporary cache beside it ("cache").
+			Player = new GamePlayer(Server.BaseUrl, Path.Combine(Device, "persistent"));
 			Player.Start();
 		}
 

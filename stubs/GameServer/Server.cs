@@ -173,6 +173,11 @@ namespace GameServer
 					body = reader.ReadToEnd();
 				}
 			}
+			if (AccountService.Serves(path))
+			{
+				AccountService.Answer(dispatcher.State, context, path, body);
+				return;
+			}
 			string param = FormField(body, "param");
 			if (param == null)
 			{

@@ -202,6 +202,11 @@ namespace GameServer
 			{
 				throw ApiError.Refuse("20105", "引き継ぎ情報が正しくありません。");
 			}
+			// A token names one user: registering it again moves it to this user.
+			foreach (JsonObject other in call.State.Users)
+			{
+				if (other != user && Json.Str(other, "access_token") == token) other.Remove("access_token");
+			}
 			user["access_token"] = token;
 			return Ok();
 		}

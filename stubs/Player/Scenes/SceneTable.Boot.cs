@@ -64,6 +64,7 @@ namespace Player
 			Button(Obj("cancel_button_", name_popup.gameObject), ButtonState.Popup, "PushCancel", name_popup.gameObject);
 			name_popup.gameObject.SetActive(false);
 			scene_ctrl.agreement_popup.gameObject.SetActive(false);
+			TitleExtras(scene_ctrl);
 			Activate(scene);
 		}
 

@@ -456,5 +456,122 @@ namespace Player
 			Set(slider, "event_receiver_", bar.gameObject);
 			return bar;
 		}
+
+		[SceneGroup(120)]
+		private static void RegisterTitleHome()
+		{
+			Scene("ClearCache", BuildClearCache);
+			Scene("Menu_Option", BuildOption);
+			ResourcePrefab(MenuPrefabs + "OptionMenuList", BuildOptionMenuList);
+			foreach (string bar in new[] { "BGMBar", "SEBar", "VoiceBar" })
+			{
+				ResourcePrefab(MenuPrefabs + bar, prefab => BuildVolumeBarPrefab(prefab));
+			}
+			ResourcePrefab(MenuPrefabs + "OptionBackButton", prefab => EngineHost.Build(() =>
+			{
+				Add<MenuPrefabButton>(prefab);
+				Button(prefab, ButtonState.Normal, "Push");
+			}));
+			ResourcePrefab(MenuPrefabs + "OptionDefaultButton", prefab => EngineHost.Build(() =>
+			{
+				Add<MenuPrefabBase>(prefab);
+				Button(prefab, ButtonState.Normal, "PushIcon");
+			}));
+			ResourcePrefab(MenuPrefabs + "OptionCutBattleProductionButton", prefab => EngineHost.Build(() =>
+			{
+				Add<MenuPrefabBase>(prefab);
+				Common.UI.ToggleButtonMessaege toggle = Get<Common.UI.ToggleButtonMessaege>(prefab.GetComponent<OptionCutBattleProductionButton>(), "toggle_button_");
+				toggle.gameObject.AddComponent<BoxCollider>();
+				toggle.functionName_ = "Toggled";
+				toggle.target_ = prefab;
+			}));
+			ResourcePrefab(MenuPrefabs + "OptionCacheClearer", prefab =>
+				Set(prefab.GetComponent<OptionCacheClearer>(), "clear_progress_popup", CommonPopup("ClearProgressPopup").gameObject));
+		}
+
+		/// <summary>The title's other buttons: support (its popup: help, news, legal, back), cache clear (its popup
+		/// and fade lead to the ClearCache scene), inheritance information; the buttons the title never shows
+		/// (movie, resource data clear, user data clear, resource load) stay hidden as the title leaves them; the
+		/// support, cache clear and inheritance buttons show when the title has played (TitleCtrl.itemActive).</summary>
+		private static void TitleExtras(TitleSceneCtrl scene_ctrl)
+		{
+			TitleCtrl title = scene_ctrl.title_ctrl;
+			Title.SupportButton support = Get<Title.SupportButton>(title, "support_button_");
+			SupportPopup popup = Get<SupportPopup>(support, "popup_");
+			foreach (string push in new[] { "PushHelp", "PushNews", "PushLegal" })
+			{
+				Button(Obj(ButtonName(push), popup.gameObject), ButtonState.Popup, push, popup.gameObject);
+			}
+			Button(Obj("support_back_button_", popup.gameObject), ButtonState.Popup, "PushBackButton", popup.gameObject);
+			popup.gameObject.SetActive(false);
+			foreach (string hidden in new[] { "movie_play_button_", "resource_data_clear_button_", "user_data_clear_button_",
+				"resource_load_button_", "inheriting_button_", "clear_cache_button_", "support_button_" })
+			{
+				Get<Component>(title, hidden).gameObject.SetActive(false);
+			}
+		}
+
+		/// <summary>ClearCache: a menu scene whose one state clears the downloaded data (OptionCacheClearer, with its
+		/// progress popup) and then starts the game again from Opening, which downloads what it needs anew.</summary>
+		private static void BuildClearCache()
+		{
+			GameObject root = RootScene("ClearCacheMain", typeof(ClearCacheMain));
+			MenuMainBase main = root.GetComponent<ClearCacheMain>();
+			MenuData(main.state_manager_.main_state_controller, "Clear",
+				new[] { MenuState("Clear", MenuPrefabs + "OptionCacheClearer") },
+				new[] { On("Clear", "OptionCacheClearer", null, "Opening") }, string.Empty);
+		}
+
+		/// <summary>Menu_Option (OptionMain): the option list (the options popup, the full download, the cache clear),
+		/// the BGM, SE and voice bars, the default button (back to the default volumes) and the battle production cut
+		/// toggle. The cache clear runs here (OptionCacheClearer) and comes back to the list; the back button leaves
+		/// for Home, and OptionMain saves the values when the scene ends.</summary>
+		private static void BuildOption()
+		{
+			GameObject root = RootScene("OptionMain", typeof(OptionMain));
+			OptionMain main = root.GetComponent<OptionMain>();
+			string[] screens = { MenuPrefabs + "OptionMenuList", MenuPrefabs + "BGMBar", MenuPrefabs + "SEBar",
+				MenuPrefabs + "VoiceBar", MenuPrefabs + "OptionDefaultButton", MenuPrefabs + "OptionCutBattleProductionButton",
+				MenuPrefabs + "OptionBackButton" };
+			MenuData(main.state_manager_.main_state_controller, "Option",
+				new[] { MenuState("Option", screens), MenuState("ClearCache", MenuPrefabs + "OptionCacheClearer") },
+				new[]
+				{
+					On("Option", "DownloadButton", null, "Loading"),
+					On("Option", "ClearCacheButton", "ClearCache"),
+					On("ClearCache", "OptionCacheClearer", "Option"),
+					On("Option", "BackButton", null, "Home"),
+					On("Option", "OptionBackButton", null, "Home"),
+				}, "Home");
+			Add<MenuScriptMessages>(root).Send("BGMBar", "BGM").Send("SEBar", "SE").Send("VoiceBar", "VOICE");
+		}
+
+		/// <summary>The option list: the options popup button, the download and cache clear buttons.</summary>
+		private static void BuildOptionMenuList(GameObject prefab)
+		{
+			EngineHost.Build(() =>
+			{
+				OptionMenuList list = prefab.GetComponent<OptionMenuList>();
+				Set(list, "config_popup_prefab_", OptionPopupPrefab().transform);
+				foreach (string push in new[] { "PushConfigButton", "PushDownloadButton", "PushCacheClearButton" })
+				{
+					Button(Obj(ButtonName(push), prefab), ButtonState.Normal, push, prefab);
+				}
+			});
+		}
+
+		/// <summary>A volume bar screen of Menu_Option (the menu script names its sound, see MenuScriptMessages).</summary>
+		private static void BuildVolumeBarPrefab(GameObject prefab)
+		{
+			EngineHost.Build(() =>
+			{
+				Add<MenuPrefabBase>(prefab);
+				OptionVolume bar = Add<OptionVolume>(prefab);
+				FixedUISlider slider = Get<FixedUISlider>(bar, "slider_");
+				slider.gameObject.AddComponent<BoxCollider>();
+				Set(slider, "number_of_steps_", 11);
+				Set(slider, "event_receiver_", prefab);
+			});
+		}
 	}
 }
