@@ -325,8 +325,9 @@ public class AssetsDataLoad : MonoBehaviour
 			EnsureFolder(local_path + in_data.name);
 			System.IO.File.WriteAllText(local_path + in_data.name, in_data.key);
 		}
-		catch (System.IO.IOException e)
+		catch (Exception e) when (e is System.IO.IOException || e is UnauthorizedAccessException)
 		{
+			// An empty name is the folder itself: no bundle to keep (the load ends unloaded).
 			Debug.LogWarning("AssetsDataLoad: cannot write " + local_path + in_data.name + ": " + e.Message);
 			yield break;
 		}

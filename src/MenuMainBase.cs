@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Base of the menu scene mains. Awake makes it the current scene main and opens the "Menu"
 /// pool; Start hands the end of the scene (EndCallBack) to the state controller, puts the back
-/// key handler in place and starts the menu state machine on the next frame.
+/// key handler in place; the menu state machine starts on the next frame.
 /// </summary>
 public class MenuMainBase : MonoBehaviour
 {
@@ -33,6 +33,9 @@ public class MenuMainBase : MonoBehaviour
 		if (prefab_manager_ == null) prefab_manager_ = GetComponentInChildren<MenuPrefabManager>();
 		if (state_manager_ == null) state_manager_ = GetComponentInChildren<MenuStateCtrlManager>();
 		if (animation_manager_ == null) animation_manager_ = GetComponentInChildren<MenuAnimationManager>();
+		// Started here, not in Start: some mains (PartyMain, the arena result mains) override Start
+		// without calling it, and their menus run all the same.
+		if (state_manager_ != null) StartCoroutine(PlayAfterStarts());
 	}
 
 	protected virtual void Start()
@@ -50,8 +53,6 @@ public class MenuMainBase : MonoBehaviour
 			InitializeBackKey();
 			back_key.enabled = true;
 		}
-
-		if (state_manager_ != null) StartCoroutine(PlayAfterStarts());
 	}
 
 	/// <summary>

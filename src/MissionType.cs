@@ -5,7 +5,8 @@ public enum MissionType
 {
 	None = 0,
 	MissionSelect = 1,
-	StoryMission = 2,
+	/// <summary>The main story: the same list as MissionSelect (MissionSelectStory shows it under that name).</summary>
+	StoryMission = MissionSelect,
 	SpecialMission = 3,
 	AdventMission = 4,
 	SpeedrunMission = 5,

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class QuestCtrl : MonoBehaviour
 {
-	public static readonly string[] kPoolTags = { "Quest", "QuestMenu", "Adventure" };
+	public static readonly string[] kPoolTags = { "Quest", "QuestMenu", "Adventure", "BackGround" };
 
 	private bool is_create_ = false;
 

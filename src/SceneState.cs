@@ -1,6 +1,8 @@
 /// <summary>
-/// Leaves a game scene: setScene goes to the named scene, or with an empty name to the scene set
-/// as next (SceneCtrl.setNextScene). A value type, so a scene main's default value works as it is.
+/// Leaves a game scene: setScene goes to the named scene, or with an empty name to the next scene
+/// of the running quest (QuestDataSystem.scene_list, one step on from scene_count: Quest, Battle,
+/// Quest ... and the result), else to the scene set as next (SceneCtrl.setNextScene). A value
+/// type, so a scene main's default value works as it is.
 /// </summary>
 public struct SceneState
 {
@@ -11,9 +13,18 @@ public struct SceneState
 
 	public void setScene(string scene_name)
 	{
-		SceneCtrl scene_ctrl = GameSystem.instance.scene_ctrl;
+		GameSystem game_system = GameSystem.instance;
+		SceneCtrl scene_ctrl = game_system.scene_ctrl;
 		if (string.IsNullOrEmpty(scene_name))
 		{
+			QuestDataSystem quest_data_system = game_system.data_system.quest_data_system;
+			if (quest_data_system.scene_count + 1 < quest_data_system.scene_list.Count)
+			{
+				quest_data_system.scene_count++;
+				requested_scene = quest_data_system.scene_list[quest_data_system.scene_count];
+				scene_ctrl.setScene(requested_scene);
+				return;
+			}
 			requested_scene = scene_ctrl.next_scene.name_;
 			scene_ctrl.nextScene();
 		}

@@ -105,6 +105,10 @@ namespace WebClient
 
 					float elapsed = 0f;
 					bool is_timeout = false;
+					// An answer comes on a later frame at the earliest, as a real request's does: callers
+					// set their handlers (end_api_...) after Request returns.
+					yield return null;
+					if (generation_ != in_generation) yield break;
 					while (!www.isDone) {
 						if (elapsed * 1000f >= job.timeout) {
 							is_timeout = true;

@@ -16,6 +16,7 @@ namespace Player
 			Scene("Home", BuildHome);
 			ResourcePrefab(HomePrefabs + "HomeMain", BuildHomeMainPrefab);
 			ResourcePrefab(HomePrefabs + "HomeUIManager", BuildHomeUIManagerPrefab);
+			ResourcePrefab(HomePrefabs + "bg_classroom_00", BuildClassroomPrefab);
 		}
 
 		/// <summary>Home: HomeScene loads the HomeMain prefab (Resources "Prefabs/Home/HomeMain") under itself.</summary>
@@ -38,7 +39,7 @@ namespace Player
 
 			// The room: one character arrangement, shared with the character manager; the home story player
 			// (HomeAdvMain) spawns its parts from templates.
-			Set(main.character_arrangement, "model_collider_", Prefab<HomeCharacterControl>("ModelCollider"));
+			Set(main.character_arrangement, "model_collider_", ModelCollider());
 			HomeCharacterManager characters = main.home_character_manager;
 			Set(characters, "character_arrangement_", main.character_arrangement);
 			Set(characters, "anchor_top_left_", anchors[(int)Anchor.TopLeft]);
@@ -86,12 +87,49 @@ namespace Player
 				On("HomeMain", "HomeMemberIcon", null, "Menu_Party"),
 				On("HomeMain", "HomeGashaIcon", null, "Menu_Gacha"),
 				On("HomeMain", "HomeArenaIcon", null, "Menu_Arena"),
-				On("HomeMain", "HomeMissionIcon", null, "Quest"),
+				On("HomeMain", "HomeMissionIcon", null, "Menu_Mission"),
 				On("HomeMain", "HomeGiftIcon", null, "Menu_Present"),
 				On("HomeMain", "HomeChallengeIcon", null, "Menu_Mission"),
 				On("HomeMain", "HomeShopIcon", null, "Menu_Shop"),
 			};
 			MenuData(controller, "GetUserData", states, transitions, string.Empty);
+		}
+
+		/// <summary>A room character's template: HomeCharacterControl with its two touch colliders, the body and the
+		/// one under the chin (HomeCharacterArrangement destroys both when Home ends).</summary>
+		private static GameObject ModelCollider()
+		{
+			GameObject model = Prefab<HomeCharacterControl>("ModelCollider");
+			HomeCharacterControl control = model.GetComponent<HomeCharacterControl>();
+			HomeCharacterCollider[] colliders = new HomeCharacterCollider[2];
+			for (int i = 0; i < colliders.Length; i++)
+			{
+				GameObject go = Obj(i == 0 ? "BodyCollider" : "ChinCollider", model);
+				colliders[i] = Add<HomeCharacterCollider>(go);
+				Set(colliders[i], "collider_", Add<BoxCollider>(go));
+				Set(colliders[i], "ctrl_", control);
+				Set(colliders[i], "body_", i == 0);
+			}
+			Set(control, "colliders_", colliders);
+			return model;
+		}
+
+		/// <summary>The classroom (bg_classroom_00): ClassRoomChairManager and its desks "desk_ROW_N", five rows (the
+		/// room's x positions 0..4) of five desks (the first by name is dropped; a desk serves z positions 2n, 2n+1),
+		/// each with its animated chair.</summary>
+		private static void BuildClassroomPrefab(GameObject prefab)
+		{
+			ClassRoomChairManager manager = prefab.GetComponent<ClassRoomChairManager>() ?? Add<ClassRoomChairManager>(prefab);
+			GameObject desks = Obj("Desks", prefab);
+			for (int row = 0; row < 5; row++)
+			{
+				for (int n = 0; n < 5; n++)
+				{
+					GameObject desk = Obj("desk_" + row + "_" + n, desks);
+					Add<Animator>(Obj("chair", desk));
+				}
+			}
+			Set(manager, "chars_object_", desks.transform);
 		}
 
 		/// <summary>The home menu (HomeUIManager): the status bar, the stamina, arena point and gem counters, the

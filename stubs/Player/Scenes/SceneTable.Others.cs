@@ -51,6 +51,14 @@ namespace Player
 		/// </summary>
 		public static GameObject RootScene(string root_name, params Type[] components)
 		{
+			GameObject root = RootObject(root_name, components);
+			Activate(root);
+			return root;
+		}
+
+		/// <summary>RootScene's root, not yet activated (for more wiring before its Awake).</summary>
+		public static GameObject RootObject(string root_name, params Type[] components)
+		{
 			GameObject root = Obj(root_name);
 			List<Component> added = new List<Component>();
 			foreach (Type type in components) added.Add(root.GetComponent(type) ?? root.AddComponent(type));
@@ -76,7 +84,6 @@ namespace Player
 					}
 				}
 			}
-			Activate(root);
 			return root;
 		}
 	}

@@ -1,0 +1,716 @@
+// The host's stand-in (the player that Unity's runtime would be): the quest's scenes (mission select, party select, quest, battle, result, lose, adventure).
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Player
+{
+	public static partial class SceneTable
+	{
+		/// <summary>The mission select's menu prefabs (Resources paths; the last segment names the class).</summary>
+		private const string MissionPrefabs = "Prefabs/Mission/";
+		/// <summary>The battle's UI prefabs (Resources paths; the last segment names the class).</summary>
+		private const string BattleUIPrefabs = "Prefabs/Battle/UI/";
+		/// <summary>Bundle folder of the battle backgrounds' models (BattleBackGroundControl).</summary>
+		private const string BattleBackGroundBundles = "AssetBundle/BackGround/Battle/Model/";
+		/// <summary>Bundle folder of the enemies' models (AvatarEquipment of kind Enemy).</summary>
+		private const string EnemyModelBundles = "AssetBundle/Enemy/";
+		/// <summary>The party select's menu prefabs.</summary>
+		private const string PartyPrefabs = "Prefabs/Party/";
+
+		[SceneGroup(110)]
+		private static void RegisterQuest()
+		{
+			Scene("Menu_Mission", BuildMission);
+			ResourcePrefab(MissionPrefabs + "SelectMissionType", BuildSelectMissionType);
+			ResourcePrefab(MissionPrefabs + "MissionSelectStory", BuildMissionSelectStory);
+			ResourcePrefab(MissionPrefabs + "MissionSelectChapter", BuildMissionSelectChapter);
+			Scene("Menu_Party", BuildParty);
+			ResourcePrefab(PartyPrefabs + "PartyWindowManager", BuildPartyWindowManager);
+
+			Scene("Battle", BuildBattle);
+			ResourcePrefab(BattleUIPrefabs + "*", BuildBattleUIPanel);
+
+			// The battle's parts of the GameSystem prefab (after the GameSystem group's own builder).
+			Action<UnityEngine.Object, string> game_system = s_Assets["Prefabs/GameSystem"];
+			s_Assets["Prefabs/GameSystem"] = (asset, path) =>
+			{
+				game_system(asset, path);
+				if (asset is GameObject go) BuildGameSystemBattle(go);
+			};
+
+			// The battle's data assets (ScriptableObjects and bundles no file holds).
+			ResourceAsset<BattleBackGroundParamObj>("ResourcesData/BattleBackGround/*", BuildBattleBackGroundParam);
+			BundleContents(BattleBackGroundBundles + "*", path => new[] { path.Substring(path.LastIndexOf('/') + 1) });
+			ResourceAsset<AvatarEquipment>("ResourcesData/EnemyModel/*", BuildEnemyModel);
+			BundleContents(EnemyModelBundles + "*", path => new[] { path.Substring(path.LastIndexOf('/') + 1) });
+			ResourcePrefab(EnemyModelBundles + "*", BuildAvatarModel);
+			ResourceAsset<WeaponKindParam>("ResourcesData/WeaponKindParam/*", (kind, path) => AnimatorName(kind, "battle_weapon_", path));
+			ResourceAsset<EnemyKindParam>("ResourcesData/EnemyKindParam/*", BuildEnemyKind);
+			BundleContents(AttackParamBase.kASSET_PATH + "*", path => new[] { path.Substring(path.LastIndexOf('/') + 1) });
+		}
+
+		/// <summary>A component added to an object of a template or scene with the engine's serialized fill (as a prefab
+		/// or scene file would have it).</summary>
+		private static T Built<T>(GameObject go) where T : Component
+		{
+			T component = null;
+			EngineHost.Build(() => component = go.AddComponent<T>());
+			return component;
+		}
+
+		/// <summary>A child object, the button of the game's kind: a tap sends function to target (go itself when null).</summary>
+		private static GameObject ButtonObj(string name, GameObject parent, string function, GameObject target = null)
+		{
+			GameObject go = Obj(name, parent);
+			Button(go, ButtonState.Normal, function, target);
+			return go;
+		}
+
+		/// <summary>A menu background's picture (MenuBackGround.sprite_, which the scene file points at its child).</summary>
+		private static void BackGroundSprite(MenuBackGround back_ground)
+		{
+			if (back_ground != null && back_ground.sprite_ == null)
+			{
+				back_ground.sprite_ = Built<AssetBundleSprite>(Obj("sprite", back_ground.gameObject));
+			}
+		}
+
+		// ---- Menu_Mission: mission type, story, chapter and mission ----
+
+		/// <summary>
+		/// Menu_Mission (MissionMain): the mission id of the quest just played is cleared (MissionInit), the opened
+		/// missions are fetched, then the mission type (main story, event, advent, speedrun), the story, the chapter
+		/// and the mission are chosen; a mission goes on to the party (Menu_Party). Coming back from a quest the opened
+		/// list leads straight to the chapter of that quest ("SelectChapter").
+		/// </summary>
+		private static void BuildMission()
+		{
+			GameObject root = RootObject("MissionMain", typeof(MissionMain));
+			MissionMain main = root.GetComponent<MissionMain>();
+			BackGroundSprite(Get<MenuBackGround>(main, "back_ground_"));
+			List<MenuStateController.StateData> states = new List<MenuStateController.StateData>
+			{
+				MenuState("Init", MissionPrefabs + "MissionInit"),
+				MenuState("GetOpenedList", MissionPrefabs + "MenuGetOpenedListAPI"),
+				MenuState("SelectType", MissionPrefabs + "SelectMissionType"),
+				MenuState("SelectStory", MissionPrefabs + "MissionSelectStory"),
+				MenuState("SelectMission", MissionPrefabs + "MissionSelectChapter"),
+			};
+			List<MenuStateController.Transition> transitions = new List<MenuStateController.Transition>
+			{
+				On("Init", "MissionInit", "GetOpenedList"),
+				On("GetOpenedList", "Success", "SelectType"),
+				On("GetOpenedList", "SelectChapter", "SelectMission"),
+				On("GetOpenedList", "Event", "SelectMission"),
+				On("GetOpenedList", "Failure", null, "Home"),
+				On("SelectType", "Mission", "SelectStory"),
+				On("SelectType", "Event", "SelectStory"),
+				On("SelectType", "Advent", "SelectStory"),
+				On("SelectType", "Speedrun", null, "Menu_Speedrun_Top"),
+				On("SelectType", "BackButton", null, "Home"),
+				On("SelectStory", "SelectMission", "SelectMission"),
+				On("SelectStory", "Event", "SelectMission"),
+				On("SelectStory", "BackButton", "SelectType"),
+				On("SelectMission", "SelectParty", null, "Menu_Party"),
+				On("SelectMission", "BackButton", "SelectStory"),
+			};
+			MenuData(main.state_manager_.main_state_controller, "Init", states, transitions, "Home");
+			Activate(root);
+		}
+
+		/// <summary>The mission type plates (main story, special event, advent, speedrun): banner, explanation, new
+		/// mark, lock cover; a tap on a plate picks its type.</summary>
+		private static void BuildSelectMissionType(GameObject prefab)
+		{
+			SelectMissionType select = prefab.GetComponent<SelectMissionType>();
+			string[] names = { "MainMission", "EventMission", "AdventMission", "SpeedrunMission" };
+			string[] functions = { "PushMainMission", "PushEventMission", "PushAdventMission", "PushSpeedrunMission" };
+			AssetBundleSprite[] banners = new AssetBundleSprite[names.Length];
+			List<SelectMissionType.MissionTypePlate> plates = new List<SelectMissionType.MissionTypePlate>();
+			List<BoxCollider> colliders = new List<BoxCollider>();
+			for (int i = 0; i < names.Length; i++)
+			{
+				GameObject plate = ButtonObj(names[i], prefab, functions[i], prefab);
+				colliders.Add(plate.GetComponent<BoxCollider>());
+				banners[i] = Built<AssetBundleSprite>(Obj("banner", plate));
+				plates.Add(new SelectMissionType.MissionTypePlate
+				{
+					simple_explain = Built<LocalizeUILabel>(Obj("simple_explain", plate)),
+					boost_label = Built<UILabel>(Obj("boost_label", plate)),
+					alpha_animation = Built<MenuAlphaAnimationLabel>(Obj("alpha_animation", plate)),
+					type = (SelectMissionType.PlateType)(i + 1),
+					close_sprite = Obj("close_sprite", plate),
+					status = new List<GameObject> { Obj("new", plate), Obj("status_1", plate), Obj("status_2", plate) },
+				});
+			}
+			Set(select, "asset", banners);
+			Set(select, "plate_list_", plates);
+			Set(select, "plate_collider_", colliders);
+			ButtonObj("BackButton", prefab, "PushBackKey", prefab);
+		}
+
+		/// <summary>The story list: a plate per opened story (main) or per event / advent, from the plate templates
+		/// (a tap on a plate picks it), in a grid of a scroll view.</summary>
+		private static void BuildMissionSelectStory(GameObject prefab)
+		{
+			MissionSelectStory story = prefab.GetComponent<MissionSelectStory>();
+			Set(story, "story_plate_object_", StoryPlate("StoryPlate"));
+			Set(story, "special_plate_object_", StoryPlate("SpecialPlate"));
+			ButtonObj("BackButton", prefab, "PushBackKey", prefab);
+		}
+
+		/// <summary>A story plate template (MissionSelectPlate): a tap calls its PushPlate.</summary>
+		private static GameObject StoryPlate(string name)
+		{
+			GameObject plate = Prefab<MissionSelectPlate>(name);
+			Button(plate, ButtonState.Normal, "PushPlate");
+			MissionSelectPlate select = plate.GetComponent<MissionSelectPlate>();
+			Set(select, "status_back_", new List<GameObject> { Obj("clear", plate), Obj("new", plate), Obj("open", plate), Obj("complete", plate) });
+			return plate;
+		}
+
+		/// <summary>The chapter and mission select (MissionSelectChapter): chapter plates and mission plates from
+		/// their templates; a tap on a plate calls its OnPush.</summary>
+		private static void BuildMissionSelectChapter(GameObject prefab)
+		{
+			MissionSelectChapter select = prefab.GetComponent<MissionSelectChapter>();
+			GameObject chapter = Prefab<ChapterPlate>("ChapterPlate");
+			Button(chapter, ButtonState.Normal, "OnPush");
+			ChapterPlate chapter_plate = chapter.GetComponent<ChapterPlate>();
+			Set(chapter_plate, "chapter_sprite_path_", new List<string> { "chapter_plate_off", "chapter_plate_on" });
+			Set(chapter_plate, "event_sprite_path_", new List<string> { "event_plate_off", "event_plate_on" });
+			Set(chapter_plate, "status_list_", new List<GameObject> { Obj("clear", chapter), Obj("new", chapter), Obj("open", chapter), Obj("complete", chapter) });
+			Set(chapter_plate, "all_collider_", new List<BoxCollider> { chapter.GetComponent<BoxCollider>() });
+			Set(select, "chapter_plate_object_", chapter);
+
+			GameObject mission = Prefab<MissionPlate>("MissionPlate");
+			Button(mission, ButtonState.Normal, "OnPush");
+			MissionPlate mission_plate = mission.GetComponent<MissionPlate>();
+			Set(mission_plate, "main_", null);
+			Set(mission_plate, "state_prefab_list_", new List<GameObject> { Obj("clear", mission), Obj("open", mission), Obj("complete", mission) });
+			Set(mission_plate, "sub_mission_sprite_path_", new[] { "sub_mission_off", "sub_mission_on" });
+			Set(mission_plate, "all_collider_", new List<BoxCollider> { mission.GetComponent<BoxCollider>() });
+			Set(mission_plate, "common_icon_", Prefab<MenuCommonIcon>("CommonIcon").transform);
+			Set(select, "mission_plate_object_", mission);
+			ButtonObj("BackButton", prefab, "PushBackKey", prefab);
+		}
+
+		// ---- Menu_Party: the party of a quest, arena fight or speedrun ----
+
+		/// <summary>
+		/// Menu_Party (PartyMain): the user's data and the party of the battle type (mission party, arena attack or
+		/// defence party, speedrun teams) and the follow lists are fetched (MenuGetPartyAPI), then the party window
+		/// (PartyWindowManager) shows the four slots; its start button sets the party and starts the quest, which
+		/// leaves for the battle's scene. The stamina counter ("StaminaWindow") stays on the screen.
+		/// </summary>
+		private static void BuildParty()
+		{
+			GameObject root = RootObject("PartyMain", typeof(PartyMain));
+			PartyMain main = root.GetComponent<PartyMain>();
+			BackGroundSprite(main.menu_back_ground_);
+			Transform[] anchors = Get<Transform[]>(main.prefab_manager_, "anchors_");
+			MenuStatusBar stamina = Built<MenuStatusBar>(Obj("StaminaWindow", anchors[(int)Anchor.TopRight].gameObject));
+			List<MenuStateController.StateData> states = new List<MenuStateController.StateData>
+			{
+				MenuState("GetParty", MenuPrefabs + "MenuGetPartyAPI"),
+				MenuState("Party", PartyPrefabs + "PartyWindowManager"),
+			};
+			List<MenuStateController.Transition> transitions = new List<MenuStateController.Transition>
+			{
+				On("GetParty", "Success", "Party"),
+				On("GetParty", "Failure", null, "Home"),
+			};
+			MenuData(main.state_manager_.main_state_controller, "GetParty", states, transitions, "Home");
+			Activate(root);
+		}
+
+		/// <summary>The party window: four character windows, the memoria select popup, the follow (friend) window,
+		/// the drop list, and the buttons (start with its stamina cost, mission info, auto, avatar).</summary>
+		private static void BuildPartyWindowManager(GameObject prefab)
+		{
+			PartyWindowManager party = prefab.GetComponent<PartyWindowManager>();
+			MenuPartyCharacterWindow character = PrefabOf<MenuPartyCharacterWindow>("CharacterWindow");
+			Set(character, "weapon_icon_prefab_", EquipIconTemplate("WeaponIcon").transform);
+			Set(party, "character_window_prefab_", character.transform);
+			Set(party, "follow_window_prefab_", Prefab<MenuPartyFollowWindow>("FollowWindow").transform);
+			Set(party, "select_popup_prefab_", QuestIconWindowTemplate("IconWindow").transform);
+			Set(party, "drop_window_prefab_", Prefab<MissionDropWindow>("DropWindow").transform);
+			Set(party, "detail_new_prefab_", Prefab<ArenaPvpNewDetailWindow>("DetailWindow").transform);
+
+			GameObject start = Obj("StartButton", prefab);
+			CostButton cost = Built<CostButton>(start);
+			start.AddComponent<BoxCollider>();
+			Set(party, "cost_button_", cost);
+			Set(party, "start_button_", ButtonObj("StartArenaDefence", prefab, "PushStartButton", prefab));
+			Set(party, "mission_button_", ButtonObj("MissionButton", prefab, "PushMissionButton", prefab).transform);
+			Set(party, "arena_button_", ButtonObj("ArenaButton", prefab, "PushArenaDetail", prefab).transform);
+			ButtonObj("AutoButton", prefab, "PushAutoButton", prefab);
+			ButtonObj("AvatarButton", prefab, "PushAvatarButton", prefab);
+		}
+
+		/// <summary>A memoria icon (QuestEquipIcon's) as a template outside the scene, for a field the game spawns
+		/// copies of.</summary>
+		private static MenuEquipIcon EquipIconTemplate(string name)
+		{
+			MenuEquipIcon icon = QuestEquipIcon(name);
+			if (s_TemplateRoot == null) s_TemplateRoot = Resources.Load<GameObject>("SceneTable/Templates");
+			icon.transform.SetParent(s_TemplateRoot.transform, false);
+			return icon;
+		}
+
+		// ---- Battle ----
+
+		/// <summary>BattleUIControl's prefab path fields and the class of the panel each loads.</summary>
+		private static readonly string[,] BattleUIPanels =
+		{
+			{ "skill_name_manager_path", "SkillNameManager" },
+			{ "command_battle_menu_path", "CommandBattleMenuManager" },
+			{ "anime_contrrol_path", "BattleAnimeControl" },
+			{ "speed_control_path", "BattleSpeedControl" },
+			{ "menu_control_path", "QuestMenu" },
+			{ "damage_sprite_manager_path", "DamageSpriteManager" },
+			{ "buff_name_sprite_manager_path", "BuffNameSpriteManager" },
+			{ "overkill_sprite_manager_path", "OverkillSpriteManager" },
+			{ "hit_sprite_manager_path", "HitSpriteManager" },
+			{ "battle_log_manager_path", "BattleLogManager" },
+			{ "kizuna_gauge_path", "KizunaGaugeController" },
+			{ "kizuna_gauge_enemy_path", "KizunaGaugeControllerEnemy" },
+			{ "order_icon_maanager_path", "BattleOrderIconManager" },
+			{ "tresure_info_path", "BattlUITresureBoxInfo" },
+			{ "wave_info_path", "BattlUIWaveInfo" },
+			{ "friends_status_info_path", "BattleUIFriendsStatusInfo" },
+			{ "unison_attack_line_path", "UnisonAttackLineController" },
+			{ "nav_bar_path", "BattleNavBarController" },
+			{ "skill_information_path", "BattleSkillInformation" },
+			{ "chain_bonus_control_path", "BattleChainBonusController" },
+			{ "hit_count_control_path", "BattlUIHitCountManager" },
+			{ "passive_start_effect_path", "PassiveStartEffectController" },
+			{ "commandbattle_playerselect_path", "CommandBattlePlayerSelect" },
+		};
+
+		/// <summary>
+		/// Battle (BattleMain): the model root, the battle camera (MayaCamera), the state machine (BattleStateManager),
+		/// the UI (BattleUIControl: its UI camera, the anchors in Anchor order and the panels it loads from Resources),
+		/// the effects, the systems (damage, targets, time line, conditions...), the body and the debug system; every
+		/// reference of theirs to one of these parts points at it, as the scene file has them.
+		/// </summary>
+		private static void BuildBattle()
+		{
+			GameObject root = Obj("BattleMain");
+			BattleMain main = Add<BattleMain>(root);
+			List<Component> parts = new List<Component> { main };
+			parts.Add(Part<BattleModelRoot>(main, "model_root_", root));
+			GameObject camera = Obj("MayaCamera", root);
+			camera.tag = "MainCamera";
+			Add<Camera>(camera);
+			MayaCamera maya = Add<MayaCamera>(camera);
+			Set(main, "maya_camera_", maya);
+			parts.Add(maya);
+			parts.Add(Part<BattleStateManager>(main, "battle_state_", root));
+			BattleUIControl ui = Part<BattleUIControl>(main, "ui_control_", root);
+			parts.Add(ui);
+			parts.Add(Part<BattleEffectControl>(main, "effect_control_", root));
+			BattleSystemManager system = Part<BattleSystemManager>(main, "battle_system_manager_", root);
+			parts.Add(system);
+			parts.Add(Part<BattleDebugSystem>(main, "battle_debug_system_", root));
+			Set(main, "body_", Obj("body", root));
+			// The systems' own parts (damage, targets, time line, conditions, dialogs, skill camera, result).
+			foreach (Transform child in system.transform)
+			{
+				foreach (Component c in child.GetComponents<Component>())
+				{
+					if (!(c is Transform) && !parts.Exists(p => p.GetType() == c.GetType())) parts.Add(c);
+				}
+			}
+
+			// The UI: its camera and the anchors (BattleUIControl.GetAnchor indexes them by Anchor).
+			GameObject ui_root = Obj("UI Root", ui.gameObject);
+			Add<UIRoot>(ui_root);
+			GameObject ui_camera = Obj("UICamera", ui_root);
+			Camera camera_component = Add<Camera>(ui_camera);
+			Add<UICamera>(ui_camera);
+			Set(ui, "ui_camera_", camera_component);
+			Transform[] anchors = new Transform[AnchorNames.Length];
+			for (int i = 0; i < AnchorNames.Length; i++) anchors[i] = Obj(AnchorNames[i], ui_camera).transform;
+			Set(ui, "anchors_", anchors);
+			for (int i = 0; i < BattleUIPanels.GetLength(0); i++)
+			{
+				Set(ui, BattleUIPanels[i, 0], BattleUIPrefabs + BattleUIPanels[i, 1]);
+			}
+
+			// The prefabs the state machine spawns: the characters and their HP gauges.
+			BattleStateManager state = main.battle_state;
+			Set(state, "characterControlPrefab", CharacterControlTemplate());
+			Set(state, "PrefHPGauge", BattleTemplateOf<HPGaugeControl>("HPGauge"));
+			Set(state, "PrefHPGaugeBoss", BattleTemplateOf<HPGaugeControl>("HPGaugeBoss"));
+			Set(state, "gem_shop_prefab_", Prefab<UIWidget>("GemShop"));
+
+			WireParts(root, parts);
+			Activate(root);
+		}
+
+		/// <summary>A battle character (CharacterControl): its collider for taps, the model root, the target marker and
+		/// arrow anchors, the living and dead bodies; its chosen skills start unset.</summary>
+		private static GameObject CharacterControlTemplate()
+		{
+			GameObject go = BattleTemplate<CharacterControl>("CharacterControl", typeof(BoxCollider));
+			CharacterControl control = go.GetComponent<CharacterControl>();
+			Set(control, "SelectSkill", null);
+			Set(control, "SelectChageSkill", null);
+			return go;
+		}
+
+		/// <summary>The battle scene's parts: a prefab's reference to one is set at run time (or the prefab looks it up), never
+		/// a blank of its own.</summary>
+		private static readonly Type[] BattleSceneParts =
+		{
+			typeof(BattleMain), typeof(BattleStateManager), typeof(BattleUIControl), typeof(MayaCamera), typeof(BattleSystemManager),
+			typeof(BattleEffectControl), typeof(BattleModelRoot), typeof(BattleDebugSystem), typeof(CharacterControl),
+			// The panels BattleUIControl loads (BattleUIPanels), each a scene part once loaded.
+			typeof(SkillNameManager), typeof(CommandBattleMenuManager), typeof(BattleAnimeControl), typeof(BattleSpeedControl),
+			typeof(QuestMenu), typeof(DamageSpriteManager), typeof(BuffNameSpriteManager), typeof(OverkillSpriteManager),
+			typeof(HitSpriteManager), typeof(BattleLogManager), typeof(KizunaGaugeController), typeof(KizunaGaugeControllerEnemy),
+			typeof(Battle.UI.BattleOrderIconManager), typeof(BattlUITresureBoxInfo), typeof(BattlUIWaveInfo),
+			typeof(BattleUIFriendsStatusInfo), typeof(UnisonAttackLineController), typeof(BattleNavBarController),
+			typeof(BattleSkillInformation), typeof(BattleChainBonusController), typeof(BattlUIHitCountManager),
+			typeof(PassiveStartEffectController), typeof(CommandBattlePlayerSelect),
+		};
+
+		/// <summary>A battle prefab the game spawns copies of (Prefab&lt;T&gt;), with its references to the scene's parts
+		/// unset.</summary>
+		private static GameObject BattleTemplate<T>(string name, params Type[] more) where T : Component
+		{
+			GameObject go = Prefab<T>(name, more);
+			StripParts(go, BattleSceneParts, go.GetComponent<T>());
+			ChildTransforms(go.GetComponent<T>());
+			return go;
+		}
+
+		private static T BattleTemplateOf<T>(string name, params Type[] more) where T : Component
+		{
+			return BattleTemplate<T>(name, more).GetComponent<T>();
+		}
+
+		/// <summary>A battle UI panel (Resources "Prefabs/Battle/UI/CLASS", which BattleUIControl loads): its references
+		/// to the battle scene's parts stay unset (the panel reaches them through ui_control).</summary>
+		private static void BuildBattleUIPanel(GameObject prefab)
+		{
+			Component panel = prefab.GetComponent<BattleUIBase>();
+			StripParts(prefab, BattleSceneParts, panel);
+			if (panel == null) return;
+			switch (panel.GetType().Name)
+			{
+				case "BattleSkillInformation":
+					Set(panel, "window_prefab_", BattleTemplate<SkillInformationWindow>("SkillInformationWindow").transform);
+					break;
+				case "DamageSpriteManager":
+					Set(panel, "damagePrefab_", BattleTemplate<Battle.UI.BattlUIDamageLabel>("DamageLabel").transform);
+					Set(panel, "CriticallabelPref", BattleTemplateOf<Battle.UI.BattlUIActionLabel>("CriticalLabel"));
+					break;
+				case "BuffNameSpriteManager":
+					Set(panel, "buffname_label_prefab_", BattleTemplate<BattleUIBuffnameLabel>("BuffNameLabel").transform);
+					Set(panel, "debuffname_label_prefab_", BattleTemplate<BattleUIBuffnameLabel>("DebuffNameLabel").transform);
+					break;
+				case "HitSpriteManager":
+					Set(panel, "hit_sprite_label_prefab_", BattleTemplateOf<Battle.UI.BattlUIActionLabel>("HitLabel"));
+					Set(panel, "hit_num_sprite_label_prefab_", BattleTemplateOf<Battle.UI.BattlUIActionLabel>("HitNumLabel"));
+					break;
+				case "BattleOrderIconManager":
+					Set(panel, "icon_prefab", BattleTemplate<Battle.UI.BattleOrderIcon>("OrderIcon").transform);
+					Set(panel, "friendship_fire_effect_pref", BattleTemplate<UIWidget>("FriendshipFireEffect").transform);
+					break;
+				case "BattlUITresureBoxInfo":
+				{
+					Set(panel, "tresurebox_prefab_", BattleTemplate<UIWidget>("TreasureBox").transform);
+					List<GameObject> bodies = new List<GameObject>();
+					List<UILabel> labels = new List<UILabel>();
+					List<GameObject> effects = new List<GameObject>();
+					for (int i = 0; i < (int)BattlUITresureBoxInfo.BATTLE_UI_TREASURE.kMax; i++)
+					{
+						string name = ((BattlUITresureBoxInfo.BATTLE_UI_TREASURE)i).ToString().Substring(1).ToLowerInvariant();
+						GameObject body = Obj(name, prefab);
+						bodies.Add(body);
+						labels.Add(Add<UILabel>(Obj("count", body)));
+						effects.Add(Prefab<UIWidget>(name + "_effect"));
+					}
+					Set(panel, "treasure_item_body", bodies);
+					Set(panel, "treasure_item_label", labels);
+					Set(panel, "get_effect_prefab", effects);
+					break;
+				}
+				case "BattleUIFriendsStatusInfo":
+					Set(panel, "friends_status_info_prefab_", BattleTemplate<UIWidget>("FriendsStatusInfo").transform);
+					break;
+				case "BattleChainBonusController":
+					Set(panel, "chain_bonus_item_prefab", BattleTemplateOf<BattleChainBonusItem>("ChainBonusItem", typeof(ScaleAnimation)));
+					Set(panel, "character_animation_prefag", BattleTemplate<Animator>("ChainBonusCharacter"));
+					Set(panel, "ui_roulette_effect_prefab_", BattleTemplate<UIWidget>("RouletteEffect").transform);
+					break;
+				case "BattleAnimeControl":
+					Set(panel, "battle_start_anime_prefab_", BattleTemplate<Animator>("BattleStartAnime"));
+					Set(panel, "battle_result_win_prefab_", BattleTemplate<Animator>("BattleResultWin"));
+					Set(panel, "battle_result_lose_prefab_", BattleTemplate<Animator>("BattleResultLose"));
+					break;
+				case "QuestMenu":
+					Set(panel, "retire_popup_prefab_", BattleTemplate<RetirePopup>("RetirePopup").transform);
+					break;
+			}
+			ChildTransforms(panel);
+		}
+
+		/// <summary>Each serialized Transform reference of c left unset (the engine's fill makes none) becomes a child
+		/// named after the field (a body, an anchor), as in the prefab.</summary>
+		private static void ChildTransforms(Component c)
+		{
+			for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+			{
+				foreach (System.Reflection.FieldInfo f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
+					| System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+				{
+					if (f.FieldType != typeof(Transform) || (!f.IsPublic && !System.Attribute.IsDefined(f, typeof(SerializeField)))) continue;
+					if (System.Attribute.IsDefined(f, typeof(HideInInspector)) || (f.GetValue(c) as Transform) != null) continue;
+					f.SetValue(c, Obj(f.Name, c.gameObject).transform);
+				}
+			}
+		}
+
+		/// <summary>Unsets every serialized reference under go that is typed as one of the types (the engine's blank for
+		/// it goes away).</summary>
+		private static void StripParts(GameObject go, Type[] types, Component keep = null)
+		{
+			foreach (Component component in go.GetComponentsInChildren<Component>(true))
+			{
+				if (component == null || component is Transform) continue;
+				for (Type t = component.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
+				{
+					foreach (System.Reflection.FieldInfo f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
+						| System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+					{
+						if (!Array.Exists(types, type => f.FieldType == type)) continue;
+						object value = f.GetValue(component);
+						if (value != null && !ReferenceEquals(value, keep)) Set(component, f.Name, null);
+					}
+				}
+			}
+		}
+
+		/// <summary>A part of a scene main: a child object (named after the field) carrying T, set on the field.</summary>
+		private static T Part<T>(Component owner, string field, GameObject parent) where T : Component
+		{
+			T part = Add<T>(Obj(field.TrimEnd('_'), parent));
+			Set(owner, field, part);
+			return part;
+		}
+
+		/// <summary>Points every serialized reference under root that is typed as one of the parts (and holds another
+		/// object, such as the engine's blank) at that part, as the scene file does.</summary>
+		private static void WireParts(GameObject root, List<Component> parts)
+		{
+			foreach (Component component in root.GetComponentsInChildren<Component>(true))
+			{
+				if (component == null || component is Transform) continue;
+				for (Type t = component.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
+				{
+					foreach (System.Reflection.FieldInfo f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
+						| System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+					{
+						if (!f.IsPublic && !System.Attribute.IsDefined(f, typeof(SerializeField))) continue;
+						if (System.Attribute.IsDefined(f, typeof(NonSerializedAttribute))) continue;
+						Component part = parts.Find(p => p != component && f.FieldType.IsAssignableFrom(p.GetType()));
+						if (part == null) continue;
+						object value = f.GetValue(component);
+						if (ReferenceEquals(value, part)) continue;
+						if (value is UnityEngine.Object o && o != null && parts.Contains(o as Component)) continue;
+						Set(component, f.Name, part);
+					}
+				}
+			}
+		}
+
+		// ---- the battle's data ----
+
+		/// <summary>The battle data of the GameSystem prefab: the kizuna gauges, one per force (PLAYER_PARTY_NUM).</summary>
+		private static void BuildGameSystemBattle(GameObject prefab)
+		{
+			BattleDataSystem battle = prefab.GetComponentInChildren<BattleDataSystem>(true);
+			if (battle == null) return;
+			BattleDataSystem.KizunaGaugeParam[] gauges = new BattleDataSystem.KizunaGaugeParam[Enum.GetValues(typeof(PLAYER_PARTY_NUM)).Length];
+			for (int i = 0; i < gauges.Length; i++) gauges[i] = new BattleDataSystem.KizunaGaugeParam();
+			Set(battle, "kizuna_gauge_", gauges);
+		}
+
+		/// <summary>A battle floor's background (Resources "ResourcesData/BattleBackGround/ID", ID the floor's bg_id): the
+		/// model "bg_battle_ID" of the bundle of that name, at the origin.</summary>
+		private static void BuildBattleBackGroundParam(BattleBackGroundParamObj obj, string path)
+		{
+			if (obj.param_ == null) obj.param_ = ScriptableObject.CreateInstance<BattleBackGroundParam>();
+			BattleBackGroundParam param = obj.param_;
+			if (!string.IsNullOrEmpty(param.battle_map_asset_pass)) return;
+			string id = path.Substring(path.LastIndexOf('/') + 1);
+			param.name = "bg_battle_" + id;
+			param.battle_map_asset_pass = "bg_battle_" + id;
+			param.battle_map_name = "bg_battle_" + id;
+			param.random_location = new[] { new BattleBackGroundParam.Location() };
+		}
+
+		/// <summary>An enemy's model (Resources "ResourcesData/EnemyModel/ID", ID the enemy's model id): one model object,
+		/// "enemy_ID", in the enemy bundle of that name.</summary>
+		private static void BuildEnemyModel(AvatarEquipment model, string path)
+		{
+			if (model.setObjectList.Count > 0) return;
+			string id = path.Substring(path.LastIndexOf('/') + 1);
+			model.avatar_kind = AvatarKind.Enemy;
+			model.pass = "enemy_" + id;
+			model.enemy_model_name = id;
+			model.setObjectList.Add(new SetObject { object_name = model.pass });
+		}
+
+		/// <summary>An enemy kind (Resources "ResourcesData/EnemyKindParam/N", N the kind an enemy's model id names:
+		/// (id / 100) % 100): its animator bundle and its basic attack's motion (skill 80000001 + 3000000 + 1000 N, the
+		/// id BattleResourcesLoadState gives an enemy that is not a human model), a MotionParam asset.</summary>
+		private static void BuildEnemyKind(EnemyKindParam kind, string path)
+		{
+			AnimatorName(kind, "battle_enemy_", path);
+			int n = int.Parse(path.Substring(path.LastIndexOf('/') + 1));
+			int attack_id = 80000001 + 3000000 + 1000 * n;
+			if (kind.GetMotionParam(attack_id) != null) return;
+			MotionParam motion = Resources.Load<MotionParam>("ResourcesData/MotionParam/" + attack_id);
+			motion.instance_id = attack_id;
+			kind.skill_list_.Add(motion);
+		}
+
+		/// <summary>A weapon or enemy kind's animator bundle (AssetBundle/BattleAnimator/PREFIX + kind).</summary>
+		private static void AnimatorName(AttackParamBase kind, string prefix, string path)
+		{
+			if (string.IsNullOrEmpty(kind.animator_asset_name_))
+			{
+				kind.animator_asset_name_ = prefix + path.Substring(path.LastIndexOf('/') + 1);
+			}
+		}
+
+		// ---- the memoria list (MenuIconWindow): a copy of the memoria job's IconWindowTemplate (SceneTable.Memoria.cs)
+		// until that one is merged; then the party uses it and these go ----
+
+		/// <summary>The memoria list: a weapon grid and a costume grid (MenuIconMatrixScroll on an endless scroll,
+		/// rows of five icons), the kind buttons, the sort popup and the filters, the decide (ok) button.</summary>
+		private static MenuIconWindow QuestIconWindowTemplate(string name)
+		{
+			MenuIconWindow window = PrefabOf<MenuIconWindow>(name);
+			Add<UIPanel>(Get<GameObject>(window, "fade_"));
+			MenuIconMatrixScroll weapons = QuestIconGrid("WeaponGrid", window.gameObject);
+			MenuIconMatrixScroll costumes = QuestIconGrid("CostumeGrid", window.gameObject);
+			Set(window, "weapon_list_object_", weapons.gameObject);
+			Set(window, "costume_list_object_", costumes.gameObject);
+			Set(window, "items_root_", new List<MenuIconMatrixScroll> { weapons, costumes });
+			Button(Get<GameObject>(window, "ok_button_"), ButtonState.Popup, "CloseCallBack", window.gameObject);
+			Button(Get<GameObject>(window, "weapon_button_"), ButtonState.Popup, "WeaponButton", window.gameObject);
+			Button(Get<GameObject>(window, "costume_button_"), ButtonState.Popup, "CostumeButton", window.gameObject);
+			Button(Obj("sort_button_", window.gameObject), ButtonState.Popup, "PushSort", window.gameObject);
+			Set(window, "sort_popup_prefab_", QuestSortPopupTemplate().transform);
+			QuestWeaponFilter(Get<MenuWeaponFilterPopup>(window, "filter_popup_"));
+			QuestCostumeFilter(Get<MenuCostumeFilterPopup>(window, "costume_popup_"));
+			return window;
+		}
+
+		/// <summary>The weapon filter: one button per attribute ("filter_Non" shows all), each with its mark.</summary>
+		private static void QuestWeaponFilter(MenuWeaponFilterPopup filter)
+		{
+			List<Common.UI.ButtonObj> buttons = new List<Common.UI.ButtonObj>();
+			List<GameObject> marks = new List<GameObject>();
+			foreach (Attribute attribute in new[] { Attribute.Non, Attribute.Fire, Attribute.Water, Attribute.Wind, Attribute.Shine, Attribute.Dark })
+			{
+				Common.UI.ButtonObj button = Obj<Common.UI.ButtonObj>("filter_" + attribute, filter.gameObject);
+				button.gameObject.AddComponent<BoxCollider>();
+				buttons.Add(button);
+				marks.Add(Obj("selected_", button.gameObject));
+			}
+			Set(filter, "attribute_buttons_", buttons);
+			Set(filter, "selected_marks_", marks);
+		}
+
+		/// <summary>The costume filter: the clear icon and one character icon per character of the user, in a
+		/// scroll list.</summary>
+		private static void QuestCostumeFilter(MenuCostumeFilterPopup filter)
+		{
+			GameObject clear = Prefab<MenuSelectUnit>("filter_clear_");
+			Button(clear, ButtonState.Popup, "PushIcon");
+			Set(filter, "filter_clear_icon_prefab_", clear.transform);
+			GameObject icon = Prefab<MenuCharacterIcon>("filter_character_", typeof(MenuDragScrollView));
+			MenuCharacterIcon character = icon.GetComponent<MenuCharacterIcon>();
+			MenuSelectUnit unit = Get<MenuSelectUnit>(character, "select_unit_");
+			Set(unit, "icon_base_", character);
+			Button(unit.gameObject, ButtonState.Popup, "PushIcon");
+			Set(filter, "icon_prefab_", icon.transform);
+		}
+
+		/// <summary>One grid of the list: a scroll view holding an endless scroll of rows.</summary>
+		private static MenuIconMatrixScroll QuestIconGrid(string name, GameObject parent)
+		{
+			MenuIconMatrixScroll grid = Obj<MenuIconMatrixScroll>(name, parent);
+			GameObject view = Obj(name + "View", grid.gameObject);
+			Add<UIPanel>(view);
+			Add<UIScrollView>(view);
+			Common.UI.EndlessScroll scroll = Obj<Common.UI.EndlessScroll>("Scroll", view);
+			scroll.itemSize = 120;
+			Set(grid, "endless_scroll_", scroll);
+			Set(grid, "row_prefab_", QuestIconRowTemplate());
+			Set(grid, "row_count_", 4);
+			return grid;
+		}
+
+		/// <summary>A row of five memoria icons.</summary>
+		private static MonoBehaviour QuestIconRowTemplate()
+		{
+			GameObject row = Prefab<UIWidget>("IconRow");
+			for (int i = 0; i < 5; i++)
+			{
+				MenuEquipIcon icon = QuestEquipIcon("Icon" + i);
+				icon.transform.SetParent(row.transform, false);
+			}
+			return row.GetComponent<UIWidget>();
+		}
+
+		/// <summary>A memoria icon: a tap selects it (its select unit reports to the list).</summary>
+		private static MenuEquipIcon QuestEquipIcon(string name)
+		{
+			GameObject go = null;
+			MenuEquipIcon icon = null;
+			EngineHost.Build(() =>
+			{
+				go = new GameObject(name);
+				MenuSelectUnit unit = go.AddComponent<MenuSelectUnit>();
+				icon = go.AddComponent<MenuEquipIcon>();
+				go.AddComponent<MenuDragScrollView>();
+				Set(unit, "icon_base_", icon);
+				Set(icon, "select_unit_", unit);
+				Set(icon, "collider_", go.AddComponent<BoxCollider>());
+				Set(icon, "widgets_", new List<UIWidget>());
+				Set(icon, "rarity_sprite_format_yellow_", "common_rare_number_yellow_{0}");
+				Set(icon, "rarity_sprite_format_pink_", "common_rare_number_pink_{0}");
+				Set(icon, "rarity_star_format_yellow_", "common_rare_star_yellow");
+				Set(icon, "rarity_star_format_pink_", "common_rare_star_pink");
+				Set(icon, "sub_icom_list_", new List<UIWidget> { Obj<UISprite>("sub_mark_0", go), Obj<UISprite>("sub_mark_1", go) });
+			});
+			Button(go, ButtonState.Popup, "PushIcon");
+			return icon;
+		}
+
+		/// <summary>The sort popup: eight key buttons (rarity, level, HP, attack, defence, speed, critical rate
+		/// and power) and ok.</summary>
+		private static MenuSortPopup QuestSortPopupTemplate()
+		{
+			MenuSortPopup popup = PrefabOf<MenuSortPopup>("SortPopup");
+			List<UISprite> sprites = new List<UISprite>();
+			foreach (string key in new[] { "Rare", "Lv", "HP", "Atk", "Def", "Spd", "CriticalRate", "CriticalPower" })
+			{
+				GameObject button = Obj("sort_" + key, popup.gameObject);
+				sprites.Add(Add<UISprite>(button));
+				Button(button, ButtonState.Popup, "Push" + key, popup.gameObject);
+			}
+			popup.button_sprite_ = sprites;
+			Button(Obj("sort_ok_", popup.gameObject), ButtonState.Popup, "PushOk", popup.gameObject);
+			return popup;
+		}
+	}
+}
