@@ -205,6 +205,9 @@ public class DataSystem : MonoBehaviour
 
 	private IEnumerator FileWriteWait(string in_file_path, string in_file_name)
 	{
+		// The write is a background task: it ends on a later frame, never inside SaveParam, so a
+		// caller that starts waiting for is_end right after SaveParam sees the save still running.
+		yield return null;
 		GameSystem game_system = GameSystem.instance;
 		ThreadJson<SaveData> thread_json = game_system.thread_json_ctrl.ToJsonParse<SaveData>(save_data_);
 		while (!thread_json.is_end)
@@ -257,12 +260,14 @@ public class DataSystem : MonoBehaviour
 	}
 
 	/// <summary>
-	/// クエストデータ初期化: clears the quest counters, the battle results and the enemy parties
-	/// before a quest (or a speedrun) starts.
+	/// クエストデータ初期化: clears the quest counters, builds the battle parties from the user's
+	/// parties (BattleDataSystem.Init; a speedrun keeps its own after the first floor), clears the
+	/// battle results and the enemy parties before a quest (or a speedrun floor) starts.
 	/// </summary>
 	public void QuestDataInit()
 	{
 		quest_data_system_.Init();
+		battle_data_system_.Init();
 		battle_data_system_.Clear(this);
 		battle_data_system_.ResetEnemyParty();
 	}

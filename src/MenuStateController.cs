@@ -206,30 +206,22 @@ public class MenuStateController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Leaves the current state and enters state name: the screens the new state lists too stay as
-	/// they are (a screen is made once, as CreatePrefab ignores a name that exists), the others go
-	/// back to the pool.
+	/// Leaves the current state (its screens go back to the pool) and enters state name. A screen
+	/// that the next state (another one) shows too stays as it is, e.g. a list under a popup.
 	/// </summary>
 	public void SetState(string name)
 	{
 		if (is_scene_end_) return;
 		MenuPrefabManager manager = prefab_manager;
 		StateData state = FindState(name);
-		List<GameObject> kept = new List<GameObject>();
+		bool keep_shared = state != null && name != current_state_ && string.IsNullOrEmpty(state.scene_);
 		foreach (GameObject obj in state_objects_)
 		{
 			if (obj == null) continue;
-			if (state != null && string.IsNullOrEmpty(state.scene_) && state.prefabs_.Exists(p => p.name_ == obj.name))
-			{
-				kept.Add(obj);
-			}
-			else if (manager != null)
-			{
-				manager.Despawn("Menu", obj.transform, 0.0f);
-			}
+			if (keep_shared && state.prefabs_.Exists(p => p.name_ == obj.name)) continue;
+			if (manager != null) manager.Despawn("Menu", obj.transform, 0.0f);
 		}
 		state_objects_.Clear();
-		state_objects_.AddRange(kept);
 
 		current_state_ = name;
 		if (state == null) return;

@@ -267,7 +267,7 @@ namespace Tests
 		{
 			Assert.Equal("", run.Run("tap CoordinationBuuton"));
 			run.Run("wait 3");
-			Assert.Equal("", run.Run("tap FollowButton"));
+			Assert.Equal("", run.Run("tap Menu_Follow"));
 			run.Run("wait 5");
 			Assert.Equal("Menu_Follow", run.Player.SceneName);
 		}
@@ -309,7 +309,7 @@ namespace Tests
 				Json.Arr(Player(run), "album_opened").Add(3);
 				Assert.Equal("", run.Run("tap CoordinationBuuton"));
 				run.Run("wait 3");
-				Assert.Equal("", run.Run("tap AlbumButton"));
+				Assert.Equal("", run.Run("tap Menu_Album"));
 				run.Run("wait 5");
 				Assert.Equal("Menu_Album", run.Player.SceneName);
 				Assert.Equal(new[] { "はじまりの日", "Album still title not open" }, AlbumTitles());
@@ -383,8 +383,8 @@ namespace Tests
 				Assert.Equal(new[] { "ミッションを3回クリア", "ガチャを引こう" }, ChallengeTitles(run));
 
 				run.Run("tap BackButton");
-				run.Run("wait 1");
-				Assert.Null(GameObject.Find("MenuChallengeMain"));
+				run.Run("wait 5");
+				Assert.Equal("Home", run.Player.SceneName);
 			}
 		}
 
@@ -417,7 +417,8 @@ namespace Tests
 		private static void OpenChallenges(GameRun run)
 		{
 			Assert.Equal("", run.Run("tap HomeChallengeIcon"));
-			run.Run("wait 2");
+			run.Run("wait 4");
+			Assert.Equal("Menu_Challenge", run.Player.SceneName);
 			Assert.NotNull(GameObject.Find("MenuChallengeMain"));
 		}
 

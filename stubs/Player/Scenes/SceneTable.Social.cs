@@ -14,13 +14,6 @@ namespace Player
 			Social.Register();
 		}
 
-		/// <summary>The room's parts leaving Home needs, at order 19 so a Home group of its own replaces them.</summary>
-		[SceneGroup(19)]
-		private static void RegisterSocialHomeRoom()
-		{
-			Social.RegisterHomeRoom();
-		}
-
 		/// <summary>The social scenes' builders (a nested class, so their names stay apart from other groups').</summary>
 		private static class Social
 		{
@@ -31,16 +24,11 @@ namespace Player
 
 			internal static void Register()
 			{
-				ResourcePrefabAddition(HomePrefabs + "HomeMain", "social", prefab =>
-				{
-					HomeMain main = prefab.GetComponent<HomeMain>();
-					RoomCharacterColliders(main);
-					AddHomeSocialFlow(main.menu_state_controller);
-				});
-				ResourcePrefab(HomePrefabs + "ComprehensiveMenu", BuildComprehensiveMenu);
+				ResourcePrefabAddition(HomePrefabs + "ComprehensiveMenu", "social", CompleteMenuProfileWindow);
+				ResourcePrefabAddition(HomePrefabs + "HomeUIManager", "social", BuildHomeProfileEntry);
+				Scene(ChallengeScene, BuildChallenge);
 				ResourcePrefab(ChallengePrefabs + ChallengeMain.kObjectName, BuildChallengeMain);
 				ResourcePrefab(ChallengePrefabs + "BackButton", MenuButtonPrefab);
-				ResourcePrefabAddition(HomePrefabs + "HomeUIManager", "social", BuildHomeProfileEntry);
 				Scene("Menu_Present", BuildMailbox);
 				Scene("Menu_Follow", BuildFollow);
 				Scene("Menu_Album", BuildAlbum);
@@ -61,65 +49,15 @@ namespace Player
 				}
 			}
 
-			// ---- the room's parts that leaving Home needs (HomeMain's EndCallBack despawns them) ----
-
-			/// <summary>The room's background (Resources "Prefabs/Home/bg_classroom_00"): ClassRoomChairManager with its desks
-			/// ("desk_ROW_NN", five rows; the first of each row by name is the teacher's and is dropped). Order 19, so a Home
-			/// group of its own replaces it.</summary>
-			internal static void RegisterHomeRoom()
-			{
-				ResourcePrefab("Prefabs/Home/bg_classroom_00", prefab =>
-				{
-					ClassRoomChairManager chairs = null;
-					EngineHost.Build(() => chairs = prefab.GetComponent<ClassRoomChairManager>() ?? prefab.AddComponent<ClassRoomChairManager>());
-					Transform desks = Get<Transform>(chairs, "chars_object_");
-					for (int row = 0; row < 5; row++)
-					{
-						for (int n = 0; n < 7; n++) Add<Animator>(Obj("desk_" + row + "_" + n.ToString("D2"), desks.gameObject));
-					}
-				});
-			}
-
-			/// <summary>Home's room characters are made from the ModelCollider template; leaving Home destroys its two touch
-			/// colliders (the body, and the one under the chin). Gives the template them when it has none.</summary>
-			private static void RoomCharacterColliders(HomeMain main)
-			{
-				GameObject model = Get<GameObject>(main.character_arrangement, "model_collider_");
-				HomeCharacterControl control = model == null ? null : model.GetComponent<HomeCharacterControl>();
-				if (control == null || (control.colliders_ != null && control.colliders_.Length >= 2)) return;
-				HomeCharacterCollider[] colliders = new HomeCharacterCollider[2];
-				for (int i = 0; i < colliders.Length; i++)
-				{
-					GameObject part = Obj(i == 0 ? "BodyCollider" : "ChinCollider", model);
-					HomeCharacterCollider collider = Add<HomeCharacterCollider>(part);
-					Set(collider, "collider_", part.AddComponent<BoxCollider>());
-					Set(collider, "ctrl_", control);
-					Set(collider, "body_", i == 0);
-					colliders[i] = collider;
-				}
-				control.colliders_ = colliders;
-			}
-
 			// ---- Home's entries ----
 
-			/// <summary>Home's social states: the coordination button (HomeUIManager names it "CoordinationBuuton") opens the
-			/// total menu (ComprehensiveMenu), whose back goes to the home menu again and whose buttons lead to follow, the
-			/// album and the member list.</summary>
-			private static void AddHomeSocialFlow(MenuStateController controller)
+			/// <summary>The challenges (Menu_Challenge, opened by Home's challenge launcher and the total menu's shortcut):
+			/// the challenge screen and its back button, which returns to Home.</summary>
+			private static void BuildChallenge()
 			{
-				controller.AddState(MenuState("ComprehensiveMenu", HomePrefabs + "ComprehensiveMenu"));
-				controller.AddTransition(On("HomeMain", "CoordinationBuuton", "ComprehensiveMenu"));
-				controller.AddTransition(On("ComprehensiveMenu", "Back", "HomeMain"));
-				controller.AddTransition(On("ComprehensiveMenu", "Follow", null, "Menu_Follow"));
-				controller.AddTransition(On("ComprehensiveMenu", "Album", null, "Menu_Album"));
-				controller.AddTransition(On("ComprehensiveMenu", "Member", null, "Menu_Member"));
-
-				// The challenge launcher (type 6, whose new-challenge notice HomeCheckNewChallenge reads) opens the
-				// challenge screen; its back button returns to the home menu.
-				Get<List<MenuStateController.Transition>>(controller, "transitions_").RemoveAll(t => t.state_ == "HomeMain" && t.message_ == "HomeChallengeIcon");
-				controller.AddState(MenuState("Challenge", ChallengePrefabs + ChallengeMain.kObjectName, ChallengePrefabs + "BackButton"));
-				controller.AddTransition(On("HomeMain", "HomeChallengeIcon", "Challenge"));
-				controller.AddTransition(On("Challenge", "BackButton", "HomeMain"));
+				MenuScene("ChallengeMenu", new[] { typeof(MenuMainBase) }, "Challenge",
+					new[] { MenuState("Challenge", ChallengePrefabs + ChallengeMain.kObjectName, ChallengePrefabs + "BackButton") },
+					new MenuStateController.Transition[0]);
 			}
 
 			/// <summary>The challenge screen (ChallengeMain, "MenuChallengeMain"): the category tabs (ChallengeTabEvent,
@@ -170,40 +108,6 @@ namespace Player
 					button.state = ButtonState.Normal;
 				}
 				return go;
-			}
-
-			/// <summary>The total menu: its root menu (MenuCoordinationWindow: "ProfileButton" opens the player's profile;
-			/// "FollowButton", "AlbumButton" and "MemberButton" move the Home menu on), the name board whose back button
-			/// ("back_button_") leaves it, and the profile window's template.</summary>
-			private static void BuildComprehensiveMenu(GameObject prefab)
-			{
-				ComprehensiveMenu menu = prefab.GetComponent<ComprehensiveMenu>();
-				Set(menu, "menu_base_", menu);
-
-				MenuCoordinationWindow window = PrefabOf<MenuCoordinationWindow>("MenuCoordinationWindow");
-				List<MenuCoordinationButton> buttons = new List<MenuCoordinationButton>();
-				foreach (string state in new[] { "Follow", "Album", "Member" })
-				{
-					GameObject go = Obj(state + "Button", window.gameObject);
-					go.AddComponent<BoxCollider>();
-					MenuCoordinationButton button = go.AddComponent<MenuCoordinationButton>();
-					button.state = ButtonState.Popup;
-					Set(button, "next_state_", state);
-					buttons.Add(button);
-				}
-				Set(window, "button_list_", buttons);
-				Button(Obj("ProfileButton", window.gameObject), ButtonState.Popup, "PushProfileButton", window.gameObject);
-				Set(menu, "root_menu_prefab_", window.transform);
-
-				HomeNameBoard board = PrefabOf<HomeNameBoard>("HomeNameBoard");
-				Common.UI.ButtonObj back = Get<Common.UI.ButtonObj>(board, "back_button_");
-				back.gameObject.AddComponent<BoxCollider>();
-				back.function_name = "PushBackButton";
-				back.target = board.gameObject;
-				Set(menu, "name_board_prefab_", board.transform);
-
-				PlayerDetailWindow profile = PlayerDetailTemplate();
-				Set(menu, "profile_window_prefab_", profile.transform);
 			}
 
 			// ---- shared parts ----
@@ -260,20 +164,33 @@ namespace Player
 				Button(bar.gameObject, ButtonState.Normal, "PushProfileButton");
 			}
 
+			/// <summary>The total menu's profile window (the Home group's template) gets its buttons and rename popup.</summary>
+			private static void CompleteMenuProfileWindow(GameObject prefab)
+			{
+				Transform window = Get<Transform>(prefab.GetComponent<ComprehensiveMenu>(), "profile_window_prefab_");
+				if (window != null && window.GetComponent<PlayerDetailWindow>() != null) CompletePlayerDetail(window.GetComponent<PlayerDetailWindow>());
+			}
+
 			/// <summary>The profile window (PlayerDetailWindow, with its panel): the labels, the close and rename buttons, the
 			/// introduction label that opens the keyboard when tapped, and the rename popup's template.</summary>
 			private static PlayerDetailWindow PlayerDetailTemplate()
 			{
 				PlayerDetailWindow window = PrefabOf<PlayerDetailWindow>("PlayerDetailWindow", typeof(UIPanel));
+				CompletePlayerDetail(window);
+				return window;
+			}
+
+			private static void CompletePlayerDetail(PlayerDetailWindow window)
+			{
 				foreach (string button in new[] { "close_button_", "rename_button_" })
 				{
-					Get<Common.UI.ButtonObj>(window, button).gameObject.AddComponent<BoxCollider>();
+					GameObject go = Get<Common.UI.ButtonObj>(window, button).gameObject;
+					if (go.GetComponent<BoxCollider>() == null) go.AddComponent<BoxCollider>();
 				}
 				UILabel intro = Get<UILabel>(window, "intro_label_");
-				intro.gameObject.AddComponent<BoxCollider>();
+				if (intro.GetComponent<BoxCollider>() == null) intro.gameObject.AddComponent<BoxCollider>();
 				Set(window, "intro_button_", intro.gameObject.AddComponent<Common.UI.ButtonObj>());
 				Set(window, "name_popup_", NamePopupTemplate());
-				return window;
 			}
 
 			/// <summary>The rename popup (EnterNamePopup): the name label is the field that opens the keyboard (its
