@@ -87,8 +87,12 @@ public class EpisodeMain : MenuPrefabBase
 
 		if (category_ == EpisodeCategory.Character)
 		{
+			// The character whose episodes these are: the one chosen on the member list (the profile), or the
+			// one the speedrun top names.
+			MenuSystem menu_system = game_system.data_system.menu_system;
+			int character_id = menu_system.SelectedMemberData != null ? menu_system.SelectedMemberData.master_id : menu_system.edit_chara;
 			var api = new getEpisodeListAPI();
-			api.Request(session_id, game_system.data_system.menu_system.edit_chara);
+			api.Request(session_id, character_id);
 			while (!api.is_end) yield return null;
 			ClearPlates();
 			if (!api.is_error && api.response != null && api.response.episode_list != null)

@@ -353,6 +353,88 @@ namespace Tests
 			return plate.transform;
 		}
 
+		// ---- episodes (from a character's profile) ----
+
+		[Fact]
+		public void EpisodesOfACharacterFromItsProfile()
+		{
+			using (GameRun run = GameRun.ToHome())
+			{
+				OpenEpisodes(run, "Chara 01");
+				Assert.Equal(new[] { "放課後の約束", "" }, EpisodeNames());
+				Assert.Equal("Episode open event", EpisodePlates()[1].Find("EpNextLabel").GetComponent<UILabel>().text);
+				Assert.True(EpisodePlates()[0].Find("EpNewMark").gameObject.activeSelf);
+
+				Assert.Equal("", run.Run("tap CategoryButton"));
+				run.Run("wait 2");
+				Assert.Equal(new[] { "イベント「星祭り」で解放", "イベント「冬休み」で解放" },
+					EpisodePlates().Select(p => p.Find("EpNextLabel").GetComponent<UILabel>().text).ToArray());
+				run.Run("tap CategoryButton");
+				run.Run("wait 2");
+
+				Assert.True(UICamera.Tap(EpisodePlates()[0].gameObject));
+				run.Run("wait 5");
+				Assert.Contains(100000011, Json.Arr(Player(run), "episodes_seen").Select(n => (int)Json.ToLong(n)));
+				Assert.Equal("Quest", run.Player.SceneName);
+			}
+		}
+
+		/// <summary>A character's later episode opens once its intimacy reaches the rank it asks; a locked one takes no
+		/// play; back from the episodes returns to the profile.</summary>
+		[Fact]
+		public void EpisodesOpenByIntimacyAndBackReturnsToProfile()
+		{
+			using (GameRun run = GameRun.ToHome())
+			{
+				JsonObject chara = Json.Find(Json.Arr(Player(run), "characters"), "master_id", 10000001);
+				chara["intimacy"] = 99;
+				OpenEpisodes(run, "Chara 01");
+				Assert.Equal(new[] { "放課後の約束", "" }, EpisodeNames());
+				UICamera.Tap(EpisodePlates()[1].gameObject);
+				run.Run("wait 2");
+				Assert.Equal("Menu_Episode", run.Player.SceneName);
+
+				run.Run("tap BackButton");
+				run.Run("wait 5");
+				Assert.Equal("Menu_Profile", run.Player.SceneName);
+				chara["intimacy"] = 100;
+				run.Run("tap EpisodeButton");
+				run.Run("wait 5");
+				Assert.Equal(new[] { "放課後の約束", "雨の日の図書室" }, EpisodeNames());
+			}
+		}
+
+		private static void OpenEpisodes(GameRun run, string member)
+		{
+			Assert.Equal("", run.Run("tap CoordinationBuuton"));
+			run.Run("wait 3");
+			Assert.Equal("", run.Run("tap Menu_Member"));
+			run.Run("wait 5");
+			Assert.Equal("Menu_Member", run.Player.SceneName);
+			Tap(run, member);
+			run.Run("wait 6");
+			Assert.Equal("Menu_Profile", run.Player.SceneName);
+			Assert.Equal("", run.Run("tap EpisodeButton"));
+			run.Run("wait 5");
+			Assert.Equal("Menu_Episode", run.Player.SceneName);
+		}
+
+		private static Transform[] EpisodePlates()
+		{
+			return UnityEngine.Object.FindObjectsOfType<EpisodeController>()
+				.OrderByDescending(p => p.transform.localPosition.y).Select(p => p.transform).ToArray();
+		}
+
+		/// <summary>The shown names of the episode plates, top to bottom (a locked one shows none).</summary>
+		private static string[] EpisodeNames()
+		{
+			return EpisodePlates().Select(p =>
+			{
+				UILabel name = p.Find("EpNameLabel").GetComponent<UILabel>();
+				return name.enabled ? name.text : "";
+			}).ToArray();
+		}
+
 		// ---- challenges ----
 
 		[Fact]

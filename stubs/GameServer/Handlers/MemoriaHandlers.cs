@@ -30,8 +30,6 @@ namespace GameServer
 			table["character/getCharacterData"] = GetCharacterData;
 			table["character/getCharacterList"] = GetCharacterList;
 			table["character/resetNewCharacter"] = ResetNewCharacter;
-			table["character/getEpisodeList"] = c => UserHandlers.Ok(c.User);
-			table["character/resetNewEpisode"] = ResetNewEpisode;
 			table["character/getIntimacyRewardInfo"] = c => UserHandlers.Ok(c.User);
 			table["character/getPresent"] = c => UserHandlers.Ok(c.User);
 			table["character/sendPresent"] = SendPresent;
@@ -573,14 +571,6 @@ namespace GameServer
 				bool named = ids.Count == 0 || ids.Contains(0) || ids.Contains(Json.Long(character, "master_id"));
 				if (named && Json.Int(character, "status") == 6) character["status"] = 1;
 			}
-			return UserHandlers.Ok();
-		}
-
-		private static JsonObject ResetNewEpisode(Call call)
-		{
-			JsonObject user = call.User;
-			JsonObject character = Json.Find(Json.Arr(user, "characters"), "master_id", call.Int("character_id"));
-			if (character != null) character["new_episode_num"] = 0;
 			return UserHandlers.Ok();
 		}
 

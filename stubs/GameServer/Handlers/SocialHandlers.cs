@@ -27,6 +27,10 @@ namespace GameServer
 			table["achievement/getInfo"] = GetAchievementInfo;
 			table["achievement/getReward"] = GetAchievementReward;
 			table["achievement/resetNewFlag"] = ResetAchievementNewFlag;
+			table["character/getEpisodeList"] = GetEpisodeList;
+			table["character/resetNewEpisode"] = ResetNewEpisode;
+			table["user/getEventEpisode"] = GetEventEpisode;
+			table["user/resetNewEventEpisode"] = ResetNewEventEpisode;
 		}
 
 		// ---- follow ----
@@ -368,6 +372,100 @@ namespace GameServer
 			int id = call.Int("still_id");
 			JsonArray seen = Json.Arr(user, "album_seen");
 			if (!Contains(seen, id)) seen.Add(id);
+			return UserHandlers.Ok();
+		}
+
+		// ---- episodes ----
+
+		/// <summary>The character's intimacy rank: the highest rank of master character_intimacy_rank its intimacy reaches.</summary>
+		private static int IntimacyRank(GameState state, JsonObject character)
+		{
+			int intimacy = character == null ? 0 : Json.Int(character, "intimacy");
+			int rank = 1;
+			foreach (JsonObject row in Json.Objects(state.Master["character_intimacy_rank"] as JsonArray))
+			{
+				if (intimacy >= Json.Int(row, "intimacy")) rank = Math.Max(rank, Json.Int(row, "rank_id"));
+			}
+			return rank;
+		}
+
+		/// <summary>A character's episodes of episode.json: opened ones (its intimacy rank reached) have next_open 0 and
+		/// are new until seen; locked ones give the rank they need as next_open.</summary>
+		private static JsonObject GetEpisodeList(Call call)
+		{
+			GameState state = call.State;
+			JsonObject user = call.User;
+			int character_id = call.Int("character_id");
+			JsonObject character = Json.Find(Json.Arr(user, "characters"), "master_id", character_id);
+			int rank = IntimacyRank(state, character);
+			JsonArray seen = Json.Arr(user, "episodes_seen");
+			JsonArray list = new JsonArray();
+			foreach (JsonObject episode in Json.Objects(Json.Arr(state.File("episode"), "episodes")))
+			{
+				if (Json.Int(episode, "character_id") != character_id) continue;
+				int id = Json.Int(episode, "id");
+				bool open = character != null && rank >= Json.Int(episode, "intimacy_rank");
+				list.Add(new JsonObject
+				{
+					["id"] = id,
+					["type"] = 1,
+					["status"] = open ? 1 : 0,
+					["is_new"] = open && !Contains(seen, id) ? 1 : 0,
+					["play_target"] = Json.Str(episode, "play_target"),
+					["next_open"] = open ? 0 : Json.Int(episode, "intimacy_rank"),
+					["text"] = Json.Str(episode, "text"),
+				});
+			}
+			return new JsonObject { ["result"] = 1, ["episode_list"] = list };
+		}
+
+		/// <summary>An episode has been seen (the client sends the episode's id in character_id); the character's count of
+		/// new episodes (its mark on the member list) follows.</summary>
+		private static JsonObject ResetNewEpisode(Call call)
+		{
+			GameState state = call.State;
+			JsonObject user = call.User;
+			int id = call.Int("character_id");
+			JsonObject episode = Json.Find(Json.Arr(state.File("episode"), "episodes"), "id", id);
+			if (episode == null) return UserHandlers.Ok();
+			JsonArray seen = Json.Arr(user, "episodes_seen");
+			if (!Contains(seen, id)) seen.Add(id);
+			JsonObject character = Json.Find(Json.Arr(user, "characters"), "master_id", Json.Int(episode, "character_id"));
+			if (character != null)
+			{
+				int rank = IntimacyRank(state, character);
+				int unseen = 0;
+				foreach (JsonObject other in Json.Objects(Json.Arr(state.File("episode"), "episodes")))
+				{
+					if (Json.Int(other, "character_id") == Json.Int(character, "master_id") && rank >= Json.Int(other, "intimacy_rank")
+						&& !Contains(seen, Json.Int(other, "id"))) unseen++;
+				}
+				character["new_episode_num"] = unseen;
+			}
+			return UserHandlers.Ok();
+		}
+
+		/// <summary>The event episodes of episode.json with the user's status (rows of event_episodes: 1 new, 2 seen; none:
+		/// 0, locked, its text telling how it opens).</summary>
+		private static JsonObject GetEventEpisode(Call call)
+		{
+			JsonObject user = call.User;
+			JsonArray list = new JsonArray();
+			foreach (JsonObject episode in Json.Objects(Json.Arr(call.State.File("episode"), "event_episodes")))
+			{
+				JsonObject row = Json.Find(Json.Arr(user, "event_episodes"), "episode_id", Json.Int(episode, "episode_id"));
+				JsonObject item = Json.Pick(episode, "episode_id", "adv_id", "title", "text");
+				item["status"] = row == null ? 0 : Json.Int(row, "status");
+				list.Add(item);
+			}
+			return new JsonObject { ["result"] = 1, ["event_episode_list"] = list };
+		}
+
+		/// <summary>A new event episode has been seen (the client sends the episode's id in character_id).</summary>
+		private static JsonObject ResetNewEventEpisode(Call call)
+		{
+			JsonObject row = Json.Find(Json.Arr(call.User, "event_episodes"), "episode_id", call.Int("character_id"));
+			if (row != null && Json.Int(row, "status") == 1) row["status"] = 2;
 			return UserHandlers.Ok();
 		}
 

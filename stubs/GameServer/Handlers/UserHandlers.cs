@@ -23,8 +23,6 @@ namespace GameServer
 			table["user/updateOpenSpeedRunFlag"] = c => SeeOpenedContent(c, 1);
 			table["user/updateOpenSymbolFlag"] = c => SeeOpenedContent(c, 2);
 			table["user/exchangeFromRecipe"] = ExchangeFromRecipe;
-			table["user/getEventEpisode"] = c => Ok(c.User);
-			table["user/resetNewEventEpisode"] = ResetNewEventEpisode;
 			table["tutorial/setFlag"] = SetTutorialFlag;
 			table["debug/setItem"] = DebugSetItem;
 			table["debug/getAllMemoria"] = DebugGetAllMemoria;
@@ -353,19 +351,6 @@ namespace GameServer
 				throw ApiError.Refuse("20109", "素材が足りません。");
 			}
 			Players.Give(call.State, user, Json.Long(recipe, "result_id"), Math.Max(1, Json.Int(recipe, "result_num")));
-			return Ok();
-		}
-
-		private static JsonObject ResetNewEventEpisode(Call call)
-		{
-			JsonObject user = call.User;
-			foreach (JsonObject episode in Json.Objects(Json.Arr(user, "event_episodes")))
-			{
-				if (Json.Int(episode, "character_id") == call.Int("character_id") && Json.Int(episode, "status") == 6)
-				{
-					episode["status"] = 1;
-				}
-			}
 			return Ok();
 		}
 

@@ -21,6 +21,8 @@ namespace Player
 			private const string FollowPrefabs = "Prefabs/Menu/Follow/";
 			private const string ChallengePrefabs = "Prefabs/Menu/Challenge/";
 			private const string AlbumPrefabs = "Prefabs/Menu/Album/";
+			private const string MemberPrefabs = "Prefabs/Menu/Member/";
+			private const string EpisodePrefabs = "Prefabs/Menu/Episode/";
 
 			internal static void Register()
 			{
@@ -32,6 +34,12 @@ namespace Player
 				Scene("Menu_Present", BuildMailbox);
 				Scene("Menu_Follow", BuildFollow);
 				Scene("Menu_Album", BuildAlbum);
+				Scene("Menu_Member", BuildMember);
+				Scene("Menu_Profile", BuildProfile);
+				Scene("Menu_Episode", BuildEpisode);
+				ResourcePrefab(MemberPrefabs + "BackButton", MenuButtonPrefab);
+				ResourcePrefab(EpisodePrefabs + "BackButton", MenuButtonPrefab);
+				ResourcePrefab(EpisodePrefabs + "EpisodeMain", BuildEpisodeMain);
 				ResourcePrefab(AlbumPrefabs + "AlbumManager", BuildAlbumManager);
 				ResourcePrefab(AlbumPrefabs + "AlbumStillController", BuildAlbumStillController);
 				ResourcePrefab(AlbumPrefabs + "BackButton", MenuButtonPrefab);
@@ -55,9 +63,9 @@ namespace Player
 			/// the challenge screen and its back button, which returns to Home.</summary>
 			private static void BuildChallenge()
 			{
-				MenuScene("ChallengeMenu", new[] { typeof(MenuMainBase) }, "Challenge",
+				Activate(MenuScene("ChallengeMenu", new[] { typeof(MenuMainBase) }, "Challenge",
 					new[] { MenuState("Challenge", ChallengePrefabs + ChallengeMain.kObjectName, ChallengePrefabs + "BackButton") },
-					new MenuStateController.Transition[0]);
+					new MenuStateController.Transition[0]));
 			}
 
 			/// <summary>The challenge screen (ChallengeMain, "MenuChallengeMain"): the category tabs (ChallengeTabEvent,
@@ -142,12 +150,13 @@ namespace Player
 				Button(Obj(name, popup.gameObject), ButtonState.Popup, function, popup.gameObject);
 			}
 
-			/// <summary>The root of a menu scene: the named object holding the given components (the first a MenuMainBase),
-			/// its UI root and anchors and its state controller, which gets the states and transitions.</summary>
+			/// <summary>The root of a menu scene: the named object holding the given components (one a MenuMainBase), its
+			/// UI root and anchors and its state controller, which gets the states and transitions. The root is returned
+			/// inactive: the caller wires the rest, then activates it.</summary>
 			private static GameObject MenuScene(string root_name, Type[] components, string first_state,
 				IEnumerable<MenuStateController.StateData> states, IEnumerable<MenuStateController.Transition> transitions, string back_scene = null)
 			{
-				GameObject root = RootScene(root_name, components);
+				GameObject root = RootObject(root_name, components);
 				MenuMainBase main = root.GetComponent<MenuMainBase>();
 				MenuData(main.state_manager_.main_state_controller, first_state, states, transitions, back_scene);
 				return root;
@@ -226,7 +235,7 @@ namespace Player
 				string[] screens = { MailboxPrefabs + "MailListWindow", MailboxPrefabs + "Stamina", MailboxPrefabs + "Jem",
 					MailboxPrefabs + "BattlePoint", MailboxPrefabs + "OpenLumpButton", MailboxPrefabs + "DeleteLumpButton",
 					MailboxPrefabs + "BackButton" };
-				MenuScene("MailboxMain", new[] { typeof(MailboxMain), typeof(MailListHolder) }, "Request",
+				GameObject root = MenuScene("MailboxMain", new[] { typeof(MailboxMain), typeof(MailListHolder) }, "Request",
 					new[]
 					{
 						MenuState("Request", Concat(screens, MailboxPrefabs + "MailListRequestor")),
@@ -245,6 +254,8 @@ namespace Player
 						On("List", "DeleteLumpButton", "DeleteLump"),
 						On("DeleteLump", "DeleteLumpRequestor", "Request"),
 					});
+				Set(root.GetComponent<MailboxMain>(), "first_getting_production", Prefab<MenuGetNewMemoria>("FirstGettingProduction"));
+				Activate(root);
 			}
 
 			/// <summary>The mail list: a scroll view whose endless list shows one element per mail (the gift plate or the
@@ -352,6 +363,7 @@ namespace Player
 				Set(main, "detail_window_prefab_", PlayerDetailTemplate().transform);
 				Set(main, "message_no_following_", "follow_no_following");
 				Set(main, "message_no_recommended_", "follow_no_recommended");
+				Activate(root);
 			}
 
 			/// <summary>The follow screen's settings: list size and the text keys of its popups.</summary>
@@ -500,6 +512,7 @@ namespace Player
 				Set(album, "state_manager_", menu.state_manager_);
 				Set(album, "still_parent_", menu.prefab_manager_.GetAnchor(Anchor.Centor));
 				Set(album, "adventure_state_", AlbumReplay(root));
+				Activate(root);
 			}
 
 			/// <summary>The tabs (AlbumTabManager) and the plates (AlbumPlateManager, "AlbumManager", which the reset
@@ -584,6 +597,130 @@ namespace Player
 				start.AddComponent<BoxCollider>();
 				Set(state, "adv_start_button_prefab_", start.transform);
 				return state;
+			}
+
+			// ---- members (Menu_Member), a character's profile (Menu_Profile), episodes (Menu_Episode) ----
+
+			/// <summary>The member list: MemberMain with its list (MemberListManager: the characters in groups of five on a
+			/// centring grid, page pins and numbers) and the atlas its marks use. A member's tap (MemberController.OnPush)
+			/// opens the character's profile; "MemberToViewModeButton" leads to the character view; the back button
+			/// returns to Home.</summary>
+			private static void BuildMember()
+			{
+				GameObject root = MenuScene("MemberMain", new[] { typeof(MemberMain) }, "Member",
+					new[] { MenuState("Member", MemberPrefabs + "BackButton") }, new MenuStateController.Transition[0]);
+				MemberMain main = root.GetComponent<MemberMain>();
+				main.MemberAtlas = Add<UIAtlas>(Obj("MemberAtlas", root));
+				Common.UI.ButtonMessage to_view = Get<Common.UI.ButtonMessage>(main, "memberToViewButton");
+				to_view.gameObject.name = "MemberToViewModeButton";
+				if (to_view.GetComponent<UISprite>() == null) to_view.gameObject.AddComponent<UISprite>();
+				to_view.gameObject.AddComponent<BoxCollider>();
+				to_view.state_ = ButtonState.Normal;
+
+				MemberListManager list = main.memberListManager;
+				GameObject view = Obj("scroll_view_", list.gameObject);
+				view.AddComponent<UIPanel>();
+				view.AddComponent<UIScrollView>();
+				GameObject grid = Obj("grid_", view);
+				Set(list, "uiGrid", grid.AddComponent<UIGrid>());
+				Set(list, "centerChild", grid.AddComponent<UICenterOnChild>());
+				Set(list, "MemberRoot", grid.transform);
+				Set(list, "PrefMemberGroup", Prefab<UIGrid>("MemberGroup"));
+				Set(list, "PrefMemberObj", MemberTemplate());
+				Set(list, "scroll_pin_prefab_", Prefab<ScrollPin>("ScrollPin").transform);
+				Set(list, "name_back_area_prefab_", Prefab<UIWidget>("NameBackArea").transform);
+				Set(list, "page_num_text_", new List<UILabel> { Add<UILabel>(Obj("page_num_text_", list.gameObject)) });
+				Activate(root);
+			}
+
+			/// <summary>A member: the picture and silhouette, the names (localized), the new and episode marks and the
+			/// button (MemberButton) whose tap opens the profile.</summary>
+			private static GameObject MemberTemplate()
+			{
+				GameObject go = Prefab<MemberController>("Member");
+				MemberController member = go.GetComponent<MemberController>();
+				// Each name label is its localizer's.
+				foreach (string name in new[] { "memberNameLabel", "EnglishNameLabel" })
+				{
+					LocalizeUILabel localize = Get<LocalizeUILabel>(member, name + "Localize");
+					Set(member, name, localize.GetComponent<UILabel>());
+				}
+				MemberButton button = ScrollButton<MemberButton>(go, "OnPush", go);
+				Set(member, "memberCollider", button.collider_);
+				return go;
+			}
+
+			/// <summary>Adds a scroll list's button (MenuScrollButtonMessage or a subclass, with its collider and drag
+			/// helper): a tap sends function to target.</summary>
+			private static T ScrollButton<T>(GameObject go, string function, GameObject target) where T : Common.UI.MenuScrollButtonMessage
+			{
+				BoxCollider collider = go.GetComponent<BoxCollider>() ?? go.AddComponent<BoxCollider>();
+				MenuDragScrollView drag = go.GetComponent<MenuDragScrollView>() ?? go.AddComponent<MenuDragScrollView>();
+				T button = go.AddComponent<T>();
+				button.state_ = ButtonState.Normal;
+				button.functionName_ = function;
+				button.target_ = target;
+				button.collider_ = collider;
+				button.scroll_view_ = drag;
+				return button;
+			}
+
+			/// <summary>A character's profile: ProfileMain with the profile's labels (ProfileViewManager), the model
+			/// (ProfileModelManager: the character is loaded under ModelParent, whose object gets the resources manager),
+			/// the buttons "AvaterButton" (dress-up), "EpisodeButton" and "PresentButton" (ProfileButton), and the back
+			/// button to the member list.</summary>
+			private static void BuildProfile()
+			{
+				GameObject root = RootObject("ProfileMain", typeof(ProfileMain));
+				ProfileMain main = root.GetComponent<ProfileMain>();
+				ProfileModelManager model = Get<ProfileModelManager>(main, "ModelManager");
+				GameObject model_parent = Obj("ModelParent", root);
+				Set(main, "ModelParent", model_parent.transform);
+				Set(model, "model_object", model_parent);
+				Set(model, "resources_manager", null);
+				foreach (string name in new[] { "AvaterButton", "EpisodeButton", "PresentButton" })
+				{
+					GameObject go = Obj(name, root);
+					go.AddComponent<ProfileButton>();
+					Button(go, ButtonState.Normal, "OnPushButton");
+				}
+				Button(Obj("BackButton", root), ButtonState.Normal, "OnBackKey", root);
+				Activate(root);
+			}
+
+			/// <summary>Episodes: the episode list (EpisodeMain) and the back button; back goes through
+			/// EpisodeBackStateManager, which names the scene the list was opened from (the profile, missions or speedrun).</summary>
+			private static void BuildEpisode()
+			{
+				GameObject root = MenuScene("EpisodeMenu", new[] { typeof(MenuMainBase) }, "Episode",
+					new[]
+					{
+						MenuState("Episode", EpisodePrefabs + "EpisodeMain", EpisodePrefabs + "BackButton"),
+						MenuState("Back", EpisodePrefabs + "EpisodeBackStateManager"),
+					},
+					new[]
+					{
+						On("Episode", "BackButton", "Back"),
+						On("Back", "Menu_Profile", null, "Menu_Profile"),
+						On("Back", "Menu_Mission", null, "Menu_Mission"),
+						On("Back", "Menu_Speedrun_Top", null, "Menu_Speedrun_Top"),
+					});
+				Activate(root);
+			}
+
+			/// <summary>The episode list: its plates (EpisodeController, a tap plays an opened one) under a root, and the
+			/// button that switches between the character's and the event episodes ("CategoryButton").</summary>
+			private static void BuildEpisodeMain(GameObject prefab)
+			{
+				EpisodeMain main = prefab.GetComponent<EpisodeMain>();
+				GameObject plate = Prefab<EpisodeController>("EpisodePlate");
+				EpisodeController controller = plate.GetComponent<EpisodeController>();
+				Set(controller, "menuScrollbutton", ScrollButton<Common.UI.MenuScrollButtonMessage>(plate, "OnPush", plate));
+				Set(main, "plate_prefab_", plate.transform);
+				GameObject category = Obj("CategoryButton", prefab);
+				EpisodeChangeCategoryButton change = category.AddComponent<EpisodeChangeCategoryButton>();
+				Set(change, "body_", category);
+				Button(category, ButtonState.Normal, "Push");
 			}
 
 			private static string[] Concat(string[] list, params string[] more)
