@@ -23,8 +23,6 @@ namespace GameServer
 			table["user/updateOpenSpeedRunFlag"] = c => SeeOpenedContent(c, 1);
 			table["user/updateOpenSymbolFlag"] = c => SeeOpenedContent(c, 2);
 			table["user/exchangeFromRecipe"] = ExchangeFromRecipe;
-			table["user/getEventEpisode"] = c => Ok(c.User);
-			table["user/resetNewEventEpisode"] = ResetNewEventEpisode;
 			table["tutorial/setFlag"] = SetTutorialFlag;
 			table["debug/setItem"] = DebugSetItem;
 			table["debug/getAllMemoria"] = DebugGetAllMemoria;
@@ -202,6 +200,11 @@ namespace GameServer
 			{
 				throw ApiError.Refuse("20105", "引き継ぎ情報が正しくありません。");
 			}
+			// A token names one user: registering it again moves it to this user.
+			foreach (JsonObject other in call.State.Users)
+			{
+				if (other != user && Json.Str(other, "access_token") == token) other.Remove("access_token");
+			}
 			user["access_token"] = token;
 			return Ok();
 		}
@@ -240,7 +243,8 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The eight home launchers (member, gacha, memoria, arena, mission, shop, challenge, gift):
+		/// The eight home launchers, in the client's launcher types (member, gacha, memoria, arena, mission, gift,
+		/// challenge, shop: MenuLauncherManager.PushLancher):
 		/// new_badge 0 none, -2 "New", -1 "!", n a count.
 		/// </summary>
 		private static JsonArray Launcher(JsonObject user)
@@ -266,7 +270,7 @@ namespace GameServer
 				}
 			}
 			int gifts = Json.Arr(user, "gifts").Count;
-			launcher[7]["new_badge"] = gifts;
+			launcher[5]["new_badge"] = gifts;
 			return launcher;
 		}
 
@@ -350,19 +354,6 @@ namespace GameServer
 			return Ok();
 		}
 
-		private static JsonObject ResetNewEventEpisode(Call call)
-		{
-			JsonObject user = call.User;
-			foreach (JsonObject episode in Json.Objects(Json.Arr(user, "event_episodes")))
-			{
-				if (Json.Int(episode, "character_id") == call.Int("character_id") && Json.Int(episode, "status") == 6)
-				{
-					episode["status"] = 1;
-				}
-			}
-			return Ok();
-		}
-
 		// ---- tutorial ----
 
 		private static JsonObject SetTutorialFlag(Call call)
@@ -414,10 +405,9 @@ namespace GameServer
 		private static JsonObject DebugOpenAllStill(Call call)
 		{
 			JsonObject user = call.User;
-			foreach (JsonObject still in Json.Objects(Json.Arr(user, "album")))
+			foreach (JsonObject still in Json.Objects(Json.Arr(call.State.File("album"), "stills")))
 			{
-				if (Json.Int(still, "next_open") != 0) still["next_open"] = 0;
-				if (Json.Int(still, "status") == 0) still["status"] = 1;
+				SocialHandlers.OpenStill(user, Json.Int(still, "id"));
 			}
 			return Ok();
 		}
