@@ -88,8 +88,9 @@ public class LoadingMemberCtrl : MonoBehaviour
 
 	/// <summary>
 	/// The assets the resource list (VersionDataCtrl.getListFileName, on the server) names, against
-	/// the list this device saved: those new or of a newer version are downloaded one by one, the
-	/// gauge showing the share done; the list is saved with what is now current.
+	/// the list this device saved: those new, of a newer version or gone from the local cache are
+	/// downloaded one by one, the gauge showing the share done; the list is saved with what is now
+	/// current.
 	/// </summary>
 	private IEnumerator DownloadAllCoroutine()
 	{
@@ -102,7 +103,18 @@ public class LoadingMemberCtrl : MonoBehaviour
 		version_data_ctrl.load(version_data_ctrl.getListFileName());
 		while (!version_data_ctrl.is_end) yield return null;
 
-		List<VersionParam> pending = version_data_ctrl.version_data.list.FindAll(p => !p.is_load);
+		// An asset is current when the list marks it loaded and the local cache still holds it.
+		List<AssetsDataLoad.AssetsData> pending = new List<AssetsDataLoad.AssetsData>();
+		foreach (VersionParam param in version_data_ctrl.version_data.list)
+		{
+			AssetsDataLoad.AssetsData data = new AssetsDataLoad.AssetsData
+			{
+				path = param.path.TrimStart('/'),
+				name = param.name,
+				is_platform = true,
+			};
+			if (!game_system.assets_data_load.IsLoadExists(data)) pending.Add(data);
+		}
 		LoadingGauge gauge = game_system.loading_gauge;
 		if (gauge != null && pending.Count > 0)
 		{
@@ -112,14 +124,7 @@ public class LoadingMemberCtrl : MonoBehaviour
 		}
 		for (int i = 0; i < pending.Count; i++)
 		{
-			VersionParam param = pending[i];
-			AssetsDataLoad.AssetsData data = new AssetsDataLoad.AssetsData
-			{
-				path = param.path.TrimStart('/'),
-				name = param.name,
-				is_platform = true,
-			};
-			yield return StartCoroutine(game_system.assets_data_load.downloadAsset(data));
+			yield return StartCoroutine(game_system.assets_data_load.downloadAsset(pending[i]));
 			if (gauge != null) gauge.gauge_rate = (float)(i + 1) / pending.Count;
 		}
 		version_data_ctrl.SaveData();

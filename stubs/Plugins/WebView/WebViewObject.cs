@@ -64,7 +64,13 @@ public class WebViewObject : MonoBehaviour
 			TouchScreenKeyboard keyboard = keyboard_;
 			keyboard_ = null;
 			if (!keyboard.wasCanceled && url != null && field_ != null) {
-				LoadURL(url + (url.Contains("?") ? "&" : "?") + Uri.EscapeDataString(field_) + "=" + Uri.EscapeDataString(keyboard.text ?? ""));
+				// The form is sent again with the field's new value in place of an earlier one.
+				string page = Regex.Replace(url, "[?&]" + Regex.Escape(Uri.EscapeDataString(field_)) + "=[^&]*", "");
+				if (!page.Contains("?")) {
+					int amp = page.IndexOf('&');
+					if (amp >= 0) page = page.Substring(0, amp) + "?" + page.Substring(amp + 1);
+				}
+				LoadURL(page + (page.Contains("?") ? "&" : "?") + Uri.EscapeDataString(field_) + "=" + Uri.EscapeDataString(keyboard.text ?? ""));
 			}
 		}
 		if (pending_url_ != null)
