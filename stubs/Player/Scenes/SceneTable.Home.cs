@@ -188,6 +188,7 @@ namespace Player
 			List<Transform> spawn = new List<Transform>();
 			for (int i = 0; i < 3; i++) spawn.Add(LauncherButton("LauncherButton" + i).transform);
 			GameObject package = Prefab<HomePackageIcon>("PackageIcon");
+			PackageIconParts(package);
 			spawn.Add(package.transform);
 			Set(launcher, "spawn_obj_", spawn);
 			Set(launcher, "launcher_button_name_", new List<string>(LauncherNames));

@@ -573,5 +573,15 @@ namespace Player
 				Set(slider, "event_receiver_", prefab);
 			});
 		}
+
+		/// <summary>A package icon of the launcher: its collider is the one the launcher switches, a tap opens the
+		/// package's purchase window (HomePackageIcon.PushIcon).</summary>
+		private static void PackageIconParts(GameObject package)
+		{
+			HomePackageIcon icon = package.GetComponent<HomePackageIcon>();
+			BoxCollider collider = package.GetComponent<BoxCollider>() ?? package.AddComponent<BoxCollider>();
+			Set(icon, "box_collider_", collider);
+			Button(package, ButtonState.Normal, "PushIcon");
+		}
 	}
 }
