@@ -32,6 +32,11 @@ public class MenuStateController : MonoBehaviour
 		public List<PrefabData> prefabs_ = new List<PrefabData>();
 		//このステートに入ると移るシーン(空なら移らない)
 		public string scene_ = string.Empty;
+		/// <summary>
+		/// An overlay state: between it and the state it comes from or goes back to, the screens
+		/// both list stay as they are (e.g. a menu over the home screen).
+		/// </summary>
+		public bool overlay_ = false;
 	}
 
 	/// <summary>
@@ -180,22 +185,25 @@ public class MenuStateController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Leaves the current state (its screens go back to the pool) and enters state name. A screen
-	/// that the next state (another one) shows too stays as it is, e.g. a list under a popup.
+	/// Leaves the current state (its screens go back to the pool) and enters state name.
 	/// </summary>
 	public void SetState(string name)
 	{
 		if (is_scene_end_) return;
 		MenuPrefabManager manager = prefab_manager;
 		StateData state = FindState(name);
-		bool keep_shared = state != null && name != current_state_ && string.IsNullOrEmpty(state.scene_);
+		StateData current = FindState(current_state_);
+		bool overlay = state != null && string.IsNullOrEmpty(state.scene_)
+			&& (state.overlay_ || (current != null && current.overlay_));
+		List<GameObject> kept = new List<GameObject>();
 		foreach (GameObject obj in state_objects_)
 		{
 			if (obj == null) continue;
-			if (keep_shared && state.prefabs_.Exists(p => p.name_ == obj.name)) continue;
-			if (manager != null) manager.Despawn("Menu", obj.transform, 0.0f);
+			if (overlay && state.prefabs_.Exists(p => p.name_ == obj.name)) kept.Add(obj);
+			else if (manager != null) manager.Despawn("Menu", obj.transform, 0.0f);
 		}
 		state_objects_.Clear();
+		state_objects_.AddRange(kept);
 
 		current_state_ = name;
 		if (state == null) return;
@@ -212,7 +220,7 @@ public class MenuStateController : MonoBehaviour
 			manager.CreatePrefab(prefab.path_, prefab.name_, prefab.anchor_);
 			GameObject obj = manager.GetPrefab(prefab.name_);
 			if (obj == null) continue;
-			state_objects_.Add(obj);
+			if (!state_objects_.Contains(obj)) state_objects_.Add(obj);
 			manager.SetStateController(prefab.name_, this);
 			manager.SetButtonGroup(prefab.name_, prefab.button_group_);
 		}

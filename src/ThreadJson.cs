@@ -27,7 +27,7 @@ public class ThreadJson<T>
 			text_ = in_text;
 		} catch (Exception e) {
 			error_ = e;
-			UnityEngine.Debug.LogWarning("ThreadJson: parse of " + typeof(T).Name + " failed: " + e);
+			UnityEngine.Debug.LogWarning("ThreadJson: parse of " + typeof(T).Name + " failed: " + e.GetBaseException().Message);
 		}
 		is_end_ = true;
 	}

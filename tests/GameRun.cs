@@ -26,9 +26,10 @@ namespace Tests
 		{
 			Server = new Server();
 			Server.Start(0);
-			Device = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
-			// The device's storage: persistent data in "persistent", the engine's temporary cache beside it ("cache").
-			Player = new GamePlayer(Server.BaseUrl, Path.Combine(Device, "persistent"));
+			// The device's storage (persistent data) in a folder of its own, so the engine's temporary cache beside it
+			// ("cache") is the device's own too.
+			Device = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"), "persistent");
+			Player = new GamePlayer(Server.BaseUrl, Device);
 			Player.Start();
 		}
 
@@ -74,7 +75,7 @@ namespace Tests
 		{
 			if (Player != null) Player.Stop();
 			Server.Stop();
-			try { Directory.Delete(Device, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
+			try { Directory.Delete(Path.GetDirectoryName(Device), true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
 		}
 	}
 }

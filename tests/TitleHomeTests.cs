@@ -105,7 +105,7 @@ namespace Tests
 
 		/// <summary>A user past the tutorial logs in on a new day: the month's login bonus window (every day, the first
 		/// received), then the home menu with the user, the gifts on the gift launcher and the bonus in the mailbox;
-		/// the gift launcher leads to the mailbox scene.</summary>
+		/// a package icon opens its purchase window; the gift launcher leads to the mailbox scene.</summary>
 		[Fact]
 		public void ReturningUserGetsTheLoginBonusThenTheHomeMenu()
 		{
@@ -128,6 +128,11 @@ namespace Tests
 				Assert.Equal("Tester", screen["StatusBar/player_name_"]);
 				Assert.Equal((gifts + 1).ToString(), screen["HomeGiftIcon/batch_label_"]);
 				Assert.Equal("HomeMain", HomeState());
+
+				// A package icon of the launcher opens the package's purchase window.
+				Steps(run.Player, "tap PackageIcon", "wait 3");
+				Assert.Contains(run.Player.Show().Split('\n'), line => line.Contains("/HomePackage/ShopPackageWindow/"));
+				Steps(run.Player, "tap ShopPackageWindow/cancel_button_", "wait 2");
 
 				Steps(run.Player, "tap HomeGiftIcon", "wait 3");
 				Assert.Equal("Menu_Present", run.Player.SceneName);
@@ -345,7 +350,7 @@ namespace Tests
 
 		private static string CacheFile(GameRun run, string name)
 		{
-			return Directory.GetFiles(run.Device, name, SearchOption.AllDirectories).FirstOrDefault(f => f.Contains("cache"));
+			return Directory.GetFiles(Path.GetDirectoryName(run.Device), name, SearchOption.AllDirectories).FirstOrDefault(f => f.Contains("cache"));
 		}
 
 		private static UnityEngine.GameObject Find(string path)

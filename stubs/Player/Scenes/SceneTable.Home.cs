@@ -203,7 +203,7 @@ namespace Player
 			Set(launcher, "launcher_position_", positions);
 			Set(launcher, "launcher_anchor_", anchors);
 			SerializableList(launcher, "anim_param_list_", slots);
-			Set(launcher, "package_window_trans_", Prefab<HomePackage>("HomePackage").transform);
+			Set(launcher, "package_window_trans_", HomePackagePrefab().transform);
 			return launcher;
 		}
 

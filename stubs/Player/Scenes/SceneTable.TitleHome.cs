@@ -175,11 +175,12 @@ namespace Player
 			// The menu button (HomeUIManager's menu coordination button, named "CoordinationBuuton" when spawned)
 			// opens the comprehensive menu; its back button comes back, its shortcuts lead to the menu scenes,
 			// and "Title" (the other menu's back to title) or "Init" (the hub's title button) to the title.
-			// The home menu stays under it (a state's screens that the next state lists too stay as they are).
+			// An overlay: the home menu stays under it.
 			MenuStateController.StateData home = states.Find(st => st.name_ == "HomeMain");
 			List<string> coordination = home.prefabs_.ConvertAll(pr => pr.path_);
 			coordination.Add(HomePrefabs + "ComprehensiveMenu");
 			state("Coordination", coordination.ToArray());
+			states.Find(st => st.name_ == "Coordination").overlay_ = true;
 			on("HomeMain", "CoordinationBuuton", "Coordination", null);
 			on("Coordination", "Back", "HomeMain", null);
 			on("Coordination", "Title", null, "Title");
@@ -582,6 +583,22 @@ namespace Player
 			BoxCollider collider = package.GetComponent<BoxCollider>() ?? package.AddComponent<BoxCollider>();
 			Set(icon, "box_collider_", collider);
 			Button(package, ButtonState.Normal, "PushIcon");
+		}
+
+		/// <summary>The package purchase window of Home (HomePackage, a sale list): the shop's check, package, end and
+		/// not-enough windows, its frame and the purchase curtain, as the shop's sale lists have them.</summary>
+		private static GameObject HomePackagePrefab()
+		{
+			GameObject go = Prefab<HomePackage>("HomePackage", typeof(ScaleAnimation));
+			HomePackage package = go.GetComponent<HomePackage>();
+			Set(package, "scale_animation_", go.GetComponent<ScaleAnimation>());
+			Set(package, "menu_window_base_", MenuWindowBasePrefab());
+			Set(package, "shop_check_window_", ShopCheckWindowPrefab().transform);
+			Set(package, "package_window_", ShopPackageWindowPrefab().transform);
+			Set(package, "shop_end_window_", ShopEndWindowPrefab().transform);
+			Set(package, "shop_failure_window_", ShopNotEnoughPrefab().transform);
+			Set(package, "shop_fade_", Prefab<UIPanel>("ShopFade").transform);
+			return go;
 		}
 	}
 }
