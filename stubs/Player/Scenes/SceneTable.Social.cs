@@ -235,15 +235,18 @@ namespace Player
 				string[] screens = { MailboxPrefabs + "MailListWindow", MailboxPrefabs + "Stamina", MailboxPrefabs + "Jem",
 					MailboxPrefabs + "BattlePoint", MailboxPrefabs + "OpenLumpButton", MailboxPrefabs + "DeleteLumpButton",
 					MailboxPrefabs + "BackButton" };
+				// Overlay states: the list and the counters stay while a requestor or a flow runs over them.
+				MenuStateController.StateData[] states =
+				{
+					MenuState("Request", Concat(screens, MailboxPrefabs + "MailListRequestor")),
+					MenuState("List", screens),
+					MenuState("OpenMail", Concat(screens, MailboxPrefabs + "OpenMailFlow")),
+					MenuState("OpenLump", Concat(screens, MailboxPrefabs + "OpenLumpFlow")),
+					MenuState("DeleteLump", Concat(screens, MailboxPrefabs + "DeleteLumpRequestor")),
+				};
+				foreach (MenuStateController.StateData state in states) state.overlay_ = true;
 				GameObject root = MenuScene("MailboxMain", new[] { typeof(MailboxMain), typeof(MailListHolder) }, "Request",
-					new[]
-					{
-						MenuState("Request", Concat(screens, MailboxPrefabs + "MailListRequestor")),
-						MenuState("List", screens),
-						MenuState("OpenMail", Concat(screens, MailboxPrefabs + "OpenMailFlow")),
-						MenuState("OpenLump", Concat(screens, MailboxPrefabs + "OpenLumpFlow")),
-						MenuState("DeleteLump", Concat(screens, MailboxPrefabs + "DeleteLumpRequestor")),
-					},
+					states,
 					new[]
 					{
 						On("Request", "MailListRequestor", "List"),
