@@ -16,6 +16,20 @@ namespace Player
 			Scene("Home", BuildHome);
 			ResourcePrefab(HomePrefabs + "HomeMain", BuildHomeMainPrefab);
 			ResourcePrefab(HomePrefabs + "HomeUIManager", BuildHomeUIManagerPrefab);
+			ResourcePrefab(HomePrefabs + "bg_classroom_00", BuildClassRoom);
+		}
+
+		/// <summary>The room's background (ClassRoomChairManager): five rows of chairs "chair_ROW_N" (the first of a
+		/// row, by name, is not a seat).</summary>
+		private static void BuildClassRoom(GameObject prefab)
+		{
+			ClassRoomChairManager chairs = prefab.GetComponent<ClassRoomChairManager>() ?? Add<ClassRoomChairManager>(prefab);
+			GameObject seats = Obj("chars_object_", prefab);
+			for (int row = 0; row < 5; row++)
+			{
+				for (int n = 0; n < 3; n++) Add<Animator>(Obj("chair_" + row + "_" + n, seats));
+			}
+			Set(chairs, "chars_object_", seats.transform);
 		}
 
 		/// <summary>Home: HomeScene loads the HomeMain prefab (Resources "Prefabs/Home/HomeMain") under itself.</summary>
@@ -38,7 +52,7 @@ namespace Player
 
 			// The room: one character arrangement, shared with the character manager; the home story player
 			// (HomeAdvMain) spawns its parts from templates.
-			Set(main.character_arrangement, "model_collider_", Prefab<HomeCharacterControl>("ModelCollider"));
+			Set(main.character_arrangement, "model_collider_", ModelCollider());
 			HomeCharacterManager characters = main.home_character_manager;
 			Set(characters, "character_arrangement_", main.character_arrangement);
 			Set(characters, "anchor_top_left_", anchors[(int)Anchor.TopLeft]);
@@ -92,6 +106,24 @@ namespace Player
 				On("HomeMain", "HomeShopIcon", null, "Menu_Shop"),
 			};
 			MenuData(controller, "GetUserData", states, transitions, string.Empty);
+		}
+
+		/// <summary>A character's touch areas in the room (HomeCharacterControl.colliders_: the body and the head,
+		/// as HomeCharacterArrangement.ClassRoomDespawn expects two).</summary>
+		private static GameObject ModelCollider()
+		{
+			GameObject go = Prefab<HomeCharacterControl>("ModelCollider");
+			HomeCharacterControl ctrl = go.GetComponent<HomeCharacterControl>();
+			HomeCharacterCollider body = Obj<HomeCharacterCollider>("BodyCollider", go);
+			HomeCharacterCollider head = Obj<HomeCharacterCollider>("HeadCollider", go);
+			foreach (HomeCharacterCollider c in new[] { body, head })
+			{
+				Set(c, "collider_", c.gameObject.AddComponent<BoxCollider>());
+				Set(c, "ctrl_", ctrl);
+			}
+			Set(head, "body_", false);
+			ctrl.colliders_ = new[] { body, head };
+			return go;
 		}
 
 		/// <summary>The home menu (HomeUIManager): the status bar, the stamina, arena point and gem counters, the
