@@ -34,7 +34,7 @@ public class ArenaReward : MonoBehaviour {
 		GameSystem.instance.button_system.back_key.Push(PushBackKey);
 	}
 
-	void OnDespawaned () {
+	void OnDespawned () {
 		GameSystem.instance.button_system.back_key.Pop();
 	}
 

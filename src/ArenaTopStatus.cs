@@ -1,11 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// The player's arena status at the top of the arena screens: title, score, ranking and medals,
-/// read from the arena system.
+/// The player's arena status at the top of the arena screens: the title's symbol (by the score)
+/// and name (the server's), score, ranking and medals, read from the arena system.
 /// </summary>
 public class ArenaTopStatus : MonoBehaviour
 {
+	[SerializeField]
+	private UISprite decoration_;
 	[SerializeField]
 	private UILabel title_label_;
 	[SerializeField]
@@ -31,9 +33,13 @@ public class ArenaTopStatus : MonoBehaviour
 		ArenaSystem arena_system = GameSystem.instance.data_system.arena_system;
 		ArenaSelfData self_data = arena_system.self_data;
 
+		if (decoration_ != null)
+		{
+			decoration_.spriteName = arena_system.GetDecorationNameFromScore(self_data.score);
+		}
 		if (title_label_ != null)
 		{
-			title_label_.text = arena_system.GetDecorationNameFromScore(self_data.score);
+			title_label_.text = self_data.title_name;
 		}
 		if (score_label_ != null)
 		{

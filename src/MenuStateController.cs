@@ -180,20 +180,24 @@ public class MenuStateController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Leaves the current state (its screens go back to the pool) and enters state name.
+	/// Leaves the current state (its screens go back to the pool) and enters state name. A screen
+	/// that the next state (another one) shows too stays as it is, e.g. a list under a popup.
 	/// </summary>
 	public void SetState(string name)
 	{
 		if (is_scene_end_) return;
 		MenuPrefabManager manager = prefab_manager;
+		StateData state = FindState(name);
+		bool keep_shared = state != null && name != current_state_ && string.IsNullOrEmpty(state.scene_);
 		foreach (GameObject obj in state_objects_)
 		{
-			if (obj != null && manager != null) manager.Despawn("Menu", obj.transform, 0.0f);
+			if (obj == null) continue;
+			if (keep_shared && state.prefabs_.Exists(p => p.name_ == obj.name)) continue;
+			if (manager != null) manager.Despawn("Menu", obj.transform, 0.0f);
 		}
 		state_objects_.Clear();
 
 		current_state_ = name;
-		StateData state = FindState(name);
 		if (state == null) return;
 
 		if (!string.IsNullOrEmpty(state.scene_))

@@ -103,7 +103,12 @@ namespace WebClient
 					WWW www = new WWW(job.url, job.form);
 					current_www_ = www;
 
-					float elapsed = 0f;
+					// The answer comes in on a later frame at the earliest, as over a network: a
+					// screen that sends a request from its Init is wired up before it hears back.
+					yield return null;
+					if (generation_ != in_generation) yield break;
+
+					float elapsed = Time.unscaledDeltaTime;
 					bool is_timeout = false;
 					while (!www.isDone) {
 						if (elapsed * 1000f >= job.timeout) {

@@ -177,15 +177,22 @@ namespace GameServer
 			return new JsonObject { ["result"] = 1, ["match_user_list"] = MatchUsers(call.State, user) };
 		}
 
-		/// <summary>A new list of opponents (update_type 1: before the free refresh time, for arena.json refresh_gem gems).</summary>
+		/// <summary>A new list of opponents: update_type 1 is the paid search (arena.json refresh_gem gems, the win
+		/// streak goes on), 0 the free one, which ends the streak (the client clears its combo then).</summary>
 		private static JsonObject SetMatchingList(Call call)
 		{
 			GameState state = call.State;
 			JsonObject user = call.User;
-			int wait = Json.Int(Arena(user), "match_time") + Json.Int(Config(state), "match_refresh_seconds") - state.Now;
-			if (call.Int("update_type") == 1 && wait > 0 && !Players.TrySpend(user, Players.Gem, Json.Int(Config(state), "refresh_gem")))
+			if (call.Int("update_type") == 1)
 			{
-				throw ApiError.Refuse("60001", "ジェムが足りません。");
+				if (!Players.TrySpend(user, Players.Gem, Json.Int(Config(state), "refresh_gem")))
+				{
+					throw ApiError.Refuse("60001", "ジェムが足りません。");
+				}
+			}
+			else
+			{
+				Arena(user)["succession_victory"] = 0;
 			}
 			MakeMatchList(state, user);
 			return new JsonObject { ["result"] = 1, ["match_user_list"] = MatchUsers(state, user) };
@@ -380,7 +387,8 @@ namespace GameServer
 				throw ApiError.Refuse("60005", "進行中のバトルがありません。");
 			}
 			JsonObject answer = FinishFight(call, Json.Long(record, "user_id"), true);
-			record["revenge_flag"] = 1;
+			// 1: the revenge won, 2: it lost (ArenaRecordPlate reads it so).
+			record["revenge_flag"] = call.Int("battle_result") == 1 ? 1 : 2;
 			JsonObject arena = Arena(user);
 			// The client shows the totals after a revenge.
 			answer["arena_arena_result"]["battle_medal"] = Players.ItemCount(user, Players.Medal);
