@@ -345,6 +345,29 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ChallengeWithoutBattlePointsOffersTheShopInstead()
+		{
+			using (GameRun run = ToArenaHome(user => ((JsonObject)Json.Arr(user, "stamina_list")[1])["current"] = 0))
+			{
+				EnterArena(run);
+				Assert.Equal("0", run.Screen()["battle_point_/text_bp_now"]);
+				Tap(run, "Pvp", 3f);
+				Tap(run, "ArenaPvpEnemyPlate/button_obj_", 2f);
+				Assert.Equal("PvpShortage", MenuState());
+				Assert.Equal("Arena ap shortage", run.Screen()["PopupSelect/message_label_"]);
+				// No: back to the rivals, no fight begun.
+				Tap(run, "PopupSelect/no_button_", 2f);
+				Assert.Equal("PvpMain", MenuState());
+				Assert.Equal(BattleDataSystem.BATTLE_TYPE.NORMAL, GameSystem.instance.data_system.battle_data_system.battle_type);
+				// Yes, without paid gems: the shop.
+				Tap(run, "ArenaPvpEnemyPlate/button_obj_", 2f);
+				Tap(run, "PopupSelect/ok_button_", 4f);
+				Assert.Equal("Menu_Shop", run.Player.SceneName);
+				Assert.Null(Json.Obj(Player(run), "arena")["fight"]);
+			}
+		}
+
+		[Fact]
 		public void FreeSearchEndsTheStreakOnTheServerToo()
 		{
 			using (GameRun run = ToArenaHome(user =>
