@@ -103,13 +103,12 @@ namespace WebClient
 					WWW www = new WWW(job.url, job.form);
 					current_www_ = www;
 
-					// The answer comes in on a later frame at the earliest, as over a network: a
-					// screen that sends a request from its Init is wired up before it hears back.
+					float elapsed = 0f;
+					bool is_timeout = false;
+					// An answer comes on a later frame at the earliest, as a real request's does: callers
+					// set their handlers (end_api_...) after Request returns.
 					yield return null;
 					if (generation_ != in_generation) yield break;
-
-					float elapsed = Time.unscaledDeltaTime;
-					bool is_timeout = false;
 					while (!www.isDone) {
 						if (elapsed * 1000f >= job.timeout) {
 							is_timeout = true;

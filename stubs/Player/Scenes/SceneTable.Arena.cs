@@ -30,18 +30,6 @@ namespace Player
 			ArenaScreen("ArenaRanking", BuildArenaRanking);
 			ArenaScreen("ArenaRankingPopup", BuildArenaRankingPopup);
 			ArenaScreen("ArenaReward", BuildArenaReward);
-
-			// TEMPORARY (until job-quest's battle data lands): the kizuna gauges of the GameSystem prefab, one per force.
-			System.Action<UnityEngine.Object, string> game_system = s_Assets["Prefabs/GameSystem"];
-			s_Assets["Prefabs/GameSystem"] = (asset, path) =>
-			{
-				game_system(asset, path);
-				BattleDataSystem battle = asset is GameObject go ? go.GetComponentInChildren<BattleDataSystem>(true) : null;
-				if (battle == null) return;
-				BattleDataSystem.KizunaGaugeParam[] gauges = new BattleDataSystem.KizunaGaugeParam[2];
-				for (int i = 0; i < gauges.Length; i++) gauges[i] = new BattleDataSystem.KizunaGaugeParam();
-				Set(battle, "kizuna_gauge_", gauges);
-			};
 		}
 
 		// ---- Menu_Arena ----
