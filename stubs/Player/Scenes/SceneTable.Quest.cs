@@ -47,6 +47,8 @@ namespace Player
 			ResourcePrefab(EnemyModelBundles + "*", BuildAvatarModel);
 			ResourceAsset<WeaponKindParam>("ResourcesData/WeaponKindParam/*", (kind, path) => AnimatorName(kind, "battle_weapon_", path));
 			ResourceAsset<EnemyKindParam>("ResourcesData/EnemyKindParam/*", BuildEnemyKind);
+			ResourceAsset<MotionParam>("ResourcesData/MotionParam/*", BuildMotionParam);
+			ResourceAsset<AttributeAttackEffects>("ScriptableObjects/Battle/Effect/AttributeAttackEffects", BuildAttributeAttackEffects);
 			BundleContents(AttackParamBase.kASSET_PATH + "*", path => new[] { path.Substring(path.LastIndexOf('/') + 1) });
 		}
 
@@ -300,13 +302,30 @@ namespace Player
 			GameObject root = Obj("BattleMain");
 			BattleMain main = Add<BattleMain>(root);
 			List<Component> parts = new List<Component> { main };
-			parts.Add(Part<BattleModelRoot>(main, "model_root_", root));
+			BattleModelRoot model_root = Part<BattleModelRoot>(main, "model_root_", root);
+			parts.Add(model_root);
+			// The two sides face each other: the players' root and the enemies' root, each with the anchor the
+			// characters are placed under.
+			Transform[] model_roots = new Transform[2];
+			Transform[] model_anchors = new Transform[2];
+			for (int side = 0; side < 2; side++)
+			{
+				GameObject side_root = Obj(side == 0 ? "PlayerRoot" : "EnemyRoot", model_root.gameObject);
+				side_root.transform.localPosition = new Vector3(0f, 0f, side == 0 ? -4f : 4f);
+				side_root.transform.localEulerAngles = new Vector3(0f, side == 0 ? 0f : 180f, 0f);
+				model_roots[side] = side_root.transform;
+				model_anchors[side] = Obj(side == 0 ? "PlayerAnchor" : "EnemyAnchor", side_root).transform;
+			}
+			Set(model_root, "model_roots_", model_roots);
+			Set(model_root, "model_anchors_", model_anchors);
 			GameObject camera = Obj("MayaCamera", root);
 			camera.tag = "MainCamera";
 			Add<Camera>(camera);
 			MayaCamera maya = Add<MayaCamera>(camera);
 			Set(main, "maya_camera_", maya);
 			parts.Add(maya);
+			MapTouchSystemManager touch = Add<MapTouchSystemManager>(camera);
+			Set(touch, "myCamera", camera.GetComponent<Camera>());
 			parts.Add(Part<BattleStateManager>(main, "battle_state_", root));
 			BattleUIControl ui = Part<BattleUIControl>(main, "ui_control_", root);
 			parts.Add(ui);
@@ -341,6 +360,17 @@ namespace Player
 
 			// The prefabs the state machine spawns: the characters and their HP gauges.
 			BattleStateManager state = main.battle_state;
+			Set(touch, "control", Get<ViewController>(maya, "view_ctrl_"));
+			// The target markers: an arrow per attribute advantage (advantageous, disadvantage, healing) and the circles.
+			TargetMarkerManager markers = Add<TargetMarkerManager>(state.gameObject);
+			Set(markers, "AdvantegeMarkers", new[] { Prefab<UIWidget>("AdvantageousArrow"), Prefab<UIWidget>("DisadvantageArrow"), Prefab<UIWidget>("HealingArrow") });
+			Set(markers, "MarkerCircleActive", Prefab<UIWidget>("MarkerCircleActive"));
+			Set(markers, "MarkerCircleDeactive", Prefab<UIWidget>("MarkerCircleDeactive"));
+			// The target marker follows its target once set (hidden until then).
+			FollowMarker follow = Get<FollowMarker>(markers, "target_marker_");
+			Set(follow, "marker_tf_", Obj("marker", follow.gameObject).transform);
+			follow.gameObject.SetActive(false);
+			Set(maya, "mayacamera", camera.GetComponent<Camera>());
 			Set(state, "characterControlPrefab", CharacterControlTemplate());
 			Set(state, "PrefHPGauge", BattleTemplateOf<HPGaugeControl>("HPGauge"));
 			Set(state, "PrefHPGaugeBoss", BattleTemplateOf<HPGaugeControl>("HPGaugeBoss"));
@@ -452,11 +482,74 @@ namespace Player
 					Set(panel, "battle_result_win_prefab_", BattleTemplate<Animator>("BattleResultWin"));
 					Set(panel, "battle_result_lose_prefab_", BattleTemplate<Animator>("BattleResultLose"));
 					break;
+				case "KizunaGaugeController":
+				case "KizunaGaugeControllerEnemy":
+					// The chain point's icon, light and texts; the light text flies to the gauge (MoveToTransform).
+					Set(panel, "ui_chain_icon_pref_", Prefab<UIWidget>("ChainIcon").transform);
+					Set(panel, "ui_chain_light_pref_", Prefab<UIWidget>("ChainLight").transform);
+					Set(panel, "ui_chain_text_pref_", Prefab<UIWidget>("ChainText").transform);
+					Set(panel, "ui_chain_text_light_pref_", BattleTemplate<MoveToTransform>("ChainTextLight").transform);
+					break;
+				case "CommandBattleMenuManager":
+					CommandMenu((CommandBattleMenuManager)panel);
+					break;
+				case "BattleSpeedControl":
+				{
+					Common.UI.ButtonObj auto = Get<Common.UI.ButtonObj>(panel, "auto_play_button_");
+					auto.gameObject.name = "AutoButton";
+					auto.gameObject.AddComponent<BoxCollider>();
+					auto.function_name = "ChangeAutoPlay";
+					auto.target = prefab;
+					Common.UI.ButtonObj speed = Get<Common.UI.ButtonObj>(panel, "time_toggle");
+					speed.gameObject.name = "SpeedButton";
+					speed.gameObject.AddComponent<BoxCollider>();
+					speed.function_name = "TimeScaleChange";
+					speed.target = prefab;
+					break;
+				}
 				case "QuestMenu":
 					Set(panel, "retire_popup_prefab_", BattleTemplate<RetirePopup>("RetirePopup").transform);
 					break;
 			}
 			ChildTransforms(panel);
+		}
+
+		/// <summary>The command menu (CommandBattleMenuManager): a looping scroll of command buttons (the attack, then
+		/// each skill: "Button(Clone)"; a tap on the centred one confirms it, on another centres and then confirms it),
+		/// with the centring and the hovered (centred) button it reports.</summary>
+		private static void CommandMenu(CommandBattleMenuManager menu)
+		{
+			GameObject body = menu.body_;
+			GameObject view = Obj("ScrollView", body);
+			UIPanel view_panel = Add<UIPanel>(view);
+			EndlessScrollView scroll_view = Add<EndlessScrollView>(view);
+			GameObject content = Obj("Scroll", view);
+			Common.UI.EndlessScroll scroll = Add<Common.UI.EndlessScroll>(content);
+			scroll.itemSize = 120;
+			UICenterOnChild center = Add<UICenterOnChild>(content);
+			// The button template sits beside the list (not among the items the centring looks at).
+			Common.UI.EndlessScrollElementController elements = Add<Common.UI.EndlessScrollElementController>(Obj("Elements", body));
+			Set(elements, "scroll_", scroll);
+			GameObject button = Obj("Button", elements.gameObject);
+			CommandBattleButtonControl control = Built<CommandBattleButtonControl>(button);
+			Set(control, "collider_", Add<BoxCollider>(button));
+			UIButtonMessage message = Add<UIButtonMessage>(button);
+			message.target = button;
+			message.functionName = "OnTap";
+
+			GameObject hovered = Obj("Hovered", body);
+			GetHoveredObject hovered_object = Add<GetHoveredObject>(hovered);
+			Set(hovered_object, "scroll_view", scroll_view);
+			Set(hovered_object, "centor_on_child_", center);
+			Set(hovered_object, "drag_max_pos_trs_", Obj("DragMax", body).transform);
+			hovered_object.target_trs = content.transform;
+
+			Set(menu, "scroll_element_ctrl_", elements);
+			Set(menu, "endless_scroll_", scroll);
+			Set(menu, "scrol_view_", scroll_view);
+			Set(menu, "body_panel_", view_panel);
+			Set(menu, "centor_on_child_", center);
+			Set(menu, "hovered_obj_", hovered_object);
 		}
 
 		/// <summary>Each serialized Transform reference of c left unset (the engine's fill makes none) becomes a child
@@ -538,6 +631,16 @@ namespace Player
 			BattleDataSystem.KizunaGaugeParam[] gauges = new BattleDataSystem.KizunaGaugeParam[Enum.GetValues(typeof(PLAYER_PARTY_NUM)).Length];
 			for (int i = 0; i < gauges.Length; i++) gauges[i] = new BattleDataSystem.KizunaGaugeParam();
 			Set(battle, "kizuna_gauge_", gauges);
+			// The motion of the support (sub) skills, whose numbers come from the master data.
+			MotionParam sub_skill = Get<MotionParam>(battle, "sub_skill_default_") ?? ScriptableObject.CreateInstance<MotionParam>();
+			sub_skill.name = "sub_skill_default";
+			BuildMotionParam(sub_skill, "sub_skill_default");
+			Set(battle, "sub_skill_default_", sub_skill);
+			// The battle voice table: a row per voice type (BattleVoiceManager.SOUNDTYPE, none excluded), no line recorded.
+			ResourcesDataSystem resources = prefab.GetComponentInChildren<ResourcesDataSystem>(true);
+			List<SoundIdList> voices = new List<SoundIdList>();
+			for (int i = 1; i < (int)BattleVoiceManager.SOUNDTYPE.BATTLE_VOICE_NUM_MAX; i++) voices.Add(new SoundIdList());
+			if (resources != null) Set(resources, "battle_voice_list_", voices);
 		}
 
 		/// <summary>A battle floor's background (Resources "ResourcesData/BattleBackGround/ID", ID the floor's bg_id): the
@@ -578,6 +681,34 @@ namespace Player
 			MotionParam motion = Resources.Load<MotionParam>("ResourcesData/MotionParam/" + attack_id);
 			motion.instance_id = attack_id;
 			kind.skill_list_.Add(motion);
+		}
+
+		/// <summary>A skill's motion (Resources "ResourcesData/MotionParam/ID"): one hit a third of a second into the
+		/// motion, no effect or sound of its own (the skill's numbers come from the master data, attack_data).</summary>
+		private static void BuildMotionParam(MotionParam motion, string path)
+		{
+			if (motion.attackEffect == null) motion.attackEffect = new AttackEffect();
+			if (motion.attackEffect.Effects == null) motion.attackEffect.Effects = new List<AttackEffectData>();
+			if (motion.attackEffect.BuffDatas == null) motion.attackEffect.BuffDatas = new List<BuffData>();
+			if (motion.attackEffect.DamageDatas == null) motion.attackEffect.DamageDatas = new List<DamageData>();
+			if (motion.attackEffect.DamageDatas.Count == 0) motion.attackEffect.DamageDatas.Add(new DamageData { DelayTime = 0.3f });
+			if (motion.SoundEffectDatas == null) motion.SoundEffectDatas = new List<SoundEffectData>();
+			if (motion.VoiceDatas == null) motion.VoiceDatas = new List<VoicesData>();
+		}
+
+		/// <summary>The hit effects by attribute: each a (blank) effect that turns to the camera (BillboardEffect, which
+		/// BattleEffectControl points at the camera on every hit).</summary>
+		private static void BuildAttributeAttackEffects(AttributeAttackEffects effects, string path)
+		{
+			foreach (AttributeEffect effect in new[] { effects.HitEffects, effects.FireEffects, effects.WaterEffects, effects.WindEffects,
+				effects.ShineEffects, effects.DarkEffects })
+			{
+				if (effect == null) continue;
+				foreach (GameObject go in new[] { effect.GoodEffect, effect.NormalEffect, effect.BadEffect })
+				{
+					if (go != null && go.GetComponent<BillboardEffect>() == null) EngineHost.Build(() => go.AddComponent<BillboardEffect>());
+				}
+			}
 		}
 
 		/// <summary>A weapon or enemy kind's animator bundle (AssetBundle/BattleAnimator/PREFIX + kind).</summary>
