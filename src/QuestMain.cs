@@ -38,6 +38,29 @@ public class QuestMain : MonoBehaviour
 	void Awake()
 	{
 		if (adventure_ctrl_ != null && adventure_ctrl_.message_ctrl == null) adventure_ctrl_.message_ctrl = message_ctrl_;
+
+		// The Quest scene leads the scenes of QuestDataSystem.scene_list: when the list stands at
+		// another scene (a direct battle: arena, boss; a story: episode, speedrun opening), that
+		// scene comes instead and the quest's own states do not run.
+		QuestDataSystem quest_data_system = GameSystem.instance.data_system.quest_data_system;
+		int count = quest_data_system.scene_count;
+		if (count >= 0 && count < quest_data_system.scene_list.Count && quest_data_system.scene_list[count] != "Quest")
+		{
+			QuestStateCtrl state_ctrl = GetComponent<QuestStateCtrl>();
+			if (state_ctrl != null) state_ctrl.enabled = false;
+			is_end_ = true;
+			StartCoroutine(HandOverCoroutine(quest_data_system.scene_list[count]));
+		}
+	}
+
+	/// <summary>
+	/// Goes on to scene_name once the change to this scene has ended.
+	/// </summary>
+	private IEnumerator HandOverCoroutine(string scene_name)
+	{
+		SceneCtrl scene_ctrl = GameSystem.instance.scene_ctrl;
+		while (!scene_ctrl.isScene()) yield return null;
+		scene_ctrl.setScene(scene_name);
 	}
 
 	/// <summary>
