@@ -32,6 +32,8 @@ public class QuestResultMain : MonoBehaviour
 	void Awake()
 	{
 		GameSystem.instance.pool_system.CreateTag("QuestResult");
+		// The reward icons (StrategyItemIcon) spawn their icons under "Menu".
+		GameSystem.instance.pool_system.CreateTag("Menu");
 		if (result_bg != null) result_bg.SetActive(false);
 	}
 }

@@ -29,6 +29,7 @@ namespace Player
 			ResourcePrefab(PartyPrefabs + "PartyWindowManager", BuildPartyWindowManager);
 
 			Scene("Battle", BuildBattle);
+			Scene("QuestResult", BuildQuestResult);
 			ResourcePrefab(BattleUIPrefabs + "*", BuildBattleUIPanel);
 
 			// The battle's parts of the GameSystem prefab (after the GameSystem group's own builder).
@@ -62,10 +63,11 @@ namespace Player
 		}
 
 		/// <summary>A child object, the button of the game's kind: a tap sends function to target (go itself when null).</summary>
-		private static GameObject ButtonObj(string name, GameObject parent, string function, GameObject target = null)
+		private static GameObject ButtonObj(string name, GameObject parent, string function, GameObject target = null,
+			ButtonState state = ButtonState.Normal)
 		{
 			GameObject go = Obj(name, parent);
-			Button(go, ButtonState.Normal, function, target);
+			Button(go, state, function, target);
 			return go;
 		}
 
@@ -81,10 +83,10 @@ namespace Player
 		// ---- Menu_Mission: mission type, story, chapter and mission ----
 
 		/// <summary>
-		/// Menu_Mission (MissionMain): the mission id of the quest just played is cleared (MissionInit), the opened
-		/// missions are fetched, then the mission type (main story, event, advent, speedrun), the story, the chapter
-		/// and the mission are chosen; a mission goes on to the party (Menu_Party). Coming back from a quest the opened
-		/// list leads straight to the chapter of that quest ("SelectChapter").
+		/// Menu_Mission (MissionMain): the opened missions are fetched; coming back from a quest they lead straight to the
+		/// chapter of the mission to play next ("SelectChapter"), else the mission id is cleared (MissionInit) and the
+		/// mission type (main story, event, advent, speedrun), the story, the chapter and the mission are chosen; a
+		/// mission goes on to the party (Menu_Party).
 		/// </summary>
 		private static void BuildMission()
 		{
@@ -93,16 +95,16 @@ namespace Player
 			BackGroundSprite(Get<MenuBackGround>(main, "back_ground_"));
 			List<MenuStateController.StateData> states = new List<MenuStateController.StateData>
 			{
-				MenuState("Init", MissionPrefabs + "MissionInit"),
 				MenuState("GetOpenedList", MissionPrefabs + "MenuGetOpenedListAPI"),
+				MenuState("Init", MissionPrefabs + "MissionInit"),
 				MenuState("SelectType", MissionPrefabs + "SelectMissionType"),
 				MenuState("SelectStory", MissionPrefabs + "MissionSelectStory"),
 				MenuState("SelectMission", MissionPrefabs + "MissionSelectChapter"),
 			};
 			List<MenuStateController.Transition> transitions = new List<MenuStateController.Transition>
 			{
-				On("Init", "MissionInit", "GetOpenedList"),
-				On("GetOpenedList", "Success", "SelectType"),
+				On("GetOpenedList", "Success", "Init"),
+				On("Init", "MissionInit", "SelectType"),
 				On("GetOpenedList", "SelectChapter", "SelectMission"),
 				On("GetOpenedList", "Event", "SelectMission"),
 				On("GetOpenedList", "Failure", null, "Home"),
@@ -117,7 +119,7 @@ namespace Player
 				On("SelectMission", "SelectParty", null, "Menu_Party"),
 				On("SelectMission", "BackButton", "SelectStory"),
 			};
-			MenuData(main.state_manager_.main_state_controller, "Init", states, transitions, "Home");
+			MenuData(main.state_manager_.main_state_controller, "GetOpenedList", states, transitions, "Home");
 			Activate(root);
 		}
 
@@ -621,6 +623,109 @@ namespace Player
 			}
 		}
 
+		// ---- QuestResult ----
+
+		/// <summary>
+		/// QuestResult (QuestResultMain, QuestResultStateCtrl): the result is sent (questResultAPI) and the result panel
+		/// (MissionResultCtrl with its ResultGetReward: rank, exp, stones, the drops' capsules; "SkipButton" skips the
+		/// counting, "CloseButton" closes it), the no-death reward panel (MissionPayCtrl: "PayButton") and the retry panel
+		/// are spawned under UICenter from their templates; then the mission select, or the lose screen after a defeat.
+		/// </summary>
+		private static void BuildQuestResult()
+		{
+			GameObject root = Obj("QuestResultMain");
+			QuestResultMain main = Add<QuestResultMain>(root);
+			QuestResultStateCtrl state = Add<QuestResultStateCtrl>(root);
+			Set(state, "quest_result_main_", main);
+			MissonResultScene scene = Add<MissonResultScene>(Obj("MissonResultScene", root));
+			Set(scene, "quest_result_main_", main);
+			Set(main, "misson_result_scene_", scene);
+			GameObject ui_root = Obj("UI Root", root);
+			Add<UIRoot>(ui_root);
+			GameObject camera = Obj("UICamera", ui_root);
+			Add<Camera>(camera);
+			Add<UICamera>(camera);
+			Set(main, "UICenter", Obj("UICenter", camera));
+			Set(main, "result_bg", Obj("ResultBG", root));
+			Set(main, "prefab_mission_result", MissionResultTemplate());
+			Set(main, "prefab_mission_pay", MissionPayTemplate());
+			Set(main, "prefab_mission_retry", MissionRetryTemplate());
+			Activate(root);
+		}
+
+		/// <summary>The result panel: the reward list (ResultGetReward) with its icon, capsule and effect templates (a
+		/// capsule and an effect per rarity), the skip and close buttons.</summary>
+		private static GameObject MissionResultTemplate()
+		{
+			GameObject go = Prefab<MissionResultCtrl>("MissionResult");
+			MissionResultCtrl ctrl = go.GetComponent<MissionResultCtrl>();
+			ResultGetReward reward = Get<ResultGetReward>(ctrl, "result_get_reward_");
+			RewardLists(reward);
+			return go;
+		}
+
+		/// <summary>The reward list's templates and buttons (ResultGetReward, also the speedrun result's).</summary>
+		public static void RewardLists(ResultGetReward reward)
+		{
+			List<GameObject> icons = new List<GameObject>();
+			foreach (string kind in new[] { "ItemIcon", "WeaponIcon", "CostumeIcon" })
+			{
+				icons.Add(StrategyItemIconTemplate(kind));
+			}
+			Set(reward, "icon_prefab_list_", icons);
+			List<GameObject> effects = new List<GameObject>();
+			List<GameObject> capsules = new List<GameObject>();
+			for (int rarity = 0; rarity <= 6; rarity++)
+			{
+				effects.Add(Prefab<UIWidget>("RewardEffect" + rarity));
+				capsules.Add(Prefab<UIWidget>("Capsule" + rarity));
+			}
+			Set(reward, "effect_prefab_list_", effects);
+			Set(reward, "capsule_prefab_list_", capsules);
+			Set(reward, "rank_up_effect_prefab_", Prefab<ParticleCtrl>("RankUpEffect"));
+			GameObject skip = Obj("SkipButton", reward.gameObject);
+			Set(reward, "skip_colider_", Add<BoxCollider>(skip));
+			// The result's buttons work whatever the button system's state (no screen of the result sets it).
+			Set(reward, "result_skip_", Add<SpeedrunResultSkip>(skip));
+			reward.GetComponentInChildren<SpeedrunResultSkip>(true).state_ = ButtonState.All;
+			GameObject close = ButtonObj("CloseButton", reward.gameObject, "ResultGetRewardPush", reward.gameObject, ButtonState.All);
+			Set(reward, "push_colider_", close.GetComponent<BoxCollider>());
+		}
+
+		/// <summary>A reward slot (StrategyItemIcon): the item icon and the weapon and costume icons it spawns, its count.</summary>
+		public static GameObject StrategyItemIconTemplate(string name)
+		{
+			GameObject go = Prefab<StrategyItemIcon>(name);
+			StrategyItemIcon icon = go.GetComponent<StrategyItemIcon>();
+			Set(icon, "common_icon_", Prefab<MenuCommonIcon>(name + "Common").transform);
+			Set(icon, "weapon_icon_", EquipIconTemplate(name + "Weapon").transform);
+			Set(icon, "costume_icon_", EquipIconTemplate(name + "Costume").transform);
+			Set(icon, "parent_", Obj("parent", go).transform);
+			return go;
+		}
+
+		/// <summary>The no-death reward panel: its reward icon template and the button that closes it.</summary>
+		private static GameObject MissionPayTemplate()
+		{
+			GameObject go = Prefab<MissionPayCtrl>("MissionPay");
+			MissionPayCtrl pay = go.GetComponent<MissionPayCtrl>();
+			Set(pay, "icon_prefab_list_", new List<GameObject> { Prefab<MenuCommonIcon>("PayIcon") });
+			Set(pay, "button_colider_", ButtonObj("PayButton", go, "push", go, ButtonState.All).GetComponent<BoxCollider>());
+			return go;
+		}
+
+		/// <summary>The retry panel: retry and back-to-missions buttons.</summary>
+		private static GameObject MissionRetryTemplate()
+		{
+			GameObject go = Prefab<MissionRetryCtrl>("MissionRetry");
+			MissionRetryCtrl retry = go.GetComponent<MissionRetryCtrl>();
+			Set(retry, "retry_colider_", ButtonObj("RetryButton", go, "push_retry", go, ButtonState.All).GetComponent<BoxCollider>());
+			Set(retry, "mission_colider_", ButtonObj("MissionButton", go, "push_mission", go, ButtonState.All).GetComponent<BoxCollider>());
+			Set(retry, "actives_usually", new List<GameObject>());
+			Set(retry, "actives_tutorial", new List<GameObject>());
+			return go;
+		}
+
 		// ---- the battle's data ----
 
 		/// <summary>The battle data of the GameSystem prefab: the kizuna gauges, one per force (PLAYER_PARTY_NUM).</summary>
@@ -641,6 +746,14 @@ namespace Player
 			List<SoundIdList> voices = new List<SoundIdList>();
 			for (int i = 1; i < (int)BattleVoiceManager.SOUNDTYPE.BATTLE_VOICE_NUM_MAX; i++) voices.Add(new SoundIdList());
 			if (resources != null) Set(resources, "battle_voice_list_", voices);
+			// The quest's screen-covering effects (quest end, failure, floor): each a FadeEffect.
+			FadeEffectCtrl fades = prefab.GetComponentInChildren<FadeEffectCtrl>(true);
+			if (fades != null)
+			{
+				Set(fades, "fade_effect_prefab_", Prefab<FadeEffect>("FadeEffect"));
+				Set(fades, "failure_effect_prefab_", Prefab<FadeEffect>("FailureEffect"));
+				Set(fades, "floor_effect_prefab_", Prefab<FadeEffect>("FloorEffect"));
+			}
 		}
 
 		/// <summary>A battle floor's background (Resources "ResourcesData/BattleBackGround/ID", ID the floor's bg_id): the
