@@ -35,6 +35,8 @@ public class QuestMenu : BattleUIBase
 
 	void Awake()
 	{
+		// The retire popup is spawned under "QuestMenu" (also in a battle, which has no quest pools).
+		GameSystem.instance.pool_system.CreateTag("QuestMenu");
 		if (menu_button_ != null && string.IsNullOrEmpty(menu_button_.function_name))
 		{
 			menu_button_.function_name = "PushMenuButton";

@@ -15,6 +15,8 @@ namespace Player
 		private const string BattleBackGroundBundles = "AssetBundle/BackGround/Battle/Model/";
 		/// <summary>Bundle folder of the enemies' models (AvatarEquipment of kind Enemy).</summary>
 		private const string EnemyModelBundles = "AssetBundle/Enemy/";
+		/// <summary>The lose screen's menu prefabs.</summary>
+		private const string LosePrefabs = "Prefabs/Lose/";
 		/// <summary>The party select's menu prefabs.</summary>
 		private const string PartyPrefabs = "Prefabs/Party/";
 
@@ -30,6 +32,8 @@ namespace Player
 
 			Scene("Battle", BuildBattle);
 			Scene("QuestResult", BuildQuestResult);
+			Scene("Menu_Lose", BuildLose);
+			ResourcePrefab(LosePrefabs + "LoseTop", BuildLoseTop);
 			ResourcePrefab(BattleUIPrefabs + "*", BuildBattleUIPanel);
 
 			// The battle's parts of the GameSystem prefab (after the GameSystem group's own builder).
@@ -510,8 +514,17 @@ namespace Player
 					break;
 				}
 				case "QuestMenu":
-					Set(panel, "retire_popup_prefab_", BattleTemplate<RetirePopup>("RetirePopup").transform);
+				{
+					// The menu button opens the retire popup: yes gives the quest up, no goes back.
+					Common.UI.ButtonObj menu = Get<Common.UI.ButtonObj>(panel, "menu_button_");
+					menu.gameObject.name = "MenuButton";
+					menu.gameObject.AddComponent<BoxCollider>();
+					GameObject popup = BattleTemplate<RetirePopup>("RetirePopup");
+					ButtonObj("RetireYesButton", popup, "PushOkButton", popup, ButtonState.Popup);
+					ButtonObj("RetireNoButton", popup, "PushBackButton", popup, ButtonState.Popup);
+					Set(panel, "retire_popup_prefab_", popup.transform);
 					break;
+				}
 			}
 			ChildTransforms(panel);
 		}
@@ -724,6 +737,51 @@ namespace Player
 			Set(retry, "actives_usually", new List<GameObject>());
 			Set(retry, "actives_tutorial", new List<GameObject>());
 			return go;
+		}
+
+		// ---- Menu_Lose ----
+
+		/// <summary>
+		/// Menu_Lose (LoseMain), after a lost or given-up quest, arena fight or speedrun: the lose screen (LoseTop) says
+		/// what was lost and offers, by the scene the loss came from, a retry ("RetryButton": the same mission's party)
+		/// and the missions ("MissionButton"), or the rivals / the speedrun ("CenterButton"), the gacha banner
+		/// ("BannerButton") and Home ("HomeButton").
+		/// </summary>
+		private static void BuildLose()
+		{
+			GameObject root = RootObject("LoseMain", typeof(LoseMain));
+			LoseMain main = root.GetComponent<LoseMain>();
+			List<MenuStateController.StateData> states = new List<MenuStateController.StateData>
+			{
+				MenuState("Top", LosePrefabs + "LoseTop"),
+			};
+			List<MenuStateController.Transition> transitions = new List<MenuStateController.Transition>
+			{
+				On("Top", "Retry", null, "Menu_Party"),
+				On("Top", "Mission", null, "Menu_Mission"),
+				On("Top", "Pvp", null, "Menu_Arena"),
+				On("Top", "Speedrun", null, "Menu_Speedrun_Top"),
+				On("Top", "Gacha", null, "Menu_Gacha"),
+				On("Top", "Home", null, "Home"),
+			};
+			MenuData(main.state_manager_.main_state_controller, "Top", states, transitions, "Home");
+			Activate(root);
+		}
+
+		/// <summary>The lose screen (LoseTop on a menu screen it reports through): title, stamina, the gacha banner, the
+		/// mission buttons (set of three) and the centre button (set of two), Home.</summary>
+		private static void BuildLoseTop(GameObject prefab)
+		{
+			LoseTop top = prefab.GetComponent<LoseTop>();
+			MenuPrefabBase screen = prefab.GetComponent<MenuPrefabBase>() ?? Add<MenuPrefabBase>(prefab);
+			Set(top, "menu_base_", screen);
+			GameObject set3 = Get<GameObject>(top, "button_set3_obj_");
+			GameObject set2 = Get<GameObject>(top, "button_set2_obj_");
+			ButtonObj("RetryButton", set3, "PushLeft", prefab, ButtonState.All);
+			ButtonObj("MissionButton", set3, "PushRight", prefab, ButtonState.All);
+			ButtonObj("CenterButton", set2, "PushCenter", prefab, ButtonState.All);
+			ButtonObj("BannerButton", prefab, "PushBannerSide", prefab, ButtonState.All);
+			ButtonObj("HomeButton", prefab, "PushHome", prefab, ButtonState.All);
 		}
 
 		// ---- the battle's data ----
