@@ -296,6 +296,120 @@ namespace Tests
 			}
 		}
 
+		[Fact]
+		public void DefencePartyIsSavedFromTheTop()
+		{
+			using (GameRun run = ToArenaHome(user =>
+			{
+				// Only the first member defends.
+				JsonArray party = Json.Arr(user, "arena_defense_party");
+				party[1] = new JsonObject { ["costume"] = 0, ["weapon"] = 0 };
+			}))
+			{
+				EnterArena(run);
+				Tap(run, "DefenseParty", 6f);
+				Assert.Equal("Menu_Party", run.Player.SceneName);
+				Assert.Equal("Arena defence", run.Screen()["PartyMain/name_text_"]);
+				Assert.True(GameSystem.instance.data_system.arena_system.defense_team);
+				// Meanwhile the server's record changes (as from another device); saving sends the party shown.
+				Json.Arr(Player(run), "arena_defense_party")[0] = new JsonObject { ["costume"] = 2, ["weapon"] = 4 };
+				Tap(run, "StartArenaDefence", 8f);
+				Assert.Equal("Menu_Arena", run.Player.SceneName);
+				Assert.Equal("TopMain", MenuState());
+				JsonArray saved = Json.Arr(Player(run), "arena_defense_party");
+				Assert.Equal(1L, Json.Long((JsonObject)saved[0], "costume"));
+				Assert.Equal(3L, Json.Long((JsonObject)saved[0], "weapon"));
+				Assert.Equal(0L, Json.Long((JsonObject)saved[1], "costume"));
+				Assert.Equal(2L, Json.Long((JsonObject)Json.Arr(Player(run), "arena_attack_party")[1], "costume"));
+				Assert.False(GameSystem.instance.data_system.arena_system.defense_team);
+			}
+		}
+
+		/// <summary>From the party screen's start to the battle, where the fight is given up (the battle menu's retire).</summary>
+		private static void FightAndGiveUp(GameRun run)
+		{
+			Assert.Equal("Menu_Party", run.Player.SceneName);
+			Tap(run, "StartButton", 12f);
+			Assert.Equal("Battle", run.Player.SceneName);
+			Tap(run, "MenuButton", 2f);
+			Tap(run, "RetireYesButton", 8f);
+		}
+
+		[Fact]
+		public void FightGivenUpIsALossOnTheServerAndLeadsBackToTheRivals()
+		{
+			using (GameRun run = ToArenaHome())
+			{
+				EnterArena(run);
+				Tap(run, "Pvp", 3f);
+				string rival = All(run, "ArenaPvpEnemyPlate/name_")[0];
+				Tap(run, "ArenaPvpEnemyPlate/button_obj_", 5f);
+				// The party screen shows the rival's party too.
+				Tap(run, "ArenaButton", 3f);
+				Assert.Equal("Arena pvp detail name " + rival, run.Screen()["ArenaPvpNewDetailWindow/title_text_"]);
+				Tap(run, "ArenaPvpNewDetailWindow/close_button_", 2f);
+				FightAndGiveUp(run);
+
+				// The result: the loss (lose_score 15 off 1000) and the rival's gain, no medals.
+				Assert.Equal("ArenaResult", run.Player.SceneName);
+				Dictionary<string, string> screen = run.Screen();
+				Assert.Equal("Tester", screen["ArenaResultPvpInfoPlate/player_name_text_"]);
+				Assert.Equal(rival, screen["ArenaResultPvpInfoPlate/enemy_name_text_"]);
+				Assert.Equal("-15", screen["ArenaResultPvpInfoPlate/player_reduce_text_"]);
+				Assert.Equal("(985)", screen["ArenaResultPvpInfoPlate/player_score_text_"]);
+				Assert.Equal(new[] { "0", "0" }, All(run, "ResultPointItemPlate/number_text_"));
+				JsonObject arena = Json.Obj(Player(run), "arena");
+				Assert.Equal(985, Json.Int(arena, "battle_score"));
+				Assert.Equal(1, Json.Int(arena, "defeat"));
+				Assert.Null(arena["fight"]);
+				Assert.Equal(4, Json.Int((JsonObject)Json.Arr(Player(run), "stamina_list")[1], "current"));
+				// The rival's defence held: it is in the rival's records.
+				JsonObject other = Json.Obj(User(run, rival), "arena");
+				Assert.Equal(1, Json.Int(other, "defense_victory"));
+				JsonObject record = (JsonObject)Assert.Single(Json.Arr(other, "defense_records"));
+				Assert.Equal("Tester", Json.Str(record, "user_name"));
+				Assert.Equal(1, Json.Int(record, "defense_result"));
+
+				// On: the lose screen, whose centre button leads back to the rivals.
+				Tap(run, "NextButton", 6f);
+				Assert.Equal("Menu_Lose", run.Player.SceneName);
+				Assert.Equal("Lose button rival", run.Screen()["LoseTop/button_center_text_"]);
+				Tap(run, "CenterButton", 8f);
+				Assert.Equal("Menu_Arena", run.Player.SceneName);
+				Assert.Equal("PvpMain", MenuState());
+				Assert.Equal("985", run.Screen()["ArenaPvp/score_text"]);
+			}
+		}
+
+		[Fact]
+		public void BossFightGivenUpGivesNothingAndLeadsBackToTheBosses()
+		{
+			using (GameRun run = ToArenaHome())
+			{
+				EnterArena(run);
+				Tap(run, "Boss", 3f);
+				Tap(run, "ArenaBossPlate/button_obj_", 5f);
+				FightAndGiveUp(run);
+
+				Assert.Equal("BossArenaResult", run.Player.SceneName);
+				// Stones, medals and gems: none for a lost boss fight.
+				Assert.Equal(new[] { "強化石", "バトルメダル", "無償ジェム" }, All(run, "ResultPointItemPlate/title_text_"));
+				Assert.Equal(new[] { "0", "0", "0" }, All(run, "ResultPointItemPlate/number_text_"));
+				JsonObject arena = Json.Obj(Player(run), "arena");
+				Assert.Null(arena["boss_fight"]);
+				Assert.Empty(Json.Obj(arena, "boss_beaten"));
+				Assert.Equal(300, Players.ItemCount(Player(run), Players.Gem));
+				Assert.Equal(4, Json.Int((JsonObject)Json.Arr(Player(run), "stamina_list")[1], "current"));
+
+				Tap(run, "NextButton", 6f);
+				Assert.Equal("Menu_Lose", run.Player.SceneName);
+				Tap(run, "CenterButton", 8f);
+				Assert.Equal("Menu_Arena", run.Player.SceneName);
+				Assert.Equal("BossMain", MenuState());
+				Assert.False(Assert.Single(Arena.boss_list).defeat_);
+			}
+		}
+
 		// ---- the rules ----
 
 		[Fact]

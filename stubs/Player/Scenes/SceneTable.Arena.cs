@@ -14,6 +14,8 @@ namespace Player
 		{
 			Scene("Menu_Arena", BuildArena);
 			Scene("ArenaLoad", BuildArenaLoad);
+			Scene("ArenaResult", BuildArenaResult);
+			Scene("BossArenaResult", BuildBossArenaResult);
 
 			ArenaScreen("ArenaInit", go => Set(go.GetComponent<ArenaInit>(), "menu_base_", Screen(go)));
 			ArenaScreen("ArenaFromOtherScene", go => Set(go.GetComponent<ArenaFromOtherScene>(), "menu_base_", Screen(go)));
@@ -53,6 +55,19 @@ namespace Player
 				motion.instance_id = attack_id;
 				kind.skill_list_.Add(motion);
 			};
+
+			// The party screen's rival (and own party) window, from an arena fight's party: the arena's party window.
+			string party_window = PartyPrefabs + "PartyWindowManager";
+			System.Action<UnityEngine.Object, string> party_builder;
+			if (s_Assets.TryGetValue(party_window, out party_builder))
+			{
+				s_Assets[party_window] = (asset, path) =>
+				{
+					party_builder(asset, path);
+					PartyWindowManager party = asset is GameObject go ? go.GetComponent<PartyWindowManager>() : null;
+					if (party != null) EngineHost.Build(() => Set(party, "detail_new_prefab_", ArenaDetailWindow()));
+				};
+			}
 
 			// A passive action's motion (Resources "ResourcesData/PassiveActionSkillMotionParam/N", N its motion id): the
 			// passive it plays (the master's passive whose production is N), whose name the battle shows ("passive_name_ID").
@@ -404,6 +419,99 @@ namespace Player
 			ArenaRewardPlate plate = PrefabOf<ArenaRewardPlate>("ArenaRewardPlate");
 			Set(plate, "common_icon_prefab_", ArenaIcon());
 			Set(list, "prefab_", plate.transform);
+		}
+
+		// ---- ArenaResult, BossArenaResult ----
+
+		/// <summary>
+		/// ArenaResult (ArenaReslutMain, ArenaResultStateCtrl): the fight's result is sent (arenaResultAPI, or
+		/// defenseArenaResultAPI for a revenge), then the result window (ArenaResultCtrl: won or lost, "NextButton")
+		/// with the experience, the stones and medals, and the two players' scores (ArenaResultPvpInfoPlate); then the
+		/// arena after a win, the lose screen otherwise.
+		/// </summary>
+		private static void BuildArenaResult()
+		{
+			GameObject root = Obj("ArenaResultMain");
+			ArenaReslutMain main = Add<ArenaReslutMain>(root);
+			ArenaResultStateCtrl state = Add<ArenaResultStateCtrl>(root);
+			Set(state, "arena_result_main_", main);
+			Transform[] anchors = MenuUI(main);
+			GameObject center = anchors[(int)Anchor.Centor].gameObject;
+			ArenaResultCtrl ctrl = Obj<ArenaResultCtrl>("ArenaResultCtrl", center);
+			ResultWindow(ctrl, ctrl.gameObject);
+			Set(main, "arena_result_ctrl_", ctrl);
+			BackGroundSprite(main.bg_plate);
+			Set(main, "pvp_info_plate_parent_", Obj("PvpInfo", center).transform);
+			Set(main, "exp_info_plate_parent_", Obj("ExpInfo", center).transform);
+			Set(main, "point_info_plate_parent_", Obj("PointInfo", center).transform);
+			Set(main, "prefab_pvp_info_plate_", PvpInfoPlateTemplate());
+			Set(main, "prefab_exp_info_plate_", ExpInfoPlateTemplate());
+			Set(main, "prefab_point_info_plate_", PointInfoPlateTemplate());
+			Activate(root);
+		}
+
+		/// <summary>BossArenaResult (BossArenaReslutMain, BossArenaResultStateCtrl): as ArenaResult for a boss fight
+		/// (arenaBossBattleResultAPI; the gems a win brings too), without the players' plate.</summary>
+		private static void BuildBossArenaResult()
+		{
+			GameObject root = Obj("BossArenaResultMain");
+			BossArenaReslutMain main = Add<BossArenaReslutMain>(root);
+			BossArenaResultStateCtrl state = Add<BossArenaResultStateCtrl>(root);
+			Set(state, "boss_arena_result_main_", main);
+			Transform[] anchors = MenuUI(main);
+			GameObject center = anchors[(int)Anchor.Centor].gameObject;
+			BossArenaResultCtrl ctrl = Obj<BossArenaResultCtrl>("BossArenaResultCtrl", center);
+			ResultWindow(ctrl, ctrl.gameObject);
+			Set(main, "boss_arena_result_ctrl_", ctrl);
+			Set(main, "exp_info_plate_parent_", Obj("ExpInfo", center).transform);
+			Set(main, "point_info_plate_parent_", Obj("PointInfo", center).transform);
+			Set(main, "prefab_exp_info_plate_", ExpInfoPlateTemplate());
+			Set(main, "prefab_point_info_plate_", PointInfoPlateTemplate());
+			Activate(root);
+		}
+
+		/// <summary>A result window's parts: its body (the won / lost titles and "NextButton", which pushes it on).</summary>
+		private static void ResultWindow(Component ctrl, GameObject go)
+		{
+			GameObject body = Obj("body_", go);
+			Set(ctrl, "body_", body);
+			Set(ctrl, "title_win_obj_", Obj("title_win_obj_", body));
+			Set(ctrl, "title_lose_obj_", Obj("title_lose_obj_", body));
+			Button(Obj("NextButton", body), ButtonState.All, "push", go);
+		}
+
+		/// <summary>The two players' plate (ArenaResultPvpInfoPlate, ArenaResultPvpInfoCtrl): names, levels, scores and
+		/// their change, won or lost, sliding in (TransAnimation).</summary>
+		private static ArenaResultPvpInfoPlate PvpInfoPlateTemplate()
+		{
+			GameObject go = Prefab<ArenaResultPvpInfoPlate>("ArenaResultPvpInfoPlate", typeof(ArenaResultPvpInfoCtrl), typeof(TransAnimation));
+			ArenaResultPvpInfoCtrl ctrl = go.GetComponent<ArenaResultPvpInfoCtrl>();
+			Set(ctrl, "trans_anime_", go.GetComponent<TransAnimation>());
+			return go.GetComponent<ArenaResultPvpInfoPlate>();
+		}
+
+		/// <summary>The experience plate (ResultExpInfoPlate, ExpResultCtrl): rank, experience and the next rank's, the
+		/// gauge, the rank-up effect.</summary>
+		private static ResultExpInfoPlate ExpInfoPlateTemplate()
+		{
+			GameObject go = Prefab<ResultExpInfoPlate>("ResultExpInfoPlate", typeof(ExpResultCtrl), typeof(TransAnimation));
+			ExpResultCtrl ctrl = go.GetComponent<ExpResultCtrl>();
+			Set(ctrl, "trans_anime_", go.GetComponent<TransAnimation>());
+			Set(ctrl, "rank_up_effect_prefab_", Prefab<ParticleCtrl>("ArenaRankUpEffect"));
+			return go.GetComponent<ResultExpInfoPlate>();
+		}
+
+		/// <summary>The points plate (ResultPointInfoPlate, PointResultCtrl): one row (ResultPointItemPlate) per item
+		/// won, in a grid.</summary>
+		private static ResultPointInfoPlate PointInfoPlateTemplate()
+		{
+			GameObject go = Prefab<ResultPointInfoPlate>("ResultPointInfoPlate", typeof(PointResultCtrl), typeof(TransAnimation));
+			PointResultCtrl ctrl = go.GetComponent<PointResultCtrl>();
+			Set(ctrl, "trans_anime_", go.GetComponent<TransAnimation>());
+			UIGrid grid = Get<UIGrid>(ctrl, "point_grid_");
+			Set(ctrl, "point_parent_tr_", grid.transform);
+			Set(ctrl, "point_prefab_", PrefabOf<ResultPointItemPlate>("ResultPointItemPlate").transform);
+			return go.GetComponent<ResultPointInfoPlate>();
 		}
 
 		// ---- ArenaLoad ----
