@@ -336,6 +336,58 @@ namespace Tests
 		}
 
 		[Fact]
+		public void FightWonRaisesTheScoreAndStartsAStreak()
+		{
+			// A strong party (level 90 memorias); the battle production cut on (the option a player sets).
+			using (GameRun run = ToArenaHome(user =>
+			{
+				foreach (JsonObject memoria in Json.Objects(Json.Arr(user, "costumes"))) memoria["level"] = 90;
+				foreach (JsonObject memoria in Json.Objects(Json.Arr(user, "weapons"))) memoria["level"] = 90;
+			}))
+			{
+				GameSystem.instance.data_system.user_param.skip_battle_motion = true;
+				EnterArena(run);
+				Tap(run, "Pvp", 3f);
+				string rival = All(run, "ArenaPvpEnemyPlate/name_")[0];
+				Tap(run, "ArenaPvpEnemyPlate/button_obj_", 5f);
+				Tap(run, "StartButton", 12f);
+				// The fight: the first command of each turn until the battle ends.
+				for (int turn = 0; turn < 40 && run.Player.SceneName == "Battle"; turn++)
+				{
+					run.Run("tap Button(Clone)");
+					run.Run("wait 2");
+				}
+				run.Run("wait 4");
+
+				// The result: win_score 30, the title's medals (rank 1: 10), win_stone 100.
+				Assert.Equal("ArenaResult", run.Player.SceneName);
+				Dictionary<string, string> screen = run.Screen();
+				Assert.Equal(rival, screen["ArenaResultPvpInfoPlate/enemy_name_text_"]);
+				Assert.Equal("+30", screen["ArenaResultPvpInfoPlate/player_add_text_"]);
+				Assert.Equal("(1030)", screen["ArenaResultPvpInfoPlate/player_score_text_"]);
+				Assert.Equal(new[] { "100", "10" }, All(run, "ResultPointItemPlate/number_text_"));
+				JsonObject player = Player(run);
+				JsonObject arena = Json.Obj(player, "arena");
+				Assert.Equal(1030, Json.Int(arena, "battle_score"));
+				Assert.Equal(1, Json.Int(arena, "victory"));
+				Assert.Equal(1, Json.Int(arena, "succession_victory"));
+				Assert.Equal(10, Players.ItemCount(player, Players.Medal));
+				Assert.Equal(1100, Players.ItemCount(player, Players.Stone));
+				// The rival's defence fell: its record says so.
+				JsonObject record = (JsonObject)Assert.Single(Json.Arr(Json.Obj(User(run, rival), "arena"), "defense_records"));
+				Assert.Equal(0, Json.Int(record, "defense_result"));
+
+				// On: back to the rivals, the beaten one cleared, a streak of one running.
+				Tap(run, "NextButton", 8f);
+				Assert.Equal("Menu_Arena", run.Player.SceneName);
+				Assert.Equal("PvpMain", MenuState());
+				Assert.True(Arena.enemy_list.Find(e => e.name_ == rival).win_);
+				Assert.Equal("Arena mydata combo 1", run.Screen()["ArenaPvp/combo_win_text"]);
+				Assert.Equal("10", run.Screen()["ArenaTopStatus/medal_label_"]);
+			}
+		}
+
+		[Fact]
 		public void FightGivenUpIsALossOnTheServerAndLeadsBackToTheRivals()
 		{
 			using (GameRun run = ToArenaHome())
