@@ -204,7 +204,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void DefenceRecordsShowTheAttacksOnTheDefenceParty()
+		public void DefenceRecordsShowTheAttacksAndTakeARevenge()
 		{
 			using (GameRun run = ToArenaHome(user =>
 			{
@@ -231,6 +231,23 @@ namespace Tests
 				// The attacker's party, from the server.
 				Tap(run, "ArenaRecordPlate/detail_button_", 2f);
 				Assert.Equal("Arena pvp detail name ミナト", run.Screen()["ArenaPvpNewDetailWindow/title_text_"]);
+				Tap(run, "ArenaPvpNewDetailWindow/close_button_", 2f);
+
+				// Revenge on the first attacker, given up: the record is marked a lost revenge (revenge_flag 2), and
+				// the arena opens on the records again.
+				Tap(run, "button_normal_obj_", 5f);
+				Assert.True(Arena.revenge);
+				FightAndGiveUp(run);
+				Assert.Equal("ArenaResult", run.Player.SceneName);
+				Assert.Equal("ミナト", run.Screen()["ArenaResultPvpInfoPlate/enemy_name_text_"]);
+				JsonObject avenged = Json.Find(Json.Arr(Json.Obj(Player(run), "arena"), "defense_records"), "defense_record_id", 1);
+				Assert.Equal(2, Json.Int(avenged, "revenge_flag"));
+				Assert.Equal(985, Json.Int(Json.Obj(Player(run), "arena"), "battle_score"));
+				Tap(run, "NextButton", 6f);
+				Tap(run, "CenterButton", 8f);
+				Assert.Equal("DefenseMain", MenuState());
+				Assert.Equal("Arena record revenge ng", All(run, "ArenaRecordPlate/result_text_")[0]);
+				Assert.Equal(new[] { "リベンジ\\n失敗", "リベンジ\\n成功" }, All(run, "button_clear_obj_/button_clear_text_"));
 			}
 		}
 
