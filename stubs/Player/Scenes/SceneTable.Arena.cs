@@ -1,4 +1,4 @@
-// The host's stand-in (the player that Unity's runtime would be): the arena's scenes (Menu_Arena, ArenaLoad) and their Resources prefabs.
+// The host's stand-in (the player that Unity's runtime would be): the arena's scenes (Menu_Arena, ArenaLoad, ArenaResult, BossArenaResult), their Resources prefabs and the arena's part of the battle's data.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -34,8 +34,10 @@ namespace Player
 			ArenaScreen("ArenaReward", BuildArenaReward);
 		}
 
-		/// <summary>The arena's part of the battle's data (after the battle's own builders): a rival fights as a human
-		/// enemy, whose basic attack is its weapon kind's (BattleResourcesLoadState: skill 81000001 + 10000 × kind).</summary>
+		/// <summary>The arena's part of the battle's assets and the party screen (after their own builders, group 110): a
+		/// rival fights as a human enemy, whose basic attack is its weapon kind's (BattleResourcesLoadState: skill
+		/// 81000001 + 10000 × kind); the party screen shows the rival in the arena's party window; a passive's motion
+		/// names its passive.</summary>
 		[SceneGroup(111)]
 		private static void RegisterArenaBattle()
 		{
