@@ -703,6 +703,9 @@ namespace Player
 			reward.GetComponentInChildren<SpeedrunResultSkip>(true).state_ = ButtonState.All;
 			GameObject close = ButtonObj("CloseButton", reward.gameObject, "ResultGetRewardPush", reward.gameObject, ButtonState.All);
 			Set(reward, "push_colider_", close.GetComponent<BoxCollider>());
+			// Both take taps only when the reward list turns them on.
+			reward.GetComponentInChildren<SpeedrunResultSkip>(true).GetComponent<BoxCollider>().enabled = false;
+			close.GetComponent<BoxCollider>().enabled = false;
 		}
 
 		/// <summary>A reward slot (StrategyItemIcon): the item icon and the weapon and costume icons it spawns, its count.</summary>
@@ -723,7 +726,9 @@ namespace Player
 			GameObject go = Prefab<MissionPayCtrl>("MissionPay");
 			MissionPayCtrl pay = go.GetComponent<MissionPayCtrl>();
 			Set(pay, "icon_prefab_list_", new List<GameObject> { Prefab<MenuCommonIcon>("PayIcon") });
-			Set(pay, "button_colider_", ButtonObj("PayButton", go, "push", go, ButtonState.All).GetComponent<BoxCollider>());
+			BoxCollider button = ButtonObj("PayButton", go, "push", go, ButtonState.All).GetComponent<BoxCollider>();
+			button.enabled = false;
+			Set(pay, "button_colider_", button);
 			return go;
 		}
 

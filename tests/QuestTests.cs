@@ -1,0 +1,176 @@
+using System;
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+using GameServer;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>
+	/// The quest jobs driven through the player: the mission select to the quest's start, the result with the
+	/// server's rewards and the next mission, the lose screen after a quest given up.
+	/// </summary>
+	[Collection(EngineCollection.Name)]
+	public class QuestTests
+	{
+		/// <summary>The prologue's only mission (opened for a new user).</summary>
+		public const long PrologueMission = 101000101;
+
+		/// <summary>Home to the mission list of the prologue (story 00, chapter 01).</summary>
+		public static readonly string[] ToPrologueMissions =
+		{
+			"tap HomeMissionIcon", "wait 5", "tap MainMission", "wait 3", "tap Story00", "wait 3",
+		};
+
+		/// <summary>The prologue's mission to its battle: the party, then its start button.</summary>
+		public static readonly string[] PrologueToBattle = { "tap Mission01", "wait 8", "tap StartButton", "wait 10" };
+
+		/// <summary>A new user's run, in the battle of the prologue's mission.</summary>
+		public static GameRun ToBattle()
+		{
+			GameRun run = GameRun.ToHome();
+			foreach (string step in ToPrologueMissions) run.Run(step);
+			foreach (string step in PrologueToBattle) run.Run(step);
+			Assert.Equal("Battle", run.Player.SceneName);
+			return run;
+		}
+
+		/// <summary>Confirms the centred command (the attack) at each player turn until the battle leaves its scene.</summary>
+		public static void FightUntilOver(GameRun run, int max_turns = 30)
+		{
+			for (int i = 0; i < max_turns && run.Player.SceneName == "Battle"; i++)
+			{
+				run.Run("tap Button(Clone)");
+				run.Run("wait 3");
+			}
+			Assert.NotEqual("Battle", run.Player.SceneName);
+		}
+
+		/// <summary>Waits (a second at a time, at most max_seconds) until the screen shows the label key.</summary>
+		public static Dictionary<string, string> WaitForLabel(GameRun run, string key, int max_seconds = 15)
+		{
+			Dictionary<string, string> screen = run.Screen();
+			for (int i = 0; i < max_seconds && !screen.ContainsKey(key); i++)
+			{
+				run.Run("wait 1");
+				screen = run.Screen();
+			}
+			Assert.True(screen.ContainsKey(key), key + " not shown in " + run.Player.SceneName);
+			return screen;
+		}
+
+		/// <summary>Taps name as soon as it takes taps (trying once a second, at most max_seconds).</summary>
+		public static void TapWhenReady(GameRun run, string name, int max_seconds = 15)
+		{
+			for (int i = 0; i < max_seconds; i++)
+			{
+				if (run.Run("tap " + name) == "") return;
+				run.Run("wait 1");
+			}
+			Assert.Fail(name + " took no tap in " + run.Player.SceneName);
+		}
+
+		public static JsonObject PlayerUser(Server server)
+		{
+			return server.State.Users.Find(u => u["is_player"] != null && (bool)u["is_player"]);
+		}
+
+		public static JsonObject OpenedMission(JsonObject user, long mission_id)
+		{
+			return Json.Find(Json.Arr(user, "opened_missions"), "released_id", mission_id);
+		}
+
+		[Fact]
+		public void MissionSelectStartsTheQuestOnTheServer()
+		{
+			using (GameRun run = GameRun.ToHome())
+			{
+				foreach (string step in ToPrologueMissions) run.Run(step);
+				Assert.Equal("Menu_Mission", run.Player.SceneName);
+				Dictionary<string, string> screen = run.Screen();
+				Assert.Equal("序章", screen["MissionSelectChapter/story_title_label_"]);
+				Assert.Equal("旅立ちの朝", screen["Mission01/area_name_label_"]);
+				Assert.Equal("3", screen["Mission01/stage_stamina_index_"]);
+
+				// The party shows the user's party with the mission's stamina on the start button.
+				run.Run("tap Mission01");
+				run.Run("wait 8");
+				Assert.Equal("Menu_Party", run.Player.SceneName);
+				Assert.Equal("3", run.Screen()["cost_amount_/amount_label_"]);
+				JsonObject user = PlayerUser(run.Server);
+				int stamina = Json.Int(Players.Stamina(run.Server.State, user, 0), "current");
+
+				run.Run("tap StartButton");
+				run.Run("wait 10");
+				Assert.Equal("Battle", run.Player.SceneName);
+				JsonObject quest = user["quest_run"] as JsonObject;
+				Assert.NotNull(quest);
+				Assert.Equal(PrologueMission, Json.Long(quest, "mission_id"));
+				Assert.Equal(stamina - 3, Json.Int(Players.Stamina(run.Server.State, user, 0), "current"));
+				Assert.Equal("1", run.Screen()["BattlUIWaveInfo(Clone)/wave_max"]);
+			}
+		}
+
+		[Fact]
+		public void ResultShowsTheRewardsAndLeadsToTheNextMission()
+		{
+			using (GameRun run = ToBattle())
+			{
+				JsonObject user = PlayerUser(run.Server);
+				int coin = Json.Int(user, "coin");
+				FightUntilOver(run);
+				// The result shows what the server gave: the floor's experience and stones, the rank it reached,
+				// the dropped item (once its capsule opens) and the no-death reward.
+				Dictionary<string, string> screen = WaitForLabel(run, "ItemIcon/count_label_");
+				Assert.Equal("QuestResult", run.Player.SceneName);
+				Assert.Equal("20", screen["result_get_reward_/label_exp_"]);
+				Assert.Equal("10", screen["result_get_reward_/label_stone_"]);
+				Assert.Equal(Json.Int(user["user_info"], "level").ToString(), screen["result_get_reward_/label_rank_"]);
+				Assert.Equal("5", screen["ItemIcon/count_label_"]);
+				Assert.Equal("5", screen["MissionPay/label_num_"]);
+				Assert.Equal(1, Json.Int(OpenedMission(user, PrologueMission), "status"));
+				Assert.Equal(coin + 30, Json.Int(user, "coin"));
+				Assert.Null(user["quest_run"]);
+
+				TapWhenReady(run, "CloseButton");
+				TapWhenReady(run, "PayButton");
+				run.Run("wait 5");
+
+				// Back at the missions, on the chapter of the next one (the first story's first chapter).
+				Assert.Equal("Menu_Mission", run.Player.SceneName);
+				screen = run.Screen();
+				Assert.Equal("はじまりの森", screen["MissionSelectChapter/story_title_label_"]);
+				Assert.Equal("森の入口", screen["Mission01/area_name_label_"]);
+			}
+		}
+
+		[Fact]
+		public void GivingUpShowsTheLoseScreenWhoseRetryReturnsToTheParty()
+		{
+			using (GameRun run = ToBattle())
+			{
+				JsonObject user = PlayerUser(run.Server);
+				run.Run("tap MenuButton");
+				run.Run("wait 1");
+				run.Run("tap RetireYesButton");
+				run.Run("wait 12");
+				Assert.Equal("QuestResult", run.Player.SceneName);
+				Assert.Equal("0", run.Screen()["result_get_reward_/label_exp_"]);
+				// A retire clears nothing.
+				Assert.Equal(0, Json.Int(OpenedMission(user, PrologueMission), "status"));
+
+				TapWhenReady(run, "CloseButton");
+				run.Run("wait 5");
+				Assert.Equal("Menu_Lose", run.Player.SceneName);
+				Dictionary<string, string> screen = run.Screen();
+				Assert.Equal("Lose title failed", screen["LoseTop/title_text_"]);
+				Assert.Equal(Json.Int(Players.Stamina(run.Server.State, user, 0), "current").ToString(), screen["LoseTop/stamina_now_text_"]);
+
+				run.Run("tap RetryButton");
+				run.Run("wait 8");
+				Assert.Equal("Menu_Party", run.Player.SceneName);
+				Assert.Equal("3", run.Screen()["cost_amount_/amount_label_"]);
+			}
+		}
+	}
+}
