@@ -35,6 +35,10 @@ namespace Tests
 			run.Run("tap decide_button_");
 			run.Run("wait 15");
 			Assert.Equal("Home", run.Player.SceneName);
+			// Home tells of the newly opened arena first.
+			Assert.Contains("アリーナが開放されました", run.Player.Show());
+			Assert.Equal("", run.Run("tap ok_button_"));
+			run.Run("wait 2");
 			return run;
 		}
 
