@@ -48,13 +48,14 @@ namespace MenuMemoria
 		}
 
 		/// <summary>
-		/// Strengthen stones needed to rise count levels from level.
+		/// Strengthen stones needed to rise count levels from level: the powerup table's entry of
+		/// each level reached (level + 1 to level + count), as UserEquipParam counts them.
 		/// </summary>
 		public int LevelCost(int level, int count)
 		{
 			var table = dict_system.powerup_dictionary;
 			int cost = 0;
-			for (int i = 0; i < count; i++)
+			for (int i = 1; i <= count; i++)
 			{
 				DictionaryPowerup entry;
 				if (table != null && table.TryGetValue(level + i, out entry)) cost += entry.num;

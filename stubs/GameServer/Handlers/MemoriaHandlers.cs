@@ -206,7 +206,9 @@ namespace GameServer
 			return GameState.Kind(id) == GameState.KindWeapon ? weapon_row : costume_row;
 		}
 
-		/// <summary>Raises the rarity by one (up to 6) at the master evolution cost; the level stays.</summary>
+		/// <summary>Raises the rarity by one (up to 6) at the master evolution cost; the level starts again at 1
+		/// (the client shows the evolved memoria at level 1, and its sell value counts the earlier rarities
+		/// as fully levelled).</summary>
 		private static JsonObject Evolution(Call call)
 		{
 			GameState state = call.State;
@@ -236,6 +238,7 @@ namespace GameServer
 				Players.TrySpend(user, Json.Long(cost, "master_id"), Json.Int(cost, "num"));
 			}
 			equip["rarity"] = rarity + 1;
+			equip["level"] = 1;
 			return new JsonObject
 			{
 				["result"] = 1,

@@ -16,6 +16,7 @@ namespace Player
 			Scene("Home", BuildHome);
 			ResourcePrefab(HomePrefabs + "HomeMain", BuildHomeMainPrefab);
 			ResourcePrefab(HomePrefabs + "HomeUIManager", BuildHomeUIManagerPrefab);
+			ResourcePrefab(HomePrefabs + "bg_classroom_00", BuildClassRoomPrefab);
 		}
 
 		/// <summary>Home: HomeScene loads the HomeMain prefab (Resources "Prefabs/Home/HomeMain") under itself.</summary>
@@ -38,7 +39,9 @@ namespace Player
 
 			// The room: one character arrangement, shared with the character manager; the home story player
 			// (HomeAdvMain) spawns its parts from templates.
-			Set(main.character_arrangement, "model_collider_", Prefab<HomeCharacterControl>("ModelCollider"));
+			GameObject model_collider = Prefab<HomeCharacterControl>("ModelCollider");
+			ModelColliders(model_collider.GetComponent<HomeCharacterControl>());
+			Set(main.character_arrangement, "model_collider_", model_collider);
 			HomeCharacterManager characters = main.home_character_manager;
 			Set(characters, "character_arrangement_", main.character_arrangement);
 			Set(characters, "anchor_top_left_", anchors[(int)Anchor.TopLeft]);
@@ -90,6 +93,8 @@ namespace Player
 				On("HomeMain", "HomeGiftIcon", null, "Menu_Present"),
 				On("HomeMain", "HomeChallengeIcon", null, "Menu_Mission"),
 				On("HomeMain", "HomeShopIcon", null, "Menu_Shop"),
+				On("HomeMain", "HomeMemoriaIcon", null, "Menu_Memoria"),
+				On("HomeMain", "CoordinationBuuton", null, "Menu_ViewCharacter"),
 			};
 			MenuData(controller, "GetUserData", states, transitions, string.Empty);
 		}
@@ -117,6 +122,39 @@ namespace Player
 			Button(coordination, ButtonState.Normal, "Push");
 			Set(ui, "menu_coordination_button_", coordination.transform);
 			Set(ui, "Launcher_", Launcher().transform);
+		}
+
+		/// <summary>The classroom background: the chair manager with five rows of desks ("chair_ROW_N"; each row's
+		/// first desk by name is left out), each desk with its animator.</summary>
+		private static void BuildClassRoomPrefab(GameObject prefab)
+		{
+			ClassRoomChairManager chairs = prefab.GetComponent<ClassRoomChairManager>() ?? prefab.AddComponent<ClassRoomChairManager>();
+			GameObject desks = Obj("chars_object_", prefab);
+			for (int row = 0; row < 5; row++)
+			{
+				for (int n = 0; n < 5; n++)
+				{
+					GameObject desk = Obj("chair_" + row + "_" + n, desks);
+					Obj<Animator>("desk", desk);
+				}
+			}
+			Set(chairs, "chars_object_", desks.transform);
+		}
+
+		/// <summary>A room character's two tap colliders (body, and the one under the chin), which the room
+		/// removes with the character when Home ends.</summary>
+		private static void ModelColliders(HomeCharacterControl control)
+		{
+			List<HomeCharacterCollider> colliders = new List<HomeCharacterCollider>();
+			foreach (string name in new[] { "BodyCollider", "ChinCollider" })
+			{
+				HomeCharacterCollider collider = Obj<HomeCharacterCollider>(name, control.gameObject);
+				Set(collider, "collider_", collider.gameObject.AddComponent<BoxCollider>());
+				Set(collider, "ctrl_", control);
+				Set(collider, "body_", name == "BodyCollider");
+				colliders.Add(collider);
+			}
+			control.colliders_ = colliders.ToArray();
 		}
 
 		/// <summary>A status counter (MenuStatusBar) that keeps only the given labels and gauges.</summary>

@@ -1,0 +1,481 @@
+// The host's stand-in (the player that Unity's runtime would be): the memoria, piece, synthesis, party, member and character view scenes.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using MenuMemoria;
+
+namespace Player
+{
+	public static partial class SceneTable
+	{
+		[SceneGroup(110)]
+		private static void RegisterMemoria()
+		{
+			Scene("Menu_Memoria", BuildMemoria);
+		}
+
+		// ---- Memoria ----
+
+		/// <summary>The memoria menu: MemoriaMain with its state machine (MemoriaStateCtrl), the model and effect
+		/// parts, the UI root with the anchors; every screen part is a template the main spawns (prefab_list_ by
+		/// kind, the tab manager with one window per tab, the name board, home button, fade, popups).</summary>
+		private static void BuildMemoria()
+		{
+			GameObject root = Obj("MemoriaMain");
+			MemoriaMain main = Add<MemoriaMain>(root);
+			MemoriaStateCtrl state_ctrl = Add<MemoriaStateCtrl>(root);
+			MemoriaModelInitializer model = Add<MemoriaModelInitializer>(root);
+			MemoriaEffectController effect = Add<MemoriaEffectController>(root);
+			// No menu state controller: the memoria states drive the scene.
+			Set(main, "state_manager_", null);
+			Transform[] anchors = MenuUI(main);
+			Set(main, "state_ctrl_", state_ctrl);
+			Set(state_ctrl, "main_", main);
+			Set(state_ctrl, "model_initializer_", model);
+			Set(state_ctrl, "effect_controller_", effect);
+			Set(main, "front_parent_", anchors[(int)Anchor.Centor]);
+			Set(main, "fade_prefab_", MenuFadeTemplate().transform);
+			Set(main, "menu_name_prefab_", NameBoardTemplate().transform);
+			Set(main, "menu_home_prefab_", HomeButtonTemplate().transform);
+			Set(main, "figure_prefab_", Prefab<FigureCtrl>("Figure").transform);
+			Set(main, "sub_content_textkeys_", new List<string> { "memoria", "memoria_training", "memoria_skill", "memoria_arousal", "memoria_dismantle" });
+			Set(main, "tab_prefab_", MemoriaTabs().transform);
+			Set(main, "check_popup_prefab_", Prefab<MemoriaCheckWindow>("MemoriaCheckWindow").transform);
+			Set(main, "dismantle_popup_prefab_", DismantleWindowTemplate().transform);
+			Set(main, "info_button_prefab_", InfoButtonTemplate().transform);
+
+			List<MemoriaMain.MemoriaPrefab> prefabs = new List<MemoriaMain.MemoriaPrefab>
+			{
+				MemoriaPrefab(MemoriaMain.MemoriaPrefabKind.PowerupTab, PowerupTabTemplate().transform),
+				MemoriaPrefab(MemoriaMain.MemoriaPrefabKind.MenuIconWindow, IconWindowTemplate("MenuIconWindow").transform),
+				MemoriaPrefab(MemoriaMain.MemoriaPrefabKind.MaterialSelectWindow, IconWindowTemplate("MaterialSelectWindow").transform),
+				MemoriaPrefab(MemoriaMain.MemoriaPrefabKind.CostAmount, CostAmountTemplate("CostAmount").transform, Anchor.TopRight),
+				MemoriaPrefab(MemoriaMain.MemoriaPrefabKind.PowerupResult, PowerupResultTemplate().transform),
+				MemoriaPrefab(MemoriaMain.MemoriaPrefabKind.AwakePage, AwakePageTemplate().transform),
+				MemoriaPrefab(MemoriaMain.MemoriaPrefabKind.AwakePageTab, AwakeTabTemplate().transform, Anchor.CentorRight),
+				MemoriaPrefab(MemoriaMain.MemoriaPrefabKind.SellCount, SellCountTemplate().transform, Anchor.Bottom),
+				MemoriaPrefab(MemoriaMain.MemoriaPrefabKind.SaleValue, CostAmountTemplate("SaleValue").transform, Anchor.Bottom),
+			};
+			// The sale counters sit under the list's panel ("PANEL" beside them).
+			Obj("PANEL", anchors[(int)Anchor.Bottom].gameObject);
+			Set(main, "prefab_list_", prefabs);
+			Activate(root);
+		}
+
+		private static MemoriaMain.MemoriaPrefab MemoriaPrefab(MemoriaMain.MemoriaPrefabKind kind, Transform prefab, Anchor anchor = Anchor.Centor)
+		{
+			return new MemoriaMain.MemoriaPrefab { kind_ = kind, prefab_ = prefab, anchor_ = anchor };
+		}
+
+		/// <summary>The menu fade: a curtain whose tap (while faded out, its collider on) calls TapFade.</summary>
+		private static MenuFade MenuFadeTemplate()
+		{
+			MenuFade fade = PrefabOf<MenuFade>("MenuFade");
+			BoxCollider collider = fade.gameObject.AddComponent<BoxCollider>();
+			collider.enabled = false;
+			Set(fade, "collider_", collider);
+			Button(fade.gameObject, ButtonState.All, "TapFade");
+			return fade;
+		}
+
+		/// <summary>The name board; its back button is the back key (the handler on top of the back key's stack).</summary>
+		public static MenuNameBoard NameBoardTemplate()
+		{
+			MenuNameBoard board = PrefabOf<MenuNameBoard>("NameBoard");
+			Common.UI.ButtonObj back = Get<Common.UI.ButtonObj>(board, "back_button_");
+			back.function_name = "PushBack";
+			back.target = Add<BackKeyButton>(back.gameObject).gameObject;
+			return board;
+		}
+
+		/// <summary>The home button: PushHome leaves for Home.</summary>
+		public static MenuHomeButton HomeButtonTemplate()
+		{
+			MenuHomeButton home = PrefabOf<MenuHomeButton>("HomeButton");
+			Common.UI.ButtonObj button = Get<Common.UI.ButtonObj>(home, "home_button_");
+			button.function_name = "PushHome";
+			button.target = home.gameObject;
+			return home;
+		}
+
+		/// <summary>The memoria top: five tab buttons (training, skill, arousal, dismantle and a fifth the top hides)
+		/// and one window per tab plus the information window (index 5).</summary>
+		private static MemoriaTabManager MemoriaTabs()
+		{
+			MemoriaTabManager tabs = PrefabOf<MemoriaTabManager>("MemoriaTabs");
+			List<MemoriaTabButton> buttons = new List<MemoriaTabButton>();
+			foreach (string name in new[] { "Memoria_Training", "Memoria_Skill", "Memoria_Arousal", "Memoria_Dismantle", "Memoria_Extra" })
+			{
+				MemoriaTabButton button = Obj<MemoriaTabButton>(name, tabs.gameObject);
+				button.gameObject.AddComponent<BoxCollider>();
+				button.state_ = ButtonState.Normal;
+				buttons.Add(button);
+			}
+			Set(tabs, "tab_button_", buttons);
+			List<Transform> windows = new List<Transform>();
+			foreach (string name in new[] { "MemoriaTraining", "MemoriaSkill", "MemoriaArousal", "MemoriaDismantle", "MemoriaExtra", "MemoriaInformation" })
+			{
+				windows.Add(Prefab<MemoriaWindowBase>(name).transform);
+			}
+			Set(tabs, "window_prefab_list_", windows);
+			GameObject info = Prefab<MemoriaInfoButton>("MemoriaInfoButton");
+			info.AddComponent<BoxCollider>();
+			Set(tabs, "info_button_prefab_", info.transform);
+			return tabs;
+		}
+
+		/// <summary>The detail button of the memoria being raised: opens its costume or weapon window.</summary>
+		private static OpenInfoButton InfoButtonTemplate()
+		{
+			OpenInfoButton button = PrefabOf<OpenInfoButton>("OpenInfoButton");
+			button.gameObject.AddComponent<BoxCollider>();
+			button.state_ = ButtonState.Normal;
+			Set(button, "weapon_window_prefab_", null);
+			Set(button, "costume_window_prefab_", null);
+			return button;
+		}
+
+		/// <summary>The holding of one cost kind (its label shows the amount).</summary>
+		private static CostAmount CostAmountTemplate(string name)
+		{
+			return PrefabOf<CostAmount>(name);
+		}
+
+		/// <summary>A memoria information part of type T (the engine fills its labels).</summary>
+		private static T InfoPart<T>(string name) where T : MemoriaInfoBase
+		{
+			return PrefabOf<T>(name);
+		}
+
+		/// <summary>The name part: name, character or weapon kind, attribute icon, rarity.</summary>
+		private static MemoriaInfoName MemoriaNameTemplate()
+		{
+			MemoriaInfoName name = InfoPart<MemoriaInfoName>("MemoriaName");
+			Set(name, "attribute_icon_name_format_", "common_attribute_{0}");
+			Set(name, "rarity_sprite_format_yellow_", "common_rare_number_yellow_{0}");
+			Set(name, "rarity_sprite_format_pink_", "common_rare_number_pink_{0}");
+			return name;
+		}
+
+		/// <summary>The level part: level and rack labels.</summary>
+		private static MemoriaInfoLevel MemoriaLevelTemplate()
+		{
+			MemoriaInfoLevel level = InfoPart<MemoriaInfoLevel>("MemoriaLevel");
+			Set(Get<LocalizeUILabel>(level, "level_localizer_"), "_Key", "memoria_info_level");
+			Set(Get<LocalizeUILabel>(level, "rack_localizer_"), "_Key", "memoria_info_rack");
+			return level;
+		}
+
+		/// <summary>The powerup result: the level reached.</summary>
+		private static MemoriaInfoPowerupResult PowerupResultTemplate()
+		{
+			MemoriaInfoPowerupResult result = InfoPart<MemoriaInfoPowerupResult>("PowerupResult");
+			Set(Get<LocalizeUILabel>(result, "level_localizer_"), "_Key", "memoria_info_level");
+			return result;
+		}
+
+		/// <summary>An icon template for the information parts.</summary>
+		private static MenuCommonIcon CommonIconTemplate(string name = "CommonIcon")
+		{
+			return PrefabOf<MenuCommonIcon>(name);
+		}
+
+		/// <summary>The powerup tabs (TabManagerForSpawn): level up, evolution and symbol pages, each a page
+		/// template made on first show.</summary>
+		private static Common.UI.TabManagerForSpawn PowerupTabTemplate()
+		{
+			Common.UI.TabManagerForSpawn tabs = PrefabOf<Common.UI.TabManagerForSpawn>("PowerupTab");
+			List<TabController> tab_buttons = new List<TabController>();
+			foreach (string name in new[] { "PowerupTabLevel", "PowerupTabEvolution", "PowerupTabSymbol" })
+			{
+				TabController button = Obj<TabController>(name, tabs.gameObject);
+				button.gameObject.AddComponent<BoxCollider>();
+				button.state_ = ButtonState.Normal;
+				tab_buttons.Add(button);
+			}
+			Set(tabs, "tabs_", tab_buttons);
+			Set(tabs, "page_prefabs_", new List<GameObject> { PowerupPage().gameObject, EvolutionPage().gameObject, SymbolPage().gameObject });
+			return tabs;
+		}
+
+		/// <summary>The level up page: name and level parts, the stat changes and the two cost buttons.</summary>
+		private static MemoriaPowerupPage PowerupPage()
+		{
+			MemoriaPowerupPage page = PrefabOf<MemoriaPowerupPage>("PowerupPage");
+			CostButtonParts(Get<CostButton>(page, "level_button_"));
+			CostButtonParts(Get<CostButton>(page, "unit_button_"));
+			Nest(page, MemoriaNameTemplate(), MemoriaLevelTemplate(),
+				InfoPart<MemoriaInfoPowerupChanges>("PowerupChanges"));
+			return page;
+		}
+
+		/// <summary>A cost button: a collider and its cost amount label.</summary>
+		private static void CostButtonParts(CostButton button)
+		{
+			button.gameObject.AddComponent<BoxCollider>();
+			button.state_ = ButtonState.Normal;
+		}
+
+		/// <summary>The evolution page: name, the rarity and skill changes with four cost slots, the execute button.</summary>
+		private static MemoriaEvolutionPage EvolutionPage()
+		{
+			MemoriaEvolutionPage page = PrefabOf<MemoriaEvolutionPage>("EvolutionPage");
+			Common.UI.ButtonObj execute = Get<Common.UI.ButtonObj>(page, "execute_button_");
+			execute.gameObject.AddComponent<BoxCollider>();
+			execute.state_ = ButtonState.Normal;
+			MemoriaInfoEvolutionChanges changes = InfoPart<MemoriaInfoEvolutionChanges>("EvolutionChanges");
+			Set(changes, "common_icon_prefabs_", new List<MenuCommonIcon> { CommonIconTemplate("SkillIcon") });
+			Set(changes, "disable_on_no_earn_skill_", new List<GameObject>());
+			List<MemoriaInfoBase> costs = new List<MemoriaInfoBase>();
+			for (int i = 0; i < 4; i++)
+			{
+				MemoriaInfoEvolutionCost cost = InfoPart<MemoriaInfoEvolutionCost>("EvolutionCost" + i);
+				Set(cost, "common_icon_prefabs_", new List<MenuCommonIcon> { CommonIconTemplate("CostIcon") });
+				Set(cost, "inactive_on_no_cost_", new List<GameObject>());
+				costs.Add(cost);
+			}
+			Set(changes, "nested_prefabs_", costs);
+			Nest(page, MemoriaNameTemplate(), changes);
+			return page;
+		}
+
+		/// <summary>The symbol page: one cost button per symbol powerup.</summary>
+		private static MemoriaSymbolPage SymbolPage()
+		{
+			MemoriaSymbolPage page = PrefabOf<MemoriaSymbolPage>("SymbolPage");
+			CostButton button = PrefabOf<CostButton>("SymbolPowerupButton");
+			CostButtonParts(button);
+			Set(page, "button_prefab_", button);
+			return page;
+		}
+
+		/// <summary>The awakening page: name, the material slots (four, each a button that picks the slot's
+		/// material: "awake_material_N") and the execute button.</summary>
+		private static MemoriaAwakePage AwakePageTemplate()
+		{
+			MemoriaAwakePage page = PrefabOf<MemoriaAwakePage>("AwakePage");
+			Common.UI.ButtonObj execute = Get<Common.UI.ButtonObj>(page, "execute_button_");
+			execute.gameObject.AddComponent<BoxCollider>();
+			execute.state_ = ButtonState.Normal;
+			MemoriaInfoAwakeCostRoot root = InfoPart<MemoriaInfoAwakeCostRoot>("AwakeCosts");
+			List<MemoriaInfoBase> slots = new List<MemoriaInfoBase>();
+			for (int i = 0; i < 4; i++)
+			{
+				MemoriaInfoAwakeCost slot = InfoPart<MemoriaInfoAwakeCost>("AwakeCost" + i);
+				Set(slot, "common_icon_prefabs_", new List<MenuCommonIcon> { CommonIconTemplate("MaterialIcon") });
+				Common.UI.ButtonObj button = Obj<Common.UI.ButtonObj>("awake_material_" + i, slot.gameObject);
+				button.gameObject.AddComponent<BoxCollider>();
+				button.function_name = "OnPush";
+				button.target = slot.gameObject;
+				Set(slot, "button_", button);
+				Set(slot, "state_on_material_required_", ButtonState.Normal);
+				Set(slot, "inactive_on_empty_data_", new List<GameObject>());
+				Get<LocalizerTextkeyPair>(slot, "material_level_").text_key = "memoria_info_level";
+				Get<LocalizerTextkeyPair>(slot, "material_rack_").text_key = "memoria_awake_material_rack";
+				Get<LocalizerTextkeyPair>(slot, "required_material_rack_").text_key = "memoria_awake_required_rack";
+				slots.Add(slot);
+			}
+			Set(root, "nested_prefabs_", slots);
+			Nest(page, MemoriaNameTemplate(), root);
+			return page;
+		}
+
+		/// <summary>The awakening changes: a status tab (now and awakened) and a skill tab.</summary>
+		private static MemoriaInfoAwakeChangesTab AwakeTabTemplate()
+		{
+			MemoriaInfoAwakeChangesTab tab = PrefabOf<MemoriaInfoAwakeChangesTab>("AwakeChanges");
+			Common.UI.TabManagerForSpawn tabs = Get<Common.UI.TabManagerForSpawn>(tab, "changes_tab_");
+			MemoriaInfoAwakeStatusChanges status = InfoPart<MemoriaInfoAwakeStatusChanges>("AwakeStatus");
+			Set(status, "common_icon_prefabs_", new List<MenuCommonIcon> { CommonIconTemplate("AwakeIcon") });
+			foreach (string field in new[] { "hp_labels_", "attack_labels_", "defence_labels_", "speed_labels_", "crit_rate_labels_", "crit_power_labels_" })
+			{
+				Set(status, field, Children<ExternalizedUILabel>(status.gameObject, field, 2));
+			}
+			Set(status, "rarity_sprites_", Children<UISprite>(status.gameObject, "rarity_", 2));
+			Set(status, "sprite_name_format_", new List<string> { "common_rare_number_yellow_{0}", "common_rare_number_pink_{0}" });
+			MemoriaInfoSkills skills = InfoPart<MemoriaInfoSkills>("AwakeSkills");
+			Set(skills, "name_labels_", Children<UILabel>(skills.gameObject, "skill_name_", 4));
+			Set(skills, "level_labels_", Children<UILabel>(skills.gameObject, "skill_level_", 4));
+			Set(tabs, "page_prefabs_", new List<GameObject> { status.gameObject, skills.gameObject });
+			List<TabController> buttons = new List<TabController>();
+			foreach (string name in new[] { "AwakeTabStatus", "AwakeTabSkill" })
+			{
+				TabController button = Obj<TabController>(name, tabs.gameObject);
+				button.gameObject.AddComponent<BoxCollider>();
+				buttons.Add(button);
+			}
+			Set(tabs, "tabs_", buttons);
+			return tab;
+		}
+
+		/// <summary>n children of parent (prefix + index) carrying T.</summary>
+		private static List<T> Children<T>(GameObject parent, string prefix, int n) where T : Component
+		{
+			List<T> list = new List<T>();
+			for (int i = 0; i < n; i++) list.Add(Obj<T>(prefix + i, parent));
+			return list;
+		}
+
+		/// <summary>The count of memoria chosen to sell (of ten).</summary>
+		private static SellCount SellCountTemplate()
+		{
+			return PrefabOf<SellCount>("SellCount");
+		}
+
+		/// <summary>Nests information parts (templates) in a page: the page makes them in Awake.</summary>
+		private static void Nest(MemoriaInfoBase page, params MemoriaInfoBase[] parts)
+		{
+			Set(page, "nested_prefabs_", new List<MemoriaInfoBase>(parts));
+		}
+
+		/// <summary>The dismantle confirmation: a grid of the chosen memoria and the no / yes buttons.</summary>
+		private static MemoriaDismantleWindow DismantleWindowTemplate()
+		{
+			MemoriaDismantleWindow window = PrefabOf<MemoriaDismantleWindow>("MemoriaDismantleWindow");
+			List<MemoriaExeButton> buttons = new List<MemoriaExeButton>();
+			foreach (string name in new[] { "dismantle_no_", "dismantle_yes_" })
+			{
+				MemoriaExeButton button = Obj<MemoriaExeButton>(name, window.gameObject);
+				button.gameObject.AddComponent<BoxCollider>();
+				button.state_ = ButtonState.Popup;
+				buttons.Add(button);
+			}
+			Set(window, "button_list_", buttons);
+			Set(window, "spawn_prefab_", CommonIconTemplate("DismantleIcon").transform);
+			return window;
+		}
+
+		// ---- the memoria list (MenuIconWindow), shared with the party and member screens ----
+
+		/// <summary>The memoria list: a weapon grid and a costume grid (MenuIconMatrixScroll on an endless scroll,
+		/// rows of five icons), the kind buttons, the sort popup and the filters, the decide (ok) button.</summary>
+		public static MenuIconWindow IconWindowTemplate(string name)
+		{
+			MenuIconWindow window = PrefabOf<MenuIconWindow>(name);
+			Add<UIPanel>(Get<GameObject>(window, "fade_"));
+			MenuIconMatrixScroll weapons = IconGrid("WeaponGrid", window.gameObject);
+			MenuIconMatrixScroll costumes = IconGrid("CostumeGrid", window.gameObject);
+			Set(window, "weapon_list_object_", weapons.gameObject);
+			Set(window, "costume_list_object_", costumes.gameObject);
+			Set(window, "items_root_", new List<MenuIconMatrixScroll> { weapons, costumes });
+			Button(Get<GameObject>(window, "ok_button_"), ButtonState.Popup, "CloseCallBack", window.gameObject);
+			Button(Get<GameObject>(window, "weapon_button_"), ButtonState.Popup, "WeaponButton", window.gameObject);
+			Button(Get<GameObject>(window, "costume_button_"), ButtonState.Popup, "CostumeButton", window.gameObject);
+			Button(Obj("sort_button_", window.gameObject), ButtonState.Popup, "PushSort", window.gameObject);
+			Set(window, "sort_popup_prefab_", SortPopupTemplate().transform);
+			WeaponFilter(Get<MenuWeaponFilterPopup>(window, "filter_popup_"));
+			CostumeFilter(Get<MenuCostumeFilterPopup>(window, "costume_popup_"));
+			return window;
+		}
+
+		/// <summary>The weapon filter: one button per attribute ("filter_Non" shows all), each with its mark.</summary>
+		private static void WeaponFilter(MenuWeaponFilterPopup filter)
+		{
+			List<Common.UI.ButtonObj> buttons = new List<Common.UI.ButtonObj>();
+			List<GameObject> marks = new List<GameObject>();
+			foreach (Attribute attribute in new[] { Attribute.Non, Attribute.Fire, Attribute.Water, Attribute.Wind, Attribute.Shine, Attribute.Dark })
+			{
+				Common.UI.ButtonObj button = Obj<Common.UI.ButtonObj>("filter_" + attribute, filter.gameObject);
+				button.gameObject.AddComponent<BoxCollider>();
+				buttons.Add(button);
+				marks.Add(Obj("selected_", button.gameObject));
+			}
+			Set(filter, "attribute_buttons_", buttons);
+			Set(filter, "selected_marks_", marks);
+		}
+
+		/// <summary>The costume filter: the clear icon and one character icon per character of the user, in a
+		/// scroll list.</summary>
+		private static void CostumeFilter(MenuCostumeFilterPopup filter)
+		{
+			GameObject clear = Prefab<MenuSelectUnit>("filter_clear_");
+			Button(clear, ButtonState.Popup, "PushIcon");
+			Set(filter, "filter_clear_icon_prefab_", clear.transform);
+			GameObject icon = Prefab<MenuCharacterIcon>("filter_character_", typeof(MenuDragScrollView));
+			MenuCharacterIcon character = icon.GetComponent<MenuCharacterIcon>();
+			MenuSelectUnit unit = Get<MenuSelectUnit>(character, "select_unit_");
+			Set(unit, "icon_base_", character);
+			Button(unit.gameObject, ButtonState.Popup, "PushIcon");
+			Set(filter, "icon_prefab_", icon.transform);
+		}
+
+		/// <summary>One grid of the list: a scroll view holding an endless scroll of rows.</summary>
+		private static MenuIconMatrixScroll IconGrid(string name, GameObject parent)
+		{
+			MenuIconMatrixScroll grid = Obj<MenuIconMatrixScroll>(name, parent);
+			GameObject view = Obj(name + "View", grid.gameObject);
+			Add<UIPanel>(view);
+			Add<UIScrollView>(view);
+			Common.UI.EndlessScroll scroll = Obj<Common.UI.EndlessScroll>("Scroll", view);
+			scroll.itemSize = 120;
+			Set(grid, "endless_scroll_", scroll);
+			Set(grid, "row_prefab_", IconRowTemplate());
+			Set(grid, "row_count_", 4);
+			return grid;
+		}
+
+		/// <summary>A row of five memoria icons.</summary>
+		private static MonoBehaviour IconRowTemplate()
+		{
+			GameObject row = Prefab<UIWidget>("IconRow");
+			for (int i = 0; i < 5; i++)
+			{
+				MenuEquipIcon icon = EquipIcon("Icon" + i);
+				icon.transform.SetParent(row.transform, false);
+			}
+			return row.GetComponent<UIWidget>();
+		}
+
+		/// <summary>A memoria icon: a tap selects it (its select unit reports to the list).</summary>
+		public static MenuEquipIcon EquipIcon(string name)
+		{
+			GameObject go = null;
+			MenuEquipIcon icon = null;
+			EngineHost.Build(() =>
+			{
+				go = new GameObject(name);
+				MenuSelectUnit unit = go.AddComponent<MenuSelectUnit>();
+				icon = go.AddComponent<MenuEquipIcon>();
+				go.AddComponent<MenuDragScrollView>();
+				Set(unit, "icon_base_", icon);
+				Set(icon, "select_unit_", unit);
+				Set(icon, "collider_", go.AddComponent<BoxCollider>());
+				Set(icon, "widgets_", new List<UIWidget>());
+				Set(icon, "rarity_sprite_format_yellow_", "common_rare_number_yellow_{0}");
+				Set(icon, "rarity_sprite_format_pink_", "common_rare_number_pink_{0}");
+				Set(icon, "rarity_star_format_yellow_", "common_rare_star_yellow");
+				Set(icon, "rarity_star_format_pink_", "common_rare_star_pink");
+				Set(icon, "sub_icom_list_", new List<UIWidget> { Obj<UISprite>("sub_mark_0", go), Obj<UISprite>("sub_mark_1", go) });
+			});
+			Button(go, ButtonState.Popup, "PushIcon");
+			return icon;
+		}
+
+		/// <summary>The sort popup: eight key buttons (rarity, level, HP, attack, defence, speed, critical rate
+		/// and power) and ok.</summary>
+		private static MenuSortPopup SortPopupTemplate()
+		{
+			MenuSortPopup popup = PrefabOf<MenuSortPopup>("SortPopup");
+			List<UISprite> sprites = new List<UISprite>();
+			foreach (string key in new[] { "Rare", "Lv", "HP", "Atk", "Def", "Spd", "CriticalRate", "CriticalPower" })
+			{
+				GameObject button = Obj("sort_" + key, popup.gameObject);
+				sprites.Add(Add<UISprite>(button));
+				Button(button, ButtonState.Popup, "Push" + key, popup.gameObject);
+			}
+			popup.button_sprite_ = sprites;
+			Button(Obj("sort_ok_", popup.gameObject), ButtonState.Popup, "PushOk", popup.gameObject);
+			return popup;
+		}
+	}
+
+	/// <summary>A back button: sends the back key's event (the handler the current screen has put on top).</summary>
+	public class BackKeyButton : MonoBehaviour
+	{
+		public void PushBack()
+		{
+			AndroidBackKey back_key = GameSystem.instance.button_system.back_key;
+			if (back_key != null && back_key.enabled) back_key.OnBackKeyEvent();
+		}
+	}
+}
