@@ -102,6 +102,10 @@ namespace WebClient
 				while (!is_finished) {
 					WWW www = new WWW(job.url, job.form);
 					current_www_ = www;
+					// The answer never comes on the frame the request goes out (as with Unity's
+					// WWW): callers add their handlers after Request.
+					yield return null;
+					if (generation_ != in_generation) yield break;
 
 					float elapsed = 0f;
 					bool is_timeout = false;

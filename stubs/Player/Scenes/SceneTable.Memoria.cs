@@ -130,9 +130,59 @@ namespace Player
 			OpenInfoButton button = PrefabOf<OpenInfoButton>("OpenInfoButton");
 			button.gameObject.AddComponent<BoxCollider>();
 			button.state_ = ButtonState.Normal;
-			Set(button, "weapon_window_prefab_", null);
-			Set(button, "costume_window_prefab_", null);
+			Set(button, "weapon_window_prefab_", WeaponWindowTemplate().transform);
+			Set(button, "costume_window_prefab_", CostumeWindowTemplate().transform);
 			return button;
+		}
+
+		/// <summary>The weapon detail window holder (WeaponWindowManager with its EquipDetailWindow template).</summary>
+		public static WeaponWindowManager WeaponWindowTemplate()
+		{
+			WeaponWindowManager manager = PrefabOf<WeaponWindowManager>("WeaponWindow");
+			Set(manager, "window_", null);
+			Set(manager, "window_prefab_", EquipDetailTemplate().transform);
+			return manager;
+		}
+
+		/// <summary>The costume detail window holder.</summary>
+		public static CostumeWindowManager CostumeWindowTemplate()
+		{
+			CostumeWindowManager manager = PrefabOf<CostumeWindowManager>("CostumeWindow");
+			Set(manager, "window_", null);
+			Set(manager, "window_prefab_", EquipDetailTemplate().transform);
+			return manager;
+		}
+
+		/// <summary>A memoria's detail window: stats, skills (four plates), symbol, the two tabs, the main
+		/// (support) and lock buttons ("detail_main_button_", "detail_lock_button_") and back.</summary>
+		public static EquipDetailWindow EquipDetailTemplate()
+		{
+			EquipDetailWindow window = PrefabOf<EquipDetailWindow>("EquipDetailWindow");
+			BattleSkillInformationPlate plate = PrefabOf<BattleSkillInformationPlate>("SkillPlate");
+			Set(plate, "box_collider_", plate.gameObject.AddComponent<BoxCollider>());
+			Set(window, "PlatePrefab", plate);
+			Set(window, "tab_sprite_name_", new List<string> { "memoria_tab_on", "memoria_tab_off" });
+			List<UISprite> tabs = Children<UISprite>(window.gameObject, "detail_tab_", 2);
+			foreach (UISprite tab in tabs) tab.gameObject.AddComponent<BoxCollider>();
+			Button(tabs[0].gameObject, ButtonState.Window, "SetSkillWindow", window.gameObject);
+			Button(tabs[1].gameObject, ButtonState.Window, "SetStatusWindow", window.gameObject);
+			Set(window, "tab_sprite_list_", tabs);
+			Set(window, "tab_label_list_", Children<ExternalizedUILabel>(window.gameObject, "detail_tab_label_", 2));
+			Set(window, "params_of_label_toggle_0_", new List<UIParameter.LabelParamObjectType>());
+			Set(window, "params_of_label_toggle_1_", new List<UIParameter.LabelParamObjectType>());
+			Set(window, "attribute_icon_name_", new List<string> { "common_attribute_1", "common_attribute_2", "common_attribute_3", "common_attribute_4", "common_attribute_5" });
+			Set(window, "rarity_sprite_format_yellow_", "common_rare_number_yellow_{0}");
+			Set(window, "rarity_sprite_format_pink_", "common_rare_number_pink_{0}");
+			Set(window, "rarity_star_format_yellow_", "common_rare_star_yellow");
+			Set(window, "rarity_star_format_pink_", "common_rare_star_pink");
+			UISprite main = Obj<UISprite>("detail_main_button_", window.gameObject);
+			Button(main.gameObject, ButtonState.Window, "PushMain", window.gameObject);
+			Set(window, "main_button_", main);
+			UISprite lock_button = Obj<UISprite>("detail_lock_button_", window.gameObject);
+			Button(lock_button.gameObject, ButtonState.Window, "PushFavorite", window.gameObject);
+			Set(window, "favorite_button_", lock_button);
+			Button(Obj("detail_back_button_", window.gameObject), ButtonState.Window, "PushBackButton", window.gameObject);
+			return window;
 		}
 
 		/// <summary>The holding of one cost kind (its label shows the amount).</summary>
@@ -270,9 +320,9 @@ namespace Player
 				Set(slot, "button_", button);
 				Set(slot, "state_on_material_required_", ButtonState.Normal);
 				Set(slot, "inactive_on_empty_data_", new List<GameObject>());
-				Get<LocalizerTextkeyPair>(slot, "material_level_").text_key = "memoria_info_level";
-				Get<LocalizerTextkeyPair>(slot, "material_rack_").text_key = "memoria_awake_material_rack";
-				Get<LocalizerTextkeyPair>(slot, "required_material_rack_").text_key = "memoria_awake_required_rack";
+				LocalizedPair(Get<LocalizerTextkeyPair>(slot, "material_level_"), "memoria_info_level");
+				LocalizedPair(Get<LocalizerTextkeyPair>(slot, "material_rack_"), "memoria_awake_material_rack");
+				LocalizedPair(Get<LocalizerTextkeyPair>(slot, "required_material_rack_"), "memoria_awake_required_rack");
 				slots.Add(slot);
 			}
 			Set(root, "nested_prefabs_", slots);
@@ -308,6 +358,13 @@ namespace Player
 			return tab;
 		}
 
+		/// <summary>A localised label of a text key (its label is on the same object).</summary>
+		private static void LocalizedPair(LocalizerTextkeyPair pair, string key)
+		{
+			if (pair.GetComponent<LocalizeUILabel>() == null) pair.gameObject.AddComponent<LocalizeUILabel>();
+			pair.text_key = key;
+		}
+
 		/// <summary>n children of parent (prefix + index) carrying T.</summary>
 		private static List<T> Children<T>(GameObject parent, string prefix, int n) where T : Component
 		{
@@ -337,7 +394,8 @@ namespace Player
 			{
 				MemoriaExeButton button = Obj<MemoriaExeButton>(name, window.gameObject);
 				button.gameObject.AddComponent<BoxCollider>();
-				button.state_ = ButtonState.Popup;
+				// The window works in the Window state once open.
+				button.state_ = ButtonState.Window;
 				buttons.Add(button);
 			}
 			Set(window, "button_list_", buttons);
@@ -358,7 +416,10 @@ namespace Player
 			Set(window, "weapon_list_object_", weapons.gameObject);
 			Set(window, "costume_list_object_", costumes.gameObject);
 			Set(window, "items_root_", new List<MenuIconMatrixScroll> { weapons, costumes });
-			Button(Get<GameObject>(window, "ok_button_"), ButtonState.Popup, "CloseCallBack", window.gameObject);
+			// The decide button of a multiple choice ("select_ok_button_").
+			GameObject ok = Obj("select_ok_button_", window.gameObject);
+			Set(window, "ok_button_", ok);
+			Button(ok, ButtonState.Popup, "CloseCallBack", window.gameObject);
 			Button(Get<GameObject>(window, "weapon_button_"), ButtonState.Popup, "WeaponButton", window.gameObject);
 			Button(Get<GameObject>(window, "costume_button_"), ButtonState.Popup, "CostumeButton", window.gameObject);
 			Button(Obj("sort_button_", window.gameObject), ButtonState.Popup, "PushSort", window.gameObject);
