@@ -296,5 +296,179 @@ namespace Tests
 				Assert.Null(Label(run, "EquipDetailWindow/equip_name_"));
 			}
 		}
+
+		[Fact]
+		public void PowerupAndEvolutionRefusals()
+		{
+			// Costume 2 two levels below its cap (rarity 3: 40), 1000 stones; an awakened costume at the top rarity.
+			using (GameRun run = ToHome(user =>
+			{
+				((JsonObject)Json.Arr(user, "costumes")[1])["level"] = 38;
+				AddEquip(user, "costumes", 20001002, 10, 6, 70);
+				SetItem(user, 70200001, 1000);
+			}))
+			{
+				OpenTab(run, "Memoria_Training");
+				Assert.Equal("", run.Run("tap CostumeIcon_2"));
+				run.Run("wait 2");
+				// One level costs the entry of level 39; the many-levels button stops at the cap (39 and 40).
+				Assert.Equal("390", Label(run, "level_button_/cost_amount_/amount_label_"));
+				Assert.Equal("790", Label(run, "unit_button_/cost_amount_/amount_label_"));
+				Assert.Equal("", run.Run("tap unit_button_"));
+				run.Run("wait 2");
+				Assert.Equal(40, Json.Int(Equip(run, 2), "level"));
+				Assert.Equal(210, Players.ItemCount(User(run), 70200001));
+				Assert.Equal("", run.Run("tap MenuFade"));
+				run.Run("wait 2");
+
+				// At the cap: no more levels, and not enough stones to evolve (6 stones of 70300003 and 1500).
+				Assert.Equal("Lv 40", Label(run, "MemoriaLevel(Clone)/level_localizer_"));
+				Assert.Equal("", run.Run("tap level_button_"));
+				run.Run("wait 1");
+				Assert.Equal("Memoria already max level", Label(run, "PopupNormal/message_label_"));
+				Assert.Equal("", run.Run("tap " + PopupOk));
+				run.Run("wait 1");
+				Assert.Equal("", run.Run("tap PowerupTabEvolution"));
+				run.Run("wait 1");
+				Assert.Equal("", run.Run("tap execute_button_"));
+				run.Run("wait 1");
+				Assert.Equal("Memoria not enough evolution stone", Label(run, "PopupNormal/message_label_"));
+				Assert.Equal("", run.Run("tap " + PopupOk));
+				run.Run("wait 1");
+				Assert.Equal(3, Json.Int(Equip(run, 2), "rarity"));
+
+				// The top rarity (6) can't evolve further; the server agrees.
+				Assert.Equal("", run.Run("tap back_button_"));
+				run.Run("wait 2");
+				Assert.Equal("", run.Run("tap CostumeIcon_0"));
+				run.Run("wait 2");
+				Assert.Equal("", run.Run("tap PowerupTabEvolution"));
+				run.Run("wait 1");
+				Assert.Equal("", run.Run("tap execute_button_"));
+				run.Run("wait 1");
+				Assert.Equal("Memoria already max rarity", Label(run, "PopupNormal/message_label_"));
+				Assert.Equal(6, Json.Int(Equip(run, 10), "rarity"));
+			}
+		}
+
+		/// <summary>The shown list's memoria, in order (the icons CostumeIcon_0.. or WeaponIcon_0..).</summary>
+		private static List<UserEquipParam> Shown(string kind)
+		{
+			List<UserEquipParam> shown = new List<UserEquipParam>();
+			for (int i = 0; ; i++)
+			{
+				UnityEngine.GameObject icon = UnityEngine.GameObject.Find(kind + "Icon_" + i);
+				if (icon == null || !icon.activeInHierarchy) return shown;
+				shown.Add(icon.GetComponent<MenuEquipIcon>().GetEquipData());
+			}
+		}
+
+		private static List<long> Instances(List<UserEquipParam> equips)
+		{
+			return equips.ConvertAll(e => (long)e.instance_id);
+		}
+
+		[Fact]
+		public void SortAndFilterOrders()
+		{
+			// Four costumes of the user's two characters: rarity 5 level 3, rarity 4 level 10, and the two of rarity 3 level 1.
+			using (GameRun run = ToHome(user =>
+			{
+				AddEquip(user, "costumes", 20001002, 10, 4, 10);
+				AddEquip(user, "costumes", 20002002, 11, 5, 3);
+			}))
+			{
+				OpenTab(run, "Memoria_Training");
+				// By rarity (the default), ties by master id.
+				Assert.Equal(new long[] { 11, 10, 1, 2 }, Instances(Shown("Costume")));
+
+				// By level.
+				Assert.Equal("", run.Run("tap sort_button_"));
+				run.Run("wait 1");
+				Assert.Equal("", run.Run("tap sort_Lv"));
+				run.Run("wait 0.1");
+				Assert.Equal("", run.Run("tap sort_ok_"));
+				run.Run("wait 1");
+				Assert.Equal(new long[] { 10, 11, 1, 2 }, Instances(Shown("Costume")));
+
+				// By HP and by speed: never rising along the list.
+				foreach (string key in new[] { "HP", "Spd" })
+				{
+					Assert.Equal("", run.Run("tap sort_button_"));
+					run.Run("wait 1");
+					Assert.Equal("", run.Run("tap sort_" + key));
+					run.Run("wait 0.1");
+					Assert.Equal("", run.Run("tap sort_ok_"));
+					run.Run("wait 1");
+					List<UserEquipParam> shown = Shown("Costume");
+					Assert.Equal(4, shown.Count);
+					for (int i = 1; i < shown.Count; i++)
+					{
+						BattleParam.EquipmentParam before = shown[i - 1].GetBaseParam(), after = shown[i].GetBaseParam();
+						Assert.True(key == "HP" ? before.max_hp_ >= after.max_hp_ : before.speed_ >= after.speed_, key + " order at " + i);
+					}
+				}
+
+				// The character filter (one icon per character of the user): the first character's costumes only,
+				// then all again.
+				Assert.Contains("2 objects of that name", run.Run("tap filter_character_"));
+				run.Run("wait 1");
+				List<UserEquipParam> first = Shown("Costume");
+				Assert.Equal(2, first.Count);
+				Assert.All(first, e => Assert.Equal(10000001, GameSystem.instance.data_system.dictionary_data_system.GetCostumeDictionary(e.id).character_id_));
+				Assert.Equal("", run.Run("tap filter_clear_"));
+				run.Run("wait 1");
+				Assert.Equal(4, Shown("Costume").Count);
+
+				// Weapons, and the attribute filter (Water keeps 31020102 only).
+				Assert.Equal("", run.Run("tap weapon_button_"));
+				run.Run("wait 1");
+				Assert.Equal(new long[] { 3, 4 }, Instances(Shown("Weapon")));
+				Assert.Equal("", run.Run("tap filter_Water"));
+				run.Run("wait 1");
+				Assert.Equal(new long[] { 4 }, Instances(Shown("Weapon")));
+				Assert.Equal("", run.Run("tap filter_Non"));
+				run.Run("wait 1");
+				Assert.Equal(2, Shown("Weapon").Count);
+			}
+		}
+
+		[Fact]
+		public void SellValueIsWhatTheServerGives()
+		{
+			// Sold together: an awakened costume (base rarity 4) evolved to rarity 5 and raised to level 10, and
+			// one of rarity 4 at level 1.
+			using (GameRun run = ToHome(user =>
+			{
+				AddEquip(user, "costumes", 20001002, 10, 5, 10);
+				AddEquip(user, "costumes", 20002002, 11, 4);
+			}))
+			{
+				OpenTab(run, "Memoria_Dismantle");
+				Assert.Equal(new long[] { 10, 11, 1, 2 }, Instances(Shown("Costume")));
+				// One button a frame takes a tap.
+				Assert.Equal("", run.Run("tap CostumeIcon_0"));
+				run.Run("wait 0.1");
+				Assert.Equal("", run.Run("tap CostumeIcon_1"));
+				run.Run("wait 1");
+				Assert.Equal("2/10", Label(run, "SellCount/label_"));
+				// 200 each from the dismantle table, and a third of the stones spent on the first: all of rarity 4
+				// (levels 2 to 50) and rarity 5 up to level 10.
+				int spent = 0;
+				for (int level = 2; level <= 50; level++) spent += 10 * level;
+				for (int level = 2; level <= 10; level++) spent += 10 * level;
+				int value = 200 + 200 + spent / 3;
+				Assert.Equal(value.ToString(), Label(run, "SaleValue/amount_label_"));
+
+				Assert.Equal("", run.Run("tap select_ok_button_"));
+				run.Run("wait 1");
+				Assert.Equal("", run.Run("tap " + SelectYes));
+				run.Run("wait 2");
+				Assert.Equal("", run.Run("tap dismantle_yes_"));
+				run.Run("wait 3");
+				Assert.Equal(1000 + value, Players.ItemCount(User(run), 70200001));
+				Assert.Equal(1000 + value, GameSystem.instance.data_system.user_param.get_item_count(70200001));
+			}
+		}
 	}
 }

@@ -47,8 +47,8 @@ namespace Player
 			List<MemoriaMain.MemoriaPrefab> prefabs = new List<MemoriaMain.MemoriaPrefab>
 			{
 				MemoriaPrefab(MemoriaMain.MemoriaPrefabKind.PowerupTab, PowerupTabTemplate().transform),
-				MemoriaPrefab(MemoriaMain.MemoriaPrefabKind.MenuIconWindow, IconWindowTemplate("MenuIconWindow").transform),
-				MemoriaPrefab(MemoriaMain.MemoriaPrefabKind.MaterialSelectWindow, IconWindowTemplate("MaterialSelectWindow").transform),
+				MemoriaPrefab(MemoriaMain.MemoriaPrefabKind.MenuIconWindow, IconWindowTemplate("MenuIconWindow", true).transform),
+				MemoriaPrefab(MemoriaMain.MemoriaPrefabKind.MaterialSelectWindow, IconWindowTemplate("MaterialSelectWindow", true).transform),
 				MemoriaPrefab(MemoriaMain.MemoriaPrefabKind.CostAmount, CostAmountTemplate("CostAmount").transform, Anchor.TopRight),
 				MemoriaPrefab(MemoriaMain.MemoriaPrefabKind.PowerupResult, PowerupResultTemplate().transform),
 				MemoriaPrefab(MemoriaMain.MemoriaPrefabKind.AwakePage, AwakePageTemplate().transform),
@@ -406,10 +406,12 @@ namespace Player
 		// ---- the memoria list (MenuIconWindow), shared with the party and member screens ----
 
 		/// <summary>The memoria list: a weapon grid and a costume grid (MenuIconMatrixScroll on an endless scroll,
-		/// rows of five icons), the kind buttons, the sort popup and the filters, the decide (ok) button.</summary>
-		public static MenuIconWindow IconWindowTemplate(string name)
+		/// rows of five icons), the kind buttons (shown when both kinds are listed), the sort popup and the filters,
+		/// the decide (ok) button.</summary>
+		public static MenuIconWindow IconWindowTemplate(string name, bool both_kinds)
 		{
 			MenuIconWindow window = PrefabOf<MenuIconWindow>(name);
+			window.is_select_list_ = both_kinds;
 			Add<UIPanel>(Get<GameObject>(window, "fade_"));
 			MenuIconMatrixScroll weapons = IconGrid("WeaponGrid", window.gameObject);
 			MenuIconMatrixScroll costumes = IconGrid("CostumeGrid", window.gameObject);
@@ -452,11 +454,13 @@ namespace Player
 			GameObject clear = Prefab<MenuSelectUnit>("filter_clear_");
 			Button(clear, ButtonState.Popup, "PushIcon");
 			Set(filter, "filter_clear_icon_prefab_", clear.transform);
-			GameObject icon = Prefab<MenuCharacterIcon>("filter_character_", typeof(MenuDragScrollView));
+			// The select unit sits on the icon (the filter reads the icon from the tapped unit).
+			GameObject icon = Prefab<MenuSelectUnit>("filter_character_", typeof(MenuCharacterIcon), typeof(MenuDragScrollView));
 			MenuCharacterIcon character = icon.GetComponent<MenuCharacterIcon>();
-			MenuSelectUnit unit = Get<MenuSelectUnit>(character, "select_unit_");
+			MenuSelectUnit unit = icon.GetComponent<MenuSelectUnit>();
+			Set(character, "select_unit_", unit);
 			Set(unit, "icon_base_", character);
-			Button(unit.gameObject, ButtonState.Popup, "PushIcon");
+			Button(icon, ButtonState.Popup, "PushIcon");
 			Set(filter, "icon_prefab_", icon.transform);
 		}
 
