@@ -202,6 +202,11 @@ namespace GameServer
 			{
 				throw ApiError.Refuse("20105", "引き継ぎ情報が正しくありません。");
 			}
+			// A token names one user: registering it again moves it to this user.
+			foreach (JsonObject other in call.State.Users)
+			{
+				if (other != user && Json.Str(other, "access_token") == token) other.Remove("access_token");
+			}
 			user["access_token"] = token;
 			return Ok();
 		}
@@ -240,7 +245,8 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The eight home launchers (member, gacha, memoria, arena, mission, shop, challenge, gift):
+		/// The eight home launchers, in the client's launcher types (member, gacha, memoria, arena, mission, gift,
+		/// challenge, shop: MenuLauncherManager.PushLancher):
 		/// new_badge 0 none, -2 "New", -1 "!", n a count.
 		/// </summary>
 		private static JsonArray Launcher(JsonObject user)
@@ -266,7 +272,7 @@ namespace GameServer
 				}
 			}
 			int gifts = Json.Arr(user, "gifts").Count;
-			launcher[7]["new_badge"] = gifts;
+			launcher[5]["new_badge"] = gifts;
 			return launcher;
 		}
 

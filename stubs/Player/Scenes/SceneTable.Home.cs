@@ -16,7 +16,8 @@ namespace Player
 			Scene("Home", BuildHome);
 			ResourcePrefab(HomePrefabs + "HomeMain", BuildHomeMainPrefab);
 			ResourcePrefab(HomePrefabs + "HomeUIManager", BuildHomeUIManagerPrefab);
-			ResourcePrefab(HomePrefabs + "bg_classroom_00", BuildClassRoomPrefab);
+			ResourcePrefab(HomePrefabs + "bg_classroom_00", BuildClassroomPrefab);
+			RegisterHomeParts();
 		}
 
 		/// <summary>Home: HomeScene loads the HomeMain prefab (Resources "Prefabs/Home/HomeMain") under itself.</summary>
@@ -39,9 +40,8 @@ namespace Player
 
 			// The room: one character arrangement, shared with the character manager; the home story player
 			// (HomeAdvMain) spawns its parts from templates.
-			GameObject model_collider = Prefab<HomeCharacterControl>("ModelCollider");
-			ModelColliders(model_collider.GetComponent<HomeCharacterControl>());
-			Set(main.character_arrangement, "model_collider_", model_collider);
+			Set(main.character_arrangement, "model_collider_", ModelCollider());
+			Set(main.character_arrangement, "probability_params_", WaitProbabilities());
 			HomeCharacterManager characters = main.home_character_manager;
 			Set(characters, "character_arrangement_", main.character_arrangement);
 			Set(characters, "anchor_top_left_", anchors[(int)Anchor.TopLeft]);
@@ -89,14 +89,50 @@ namespace Player
 				On("HomeMain", "HomeMemberIcon", null, "Menu_Party"),
 				On("HomeMain", "HomeGashaIcon", null, "Menu_Gacha"),
 				On("HomeMain", "HomeArenaIcon", null, "Menu_Arena"),
-				On("HomeMain", "HomeMissionIcon", null, "Quest"),
+				On("HomeMain", "HomeMissionIcon", null, "Menu_Mission"),
 				On("HomeMain", "HomeGiftIcon", null, "Menu_Present"),
 				On("HomeMain", "HomeChallengeIcon", null, "Menu_Mission"),
 				On("HomeMain", "HomeShopIcon", null, "Menu_Shop"),
-				On("HomeMain", "HomeMemoriaIcon", null, "Menu_Memoria"),
-				On("HomeMain", "CoordinationBuuton", null, "Menu_ViewCharacter"),
 			};
 			MenuData(controller, "GetUserData", states, transitions, string.Empty);
+			HomeFlow(main, controller);
+		}
+
+		/// <summary>A room character's template: HomeCharacterControl with its two touch colliders, the body and the
+		/// one under the chin (HomeCharacterArrangement destroys both when Home ends).</summary>
+		private static GameObject ModelCollider()
+		{
+			GameObject model = Prefab<HomeCharacterControl>("ModelCollider");
+			HomeCharacterControl control = model.GetComponent<HomeCharacterControl>();
+			HomeCharacterCollider[] colliders = new HomeCharacterCollider[2];
+			for (int i = 0; i < colliders.Length; i++)
+			{
+				GameObject go = Obj(i == 0 ? "BodyCollider" : "ChinCollider", model);
+				colliders[i] = Add<HomeCharacterCollider>(go);
+				Set(colliders[i], "collider_", Add<BoxCollider>(go));
+				Set(colliders[i], "ctrl_", control);
+				Set(colliders[i], "body_", i == 0);
+			}
+			Set(control, "colliders_", colliders);
+			return model;
+		}
+
+		/// <summary>The classroom (bg_classroom_00): ClassRoomChairManager and its desks "desk_ROW_N", five rows (the
+		/// room's x positions 0..4) of five desks (the first by name is dropped; a desk serves z positions 2n, 2n+1),
+		/// each with its animated chair.</summary>
+		private static void BuildClassroomPrefab(GameObject prefab)
+		{
+			ClassRoomChairManager manager = prefab.GetComponent<ClassRoomChairManager>() ?? Add<ClassRoomChairManager>(prefab);
+			GameObject desks = Obj("Desks", prefab);
+			for (int row = 0; row < 5; row++)
+			{
+				for (int n = 0; n < 5; n++)
+				{
+					GameObject desk = Obj("desk_" + row + "_" + n, desks);
+					Add<Animator>(Obj("chair", desk));
+				}
+			}
+			Set(manager, "chars_object_", desks.transform);
 		}
 
 		/// <summary>The home menu (HomeUIManager): the status bar, the stamina, arena point and gem counters, the
@@ -115,46 +151,13 @@ namespace Player
 			Set(ui, "user_data_pos_", new List<Vector3> { Vector3.zero, Vector3.zero, Vector3.zero });
 			SerializableList(ui, "user_data_anim_param_", user_data.Count);
 			HomeBanner banner = PrefabOf<HomeBanner>("HomeBanner");
-			Set(banner, "banner_prefab_", PrefabOf<HomeBannerPlate>("BannerPlate").transform);
+			Set(banner, "banner_prefab_", BannerPlate().transform);
 			Set(banner, "banner_page_prefab_", PrefabOf<HomeBannerPagePlate>("BannerPage").transform);
 			Set(ui, "banner", banner.transform);
 			GameObject coordination = Prefab<MenuPrefabButton>("CoordinationButton");
 			Button(coordination, ButtonState.Normal, "Push");
 			Set(ui, "menu_coordination_button_", coordination.transform);
 			Set(ui, "Launcher_", Launcher().transform);
-		}
-
-		/// <summary>The classroom background: the chair manager with five rows of desks ("chair_ROW_N"; each row's
-		/// first desk by name is left out), each desk with its animator.</summary>
-		private static void BuildClassRoomPrefab(GameObject prefab)
-		{
-			ClassRoomChairManager chairs = prefab.GetComponent<ClassRoomChairManager>() ?? prefab.AddComponent<ClassRoomChairManager>();
-			GameObject desks = Obj("chars_object_", prefab);
-			for (int row = 0; row < 5; row++)
-			{
-				for (int n = 0; n < 5; n++)
-				{
-					GameObject desk = Obj("chair_" + row + "_" + n, desks);
-					Obj<Animator>("desk", desk);
-				}
-			}
-			Set(chairs, "chars_object_", desks.transform);
-		}
-
-		/// <summary>A room character's two tap colliders (body, and the one under the chin), which the room
-		/// removes with the character when Home ends.</summary>
-		private static void ModelColliders(HomeCharacterControl control)
-		{
-			List<HomeCharacterCollider> colliders = new List<HomeCharacterCollider>();
-			foreach (string name in new[] { "BodyCollider", "ChinCollider" })
-			{
-				HomeCharacterCollider collider = Obj<HomeCharacterCollider>(name, control.gameObject);
-				Set(collider, "collider_", collider.gameObject.AddComponent<BoxCollider>());
-				Set(collider, "ctrl_", control);
-				Set(collider, "body_", name == "BodyCollider");
-				colliders.Add(collider);
-			}
-			control.colliders_ = colliders.ToArray();
 		}
 
 		/// <summary>A status counter (MenuStatusBar) that keeps only the given labels and gauges.</summary>
