@@ -33,6 +33,8 @@ public class PieceTabManager : MonoBehaviour
 			Transform inst = pool.Spawn("Menu", spawn_prefab_, Vector3.zero, Quaternion.identity, grid_.transform);
 			inst.localPosition = Vector3.zero;
 			inst.localScale = Vector3.one;
+			// Each tab is told by its category ("..._1" costumes, "..._2" weapons).
+			inst.name = spawn_prefab_.name + category;
 			PieceTabEvent tab = inst.GetComponent<PieceTabEvent>();
 			tab.SetTabData(category, PushTabButton);
 			tab_list_.Add(tab);

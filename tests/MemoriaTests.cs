@@ -470,5 +470,61 @@ namespace Tests
 				Assert.Equal(1000 + value, GameSystem.instance.data_system.user_param.get_item_count(70200001));
 			}
 		}
+
+		/// <summary>Home's menu button and the comprehensive menu's shortcut to a menu scene.</summary>
+		public static void OpenShortcut(GameRun run, string scene)
+		{
+			Assert.Equal("", run.Run("tap CoordinationBuuton"));
+			run.Run("wait 3");
+			Assert.Equal("", run.Run("tap " + scene));
+			run.Run("wait 4");
+			Assert.Equal(scene, run.Player.SceneName);
+		}
+
+		[Fact]
+		public void PieceRestorationIsShownAndKeptByTheServer()
+		{
+			// 12 pieces of the costume 20001002 (10 restore it); none of the weapon's.
+			using (GameRun run = ToHome(user => SetItem(user, 71200001, 12)))
+			{
+				OpenShortcut(run, "Menu_Piece");
+				// The weapon tab: its recipe, without pieces; its confirmation can't restore.
+				Assert.Equal("", run.Run("tap piece_tab_2"));
+				run.Run("wait 1");
+				Assert.Equal("[FF0000]0[-]/10", Label(run, "piece_element_/item_count_label_"));
+				Assert.Equal("", run.Run("tap piece_element_"));
+				run.Run("wait 1");
+				Assert.Equal("Piece not have", Label(run, "PieceConfirmationWindow/confirmation_label_"));
+				Assert.Contains("not touchable", run.Run("tap piece_yes_button_"));
+				Assert.Equal("", run.Run("tap piece_no_button_"));
+				run.Run("wait 1");
+
+				// The costume tab: 12 of 10 pieces.
+				Assert.Equal("", run.Run("tap piece_tab_1"));
+				run.Run("wait 1");
+				Assert.Equal("12/10", Label(run, "piece_element_/item_count_label_"));
+				Assert.Equal("", run.Run("tap piece_element_"));
+				run.Run("wait 1");
+				Assert.Equal("Costume 2", Label(run, "PieceConfirmationWindow/item_name_label_"));
+				Assert.Equal("Piece have 10", Label(run, "PieceConfirmationWindow/confirmation_label_"));
+				Assert.Equal("", run.Run("tap piece_yes_button_"));
+				run.Run("wait 2");
+				Assert.Equal("Piece synthesis result Costume 2", Label(run, "PieceResultWindow/label_"));
+				JsonObject user = User(run);
+				Assert.Equal(2, Players.ItemCount(user, 71200001));
+				Assert.Contains(Json.Objects(Json.Arr(user, "costumes")), c => Json.Long(c, "master_id") == 20001002);
+
+				// A tap on the result: the list again, with the pieces left.
+				Assert.Equal("", run.Run("tap PieceResultWindow"));
+				run.Run("wait 2");
+				Assert.Null(Label(run, "PieceResultWindow/label_"));
+				Assert.Equal("[FF0000]2[-]/10", Label(run, "piece_element_/item_count_label_"));
+				// Home reads the inventory again: the restored costume is there.
+				Assert.Equal("", run.Run("tap back_button_"));
+				run.Run("wait 8");
+				Assert.Equal("Home", run.Player.SceneName);
+				Assert.Contains(GameSystem.instance.data_system.user_param.costume_list, c => c.id == 20001002);
+			}
+		}
 	}
 }

@@ -12,6 +12,132 @@ namespace Player
 		private static void RegisterMemoria()
 		{
 			Scene("Menu_Memoria", BuildMemoria);
+			Scene("Menu_Piece", BuildPiece);
+			ResourcePrefab(PiecePrefabs + "PieceNameBoard", prefab => MenuBoard(prefab, "piece"));
+			ResourcePrefab(PiecePrefabs + "PieceList", BuildPieceList);
+			ResourcePrefab(PiecePrefabs + "PieceConfirmationWindow", BuildPieceConfirmation);
+			ResourcePrefab(PiecePrefabs + "PieceResultWindow", BuildPieceResult);
+			ResourcePrefab(PiecePrefabs + "PieceGetMemoria", prefab => Set(prefab.GetComponent<PieceGetMemoria>(), "new_effect_prefab_", null));
+		}
+
+		// ---- the menu scenes' common parts ----
+
+		/// <summary>A menu state's name board (MenuNameBoard, its text key): the back button is the back key.</summary>
+		private static void MenuBoard(GameObject prefab, string key)
+		{
+			EngineHost.Build(() =>
+			{
+				MenuNameBoard board = prefab.GetComponent<MenuNameBoard>() ?? prefab.AddComponent<MenuNameBoard>();
+				Common.UI.ButtonObj back = Get<Common.UI.ButtonObj>(board, "back_button_");
+				back.function_name = "PushBack";
+				back.target = Add<BackKeyButton>(back.gameObject).gameObject;
+				prefab.AddComponent<NameBoardText>().key_ = key;
+			});
+		}
+
+		// ---- Piece restoration (Menu_Piece) ----
+
+		private const string PiecePrefabs = "Prefabs/Menu/Piece/";
+
+		/// <summary>
+		/// Menu_Piece (PieceMain): the recipes from the server, then the list by category (costumes, weapons); a tap on
+		/// a recipe asks to restore it (the pieces held against those needed), the restoration plays its result and,
+		/// for a memoria never had before, the reveal; then the list again. The back button leaves for Home.
+		/// </summary>
+		private static void BuildPiece()
+		{
+			GameObject root = RootObject("PieceMain", typeof(PieceMain));
+			PieceMain main = root.GetComponent<PieceMain>();
+			Set(main, "ui_camera_", root.GetComponentInChildren<UICamera>(true));
+			string board = PiecePrefabs + "PieceNameBoard", list = PiecePrefabs + "PieceList";
+			List<MenuStateController.StateData> states = new List<MenuStateController.StateData>
+			{
+				MenuState("GetRecipe", board, PiecePrefabs + "PieceGetRecipeAPI"),
+				MenuState("List", board, list),
+				MenuState("Confirm", board, list, PiecePrefabs + "PieceConfirmationWindow"),
+				MenuState("Result", board, list, PiecePrefabs + "PieceSynthesisEffect", PiecePrefabs + "PieceResultWindow"),
+				MenuState("GetMemoria", board, list, PiecePrefabs + "PieceGetMemoria"),
+			};
+			List<MenuStateController.Transition> transitions = new List<MenuStateController.Transition>
+			{
+				On("GetRecipe", "Success", "List"),
+				On("GetRecipe", "Failure", null, "Home"),
+				On("List", "ButtonNormalTap", "Confirm"),
+				On("Confirm", "BackButton", "List"),
+				On("Confirm", "ConnectionFailure", "List"),
+				On("Confirm", "ConnectionSuccess", "Result"),
+				On("Result", "PushButton", "GetMemoria"),
+				On("GetMemoria", "End", "List"),
+			};
+			MenuData(main.state_manager_.main_state_controller, "GetRecipe", states, transitions, "Home");
+			Activate(root);
+		}
+
+		/// <summary>The recipe list (PieceTabManager over PieceElementManager): the category tabs ("piece_tab_1" costumes,
+		/// "piece_tab_2" weapons: the template's name and the category) and the endless list of recipe cells ("piece_element_"), six a row.</summary>
+		private static void BuildPieceList(GameObject prefab)
+		{
+			EngineHost.Build(() =>
+			{
+				MenuPrefabBase menu = prefab.AddComponent<MenuPrefabBase>();
+				PieceTabManager tabs = prefab.AddComponent<PieceTabManager>();
+				PieceElementManager elements = prefab.AddComponent<PieceElementManager>();
+				Set(elements, "menu_prefab_base_", menu);
+				Set(tabs, "element_manager_", elements);
+
+				PieceTabEvent tab = PrefabOf<PieceTabEvent>("piece_tab_");
+				tab.gameObject.AddComponent<BoxCollider>();
+				Button(tab.gameObject, ButtonState.Normal, "PushTabButton");
+				Get<ExternalizedUILabel>(tab, "tab_label_").param_objects_.Add(null);
+				Set(tabs, "spawn_prefab_", tab.transform);
+
+				GameObject view = Obj("PieceScrollView", prefab);
+				Add<UIPanel>(view);
+				Add<UIScrollView>(view);
+				Common.UI.EndlessScroll scroll = Obj<Common.UI.EndlessScroll>("PieceScroll", view);
+				scroll.itemSize = 140;
+				Set(elements, "element_list_root_", scroll);
+				Set(elements, "element_storage_", Prefab<UIWidget>("PieceRow").transform);
+				PieceElementEvent cell = PrefabOf<PieceElementEvent>("piece_element_");
+				cell.gameObject.AddComponent<BoxCollider>();
+				Button(cell.gameObject, ButtonState.Normal, "TapElement");
+				MenuCommonIcon icon = CommonIconTemplate("PieceIcon");
+				icon.gameObject.AddComponent<BoxCollider>();
+				Set(cell, "spawn_common_icon_", icon.transform);
+				Set(elements, "spawn_obj_", cell.transform);
+				Set(elements, "costume_window_", CostumeWindowTemplate().transform);
+				Set(elements, "weapon_window_", WeaponWindowTemplate().transform);
+			});
+		}
+
+		/// <summary>The restore confirmation: the memoria's icon and name, the pieces held against those needed, yes
+		/// ("piece_yes_button_", greyed and untouchable without enough pieces) and no ("piece_no_button_").</summary>
+		private static void BuildPieceConfirmation(GameObject prefab)
+		{
+			EngineHost.Build(() =>
+			{
+				PieceConfirmationWindow window = prefab.GetComponent<PieceConfirmationWindow>();
+				MenuPrefabBase menu = prefab.AddComponent<MenuPrefabBase>();
+				Set(window, "meun_base_", menu);
+				Set(window, "spawn_prefab_", CommonIconTemplate("PieceIcon").transform);
+				UISprite yes = Obj<UISprite>("piece_yes_button_", prefab);
+				Set(window, "button_sprite_", yes);
+				Set(window, "button_collider_", yes.gameObject.AddComponent<BoxCollider>());
+				Button(yes.gameObject, ButtonState.Window, "PushYesButton", prefab);
+				Button(Obj("piece_no_button_", prefab), ButtonState.Window, "PushNoButton", prefab);
+			});
+		}
+
+		/// <summary>The restore result ("piece_result_"): a tap on it (once open) goes on.</summary>
+		private static void BuildPieceResult(GameObject prefab)
+		{
+			EngineHost.Build(() =>
+			{
+				PieceResultWindow window = prefab.GetComponent<PieceResultWindow>();
+				BoxCollider collider = prefab.AddComponent<BoxCollider>();
+				Set(window, "collider_", collider);
+				Button(prefab, ButtonState.Popup, "PushScreenCollider");
+			});
 		}
 
 		// ---- Memoria ----
@@ -531,6 +657,17 @@ namespace Player
 			popup.button_sprite_ = sprites;
 			Button(Obj("sort_ok_", popup.gameObject), ButtonState.Popup, "PushOk", popup.gameObject);
 			return popup;
+		}
+	}
+
+	/// <summary>Shows a text key on the name board it sits on when the board is spawned.</summary>
+	public class NameBoardText : MonoBehaviour
+	{
+		public string key_ = string.Empty;
+
+		private void OnSpawned()
+		{
+			GetComponent<MenuNameBoard>().SetNameText(key_);
 		}
 	}
 
