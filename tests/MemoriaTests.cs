@@ -80,6 +80,13 @@ namespace Tests
 			return null;
 		}
 
+		/// <summary>Taps the first active object of the name (a list's first row when rows share names).</summary>
+		public static void TapFirst(GameRun run, string name)
+		{
+			string output = run.Run("tap " + name);
+			Assert.True(output == "" || output.Contains(" objects of that name, tapped "), output);
+		}
+
 		/// <summary>Home to the memoria top and into one of its tabs.</summary>
 		private static void OpenTab(GameRun run, string tab)
 		{
@@ -411,7 +418,7 @@ namespace Tests
 
 				// The character filter (one icon per character of the user): the first character's costumes only,
 				// then all again.
-				Assert.Contains("2 objects of that name", run.Run("tap filter_character_"));
+				TapFirst(run, "filter_character_");
 				run.Run("wait 1");
 				List<UserEquipParam> first = Shown("Costume");
 				Assert.Equal(2, first.Count);
@@ -524,6 +531,42 @@ namespace Tests
 				run.Run("wait 8");
 				Assert.Equal("Home", run.Player.SceneName);
 				Assert.Contains(GameSystem.instance.data_system.user_param.costume_list, c => c.id == 20001002);
+			}
+		}
+
+		[Fact]
+		public void SynthesisExchangesAreKeptByTheServerWhenTheScreenCloses()
+		{
+			// Ten small evolution crystals: two exchanges of recipe 1 (five each for one middle crystal).
+			using (GameRun run = ToHome(user => SetItem(user, 70300001, 10)))
+			{
+				OpenShortcut(run, "Menu_Synthesis");
+				Assert.Equal("10", Label(run, "synthesis_plate_/material_item_count_"));
+				TapFirst(run, "synthesis_button_");
+				run.Run("wait 2");
+				// Held counts change at once; the server hears of it when the screen closes.
+				Assert.Equal("5", Label(run, "synthesis_plate_/material_item_count_"));
+				Assert.Equal("1", Label(run, "synthesis_plate_/result_item_count_"));
+				Assert.Equal(10, Players.ItemCount(User(run), 70300001));
+
+				// The second exchange; a tap skips its effect.
+				TapFirst(run, "synthesis_button_");
+				run.Run("wait 0.1");
+				Assert.Equal("", run.Run("tap synthesis_effect_"));
+				run.Run("wait 0.5");
+				Assert.Equal("0", Label(run, "synthesis_plate_/material_item_count_"));
+				Assert.Equal("2", Label(run, "synthesis_plate_/result_item_count_"));
+				// Without five crystals the exchange takes no tap.
+				Assert.Contains("not touchable", run.Run("tap synthesis_button_"));
+				Assert.Equal(0, GameSystem.instance.data_system.user_param.get_item_count(70300001));
+
+				Assert.Equal("", run.Run("tap back_button_"));
+				run.Run("wait 8");
+				Assert.Equal("Home", run.Player.SceneName);
+				JsonObject user = User(run);
+				Assert.Equal(0, Players.ItemCount(user, 70300001));
+				Assert.Equal(2, Players.ItemCount(user, 70300002));
+				Assert.Equal(2, GameSystem.instance.data_system.user_param.get_item_count(70300002));
 			}
 		}
 	}

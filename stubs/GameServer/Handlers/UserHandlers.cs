@@ -338,21 +338,43 @@ namespace GameServer
 		}
 
 		/// <summary>Turns material pieces into the recipe's result (master exchange table).</summary>
+		/// <summary>
+		/// The exchanges made on the synthesis screen, sent when it closes: recipe_id holds their recipe ids
+		/// joined by commas (a recipe once per exchange). All are refused when one is unknown or the materials
+		/// of all of them are not there.
+		/// </summary>
 		private static JsonObject ExchangeFromRecipe(Call call)
 		{
 			JsonObject user = call.User;
-			long recipe_id;
-			long.TryParse(call.Str("recipe_id"), out recipe_id);
-			JsonObject recipe = call.State.MasterRow("exchange", "recipe_id", recipe_id);
-			if (recipe == null)
+			List<JsonObject> recipes = new List<JsonObject>();
+			Dictionary<long, int> needed = new Dictionary<long, int>();
+			foreach (long recipe_id in call.Longs("recipe_id"))
+			{
+				JsonObject recipe = call.State.MasterRow("exchange", "recipe_id", recipe_id);
+				if (recipe == null)
+				{
+					throw ApiError.Refuse("20108", "交換できません。");
+				}
+				recipes.Add(recipe);
+				long material = Json.Long(recipe, "material_id");
+				needed[material] = (needed.ContainsKey(material) ? needed[material] : 0) + Json.Int(recipe, "material_num");
+			}
+			if (recipes.Count == 0)
 			{
 				throw ApiError.Refuse("20108", "交換できません。");
 			}
-			if (!Players.TrySpend(user, Json.Long(recipe, "material_id"), Json.Int(recipe, "material_num")))
+			foreach (KeyValuePair<long, int> need in needed)
 			{
-				throw ApiError.Refuse("20109", "素材が足りません。");
+				if (Players.ItemCount(user, need.Key) < need.Value)
+				{
+					throw ApiError.Refuse("20109", "素材が足りません。");
+				}
 			}
-			Players.Give(call.State, user, Json.Long(recipe, "result_id"), Math.Max(1, Json.Int(recipe, "result_num")));
+			foreach (JsonObject recipe in recipes)
+			{
+				Players.TrySpend(user, Json.Long(recipe, "material_id"), Json.Int(recipe, "material_num"));
+				Players.Give(call.State, user, Json.Long(recipe, "result_id"), Math.Max(1, Json.Int(recipe, "result_num")));
+			}
 			return Ok();
 		}
 

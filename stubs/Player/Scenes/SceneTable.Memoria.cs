@@ -18,6 +18,9 @@ namespace Player
 			ResourcePrefab(PiecePrefabs + "PieceConfirmationWindow", BuildPieceConfirmation);
 			ResourcePrefab(PiecePrefabs + "PieceResultWindow", BuildPieceResult);
 			ResourcePrefab(PiecePrefabs + "PieceGetMemoria", prefab => Set(prefab.GetComponent<PieceGetMemoria>(), "new_effect_prefab_", null));
+			Scene("Menu_Synthesis", BuildSynthesis);
+			ResourcePrefab(SynthesisPrefabs + "SynthesisNameBoard", prefab => MenuBoard(prefab, "synthesis"));
+			ResourcePrefab(SynthesisPrefabs + "SynthesisManager", BuildSynthesisList);
 		}
 
 		// ---- the menu scenes' common parts ----
@@ -32,6 +35,70 @@ namespace Player
 				back.function_name = "PushBack";
 				back.target = Add<BackKeyButton>(back.gameObject).gameObject;
 				prefab.AddComponent<NameBoardText>().key_ = key;
+			});
+		}
+
+		// ---- Synthesis exchange (Menu_Synthesis) ----
+
+		private const string SynthesisPrefabs = "Prefabs/Menu/Synthesis/";
+
+		/// <summary>
+		/// Menu_Synthesis (SynthesisMain): the exchange recipes of the master data, listed one plate each (the material
+		/// and the result with the counts held); an exchange takes effect on the held counts at once and plays its
+		/// effect (a tap skips it); the exchanges made go to the server when the screen closes (back to Home).
+		/// </summary>
+		private static void BuildSynthesis()
+		{
+			GameObject root = RootObject("SynthesisMain", typeof(SynthesisMain));
+			SynthesisMain main = root.GetComponent<SynthesisMain>();
+			string board = SynthesisPrefabs + "SynthesisNameBoard", list = SynthesisPrefabs + "SynthesisManager";
+			List<MenuStateController.StateData> states = new List<MenuStateController.StateData>
+			{
+				MenuState("GetRecipe", board, SynthesisPrefabs + "SynthesisGetRecipeData"),
+				MenuState("List", board, list),
+				MenuState("Exchange", board, list),
+			};
+			List<MenuStateController.Transition> transitions = new List<MenuStateController.Transition>
+			{
+				On("GetRecipe", "End", "List"),
+				On("List", "PushButton", "Exchange"),
+				On("Exchange", "PushScreen", "List"),
+			};
+			MenuData(main.state_manager_.main_state_controller, "GetRecipe", states, transitions, "Home");
+			Activate(root);
+		}
+
+		/// <summary>The exchange list (SynthesisManager): the plates ("synthesis_plate_", each with its exchange button
+		/// "synthesis_button_") on an endless scroll in a clipped panel, and the exchange effect (a tap on
+		/// "synthesis_effect_" skips it).</summary>
+		private static void BuildSynthesisList(GameObject prefab)
+		{
+			EngineHost.Build(() =>
+			{
+				SynthesisManager manager = prefab.GetComponent<SynthesisManager>();
+				UIPanel panel = Get<UIPanel>(manager, "panel_");
+				panel.baseClipRegion = new Vector4(0, 0, 1000, 600);
+				Add<UIScrollView>(panel.gameObject);
+				Common.UI.EndlessScroll scroll = Obj<Common.UI.EndlessScroll>("SynthesisScroll", panel.gameObject);
+				scroll.itemSize = 160;
+				Set(manager, "plate_root_", scroll);
+
+				SynthesisPlate plate = PrefabOf<SynthesisPlate>("synthesis_plate_");
+				Set(plate, "spawn_common_icon_", CommonIconTemplate("SynthesisIcon").transform);
+				Common.UI.ButtonObj button = Obj<Common.UI.ButtonObj>("synthesis_button_", plate.gameObject);
+				button.function_name = "PushButton";
+				button.target = plate.gameObject;
+				Set(plate, "button_obj_", button);
+				Set(plate, "button_collider_", button.gameObject.AddComponent<BoxCollider>());
+				Set(manager, "spawn_prefab_", plate.transform);
+
+				SynthesisEffectManager effects = Get<SynthesisEffectManager>(manager, "effect_manager_");
+				Set(effects, "manager_", manager);
+				SynthesisStartEffect effect = PrefabOf<SynthesisStartEffect>("synthesis_effect_");
+				BoxCollider screen = effect.gameObject.AddComponent<BoxCollider>();
+				Set(effect, "screen_collider_", screen);
+				Button(effect.gameObject, ButtonState.All, "PushScreenCollider");
+				Set(effects, "spawn_effect", effect.transform);
 			});
 		}
 
