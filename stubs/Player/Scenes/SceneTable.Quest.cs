@@ -208,6 +208,11 @@ namespace Player
 		{
 			GameObject root = RootObject("PartyMain", typeof(PartyMain));
 			PartyMain main = root.GetComponent<PartyMain>();
+			// The party window and the follow list find PartyMain on their state controller's object: the
+			// controller sits on the root.
+			MenuStateController party_controller = Add<MenuStateController>(root);
+			party_controller.prefab_manager = main.prefab_manager_;
+			Set(main.state_manager_, "main_state_controller_", party_controller);
 			BackGroundSprite(main.menu_back_ground_);
 			Transform[] anchors = Get<Transform[]>(main.prefab_manager_, "anchors_");
 			MenuStatusBar stamina = Built<MenuStatusBar>(Obj("StaminaWindow", anchors[(int)Anchor.TopRight].gameObject));

@@ -1,0 +1,86 @@
+using System;
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>The party edit (a quest's party screen: equipment, friend, saved with the start) and the character
+	/// view (costumes, poses, arrangement, saved), driven as a user would; and the rules they rest on.</summary>
+	[Collection(EngineCollection.Name)]
+	public class PartyViewTests
+	{
+		/// <summary>Home to the party screen of the first main mission.</summary>
+		private static void OpenParty(GameRun run)
+		{
+			foreach (string step in new[] { "tap HomeMissionIcon", "wait 5", "tap MainMission", "wait 2", "tap Story01", "wait 2", "tap Mission01", "wait 6" })
+			{
+				Assert.Equal("", run.Run(step));
+			}
+			Assert.Equal("Menu_Party", run.Player.SceneName);
+		}
+
+		/// <summary>The party screen's character windows, by slot.</summary>
+		private static List<MenuPartyCharacterWindow> Windows()
+		{
+			List<MenuPartyCharacterWindow> windows = new List<MenuPartyCharacterWindow>(UnityEngine.Object.FindObjectsOfType<MenuPartyCharacterWindow>());
+			windows.Sort((a, b) => a.window_id.CompareTo(b.window_id));
+			return windows;
+		}
+
+		/// <summary>A tap on a child of a window (the slots share their objects' names).</summary>
+		private static void TapIn(GameRun run, Component window, string child)
+		{
+			Transform t = window.transform.Find(child);
+			Assert.NotNull(t);
+			Assert.True(UICamera.Tap(t.gameObject), child + " not touchable");
+			run.Run("wait 0.1");
+		}
+
+		[Fact]
+		public void PartyEditIsSavedAndReadBack()
+		{
+			// A third weapon, in no party.
+			using (GameRun run = MemoriaTests.ToHome(user => MemoriaTests.AddEquip(user, "weapons", 31030103, 12, 2)))
+			{
+				OpenParty(run);
+				List<MenuPartyCharacterWindow> windows = Windows();
+				Assert.Equal(4, windows.Count);
+				Assert.Equal(4, windows[1].memoria_.weapon_.instance_id);
+
+				// The second slot's weapon: the list of weapons (the third, rarity 2, comes last).
+				TapIn(run, windows[1], "weapon_item_");
+				run.Run("wait 1");
+				Assert.Equal("", run.Run("tap WeaponIcon_2"));
+				run.Run("wait 2");
+				Assert.Equal(12, windows[1].memoria_.weapon_.instance_id);
+				Assert.Equal("Lv1", MemoriaTests.Label(run, "CharacterWindowIcon_W_1/icon_text_"));
+
+				// The start saves the party (mission 1000: every main mission's) and starts the quest.
+				Assert.Equal("", run.Run("tap StartButton"));
+				run.Run("wait 4");
+				JsonArray party = Json.Arr(Json.Obj(MemoriaTests.User(run), "parties"), "1000");
+				Assert.Equal(12, Json.Long((JsonObject)party[1], "weapon"));
+				Assert.Equal(2, Json.Long((JsonObject)party[1], "costume"));
+				Assert.Equal(3, Json.Long((JsonObject)party[0], "weapon"));
+
+				// Read back: the same device logs in again, and the party screen shows the saved party.
+				run.Player.Stop();
+				run.Player.Start();
+				foreach (string step in new[] { "wait 5", "tap start_button_", "wait 1", "tap start_button_", "wait 15" }) run.Run(step);
+				Assert.Equal("Home", run.Player.SceneName);
+				// The quest left unfinished: not resumed.
+				Assert.Equal("Return battle text", MemoriaTests.Label(run, "PopupSelect/message_label_"));
+				Assert.Equal("", run.Run("tap GameSystem/popup_system_/PopupSelect/no_button_"));
+				run.Run("wait 3");
+				Assert.True(MemoriaTests.Label(run, "PopupSelect/message_label_") == null, run.Player.Show());
+				OpenParty(run);
+				windows = Windows();
+				Assert.Equal(12, windows[1].memoria_.weapon_.instance_id);
+				Assert.Equal(2, windows[1].memoria_.costume_.instance_id);
+			}
+		}
+	}
+}
