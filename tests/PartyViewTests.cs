@@ -82,5 +82,60 @@ namespace Tests
 				Assert.Equal(2, windows[1].memoria_.costume_.instance_id);
 			}
 		}
+
+		[Fact]
+		public void PartyRefusalsAndSwaps()
+		{
+			// A second costume of character 1 (rarity 4) and a third weapon (rarity 2), in no party.
+			using (GameRun run = MemoriaTests.ToHome(user =>
+			{
+				MemoriaTests.AddEquip(user, "costumes", 20001002, 10, 4);
+				MemoriaTests.AddEquip(user, "weapons", 31030103, 12, 2);
+			}))
+			{
+				OpenParty(run);
+				List<MenuPartyCharacterWindow> windows = Windows();
+
+				// The third slot gets the costume only: a slot needs both or neither.
+				TapIn(run, windows[2], "empty_icon_");
+				run.Run("wait 1");
+				Assert.Equal("", run.Run("tap CostumeIcon_0"));
+				run.Run("wait 2");
+				Assert.Equal(10, windows[2].memoria_.costume_.instance_id);
+				Assert.Equal("", run.Run("tap StartButton"));
+				run.Run("wait 1");
+				Assert.Equal("Party not setting", MemoriaTests.Label(run, "PopupNormal/message_label_"));
+				Assert.Equal("", run.Run("tap " + MemoriaTests.PopupOk));
+				run.Run("wait 1");
+
+				// With a weapon it is complete, but its character is the leader's too.
+				TapIn(run, windows[2], "empty_weapon_");
+				run.Run("wait 1");
+				Assert.Equal("", run.Run("tap WeaponIcon_2"));
+				run.Run("wait 2");
+				Assert.Equal(12, windows[2].memoria_.weapon_.instance_id);
+				Assert.Equal("", run.Run("tap StartButton"));
+				run.Run("wait 1");
+				Assert.Equal("Party overlap", MemoriaTests.Label(run, "PopupNormal/message_label_"));
+				Assert.Equal("", run.Run("tap " + MemoriaTests.PopupOk));
+				run.Run("wait 1");
+
+				// A weapon of another slot moves over after a confirmation, leaving that slot without one.
+				TapIn(run, windows[2], "weapon_item_");
+				run.Run("wait 1");
+				Assert.Equal("", run.Run("tap WeaponIcon_0"));
+				run.Run("wait 1");
+				Assert.Equal("Party change text", MemoriaTests.Label(run, "PopupSelect/message_label_"));
+				Assert.Equal("", run.Run("tap " + MemoriaTests.SelectYes));
+				run.Run("wait 2");
+				Assert.Equal(3, windows[2].memoria_.weapon_.instance_id);
+				Assert.Equal(0, windows[0].memoria_.weapon_.instance_id);
+
+				// Nothing of it reached the server.
+				JsonArray party = Json.Arr(Json.Obj(MemoriaTests.User(run), "parties"), "1000");
+				Assert.Equal(3, Json.Long((JsonObject)party[0], "weapon"));
+				Assert.Equal(0, Json.Long((JsonObject)party[2], "costume"));
+			}
+		}
 	}
 }
