@@ -42,8 +42,13 @@ namespace Tests
 		[Fact]
 		public void PartyEditIsSavedAndReadBack()
 		{
-			// A third weapon, in no party.
-			using (GameRun run = MemoriaTests.ToHome(user => MemoriaTests.AddEquip(user, "weapons", 31030103, 12, 2)))
+			// A third weapon, in no party; the user follows user 100000001 (whose main memoria are a costume of
+			// character 2 and a weapon).
+			using (GameRun run = MemoriaTests.ToHome(user =>
+			{
+				MemoriaTests.AddEquip(user, "weapons", 31030103, 12, 2);
+				Json.Arr(user, "follows").Add("100000001");
+			}))
 			{
 				OpenParty(run);
 				List<MenuPartyCharacterWindow> windows = Windows();
@@ -58,6 +63,19 @@ namespace Tests
 				Assert.Equal(12, windows[1].memoria_.weapon_.instance_id);
 				Assert.Equal("Lv1", MemoriaTests.Label(run, "CharacterWindowIcon_W_1/icon_text_"));
 
+				// The friend slot (the fourth): the memoria list offers the followed users, one of whom lends
+				// their main memoria.
+				TapIn(run, windows[3], "empty_icon_");
+				run.Run("wait 1");
+				Assert.Equal("", run.Run("tap friend_button_"));
+				run.Run("wait 2");
+				Assert.Equal("ミナト", MemoriaTests.Label(run, "follow_plate_(Clone)/user_name_label_"));
+				MemoriaTests.TapFirst(run, "button_1");
+				run.Run("wait 2");
+				Assert.True(windows[3].memoria_.set_friend_);
+				Assert.Equal(20002002, windows[3].memoria_.costume_.id);
+				Assert.Equal(31050105, windows[3].memoria_.weapon_.id);
+
 				// The start saves the party (mission 1000: every main mission's) and starts the quest.
 				Assert.Equal("", run.Run("tap StartButton"));
 				run.Run("wait 4");
@@ -65,6 +83,9 @@ namespace Tests
 				Assert.Equal(12, Json.Long((JsonObject)party[1], "weapon"));
 				Assert.Equal(2, Json.Long((JsonObject)party[1], "costume"));
 				Assert.Equal(3, Json.Long((JsonObject)party[0], "weapon"));
+				// The friend is lent for this quest only: the saved party keeps the slot empty.
+				Assert.Equal(0, Json.Long((JsonObject)party[3], "costume"));
+				Assert.Equal("Battle", run.Player.SceneName);
 
 				// Read back: the same device logs in again, and the party screen shows the saved party.
 				run.Player.Stop();

@@ -132,7 +132,7 @@ namespace GameServer
 		}
 
 		/// <summary>Reads member1_cos, member1_weapon... (or prefix_cos_N / prefix_wea_N) into four slots, checking ownership.</summary>
-		private static JsonArray ReadParty(Call call, Func<int, string> costume_name, Func<int, string> weapon_name)
+		private static JsonArray ReadParty(Call call, Func<int, string> costume_name, Func<int, string> weapon_name, bool with_friend = false)
 		{
 			JsonObject user = call.User;
 			JsonArray party = new JsonArray();
@@ -140,6 +140,13 @@ namespace GameServer
 			{
 				long costume = call.Long(costume_name(i));
 				long weapon = call.Long(weapon_name(i));
+				// A quest's last slot may hold a friend: another user's main costume and weapon, lent for the
+				// quest (chosen again each time), so the slot is kept empty.
+				if (with_friend && i == 3 && IsLentPair(call.State, user, costume, weapon))
+				{
+					party.Add(new JsonObject { ["costume"] = 0, ["weapon"] = 0 });
+					continue;
+				}
 				if (costume != 0 && Json.Find(Json.Arr(user, "costumes"), "instance_id", costume) == null
 					|| weapon != 0 && Json.Find(Json.Arr(user, "weapons"), "instance_id", weapon) == null)
 				{
@@ -148,6 +155,24 @@ namespace GameServer
 				party.Add(new JsonObject { ["costume"] = costume, ["weapon"] = weapon });
 			}
 			return party;
+		}
+
+		/// <summary>True when costume and weapon are another user's main costume and main weapon.</summary>
+		private static bool IsLentPair(GameState state, JsonObject user, long costume, long weapon)
+		{
+			if (costume == 0 || weapon == 0) return false;
+			foreach (JsonObject other in state.Users)
+			{
+				if (other == user) continue;
+				JsonObject main_costume = Players.MainEquip(other, "costumes");
+				JsonObject main_weapon = Players.MainEquip(other, "weapons");
+				if (main_costume != null && main_weapon != null && Json.Long(main_costume, "instance_id") == costume
+					&& Json.Long(main_weapon, "instance_id") == weapon)
+				{
+					return true;
+				}
+			}
+			return false;
 		}
 
 		private static JsonObject GetParty(Call call)
@@ -174,7 +199,7 @@ namespace GameServer
 		private static JsonObject SetParty(Call call)
 		{
 			JsonObject user = call.User;
-			JsonArray party = ReadParty(call, i => "member" + (i + 1) + "_cos", i => "member" + (i + 1) + "_weapon");
+			JsonArray party = ReadParty(call, i => "member" + (i + 1) + "_cos", i => "member" + (i + 1) + "_weapon", true);
 			if (Json.Long(party[0], "costume") == 0)
 			{
 				throw ApiError.Refuse("40002", "リーダーを編成してください。");

@@ -51,6 +51,58 @@ namespace Player
 			}
 			Button(Get<MenuSelectPartyUnit>(window, "weapon_item_").gameObject, ButtonState.Normal, "PushWeaponIcon", window.gameObject);
 			Button(Get<GameObject>(window, "empty_weapon_"), ButtonState.Normal, "PushWeaponIcon", window.gameObject);
+
+			// The memoria list's friend button (shown for the friend slot) opens the follow window.
+			Transform select = Get<Transform>(party, "select_popup_prefab_");
+			MenuIconWindow icons = select == null ? null : select.GetComponent<MenuIconWindow>();
+			if (icons != null && icons.friend_button_ != null)
+			{
+				icons.friend_button_.name = "friend_button_";
+				Button(icons.friend_button_, ButtonState.Popup, "FriendButton", icons.gameObject);
+			}
+
+			Transform follow_prefab = Get<Transform>(party, "follow_window_prefab_");
+			MenuPartyFollowWindow follow = follow_prefab == null ? null : follow_prefab.GetComponent<MenuPartyFollowWindow>();
+			if (follow != null) PartyFollowWindow(follow);
+		}
+
+		/// <summary>The follow window of the friend slot: the followed users (a plate each: "follow_plate_", whose
+		/// "button_1" lends the user's main memoria), their detail windows, and cancel ("follow_cancel_button_").</summary>
+		private static void PartyFollowWindow(MenuPartyFollowWindow follow)
+		{
+			FollowListControll list = Get<FollowListControll>(follow, "follow_list_");
+			GameObject view = Obj("follow_scroll_view_", list.gameObject);
+			Add<UIPanel>(view);
+			Add<UIScrollView>(view);
+			Common.UI.EndlessScroll scroll = Get<Common.UI.EndlessScroll>(list, "scroll_");
+			scroll.transform.SetParent(view.transform, false);
+			scroll.itemSize = 120;
+			Common.UI.EndlessScrollElementController elements = scroll.gameObject.AddComponent<Common.UI.EndlessScrollElementController>();
+			GameObject plate = Prefab<FollowPlate>("follow_plate_");
+			FollowPlate follow_plate = plate.GetComponent<FollowPlate>();
+			foreach (string field in new[] { "weapon_icon_original_", "costume_icon_original_" })
+			{
+				MenuEquipIcon icon = Get<MenuEquipIcon>(follow_plate, field);
+				Set(icon, "rarity_sprite_format_yellow_", "common_rare_number_yellow_{0}");
+				Set(icon, "rarity_sprite_format_pink_", "common_rare_number_pink_{0}");
+				Set(icon, "rarity_star_format_yellow_", "common_rare_star_yellow");
+				Set(icon, "rarity_star_format_pink_", "common_rare_star_pink");
+			}
+			for (int i = 1; i <= 3; i++)
+			{
+				Button(Get<GameObject>(follow_plate, "button_" + i), ButtonState.Window, "PushButton" + i, plate);
+			}
+			elements.object_to_spawn_ = plate;
+			Set(list, "element_controller_", elements);
+
+			CharacterWindowManager detail = Get<CharacterWindowManager>(follow, "chara_window_");
+			CostumeWindowManager costume = Get<CostumeWindowManager>(detail, "costume_window_");
+			Set(costume, "window_", null);
+			Set(costume, "window_prefab_", EquipDetailTemplate().transform);
+			WeaponWindowManager weapon = Get<WeaponWindowManager>(detail, "weapon_window_");
+			Set(weapon, "window_", null);
+			Set(weapon, "window_prefab_", EquipDetailTemplate().transform);
+			Button(Obj("follow_cancel_button_", follow.gameObject), ButtonState.Window, "PushCancel", follow.gameObject);
 		}
 
 		// ---- the menu scenes' common parts ----
