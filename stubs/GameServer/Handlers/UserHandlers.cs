@@ -23,8 +23,6 @@ namespace GameServer
 			table["user/updateOpenSpeedRunFlag"] = c => SeeOpenedContent(c, 1);
 			table["user/updateOpenSymbolFlag"] = c => SeeOpenedContent(c, 2);
 			table["user/exchangeFromRecipe"] = ExchangeFromRecipe;
-			table["user/getEventEpisode"] = c => Ok(c.User);
-			table["user/resetNewEventEpisode"] = ResetNewEventEpisode;
 			table["tutorial/setFlag"] = SetTutorialFlag;
 			table["debug/setItem"] = DebugSetItem;
 			table["debug/getAllMemoria"] = DebugGetAllMemoria;
@@ -378,19 +376,6 @@ namespace GameServer
 			return Ok();
 		}
 
-		private static JsonObject ResetNewEventEpisode(Call call)
-		{
-			JsonObject user = call.User;
-			foreach (JsonObject episode in Json.Objects(Json.Arr(user, "event_episodes")))
-			{
-				if (Json.Int(episode, "character_id") == call.Int("character_id") && Json.Int(episode, "status") == 6)
-				{
-					episode["status"] = 1;
-				}
-			}
-			return Ok();
-		}
-
 		// ---- tutorial ----
 
 		private static JsonObject SetTutorialFlag(Call call)
@@ -442,10 +427,9 @@ namespace GameServer
 		private static JsonObject DebugOpenAllStill(Call call)
 		{
 			JsonObject user = call.User;
-			foreach (JsonObject still in Json.Objects(Json.Arr(user, "album")))
+			foreach (JsonObject still in Json.Objects(Json.Arr(call.State.File("album"), "stills")))
 			{
-				if (Json.Int(still, "next_open") != 0) still["next_open"] = 0;
-				if (Json.Int(still, "status") == 0) still["status"] = 1;
+				SocialHandlers.OpenStill(user, Json.Int(still, "id"));
 			}
 			return Ok();
 		}
