@@ -158,5 +158,47 @@ namespace Tests
 				Assert.Equal(0, Json.Long((JsonObject)party[2], "costume"));
 			}
 		}
+
+		/// <summary>A tap on the collider holding the label of that text (member names are labels of their plates).</summary>
+		private static void TapLabel(GameRun run, string text)
+		{
+			UILabel label = Array.Find(UnityEngine.Object.FindObjectsOfType<UILabel>(), l => l.gameObject.activeInHierarchy && l.text == text);
+			Assert.NotNull(label);
+			Transform t = label.transform;
+			while (t != null && t.GetComponent<Collider>() == null) t = t.parent;
+			Assert.NotNull(t);
+			Assert.True(UICamera.Tap(t.gameObject), "not touchable: " + t.name);
+		}
+
+		[Fact]
+		public void CostumeChangeIsSavedWithTheAvatar()
+		{
+			// Character 1 has a second costume (20001002).
+			using (GameRun run = MemoriaTests.ToHome(user => MemoriaTests.AddEquip(user, "costumes", 20001002, 10, 4)))
+			{
+				MemoriaTests.OpenShortcut(run, "Menu_Member");
+				TapLabel(run, "Chara 01");
+				run.Run("wait 6");
+				Assert.Equal("Menu_Profile", run.Player.SceneName);
+				Assert.Equal("", run.Run("tap AvaterButton"));
+				run.Run("wait 6");
+				Assert.Equal("Menu_ViewCharacter", run.Player.SceneName);
+				// The dress-up window lists the character's costumes; the one worn is marked.
+				Assert.NotNull(GameObject.Find("ViewCostumeIcon_0"));
+				Assert.NotNull(GameObject.Find("ViewCostumeIcon_1"));
+				Assert.Equal("", run.Run("tap ViewCostumeIcon_1"));
+				run.Run("wait 2");
+				AvatarParam look = GameSystem.instance.data_system.user_param.get_view_mode_avatar_data(10000001);
+				Assert.Equal(20001002, look.body_id);
+
+				// Leaving saves the look.
+				Assert.Equal("", run.Run("tap back_button_"));
+				run.Run("wait 6");
+				Assert.Equal("Menu_Profile", run.Player.SceneName);
+				JsonObject chara = Json.Find(Json.Arr(MemoriaTests.User(run), "characters"), "master_id", 10000001);
+				Assert.Equal(20001002, Json.Long(chara, "avatar_id"));
+				Assert.Equal(20001002, GameSystem.instance.data_system.user_param.get_avatar_data(10000001).body_id);
+			}
+		}
 	}
 }

@@ -18,6 +18,10 @@ namespace Player
 			ResourcePrefab(PiecePrefabs + "PieceConfirmationWindow", BuildPieceConfirmation);
 			ResourcePrefab(PiecePrefabs + "PieceResultWindow", BuildPieceResult);
 			ResourcePrefab(PiecePrefabs + "PieceGetMemoria", prefab => Set(prefab.GetComponent<PieceGetMemoria>(), "new_effect_prefab_", null));
+			Scene("Menu_ViewCharacter", BuildCharacterView);
+			ResourcePrefab(ViewPrefabs + "NameBoard", prefab => MenuBoard(prefab, "view_character"));
+			ResourcePrefab(ViewPrefabs + "MenuViewDressUpMainButtonManager", BuildViewButtonBar);
+			ResourcePrefab(ViewPrefabs + "MenuViewDressUpManager", BuildDressUp);
 			Scene("Menu_Synthesis", BuildSynthesis);
 			ResourcePrefab(SynthesisPrefabs + "SynthesisNameBoard", prefab => MenuBoard(prefab, "synthesis"));
 			ResourcePrefab(SynthesisPrefabs + "SynthesisManager", BuildSynthesisList);
@@ -118,6 +122,133 @@ namespace Player
 				back.target = Add<BackKeyButton>(back.gameObject).gameObject;
 				prefab.AddComponent<NameBoardText>().key_ = key;
 			});
+		}
+
+		// ---- Character view and dress-up (Menu_ViewCharacter) ----
+
+		private const string ViewPrefabs = "Prefabs/Menu/ViewCharacter/";
+
+		/// <summary>
+		/// Menu_ViewCharacter (CharacterViewMain): the stage of up to four characters (ViewModeCharacterManager), its
+		/// grid (CharacterViewArrangementService), camera and touch control, and the menu: the name board, the button
+		/// bar (hidden while a character's avatar is edited) and the dress-up window (costumes, sets, accessories,
+		/// expressions, poses, backgrounds). Editing an avatar (from a character's profile) saves the look when the
+		/// screen closes; the back button returns to the scene it came from.
+		/// </summary>
+		private static void BuildCharacterView()
+		{
+			GameObject root = RootObject("CharacterViewMain", typeof(ViewModeCharacterManager), typeof(CharacterViewMain),
+				typeof(CharacterViewArrangementService), typeof(ViewController));
+			CharacterViewMain main = root.GetComponent<CharacterViewMain>();
+			// The button bar registers itself when it starts.
+			Set(main, "button_manager_", null);
+			ViewModeCharacterManager characters = root.GetComponent<ViewModeCharacterManager>();
+			Set(characters, "ui_camera_", root.GetComponentInChildren<UICamera>(true).GetComponent<Camera>());
+			Set(characters, "main_camera_", main.camera_.gameObject.AddComponent<Camera>());
+			Set(characters, "main_camera_tf_", main.camera_);
+			List<MenuStateController.StateData> states = new List<MenuStateController.StateData>
+			{
+				MenuState("Main", ViewPrefabs + "NameBoard", ViewPrefabs + "MenuViewDressUpMainButtonManager", ViewPrefabs + "MenuViewDressUpManager"),
+			};
+			List<MenuStateController.Transition> transitions = new List<MenuStateController.Transition>
+			{
+				On("Main", "DressUp", "Main"),
+			};
+			// Back to where it came from (a character's profile, the members).
+			string back = "Home";
+			SceneCtrl scene_ctrl = GameSystem.instance != null ? GameSystem.instance.scene_ctrl : null;
+			if (scene_ctrl != null && !string.IsNullOrEmpty(scene_ctrl.previous_scene.name_))
+			{
+				back = scene_ctrl.previous_scene.name_;
+			}
+			MenuData(main.state_manager_.main_state_controller, "Main", states, transitions, back);
+			Activate(root);
+		}
+
+		/// <summary>The button bar: select, dress-up, arrange, eye line, picture, save, load and help buttons
+		/// ("view_NAME_button_"), and the three tabs it lights.</summary>
+		private static void BuildViewButtonBar(GameObject prefab)
+		{
+			EngineHost.Build(() =>
+			{
+				MenuViewDressUpMainButtonManager bar = prefab.GetComponent<MenuViewDressUpMainButtonManager>();
+				List<UISprite> sprites = new List<UISprite>();
+				foreach (string push in new[] { "Select", "DressUp", "Arrange", "Eye", "Picture", "Save", "Load", "Help", "Clear" })
+				{
+					UISprite sprite = Obj<UISprite>("view_" + push.ToLower() + "_button_", prefab);
+					Button(sprite.gameObject, ButtonState.Normal, "Push" + push, prefab);
+					sprites.Add(sprite);
+				}
+				Set(bar, "sprite_", sprites);
+				List<ExternalizedUILabel> labels = Children<ExternalizedUILabel>(prefab, "view_tab_label_", 3);
+				foreach (ExternalizedUILabel label in labels) label.param_objects_.Add(null);
+				Set(bar, "tab_button_list_", labels);
+				Set(bar, "tab_sprite_list_", Children<UISprite>(prefab, "view_tab_", 3));
+				Set(bar, "tab_sprite_name_", new List<string> { "characterview_tab_on", "characterview_tab_off" });
+				Set(bar, "effect_param_list_", new List<UIParameter.LabelParamObjectType> { null, null });
+			});
+		}
+
+		/// <summary>The dress-up window: its select window controller (MenuViewDressUpWindowSelectController: the item
+		/// window, a list of icons named after their template ("ViewCostumeIcon_N"...), and the tab buttons), the
+		/// nine tab icons and the costume change effect.</summary>
+		private static void BuildDressUp(GameObject prefab)
+		{
+			EngineHost.Build(() =>
+			{
+				MenuViewDressUpManager dress = prefab.GetComponent<MenuViewDressUpManager>();
+				MenuViewDressUpWindowSelectController controller = Add<MenuViewDressUpWindowSelectController>(Obj("DressUpWindow", prefab));
+				Set(dress, "window_", controller);
+				Set(dress, "tab_button_icon_", Children<UISprite>(prefab, "dress_tab_icon_", 9));
+				Set(dress, "openeffect_prefab_", Prefab<UIWidget>("ChangeCostumeEffect").transform);
+				Set(controller, "window_prefab_", ViewSelectWindowTemplate().transform);
+				MenuSelectTabButton tab = PrefabOf<MenuSelectTabButton>("dress_tab_");
+				tab.gameObject.AddComponent<UISprite>();
+				Set(tab, "sprite_", tab.GetComponent<UISprite>());
+				Set(tab, "collider_", tab.gameObject.AddComponent<BoxCollider>());
+				Button(tab.gameObject, ButtonState.Normal, "PushButton");
+				Set(controller, "tab_prefab_", tab.transform);
+				Set(controller, "tab_space_", 140f);
+				Set(controller, "icon_prefab_list_", new List<Transform>
+				{
+					ViewIcon<MenuViewCostumeIcon>("ViewCostumeIcon"),
+					ViewIcon<MenuBackIcon>("ViewBackIcon"),
+					ViewIcon<MenuPoseIcon>("ViewEffectIcon"),
+					ViewIcon<MenuEmotionIcon>("ViewEmotionIcon"),
+					ViewIcon<MenuPoseIcon>("ViewPoseIcon"),
+					ViewIcon<MenuAccessorieIcon>("ViewHeadPartsIcon"),
+					ViewIcon<MenuCostumesetIcon>("ViewCostumeSetIcon"),
+					ViewIcon<MenuAccessorieIcon>("ViewAccessorieIcon"),
+				});
+			});
+		}
+
+		/// <summary>The dress-up item window (MenuViewSelectWindow): an endless scroll of icons in a scroll view.</summary>
+		private static MenuViewSelectWindow ViewSelectWindowTemplate()
+		{
+			MenuViewSelectWindow window = PrefabOf<MenuViewSelectWindow>("ViewSelectWindow");
+			GameObject view = Obj("view_scroll_view_", window.gameObject);
+			Add<UIPanel>(view);
+			Add<UIScrollView>(view);
+			Common.UI.EndlessScroll scroll = Obj<Common.UI.EndlessScroll>("view_scroll_", view);
+			scroll.itemSize = 150;
+			scroll.horizontal_ = true;
+			Set(window, "items_root_", scroll);
+			return window;
+		}
+
+		/// <summary>A dress-up icon of type T: a tap picks it (its select unit on the icon).</summary>
+		private static Transform ViewIcon<T>(string name) where T : MenuIconBase
+		{
+			GameObject go = Prefab<MenuSelectUnit>(name, typeof(T), typeof(MenuDragScrollView));
+			T icon = go.GetComponent<T>();
+			MenuSelectUnit unit = go.GetComponent<MenuSelectUnit>();
+			Set(icon, "select_unit_", unit);
+			Set(unit, "icon_base_", icon);
+			Set(icon, "collider_", go.AddComponent<BoxCollider>());
+			Set(icon, "widgets_", new List<UIWidget>());
+			Button(go, ButtonState.Normal, "PushIcon");
+			return go.transform;
 		}
 
 		// ---- Synthesis exchange (Menu_Synthesis) ----
