@@ -111,6 +111,13 @@ namespace Player
 
 		// ---- the menu scenes' common parts ----
 
+		/// <summary>A state over the one before: the screens both list stay as they are.</summary>
+		private static MenuStateController.StateData Over(MenuStateController.StateData state)
+		{
+			state.overlay_ = true;
+			return state;
+		}
+
 		/// <summary>A menu state's name board (MenuNameBoard, its text key): the back button is the back key.</summary>
 		private static void MenuBoard(GameObject prefab, string key)
 		{
@@ -269,7 +276,7 @@ namespace Player
 			{
 				MenuState("GetRecipe", board, SynthesisPrefabs + "SynthesisGetRecipeData"),
 				MenuState("List", board, list),
-				MenuState("Exchange", board, list),
+				Over(MenuState("Exchange", board, list)),
 			};
 			List<MenuStateController.Transition> transitions = new List<MenuStateController.Transition>
 			{
@@ -334,9 +341,9 @@ namespace Player
 			{
 				MenuState("GetRecipe", board, PiecePrefabs + "PieceGetRecipeAPI"),
 				MenuState("List", board, list),
-				MenuState("Confirm", board, list, PiecePrefabs + "PieceConfirmationWindow"),
-				MenuState("Result", board, list, PiecePrefabs + "PieceSynthesisEffect", PiecePrefabs + "PieceResultWindow"),
-				MenuState("GetMemoria", board, list, PiecePrefabs + "PieceGetMemoria"),
+				Over(MenuState("Confirm", board, list, PiecePrefabs + "PieceConfirmationWindow")),
+				Over(MenuState("Result", board, list, PiecePrefabs + "PieceSynthesisEffect", PiecePrefabs + "PieceResultWindow")),
+				Over(MenuState("GetMemoria", board, list, PiecePrefabs + "PieceGetMemoria")),
 			};
 			List<MenuStateController.Transition> transitions = new List<MenuStateController.Transition>
 			{

@@ -238,11 +238,11 @@ namespace Player
 				GameObject root = MenuScene("MailboxMain", new[] { typeof(MailboxMain), typeof(MailListHolder) }, "Request",
 					new[]
 					{
-						MenuState("Request", Concat(screens, MailboxPrefabs + "MailListRequestor")),
+						Over(MenuState("Request", Concat(screens, MailboxPrefabs + "MailListRequestor"))),
 						MenuState("List", screens),
-						MenuState("OpenMail", Concat(screens, MailboxPrefabs + "OpenMailFlow")),
-						MenuState("OpenLump", Concat(screens, MailboxPrefabs + "OpenLumpFlow")),
-						MenuState("DeleteLump", Concat(screens, MailboxPrefabs + "DeleteLumpRequestor")),
+						Over(MenuState("OpenMail", Concat(screens, MailboxPrefabs + "OpenMailFlow"))),
+						Over(MenuState("OpenLump", Concat(screens, MailboxPrefabs + "OpenLumpFlow"))),
+						Over(MenuState("DeleteLump", Concat(screens, MailboxPrefabs + "DeleteLumpRequestor"))),
 					},
 					new[]
 					{
@@ -496,8 +496,8 @@ namespace Player
 					{
 						MenuState("Connect", AlbumPrefabs + "AlbumGetListConnection"),
 						MenuState("Album", screens),
-						MenuState("Still", Concat(screens, AlbumPrefabs + "AlbumStillController")),
-						MenuState("Reset", Concat(screens, AlbumPrefabs + "AlbumResetNewFlagConnection")),
+						Over(MenuState("Still", Concat(screens, AlbumPrefabs + "AlbumStillController"))),
+						Over(MenuState("Reset", Concat(screens, AlbumPrefabs + "AlbumResetNewFlagConnection"))),
 					},
 					new[]
 					{
