@@ -3,12 +3,15 @@ using UnityEngine;
 /// <summary>
 /// The character select of the character view (its "Select" state): the user's characters
 /// (MenuViewSelectWindowController's list of ViewCharacterIcon, each lit while its character is on
-/// the stage). A tap puts the character on the stage, on the first free place of the grid, or
+/// the stage). A tap puts the character on the stage, on the first free place of the grid, once
+/// its costumes, accessories and poses are known (getViewCostume, for the dress-up window), or
 /// takes it off and frees its place. At most four characters stand on the stage.
 /// </summary>
 public class MenuViewCharacterSelectManager : MenuSelectIconUnitManager
 {
 	private CharacterViewMain main_;
+	private getViewCostume api_ = new getViewCostume();
+	private bool is_placing_ = false;
 
 	protected override void Start()
 	{
@@ -35,12 +38,21 @@ public class MenuViewCharacterSelectManager : MenuSelectIconUnitManager
 			main_.arrangement_service_.ReleasePosition(character_id);
 			characters.DeleteChara(character_id);
 		}
-		else if (characters.total_count_ < 4)
+		else if (characters.total_count_ < 4 && !is_placing_)
 		{
 			GameSystem.instance.sound_ctrl.PlaySE("se_co_0001");
-			int[] pos = main_.arrangement_service_.GetInitialPosition();
-			main_.arrangement_service_.SetPosition(pos, character_id);
-			characters.MakeChara(character_id, pos[0], pos[1]);
+			is_placing_ = true;
+			api_.Init();
+			api_.call_back_ = () =>
+			{
+				is_placing_ = false;
+				int[] pos = main_.arrangement_service_.GetInitialPosition();
+				main_.arrangement_service_.SetPosition(pos, character_id);
+				characters.MakeChara(character_id, pos[0], pos[1]);
+				main_.LoadVoise(character_id);
+				window_.ResetIcon();
+			};
+			api_.Request(character_id);
 		}
 		else
 		{

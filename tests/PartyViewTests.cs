@@ -200,5 +200,72 @@ namespace Tests
 				Assert.Equal(20001002, GameSystem.instance.data_system.user_param.get_avatar_data(10000001).body_id);
 			}
 		}
+
+		[Fact]
+		public void ViewModePlacesDressesPosesAndArranges()
+		{
+			// Character 1 has a second costume (20001002).
+			using (GameRun run = MemoriaTests.ToHome(user => MemoriaTests.AddEquip(user, "costumes", 20001002, 10, 4)))
+			{
+				MemoriaTests.OpenShortcut(run, "Menu_Member");
+				Assert.Equal("", run.Run("tap MemberToViewModeButton"));
+				run.Run("wait 6");
+				Assert.Equal("Menu_ViewCharacter", run.Player.SceneName);
+				ViewModeCharacterManager stage = UnityEngine.Object.FindObjectOfType<ViewModeCharacterManager>();
+				Assert.Equal(0, stage.total_count_);
+
+				// The character select: the first character goes to the stage's first free place.
+				Assert.Equal("", run.Run("tap view_select_button_"));
+				run.Run("wait 1");
+				Assert.Equal("", run.Run("tap ViewCharacterIcon_0"));
+				run.Run("wait 2");
+				Assert.Equal(1, stage.total_count_);
+				Assert.Equal(10000001, stage.select_character_id);
+				CharacterViewMain main = UnityEngine.Object.FindObjectOfType<CharacterViewMain>();
+				Assert.Equal(new[] { 2, 1 }, main.arrangement_service_.GetCharacterPosition(10000001));
+
+				// Dress-up: its costume tab lists the selected character's costumes; the second put on (on the
+				// stage only, not saved).
+				Assert.Equal("", run.Run("tap view_dressup_button_"));
+				run.Run("wait 1");
+				MemoriaTests.TapFirst(run, "dress_tab_");
+				run.Run("wait 0.5");
+				Assert.Equal("", run.Run("tap ViewCostumeIcon_1"));
+				run.Run("wait 2");
+				Assert.Equal(20001002, GameSystem.instance.data_system.user_param.get_view_mode_avatar_data(10000001).body_id);
+				Assert.Equal(0, Json.Long(Json.Find(Json.Arr(MemoriaTests.User(run), "characters"), "master_id", 10000001), "avatar_id"));
+
+				// Poses (the seventh tab): the second plays.
+				List<MenuSelectTabButton> tabs = new List<MenuSelectTabButton>(UnityEngine.Object.FindObjectsOfType<MenuSelectTabButton>());
+				tabs.Sort((a, b) => a.transform.localPosition.x.CompareTo(b.transform.localPosition.x));
+				Assert.Equal(7, tabs.Count);
+				Assert.True(UICamera.Tap(tabs[6].gameObject));
+				run.Run("wait 0.5");
+				Assert.Equal("", run.Run("tap ViewPoseIcon_1"));
+				run.Run("wait 1");
+				Assert.Equal(2, stage.GetPlayMotionId(10000001));
+
+				// The arrangement: another place, turned right.
+				Assert.Equal("", run.Run("tap view_arrange_button_"));
+				run.Run("wait 1");
+				Assert.Equal("", run.Run("tap arrange_board_10"));
+				run.Run("wait 0.1");
+				Assert.Equal(new[] { 3, 1 }, main.arrangement_service_.GetCharacterPosition(10000001));
+				Assert.Equal("", run.Run("tap arrange_right_button_"));
+				run.Run("wait 0.1");
+				// (Its "right" turns the character as the viewer sees it: 45 degrees back.)
+				Assert.Equal(315f, stage.GetRotateAngle(10000001));
+				Assert.Equal("", run.Run("tap arrange_ok_button_"));
+				run.Run("wait 1");
+
+				// Off the stage again.
+				Assert.Equal("", run.Run("tap view_select_button_"));
+				run.Run("wait 1");
+				Assert.Equal("", run.Run("tap ViewCharacterIcon_0"));
+				run.Run("wait 1");
+				Assert.Equal(0, stage.total_count_);
+				Assert.Equal(new[] { -1, -1 }, main.arrangement_service_.GetCharacterPosition(10000001));
+			}
+		}
 	}
 }

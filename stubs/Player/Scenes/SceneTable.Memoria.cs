@@ -22,6 +22,8 @@ namespace Player
 			ResourcePrefab(ViewPrefabs + "NameBoard", prefab => MenuBoard(prefab, "view_character"));
 			ResourcePrefab(ViewPrefabs + "MenuViewDressUpMainButtonManager", BuildViewButtonBar);
 			ResourcePrefab(ViewPrefabs + "MenuViewDressUpManager", BuildDressUp);
+			ResourcePrefab(ViewPrefabs + "MenuViewCharacterSelectManager", BuildViewSelect);
+			ResourcePrefab(ViewPrefabs + "MenuViewArrangeWindow", BuildArrange);
 			Scene("Menu_Synthesis", BuildSynthesis);
 			ResourcePrefab(SynthesisPrefabs + "SynthesisNameBoard", prefab => MenuBoard(prefab, "synthesis"));
 			ResourcePrefab(SynthesisPrefabs + "SynthesisManager", BuildSynthesisList);
@@ -153,13 +155,21 @@ namespace Player
 			Set(characters, "ui_camera_", root.GetComponentInChildren<UICamera>(true).GetComponent<Camera>());
 			Set(characters, "main_camera_", main.camera_.gameObject.AddComponent<Camera>());
 			Set(characters, "main_camera_tf_", main.camera_);
+			string board = ViewPrefabs + "NameBoard", bar = ViewPrefabs + "MenuViewDressUpMainButtonManager", dress = ViewPrefabs + "MenuViewDressUpManager";
 			List<MenuStateController.StateData> states = new List<MenuStateController.StateData>
 			{
-				MenuState("Main", ViewPrefabs + "NameBoard", ViewPrefabs + "MenuViewDressUpMainButtonManager", ViewPrefabs + "MenuViewDressUpManager"),
+				MenuState("Main", board, bar, dress),
+				// The dress-up window stays (its lists follow the selected character).
+				Over(MenuState("Select", board, bar, dress, ViewPrefabs + "MenuViewCharacterSelectManager")),
+				Over(MenuState("Arrange", board, bar, dress, ViewPrefabs + "MenuViewArrangeWindow")),
 			};
+			// The bar's buttons from any state; the arrangement's ok goes back to the dress-up.
 			List<MenuStateController.Transition> transitions = new List<MenuStateController.Transition>
 			{
-				On("Main", "DressUp", "Main"),
+				On(null, "DressUp", "Main"),
+				On(null, "Select", "Select"),
+				On(null, "Arrange", "Arrange"),
+				On(null, "Back", "Main"),
 			};
 			// Back to where it came from (a character's profile, the members).
 			string back = "Home";
@@ -204,6 +214,8 @@ namespace Player
 			EngineHost.Build(() =>
 			{
 				MenuViewDressUpManager dress = prefab.GetComponent<MenuViewDressUpManager>();
+				// The menu's handle on the screen (its state controller, button group).
+				prefab.AddComponent<MenuPrefabBase>();
 				MenuViewDressUpWindowSelectController controller = Add<MenuViewDressUpWindowSelectController>(Obj("DressUpWindow", prefab));
 				Set(dress, "window_", controller);
 				Set(dress, "tab_button_icon_", Children<UISprite>(prefab, "dress_tab_icon_", 9));
@@ -227,6 +239,47 @@ namespace Player
 					ViewIcon<MenuCostumesetIcon>("ViewCostumeSetIcon"),
 					ViewIcon<MenuAccessorieIcon>("ViewAccessorieIcon"),
 				});
+			});
+		}
+
+		/// <summary>The character select: its window controller's list of the user's characters ("ViewCharacterIcon_N").</summary>
+		private static void BuildViewSelect(GameObject prefab)
+		{
+			EngineHost.Build(() =>
+			{
+				MenuViewCharacterSelectManager select = prefab.GetComponent<MenuViewCharacterSelectManager>();
+				prefab.AddComponent<MenuPrefabBase>();
+				MenuViewSelectWindowController controller = Add<MenuViewSelectWindowController>(Obj("CharacterSelectWindow", prefab));
+				Set(select, "window_", controller);
+				Set(controller, "window_prefab_", ViewSelectWindowTemplate().transform);
+				Set(controller, "character_icon_prefab_", ViewIcon<ViewCharacterIcon>("ViewCharacterIcon"));
+			});
+		}
+
+		/// <summary>The arrangement: the board of 7 by 4 places ("arrange_board_N", N = x + 7 y), an icon per character
+		/// on the stage ("ArrangeCharaIcon"), the rotate buttons and ok.</summary>
+		private static void BuildArrange(GameObject prefab)
+		{
+			EngineHost.Build(() =>
+			{
+				MenuViewArrangeWindow arrange = prefab.GetComponent<MenuViewArrangeWindow>();
+				Set(arrange, "menu_base_", prefab.AddComponent<MenuPrefabBase>());
+				MenuSelectUnit[] boards = new MenuSelectUnit[28];
+				for (int i = 0; i < boards.Length; i++)
+				{
+					MenuSelectUnit unit = Obj<MenuSelectUnit>("arrange_board_" + i, prefab);
+					// The window finds a board by its place: x 80 apart, rows from -240.
+					unit.transform.localPosition = new Vector3(i % 7 * 80f, -240f + i / 7 * 80f, 0f);
+					Button(unit.gameObject, ButtonState.Normal, "PushIcon");
+					boards[i] = unit;
+				}
+				arrange.board_coordinate_list_ = boards;
+				GameObject icon = Prefab<ArrangeCharaIcon>("ArrangeCharaIcon");
+				Button(icon, ButtonState.Normal, "PushIcon");
+				Set(arrange, "arrange_charaicon_prefab_", icon.transform);
+				Button(Obj("arrange_ok_button_", prefab), ButtonState.Normal, "PushOkButton", prefab);
+				Button(Obj("arrange_right_button_", prefab), ButtonState.Normal, "PushRightButton", prefab);
+				Button(Obj("arrange_left_button_", prefab), ButtonState.Normal, "PushLeftButton", prefab);
 			});
 		}
 
