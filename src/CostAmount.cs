@@ -21,6 +21,11 @@ public class CostAmount : MonoBehaviour
 	private UISprite kind_icon_;
 
 	//CostKind順のアイコンスプライト名
+	private static readonly CommonCostUI.CostKind[] kKindOrder =
+	{
+		CommonCostUI.CostKind.Stamina, CommonCostUI.CostKind.BattlePoint, CommonCostUI.CostKind.StrengthenStone,
+		CommonCostUI.CostKind.MagicStone, CommonCostUI.CostKind.SpeedrunPoint,
+	};
 	[SerializeField]
 	private string[] kind_sprite_names_ = new string[0];
 
@@ -36,7 +41,7 @@ public class CostAmount : MonoBehaviour
 		set
 		{
 			show_kind_ = value;
-			int index = (int)value;
+			int index = System.Array.IndexOf(kKindOrder, value);
 			if (kind_icon_ != null && kind_sprite_names_ != null && index < kind_sprite_names_.Length)
 			{
 				kind_icon_.spriteName = kind_sprite_names_[index];

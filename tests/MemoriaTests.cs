@@ -343,6 +343,12 @@ namespace Tests
 				Assert.Equal("", run.Run("tap " + PopupOk));
 				run.Run("wait 1");
 				Assert.Equal(3, Json.Int(Equip(run, 2), "rarity"));
+				// Symbols are not open yet.
+				Assert.Equal("", run.Run("tap PowerupTabSymbol"));
+				run.Run("wait 1");
+				Assert.Equal("Memoria symbol locked mission", Label(run, "PopupNormal/message_label_"));
+				Assert.Equal("", run.Run("tap " + PopupOk));
+				run.Run("wait 1");
 
 				// The top rarity (6) can't evolve further; the server agrees.
 				Assert.Equal("", run.Run("tap back_button_"));
@@ -567,6 +573,56 @@ namespace Tests
 				Assert.Equal(0, Players.ItemCount(user, 70300001));
 				Assert.Equal(2, Players.ItemCount(user, 70300002));
 				Assert.Equal(2, GameSystem.instance.data_system.user_param.get_item_count(70300002));
+			}
+		}
+
+		[Fact]
+		public void SymbolPowerupIsShownAndKeptByTheServer()
+		{
+			// Symbols are open (and their opening seen); costume 2 carries a symbol of rarity 1 at level 1; 1000 strengthening stones.
+			using (GameRun run = ToHome(user =>
+			{
+				user["open_list"] = new JsonArray { 0, 0, 2 };
+				((JsonObject)Json.Arr(user, "costumes")[1])["symbol"] = new JsonArray
+				{
+					new JsonObject
+					{
+						["instance_id"] = 500, ["master_id"] = 40000001, ["level"] = 1, ["sub_effect"] = new JsonArray(),
+						["status"] = 0, ["item_type"] = 2, ["item"] = 2,
+					},
+				};
+			}))
+			{
+				OpenTab(run, "Memoria_Training");
+				// The first costume has no symbol.
+				Assert.Equal("", run.Run("tap CostumeIcon_0"));
+				run.Run("wait 2");
+				Assert.Equal("", run.Run("tap PowerupTabSymbol"));
+				run.Run("wait 1");
+				Assert.Equal("Memoria symbol how attach", Label(run, "PopupNormal/message_label_"));
+				Assert.Equal("", run.Run("tap " + PopupOk));
+				run.Run("wait 1");
+				Assert.Equal("", run.Run("tap back_button_"));
+				run.Run("wait 2");
+
+				// The second: level 2 costs the symbol cost table's 200 stones.
+				Assert.Equal("", run.Run("tap CostumeIcon_1"));
+				run.Run("wait 2");
+				Assert.Equal("", run.Run("tap PowerupTabSymbol"));
+				run.Run("wait 1");
+				Assert.Equal("200", Label(run, "SymbolPowerupButton(Clone)/cost_amount_/amount_label_"));
+				Assert.Equal("", run.Run("tap SymbolPowerupButton(Clone)"));
+				run.Run("wait 2");
+				JsonObject symbol = (JsonObject)Json.Arr(Equip(run, 2), "symbol")[0];
+				Assert.Equal(2, Json.Int(symbol, "level"));
+				Assert.Equal(800, Players.ItemCount(User(run), 70200001));
+				Assert.Equal(800, GameSystem.instance.data_system.user_param.get_item_count(70200001));
+				Assert.Equal(2, GameSystem.instance.data_system.user_param.get_memoria_instance_data(2).symbol[0].level);
+
+				// Back on the page, the next level's cost.
+				Assert.Equal("", run.Run("tap MenuFade"));
+				run.Run("wait 2");
+				Assert.Equal("300", Label(run, "SymbolPowerupButton(Clone)/cost_amount_/amount_label_"));
 			}
 		}
 	}

@@ -1,15 +1,16 @@
 namespace CommonCostUI
 {
 	/// <summary>
-	/// What a cost is paid in.
+	/// What a cost is paid in: an item kind's value is the item's master id (the memoria screen's
+	/// symbol cost is taken from the held item of that id); stamina is no item.
 	/// </summary>
 	public enum CostKind
 	{
 		Stamina = 0,
-		BattlePoint = 1,
-		StrengthenStone = 2,
-		MagicStone = 3,
-		SpeedrunPoint = 4,
+		BattlePoint = CostKindUtility.kBattlePointItemId,
+		StrengthenStone = CostKindUtility.kStrengthenStoneItemId,
+		MagicStone = CostKindUtility.kMagicStoneItemId,
+		SpeedrunPoint = CostKindUtility.kSpeedrunPointItemId,
 	}
 
 	/// <summary>

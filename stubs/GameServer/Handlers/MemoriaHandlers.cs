@@ -478,7 +478,8 @@ namespace GameServer
 
 		// ---- symbols ----
 
-		/// <summary>Raises a symbol (on one of the user's memorias) by powerup_times levels at the symbol_cost coin of each level.</summary>
+		/// <summary>Raises a symbol (on one of the user's memorias) by powerup_times levels; each level costs its
+		/// symbol_cost "coin" in strengthening stones (the client pays the symbol page's cost in them).</summary>
 		private static JsonObject SymbolPowerUp(Call call)
 		{
 			GameState state = call.State;
@@ -508,11 +509,10 @@ namespace GameServer
 				}
 				cost += Json.Int(row, "coin");
 			}
-			if (Json.Int(user, "coin") < cost)
+			if (!Players.TrySpend(user, Players.Stone, cost))
 			{
-				throw ApiError.Refuse("30018", "コインが足りません。");
+				throw ApiError.Refuse("30018", "強化素材が足りません。");
 			}
-			user["coin"] = Json.Int(user, "coin") - cost;
 			JsonArray results = new JsonArray();
 			for (int i = 0; i < times; i++)
 			{

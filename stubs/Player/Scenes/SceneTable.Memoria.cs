@@ -762,6 +762,7 @@ namespace Player
 			CostButton button = PrefabOf<CostButton>("SymbolPowerupButton");
 			CostButtonParts(button);
 			Set(page, "button_prefab_", button);
+			Set(page, "powerup_symbol_textkey_", "memoria_symbol_powerup");
 			return page;
 		}
 
