@@ -128,6 +128,15 @@ namespace Tests
 				Assert.Equal("Lv 2", Label(run, "MemoriaLevel(Clone)/level_localizer_"));
 				Assert.Equal("30", Label(run, "level_button_/cost_amount_/amount_label_"));
 				Assert.Equal("980", Label(run, "CostAmount/amount_label_"));
+
+				// Back: the list, the memoria top, then Home.
+				foreach (string screen in new[] { "list", "top", "Home" })
+				{
+					Assert.Equal("", run.Run("tap back_button_"));
+					run.Run("wait " + (screen == "Home" ? "8" : "2"));
+				}
+				Assert.Equal("Home", run.Player.SceneName);
+				Assert.Equal(2, GameSystem.instance.data_system.user_param.get_memoria_instance_data(2).level);
 			}
 		}
 

@@ -1012,13 +1012,14 @@ namespace Player
 		}
 	}
 
-	/// <summary>A back button: sends the back key's event (the handler the current screen has put on top).</summary>
+	/// <summary>A back button: sends the back key's event (the handler the current screen has put on top; the
+	/// device key's enabled flag is for the key only, the button's group decides when it works).</summary>
 	public class BackKeyButton : MonoBehaviour
 	{
 		public void PushBack()
 		{
 			AndroidBackKey back_key = GameSystem.instance.button_system.back_key;
-			if (back_key != null && back_key.enabled) back_key.OnBackKeyEvent();
+			if (back_key != null) back_key.OnBackKeyEvent();
 		}
 	}
 }
