@@ -525,7 +525,7 @@ namespace Tests
 				Assert.Equal("", run.Run("tap piece_tab_1"));
 				run.Run("wait 1");
 				Assert.Equal("12/10", Label(run, "piece_element_/item_count_label_"));
-				Assert.Equal("", run.Run("tap piece_element_"));
+				TapFirst(run, "piece_element_");
 				run.Run("wait 1");
 				Assert.Equal("Costume 2", Label(run, "PieceConfirmationWindow/item_name_label_"));
 				Assert.Equal("Piece have 10", Label(run, "PieceConfirmationWindow/confirmation_label_"));
@@ -632,6 +632,49 @@ namespace Tests
 				Assert.Equal("", run.Run("tap MenuFade"));
 				run.Run("wait 2");
 				Assert.Equal("300", Label(run, "SymbolPowerupButton(Clone)/cost_amount_/amount_label_"));
+			}
+		}
+
+		/// <summary>The piece list's shown cells, left to right: their counts (held / needed).</summary>
+		private static List<string> PieceCounts()
+		{
+			List<PieceElementEvent> cells = new List<PieceElementEvent>(UnityEngine.Object.FindObjectsOfType<PieceElementEvent>());
+			cells.RemoveAll(c => !c.gameObject.activeInHierarchy);
+			cells.Sort((a, b) => a.transform.localPosition.x.CompareTo(b.transform.localPosition.x));
+			return cells.ConvertAll(c => c.transform.Find("item_count_label_").GetComponent<UILabel>().text);
+		}
+
+		[Fact]
+		public void PieceListPutsTheRestorableFirst()
+		{
+			// Five pieces: enough for the second costume recipe (5), not for the first (10).
+			using (GameRun run = ToHome(user => SetItem(user, 71200001, 5)))
+			{
+				OpenShortcut(run, "Menu_Piece");
+				Assert.Equal(new List<string> { "5/5", "[FF0000]5[-]/10" }, PieceCounts());
+				// The weapon tab holds only the weapon recipe.
+				Assert.Equal("", run.Run("tap piece_tab_2"));
+				run.Run("wait 1");
+				Assert.Equal(new List<string> { "[FF0000]0[-]/10" }, PieceCounts());
+
+				// Restoring the first takes its five pieces: then neither can be restored, and recipe order holds.
+				Assert.Equal("", run.Run("tap piece_tab_1"));
+				run.Run("wait 1");
+				TapFirst(run, "piece_element_");
+				run.Run("wait 1");
+				Assert.Equal("Costume 2", Label(run, "PieceConfirmationWindow/item_name_label_"));
+				Assert.Equal("", run.Run("tap piece_yes_button_"));
+				run.Run("wait 2");
+				Assert.Equal("", run.Run("tap PieceResultWindow"));
+				run.Run("wait 2");
+				Assert.Equal(0, Players.ItemCount(User(run), 71200001));
+				// The restored recipe's count follows at once; the list is sorted again when made again.
+				Assert.Equal("[FF0000]0[-]/5", PieceCounts()[0]);
+				Assert.Equal("", run.Run("tap piece_tab_2"));
+				run.Run("wait 1");
+				Assert.Equal("", run.Run("tap piece_tab_1"));
+				run.Run("wait 1");
+				Assert.Equal(new List<string> { "[FF0000]0[-]/10", "[FF0000]0[-]/5" }, PieceCounts());
 			}
 		}
 	}

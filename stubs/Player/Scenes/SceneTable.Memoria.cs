@@ -389,6 +389,8 @@ namespace Player
 			GameObject root = RootObject("PieceMain", typeof(PieceMain));
 			PieceMain main = root.GetComponent<PieceMain>();
 			Set(main, "ui_camera_", root.GetComponentInChildren<UICamera>(true));
+			// The recipe tapped last (set by the list).
+			Set(main, "target_", null);
 			string board = PiecePrefabs + "PieceNameBoard", list = PiecePrefabs + "PieceList";
 			List<MenuStateController.StateData> states = new List<MenuStateController.StateData>
 			{
