@@ -204,7 +204,9 @@ namespace GameServer
 			return GameState.Kind(id) == GameState.KindWeapon ? weapon_row : costume_row;
 		}
 
-		/// <summary>Raises the rarity by one (up to 6) at the master evolution cost; the level stays.</summary>
+		/// <summary>Raises the rarity by one (up to 6) at the master evolution cost; the level starts again at 1
+		/// (the client shows the evolved memoria at level 1, and its sell value counts the earlier rarities
+		/// as fully levelled).</summary>
 		private static JsonObject Evolution(Call call)
 		{
 			GameState state = call.State;
@@ -234,6 +236,7 @@ namespace GameServer
 				Players.TrySpend(user, Json.Long(cost, "master_id"), Json.Int(cost, "num"));
 			}
 			equip["rarity"] = rarity + 1;
+			equip["level"] = 1;
 			return new JsonObject
 			{
 				["result"] = 1,
@@ -475,7 +478,8 @@ namespace GameServer
 
 		// ---- symbols ----
 
-		/// <summary>Raises a symbol (on one of the user's memorias) by powerup_times levels at the symbol_cost coin of each level.</summary>
+		/// <summary>Raises a symbol (on one of the user's memorias) by powerup_times levels; each level costs its
+		/// symbol_cost "coin" in strengthening stones (the client pays the symbol page's cost in them).</summary>
 		private static JsonObject SymbolPowerUp(Call call)
 		{
 			GameState state = call.State;
@@ -505,11 +509,10 @@ namespace GameServer
 				}
 				cost += Json.Int(row, "coin");
 			}
-			if (Json.Int(user, "coin") < cost)
+			if (!Players.TrySpend(user, Players.Stone, cost))
 			{
-				throw ApiError.Refuse("30018", "コインが足りません。");
+				throw ApiError.Refuse("30018", "強化素材が足りません。");
 			}
-			user["coin"] = Json.Int(user, "coin") - cost;
 			JsonArray results = new JsonArray();
 			for (int i = 0; i < times; i++)
 			{

@@ -235,18 +235,15 @@ namespace Player
 				string[] screens = { MailboxPrefabs + "MailListWindow", MailboxPrefabs + "Stamina", MailboxPrefabs + "Jem",
 					MailboxPrefabs + "BattlePoint", MailboxPrefabs + "OpenLumpButton", MailboxPrefabs + "DeleteLumpButton",
 					MailboxPrefabs + "BackButton" };
-				// Overlay states: the list and the counters stay while a requestor or a flow runs over them.
-				MenuStateController.StateData[] states =
-				{
-					MenuState("Request", Concat(screens, MailboxPrefabs + "MailListRequestor")),
-					MenuState("List", screens),
-					MenuState("OpenMail", Concat(screens, MailboxPrefabs + "OpenMailFlow")),
-					MenuState("OpenLump", Concat(screens, MailboxPrefabs + "OpenLumpFlow")),
-					MenuState("DeleteLump", Concat(screens, MailboxPrefabs + "DeleteLumpRequestor")),
-				};
-				foreach (MenuStateController.StateData state in states) state.overlay_ = true;
 				GameObject root = MenuScene("MailboxMain", new[] { typeof(MailboxMain), typeof(MailListHolder) }, "Request",
-					states,
+					new[]
+					{
+						Over(MenuState("Request", Concat(screens, MailboxPrefabs + "MailListRequestor"))),
+						MenuState("List", screens),
+						Over(MenuState("OpenMail", Concat(screens, MailboxPrefabs + "OpenMailFlow"))),
+						Over(MenuState("OpenLump", Concat(screens, MailboxPrefabs + "OpenLumpFlow"))),
+						Over(MenuState("DeleteLump", Concat(screens, MailboxPrefabs + "DeleteLumpRequestor"))),
+					},
 					new[]
 					{
 						On("Request", "MailListRequestor", "List"),
@@ -499,8 +496,8 @@ namespace Player
 					{
 						MenuState("Connect", AlbumPrefabs + "AlbumGetListConnection"),
 						MenuState("Album", screens),
-						MenuState("Still", Concat(screens, AlbumPrefabs + "AlbumStillController")),
-						MenuState("Reset", Concat(screens, AlbumPrefabs + "AlbumResetNewFlagConnection")),
+						Over(MenuState("Still", Concat(screens, AlbumPrefabs + "AlbumStillController"))),
+						Over(MenuState("Reset", Concat(screens, AlbumPrefabs + "AlbumResetNewFlagConnection"))),
 					},
 					new[]
 					{
