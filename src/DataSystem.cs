@@ -258,13 +258,15 @@ public class DataSystem : MonoBehaviour
 
 	/// <summary>
 	/// クエストデータ初期化: clears the quest counters, the battle results and the enemy parties
-	/// before a quest (or a speedrun) starts.
+	/// before a quest (or a speedrun floor) starts, and builds the player's parties for it
+	/// (BattleDataSystem.Init; a speedrun keeps its parties after the first floor).
 	/// </summary>
 	public void QuestDataInit()
 	{
 		quest_data_system_.Init();
 		battle_data_system_.Clear(this);
 		battle_data_system_.ResetEnemyParty();
+		battle_data_system_.Init();
 	}
 
 	/// <summary>

@@ -105,6 +105,10 @@ namespace WebClient
 
 					float elapsed = 0f;
 					bool is_timeout = false;
+					// An answer comes a frame later at the earliest, as over a network: callers that
+					// hook on_end after Request (SpeedrunMain) still hear it.
+					yield return null;
+					if (generation_ != in_generation) yield break;
 					while (!www.isDone) {
 						if (elapsed * 1000f >= job.timeout) {
 							is_timeout = true;

@@ -40,6 +40,7 @@ namespace Player
 			{
 				HideUnderBody(member, "name_label_");
 			}
+			SpeedrunGameSystem(prefab);
 		}
 
 		/// <summary>The common popup (MenuCommonPopup): header, message, the ok button with its label and the
