@@ -176,12 +176,15 @@ public class MenuStrategyCharacterIcon : MonoBehaviour {
 		// the callback or its caller has to restore it.
 		GameSystem.instance.button_system.state = ButtonState.Off;
 
+		if (effect != null)
+		{
 		trans = system.Spawn("Menu", effect, Vector3.zero, Quaternion.identity, transform);
 		trans.SetParent(hp_gauge_.transform);
 		trans.localPosition = Vector3.zero;
 		trans.localScale = Vector3.one;
 		// Keeps the spawned particle effect drawn above the NGUI widgets.
 		trans.gameObject.AddComponent<RenderFrontThanNGUI>();
+		}
 		animation_.play();
 
 		// Waits one frame after play() so isEnd() is not polled on the frame the tween starts.

@@ -102,13 +102,13 @@ namespace WebClient
 				while (!is_finished) {
 					WWW www = new WWW(job.url, job.form);
 					current_www_ = www;
+					// An answer comes over the network on a later frame at the earliest, so a screen
+					// that sends a request as it appears is set up before the answer is handed over.
+					yield return null;
+					if (generation_ != in_generation) yield break;
 
 					float elapsed = 0f;
 					bool is_timeout = false;
-					// An answer comes a frame later at the earliest, as over a network: callers that
-					// hook on_end after Request (SpeedrunMain) still hear it.
-					yield return null;
-					if (generation_ != in_generation) yield break;
 					while (!www.isDone) {
 						if (elapsed * 1000f >= job.timeout) {
 							is_timeout = true;

@@ -154,16 +154,22 @@ namespace Player
 			return string.Empty;
 		}
 
-		/// <summary>The click a finger gives the active GameObject of that name (or path).</summary>
+		/// <summary>The click a finger gives the active GameObject of that name (or path; NAME#N: the Nth of them).</summary>
 		public string Tap(string name)
 		{
 			if (name.Length == 0) return "tap: which object?";
+			// NAME#N: the Nth (from 1) active object of that name, in hierarchy order (list items share a name).
+			int nth = 1;
+			int hash = name.LastIndexOf('#');
+			bool indexed = hash > 0 && int.TryParse(name.Substring(hash + 1), NumberStyles.None, CultureInfo.InvariantCulture, out nth) && nth > 0;
+			if (indexed) name = name.Substring(0, hash);
+			else nth = 1;
 			List<GameObject> found = FindActive(name);
-			if (found.Count == 0) return "tap " + name + ": no active object of that name";
-			GameObject go = found[0];
+			if (found.Count < nth) return "tap " + name + ": no active object of that name" + (nth > 1 ? " (#" + nth + ")" : "");
+			GameObject go = found[nth - 1];
 			if (!UICamera.Tap(go)) return "tap " + name + ": not touchable (" + PathOf(go.transform) + ")";
 			KeepLog();
-			return found.Count > 1 ? "tap " + name + ": " + found.Count + " objects of that name, tapped " + PathOf(go.transform) : string.Empty;
+			return found.Count > 1 && !indexed ? "tap " + name + ": " + found.Count + " objects of that name, tapped " + PathOf(go.transform) : string.Empty;
 		}
 
 		/// <summary>Typed input: taps NAME when no keyboard is open (the field opens it), types VALUE and closes the

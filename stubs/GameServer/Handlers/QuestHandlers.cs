@@ -649,9 +649,11 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Buys an item of the strategy shop (shop.json products of manage shop 170600001; item_id
-		/// is the product's place in that list, from 1, or its sale_item_id) with speedrun points;
-		/// it works for the current run (speedrun.json active_items describes its effect).
+		/// Buys an item of the strategy shop (shop.json products of manage shop 170600001; item_id is
+		/// the good's item id, as the client sends it, or the product's place in that list, from 1,
+		/// or its sale_item_id) with the run's points (the unbanked speedrun points, pay_item_id
+		/// 71000002), at most limit_max_pay_count of each per run; the item works for the current run
+		/// (speedrun.json active_items describes its effect).
 		/// </summary>
 		private static JsonObject BuySpeedrunShopItem(Call call)
 		{
@@ -660,16 +662,32 @@ namespace GameServer
 			JsonObject run = SpeedrunRun(user);
 			int item_id = call.Int("item_id");
 			List<JsonObject> products = ShopHandlers.Products(state, ShopHandlers.StrategyShop);
-			JsonObject product = item_id >= 1 && item_id <= products.Count ? products[item_id - 1]
-				: products.Find(p => Json.Int(p, "sale_item_id") == item_id);
+			JsonObject product = products.Find(p => Json.ToLong((p["item_id"] as JsonArray)?[0]) == item_id)
+				?? (item_id >= 1 && item_id <= products.Count ? products[item_id - 1]
+				: products.Find(p => Json.Int(p, "sale_item_id") == item_id));
 			if (product == null)
 			{
 				throw ApiError.Refuse("40008", "購入できません。");
 			}
-			if (!Players.TrySpend(user, Json.Long(product, "pay_item_id"), Json.Int(product, "pay_count")))
+			if (StrategyRemaining(run, product) <= 0)
+			{
+				throw ApiError.Refuse("40010", "この階層ではこれ以上購入できません。");
+			}
+			int price = Json.Int(product, "pay_count");
+			int point = Json.Int(run, "point");
+			if (point < price)
 			{
 				throw ApiError.Refuse("40009", "ポイントが足りません。");
 			}
+			run["point"] = point - price;
+			JsonObject bought_counts = run["bought"] as JsonObject;
+			if (bought_counts == null)
+			{
+				bought_counts = new JsonObject();
+				run["bought"] = bought_counts;
+			}
+			string sale = Json.Str(product, "sale_item_id");
+			bought_counts[sale] = Json.Int(bought_counts, sale) + 1;
 			long bought = Json.ToLong((product["item_id"] as JsonArray)?[0]);
 			JsonArray active = Json.Arr(run, "active_items");
 			JsonObject row = Json.Find(active, "item_id", bought);
@@ -684,6 +702,28 @@ namespace GameServer
 			JsonArray counts = product["count"] as JsonArray;
 			row["active_cnt"] = Json.Int(row, "active_cnt") + (counts == null || counts.Count == 0 ? 1 : (int)Json.ToLong(counts[0]));
 			return UserHandlers.Ok();
+		}
+
+		/// <summary>How many more of a strategy shop product the run may buy (its limit_max_pay_count
+		/// is the limit per run).</summary>
+		private static int StrategyRemaining(JsonObject run, JsonObject product)
+		{
+			int limit = Json.Int(product, "limit_max_pay_count");
+			if (Json.Int(product, "buy_limit_flg") == 0) return int.MaxValue;
+			JsonObject bought = run == null ? null : run["bought"] as JsonObject;
+			return limit - (bought == null ? 0 : Json.Int(bought, Json.Str(product, "sale_item_id")));
+		}
+
+		/// <summary>A strategy shop product as the client reads it: limit_max_pay_count is what the
+		/// user's current run may still buy.</summary>
+		public static JsonObject StrategyProduct(JsonObject user, JsonObject product)
+		{
+			JsonObject copy = (JsonObject)product.DeepClone();
+			if (Json.Int(product, "buy_limit_flg") != 0)
+			{
+				copy["limit_max_pay_count"] = Math.Max(0, StrategyRemaining(user["speedrun_run"] as JsonObject, product));
+			}
+			return copy;
 		}
 	}
 }

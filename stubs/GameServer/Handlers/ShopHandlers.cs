@@ -71,7 +71,7 @@ namespace GameServer
 			JsonArray items = new JsonArray();
 			foreach (JsonObject product in Products(call.State, call.Int("manage_shop_id")))
 			{
-				items.Add(ProductFor(user, product));
+				items.Add(call.Int("manage_shop_id") == StrategyShop ? QuestHandlers.StrategyProduct(user, product) : ProductFor(user, product));
 			}
 			return new JsonObject
 			{

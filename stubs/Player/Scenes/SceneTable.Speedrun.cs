@@ -19,6 +19,15 @@ namespace Player
 			ResourcePrefab(SpeedrunPrefabs + "CharacterEpisodeButton", BuildSpeedrunCharacterButton);
 			ResourcePrefab(SpeedrunPrefabs + "SpeedrunAlbumWindow", BuildSpeedrunWindow);
 			ResourcePrefab(SpeedrunPrefabs + "SpeedrunEpisodeWindow", BuildSpeedrunWindow);
+
+			Scene("Menu_Speedrun_Strategy", BuildStrategy);
+			ResourcePrefab(SpeedrunPrefabs + "MenuStrategy", BuildMenuStrategy);
+			ResourcePrefab(SpeedrunPrefabs + "MenuStrategyShop", BuildStrategyShop);
+			ResourcePrefab(SpeedrunPrefabs + "MenuStrategyShopCheckWindow", BuildStrategyShopCheckWindow);
+			ResourcePrefab(SpeedrunPrefabs + "MenuStrategyShopSelectWindow", BuildStrategyShopSelectWindow);
+			ResourcePrefab(SpeedrunPrefabs + "MenuStrategyRetireWindow", BuildStrategyRetireWindow);
+
+			Scene("SpeedrunResult", BuildSpeedrunResult);
 		}
 
 		// ---- the top (Menu_Speedrun_Top) ----
@@ -119,18 +128,362 @@ namespace Player
 		}
 	
 
+		// ---- the strategy map (Menu_Speedrun_Strategy) ----
+
+		/// <summary>
+		/// The strategy map between the floors of a run: StrategyMain and its menu flow. The map (MenuStrategy) shows
+		/// the floors, the three teams with their HP and the run's points; from it the shop (product list, confirm,
+		/// points check, purchase, the team an item works on), the retire / return window (retire: the run's result
+		/// as lost; return: its points come back with the player) and the sortie (the next floor's quest).
+		/// </summary>
+		private static void BuildStrategy()
+		{
+			GameObject root = Obj("StrategyMain");
+			StrategyMain main = Add<StrategyMain>(root);
+			// Found at run time (the map and the shop's team window register themselves).
+			Set(main, "menu_strategy_", null);
+			Set(main, "shop_select_window_", null);
+			MenuUI(main);
+			MenuStateController controller = main.state_manager_.main_state_controller;
+			controller.prefab_manager = main.prefab_manager_;
+
+			List<MenuStateController.StateData> states = new List<MenuStateController.StateData>
+			{
+				MenuState("ActiveItem", SpeedrunPrefabs + "MenuGetActiveSpeedrunItemAPI"),
+				MenuState("DataSet", SpeedrunPrefabs + "StrategyDataController"),
+				MenuState("Strategy", SpeedrunPrefabs + "MenuStrategy"),
+				MenuState("ShopAPI", SpeedrunPrefabs + "MenuGetProductListAPI"),
+				MenuState("Shop", SpeedrunPrefabs + "MenuStrategyShop"),
+				MenuState("BuyConfirm", SpeedrunPrefabs + "MenuStrategyShopCheckWindow"),
+				MenuState("BuyCheck", SpeedrunPrefabs + "MenuStrategyShopCheck"),
+				MenuState("BuyAPI", SpeedrunPrefabs + "MenuBuySpeedrunShopItemAPI"),
+				MenuState("SelectTeam", SpeedrunPrefabs + "MenuStrategyShopSelectWindow"),
+				MenuState("Retire", SpeedrunPrefabs + "MenuStrategyRetireWindow"),
+				MenuState("ComeBack", SpeedrunPrefabs + "MenuQuestSpeedrunComeBackAPI"),
+				MenuState("Sortie", SpeedrunPrefabs + "MenuSpeedrunStartAPI"),
+			};
+			List<MenuStateController.Transition> transitions = new List<MenuStateController.Transition>
+			{
+				On("ActiveItem", "Success", "DataSet"),
+				On("DataSet", "StrategyDataController", "Strategy"),
+				On("Strategy", "Shop", "ShopAPI"),
+				On("Strategy", "Retire", "Retire"),
+				On("Strategy", "Sortie", "Sortie"),
+				On("ShopAPI", "Success", "Shop"),
+				On("ShopAPI", "Failure", "Strategy"),
+				On("Shop", "Buy", "BuyConfirm"),
+				On("Shop", "Back", "Strategy"),
+				On("Shop", "BackButton", "Strategy"),
+				On("BuyConfirm", "Next", "BuyCheck"),
+				On("BuyConfirm", "Back", "Shop"),
+				On("BuyConfirm", "BackButton", "Shop"),
+				On("BuyCheck", "LackPoint", "Shop"),
+				On("BuyCheck", "BuyOver", "Shop"),
+				On("BuyCheck", "Success", "BuyAPI"),
+				On("BuyAPI", "Success", "SelectTeam"),
+				On("BuyAPI", "Failure", "Shop"),
+				On("SelectTeam", "Next", "Strategy"),
+				On("SelectTeam", "Back", "Shop"),
+				On("Retire", "Back", "Strategy"),
+				On("Retire", "HelpRetire", "Strategy"),
+				On("Retire", "HelpReturn", "Strategy"),
+				On("Retire", "Retire", null, "SpeedrunResult"),
+				On("Retire", "Return", "ComeBack"),
+				On("Retire", "Suspension", null, "Home"),
+				On("ComeBack", "Success", null, "SpeedrunResult"),
+				On("ComeBack", "Failure", "Strategy"),
+				On("Sortie", "Success", null, "Quest"),
+			};
+			MenuData(controller, "ActiveItem", states, transitions, string.Empty);
+			Activate(root);
+		}
+
+		/// <summary>
+		/// The map (MenuStrategy): the floor list (one MenuStrategyAreaButton per floor of the area), the team
+		/// windows (MenuStrategyTeamManager), the labels (floor, area, points, the retire / return button's text),
+		/// and its buttons: retire, shop, sortie, the enemy list (drop window) and the items won so far.
+		/// </summary>
+		private static void BuildMenuStrategy(GameObject prefab)
+		{
+			MenuStrategy menu = prefab.GetComponent<MenuStrategy>();
+			TeamManager(Get<MenuStrategyTeamManager>(menu, "team_manager_"));
+
+			GameObject retire = Obj("RetireButton", prefab);
+			Button(retire, ButtonState.Normal, "PushRetireButton", prefab);
+			Set(menu, "retire_button_collider_", retire.GetComponent<BoxCollider>());
+			Set(menu, "retire_button_sprite_", Add<UISprite>(retire));
+			MoveUnder(retire, menu, "retire_text_");
+			Button(Obj("ShopButton", prefab), ButtonState.Normal, "PushShopButton", prefab);
+			Button(Obj("SortieButton", prefab), ButtonState.Normal, "PushSortieButton", prefab);
+			Button(Obj("EnemyButton", prefab), ButtonState.Normal, "PushEnemyButton", prefab);
+			Button(Obj("ItemListButton", prefab), ButtonState.Normal, "PushItemListWindow", prefab);
+
+			GameObject area = Prefab<MenuStrategyAreaButton>("AreaButton");
+			MenuStrategyAreaButton area_button = area.GetComponent<MenuStrategyAreaButton>();
+			Get<GameObject>(area_button, "human_object_").SetActive(false);
+			Get<GameObject>(area_button, "box_object_").SetActive(false);
+			Set(menu, "area_button_trans_", area.transform);
+
+			MenuStrategyItemListWindow items = PrefabOf<MenuStrategyItemListWindow>("ItemListWindow");
+			Set(items, "window_trans_", Prefab<MenuWindowBase>("WindowFrame").transform);
+			Set(items, "icon_", ItemIcon().transform);
+			Button(Obj("CloseButton", items.gameObject), ButtonState.Popup, "OnBackKey", items.gameObject);
+			Set(menu, "item_list_window_", items.transform);
+			Set(menu, "drop_item_detail_window_prefab_", Prefab<MissionDropWindow>("MissionDropWindow").transform);
+		}
+
+		/// <summary>A team list (MenuStrategyTeamManager): one window per team, stacked.</summary>
+		private static void TeamManager(MenuStrategyTeamManager manager)
+		{
+			Set(manager, "window_prefab_", TeamWindow().transform);
+			Set(manager, "window_space_", -160f);
+		}
+
+		/// <summary>
+		/// A team's window (MenuStrategyTeamWindow): its labels, cursor, grey-out, the not-set and fallen notices, four
+		/// member slots with a MenuStrategyCharacterIcon each; a tap selects the team.
+		/// </summary>
+		private static GameObject TeamWindow()
+		{
+			GameObject prefab = Prefab<MenuStrategyTeamWindow>("TeamWindow");
+			MenuStrategyTeamWindow window = prefab.GetComponent<MenuStrategyTeamWindow>();
+			Common.UI.ButtonObj button = Add<Common.UI.ButtonObj>(prefab);
+			button.function_name = "PushWindow";
+			Set(window, "button_", button);
+			Set(window, "collider_", Add<BoxCollider>(prefab));
+			List<ExternalizedUILabel> labels = new List<ExternalizedUILabel>();
+			List<LocalizeUILabel> keys = new List<LocalizeUILabel>();
+			GameObject notice = Get<GameObject>(window, "non_select_label_object_");
+			for (int i = 0; i < 2; i++)
+			{
+				GameObject line = Obj("non_open_label_" + i, notice);
+				labels.Add(Add<ExternalizedUILabel>(line));
+				keys.Add(Add<LocalizeUILabel>(line));
+			}
+			Set(window, "non_open_label_list_", labels);
+			Set(window, "non_open_localize_list_", keys);
+			List<Transform> slots = new List<Transform>();
+			for (int i = 0; i < 4; i++) slots.Add(Obj("member_" + i, prefab).transform);
+			Set(window, "parent_list_", slots);
+			Set(window, "icon_prefab_", CharacterIcon().transform);
+			Set(window, "skill_information_window_prefab_", Prefab<SkillInformationWindow>("SkillInformationWindow").transform);
+			return prefab;
+		}
+
+		/// <summary>A member's icon (MenuStrategyCharacterIcon): the character icon, HP gauge (200 wide) and its
+		/// animation, leader mark, element and grey-out.</summary>
+		private static GameObject CharacterIcon()
+		{
+			GameObject prefab = Prefab<MenuStrategyCharacterIcon>("StrategyCharacterIcon");
+			MenuStrategyCharacterIcon icon = prefab.GetComponent<MenuStrategyCharacterIcon>();
+			Set(icon, "icon_trans_", Prefab<MenuCharacterIcon>("CharacterIcon", typeof(Common.UI.ButtonObj)).transform);
+			Set(icon, "hp_gauge_width_", 200f);
+			return prefab;
+		}
+
+		/// <summary>An item of a list of won items (StrategyItemIcon): the common, weapon and costume icons.</summary>
+		private static GameObject ItemIcon()
+		{
+			GameObject prefab = Prefab<StrategyItemIcon>("StrategyItemIcon");
+			StrategyItemIcon icon = prefab.GetComponent<StrategyItemIcon>();
+			Set(icon, "common_icon_", Prefab<MenuCommonIcon>("CommonIcon").transform);
+			Set(icon, "weapon_icon_", Prefab<MenuCommonIcon>("WeaponIcon").transform);
+			Set(icon, "costume_icon_", Prefab<MenuCommonIcon>("CostumeIcon").transform);
+			Set(icon, "parent_", prefab.transform);
+			return prefab;
+		}
+
+		/// <summary>The shop (MenuStrategyShop): the run's points, the next floor's, the goods (one
+		/// MenuStrategyShopPlate each, a tap buys) and the back button.</summary>
+		private static void BuildStrategyShop(GameObject prefab)
+		{
+			MenuStrategyShop shop = prefab.GetComponent<MenuStrategyShop>();
+			Set(shop, "main_", null);
+			GameObject plate = Prefab<MenuStrategyShopPlate>("ShopPlate");
+			Button(plate, ButtonState.Normal, "PushPlate");
+			Set(plate.GetComponent<MenuStrategyShopPlate>(), "collider_", plate.GetComponent<BoxCollider>());
+			shop.prefab_ = plate.transform;
+			Button(Obj("BackButton", prefab), ButtonState.Normal, "PushBack", prefab);
+		}
+
+		/// <summary>The purchase's confirm window (MenuStrategyShopCheckWindow): the good (MenuStrategyCheckPlate),
+		/// the points held, the count bought and the price; ok and back.</summary>
+		private static void BuildStrategyShopCheckWindow(GameObject prefab)
+		{
+			MenuStrategyShopCheckWindow window = prefab.GetComponent<MenuStrategyShopCheckWindow>();
+			Set(window, "spawn_obj_", Prefab<MenuStrategyCheckPlate>("CheckPlate").transform);
+			Button(Obj("OkButton", prefab), ButtonState.Popup, "PushOKButton", prefab);
+			Button(Obj("BackButton", prefab), ButtonState.Popup, "PushBackButton", prefab);
+		}
+
+		/// <summary>The team an item works on (MenuStrategyShopSelectWindow): its own team list; ok and back.</summary>
+		private static void BuildStrategyShopSelectWindow(GameObject prefab)
+		{
+			MenuStrategyShopSelectWindow window = prefab.GetComponent<MenuStrategyShopSelectWindow>();
+			TeamManager(Get<MenuStrategyTeamManager>(window, "team_manager_"));
+			Button(Obj("OkButton", prefab), ButtonState.Window, "PushOKButton", prefab);
+			Button(Obj("BackButton", prefab), ButtonState.Window, "PushBackButton", prefab);
+		}
+
+		/// <summary>
+		/// The retire / return window (MenuStrategyRetireWindow, with the MenuPrefabBase it reports through). After
+		/// a fallen team it shows its own retire window (retire, suspend, help, back); otherwise it opens the return
+		/// window (MenuStrategyReturnWindow: the items won, yes returns and no closes, the result view's ok).
+		/// </summary>
+		private static void BuildStrategyRetireWindow(GameObject prefab)
+		{
+			MenuStrategyRetireWindow window = prefab.GetComponent<MenuStrategyRetireWindow>();
+			Set(window, "menu_base_", Add<MenuPrefabBase>(prefab));
+			GameObject retire = Get<GameObject>(window, "retire_window_object_");
+			retire.SetActive(false);
+			MoveUnder(retire, window, "retire_button_text", "retire_text", "retire_title_");
+			foreach (string name in new[] { "retire_button_text", "retire_text", "retire_title_" })
+			{
+				GameObject label = Child(retire.transform, name);
+				if (label != null && label.GetComponent<ExternalizedUILabel>() == null) Add<ExternalizedUILabel>(label);
+			}
+			Button(Obj("RetireButton", retire), ButtonState.Popup, "PushRetireButton", prefab);
+			Button(Obj("SuspensionButton", retire), ButtonState.Popup, "PushSuspensionButton", prefab);
+			Button(Obj("HelpButton", retire), ButtonState.Popup, "PushHelpButton", prefab);
+			Button(Obj("BackButton", retire), ButtonState.Popup, "BackButtonCallBack", prefab);
+			Set(window, "return_window_trans_", ReturnWindow().transform);
+		}
+
+		/// <summary>The return window (MenuStrategyReturnWindow): its frame, the won items' grid, the no-item label,
+		/// the yes / no buttons and the result view's ok button, title and text.</summary>
+		private static GameObject ReturnWindow()
+		{
+			GameObject prefab = Prefab<MenuStrategyReturnWindow>("ReturnWindow");
+			MenuStrategyReturnWindow window = prefab.GetComponent<MenuStrategyReturnWindow>();
+			Set(window, "window_", Prefab<MenuWindowBase>("WindowFrame").transform);
+			Set(window, "icon_", ItemIcon().transform);
+			GameObject normal = Get<GameObject>(window, "normal_button_obj_");
+			Button(Obj("YesButton", normal), ButtonState.Popup, "PushYesButton", prefab);
+			Button(Obj("NoButton", normal), ButtonState.Popup, "OnBackKey", prefab);
+			GameObject result = Get<GameObject>(window, "result_button_obj_");
+			result.SetActive(false);
+			Button(Obj("OkButton", result), ButtonState.Popup, "PushYesButton", prefab);
+			return prefab;
+		}
+
+		// ---- the results (SpeedrunResult) ----
+
+		/// <summary>
+		/// The result of a floor or of the whole dungeon: SpeedrunResultMain and its state machine
+		/// (SpeedrunResultStateCtrl: retire, result and come back calls, then the title, the floor's points, the
+		/// dungeon's rewards, the guide's word and the reward window). The screens are spawned from templates under
+		/// the UI root's centre.
+		/// </summary>
+		private static void BuildSpeedrunResult()
+		{
+			GameObject root = Obj("SpeedrunResultMain");
+			SpeedrunResultMain main = Add<SpeedrunResultMain>(root);
+			SpeedrunResultStateCtrl state = Add<SpeedrunResultStateCtrl>(root);
+			Set(state, "speedrun_result_main_", main);
+			GameObject ui = Obj("UI Root", root);
+			Add<UIRoot>(ui);
+			GameObject camera = Obj("UICamera", ui);
+			Add<Camera>(camera);
+			Add<UICamera>(camera);
+			GameObject center = Obj("UICenter", camera);
+			GameObject bottom = Obj("UIBottom", camera);
+			Set(main, "UICenter_", center);
+			Set(main, "bottom_", bottom);
+			Set(main, "adv_figure_parent_", Add<TransAnimation>(Obj("FigureParent", center)));
+			Set(main, "prefab_speedrun_result_ctrl_", ResultCtrl());
+			Set(main, "prefab_speedrun_result_adv_", ResultAdv().transform);
+			Set(main, "prefab_item_window_", ReturnWindow().transform);
+			Activate(root);
+		}
+
+		/// <summary>The results' screens (SpeedrunResultCtrl): the title, the floor's points and the dungeon's
+		/// rewards.</summary>
+		private static SpeedrunResultCtrl ResultCtrl()
+		{
+			SpeedrunResultCtrl ctrl = PrefabOf<SpeedrunResultCtrl>("SpeedrunResultCtrl");
+			GameObject body = Get<GameObject>(ctrl, "body_");
+			MoveUnder(body, ctrl, "floor_result_ctrl_", "dungeon_result_ctrl_", "result_title_ctrl_");
+			FloorResult(Get<SpeedrunFloorResultCtrl>(ctrl, "floor_result_ctrl_"));
+			DungeonResult(Get<SpeedrunDungeonResultCtrl>(ctrl, "dungeon_result_ctrl_"));
+			// The title's sprite (sized to its atlas entry).
+			SpeedrunResultTitleCtrl title = Get<SpeedrunResultTitleCtrl>(ctrl, "result_title_ctrl_");
+			Get<UISprite>(title, "title_sprite_").atlas = PrefabOf<UIAtlas>("ResultAtlas");
+			return ctrl;
+		}
+
+		/// <summary>The floor's points (SpeedrunFloorResultCtrl): six counters (clear reward, roulette, speed, chain,
+		/// damage, total; the bonuses with their turn, chain and damage counts) and the skip button.</summary>
+		private static void FloorResult(SpeedrunFloorResultCtrl floor)
+		{
+			GameObject body = Get<GameObject>(floor, "body_");
+			MoveUnder(body, floor, "floor_clear_reward_", "roulette_bonus_", "speed_clear_bonus_", "chain_bonus_",
+				"total_damage_bonus_", "total_point_", "result_skip_");
+			SkipButton(Get<SpeedrunResultSkip>(floor, "result_skip_"), floor, "skip_colider_");
+		}
+
+		/// <summary>The skip button of a result screen (SpeedrunResultSkip): its collider is the screen's skip collider.</summary>
+		private static void SkipButton(SpeedrunResultSkip skip, Component owner, string collider_field)
+		{
+			skip.state_ = ButtonState.All;
+			BoxCollider collider = skip.GetComponent<BoxCollider>() ?? Add<BoxCollider>(skip.gameObject);
+			if (owner != null) Set(owner, collider_field, collider);
+		}
+
+		/// <summary>The dungeon's rewards (SpeedrunDungeonResultCtrl with ResultGetReward): rank, exp, next, the won
+		/// items in capsules (icon, effect and capsule templates per rarity), the skip and the close buttons.</summary>
+		private static void DungeonResult(SpeedrunDungeonResultCtrl dungeon)
+		{
+			GameObject body = Get<GameObject>(dungeon, "body_");
+			MoveUnder(body, dungeon, "result_reward_");
+			ResultGetReward reward = Get<ResultGetReward>(dungeon, "result_reward_");
+			Set(dungeon, "skip_colider_", Add<BoxCollider>(dungeon.gameObject));
+			SpeedrunResultSkip skip = Get<SpeedrunResultSkip>(reward, "result_skip_");
+			SkipButton(skip, reward, "skip_colider_");
+			GameObject push = Obj("PushButton", reward.gameObject);
+			Button(push, ButtonState.All, "ResultGetRewardPush", reward.gameObject);
+			Set(reward, "push_colider_", push.GetComponent<BoxCollider>());
+			GameObject item = ItemIcon();
+			Set(reward, "icon_prefab_list_", new List<GameObject> { item, item, item });
+			List<GameObject> effects = new List<GameObject>();
+			List<GameObject> capsules = new List<GameObject>();
+			for (int rarity = 0; rarity <= 6; rarity++)
+			{
+				effects.Add(Prefab<ParticleCtrl>("RewardEffect" + rarity));
+				capsules.Add(Prefab<UISprite>("RewardCapsule" + rarity));
+			}
+			Set(reward, "effect_prefab_list_", effects);
+			Set(reward, "capsule_prefab_list_", capsules);
+			Set(reward, "rank_up_effect_prefab_", Prefab<ParticleCtrl>("RankUpEffect"));
+		}
+
+		/// <summary>The guide's word after the dungeon (SpeedrunResultAdvCtrl): the message window and its button,
+		/// the guide's figure, the fade panel and the skip button.</summary>
+		private static GameObject ResultAdv()
+		{
+			GameObject prefab = Prefab<SpeedrunResultAdvCtrl>("SpeedrunResultAdv");
+			SpeedrunResultAdvCtrl adv = prefab.GetComponent<SpeedrunResultAdvCtrl>();
+			Set(adv, "prefab_message_window_", Prefab<MessageObj>("MessageWindow").transform);
+			Set(adv, "prefab_figure_", Prefab<FigureCtrl>("GuideFigure").transform);
+			Set(adv, "prefab_popup_fade_", Prefab<UIPanel>("PopupFade").transform);
+			GameObject message_button = Prefab<MessageButton>("MessageButton", typeof(BoxCollider));
+			message_button.GetComponent<MessageButton>().state_ = ButtonState.All;
+			Set(adv, "prefab_message_button_", message_button.transform);
+			SkipButton(Get<SpeedrunResultSkip>(adv, "result_skip_"), null, null);
+			return prefab;
+		}
+
 		// ---- the GameSystem prefab's speedrun parts ----
 
 		/// <summary>The strategy shop's goods (DictionaryDataStrategyShop's assets, ids 1..4 in the shop's order; the
-		/// server's product list gives their prices and limits) and the battle data's kizuna gauges (one per side,
-		/// PLAYER_PARTY_NUM), as the GameSystem prefab holds them.</summary>
+		/// server's product list gives their prices and limits), the fade effects and the battle data's kizuna gauges
+		/// (one per side, PLAYER_PARTY_NUM), as the GameSystem prefab holds them.</summary>
 		private static void SpeedrunGameSystem(GameObject prefab)
 		{
 			DictionaryDataSystem dictionary = prefab.GetComponentInChildren<DictionaryDataSystem>(true);
 			if (dictionary != null)
 			{
 				DictionaryDataStrategyShop shop = Get<DictionaryDataStrategyShop>(dictionary, "strategy_shop_");
-				string[] names = { "回廊の秘薬", "回廊の護符", "回廊の宝珠", "回廊の羅針盤" };
+				string[] names = { "回廊の護符", "回廊の剣", "回廊の盾", "回廊の羅針盤" };
 				List<DictionaryDataStrategyShopObj> rows = new List<DictionaryDataStrategyShopObj>();
 				for (int i = 0; i < names.Length; i++)
 				{
@@ -139,6 +492,16 @@ namespace Player
 					rows.Add(row);
 				}
 				if (shop != null) Set(shop, "list_", rows);
+			}
+			// The fade effects (FadeEffectCtrl makes one of each in Start; the results wait on them).
+			FadeEffectCtrl fades = prefab.GetComponentInChildren<FadeEffectCtrl>(true);
+			if (fades != null)
+			{
+				foreach (string field in new[] { "fade_effect_prefab_", "failure_effect_prefab_", "floor_effect_prefab_" })
+				{
+					GameObject effect = Get<GameObject>(fades, field);
+					if (effect == null || effect.GetComponent<FadeEffect>() == null) Set(fades, field, Prefab<FadeEffect>(field));
+				}
 			}
 			BattleDataSystem battle = prefab.GetComponentInChildren<BattleDataSystem>(true);
 			if (battle != null && (battle.kizuna_gauge == null || battle.kizuna_gauge.Length == 0))
