@@ -208,15 +208,17 @@ namespace Player
 			MenuStrategy menu = prefab.GetComponent<MenuStrategy>();
 			TeamManager(Get<MenuStrategyTeamManager>(menu, "team_manager_"));
 
+			// The map's buttons are of the window group: they work while the map is up (All) and after the shop's
+			// team window (which leaves the state at Window), not under a popup.
 			GameObject retire = Obj("RetireButton", prefab);
-			Button(retire, ButtonState.Normal, "PushRetireButton", prefab);
+			Button(retire, ButtonState.Window, "PushRetireButton", prefab);
 			Set(menu, "retire_button_collider_", retire.GetComponent<BoxCollider>());
 			Set(menu, "retire_button_sprite_", Add<UISprite>(retire));
 			MoveUnder(retire, menu, "retire_text_");
-			Button(Obj("ShopButton", prefab), ButtonState.Normal, "PushShopButton", prefab);
-			Button(Obj("SortieButton", prefab), ButtonState.Normal, "PushSortieButton", prefab);
-			Button(Obj("EnemyButton", prefab), ButtonState.Normal, "PushEnemyButton", prefab);
-			Button(Obj("ItemListButton", prefab), ButtonState.Normal, "PushItemListWindow", prefab);
+			Button(Obj("ShopButton", prefab), ButtonState.Window, "PushShopButton", prefab);
+			Button(Obj("SortieButton", prefab), ButtonState.Window, "PushSortieButton", prefab);
+			Button(Obj("EnemyButton", prefab), ButtonState.Window, "PushEnemyButton", prefab);
+			Button(Obj("ItemListButton", prefab), ButtonState.Window, "PushItemListWindow", prefab);
 
 			GameObject area = Prefab<MenuStrategyAreaButton>("AreaButton");
 			MenuStrategyAreaButton area_button = area.GetComponent<MenuStrategyAreaButton>();
@@ -249,6 +251,7 @@ namespace Player
 			MenuStrategyTeamWindow window = prefab.GetComponent<MenuStrategyTeamWindow>();
 			Common.UI.ButtonObj button = Add<Common.UI.ButtonObj>(prefab);
 			button.function_name = "PushWindow";
+			button.state_ = ButtonState.Window;
 			Set(window, "button_", button);
 			Set(window, "collider_", Add<BoxCollider>(prefab));
 			List<ExternalizedUILabel> labels = new List<ExternalizedUILabel>();
@@ -419,6 +422,19 @@ namespace Player
 			MoveUnder(body, floor, "floor_clear_reward_", "roulette_bonus_", "speed_clear_bonus_", "chain_bonus_",
 				"total_damage_bonus_", "total_point_", "result_skip_");
 			SkipButton(Get<SpeedrunResultSkip>(floor, "result_skip_"), floor, "skip_colider_");
+			foreach (string field in new[] { "floor_clear_reward_", "roulette_bonus_", "speed_clear_bonus_", "chain_bonus_",
+				"total_damage_bonus_", "total_point_" })
+			{
+				SpeedrunResultFloorPoint point = Get<SpeedrunResultFloorPoint>(floor, field);
+				CountLabel(Get<CountAnimation>(point, "label_num_"));
+				CountLabel(Get<CountAnimation>(point, "label_sub_count_"));
+			}
+		}
+
+		/// <summary>A counter's label (CountAnimation shows its number on the UILabel of its object).</summary>
+		private static void CountLabel(CountAnimation count)
+		{
+			if (count != null && count.GetComponentInChildren<UILabel>(true) == null) Add<UILabel>(count.gameObject);
 		}
 
 		/// <summary>The skip button of a result screen (SpeedrunResultSkip): its collider is the screen's skip collider.</summary>
