@@ -257,16 +257,16 @@ public class DataSystem : MonoBehaviour
 	}
 
 	/// <summary>
-	/// クエストデータ初期化: clears the quest counters, the battle results and the enemy parties
-	/// before a quest (or a speedrun floor) starts, and builds the player's parties for it
-	/// (BattleDataSystem.Init; a speedrun keeps its parties after the first floor).
+	/// クエストデータ初期化: clears the quest counters, builds the battle parties from the user's
+	/// parties (BattleDataSystem.Init; a speedrun keeps its own after the first floor), clears the
+	/// battle results and the enemy parties before a quest (or a speedrun floor) starts.
 	/// </summary>
 	public void QuestDataInit()
 	{
 		quest_data_system_.Init();
+		battle_data_system_.Init();
 		battle_data_system_.Clear(this);
 		battle_data_system_.ResetEnemyParty();
-		battle_data_system_.Init();
 	}
 
 	/// <summary>

@@ -423,14 +423,28 @@ namespace GameServer
 
 		// ---- speedrun ----
 
+		/// <summary>
+		/// The areas with the user's status of each (ReleaseType): a closed area (status 1 in the
+		/// data) stays closed, an area whose last floor the user has cleared is 0 (cleared), any
+		/// other is 2 (new).
+		/// </summary>
 		private static JsonObject GetArea(Call call)
 		{
 			JsonObject user = call.User;
 			JsonObject data = call.State.File("speedrun");
+			JsonArray areas = (JsonArray)Json.Arr(data, "area_list").DeepClone();
+			JsonArray cleared = Json.Arr(user, "speedrun_cleared");
+			foreach (JsonObject area in Json.Objects(areas))
+			{
+				if (Json.Int(area, "status") == 1) continue;
+				bool done = false;
+				foreach (JsonNode id in cleared) done |= Json.ToLong(id) == Json.Long(area, "area_id");
+				area["status"] = done ? 0 : 2;
+			}
 			return new JsonObject
 			{
 				["result"] = 1,
-				["area_list"] = Json.Arr(data, "area_list").DeepClone(),
+				["area_list"] = areas,
 				["banner"] = Json.Str(data, "banner"),
 				["free_flag"] = Json.Int(data, "free_flag"),
 			};
@@ -592,6 +606,14 @@ namespace GameServer
 			JsonObject area = AreaOf(state, mission_id, out floor_index);
 			JsonArray floors = area == null ? new JsonArray() : Json.Arr(area, "floor_list");
 			long next = floor_index >= 0 && floor_index + 1 < floors.Count ? Json.Long(floors[floor_index + 1], "mission_id") : 0;
+			if (next == 0 && area != null)
+			{
+				// The last floor: the area is cleared.
+				JsonArray cleared = Json.Arr(user, "speedrun_cleared");
+				bool known = false;
+				foreach (JsonNode id in cleared) known |= Json.ToLong(id) == Json.Long(area, "area_id");
+				if (!known) cleared.Add(Json.Long(area, "area_id"));
+			}
 			answer["next_floor"] = next;
 			answer["exp"] = exp;
 			answer["total_exp"] = Json.Int(user["user_info"], "exp");
