@@ -40,6 +40,7 @@ namespace Player
 			{
 				HideUnderBody(member, "name_label_");
 			}
+			GameSystemTitleHomeParts(prefab);
 			SpeedrunGameSystem(prefab);
 		}
 
