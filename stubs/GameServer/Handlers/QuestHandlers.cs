@@ -500,7 +500,8 @@ namespace GameServer
 					["area_id"] = Json.Long(area, "area_id"),
 					["point"] = 0,
 					["floor_point"] = 0,
-					["remain_hp"] = string.Empty,
+					// No floor ended yet: no HP is kept (the client reads remain_hp as its RemainHpData).
+					["remain_hp"] = "{\"hp_list\":[]}",
 					["kizuna_gage"] = new JsonArray(),
 					["item_list"] = new JsonArray(),
 					["active_items"] = new JsonArray(),
