@@ -46,8 +46,9 @@ namespace Player
 			{
 				MenuState("Top", SpeedrunPrefabs + "SpeedrunTopWindow", SpeedrunPrefabs + "BackButton",
 					SpeedrunPrefabs + "AlbumButton", SpeedrunPrefabs + "CharacterEpisodeButton"),
-				MenuState("Album", SpeedrunPrefabs + "SpeedrunAlbumWindow", SpeedrunPrefabs + "BackButton"),
-				MenuState("CharacterEpisode", SpeedrunPrefabs + "SpeedrunEpisodeWindow", SpeedrunPrefabs + "BackButton"),
+				// The album and episode windows open over the top.
+				MenuState("Album", SpeedrunPrefabs + "SpeedrunTopWindow", SpeedrunPrefabs + "SpeedrunAlbumWindow", SpeedrunPrefabs + "BackButton"),
+				MenuState("CharacterEpisode", SpeedrunPrefabs + "SpeedrunTopWindow", SpeedrunPrefabs + "SpeedrunEpisodeWindow", SpeedrunPrefabs + "BackButton"),
 			};
 			List<MenuStateController.Transition> transitions = new List<MenuStateController.Transition>
 			{
@@ -91,7 +92,7 @@ namespace Player
 			Set(window, "button_collider_", party.GetComponent<BoxCollider>());
 			Set(window, "button_close_object_", Obj("close_", party));
 			Button(Obj("EnemyButton", prefab), ButtonState.Normal, "PushEnemyButton", prefab);
-			Set(window, "drop_item_detail_window_prefab_", Prefab<MissionDropWindow>("MissionDropWindow").transform);
+			Set(window, "drop_item_detail_window_prefab_", DropWindow().transform);
 			Set(window, "figure_controller_", Prefab<FigureCtrl>("FigureController"));
 		}
 
@@ -103,6 +104,24 @@ namespace Player
 			SpeedrunDifficultyButton button = prefab.GetComponent<SpeedrunDifficultyButton>();
 			Set(button, "status_list_", new List<GameObject> { Obj("status_new_", prefab), Obj("status_complete_", prefab) });
 			Button(prefab, ButtonState.Normal, "Push");
+			return prefab;
+		}
+
+		/// <summary>The enemy and drop list (MissionDropWindow): its frame, the area's line, one DropItemData per enemy
+		/// (with the common icon of its drops), the filler line, the item and enemy detail popups; close.</summary>
+		private static GameObject DropWindow()
+		{
+			GameObject prefab = Prefab<MissionDropWindow>("MissionDropWindow");
+			MissionDropWindow window = prefab.GetComponent<MissionDropWindow>();
+			Set(window, "window_base_", Prefab<MenuWindowBase>("WindowFrame").transform);
+			Set(window, "drop_item_line_", Prefab<DropItemLine>("DropItemLine").transform);
+			Set(window, "drop_dummy_line_", Prefab<UIWidget>("DropDummyLine").transform);
+			GameObject plate = Prefab<DropItemData>("DropItemData");
+			Set(plate.GetComponent<DropItemData>(), "common_icon_", Prefab<MenuCommonIcon>("CommonIcon").transform);
+			Set(window, "drop_item_prefab_", plate);
+			Set(window, "item_information_popup_prefab_", Prefab<ItemInformationPopup>("ItemInformationPopup").transform);
+			Set(window, "enemy_information_popup_prefab_", Prefab<CharacterWindowManager>("EnemyInformationPopup").transform);
+			Button(Obj("CloseButton", prefab), ButtonState.Popup, "WindowClose", prefab);
 			return prefab;
 		}
 
@@ -231,7 +250,7 @@ namespace Player
 			Set(items, "icon_", ItemIcon().transform);
 			Button(Obj("CloseButton", items.gameObject), ButtonState.Popup, "OnBackKey", items.gameObject);
 			Set(menu, "item_list_window_", items.transform);
-			Set(menu, "drop_item_detail_window_prefab_", Prefab<MissionDropWindow>("MissionDropWindow").transform);
+			Set(menu, "drop_item_detail_window_prefab_", DropWindow().transform);
 		}
 
 		/// <summary>A team list (MenuStrategyTeamManager): one window per team, stacked.</summary>
