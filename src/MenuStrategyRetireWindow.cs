@@ -169,10 +169,12 @@ public class MenuStrategyRetireWindow :PopupBase
 
         // The window is hidden at once, since the state change below does not close it.
         transform.localScale = new Vector3(1, 0, 1);
-        // Any result other than clear or finish counts as a retire and loses the rewards; clear
-        // and finish copy all earned items into get_item_data.
+        // A fallen team (or a revenge) counts as a retire and loses the rewards; clear, finish and
+        // none (a run resumed on the map, which MenuStrategy labels "return" too) return with all
+        // earned items in get_item_data.
         if(system.battle_result.result != BattleDataSystem.BATTLE_RESULT.kCLEAR 
-            && system.battle_result.result != BattleDataSystem.BATTLE_RESULT.kFINISH)
+            && system.battle_result.result != BattleDataSystem.BATTLE_RESULT.kFINISH
+            && system.battle_result.result != BattleDataSystem.BATTLE_RESULT.kNONE)
         {
             GameSystem.instance.data_system.speedrun_system.result_type_ = SpeedrunResultType.Retire;
             menu_base_.NextState("Retire");

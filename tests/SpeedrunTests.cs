@@ -48,6 +48,36 @@ namespace Tests
 				Assert.NotEqual(0, Json.Long(teams[0][0], "costume"));
 			}
 		}
+
+		[Fact]
+		public void ComeBackFromARunResumedAtHome()
+		{
+			using (SpeedrunGame game = SpeedrunGame.AtHome())
+			{
+				game.StartRun();
+				JsonObject run = (JsonObject)game.User["speedrun_run"];
+				run["point"] = 240;
+				int banked = game.ItemCount(71000002);
+
+				// The app starts again: Home offers the unfinished run (returnSpeedrun puts it back on the map).
+				game.Restart(false);
+				game.Step("wait 6");
+				Assert.Equal("Return battle", game.Screen()["PopupSelect/header_label_"]);
+				game.Step("tap ok_button_", "wait 6");
+				Assert.Equal("Menu_Speedrun_Strategy", game.Player.SceneName);
+				Assert.Equal("Strategy return button", game.Screen()["RetireButton/retire_text_"]);
+
+				// Return: the window lists what the run has won; yes brings its points home (speedrunComeBack).
+				game.Step("tap RetireButton", "wait 2");
+				Assert.Equal("Return window", game.Screen()["ReturnWindow/title_label_"]);
+				game.Step("tap YesButton", "wait 8");
+				Assert.Equal("SpeedrunResult", game.Player.SceneName);
+				Assert.Null(game.User["speedrun_run"]);
+				Assert.Equal(banked + 240, game.ItemCount(71000002));
+				game.Step("tap PushButton", "wait 4", "tap MessageButton", "wait 1", "tap MessageButton", "wait 6");
+				Assert.Equal("Menu_Speedrun_Top", game.Player.SceneName);
+			}
+		}
 	}
 
 	/// <summary>A game run for the speedrun tests: the server stand-in and the player on one device.</summary>
@@ -92,14 +122,15 @@ namespace Tests
 			return game;
 		}
 
-		/// <summary>The app starts again on the same device: the title logs the user in and Home's popups are passed.</summary>
-		public void Restart()
+		/// <summary>The app starts again on the same device: the title logs the user in; to_menu: Home's popups are
+		/// passed up to its menu.</summary>
+		public void Restart(bool to_menu = true)
 		{
 			Player.Stop();
 			Player = new GamePlayer(Server.BaseUrl, Device);
 			Player.Start();
 			Step("wait 5", "tap start_button_", "wait 1", "tap start_button_", "wait 6");
-			for (int i = 0; i < 30 && !AtHomeMenu(); i++)
+			for (int i = 0; to_menu && i < 30 && !AtHomeMenu(); i++)
 			{
 				foreach (string popup in new[] { "LoginBonusMonthly", "ok_button_", "web_view_close_button_" })
 				{
@@ -125,6 +156,21 @@ namespace Tests
 		{
 			Step("tap HomeMissionIcon", "wait 4", "tap SpeedrunMission", "wait 6");
 			Assert.Equal("Menu_Speedrun_Top", Player.SceneName);
+		}
+
+		/// <summary>From the home menu: the top, the party screen and its start (the first floor's map).</summary>
+		public void StartRun()
+		{
+			ToTop();
+			Step("tap PartyButton", "wait 6", "tap StartButton", "wait 8");
+			Assert.Equal("Menu_Speedrun_Strategy", Player.SceneName);
+		}
+
+		/// <summary>How many of an item the server's record holds.</summary>
+		public int ItemCount(long item_id)
+		{
+			JsonObject item = Json.Find(Json.Arr(User, "items"), "master_id", item_id);
+			return item == null ? 0 : Json.Int(item, "num");
 		}
 
 		/// <summary>Runs steps of the player; a step the player cannot take fails the test.</summary>
