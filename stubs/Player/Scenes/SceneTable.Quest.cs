@@ -15,6 +15,8 @@ namespace Player
 		private const string BattleBackGroundBundles = "AssetBundle/BackGround/Battle/Model/";
 		/// <summary>Bundle folder of the enemies' models (AvatarEquipment of kind Enemy).</summary>
 		private const string EnemyModelBundles = "AssetBundle/Enemy/";
+		/// <summary>The lose screen's menu prefabs.</summary>
+		private const string LosePrefabs = "Prefabs/Lose/";
 		/// <summary>The party select's menu prefabs.</summary>
 		private const string PartyPrefabs = "Prefabs/Party/";
 
@@ -29,6 +31,9 @@ namespace Player
 			ResourcePrefab(PartyPrefabs + "PartyWindowManager", BuildPartyWindowManager);
 
 			Scene("Battle", BuildBattle);
+			Scene("QuestResult", BuildQuestResult);
+			Scene("Menu_Lose", BuildLose);
+			ResourcePrefab(LosePrefabs + "LoseTop", BuildLoseTop);
 			ResourcePrefab(BattleUIPrefabs + "*", BuildBattleUIPanel);
 
 			// The battle's parts of the GameSystem prefab (after the GameSystem group's own builder).
@@ -47,6 +52,8 @@ namespace Player
 			ResourcePrefab(EnemyModelBundles + "*", BuildAvatarModel);
 			ResourceAsset<WeaponKindParam>("ResourcesData/WeaponKindParam/*", (kind, path) => AnimatorName(kind, "battle_weapon_", path));
 			ResourceAsset<EnemyKindParam>("ResourcesData/EnemyKindParam/*", BuildEnemyKind);
+			ResourceAsset<MotionParam>("ResourcesData/MotionParam/*", BuildMotionParam);
+			ResourceAsset<AttributeAttackEffects>("ScriptableObjects/Battle/Effect/AttributeAttackEffects", BuildAttributeAttackEffects);
 			BundleContents(AttackParamBase.kASSET_PATH + "*", path => new[] { path.Substring(path.LastIndexOf('/') + 1) });
 		}
 
@@ -60,10 +67,11 @@ namespace Player
 		}
 
 		/// <summary>A child object, the button of the game's kind: a tap sends function to target (go itself when null).</summary>
-		private static GameObject ButtonObj(string name, GameObject parent, string function, GameObject target = null)
+		private static GameObject ButtonObj(string name, GameObject parent, string function, GameObject target = null,
+			ButtonState state = ButtonState.Normal)
 		{
 			GameObject go = Obj(name, parent);
-			Button(go, ButtonState.Normal, function, target);
+			Button(go, state, function, target);
 			return go;
 		}
 
@@ -79,10 +87,10 @@ namespace Player
 		// ---- Menu_Mission: mission type, story, chapter and mission ----
 
 		/// <summary>
-		/// Menu_Mission (MissionMain): the mission id of the quest just played is cleared (MissionInit), the opened
-		/// missions are fetched, then the mission type (main story, event, advent, speedrun), the story, the chapter
-		/// and the mission are chosen; a mission goes on to the party (Menu_Party). Coming back from a quest the opened
-		/// list leads straight to the chapter of that quest ("SelectChapter").
+		/// Menu_Mission (MissionMain): the opened missions are fetched; coming back from a quest they lead straight to the
+		/// chapter of the mission to play next ("SelectChapter"), else the mission id is cleared (MissionInit) and the
+		/// mission type (main story, event, advent, speedrun), the story, the chapter and the mission are chosen; a
+		/// mission goes on to the party (Menu_Party).
 		/// </summary>
 		private static void BuildMission()
 		{
@@ -91,16 +99,16 @@ namespace Player
 			BackGroundSprite(Get<MenuBackGround>(main, "back_ground_"));
 			List<MenuStateController.StateData> states = new List<MenuStateController.StateData>
 			{
-				MenuState("Init", MissionPrefabs + "MissionInit"),
 				MenuState("GetOpenedList", MissionPrefabs + "MenuGetOpenedListAPI"),
+				MenuState("Init", MissionPrefabs + "MissionInit"),
 				MenuState("SelectType", MissionPrefabs + "SelectMissionType"),
 				MenuState("SelectStory", MissionPrefabs + "MissionSelectStory"),
 				MenuState("SelectMission", MissionPrefabs + "MissionSelectChapter"),
 			};
 			List<MenuStateController.Transition> transitions = new List<MenuStateController.Transition>
 			{
-				On("Init", "MissionInit", "GetOpenedList"),
-				On("GetOpenedList", "Success", "SelectType"),
+				On("GetOpenedList", "Success", "Init"),
+				On("Init", "MissionInit", "SelectType"),
 				On("GetOpenedList", "SelectChapter", "SelectMission"),
 				On("GetOpenedList", "Event", "SelectMission"),
 				On("GetOpenedList", "Failure", null, "Home"),
@@ -115,7 +123,7 @@ namespace Player
 				On("SelectMission", "SelectParty", null, "Menu_Party"),
 				On("SelectMission", "BackButton", "SelectStory"),
 			};
-			MenuData(main.state_manager_.main_state_controller, "Init", states, transitions, "Home");
+			MenuData(main.state_manager_.main_state_controller, "GetOpenedList", states, transitions, "Home");
 			Activate(root);
 		}
 
@@ -300,13 +308,30 @@ namespace Player
 			GameObject root = Obj("BattleMain");
 			BattleMain main = Add<BattleMain>(root);
 			List<Component> parts = new List<Component> { main };
-			parts.Add(Part<BattleModelRoot>(main, "model_root_", root));
+			BattleModelRoot model_root = Part<BattleModelRoot>(main, "model_root_", root);
+			parts.Add(model_root);
+			// The two sides face each other: the players' root and the enemies' root, each with the anchor the
+			// characters are placed under.
+			Transform[] model_roots = new Transform[2];
+			Transform[] model_anchors = new Transform[2];
+			for (int side = 0; side < 2; side++)
+			{
+				GameObject side_root = Obj(side == 0 ? "PlayerRoot" : "EnemyRoot", model_root.gameObject);
+				side_root.transform.localPosition = new Vector3(0f, 0f, side == 0 ? -4f : 4f);
+				side_root.transform.localEulerAngles = new Vector3(0f, side == 0 ? 0f : 180f, 0f);
+				model_roots[side] = side_root.transform;
+				model_anchors[side] = Obj(side == 0 ? "PlayerAnchor" : "EnemyAnchor", side_root).transform;
+			}
+			Set(model_root, "model_roots_", model_roots);
+			Set(model_root, "model_anchors_", model_anchors);
 			GameObject camera = Obj("MayaCamera", root);
 			camera.tag = "MainCamera";
 			Add<Camera>(camera);
 			MayaCamera maya = Add<MayaCamera>(camera);
 			Set(main, "maya_camera_", maya);
 			parts.Add(maya);
+			MapTouchSystemManager touch = Add<MapTouchSystemManager>(camera);
+			Set(touch, "myCamera", camera.GetComponent<Camera>());
 			parts.Add(Part<BattleStateManager>(main, "battle_state_", root));
 			BattleUIControl ui = Part<BattleUIControl>(main, "ui_control_", root);
 			parts.Add(ui);
@@ -341,6 +366,17 @@ namespace Player
 
 			// The prefabs the state machine spawns: the characters and their HP gauges.
 			BattleStateManager state = main.battle_state;
+			Set(touch, "control", Get<ViewController>(maya, "view_ctrl_"));
+			// The target markers: an arrow per attribute advantage (advantageous, disadvantage, healing) and the circles.
+			TargetMarkerManager markers = Add<TargetMarkerManager>(state.gameObject);
+			Set(markers, "AdvantegeMarkers", new[] { Prefab<UIWidget>("AdvantageousArrow"), Prefab<UIWidget>("DisadvantageArrow"), Prefab<UIWidget>("HealingArrow") });
+			Set(markers, "MarkerCircleActive", Prefab<UIWidget>("MarkerCircleActive"));
+			Set(markers, "MarkerCircleDeactive", Prefab<UIWidget>("MarkerCircleDeactive"));
+			// The target marker follows its target once set (hidden until then).
+			FollowMarker follow = Get<FollowMarker>(markers, "target_marker_");
+			Set(follow, "marker_tf_", Obj("marker", follow.gameObject).transform);
+			follow.gameObject.SetActive(false);
+			Set(maya, "mayacamera", camera.GetComponent<Camera>());
 			Set(state, "characterControlPrefab", CharacterControlTemplate());
 			Set(state, "PrefHPGauge", BattleTemplateOf<HPGaugeControl>("HPGauge"));
 			Set(state, "PrefHPGaugeBoss", BattleTemplateOf<HPGaugeControl>("HPGaugeBoss"));
@@ -452,11 +488,83 @@ namespace Player
 					Set(panel, "battle_result_win_prefab_", BattleTemplate<Animator>("BattleResultWin"));
 					Set(panel, "battle_result_lose_prefab_", BattleTemplate<Animator>("BattleResultLose"));
 					break;
-				case "QuestMenu":
-					Set(panel, "retire_popup_prefab_", BattleTemplate<RetirePopup>("RetirePopup").transform);
+				case "KizunaGaugeController":
+				case "KizunaGaugeControllerEnemy":
+					// The chain point's icon, light and texts; the light text flies to the gauge (MoveToTransform).
+					Set(panel, "ui_chain_icon_pref_", Prefab<UIWidget>("ChainIcon").transform);
+					Set(panel, "ui_chain_light_pref_", Prefab<UIWidget>("ChainLight").transform);
+					Set(panel, "ui_chain_text_pref_", Prefab<UIWidget>("ChainText").transform);
+					Set(panel, "ui_chain_text_light_pref_", BattleTemplate<MoveToTransform>("ChainTextLight").transform);
 					break;
+				case "CommandBattleMenuManager":
+					CommandMenu((CommandBattleMenuManager)panel);
+					break;
+				case "BattleSpeedControl":
+				{
+					Common.UI.ButtonObj auto = Get<Common.UI.ButtonObj>(panel, "auto_play_button_");
+					auto.gameObject.name = "AutoButton";
+					auto.gameObject.AddComponent<BoxCollider>();
+					auto.function_name = "ChangeAutoPlay";
+					auto.target = prefab;
+					Common.UI.ButtonObj speed = Get<Common.UI.ButtonObj>(panel, "time_toggle");
+					speed.gameObject.name = "SpeedButton";
+					speed.gameObject.AddComponent<BoxCollider>();
+					speed.function_name = "TimeScaleChange";
+					speed.target = prefab;
+					break;
+				}
+				case "QuestMenu":
+				{
+					// The menu button opens the retire popup: yes gives the quest up, no goes back.
+					Common.UI.ButtonObj menu = Get<Common.UI.ButtonObj>(panel, "menu_button_");
+					menu.gameObject.name = "MenuButton";
+					menu.gameObject.AddComponent<BoxCollider>();
+					GameObject popup = BattleTemplate<RetirePopup>("RetirePopup");
+					ButtonObj("RetireYesButton", popup, "PushOkButton", popup, ButtonState.Popup);
+					ButtonObj("RetireNoButton", popup, "PushBackButton", popup, ButtonState.Popup);
+					Set(panel, "retire_popup_prefab_", popup.transform);
+					break;
+				}
 			}
 			ChildTransforms(panel);
+		}
+
+		/// <summary>The command menu (CommandBattleMenuManager): a looping scroll of command buttons (the attack, then
+		/// each skill: "Button(Clone)"; a tap on the centred one confirms it, on another centres and then confirms it),
+		/// with the centring and the hovered (centred) button it reports.</summary>
+		private static void CommandMenu(CommandBattleMenuManager menu)
+		{
+			GameObject body = menu.body_;
+			GameObject view = Obj("ScrollView", body);
+			UIPanel view_panel = Add<UIPanel>(view);
+			EndlessScrollView scroll_view = Add<EndlessScrollView>(view);
+			GameObject content = Obj("Scroll", view);
+			Common.UI.EndlessScroll scroll = Add<Common.UI.EndlessScroll>(content);
+			scroll.itemSize = 120;
+			UICenterOnChild center = Add<UICenterOnChild>(content);
+			// The button template sits beside the list (not among the items the centring looks at).
+			Common.UI.EndlessScrollElementController elements = Add<Common.UI.EndlessScrollElementController>(Obj("Elements", body));
+			Set(elements, "scroll_", scroll);
+			GameObject button = Obj("Button", elements.gameObject);
+			CommandBattleButtonControl control = Built<CommandBattleButtonControl>(button);
+			Set(control, "collider_", Add<BoxCollider>(button));
+			UIButtonMessage message = Add<UIButtonMessage>(button);
+			message.target = button;
+			message.functionName = "OnTap";
+
+			GameObject hovered = Obj("Hovered", body);
+			GetHoveredObject hovered_object = Add<GetHoveredObject>(hovered);
+			Set(hovered_object, "scroll_view", scroll_view);
+			Set(hovered_object, "centor_on_child_", center);
+			Set(hovered_object, "drag_max_pos_trs_", Obj("DragMax", body).transform);
+			hovered_object.target_trs = content.transform;
+
+			Set(menu, "scroll_element_ctrl_", elements);
+			Set(menu, "endless_scroll_", scroll);
+			Set(menu, "scrol_view_", scroll_view);
+			Set(menu, "body_panel_", view_panel);
+			Set(menu, "centor_on_child_", center);
+			Set(menu, "hovered_obj_", hovered_object);
 		}
 
 		/// <summary>Each serialized Transform reference of c left unset (the engine's fill makes none) becomes a child
@@ -528,6 +636,154 @@ namespace Player
 			}
 		}
 
+		// ---- QuestResult ----
+
+		/// <summary>
+		/// QuestResult (QuestResultMain, QuestResultStateCtrl): the result is sent (questResultAPI) and the result panel
+		/// (MissionResultCtrl with its ResultGetReward: rank, exp, stones, the drops' capsules; "SkipButton" skips the
+		/// counting, "CloseButton" closes it), the no-death reward panel (MissionPayCtrl: "PayButton") and the retry panel
+		/// are spawned under UICenter from their templates; then the mission select, or the lose screen after a defeat.
+		/// </summary>
+		private static void BuildQuestResult()
+		{
+			GameObject root = Obj("QuestResultMain");
+			QuestResultMain main = Add<QuestResultMain>(root);
+			QuestResultStateCtrl state = Add<QuestResultStateCtrl>(root);
+			Set(state, "quest_result_main_", main);
+			MissonResultScene scene = Add<MissonResultScene>(Obj("MissonResultScene", root));
+			Set(scene, "quest_result_main_", main);
+			Set(main, "misson_result_scene_", scene);
+			GameObject ui_root = Obj("UI Root", root);
+			Add<UIRoot>(ui_root);
+			GameObject camera = Obj("UICamera", ui_root);
+			Add<Camera>(camera);
+			Add<UICamera>(camera);
+			Set(main, "UICenter", Obj("UICenter", camera));
+			Set(main, "result_bg", Obj("ResultBG", root));
+			Set(main, "prefab_mission_result", MissionResultTemplate());
+			Set(main, "prefab_mission_pay", MissionPayTemplate());
+			Set(main, "prefab_mission_retry", MissionRetryTemplate());
+			Activate(root);
+		}
+
+		/// <summary>The result panel: the reward list (ResultGetReward) with its icon, capsule and effect templates (a
+		/// capsule and an effect per rarity), the skip and close buttons.</summary>
+		private static GameObject MissionResultTemplate()
+		{
+			GameObject go = Prefab<MissionResultCtrl>("MissionResult");
+			MissionResultCtrl ctrl = go.GetComponent<MissionResultCtrl>();
+			ResultGetReward reward = Get<ResultGetReward>(ctrl, "result_get_reward_");
+			RewardLists(reward);
+			return go;
+		}
+
+		/// <summary>The reward list's templates and buttons (ResultGetReward, also the speedrun result's).</summary>
+		public static void RewardLists(ResultGetReward reward)
+		{
+			List<GameObject> icons = new List<GameObject>();
+			foreach (string kind in new[] { "ItemIcon", "WeaponIcon", "CostumeIcon" })
+			{
+				icons.Add(StrategyItemIconTemplate(kind));
+			}
+			Set(reward, "icon_prefab_list_", icons);
+			List<GameObject> effects = new List<GameObject>();
+			List<GameObject> capsules = new List<GameObject>();
+			for (int rarity = 0; rarity <= 6; rarity++)
+			{
+				effects.Add(Prefab<UIWidget>("RewardEffect" + rarity));
+				capsules.Add(Prefab<UIWidget>("Capsule" + rarity));
+			}
+			Set(reward, "effect_prefab_list_", effects);
+			Set(reward, "capsule_prefab_list_", capsules);
+			Set(reward, "rank_up_effect_prefab_", Prefab<ParticleCtrl>("RankUpEffect"));
+			GameObject skip = Obj("SkipButton", reward.gameObject);
+			Set(reward, "skip_colider_", Add<BoxCollider>(skip));
+			// The result's buttons work whatever the button system's state (no screen of the result sets it).
+			Set(reward, "result_skip_", Add<SpeedrunResultSkip>(skip));
+			reward.GetComponentInChildren<SpeedrunResultSkip>(true).state_ = ButtonState.All;
+			GameObject close = ButtonObj("CloseButton", reward.gameObject, "ResultGetRewardPush", reward.gameObject, ButtonState.All);
+			Set(reward, "push_colider_", close.GetComponent<BoxCollider>());
+		}
+
+		/// <summary>A reward slot (StrategyItemIcon): the item icon and the weapon and costume icons it spawns, its count.</summary>
+		public static GameObject StrategyItemIconTemplate(string name)
+		{
+			GameObject go = Prefab<StrategyItemIcon>(name);
+			StrategyItemIcon icon = go.GetComponent<StrategyItemIcon>();
+			Set(icon, "common_icon_", Prefab<MenuCommonIcon>(name + "Common").transform);
+			Set(icon, "weapon_icon_", EquipIconTemplate(name + "Weapon").transform);
+			Set(icon, "costume_icon_", EquipIconTemplate(name + "Costume").transform);
+			Set(icon, "parent_", Obj("parent", go).transform);
+			return go;
+		}
+
+		/// <summary>The no-death reward panel: its reward icon template and the button that closes it.</summary>
+		private static GameObject MissionPayTemplate()
+		{
+			GameObject go = Prefab<MissionPayCtrl>("MissionPay");
+			MissionPayCtrl pay = go.GetComponent<MissionPayCtrl>();
+			Set(pay, "icon_prefab_list_", new List<GameObject> { Prefab<MenuCommonIcon>("PayIcon") });
+			Set(pay, "button_colider_", ButtonObj("PayButton", go, "push", go, ButtonState.All).GetComponent<BoxCollider>());
+			return go;
+		}
+
+		/// <summary>The retry panel: retry and back-to-missions buttons.</summary>
+		private static GameObject MissionRetryTemplate()
+		{
+			GameObject go = Prefab<MissionRetryCtrl>("MissionRetry");
+			MissionRetryCtrl retry = go.GetComponent<MissionRetryCtrl>();
+			Set(retry, "retry_colider_", ButtonObj("RetryButton", go, "push_retry", go, ButtonState.All).GetComponent<BoxCollider>());
+			Set(retry, "mission_colider_", ButtonObj("MissionButton", go, "push_mission", go, ButtonState.All).GetComponent<BoxCollider>());
+			Set(retry, "actives_usually", new List<GameObject>());
+			Set(retry, "actives_tutorial", new List<GameObject>());
+			return go;
+		}
+
+		// ---- Menu_Lose ----
+
+		/// <summary>
+		/// Menu_Lose (LoseMain), after a lost or given-up quest, arena fight or speedrun: the lose screen (LoseTop) says
+		/// what was lost and offers, by the scene the loss came from, a retry ("RetryButton": the same mission's party)
+		/// and the missions ("MissionButton"), or the rivals / the speedrun ("CenterButton"), the gacha banner
+		/// ("BannerButton") and Home ("HomeButton").
+		/// </summary>
+		private static void BuildLose()
+		{
+			GameObject root = RootObject("LoseMain", typeof(LoseMain));
+			LoseMain main = root.GetComponent<LoseMain>();
+			List<MenuStateController.StateData> states = new List<MenuStateController.StateData>
+			{
+				MenuState("Top", LosePrefabs + "LoseTop"),
+			};
+			List<MenuStateController.Transition> transitions = new List<MenuStateController.Transition>
+			{
+				On("Top", "Retry", null, "Menu_Party"),
+				On("Top", "Mission", null, "Menu_Mission"),
+				On("Top", "Pvp", null, "Menu_Arena"),
+				On("Top", "Speedrun", null, "Menu_Speedrun_Top"),
+				On("Top", "Gacha", null, "Menu_Gacha"),
+				On("Top", "Home", null, "Home"),
+			};
+			MenuData(main.state_manager_.main_state_controller, "Top", states, transitions, "Home");
+			Activate(root);
+		}
+
+		/// <summary>The lose screen (LoseTop on a menu screen it reports through): title, stamina, the gacha banner, the
+		/// mission buttons (set of three) and the centre button (set of two), Home.</summary>
+		private static void BuildLoseTop(GameObject prefab)
+		{
+			LoseTop top = prefab.GetComponent<LoseTop>();
+			MenuPrefabBase screen = prefab.GetComponent<MenuPrefabBase>() ?? Add<MenuPrefabBase>(prefab);
+			Set(top, "menu_base_", screen);
+			GameObject set3 = Get<GameObject>(top, "button_set3_obj_");
+			GameObject set2 = Get<GameObject>(top, "button_set2_obj_");
+			ButtonObj("RetryButton", set3, "PushLeft", prefab, ButtonState.All);
+			ButtonObj("MissionButton", set3, "PushRight", prefab, ButtonState.All);
+			ButtonObj("CenterButton", set2, "PushCenter", prefab, ButtonState.All);
+			ButtonObj("BannerButton", prefab, "PushBannerSide", prefab, ButtonState.All);
+			ButtonObj("HomeButton", prefab, "PushHome", prefab, ButtonState.All);
+		}
+
 		// ---- the battle's data ----
 
 		/// <summary>The battle data of the GameSystem prefab: the kizuna gauges, one per force (PLAYER_PARTY_NUM).</summary>
@@ -538,6 +794,24 @@ namespace Player
 			BattleDataSystem.KizunaGaugeParam[] gauges = new BattleDataSystem.KizunaGaugeParam[Enum.GetValues(typeof(PLAYER_PARTY_NUM)).Length];
 			for (int i = 0; i < gauges.Length; i++) gauges[i] = new BattleDataSystem.KizunaGaugeParam();
 			Set(battle, "kizuna_gauge_", gauges);
+			// The motion of the support (sub) skills, whose numbers come from the master data.
+			MotionParam sub_skill = Get<MotionParam>(battle, "sub_skill_default_") ?? ScriptableObject.CreateInstance<MotionParam>();
+			sub_skill.name = "sub_skill_default";
+			BuildMotionParam(sub_skill, "sub_skill_default");
+			Set(battle, "sub_skill_default_", sub_skill);
+			// The battle voice table: a row per voice type (BattleVoiceManager.SOUNDTYPE, none excluded), no line recorded.
+			ResourcesDataSystem resources = prefab.GetComponentInChildren<ResourcesDataSystem>(true);
+			List<SoundIdList> voices = new List<SoundIdList>();
+			for (int i = 1; i < (int)BattleVoiceManager.SOUNDTYPE.BATTLE_VOICE_NUM_MAX; i++) voices.Add(new SoundIdList());
+			if (resources != null) Set(resources, "battle_voice_list_", voices);
+			// The quest's screen-covering effects (quest end, failure, floor): each a FadeEffect.
+			FadeEffectCtrl fades = prefab.GetComponentInChildren<FadeEffectCtrl>(true);
+			if (fades != null)
+			{
+				Set(fades, "fade_effect_prefab_", Prefab<FadeEffect>("FadeEffect"));
+				Set(fades, "failure_effect_prefab_", Prefab<FadeEffect>("FailureEffect"));
+				Set(fades, "floor_effect_prefab_", Prefab<FadeEffect>("FloorEffect"));
+			}
 		}
 
 		/// <summary>A battle floor's background (Resources "ResourcesData/BattleBackGround/ID", ID the floor's bg_id): the
@@ -578,6 +852,34 @@ namespace Player
 			MotionParam motion = Resources.Load<MotionParam>("ResourcesData/MotionParam/" + attack_id);
 			motion.instance_id = attack_id;
 			kind.skill_list_.Add(motion);
+		}
+
+		/// <summary>A skill's motion (Resources "ResourcesData/MotionParam/ID"): one hit a third of a second into the
+		/// motion, no effect or sound of its own (the skill's numbers come from the master data, attack_data).</summary>
+		private static void BuildMotionParam(MotionParam motion, string path)
+		{
+			if (motion.attackEffect == null) motion.attackEffect = new AttackEffect();
+			if (motion.attackEffect.Effects == null) motion.attackEffect.Effects = new List<AttackEffectData>();
+			if (motion.attackEffect.BuffDatas == null) motion.attackEffect.BuffDatas = new List<BuffData>();
+			if (motion.attackEffect.DamageDatas == null) motion.attackEffect.DamageDatas = new List<DamageData>();
+			if (motion.attackEffect.DamageDatas.Count == 0) motion.attackEffect.DamageDatas.Add(new DamageData { DelayTime = 0.3f });
+			if (motion.SoundEffectDatas == null) motion.SoundEffectDatas = new List<SoundEffectData>();
+			if (motion.VoiceDatas == null) motion.VoiceDatas = new List<VoicesData>();
+		}
+
+		/// <summary>The hit effects by attribute: each a (blank) effect that turns to the camera (BillboardEffect, which
+		/// BattleEffectControl points at the camera on every hit).</summary>
+		private static void BuildAttributeAttackEffects(AttributeAttackEffects effects, string path)
+		{
+			foreach (AttributeEffect effect in new[] { effects.HitEffects, effects.FireEffects, effects.WaterEffects, effects.WindEffects,
+				effects.ShineEffects, effects.DarkEffects })
+			{
+				if (effect == null) continue;
+				foreach (GameObject go in new[] { effect.GoodEffect, effect.NormalEffect, effect.BadEffect })
+				{
+					if (go != null && go.GetComponent<BillboardEffect>() == null) EngineHost.Build(() => go.AddComponent<BillboardEffect>());
+				}
+			}
 		}
 
 		/// <summary>A weapon or enemy kind's animator bundle (AssetBundle/BattleAnimator/PREFIX + kind).</summary>
