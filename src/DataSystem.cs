@@ -260,16 +260,16 @@ public class DataSystem : MonoBehaviour
 	}
 
 	/// <summary>
-	/// クエストデータ初期化: clears the quest counters, builds the battle parties from the user's
-	/// parties (BattleDataSystem.Init; a speedrun keeps its own after the first floor), clears the
-	/// battle results and the enemy parties before a quest (or a speedrun floor) starts.
+	/// クエストデータ初期化: clears the quest counters and builds the battle parties from the user's
+	/// parties (BattleDataSystem.Init; a speedrun keeps its own after the first floor). It runs as a
+	/// floor's wave data is set (QuestData.SetWaveData, which then renews the battle results and the
+	/// enemy parties itself), on a run's first strategy map after that, and as a quest ends: the
+	/// battle's results and enemies stay for the result scene, which reports them to the server.
 	/// </summary>
 	public void QuestDataInit()
 	{
 		quest_data_system_.Init();
 		battle_data_system_.Init();
-		battle_data_system_.Clear(this);
-		battle_data_system_.ResetEnemyParty();
 	}
 
 	/// <summary>

@@ -5,7 +5,8 @@ using tm.Extensions;
 using System;
 
 /// <summary>
-/// Starts a speed run floor, takes stamina and keeps the reply as the current floor data.
+/// Starts a speed run floor (the first one takes the area's stamina) and keeps the reply as the
+/// current floor data.
 /// </summary>
 public class startSpeedrunAPI : MenuAPIBase<startSpeedrunResponse, WebClient.API.quest.startSpeedrunAPI>{
 
@@ -33,10 +34,16 @@ public class startSpeedrunAPI : MenuAPIBase<startSpeedrunResponse, WebClient.API
         }
 
         GameSystem system = GameSystem.instance;
-        // Stamina is taken from the stored mission value, as in questStartAPI.
-        GameSystem.instance.data_system.user_param.stamina -= GameSystem.instance.data_system.mission_system.mission_stamina;
-
         var speedrun_sys = system.data_system.speedrun_system;
+
+        // The run's first floor costs the area's stamina (none on a free day, flee_flag 1), as the
+        // party screen showed and checked; the later floors of the run cost nothing.
+        if (speedrun_sys.is_first_floor && speedrun_sys.flee_flag == 0
+            && speedrun_sys.select_area_data < speedrun_sys.area_data_list.Count)
+        {
+            system.data_system.user_param.stamina -= speedrun_sys.area_data_list[speedrun_sys.select_area_data].stamina;
+        }
+
         // The whole reply becomes the floor data that returnSpeedrunAPI later overwrites.
         speedrun_sys.floor_data = res;
 

@@ -491,7 +491,9 @@ namespace GameServer
 				{
 					throw ApiError.Refuse("40006", "この階層には挑戦できません。");
 				}
-				if (!Players.TrySpendStamina(state, user, 0, Json.Int(area, "stamina")))
+				// A free day (speedrun.json free_flag 1) costs no stamina.
+				int stamina = Json.Int(state.File("speedrun"), "free_flag") == 1 ? 0 : Json.Int(area, "stamina");
+				if (!Players.TrySpendStamina(state, user, 0, stamina))
 				{
 					throw ApiError.Refuse("40004", "スタミナが足りません。");
 				}
