@@ -50,32 +50,182 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ComeBackFromARunResumedAtHome()
+		public void LockedUntilTheStoryOpensIt()
+		{
+			// A new user has not cleared mission 101010202: the plate shows why and the menu stays.
+			using (GameRun run = GameRun.ToHome())
+			{
+				run.Run("tap HomeMissionIcon");
+				run.Run("wait 4");
+				Assert.Equal("", run.Run("tap SpeedrunMission"));
+				run.Run("wait 2");
+				Assert.Equal("Menu_Mission", run.Player.SceneName);
+				Dictionary<string, string> screen = run.Screen();
+				Assert.Equal("No open speedrun condition text", screen["PopupNormal/message_label_"]);
+			}
+		}
+
+		[Fact]
+		public void ShopBuysAnItemWithTheRunsPoints()
 		{
 			using (SpeedrunGame game = SpeedrunGame.AtHome())
 			{
 				game.StartRun();
+				game.ClearFloor();
 				JsonObject run = (JsonObject)game.User["speedrun_run"];
-				run["point"] = 240;
-				int banked = game.ItemCount(71000002);
+				int points = Json.Int(run, "point");
+				Assert.True(points >= 150, "points " + points);
 
-				// The app starts again: Home offers the unfinished run (returnSpeedrun puts it back on the map).
+				game.Step("tap ShopButton", "wait 2");
+				Assert.Equal(points.ToString(), game.Screen()["MenuStrategyShop/now_point_"]);
+				game.Step("tap ShopPlate#2", "wait 2");
+				Dictionary<string, string> confirm = game.Screen();
+				Assert.Equal("回廊の剣", confirm["CheckPlate/item_name_"]);
+				Assert.Equal("150", confirm["MenuStrategyShopCheckWindow/need_item_count_"]);
+				Assert.Equal(points.ToString(), confirm["MenuStrategyShopCheckWindow/use_item_count_"]);
+				game.Step("tap OkButton", "wait 3", "tap TeamWindow#1", "wait 1", "tap OkButton", "wait 2");
+				Assert.Equal("Menu_Speedrun_Strategy", game.Player.SceneName);
+				Assert.Equal("Strategy", game.MenuState());
+				Assert.Contains("SortieButton ", game.Buttons());
+
+				run = (JsonObject)game.User["speedrun_run"];
+				Assert.Equal(points - 150, Json.Int(run, "point"));
+				Assert.NotNull(Json.Find(Json.Arr(run, "active_items"), "item_id", 71501031));
+			}
+		}
+
+		[Fact]
+		public void ShopCostsComeFromTheRunsPointsAndRefuseWhatTheyCannotPay()
+		{
+			using (SpeedrunGame game = SpeedrunGame.AtHome())
+			{
+				game.StartRun();
+				game.ClearFloor();
+				int points = Json.Int((JsonObject)game.User["speedrun_run"], "point");
+				game.Step("tap ShopButton", "wait 2");
+				// The healing charm is greyed while every member has full HP.
+				Assert.Contains("not touchable", game.Player.Run("tap ShopPlate#1"));
+				game.Step("tap ShopPlate#2", "wait 2", "tap OkButton", "wait 3", "tap OkButton", "wait 2",
+					"tap ShopButton", "wait 2");
+				Dictionary<string, string> shop = game.Screen();
+				Assert.Equal((points - 150).ToString(), shop["MenuStrategyShop/now_point_"]);
+				Assert.Contains("あと2個購入可能", game.Player.LabelTexts());
+
+				// The shield costs 150 too: what is left cannot pay, so the shop stays and nothing is bought.
+				game.Step("tap ShopPlate#3", "wait 2", "tap OkButton", "wait 3");
+				Assert.Equal("Shop", game.MenuState());
+				JsonObject run = (JsonObject)game.User["speedrun_run"];
+				Assert.Equal(points - 150, Json.Int(run, "point"));
+				Assert.Null(Json.Find(Json.Arr(run, "active_items"), "item_id", 71501032));
+			}
+		}
+
+		[Fact]
+		public void RetireFromTheBattleLosesTheRun()
+		{
+			using (SpeedrunGame game = SpeedrunGame.AtHome())
+			{
+				int banked = game.ItemCount(71000002);
+				game.StartRun();
+				game.Step("tap SortieButton", "wait 10", "tap MenuButton", "wait 1", "tap RetireYesButton", "wait 12");
+				Assert.Equal("SpeedrunResult", game.Player.SceneName);
+				Assert.Null(game.User["speedrun_run"]);
+				Assert.Equal("1F Get reward", game.Screen()["result_title_ctrl_/sub_text_"]);
+				game.UntilGuideSpeaks();
+				Assert.Contains("残念だったわね。", game.Screen()["MessageWindow/message_label_"]);
+				game.Step("tap MessageButton", "wait 1", "tap MessageButton", "wait 4");
+				Assert.Equal("Menu_Lose", game.Player.SceneName);
+				Assert.Equal("Lose button speedrun", game.Screen()["LoseTop/button_center_text_"]);
+				Assert.Equal(banked, game.ItemCount(71000002));
+				game.Step("tap CenterButton", "wait 6");
+				Assert.Equal("Menu_Speedrun_Top", game.Player.SceneName);
+			}
+		}
+
+		[Fact]
+		public void ComeBackBringsTheRunsPointsHome()
+		{
+			using (SpeedrunGame game = SpeedrunGame.AtHome())
+			{
+				int banked = game.ItemCount(71000002);
+				game.StartRun();
+				game.ClearFloor();
+				int points = Json.Int((JsonObject)game.User["speedrun_run"], "point");
+				Assert.Equal("Strategy return button", game.Screen()["RetireButton/retire_text_"]);
+
+				// Return: the window lists what the run has won (its points); yes brings them home.
+				game.Step("tap RetireButton", "wait 2");
+				Assert.Equal("Return window", game.Screen()["ReturnWindow/title_label_"]);
+				Assert.Contains(points.ToString(), game.Player.LabelTexts());
+				game.Step("tap YesButton", "wait 8");
+				Assert.Equal("SpeedrunResult", game.Player.SceneName);
+				Assert.Null(game.User["speedrun_run"]);
+				Assert.Equal(banked + points, game.ItemCount(71000002));
+				game.Step("tap PushButton", "wait 4", "tap MessageButton", "wait 1", "tap MessageButton", "wait 6");
+				Assert.Equal("Menu_Speedrun_Top", game.Player.SceneName);
+			}
+		}
+
+		/// <summary>Three floors: the first's result, the team's HP kept between floors and through a resume at
+		/// Home, the dungeon's result at the last.</summary>
+		[Fact]
+		public void FloorAndDungeonResults()
+		{
+			using (SpeedrunGame game = SpeedrunGame.AtHome())
+			{
+				int banked = game.ItemCount(71000002);
+				game.StartRun();
+
+				// A floor's result: its points and bonuses as the server counted them, the next floor's map.
+				game.Step("tap SortieButton", "wait 10");
+				game.Fight();
+				game.Step("wait 8");
+				Dictionary<string, string> floor = game.Screen();
+				JsonObject run = (JsonObject)game.User["speedrun_run"];
+				int floor_total = Json.Int(run, "floor_point");
+				Assert.Equal("1F Get reward", floor["result_title_ctrl_/sub_text_"]);
+				Assert.Equal("100", floor["floor_clear_reward_/label_num_"]);
+				Assert.Equal(floor_total.ToString(), floor["total_point_/label_num_"]);
+				game.FloorResultToMap();
+				Assert.Equal(105010102, Json.Long(run, "mission_id"));
+
+				game.ClearFloor();
+				int points = Json.Int((JsonObject)game.User["speedrun_run"], "point");
+
+				// The second floor's goblin hurt the first team: the map keeps the HP it ended with, and so does the
+				// server (updateSpeedrun). The app starts again: Home offers the run (returnSpeedrun) and the map
+				// comes back on floor 3 with the teams' HP as they were, not refilled.
+				List<int> hp = game.TeamHp(0);
+				Assert.True(hp[0] < game.TeamMaxHp(0)[0], "hp " + hp[0]);
+				Assert.Contains("[[" + string.Join(",", hp) + "]", Json.Str((JsonObject)game.User["speedrun_run"], "remain_hp"));
 				game.Restart(false);
 				game.Step("wait 6");
 				Assert.Equal("Return battle", game.Screen()["PopupSelect/header_label_"]);
 				game.Step("tap ok_button_", "wait 6");
 				Assert.Equal("Menu_Speedrun_Strategy", game.Player.SceneName);
-				Assert.Equal("Strategy return button", game.Screen()["RetireButton/retire_text_"]);
+				Assert.Equal(105010103, GameSystem.instance.data_system.quest_data_system.mission_id);
+				Assert.Equal(hp, game.TeamHp(0));
 
-				// Return: the window lists what the run has won; yes brings its points home (speedrunComeBack).
-				game.Step("tap RetireButton", "wait 2");
-				Assert.Equal("Return window", game.Screen()["ReturnWindow/title_label_"]);
-				game.Step("tap YesButton", "wait 8");
-				Assert.Equal("SpeedrunResult", game.Player.SceneName);
+				game.Step("tap SortieButton", "wait 10");
+				game.Fight();
+				game.Step("wait 6");
+				Assert.NotNull(Json.Find(Json.Arr(game.User, "items"), "master_id", 70300002));
+
+				// The dungeon's end: the run's points (with the last floor's) come home, the reward window lists them.
+				Assert.Equal("3F Get reward", game.Screen()["result_title_ctrl_/sub_text_"]);
+				game.FloorResultSkips();
+				points += int.Parse(game.Screen()["total_point_/label_num_"]);
+				game.UntilGuideSpeaks();
+				game.Step("tap MessageButton", "wait 1", "tap MessageButton", "wait 3");
+				Dictionary<string, string> reward = game.Screen();
+				Assert.Equal("獲得報酬", reward["ReturnWindow/title_label_"]);
+				Assert.Contains(points.ToString(), game.Player.LabelTexts());
 				Assert.Null(game.User["speedrun_run"]);
-				Assert.Equal(banked + 240, game.ItemCount(71000002));
-				game.Step("tap PushButton", "wait 4", "tap MessageButton", "wait 1", "tap MessageButton", "wait 6");
+				Assert.Equal(banked + points, game.ItemCount(71000002));
+				game.Step("tap OkButton", "wait 5");
 				Assert.Equal("Menu_Speedrun_Top", game.Player.SceneName);
+				// The area is cleared now (0: safe).
+				Assert.Equal(0, GameSystem.instance.data_system.speedrun_system.area_data_list[0].status);
 			}
 		}
 	}
@@ -164,6 +314,89 @@ namespace Tests
 			ToTop();
 			Step("tap PartyButton", "wait 6", "tap StartButton", "wait 8");
 			Assert.Equal("Menu_Speedrun_Strategy", Player.SceneName);
+		}
+
+		/// <summary>Fights the battle (the centred command at each turn) until it leaves the battle scene.</summary>
+		public void Fight()
+		{
+			for (int i = 0; i < 40 && (Player.SceneName == "Battle" || Player.SceneName == "Quest"); i++)
+			{
+				Player.Run("tap Button(Clone)");
+				Player.Run("wait 3");
+			}
+			Assert.Equal("SpeedrunResult", Player.SceneName);
+		}
+
+		/// <summary>The floor result's two skips: the counters stop, then the screen goes on to the rewards.</summary>
+		public void FloorResultSkips()
+		{
+			Step("tap floor_result_ctrl_/body_/result_skip_", "wait 1", "tap floor_result_ctrl_/body_/result_skip_", "wait 3");
+		}
+
+		/// <summary>From a floor's result to the next floor's map: the skips, then the rewards' close until it leaves.</summary>
+		public void FloorResultToMap()
+		{
+			FloorResultSkips();
+			for (int i = 0; i < 15 && Player.SceneName == "SpeedrunResult"; i++)
+			{
+				Player.Run("tap PushButton");
+				Player.Run("wait 1");
+			}
+			Step("wait 2");
+			Assert.Equal("Menu_Speedrun_Strategy", Player.SceneName);
+		}
+
+		/// <summary>The map's sortie, the floor's battle won, its result: the next floor's map.</summary>
+		public void ClearFloor()
+		{
+			Step("tap SortieButton", "wait 10");
+			Fight();
+			Step("wait 6");
+			FloorResultToMap();
+		}
+
+		/// <summary>Closes the rewards (each a tap when they wait for it) until the guide speaks.</summary>
+		public void UntilGuideSpeaks()
+		{
+			for (int i = 0; i < 15 && !Player.Show().Contains("MessageWindow/message_label_"); i++)
+			{
+				Player.Run("tap PushButton");
+				Player.Run("wait 1");
+			}
+			Assert.Contains("MessageWindow/message_label_", Player.Show());
+		}
+
+		/// <summary>The menu state of the current menu scene.</summary>
+		public string MenuState()
+		{
+			MenuMainBase main = MenuMainBase.current_scene_main;
+			return main == null || main.state_manager_ == null ? string.Empty : main.state_manager_.main_state_controller.current_state;
+		}
+
+		/// <summary>The names of the active objects that take a tap now (an enabled collider).</summary>
+		public string Buttons()
+		{
+			System.Text.StringBuilder names = new System.Text.StringBuilder();
+			foreach (UnityEngine.BoxCollider collider in UnityEngine.Object.FindObjectsOfType<UnityEngine.BoxCollider>())
+			{
+				if (collider.enabled && collider.gameObject.activeInHierarchy) names.Append(collider.gameObject.name).Append(' ');
+			}
+			return names.ToString();
+		}
+
+		/// <summary>The HP of a team's members in the game's battle data (what the map shows).</summary>
+		public List<int> TeamHp(int team)
+		{
+			List<int> hp = new List<int>();
+			foreach (BattleParam.CharacterParam member in GameSystem.instance.data_system.battle_data_system.GetPartyData(team).param_list) hp.Add(member.hp_);
+			return hp;
+		}
+
+		public List<int> TeamMaxHp(int team)
+		{
+			List<int> hp = new List<int>();
+			foreach (BattleParam.CharacterParam member in GameSystem.instance.data_system.battle_data_system.GetPartyData(team).param_list) hp.Add(member.max_hp_);
+			return hp;
 		}
 
 		/// <summary>How many of an item the server's record holds.</summary>
