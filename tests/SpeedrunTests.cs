@@ -32,6 +32,8 @@ namespace Tests
 				game.Step("tap PartyButton", "wait 6");
 				Assert.Equal("Menu_Party", game.Player.SceneName);
 				Assert.Equal("10", game.Screen()["cost_amount_/amount_label_"]);
+				// A speedrun forms three teams: the screen shows their tabs.
+				Assert.Equal(3, game.Buttons().Split(' ').Length - game.Buttons().Replace("PartyTab ", "").Split(' ').Length);
 				game.Step("tap StartButton", "wait 8");
 
 				Assert.Equal("Menu_Speedrun_Strategy", game.Player.SceneName);

@@ -255,6 +255,7 @@ namespace Player
 			Set(party, "arena_button_", ButtonObj("ArenaButton", prefab, "PushArenaDetail", prefab).transform);
 			ButtonObj("AutoButton", prefab, "PushAutoButton", prefab);
 			ButtonObj("AvatarButton", prefab, "PushAvatarButton", prefab);
+			SpeedrunPartyTabs(prefab, party);
 		}
 
 		/// <summary>A memoria icon (QuestEquipIcon's) as a template outside the scene, for a field the game spawns

@@ -147,6 +147,26 @@ namespace Player
 		}
 	
 
+		/// <summary>The party screen's team tabs (PartyWindowManager.party_tab_, called from its builder): three
+		/// MenuSelectPartyTabButton "PartyTab", hidden until the screen shows them for a speedrun; a tap shows that
+		/// team's slots.</summary>
+		private static void SpeedrunPartyTabs(GameObject prefab, PartyWindowManager party)
+		{
+			List<MenuSelectPartyTabButton> tabs = new List<MenuSelectPartyTabButton>();
+			for (int i = 0; i < 3; i++)
+			{
+				GameObject tab = Obj("PartyTab", prefab);
+				MenuSelectPartyTabButton button = Add<MenuSelectPartyTabButton>(tab);
+				Set(button, "sprite_", Add<UISprite>(tab));
+				Set(button, "on_sprite_name_", "party_tab_on");
+				Set(button, "off_sprite_name_", "party_tab_off");
+				Button(tab, ButtonState.Normal, "PushButton");
+				tab.SetActive(false);
+				tabs.Add(button);
+			}
+			Set(party, "party_tab_", tabs);
+		}
+
 		// ---- the strategy map (Menu_Speedrun_Strategy) ----
 
 		/// <summary>
