@@ -33,7 +33,7 @@ namespace Tests
 				Assert.Equal("Menu_Party", game.Player.SceneName);
 				Assert.Equal("10", game.Screen()["cost_amount_/amount_label_"]);
 				// A speedrun forms three teams: the screen shows their tabs.
-				Assert.Equal(3, game.Buttons().Split(' ').Length - game.Buttons().Replace("PartyTab ", "").Split(' ').Length);
+				Assert.Equal(3, Array.FindAll(game.Buttons().Split(' '), name => name == "PartyTab").Length);
 				game.Step("tap StartButton", "wait 8");
 
 				Assert.Equal("Menu_Speedrun_Strategy", game.Player.SceneName);
