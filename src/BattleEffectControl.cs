@@ -847,7 +847,7 @@ public class BattleEffectControl : EffectControlBase
 			attack_attribute = control.CharaParam.attribute_attack_;
 		}
 		else {
-			attack_attribute = (Attribute)param.attributeType;
+			attack_attribute = DamageCalculation.ToAttribute(param.attributeType);
 		}
         Transform effect_tf = SetDamage(target_ctrl, damage,
 			data.RandomPosition, hit_result, attack_attribute, shakking);

@@ -156,6 +156,14 @@ public class DamageCalculation : MonoBehaviour {
     return result;
   }
 
+  /// <summary>The Attribute of a skill's AttributeType (Fire 2 is Attribute.Fire 1...; none is Attribute.Non).</summary>
+  public static Attribute ToAttribute(AttributeType type) {
+    if (type >= AttributeType.Fire && type <= AttributeType.Dark) {
+      return (Attribute)((int)type - 1);
+    }
+    return Attribute.Non;
+  }
+
   // 属性の取得
   public float GetAttribute(CharacterControl action_character, CharacterControl target_character) {
     float result = Constant.NUMBER_0;
@@ -164,9 +172,9 @@ public class DamageCalculation : MonoBehaviour {
     if (action_attribute == AttributeType.Attacker) {
       attacker_attribute = action_character.CharaParam.attribute_attack_;
     } else {
-      // Non-attacker attribute types are cast straight to Attribute, which relies on the two enums
-      // sharing numeric values.
-      attacker_attribute = (Attribute)action_attribute;
+      // A skill's own attribute: AttributeType counts one above Attribute from Fire on (none and
+      // no attribute are Attribute.Non).
+      attacker_attribute = ToAttribute(action_attribute);
     }
     AttributeDetermination attribute_determination = new AttributeDetermination();
     AttributeAdvantage attribute_order = AttributeAdvantage.Apposition;
@@ -194,7 +202,7 @@ public class DamageCalculation : MonoBehaviour {
     if (action_attribute == AttributeType.Attacker) {
       attacker_attribute = action_character.CharaParam.attribute_attack_;
     } else {
-      attacker_attribute = (Attribute)action_attribute;
+      attacker_attribute = ToAttribute(action_attribute);
     }
     // Indexes the six-slot resistance array by attribute value. A resistance of 100 gives 0 damage
     // and over 100 goes negative.
@@ -248,10 +256,10 @@ public class DamageCalculation : MonoBehaviour {
     bool result = false;
 
     ConditionManager condition_manager = action_character.GetManager.battle_main.battle_system_control.condition_manager_;
-    // The critical buffs are read from the target's conditions and added to the attacker's rate,
-    // while SetBattleParameter already folds the attacker's own buffs into critical_rate_.
-    float crt_up = condition_manager.GetSumConditionPower(target_character.GetConditionList, ConditionKind.kCRITICAL_RATE_UP);
-    float crt_down = condition_manager.GetSumConditionPower(target_character.GetConditionList, ConditionKind.kCRITICAL_RATE_DOWN);
+    // The attacker's own critical buffs are already in critical_rate_ (SetBattleParameter); the
+    // target adds how exposed it is to critical hits (its defence critical rate conditions).
+    float crt_up = condition_manager.GetSumConditionPower(target_character.GetConditionList, ConditionKind.kDEFENSE_CRITICAL_RATE_UP);
+    float crt_down = condition_manager.GetSumConditionPower(target_character.GetConditionList, ConditionKind.kDEFENSE_CRITICAL_RATE_DOWN);
 
     float critical = (float)(action_character.CharaParam.critical_rate_ + crt_up - crt_down);
     if (GameSystem.instance.debug_input_system.GetDebugFlag("[05]Critical_Always")) {

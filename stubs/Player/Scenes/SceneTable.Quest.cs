@@ -378,12 +378,23 @@ namespace Player
 			follow.gameObject.SetActive(false);
 			Set(maya, "mayacamera", camera.GetComponent<Camera>());
 			Set(state, "characterControlPrefab", CharacterControlTemplate());
-			Set(state, "PrefHPGauge", BattleTemplateOf<HPGaugeControl>("HPGauge"));
-			Set(state, "PrefHPGaugeBoss", BattleTemplateOf<HPGaugeControl>("HPGaugeBoss"));
+			Set(state, "PrefHPGauge", HPGaugeTemplate("HPGauge"));
+			Set(state, "PrefHPGaugeBoss", HPGaugeTemplate("HPGaugeBoss"));
 			Set(state, "gem_shop_prefab_", Prefab<UIWidget>("GemShop"));
 
 			WireParts(root, parts);
 			Activate(root);
+		}
+
+		/// <summary>A character's HP gauge (HPGaugeControl): its condition icons (a sprite with its turn or power label).</summary>
+		private static HPGaugeControl HPGaugeTemplate(string name)
+		{
+			HPGaugeControl gauge = BattleTemplateOf<HPGaugeControl>(name);
+			UISprite icon = BattleTemplateOf<UISprite>(name + "BuffIcon", typeof(BuffIconControl));
+			BuffIconControl control = icon.GetComponent<BuffIconControl>();
+			EngineHost.Build(() => control.turn_number_label_ = Add<UILabel>(Obj("turn_number_label_", icon.gameObject)));
+			Set(gauge, "buff_icon_prefab_", icon);
+			return gauge;
 		}
 
 		/// <summary>A battle character (CharacterControl): its collider for taps, the model root, the target marker and

@@ -1,0 +1,377 @@
+using System;
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+using GameServer;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>
+	/// The battle driven through the player: won by its commands, lost when the turn limit runs out, a boss battle
+	/// that ends only with its last boss.
+	/// </summary>
+	[Collection(EngineCollection.Name)]
+	public class BattleTests
+	{
+		/// <summary>Sets a floor's field (of quest.json's floors) in the running server.</summary>
+		private static JsonObject Floor(GameRun run, long mission_id)
+		{
+			return (JsonObject)Json.Obj(run.Server.State.File("quest"), "floors")[mission_id.ToString()];
+		}
+
+		[Fact]
+		public void BattleIsWonByTheCommandsAndReportedCleared()
+		{
+			using (GameRun run = QuestTests.ToBattle())
+			{
+				Dictionary<string, string> screen = run.Screen();
+				Assert.Contains("HP:400", screen["HP - ENEMY0/debug_param_label_"]);
+				Assert.Equal("Skill 1", screen["Button(Clone)/skill_name"]);
+
+				// The first attack takes HP off the enemy.
+				run.Run("tap Button(Clone)");
+				run.Run("wait 3");
+				string enemy = run.Screen()["HP - ENEMY0/debug_param_label_"];
+				int hp = int.Parse(enemy.Substring(enemy.IndexOf("\\nHP:", StringComparison.Ordinal) + 5).Split('\\')[0]);
+				Assert.InRange(hp, 1, 399);
+
+				QuestTests.FightUntilOver(run);
+				// The battle's return to the quest ends it: cleared on the server (status 1).
+				QuestTests.WaitForLabel(run, "result_get_reward_/label_exp_");
+				Assert.Equal(1, Json.Int(QuestTests.OpenedMission(QuestTests.PlayerUser(run.Server), QuestTests.PrologueMission), "status"));
+			}
+		}
+
+		[Fact]
+		public void BattleIsLostWhenItsTurnLimitRunsOut()
+		{
+			using (GameRun run = GameRun.ToHome())
+			{
+				// A floor of one turn: the first action uses it up.
+				Floor(run, QuestTests.PrologueMission)["limit_turn"] = 1;
+				foreach (string step in QuestTests.ToPrologueMissions) run.Run(step);
+				foreach (string step in QuestTests.PrologueToBattle) run.Run(step);
+				Assert.Equal("1", run.Screen()["limit_turn/count"]);
+				run.Run("tap Button(Clone)");
+				run.Run("wait 10");
+
+				Assert.Equal("QuestResult", run.Player.SceneName);
+				JsonObject user = QuestTests.PlayerUser(run.Server);
+				Assert.Equal(0, Json.Int(QuestTests.OpenedMission(user, QuestTests.PrologueMission), "status"));
+				QuestTests.TapWhenReady(run, "CloseButton");
+				run.Run("wait 5");
+				Assert.Equal("Menu_Lose", run.Player.SceneName);
+			}
+		}
+
+		[Fact]
+		public void BossBattleEndsOnlyWhenEveryBossIsDown()
+		{
+			using (GameRun run = GameRun.ToHome())
+			{
+				// The prologue's floor as a boss wave of two bosses, the first nearly down.
+				JsonObject floor = Floor(run, QuestTests.PrologueMission);
+				floor["wavedata_list"] = new JsonArray { new JsonObject { ["event_type"] = 5 } };
+				JsonArray set = Json.Arr((JsonObject)Json.Arr(floor, "enemy_list")[0], "set_list");
+				JsonObject boss = (JsonObject)set[0];
+				boss["is_boss"] = 1;
+				set.Add(boss.DeepClone());
+				foreach (string step in QuestTests.ToPrologueMissions) run.Run(step);
+				foreach (string step in QuestTests.PrologueToBattle) run.Run(step);
+				BattleStateManager state = UnityEngine.Object.FindObjectOfType<BattleMain>().battle_state;
+				Assert.Equal(2, state.boss_enemy_list.Count);
+				state.boss_enemy_list[0].CharaParam.hp_ = 1;
+
+				// The attack goes to the weakest boss and downs it; the other boss fights on.
+				run.Run("tap Button(Clone)");
+				run.Run("wait 5");
+				Assert.True(state.boss_enemy_list[0].CharaParam.is_dead);
+				Assert.Equal("Battle", run.Player.SceneName);
+				Assert.NotEqual("BattleResultState", state.currentState);
+				Assert.Single(state.enemy_list);
+			}
+		}
+	}
+
+	/// <summary>
+	/// The battle's rules through the game's own calculation classes, called as the battle calls them on the
+	/// fighters of a live battle: damage by attribute and buffs, turn order by speed, a condition's effect and
+	/// expiry, the kizuna gauge.
+	/// </summary>
+	[Collection(EngineCollection.Name)]
+	public class BattleRuleTests : IClassFixture<BattleRuleTests.LiveBattle>
+	{
+		/// <summary>A battle of the prologue's mission waiting for the first player command, shared by the rule tests
+		/// (each puts back what it changes).</summary>
+		public sealed class LiveBattle : IDisposable
+		{
+			public GameRun Run { get; private set; }
+
+			public LiveBattle()
+			{
+				Run = QuestTests.ToBattle();
+			}
+
+			public BattleStateManager State
+			{
+				get { return UnityEngine.Object.FindObjectOfType<BattleMain>().battle_state; }
+			}
+
+			public void Dispose()
+			{
+				Run.Dispose();
+			}
+		}
+
+		private readonly LiveBattle battle_;
+
+		public BattleRuleTests(LiveBattle battle)
+		{
+			battle_ = battle;
+		}
+
+		/// <summary>The damage the battle's damage controller works out for one hit of attacker's basic attack on target,
+		/// with the random rolls fixed; whether it was critical.</summary>
+		private static int Hit(BattleStateManager state, CharacterControl attacker, CharacterControl target, out bool critical, int seed = 7)
+		{
+			DamageController damage = state.battle_main.battle_system_control.damage_controller_;
+			attacker.SelectSkill = attacker.AttackParam;
+			UnityEngine.Random.InitState(seed);
+			damage.SetDamage(attacker, new List<CharacterControl> { target }, false);
+			critical = damage.damage_list[0].critical;
+			return damage.damage_list[0].total_damage;
+		}
+
+		private static int Hit(BattleStateManager state, CharacterControl attacker, CharacterControl target)
+		{
+			bool critical;
+			return Hit(state, attacker, target, out critical);
+		}
+
+		private static void AddCondition(CharacterControl target, ConditionKind kind, int power, int turns)
+		{
+			target.AddCondition(new BattleParam.BuffParameter { Condition_Mark = kind, Condition_Power = power, BuffTurn = turns });
+		}
+
+		[Fact]
+		public void DamageFollowsAttributeAdvantageAndBuffs()
+		{
+			BattleStateManager state = battle_.State;
+			CharacterControl player = state.player_list[0];
+			CharacterControl enemy = state.enemy_list[0];
+			BattleParameterCalculation parameters = GameSystem.instance.battle_calculation_system.parameter_caluclation;
+			Attribute attack = player.CharaParam.attribute_attack_;
+			Attribute defense = enemy.CharaParam.attribute_defense_;
+			try
+			{
+				enemy.CharaParam.guard_rate_ = 0;
+				player.CharaParam.critical_rate_ = 0;
+				player.CharaParam.attribute_attack_ = Attribute.Non;
+				enemy.CharaParam.attribute_defense_ = Attribute.Non;
+				int plain = Hit(state, player, enemy);
+				Assert.True(plain > 10, "plain hit " + plain);
+
+				// Fire beats wind (x1.3), loses to water (x0.7), and is even with fire.
+				player.CharaParam.attribute_attack_ = Attribute.Fire;
+				enemy.CharaParam.attribute_defense_ = Attribute.Wind;
+				Assert.InRange(Hit(state, player, enemy), (int)(plain * 1.3f) - 1, (int)(plain * 1.3f) + 1);
+				enemy.CharaParam.attribute_defense_ = Attribute.Water;
+				Assert.InRange(Hit(state, player, enemy), (int)(plain * 0.7f) - 1, (int)(plain * 0.7f) + 1);
+				enemy.CharaParam.attribute_defense_ = Attribute.Fire;
+				Assert.InRange(Hit(state, player, enemy), plain - 1, plain + 1);
+				player.CharaParam.attribute_attack_ = Attribute.Non;
+				enemy.CharaParam.attribute_defense_ = Attribute.Non;
+
+				// Damage dealt up 30%: the hit grows by 30%; an attack up of 30% the same, through the attack stat.
+				AddCondition(player, ConditionKind.kATTACK_DAMAGE_UP, 30, 3);
+				Assert.InRange(Hit(state, player, enemy), (int)(plain * 1.3f) - 1, (int)(plain * 1.3f) + 1);
+				player.SetConditionlist(new List<BattleParam.BuffParameter>());
+				int attack_stat = player.CharaParam.attack_;
+				AddCondition(player, ConditionKind.kATTACK_UP, 30, 3);
+				parameters.SetBattleParameter(player);
+				Assert.Equal((int)(player.CharaParam.memoria_basic_param.attack_ * 1.3f), player.CharaParam.attack_);
+				Assert.True(Hit(state, player, enemy) > plain);
+				player.SetConditionlist(new List<BattleParam.BuffParameter>());
+				parameters.SetBattleParameter(player);
+				Assert.Equal(attack_stat, player.CharaParam.attack_);
+
+				// Critical hits: the attacker's rate plus the target's exposure to them (defence critical rate), not the
+				// target's own critical rate buff.
+				bool critical;
+				player.CharaParam.critical_rate_ = 0;
+				AddCondition(enemy, ConditionKind.kCRITICAL_RATE_UP, 50, 3);
+				for (int seed = 1; seed <= 20; seed++)
+				{
+					Hit(state, player, enemy, out critical, seed);
+					Assert.False(critical, "critical on a target's own critical rate buff (seed " + seed + ")");
+				}
+				enemy.SetConditionlist(new List<BattleParam.BuffParameter>());
+				player.CharaParam.critical_rate_ = 50;
+				AddCondition(enemy, ConditionKind.kDEFENSE_CRITICAL_RATE_UP, 50, 3);
+				for (int seed = 1; seed <= 20; seed++)
+				{
+					int damage = Hit(state, player, enemy, out critical, seed);
+					Assert.True(critical, "no critical at 100% (seed " + seed + ")");
+				}
+				Assert.InRange(Hit(state, player, enemy, out critical), (int)(plain * player.CharaParam.critical_power_ / 100f) - 1,
+					(int)(plain * player.CharaParam.critical_power_ / 100f) + 1);
+			}
+			finally
+			{
+				player.SetConditionlist(new List<BattleParam.BuffParameter>());
+				enemy.SetConditionlist(new List<BattleParam.BuffParameter>());
+				parameters.SetBattleParameter(player);
+				parameters.SetBattleParameter(enemy);
+				player.CharaParam.attribute_attack_ = attack;
+				enemy.CharaParam.attribute_defense_ = defense;
+			}
+		}
+
+		/// <summary>Runs body outside the beginners' tutorial (whose mission fixes the turn order and fills the kizuna
+		/// gauge at once), then puts the tutorial step back.</summary>
+		private static void OutsideTutorial(Action body)
+		{
+			Tutorial.TutorialSystem tutorial = GameSystem.instance.tutorial_system;
+			GameDefine.TUTORIAL_FLAG flag = tutorial.newbie_tutorial_flag;
+			tutorial.newbie_tutorial_flag = GameDefine.TUTORIAL_FLAG.TUTORIAL_FLAG_END;
+			try { body(); }
+			finally { tutorial.newbie_tutorial_flag = flag; }
+		}
+
+		[Fact]
+		public void TurnsComeInSpeedOrderAndFasterFightersWaitLess()
+		{
+			BattleStateManager state = battle_.State;
+			TimeLineController time_line = state.battle_main.battle_system_control.time_line_controller;
+			BattleParameterCalculation parameters = GameSystem.instance.battle_calculation_system.parameter_caluclation;
+			// The fighters waiting on the time line (the one acting now has left it).
+			CharacterControl player = state.player_list[1];
+			CharacterControl enemy = state.enemy_list[0];
+			List<OrderControl> order = new List<OrderControl>(time_line.order_control_list);
+			Dictionary<OrderControl, int> waits = new Dictionary<OrderControl, int>();
+			foreach (OrderControl o in order) waits[o] = o.wait_time;
+			try
+			{
+				OutsideTutorial(() =>
+				{
+					// The faster comes first, whichever side it is on.
+					player.CharaParam.speed_ = 300;
+					enemy.CharaParam.speed_ = 100;
+					time_line.InitStartOrder();
+					Assert.Equal(new[] { player, enemy }, time_line.order_control_list.ConvertAll(o => o.character_control));
+					player.CharaParam.speed_ = 100;
+					enemy.CharaParam.speed_ = 300;
+					time_line.InitStartOrder();
+					Assert.Equal(new[] { enemy, player }, time_line.order_control_list.ConvertAll(o => o.character_control));
+
+					// The time line runs until the first acts; the other's wait shrinks by as much.
+					int head = time_line.order_control_list[0].wait_time;
+					int player_wait = player.order_control.wait_time;
+					time_line.WaitTimeProgress();
+					Assert.Equal(0, enemy.order_control.wait_time);
+					Assert.Equal(player_wait - head, player.order_control.wait_time);
+
+					// After acting, a skill's wait is shorter for the faster and longer under a speed down.
+					int skill_wait = 100;
+					int fast_wait = time_line.GetSkillWaitTime(enemy, skill_wait);
+					int slow_wait = time_line.GetSkillWaitTime(player, skill_wait);
+					Assert.True(fast_wait < slow_wait, fast_wait + " / " + slow_wait);
+					player.CharaParam.speed_ = 50;
+					Assert.Equal(skill_wait, time_line.GetSkillWaitTime(player, skill_wait));
+					AddCondition(player, ConditionKind.kSPEED_DOWN, 20, 3);
+					Assert.Equal((int)(skill_wait * 1.2f), time_line.GetSkillWaitTime(player, skill_wait));
+				});
+			}
+			finally
+			{
+				player.SetConditionlist(new List<BattleParam.BuffParameter>());
+				foreach (CharacterControl c in new[] { player, enemy }) parameters.SetBattleParameter(c);
+				time_line.order_control_list.Clear();
+				time_line.order_control_list.AddRange(order);
+				foreach (OrderControl o in order) o.wait_time = waits[o];
+			}
+		}
+
+		[Fact]
+		public void ConditionsTakeEffectCappedAndRunOutWithTheirTurns()
+		{
+			BattleStateManager state = battle_.State;
+			BattleParameterCalculation parameters = GameSystem.instance.battle_calculation_system.parameter_caluclation;
+			CharacterControl target = state.player_list[1];
+			int base_attack = target.CharaParam.memoria_basic_param.attack_;
+			try
+			{
+				// Attack up 40% for two of its turns: the attack stat rises by 40%.
+				AddCondition(target, ConditionKind.kATTACK_UP, 40, 2);
+				parameters.SetBattleParameter(target);
+				Assert.Equal((int)(base_attack * 1.4f), target.CharaParam.attack_);
+				// A second one adds up, to the cap of 50%.
+				AddCondition(target, ConditionKind.kATTACK_UP, 40, 1);
+				parameters.SetBattleParameter(target);
+				Assert.Equal((int)(base_attack * 1.5f), target.CharaParam.attack_);
+
+				// Each of its turns takes one off: the one-turn buff goes after the first, the other after the second.
+				target.UpdateBuffTurn(DecrementType.After);
+				Assert.Single(target.GetConditionList);
+				parameters.SetBattleParameter(target);
+				Assert.Equal((int)(base_attack * 1.4f), target.CharaParam.attack_);
+				target.UpdateBuffTurn(DecrementType.After);
+				Assert.Empty(target.GetConditionList);
+				parameters.SetBattleParameter(target);
+				Assert.Equal(base_attack, target.CharaParam.attack_);
+
+				// A condition that counts down at no turn (a shield broken by damage) stays.
+				AddCondition(target, ConditionKind.kDEFENSE_DAMAGE_INVALID, 0, 1);
+				target.UpdateBuffTurn(DecrementType.After);
+				Assert.True(target.CheckCondition(ConditionKind.kDEFENSE_DAMAGE_INVALID));
+			}
+			finally
+			{
+				target.SetConditionlist(new List<BattleParam.BuffParameter>());
+				parameters.SetBattleParameter(target);
+			}
+		}
+
+		[Fact]
+		public void KizunaGaugeFillsFromPlayerChainsAndOpensTheDriveWhenFull()
+		{
+			BattleStateManager state = battle_.State;
+			TimeLineController time_line = state.battle_main.battle_system_control.time_line_controller;
+			KizunaGaugeController gauge = state.battle_main.ui_control.kizuna_gauge_controller;
+			CharacterControl first = state.player_list[0];
+			CharacterControl second = state.player_list[1];
+			CharacterControl enemy = state.enemy_list[0];
+			try
+			{
+				OutsideTutorial(() =>
+				{
+					gauge.ResetChainPoint();
+					time_line.chain_count_ = 0;
+					time_line.enemy_chain_count_ = 0;
+					// A player turn right after a player turn is a chain: a point each; an enemy turn breaks it.
+					foreach (CharacterControl actor in new[] { first, second, first, enemy, second })
+					{
+						time_line.AddChainCount(actor);
+						// A point is stored once its light has flown to the gauge.
+						battle_.Run.Run("wait 2");
+					}
+					Assert.Equal(2, gauge.GetKizunaGaugeNum());
+					Assert.False(gauge.KizunaDriveEnable());
+
+					// Full, the drive opens; in fever it does not open again.
+					gauge.MaxChainPoint(KizunaGaugeTarget.kPLAYER);
+					Assert.Equal(gauge.Max_Chain_point, gauge.GetKizunaGaugeNum());
+					Assert.True(gauge.KizunaDriveEnable());
+					gauge.SetFeverFlag(KizunaGaugeTarget.kPLAYER, true);
+					Assert.True(gauge.KizunaDrive(KizunaGaugeTarget.kPLAYER));
+					Assert.False(gauge.KizunaDriveEnable());
+				});
+			}
+			finally
+			{
+				gauge.SetFeverFlag(KizunaGaugeTarget.kPLAYER, false);
+				gauge.ResetChainPoint();
+			}
+		}
+	}
+}
