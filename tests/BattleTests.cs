@@ -19,6 +19,14 @@ namespace Tests
 			return (JsonObject)Json.Obj(run.Server.State.File("quest"), "floors")[mission_id.ToString()];
 		}
 
+		/// <summary>The HP a fighter's gauge shows ("HP - NAME": its parameter line "MHP:..\nHP:..").</summary>
+		private static int ShownHp(GameRun run, string fighter)
+		{
+			string text = run.Screen()["HP - " + fighter + "/debug_param_label_"];
+			string from = text.Substring(text.IndexOf("\\nHP:", StringComparison.Ordinal) + 5);
+			return int.Parse(from.Substring(0, from.IndexOf('\\')));
+		}
+
 		[Fact]
 		public void BattleIsWonByTheCommandsAndReportedCleared()
 		{
@@ -31,8 +39,7 @@ namespace Tests
 				// The first attack takes HP off the enemy.
 				run.Run("tap Button(Clone)");
 				run.Run("wait 3");
-				string enemy = run.Screen()["HP - ENEMY0/debug_param_label_"];
-				int hp = int.Parse(enemy.Substring(enemy.IndexOf("\\nHP:", StringComparison.Ordinal) + 5).Split('\\')[0]);
+				int hp = ShownHp(run, "ENEMY0");
 				Assert.InRange(hp, 1, 399);
 
 				QuestTests.FightUntilOver(run);

@@ -112,7 +112,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ResultShowsTheRewardsAndLeadsToTheNextMission()
+		public void ResultShowsTheRewardsMovesTheTutorialOnAndLeadsToTheNextMission()
 		{
 			using (GameRun run = ToBattle())
 			{
@@ -131,6 +131,9 @@ namespace Tests
 				Assert.Equal(1, Json.Int(OpenedMission(user, PrologueMission), "status"));
 				Assert.Equal(coin + 30, Json.Int(user, "coin"));
 				Assert.Null(user["quest_run"]);
+				// The prologue was the beginners' tutorial's mission: its result moves the tutorial on (the lottery).
+				Assert.Equal((int)GameDefine.TUTORIAL_FLAG.TUTORIAL_FLAG_START + 1, Json.Int(user, "tutorial_flag"));
+				Assert.Equal(GameDefine.TUTORIAL_FLAG.TUTORIAL_FLAG_START + 1, GameSystem.instance.tutorial_system.newbie_tutorial_flag);
 
 				TapWhenReady(run, "CloseButton");
 				TapWhenReady(run, "PayButton");

@@ -506,6 +506,17 @@ namespace Player
 					Set(panel, "ui_chain_light_pref_", Prefab<UIWidget>("ChainLight").transform);
 					Set(panel, "ui_chain_text_pref_", Prefab<UIWidget>("ChainText").transform);
 					Set(panel, "ui_chain_text_light_pref_", BattleTemplate<MoveToTransform>("ChainTextLight").transform);
+					if (panel is KizunaGaugeController)
+					{
+						// The drive button, shown when the gauge is full; a tap starts the kizuna drive.
+						KizunaDriveButton drive = Get<KizunaDriveButton>(panel, "kizuna_drive_button");
+						drive.gameObject.name = "KizunaDriveButton";
+						Set(drive, "col_", drive.gameObject.AddComponent<BoxCollider>());
+						UIButtonMessage push = drive.gameObject.AddComponent<UIButtonMessage>();
+						push.target = drive.gameObject;
+						push.functionName = "Pushed";
+						Set(drive, "fire_effect_", Prefab<UIWidget>("DriveFire"));
+					}
 					break;
 				case "CommandBattleMenuManager":
 					CommandMenu((CommandBattleMenuManager)panel);
@@ -881,6 +892,15 @@ namespace Player
 			if (motion.attackEffect.DamageDatas.Count == 0) motion.attackEffect.DamageDatas.Add(new DamageData { DelayTime = 0.3f });
 			if (motion.SoundEffectDatas == null) motion.SoundEffectDatas = new List<SoundEffectData>();
 			if (motion.VoiceDatas == null) motion.VoiceDatas = new List<VoicesData>();
+			// A motion carries its skill's data (the battle sets it again from the master data for most skills;
+			// the kizuna attacks use the asset's own): the skill of the master data of its id.
+			int id;
+			if ((motion.attack_data == null || motion.attack_data.skill_id == 0) && int.TryParse(path.Substring(path.LastIndexOf('/') + 1), out id)
+				&& GameSystem.instance != null)
+			{
+				MotionAttackData data = GameSystem.instance.data_system.dictionary_data_system.GetMotionAttackData(id);
+				if (data != null) motion.attack_data = data.Clone();
+			}
 		}
 
 		/// <summary>The hit effects by attribute: each a (blank) effect that turns to the camera (BillboardEffect, which
