@@ -6,8 +6,10 @@
 [System.Serializable]
 public class AdventureDataSystem
 {
-	public string adventure_path = string.Empty;
-	public string adventure_file = string.Empty;
+	// The story event played when nothing else was chosen (AlbumAdventureStateCtrl sets these back
+	// after a still's scene): the prologue's.
+	public string adventure_path = "data/story/";
+	public string adventure_file = "main/story_main_00_01.event";
 	public bool adventure_lua = true;
 	public int voice_id = -1;
 }

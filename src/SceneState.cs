@@ -1,8 +1,8 @@
 /// <summary>
 /// Leaves a game scene: setScene goes to the named scene, or with an empty name to the next scene
-/// of the running quest (QuestDataSystem.scene_list, one step on from scene_count: Quest, Battle,
-/// Quest ... and the result), else to the scene set as next (SceneCtrl.setNextScene). A value
-/// type, so a scene main's default value works as it is.
+/// of the running quest (QuestDataSystem.scene_list: the entry after the current scene's, from
+/// scene_count on: Quest, Battle, Quest ... and the result), else to the scene set as next
+/// (SceneCtrl.setNextScene). A value type, so a scene main's default value works as it is.
 /// </summary>
 public struct SceneState
 {
@@ -18,6 +18,11 @@ public struct SceneState
 		if (string.IsNullOrEmpty(scene_name))
 		{
 			QuestDataSystem quest_data_system = game_system.data_system.quest_data_system;
+			// The list's entry of the scene that ends (a quest entered at its "Quest" has passed over a
+			// story before it), then the one after it.
+			string current = scene_ctrl.current_scene.name_;
+			int index = quest_data_system.scene_list.IndexOf(current, quest_data_system.scene_count);
+			if (index >= 0) quest_data_system.scene_count = index;
 			if (quest_data_system.scene_count + 1 < quest_data_system.scene_list.Count)
 			{
 				quest_data_system.scene_count++;

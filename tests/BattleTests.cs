@@ -43,6 +43,7 @@ namespace Tests
 				Assert.InRange(hp, 1, 399);
 
 				QuestTests.FightUntilOver(run);
+				QuestTests.ReadStory(run);
 				// The battle's return to the quest ends it: cleared on the server (status 1).
 				QuestTests.WaitForLabel(run, "result_get_reward_/label_exp_");
 				Assert.Equal(1, Json.Int(QuestTests.OpenedMission(QuestTests.PlayerUser(run.Server), QuestTests.PrologueMission), "status"));

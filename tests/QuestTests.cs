@@ -46,6 +46,18 @@ namespace Tests
 			Assert.NotEqual("Battle", run.Player.SceneName);
 		}
 
+		/// <summary>Reads the story that follows the prologue's boss: a tap on the message window for each line.</summary>
+		public static void ReadStory(GameRun run, int max_lines = 10)
+		{
+			run.Run("wait 2");
+			for (int i = 0; i < max_lines && run.Player.SceneName == "Adventure"; i++)
+			{
+				run.Run("tap MessageWindow");
+				run.Run("wait 1");
+			}
+			Assert.NotEqual("Adventure", run.Player.SceneName);
+		}
+
 		/// <summary>Waits (a second at a time, at most max_seconds) until the screen shows the label key.</summary>
 		public static Dictionary<string, string> WaitForLabel(GameRun run, string key, int max_seconds = 15)
 		{
@@ -119,6 +131,7 @@ namespace Tests
 				JsonObject user = PlayerUser(run.Server);
 				int coin = Json.Int(user, "coin");
 				FightUntilOver(run);
+				ReadStory(run);
 				// The result shows what the server gave: the floor's experience and stones, the rank it reached,
 				// the dropped item (once its capsule opens) and the no-death reward.
 				Dictionary<string, string> screen = WaitForLabel(run, "ItemIcon/count_label_");
@@ -144,6 +157,29 @@ namespace Tests
 				screen = run.Screen();
 				Assert.Equal("はじまりの森", screen["MissionSelectChapter/story_title_label_"]);
 				Assert.Equal("森の入口", screen["Mission01/area_name_label_"]);
+			}
+		}
+
+		[Fact]
+		public void ProloguesStoryIsReadAfterItsBossLineByLine()
+		{
+			using (GameRun run = ToBattle())
+			{
+				FightUntilOver(run);
+				Assert.Equal("Adventure", run.Player.SceneName);
+				// The Lua story's lines, each with its speaker, one a tap.
+				Dictionary<string, string> screen = WaitForLabel(run, "body_/message_label_", 5);
+				Assert.Equal("しるべ", screen["body_/name_label_"]);
+				Assert.Equal("森の番人を退けましたね。", screen["body_/message_label_"]);
+				run.Run("tap MessageWindow");
+				run.Run("wait 2");
+				Assert.Equal("この先に、はじまりの森があります。\\n一緒に行きましょう。", run.Screen()["body_/message_label_"]);
+				run.Run("tap MessageWindow");
+				run.Run("wait 3");
+				// Then the quest goes on: back to its field, which ends it with the result.
+				Assert.NotEqual("Adventure", run.Player.SceneName);
+				WaitForLabel(run, "result_get_reward_/label_exp_");
+				Assert.Equal("QuestResult", run.Player.SceneName);
 			}
 		}
 

@@ -33,6 +33,7 @@ namespace Player
 			Scene("Battle", BuildBattle);
 			Scene("QuestResult", BuildQuestResult);
 			Scene("Menu_Lose", BuildLose);
+			Scene("Adventure", BuildAdventure);
 			ResourcePrefab(LosePrefabs + "LoseTop", BuildLoseTop);
 			ResourcePrefab(BattleUIPrefabs + "*", BuildBattleUIPanel);
 
@@ -764,6 +765,47 @@ namespace Player
 			Set(retry, "actives_usually", new List<GameObject>());
 			Set(retry, "actives_tutorial", new List<GameObject>());
 			return go;
+		}
+
+		// ---- Adventure ----
+
+		/// <summary>
+		/// Adventure (AdventureMain), a quest's story: the story's player (AdventureCtrl, AdventureLuaCtrl for Lua
+		/// scripts), the background and the message layer; a tap on the message window ("MessageWindow") shows the
+		/// whole line, the next goes on; "StorySkipButton" runs the story to its end.
+		/// </summary>
+		private static void BuildAdventure()
+		{
+			GameObject root = Obj("AdventureMain");
+			AdventureMain main = Add<AdventureMain>(root);
+			Set(main, "adventure_ctrl_", Add<AdventureCtrl>(root));
+			Set(main, "adventure_lua_ctrl_", Add<AdventureLuaCtrl>(root));
+			GameObject ui_root = Obj("UIMain", root);
+			Add<UIRoot>(ui_root);
+			Add<UICamera>(Obj("UICamera", ui_root)).gameObject.AddComponent<Camera>();
+			MessageCtrl message = Add<MessageCtrl>(Obj("MessageCtrl", ui_root));
+			MessageLayer(message);
+			Set(main, "message_ctrl_", message);
+			Set(main, "bg_ctrl_", Add<BgCtrl>(Obj("BgCtrl", root)));
+			Activate(root);
+		}
+
+		/// <summary>A story's message layer (MessageCtrl): the window (its body with the name and the text, the button that
+		/// reads on), the skip and log buttons; its retire menu stays hidden.</summary>
+		public static void MessageLayer(MessageCtrl message)
+		{
+			MessageObj window = Get<MessageObj>(message, "message_obj_");
+			Common.UI.ButtonObj read = Get<Common.UI.ButtonObj>(window, "button_obj_");
+			read.gameObject.name = "MessageWindow";
+			read.gameObject.AddComponent<BoxCollider>();
+			GameObject body = Get<GameObject>(window, "body_");
+			MoveUnder(body, window, "message_label_", "name_label_");
+			Set(window, "name_plates_", new[] { Obj("name_plate_0", body) });
+			Common.UI.ButtonObj skip = Get<Common.UI.ButtonObj>(message, "message_button_skip_");
+			skip.gameObject.name = "StorySkipButton";
+			skip.gameObject.AddComponent<BoxCollider>();
+			Get<Common.UI.ButtonObj>(message, "message_button_log_").gameObject.name = "StoryLogButton";
+			Get<QuestMenu>(message, "menu_button_").gameObject.SetActive(false);
 		}
 
 		// ---- Menu_Lose ----
