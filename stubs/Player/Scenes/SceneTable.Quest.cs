@@ -33,6 +33,7 @@ namespace Player
 			Scene("Battle", BuildBattle);
 			Scene("QuestResult", BuildQuestResult);
 			Scene("Menu_Lose", BuildLose);
+			Scene("Adventure", BuildAdventure);
 			ResourcePrefab(LosePrefabs + "LoseTop", BuildLoseTop);
 			ResourcePrefab(BattleUIPrefabs + "*", BuildBattleUIPanel);
 
@@ -379,12 +380,23 @@ namespace Player
 			follow.gameObject.SetActive(false);
 			Set(maya, "mayacamera", camera.GetComponent<Camera>());
 			Set(state, "characterControlPrefab", CharacterControlTemplate());
-			Set(state, "PrefHPGauge", BattleTemplateOf<HPGaugeControl>("HPGauge"));
-			Set(state, "PrefHPGaugeBoss", BattleTemplateOf<HPGaugeControl>("HPGaugeBoss"));
+			Set(state, "PrefHPGauge", HPGaugeTemplate("HPGauge"));
+			Set(state, "PrefHPGaugeBoss", HPGaugeTemplate("HPGaugeBoss"));
 			Set(state, "gem_shop_prefab_", Prefab<UIWidget>("GemShop"));
 
 			WireParts(root, parts);
 			Activate(root);
+		}
+
+		/// <summary>A character's HP gauge (HPGaugeControl): its condition icons (a sprite with its turn or power label).</summary>
+		private static HPGaugeControl HPGaugeTemplate(string name)
+		{
+			HPGaugeControl gauge = BattleTemplateOf<HPGaugeControl>(name);
+			UISprite icon = BattleTemplateOf<UISprite>(name + "BuffIcon", typeof(BuffIconControl));
+			BuffIconControl control = icon.GetComponent<BuffIconControl>();
+			EngineHost.Build(() => control.turn_number_label_ = Add<UILabel>(Obj("turn_number_label_", icon.gameObject)));
+			Set(gauge, "buff_icon_prefab_", icon);
+			return gauge;
 		}
 
 		/// <summary>A battle character (CharacterControl): its collider for taps, the model root, the target marker and
@@ -496,6 +508,17 @@ namespace Player
 					Set(panel, "ui_chain_light_pref_", Prefab<UIWidget>("ChainLight").transform);
 					Set(panel, "ui_chain_text_pref_", Prefab<UIWidget>("ChainText").transform);
 					Set(panel, "ui_chain_text_light_pref_", BattleTemplate<MoveToTransform>("ChainTextLight").transform);
+					if (panel is KizunaGaugeController)
+					{
+						// The drive button, shown when the gauge is full; a tap starts the kizuna drive.
+						KizunaDriveButton drive = Get<KizunaDriveButton>(panel, "kizuna_drive_button");
+						drive.gameObject.name = "KizunaDriveButton";
+						Set(drive, "col_", drive.gameObject.AddComponent<BoxCollider>());
+						UIButtonMessage push = drive.gameObject.AddComponent<UIButtonMessage>();
+						push.target = drive.gameObject;
+						push.functionName = "Pushed";
+						Set(drive, "fire_effect_", Prefab<UIWidget>("DriveFire"));
+					}
 					break;
 				case "CommandBattleMenuManager":
 					CommandMenu((CommandBattleMenuManager)panel);
@@ -745,6 +768,47 @@ namespace Player
 			return go;
 		}
 
+		// ---- Adventure ----
+
+		/// <summary>
+		/// Adventure (AdventureMain), a quest's story: the story's player (AdventureCtrl, AdventureLuaCtrl for Lua
+		/// scripts), the background and the message layer; a tap on the message window ("MessageWindow") shows the
+		/// whole line, the next goes on; "StorySkipButton" runs the story to its end.
+		/// </summary>
+		private static void BuildAdventure()
+		{
+			GameObject root = Obj("AdventureMain");
+			AdventureMain main = Add<AdventureMain>(root);
+			Set(main, "adventure_ctrl_", Add<AdventureCtrl>(root));
+			Set(main, "adventure_lua_ctrl_", Add<AdventureLuaCtrl>(root));
+			GameObject ui_root = Obj("UIMain", root);
+			Add<UIRoot>(ui_root);
+			Add<UICamera>(Obj("UICamera", ui_root)).gameObject.AddComponent<Camera>();
+			MessageCtrl message = Add<MessageCtrl>(Obj("MessageCtrl", ui_root));
+			MessageLayer(message);
+			Set(main, "message_ctrl_", message);
+			Set(main, "bg_ctrl_", Add<BgCtrl>(Obj("BgCtrl", root)));
+			Activate(root);
+		}
+
+		/// <summary>A story's message layer (MessageCtrl): the window (its body with the name and the text, the button that
+		/// reads on), the skip and log buttons; its retire menu stays hidden.</summary>
+		public static void MessageLayer(MessageCtrl message)
+		{
+			MessageObj window = Get<MessageObj>(message, "message_obj_");
+			Common.UI.ButtonObj read = Get<Common.UI.ButtonObj>(window, "button_obj_");
+			read.gameObject.name = "MessageWindow";
+			read.gameObject.AddComponent<BoxCollider>();
+			GameObject body = Get<GameObject>(window, "body_");
+			MoveUnder(body, window, "message_label_", "name_label_");
+			Set(window, "name_plates_", new[] { Obj("name_plate_0", body) });
+			Common.UI.ButtonObj skip = Get<Common.UI.ButtonObj>(message, "message_button_skip_");
+			skip.gameObject.name = "StorySkipButton";
+			skip.gameObject.AddComponent<BoxCollider>();
+			Get<Common.UI.ButtonObj>(message, "message_button_log_").gameObject.name = "StoryLogButton";
+			Get<QuestMenu>(message, "menu_button_").gameObject.SetActive(false);
+		}
+
 		// ---- Menu_Lose ----
 
 		/// <summary>
@@ -871,6 +935,15 @@ namespace Player
 			if (motion.attackEffect.DamageDatas.Count == 0) motion.attackEffect.DamageDatas.Add(new DamageData { DelayTime = 0.3f });
 			if (motion.SoundEffectDatas == null) motion.SoundEffectDatas = new List<SoundEffectData>();
 			if (motion.VoiceDatas == null) motion.VoiceDatas = new List<VoicesData>();
+			// A motion carries its skill's data (the battle sets it again from the master data for most skills;
+			// the kizuna attacks use the asset's own): the skill of the master data of its id.
+			int id;
+			if ((motion.attack_data == null || motion.attack_data.skill_id == 0) && int.TryParse(path.Substring(path.LastIndexOf('/') + 1), out id)
+				&& GameSystem.instance != null)
+			{
+				MotionAttackData data = GameSystem.instance.data_system.dictionary_data_system.GetMotionAttackData(id);
+				if (data != null) motion.attack_data = data.Clone();
+			}
 		}
 
 		/// <summary>The hit effects by attribute: each a (blank) effect that turns to the camera (BillboardEffect, which
