@@ -79,11 +79,12 @@ public class getUserDataAPI : MenuAPIBase<getUserDataResponse, WebClient.API.use
 			else
 			{
 				int recover_time = user_param.stamina_recover_time;
-				// Seconds left until the next point. With an interval of 300 and 420 seconds since
-				// the last recovery: (300 - 420) % 300 = -120, as C# keeps the sign of the
-				// dividend.
+				// Seconds left until the next point: with an interval of 300 and 420 seconds since
+				// the last recovery, 180 (C#'s % keeps the dividend's sign: -120 + 300); none
+				// passed, a whole interval.
 				int lastRecovertime = user_param.last_login - user_param.stamina_last_recover;
 				user_param.stamina_time = (recover_time - lastRecovertime) % recover_time;
+				if (user_param.stamina_time <= 0) user_param.stamina_time += recover_time;
 			}
 		}
 		else
@@ -108,9 +109,9 @@ public class getUserDataAPI : MenuAPIBase<getUserDataResponse, WebClient.API.use
 			{
 				int recover_time = user_param.arena_point_recover_time;
 				int lastRecovertime = user_param.last_login - user_param.arena_last_recover;
-				// Same formula as stamina, with the same sign rule when over an interval has
-				// passed.
+				// Same formula as stamina.
 				user_param.arena_point_time = (recover_time - lastRecovertime) % recover_time;
+				if (user_param.arena_point_time <= 0) user_param.arena_point_time += recover_time;
 			}
 		}
 		else

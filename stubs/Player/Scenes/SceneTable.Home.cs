@@ -16,8 +16,8 @@ namespace Player
 			Scene("Home", BuildHome);
 			ResourcePrefab(HomePrefabs + "HomeMain", BuildHomeMainPrefab);
 			ResourcePrefab(HomePrefabs + "HomeUIManager", BuildHomeUIManagerPrefab);
-			RegisterHomeParts();
 			ResourcePrefab(HomePrefabs + "bg_classroom_00", BuildClassroomPrefab);
+			RegisterHomeParts();
 		}
 
 		/// <summary>Home: HomeScene loads the HomeMain prefab (Resources "Prefabs/Home/HomeMain") under itself.</summary>
@@ -188,6 +188,7 @@ namespace Player
 			List<Transform> spawn = new List<Transform>();
 			for (int i = 0; i < 3; i++) spawn.Add(LauncherButton("LauncherButton" + i).transform);
 			GameObject package = Prefab<HomePackageIcon>("PackageIcon");
+			PackageIconParts(package);
 			spawn.Add(package.transform);
 			Set(launcher, "spawn_obj_", spawn);
 			Set(launcher, "launcher_button_name_", new List<string>(LauncherNames));
@@ -202,7 +203,7 @@ namespace Player
 			Set(launcher, "launcher_position_", positions);
 			Set(launcher, "launcher_anchor_", anchors);
 			SerializableList(launcher, "anim_param_list_", slots);
-			Set(launcher, "package_window_trans_", Prefab<HomePackage>("HomePackage").transform);
+			Set(launcher, "package_window_trans_", HomePackagePrefab().transform);
 			return launcher;
 		}
 
