@@ -12,7 +12,7 @@ namespace Tests
 	/// The speedrun (dungeon) job, driven through the player: the top reached from the mission menu, the team and the
 	/// start of a run, the strategy map, the return to an unfinished run from Home, and the rules they rest on.
 	/// The player is one who has opened the mode: past the newbie tutorial, with the server's open_list[1] set as the
-	/// clear of mission 101010202 sets it (2: the mode's first story seen).
+	/// clear of mission 101010202 sets it (1: the top's first visit plays its story; 2: that story seen).
 	/// </summary>
 	[Collection(EngineCollection.Name)]
 	public class SpeedrunTests
@@ -20,10 +20,17 @@ namespace Tests
 		[Fact]
 		public void TopStartsARunOnTheStrategyMap()
 		{
-			using (SpeedrunGame game = SpeedrunGame.AtHome())
+			// Right after mission 101010202's clear (open_list[1] = 1): Home tells of the opened mode, the first visit
+			// plays its story and marks it seen (updateOpenSpeedRunFlag), then the top comes.
+			using (SpeedrunGame game = SpeedrunGame.AtHome(1))
 			{
+				Assert.Contains("追憶の回廊開放", game.PopupsSeen);
 				int stamina = Json.Int(game.Stamina, "current");
-				game.ToTop();
+				game.Step("tap HomeMissionIcon", "wait 4", "tap SpeedrunMission", "wait 2");
+				Assert.Equal("Adventure", game.Player.SceneName);
+				game.Step("wait 6");
+				Assert.Equal("Menu_Speedrun_Top", game.Player.SceneName);
+				Assert.Equal(2L, Json.ToLong(Json.Arr(game.User, "open_list")[1]));
 				Dictionary<string, string> top = game.Screen();
 				Assert.Equal("追憶の回廊 第一層", top["SpeedrunTopWindow/area_name_label_"]);
 				Assert.Equal("3", top["SpeedrunTopWindow/area_count_label_"]);
@@ -248,6 +255,9 @@ namespace Tests
 			Player.Start();
 		}
 
+		/// <summary>The headers of the popups Home showed on the way to its menu.</summary>
+		public List<string> PopupsSeen { get; } = new List<string>();
+
 		/// <summary>The player's server record.</summary>
 		public JsonObject User
 		{
@@ -284,6 +294,8 @@ namespace Tests
 			Step("wait 5", "tap start_button_", "wait 1", "tap start_button_", "wait 6");
 			for (int i = 0; to_menu && i < 30 && !AtHomeMenu(); i++)
 			{
+				string header;
+				if (Screen().TryGetValue("PopupNormal/header_label_", out header) && !PopupsSeen.Contains(header)) PopupsSeen.Add(header);
 				foreach (string popup in new[] { "LoginBonusMonthly", "ok_button_", "web_view_close_button_" })
 				{
 					if (Player.Run("tap " + popup).Length == 0) break;
