@@ -448,14 +448,28 @@ namespace GameServer
 
 		// ---- speedrun ----
 
+		/// <summary>
+		/// The areas with the user's status of each (ReleaseType): a closed area (status 1 in the
+		/// data) stays closed, an area whose last floor the user has cleared is 0 (cleared), any
+		/// other is 2 (new).
+		/// </summary>
 		private static JsonObject GetArea(Call call)
 		{
 			JsonObject user = call.User;
 			JsonObject data = call.State.File("speedrun");
+			JsonArray areas = (JsonArray)Json.Arr(data, "area_list").DeepClone();
+			JsonArray cleared = Json.Arr(user, "speedrun_cleared");
+			foreach (JsonObject area in Json.Objects(areas))
+			{
+				if (Json.Int(area, "status") == 1) continue;
+				bool done = false;
+				foreach (JsonNode id in cleared) done |= Json.ToLong(id) == Json.Long(area, "area_id");
+				area["status"] = done ? 0 : 2;
+			}
 			return new JsonObject
 			{
 				["result"] = 1,
-				["area_list"] = Json.Arr(data, "area_list").DeepClone(),
+				["area_list"] = areas,
 				["banner"] = Json.Str(data, "banner"),
 				["free_flag"] = Json.Int(data, "free_flag"),
 			};
@@ -502,7 +516,9 @@ namespace GameServer
 				{
 					throw ApiError.Refuse("40006", "この階層には挑戦できません。");
 				}
-				if (!Players.TrySpendStamina(state, user, 0, Json.Int(area, "stamina")))
+				// A free day (speedrun.json free_flag 1) costs no stamina.
+				int stamina = Json.Int(state.File("speedrun"), "free_flag") == 1 ? 0 : Json.Int(area, "stamina");
+				if (!Players.TrySpendStamina(state, user, 0, stamina))
 				{
 					throw ApiError.Refuse("40004", "スタミナが足りません。");
 				}
@@ -511,7 +527,8 @@ namespace GameServer
 					["area_id"] = Json.Long(area, "area_id"),
 					["point"] = 0,
 					["floor_point"] = 0,
-					["remain_hp"] = string.Empty,
+					// No floor ended yet: no HP is kept (the client reads remain_hp as its RemainHpData).
+					["remain_hp"] = "{\"hp_list\":[]}",
 					["kizuna_gage"] = new JsonArray(),
 					["item_list"] = new JsonArray(),
 					["active_items"] = new JsonArray(),
@@ -617,6 +634,14 @@ namespace GameServer
 			JsonObject area = AreaOf(state, mission_id, out floor_index);
 			JsonArray floors = area == null ? new JsonArray() : Json.Arr(area, "floor_list");
 			long next = floor_index >= 0 && floor_index + 1 < floors.Count ? Json.Long(floors[floor_index + 1], "mission_id") : 0;
+			if (next == 0 && area != null)
+			{
+				// The last floor: the area is cleared.
+				JsonArray cleared = Json.Arr(user, "speedrun_cleared");
+				bool known = false;
+				foreach (JsonNode id in cleared) known |= Json.ToLong(id) == Json.Long(area, "area_id");
+				if (!known) cleared.Add(Json.Long(area, "area_id"));
+			}
 			answer["next_floor"] = next;
 			answer["exp"] = exp;
 			answer["total_exp"] = Json.Int(user["user_info"], "exp");
@@ -674,9 +699,11 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Buys an item of the strategy shop (shop.json products of manage shop 170600001; item_id
-		/// is the product's place in that list, from 1, or its sale_item_id) with speedrun points;
-		/// it works for the current run (speedrun.json active_items describes its effect).
+		/// Buys an item of the strategy shop (shop.json products of manage shop 170600001; item_id is
+		/// the good's item id, as the client sends it, or the product's place in that list, from 1,
+		/// or its sale_item_id) with the run's points (the unbanked speedrun points, pay_item_id
+		/// 71000002), at most limit_max_pay_count of each per run; the item works for the current run
+		/// (speedrun.json active_items describes its effect).
 		/// </summary>
 		private static JsonObject BuySpeedrunShopItem(Call call)
 		{
@@ -685,16 +712,32 @@ namespace GameServer
 			JsonObject run = SpeedrunRun(user);
 			int item_id = call.Int("item_id");
 			List<JsonObject> products = ShopHandlers.Products(state, ShopHandlers.StrategyShop);
-			JsonObject product = item_id >= 1 && item_id <= products.Count ? products[item_id - 1]
-				: products.Find(p => Json.Int(p, "sale_item_id") == item_id);
+			JsonObject product = products.Find(p => Json.ToLong((p["item_id"] as JsonArray)?[0]) == item_id)
+				?? (item_id >= 1 && item_id <= products.Count ? products[item_id - 1]
+				: products.Find(p => Json.Int(p, "sale_item_id") == item_id));
 			if (product == null)
 			{
 				throw ApiError.Refuse("40008", "購入できません。");
 			}
-			if (!Players.TrySpend(user, Json.Long(product, "pay_item_id"), Json.Int(product, "pay_count")))
+			if (StrategyRemaining(run, product) <= 0)
+			{
+				throw ApiError.Refuse("40010", "この階層ではこれ以上購入できません。");
+			}
+			int price = Json.Int(product, "pay_count");
+			int point = Json.Int(run, "point");
+			if (point < price)
 			{
 				throw ApiError.Refuse("40009", "ポイントが足りません。");
 			}
+			run["point"] = point - price;
+			JsonObject bought_counts = run["bought"] as JsonObject;
+			if (bought_counts == null)
+			{
+				bought_counts = new JsonObject();
+				run["bought"] = bought_counts;
+			}
+			string sale = Json.Str(product, "sale_item_id");
+			bought_counts[sale] = Json.Int(bought_counts, sale) + 1;
 			long bought = Json.ToLong((product["item_id"] as JsonArray)?[0]);
 			JsonArray active = Json.Arr(run, "active_items");
 			JsonObject row = Json.Find(active, "item_id", bought);
@@ -709,6 +752,28 @@ namespace GameServer
 			JsonArray counts = product["count"] as JsonArray;
 			row["active_cnt"] = Json.Int(row, "active_cnt") + (counts == null || counts.Count == 0 ? 1 : (int)Json.ToLong(counts[0]));
 			return UserHandlers.Ok();
+		}
+
+		/// <summary>How many more of a strategy shop product the run may buy (its limit_max_pay_count
+		/// is the limit per run).</summary>
+		private static int StrategyRemaining(JsonObject run, JsonObject product)
+		{
+			int limit = Json.Int(product, "limit_max_pay_count");
+			if (Json.Int(product, "buy_limit_flg") == 0) return int.MaxValue;
+			JsonObject bought = run == null ? null : run["bought"] as JsonObject;
+			return limit - (bought == null ? 0 : Json.Int(bought, Json.Str(product, "sale_item_id")));
+		}
+
+		/// <summary>A strategy shop product as the client reads it: limit_max_pay_count is what the
+		/// user's current run may still buy.</summary>
+		public static JsonObject StrategyProduct(JsonObject user, JsonObject product)
+		{
+			JsonObject copy = (JsonObject)product.DeepClone();
+			if (Json.Int(product, "buy_limit_flg") != 0)
+			{
+				copy["limit_max_pay_count"] = Math.Max(0, StrategyRemaining(user["speedrun_run"] as JsonObject, product));
+			}
+			return copy;
 		}
 	}
 }

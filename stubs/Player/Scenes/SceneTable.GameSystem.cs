@@ -41,6 +41,7 @@ namespace Player
 				HideUnderBody(member, "name_label_");
 			}
 			GameSystemTitleHomeParts(prefab);
+			SpeedrunGameSystem(prefab);
 		}
 
 		/// <summary>The common popup (MenuCommonPopup): header, message, the ok button with its label and the
