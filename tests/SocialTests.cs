@@ -375,8 +375,8 @@ namespace Tests
 				Assert.True(UICamera.Tap(EpisodePlates()[0].gameObject));
 				run.Run("wait 5");
 				Assert.Contains(100000011, Json.Arr(Player(run), "episodes_seen").Select(n => (int)Json.ToLong(n)));
-				// The Quest scene hands the episode on to the story player.
-				Assert.Equal("Adventure", run.Player.SceneName);
+				// The Quest scene hands the episode on to the story player, which ends back on the episodes.
+				Assert.Equal("Menu_Episode", run.Player.SceneName);
 			}
 		}
 
