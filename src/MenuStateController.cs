@@ -32,6 +32,11 @@ public class MenuStateController : MonoBehaviour
 		public List<PrefabData> prefabs_ = new List<PrefabData>();
 		//このステートに入ると移るシーン(空なら移らない)
 		public string scene_ = string.Empty;
+		/// <summary>
+		/// An overlay state: between it and the state it comes from or goes back to, the screens
+		/// both list stay as they are (e.g. a menu over the home screen).
+		/// </summary>
+		public bool overlay_ = false;
 	}
 
 	/// <summary>
@@ -147,6 +152,10 @@ public class MenuStateController : MonoBehaviour
 			else if (!string.IsNullOrEmpty(transition.next_state_))
 			{
 				SetState(transition.next_state_);
+				if (IsArgumentMessage(transition.message_))
+				{
+					SendArgument(text.Substring(transition.message_.Length));
+				}
 			}
 			return;
 		}
@@ -167,11 +176,33 @@ public class MenuStateController : MonoBehaviour
 		Transition any = null;
 		foreach (Transition t in transitions_)
 		{
-			if (t.message_ != text || t.cancel_ != cancel) continue;
+			if (t.cancel_ != cancel) continue;
+			if (t.message_ != text && !(IsArgumentMessage(t.message_) && text.StartsWith(t.message_, StringComparison.Ordinal))) continue;
 			if (t.state_ == current_state_) return t;
 			if (string.IsNullOrEmpty(t.state_) && any == null) any = t;
 		}
 		return any;
+	}
+
+	/// <summary>
+	/// A transition's message ending in ':' ("OPEN_ID:") takes every message that begins so; the rest of
+	/// the message ("3") is the argument handed to the next state's screens.
+	/// </summary>
+	private static bool IsArgumentMessage(string message)
+	{
+		return message.Length > 1 && message[message.Length - 1] == ':';
+	}
+
+	/// <summary>
+	/// Hands a message's argument to the current state's screens, as the menu scripts did by
+	/// Message.Send: each ILuaMessageReciever on them receives it.
+	/// </summary>
+	private void SendArgument(string argument)
+	{
+		foreach (GameObject obj in new List<GameObject>(state_objects_))
+		{
+			if (obj != null) Modules.LuaScript.LuaMessenger.Send(obj, argument);
+		}
 	}
 
 	private StateData FindState(string name)
@@ -186,14 +217,21 @@ public class MenuStateController : MonoBehaviour
 	{
 		if (is_scene_end_) return;
 		MenuPrefabManager manager = prefab_manager;
+		StateData state = FindState(name);
+		StateData current = FindState(current_state_);
+		bool overlay = state != null && string.IsNullOrEmpty(state.scene_)
+			&& (state.overlay_ || (current != null && current.overlay_));
+		List<GameObject> kept = new List<GameObject>();
 		foreach (GameObject obj in state_objects_)
 		{
-			if (obj != null && manager != null) manager.Despawn("Menu", obj.transform, 0.0f);
+			if (obj == null) continue;
+			if (overlay && state.prefabs_.Exists(p => p.name_ == obj.name)) kept.Add(obj);
+			else if (manager != null) manager.Despawn("Menu", obj.transform, 0.0f);
 		}
 		state_objects_.Clear();
+		state_objects_.AddRange(kept);
 
 		current_state_ = name;
-		StateData state = FindState(name);
 		if (state == null) return;
 
 		if (!string.IsNullOrEmpty(state.scene_))
@@ -208,7 +246,7 @@ public class MenuStateController : MonoBehaviour
 			manager.CreatePrefab(prefab.path_, prefab.name_, prefab.anchor_);
 			GameObject obj = manager.GetPrefab(prefab.name_);
 			if (obj == null) continue;
-			state_objects_.Add(obj);
+			if (!state_objects_.Contains(obj)) state_objects_.Add(obj);
 			manager.SetStateController(prefab.name_, this);
 			manager.SetButtonGroup(prefab.name_, prefab.button_group_);
 		}

@@ -17,6 +17,7 @@ namespace Player
 			ResourcePrefab(HomePrefabs + "HomeMain", BuildHomeMainPrefab);
 			ResourcePrefab(HomePrefabs + "HomeUIManager", BuildHomeUIManagerPrefab);
 			ResourcePrefab(HomePrefabs + "bg_classroom_00", BuildClassroomPrefab);
+			RegisterHomeParts();
 		}
 
 		/// <summary>Home: HomeScene loads the HomeMain prefab (Resources "Prefabs/Home/HomeMain") under itself.</summary>
@@ -40,6 +41,7 @@ namespace Player
 			// The room: one character arrangement, shared with the character manager; the home story player
 			// (HomeAdvMain) spawns its parts from templates.
 			Set(main.character_arrangement, "model_collider_", ModelCollider());
+			Set(main.character_arrangement, "probability_params_", WaitProbabilities());
 			HomeCharacterManager characters = main.home_character_manager;
 			Set(characters, "character_arrangement_", main.character_arrangement);
 			Set(characters, "anchor_top_left_", anchors[(int)Anchor.TopLeft]);
@@ -93,6 +95,7 @@ namespace Player
 				On("HomeMain", "HomeShopIcon", null, "Menu_Shop"),
 			};
 			MenuData(controller, "GetUserData", states, transitions, string.Empty);
+			HomeFlow(main, controller);
 		}
 
 		/// <summary>A room character's template: HomeCharacterControl with its two touch colliders, the body and the
@@ -148,7 +151,7 @@ namespace Player
 			Set(ui, "user_data_pos_", new List<Vector3> { Vector3.zero, Vector3.zero, Vector3.zero });
 			SerializableList(ui, "user_data_anim_param_", user_data.Count);
 			HomeBanner banner = PrefabOf<HomeBanner>("HomeBanner");
-			Set(banner, "banner_prefab_", PrefabOf<HomeBannerPlate>("BannerPlate").transform);
+			Set(banner, "banner_prefab_", BannerPlate().transform);
 			Set(banner, "banner_page_prefab_", PrefabOf<HomeBannerPagePlate>("BannerPage").transform);
 			Set(ui, "banner", banner.transform);
 			GameObject coordination = Prefab<MenuPrefabButton>("CoordinationButton");
@@ -185,6 +188,7 @@ namespace Player
 			List<Transform> spawn = new List<Transform>();
 			for (int i = 0; i < 3; i++) spawn.Add(LauncherButton("LauncherButton" + i).transform);
 			GameObject package = Prefab<HomePackageIcon>("PackageIcon");
+			PackageIconParts(package);
 			spawn.Add(package.transform);
 			Set(launcher, "spawn_obj_", spawn);
 			Set(launcher, "launcher_button_name_", new List<string>(LauncherNames));
@@ -199,7 +203,7 @@ namespace Player
 			Set(launcher, "launcher_position_", positions);
 			Set(launcher, "launcher_anchor_", anchors);
 			SerializableList(launcher, "anim_param_list_", slots);
-			Set(launcher, "package_window_trans_", Prefab<HomePackage>("HomePackage").transform);
+			Set(launcher, "package_window_trans_", HomePackagePrefab().transform);
 			return launcher;
 		}
 
