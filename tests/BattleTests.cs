@@ -72,6 +72,40 @@ namespace Tests
 			}
 		}
 
+		/// <summary>A battle whose device stops midway is offered back at Home after the next start and resumes from
+		/// its backup (the enemy's HP as it was), then is won and reported cleared.</summary>
+		[Fact]
+		public void StoppedBattleResumesFromItsBackup()
+		{
+			using (GameRun run = QuestTests.ToBattle())
+			{
+				run.Run("tap Button(Clone)");
+				run.Run("wait 3");
+				int hp = ShownHp(run, "ENEMY0");
+				Assert.InRange(hp, 1, 399);
+				JsonObject user = QuestTests.PlayerUser(run.Server);
+				// Past the tutorial (a newbie's Home drops an unfinished battle).
+				user["tutorial_flag"] = 100;
+
+				run.Player.Stop();
+				run.Player.Start();
+				foreach (string step in new[] { "wait 5", "tap start_button_", "wait 1", "tap start_button_" }) run.Run(step);
+				for (int i = 0; i < 20 && !run.Player.LabelTexts().Contains("Return battle text"); i++) run.Run("wait 1");
+				Assert.Contains("Return battle text", run.Player.LabelTexts());
+				run.Run("wait 0.5");
+				Assert.Equal("", run.Run("tap ok_button_"));
+				for (int i = 0; i < 20 && run.Player.SceneName != "Battle"; i++) run.Run("wait 1");
+				run.Run("wait 5");
+				Assert.Equal("Battle", run.Player.SceneName);
+				Assert.Equal(hp, ShownHp(run, "ENEMY0"));
+
+				QuestTests.FightUntilOver(run);
+				QuestTests.ReadStory(run);
+				QuestTests.WaitForLabel(run, "result_get_reward_/label_exp_");
+				Assert.Equal(1, Json.Int(QuestTests.OpenedMission(user, QuestTests.PrologueMission), "status"));
+			}
+		}
+
 		[Fact]
 		public void BossBattleEndsOnlyWhenEveryBossIsDown()
 		{

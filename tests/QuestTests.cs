@@ -211,5 +211,33 @@ namespace Tests
 				Assert.Equal("3", run.Screen()["cost_amount_/amount_label_"]);
 			}
 		}
+
+		/// <summary>The title's tutorial skip: the server ends the user's tutorial and the game leaves the tutorial's
+		/// restrictions (a restarted device, so the title has the user).</summary>
+		[Fact]
+		public void TutorialIsSkippedFromTheTitle()
+		{
+			using (GameRun run = GameRun.ToHome())
+			{
+				JsonObject user = PlayerUser(run.Server);
+				Assert.True(Json.Int(user, "tutorial_flag") < 100);
+				run.Player.Stop();
+				run.Player.Start();
+				run.Run("wait 5");
+				run.Run("tap start_button_");
+				run.Run("wait 1");
+				Assert.Equal("", run.Run("tap skip_tutorial_button_"));
+				run.Run("wait 3");
+				Assert.Equal(100, Json.Int(user, "tutorial_flag"));
+				Assert.False(GameSystem.instance.tutorial_system.is_newbie_tutorial);
+				Assert.Contains("no active object", run.Run("tap skip_tutorial_button_"));
+
+				// The login hears the ended tutorial: Home, past the tutorial.
+				run.Run("tap start_button_");
+				for (int i = 0; i < 20 && run.Player.SceneName != "Home"; i++) run.Run("wait 1");
+				Assert.Equal("Home", run.Player.SceneName);
+				Assert.False(GameSystem.instance.tutorial_system.is_newbie_tutorial);
+			}
+		}
 	}
 }

@@ -412,9 +412,12 @@ namespace GameServer
 			return Ok();
 		}
 
+		/// <summary>Ends the tutorial of the session's user, or, with no session (the title's skip button: the title has
+		/// not logged in yet), of the user whose friend_id the call names.</summary>
 		private static JsonObject DebugSkipTutorial(Call call)
 		{
-			JsonObject user = call.User;
+			JsonObject user = call.Session == null ? call.State.FindUserByFriendId(call.Str("friend_id")) : null;
+			if (user == null) user = call.User;
 			user["tutorial_flag"] = 100;
 			return Ok();
 		}
