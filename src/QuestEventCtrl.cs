@@ -6,7 +6,8 @@ using UnityEngine;
 /// The quest's event scripts, one per wave that names one (QuestData.Param.event_name_ under
 /// event_path_, "data/event/" when empty). The steps each set their flag when done:
 /// lua_load and make/download (is_load), end (is_end), load of a wave (is_load), init of a wave
-/// (is_init), play of a wave (is_play once the script's loop has finished), reset (is_reset).
+/// (is_init), play of a wave (is_play once the script's loop has finished and the story lines
+/// it queued were read on the quest's message window), reset (is_reset).
 /// A script step function answers true when it has finished.
 /// </summary>
 public class QuestEventCtrl : MonoBehaviour
@@ -25,6 +26,10 @@ public class QuestEventCtrl : MonoBehaviour
 	private bool is_init_ = false;
 	private bool is_play_ = false;
 	private bool is_reset_ = false;
+
+	/// <summary>The quest's story player (QuestMain's): it shows the lines an event's loop queues
+	/// ("Adventure" library) on the quest's message window.</summary>
+	public AdventureCtrl adventure_ctrl { get; set; }
 
 	public bool is_load { get { return is_load_; } }
 	public bool is_end { get { return is_end_; } }
@@ -185,7 +190,44 @@ public class QuestEventCtrl : MonoBehaviour
 	public void play(int index)
 	{
 		is_play_ = false;
-		StartCoroutine(StepCoroutine(index, ev => ev.ref_quest_event_loop, () => is_play_ = true));
+		StartCoroutine(PlayCoroutine(index));
+	}
+
+	/// <summary>
+	/// Calls the event's loop every frame until it answers true; the story commands a step queues
+	/// are played (and read) before the next step.
+	/// </summary>
+	private IEnumerator PlayCoroutine(int index)
+	{
+		QuestEventLua ev = GetEvent(index);
+		if (ev != null && ev.lua_script != null && ev.ref_quest_event_loop != LuaScript.NO_METHOD)
+		{
+			bool is_done = false;
+			while (!is_done)
+			{
+				is_done = ev.lua_script.CallMethod(ev.ref_quest_event_loop, index);
+				if (ev.adv_command_data.count > 0 && adventure_ctrl != null)
+				{
+					AdventureLuaCommandData.Command command;
+					while ((command = ev.adv_command_data.Dequeue()) != null)
+					{
+						adventure_ctrl.command_data.Add(command);
+					}
+					adventure_ctrl.initUI();
+					adventure_ctrl.play(index);
+					yield return null;
+					while (!adventure_ctrl.is_end)
+					{
+						yield return null;
+					}
+				}
+				else if (!is_done)
+				{
+					yield return null;
+				}
+			}
+		}
+		is_play_ = true;
 	}
 
 	/// <summary>

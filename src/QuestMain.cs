@@ -38,6 +38,7 @@ public class QuestMain : MonoBehaviour
 	void Awake()
 	{
 		if (adventure_ctrl_ != null && adventure_ctrl_.message_ctrl == null) adventure_ctrl_.message_ctrl = message_ctrl_;
+		if (event_ctrl_ != null) event_ctrl_.adventure_ctrl = adventure_ctrl_;
 
 		// The Quest scene leads the scenes of QuestDataSystem.scene_list: when the list stands at
 		// another scene (a direct battle: arena, boss; a story: episode, speedrun opening), that

@@ -239,5 +239,38 @@ namespace Tests
 				Assert.False(GameSystem.instance.tutorial_system.is_newbie_tutorial);
 			}
 		}
+
+		/// <summary>A mission's talk between its battles (a wave of type 2): the quest's field event reads its Lua script
+		/// (questevent.txt and category_0001.txt name it) and shows its lines on the quest's message window, each until
+		/// tapped; then the next battle comes.</summary>
+		[Fact]
+		public void QuestFieldEventTalksBetweenTheBattles()
+		{
+			using (GameRun run = GameRun.ToHome())
+			{
+				JsonObject user = PlayerUser(run.Server);
+				Json.Arr(user, "opened_missions").Add(new JsonObject { ["released_id"] = 101010102, ["status"] = 0 });
+				foreach (string step in new[] { "tap HomeMissionIcon", "wait 5", "tap MainMission", "wait 3", "tap Story01", "wait 3",
+					"tap Mission02", "wait 8", "tap StartButton", "wait 10" }) run.Run(step);
+				Assert.Equal("Battle", run.Player.SceneName);
+				for (int i = 0; i < 30 && run.Player.SceneName == "Battle"; i++)
+				{
+					run.Run("tap Button(Clone)");
+					run.Run("wait 3");
+				}
+				run.Run("wait 3");
+				Assert.Equal("Quest", run.Player.SceneName);
+				Dictionary<string, string> screen = WaitForLabel(run, "body_/message_label_");
+				Assert.Equal("しるべ", screen["body_/name_label_"]);
+				Assert.Equal("少し休みましょう。", screen["body_/message_label_"]);
+				TapWhenReady(run, "MessageWindow");
+				run.Run("wait 2");
+				Assert.Equal("次の相手が近づいています。", run.Screen()["body_/message_label_"]);
+				Assert.Equal("Quest", run.Player.SceneName);
+				TapWhenReady(run, "MessageWindow");
+				run.Run("wait 10");
+				Assert.Equal("Battle", run.Player.SceneName);
+			}
+		}
 	}
 }

@@ -34,6 +34,7 @@ namespace Player
 			Scene("QuestResult", BuildQuestResult);
 			Scene("Menu_Lose", BuildLose);
 			Scene("Adventure", BuildAdventure);
+			Scene("Quest", BuildQuest);
 			ResourcePrefab(LosePrefabs + "LoseTop", BuildLoseTop);
 			ResourcePrefab(BattleUIPrefabs + "*", BuildBattleUIPanel);
 
@@ -790,9 +791,22 @@ namespace Player
 			Activate(root);
 		}
 
+		/// <summary>
+		/// Quest (QuestMain with QuestSceneCtrl and QuestStateCtrl; its other controllers are made for their fields): the
+		/// quest's field between its battles. Its message layer shows the lines of a wave's field event (QuestEventCtrl
+		/// through the scene's AdventureCtrl): "MessageWindow" reads on.
+		/// </summary>
+		private static void BuildQuest()
+		{
+			GameObject root = RootObject("QuestMain", typeof(QuestSceneCtrl), typeof(QuestMain), typeof(QuestStateCtrl));
+			QuestMain main = root.GetComponent<QuestMain>();
+			MessageLayer(Get<MessageCtrl>(main, "message_ctrl_"), true);
+			Activate(root);
+		}
+
 		/// <summary>A story's message layer (MessageCtrl): the window (its body with the name and the text, the button that
-		/// reads on), the skip and log buttons; its retire menu stays hidden.</summary>
-		public static void MessageLayer(MessageCtrl message)
+		/// reads on), the skip and log buttons; its retire menu stays hidden unless keep_menu.</summary>
+		public static void MessageLayer(MessageCtrl message, bool keep_menu = false)
 		{
 			MessageObj window = Get<MessageObj>(message, "message_obj_");
 			Common.UI.ButtonObj read = Get<Common.UI.ButtonObj>(window, "button_obj_");
@@ -805,7 +819,7 @@ namespace Player
 			skip.gameObject.name = "StorySkipButton";
 			skip.gameObject.AddComponent<BoxCollider>();
 			Get<Common.UI.ButtonObj>(message, "message_button_log_").gameObject.name = "StoryLogButton";
-			Get<QuestMenu>(message, "menu_button_").gameObject.SetActive(false);
+			if (!keep_menu) Get<QuestMenu>(message, "menu_button_").gameObject.SetActive(false);
 		}
 
 		// ---- Menu_Lose ----
