@@ -272,5 +272,23 @@ namespace Tests
 				Assert.Equal("Battle", run.Player.SceneName);
 			}
 		}
+
+		/// <summary>A mission's opening story (its floor's start_adv, 101: story_main_01_01) plays before its field: the
+		/// party's start leads to the story, whose end leads to the quest and its battle.</summary>
+		[Fact]
+		public void MissionsOpeningStoryPlaysBeforeItsField()
+		{
+			using (GameRun run = GameRun.ToHome())
+			{
+				foreach (string step in new[] { "tap HomeMissionIcon", "wait 5", "tap MainMission", "wait 3", "tap Story01", "wait 3",
+					"tap Mission01", "wait 8", "tap StartButton", "wait 5" }) run.Run(step);
+				Assert.Equal("Adventure", run.Player.SceneName);
+				Dictionary<string, string> screen = WaitForLabel(run, "body_/message_label_");
+				Assert.Equal("ここから、はじまりの森です。", screen["body_/message_label_"]);
+				ReadStory(run);
+				run.Run("wait 8");
+				Assert.Equal("Battle", run.Player.SceneName);
+			}
+		}
 	}
 }
