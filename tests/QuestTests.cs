@@ -123,6 +123,28 @@ namespace Tests
 			}
 		}
 
+		/// <summary>The event missions: the running event's story plate (its title coloured by its gradation), its
+		/// chapter's missions, and a start the server takes (an event's missions are open while it is listed).</summary>
+		[Fact]
+		public void EventMissionIsListedAndStarts()
+		{
+			using (GameRun run = GameRun.ToHome())
+			{
+				foreach (string step in new[] { "tap HomeMissionIcon", "wait 5", "tap EventMission", "wait 3" }) run.Run(step);
+				Assert.Equal("星降る夜の祭り", run.Screen()["Event0101/story_index_"]);
+				UILabel title = UnityEngine.GameObject.Find("Event0101").transform.Find("story_index_").GetComponent<UILabel>();
+				Assert.Equal(new UnityEngine.Color(1f, 200f / 255f, 80f / 255f), title.gradientBottom);
+				run.Run("tap Event0101");
+				run.Run("wait 3");
+				Dictionary<string, string> screen = run.Screen();
+				Assert.Equal("星降る広場", screen["Mission01/area_name_label_"]);
+				Assert.Equal("10", screen["Mission01/stage_stamina_index_"]);
+				foreach (string step in PrologueToBattle) run.Run(step);
+				Assert.Equal("Battle", run.Player.SceneName);
+				Assert.Equal(102010101, Json.Long((JsonObject)PlayerUser(run.Server)["quest_run"], "mission_id"));
+			}
+		}
+
 		[Fact]
 		public void ResultShowsTheRewardsMovesTheTutorialOnAndLeadsToTheNextMission()
 		{

@@ -238,6 +238,14 @@ namespace GameServer
 			long mission_id = call.Int("mission_id");
 			JsonObject section = Section(state, mission_id);
 			JsonObject opened = Json.Find(Json.Arr(user, "opened_missions"), "released_id", mission_id);
+			int kind = MissionKind(mission_id);
+			if (section != null && opened == null && (kind == 2 || kind == 4))
+			{
+				// An event's or advent's missions are open while their story is listed (the mission select shows
+				// them so): the first start opens one for the user.
+				OpenMission(user, mission_id);
+				opened = Json.Find(Json.Arr(user, "opened_missions"), "released_id", mission_id);
+			}
 			if (section == null || opened == null)
 			{
 				throw ApiError.Refuse("40003", "このミッションには挑戦できません。");
