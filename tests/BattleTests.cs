@@ -72,6 +72,35 @@ namespace Tests
 			}
 		}
 
+		/// <summary>The kizuna drive (past the tutorial, whose mission keeps the battle's outside input off): the gauge fills
+		/// from the party's chained turns, its button then strikes with the whole party and empties the gauge.</summary>
+		[Fact]
+		public void KizunaDriveStrikesWithThePartyAndEmptiesTheGauge()
+		{
+			using (GameRun run = QuestTests.PastTutorialToHome())
+			{
+				foreach (string step in new[] { "tap HomeMissionIcon", "wait 5", "tap EventMission", "wait 3", "tap Event0101", "wait 3" })
+					run.Run(step);
+				foreach (string step in QuestTests.PrologueToBattle) run.Run(step);
+				Assert.Equal("Battle", run.Player.SceneName);
+				for (int i = 0; i < 20 && run.Screen()["KizunaGaugeController(Clone)/kizuna_numerator_"] != "5"; i++)
+				{
+					run.Run("tap Button(Clone)");
+					run.Run("wait 3");
+				}
+				Assert.Equal("5", run.Screen()["KizunaGaugeController(Clone)/kizuna_numerator_"]);
+				BattleStateManager state = UnityEngine.Object.FindObjectOfType<BattleMain>().battle_state;
+				CharacterControl enemy = state.enemy_list[0];
+				int hp = enemy.CharaParam.hp_;
+
+				QuestTests.TapWhenReady(run, "KizunaDriveButton");
+				run.Run("wait 12");
+				Assert.Equal("0", run.Screen()["KizunaGaugeController(Clone)/kizuna_numerator_"]);
+				Assert.True(enemy.CharaParam.hp_ < hp, "the drive did no damage");
+				Assert.Equal("Battle", run.Player.SceneName);
+			}
+		}
+
 		/// <summary>A battle whose device stops midway is offered back at Home after the next start and resumes from
 		/// its backup (the enemy's HP as it was), then is won and reported cleared.</summary>
 		[Fact]

@@ -82,6 +82,22 @@ namespace Tests
 			Assert.Fail(name + " took no tap in " + run.Player.SceneName);
 		}
 
+		/// <summary>A run whose new user (named Tester) starts past the tutorial (the server's new user template), at Home.</summary>
+		public static GameRun PastTutorialToHome()
+		{
+			GameRun run = new GameRun();
+			JsonObject template = run.Server.State.File("new_user");
+			template["tutorial_flag"] = 100;
+			template["last_bonus_date"] = DateTime.Now.ToString("yyyy-MM-dd");
+			foreach (string step in GameRun.ToNameEntry) run.Run(step);
+			run.Run("text input_label_ Tester");
+			run.Run("tap decide_button_");
+			run.Run("wait 15");
+			Assert.Equal("Home", run.Player.SceneName);
+			Assert.False(GameSystem.instance.tutorial_system.is_newbie_tutorial);
+			return run;
+		}
+
 		public static JsonObject PlayerUser(Server server)
 		{
 			return server.State.Users.Find(u => u["is_player"] != null && (bool)u["is_player"]);

@@ -331,6 +331,13 @@ namespace Player
 			Add<Camera>(camera);
 			MayaCamera maya = Add<MayaCamera>(camera);
 			Set(main, "maya_camera_", maya);
+			// The camera's controller: a passive skill's camera (Passive_Skill_NN) plays through to its closing state.
+			AnimatorGraph camera_graph = Add<AnimatorGraph>(Get<Animator>(maya, "animator").gameObject);
+			for (int id = 0; id < 100; id++)
+			{
+				string skill = "Passive_Skill_" + id.ToString("D2");
+				camera_graph.On(skill, skill + "_End", null, true, true);
+			}
 			parts.Add(maya);
 			MapTouchSystemManager touch = Add<MapTouchSystemManager>(camera);
 			Set(touch, "myCamera", camera.GetComponent<Camera>());
@@ -467,7 +474,8 @@ namespace Player
 					break;
 				case "BattleOrderIconManager":
 					Set(panel, "icon_prefab", BattleTemplate<Battle.UI.BattleOrderIcon>("OrderIcon").transform);
-					Set(panel, "friendship_fire_effect_pref", BattleTemplate<UIWidget>("FriendshipFireEffect").transform);
+					// The chain bonus's fire flies from the icon to the chain bonus display (MoveToTransform).
+					Set(panel, "friendship_fire_effect_pref", BattleTemplate<MoveToTransform>("FriendshipFireEffect").transform);
 					break;
 				case "BattlUITresureBoxInfo":
 				{
@@ -492,10 +500,20 @@ namespace Player
 					Set(panel, "friends_status_info_prefab_", BattleTemplate<UIWidget>("FriendsStatusInfo").transform);
 					break;
 				case "BattleChainBonusController":
-					Set(panel, "chain_bonus_item_prefab", BattleTemplateOf<BattleChainBonusItem>("ChainBonusItem", typeof(ScaleAnimation)));
+				{
+					// A reel shows an item's picture by its bonus type (BattleChainBonusController.CHAIN_BONUS_TYPE, 0 to 6).
+					BattleChainBonusItem item = BattleTemplateOf<BattleChainBonusItem>("ChainBonusItem", typeof(ScaleAnimation));
+					List<Texture> pictures = new List<Texture>();
+					foreach (BattleChainBonusController.CHAIN_BONUS_TYPE type in Enum.GetValues(typeof(BattleChainBonusController.CHAIN_BONUS_TYPE)))
+					{
+						pictures.Add(new Texture2D(2, 2) { name = "chain_bonus_" + type });
+					}
+					Set(item, "item_texture", pictures);
+					Set(panel, "chain_bonus_item_prefab", item);
 					Set(panel, "character_animation_prefag", BattleTemplate<Animator>("ChainBonusCharacter"));
 					Set(panel, "ui_roulette_effect_prefab_", BattleTemplate<UIWidget>("RouletteEffect").transform);
 					break;
+				}
 				case "BattleAnimeControl":
 					Set(panel, "battle_start_anime_prefab_", BattleTemplate<Animator>("BattleStartAnime"));
 					Set(panel, "battle_result_win_prefab_", BattleTemplate<Animator>("BattleResultWin"));
