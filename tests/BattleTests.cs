@@ -72,6 +72,69 @@ namespace Tests
 			}
 		}
 
+		/// <summary>The kizuna drive (past the tutorial, whose mission keeps the battle's outside input off): the gauge fills
+		/// from the party's chained turns, its button then strikes with the whole party and empties the gauge.</summary>
+		[Fact]
+		public void KizunaDriveStrikesWithThePartyAndEmptiesTheGauge()
+		{
+			using (GameRun run = QuestTests.PastTutorialToHome())
+			{
+				foreach (string step in new[] { "tap HomeMissionIcon", "wait 5", "tap EventMission", "wait 3", "tap Event0101", "wait 3" })
+					run.Run(step);
+				foreach (string step in QuestTests.PrologueToBattle) run.Run(step);
+				Assert.Equal("Battle", run.Player.SceneName);
+				for (int i = 0; i < 20 && run.Screen()["KizunaGaugeController(Clone)/kizuna_numerator_"] != "5"; i++)
+				{
+					run.Run("tap Button(Clone)");
+					run.Run("wait 3");
+				}
+				Assert.Equal("5", run.Screen()["KizunaGaugeController(Clone)/kizuna_numerator_"]);
+				BattleStateManager state = UnityEngine.Object.FindObjectOfType<BattleMain>().battle_state;
+				CharacterControl enemy = state.enemy_list[0];
+				int hp = enemy.CharaParam.hp_;
+
+				QuestTests.TapWhenReady(run, "KizunaDriveButton");
+				run.Run("wait 12");
+				Assert.Equal("0", run.Screen()["KizunaGaugeController(Clone)/kizuna_numerator_"]);
+				Assert.True(enemy.CharaParam.hp_ < hp, "the drive did no damage");
+				Assert.Equal("Battle", run.Player.SceneName);
+			}
+		}
+
+		/// <summary>A battle whose device stops midway is offered back at Home after the next start and resumes from
+		/// its backup (the enemy's HP as it was), then is won and reported cleared.</summary>
+		[Fact]
+		public void StoppedBattleResumesFromItsBackup()
+		{
+			using (GameRun run = QuestTests.ToBattle())
+			{
+				run.Run("tap Button(Clone)");
+				run.Run("wait 3");
+				int hp = ShownHp(run, "ENEMY0");
+				Assert.InRange(hp, 1, 399);
+				JsonObject user = QuestTests.PlayerUser(run.Server);
+				// Past the tutorial (a newbie's Home drops an unfinished battle).
+				user["tutorial_flag"] = 100;
+
+				run.Player.Stop();
+				run.Player.Start();
+				foreach (string step in new[] { "wait 5", "tap start_button_", "wait 1", "tap start_button_" }) run.Run(step);
+				for (int i = 0; i < 20 && !run.Player.LabelTexts().Contains("Return battle text"); i++) run.Run("wait 1");
+				Assert.Contains("Return battle text", run.Player.LabelTexts());
+				run.Run("wait 0.5");
+				Assert.Equal("", run.Run("tap ok_button_"));
+				for (int i = 0; i < 20 && run.Player.SceneName != "Battle"; i++) run.Run("wait 1");
+				run.Run("wait 5");
+				Assert.Equal("Battle", run.Player.SceneName);
+				Assert.Equal(hp, ShownHp(run, "ENEMY0"));
+
+				QuestTests.FightUntilOver(run);
+				QuestTests.ReadStory(run);
+				QuestTests.WaitForLabel(run, "result_get_reward_/label_exp_");
+				Assert.Equal(1, Json.Int(QuestTests.OpenedMission(user, QuestTests.PrologueMission), "status"));
+			}
+		}
+
 		[Fact]
 		public void BossBattleEndsOnlyWhenEveryBossIsDown()
 		{

@@ -82,6 +82,22 @@ namespace Tests
 			Assert.Fail(name + " took no tap in " + run.Player.SceneName);
 		}
 
+		/// <summary>A run whose new user (named Tester) starts past the tutorial (the server's new user template), at Home.</summary>
+		public static GameRun PastTutorialToHome()
+		{
+			GameRun run = new GameRun();
+			JsonObject template = run.Server.State.File("new_user");
+			template["tutorial_flag"] = 100;
+			template["last_bonus_date"] = DateTime.Now.ToString("yyyy-MM-dd");
+			foreach (string step in GameRun.ToNameEntry) run.Run(step);
+			run.Run("text input_label_ Tester");
+			run.Run("tap decide_button_");
+			run.Run("wait 15");
+			Assert.Equal("Home", run.Player.SceneName);
+			Assert.False(GameSystem.instance.tutorial_system.is_newbie_tutorial);
+			return run;
+		}
+
 		public static JsonObject PlayerUser(Server server)
 		{
 			return server.State.Users.Find(u => u["is_player"] != null && (bool)u["is_player"]);
@@ -120,6 +136,28 @@ namespace Tests
 				Assert.Equal(PrologueMission, Json.Long(quest, "mission_id"));
 				Assert.Equal(stamina - 3, Json.Int(Players.Stamina(run.Server.State, user, 0), "current"));
 				Assert.Equal("1", run.Screen()["BattlUIWaveInfo(Clone)/wave_max"]);
+			}
+		}
+
+		/// <summary>The event missions: the running event's story plate (its title coloured by its gradation), its
+		/// chapter's missions, and a start the server takes (an event's missions are open while it is listed).</summary>
+		[Fact]
+		public void EventMissionIsListedAndStarts()
+		{
+			using (GameRun run = GameRun.ToHome())
+			{
+				foreach (string step in new[] { "tap HomeMissionIcon", "wait 5", "tap EventMission", "wait 3" }) run.Run(step);
+				Assert.Equal("星降る夜の祭り", run.Screen()["Event0101/story_index_"]);
+				UILabel title = UnityEngine.GameObject.Find("Event0101").transform.Find("story_index_").GetComponent<UILabel>();
+				Assert.Equal(new UnityEngine.Color(1f, 200f / 255f, 80f / 255f), title.gradientBottom);
+				run.Run("tap Event0101");
+				run.Run("wait 3");
+				Dictionary<string, string> screen = run.Screen();
+				Assert.Equal("星降る広場", screen["Mission01/area_name_label_"]);
+				Assert.Equal("10", screen["Mission01/stage_stamina_index_"]);
+				foreach (string step in PrologueToBattle) run.Run(step);
+				Assert.Equal("Battle", run.Player.SceneName);
+				Assert.Equal(102010101, Json.Long((JsonObject)PlayerUser(run.Server)["quest_run"], "mission_id"));
 			}
 		}
 
@@ -209,6 +247,85 @@ namespace Tests
 				run.Run("wait 8");
 				Assert.Equal("Menu_Party", run.Player.SceneName);
 				Assert.Equal("3", run.Screen()["cost_amount_/amount_label_"]);
+			}
+		}
+
+		/// <summary>The title's tutorial skip: the server ends the user's tutorial and the game leaves the tutorial's
+		/// restrictions (a restarted device, so the title has the user).</summary>
+		[Fact]
+		public void TutorialIsSkippedFromTheTitle()
+		{
+			using (GameRun run = GameRun.ToHome())
+			{
+				JsonObject user = PlayerUser(run.Server);
+				Assert.True(Json.Int(user, "tutorial_flag") < 100);
+				run.Player.Stop();
+				run.Player.Start();
+				run.Run("wait 5");
+				run.Run("tap start_button_");
+				run.Run("wait 1");
+				Assert.Equal("", run.Run("tap skip_tutorial_button_"));
+				run.Run("wait 3");
+				Assert.Equal(100, Json.Int(user, "tutorial_flag"));
+				Assert.False(GameSystem.instance.tutorial_system.is_newbie_tutorial);
+				Assert.Contains("no active object", run.Run("tap skip_tutorial_button_"));
+
+				// The login hears the ended tutorial: Home, past the tutorial.
+				run.Run("tap start_button_");
+				for (int i = 0; i < 20 && run.Player.SceneName != "Home"; i++) run.Run("wait 1");
+				Assert.Equal("Home", run.Player.SceneName);
+				Assert.False(GameSystem.instance.tutorial_system.is_newbie_tutorial);
+			}
+		}
+
+		/// <summary>A mission's talk between its battles (a wave of type 2): the quest's field event reads its Lua script
+		/// (questevent.txt and category_0001.txt name it) and shows its lines on the quest's message window, each until
+		/// tapped; then the next battle comes.</summary>
+		[Fact]
+		public void QuestFieldEventTalksBetweenTheBattles()
+		{
+			using (GameRun run = GameRun.ToHome())
+			{
+				JsonObject user = PlayerUser(run.Server);
+				Json.Arr(user, "opened_missions").Add(new JsonObject { ["released_id"] = 101010102, ["status"] = 0 });
+				foreach (string step in new[] { "tap HomeMissionIcon", "wait 5", "tap MainMission", "wait 3", "tap Story01", "wait 3",
+					"tap Mission02", "wait 8", "tap StartButton", "wait 10" }) run.Run(step);
+				Assert.Equal("Battle", run.Player.SceneName);
+				for (int i = 0; i < 30 && run.Player.SceneName == "Battle"; i++)
+				{
+					run.Run("tap Button(Clone)");
+					run.Run("wait 3");
+				}
+				run.Run("wait 3");
+				Assert.Equal("Quest", run.Player.SceneName);
+				Dictionary<string, string> screen = WaitForLabel(run, "body_/message_label_");
+				Assert.Equal("しるべ", screen["body_/name_label_"]);
+				Assert.Equal("少し休みましょう。", screen["body_/message_label_"]);
+				TapWhenReady(run, "MessageWindow");
+				run.Run("wait 2");
+				Assert.Equal("次の相手が近づいています。", run.Screen()["body_/message_label_"]);
+				Assert.Equal("Quest", run.Player.SceneName);
+				TapWhenReady(run, "MessageWindow");
+				run.Run("wait 10");
+				Assert.Equal("Battle", run.Player.SceneName);
+			}
+		}
+
+		/// <summary>A mission's opening story (its floor's start_adv, 101: story_main_01_01) plays before its field: the
+		/// party's start leads to the story, whose end leads to the quest and its battle.</summary>
+		[Fact]
+		public void MissionsOpeningStoryPlaysBeforeItsField()
+		{
+			using (GameRun run = GameRun.ToHome())
+			{
+				foreach (string step in new[] { "tap HomeMissionIcon", "wait 5", "tap MainMission", "wait 3", "tap Story01", "wait 3",
+					"tap Mission01", "wait 8", "tap StartButton", "wait 5" }) run.Run(step);
+				Assert.Equal("Adventure", run.Player.SceneName);
+				Dictionary<string, string> screen = WaitForLabel(run, "body_/message_label_");
+				Assert.Equal("ここから、はじまりの森です。", screen["body_/message_label_"]);
+				ReadStory(run);
+				run.Run("wait 8");
+				Assert.Equal("Battle", run.Player.SceneName);
 			}
 		}
 	}

@@ -34,6 +34,7 @@ namespace Player
 			Scene("QuestResult", BuildQuestResult);
 			Scene("Menu_Lose", BuildLose);
 			Scene("Adventure", BuildAdventure);
+			Scene("Quest", BuildQuest);
 			ResourcePrefab(LosePrefabs + "LoseTop", BuildLoseTop);
 			ResourcePrefab(BattleUIPrefabs + "*", BuildBattleUIPanel);
 
@@ -336,6 +337,13 @@ namespace Player
 			Add<Camera>(camera);
 			MayaCamera maya = Add<MayaCamera>(camera);
 			Set(main, "maya_camera_", maya);
+			// The camera's controller: a passive skill's camera (Passive_Skill_NN) plays through to its closing state.
+			AnimatorGraph camera_graph = Add<AnimatorGraph>(Get<Animator>(maya, "animator").gameObject);
+			for (int id = 0; id < 100; id++)
+			{
+				string skill = "Passive_Skill_" + id.ToString("D2");
+				camera_graph.On(skill, skill + "_End", null, true, true);
+			}
 			parts.Add(maya);
 			MapTouchSystemManager touch = Add<MapTouchSystemManager>(camera);
 			Set(touch, "myCamera", camera.GetComponent<Camera>());
@@ -472,7 +480,8 @@ namespace Player
 					break;
 				case "BattleOrderIconManager":
 					Set(panel, "icon_prefab", BattleTemplate<Battle.UI.BattleOrderIcon>("OrderIcon").transform);
-					Set(panel, "friendship_fire_effect_pref", BattleTemplate<UIWidget>("FriendshipFireEffect").transform);
+					// The chain bonus's fire flies from the icon to the chain bonus display (MoveToTransform).
+					Set(panel, "friendship_fire_effect_pref", BattleTemplate<MoveToTransform>("FriendshipFireEffect").transform);
 					break;
 				case "BattlUITresureBoxInfo":
 				{
@@ -497,10 +506,20 @@ namespace Player
 					Set(panel, "friends_status_info_prefab_", BattleTemplate<UIWidget>("FriendsStatusInfo").transform);
 					break;
 				case "BattleChainBonusController":
-					Set(panel, "chain_bonus_item_prefab", BattleTemplateOf<BattleChainBonusItem>("ChainBonusItem", typeof(ScaleAnimation)));
+				{
+					// A reel shows an item's picture by its bonus type (BattleChainBonusController.CHAIN_BONUS_TYPE, 0 to 6).
+					BattleChainBonusItem item = BattleTemplateOf<BattleChainBonusItem>("ChainBonusItem", typeof(ScaleAnimation));
+					List<Texture> pictures = new List<Texture>();
+					foreach (BattleChainBonusController.CHAIN_BONUS_TYPE type in Enum.GetValues(typeof(BattleChainBonusController.CHAIN_BONUS_TYPE)))
+					{
+						pictures.Add(new Texture2D(2, 2) { name = "chain_bonus_" + type });
+					}
+					Set(item, "item_texture", pictures);
+					Set(panel, "chain_bonus_item_prefab", item);
 					Set(panel, "character_animation_prefag", BattleTemplate<Animator>("ChainBonusCharacter"));
 					Set(panel, "ui_roulette_effect_prefab_", BattleTemplate<UIWidget>("RouletteEffect").transform);
 					break;
+				}
 				case "BattleAnimeControl":
 					Set(panel, "battle_start_anime_prefab_", BattleTemplate<Animator>("BattleStartAnime"));
 					Set(panel, "battle_result_win_prefab_", BattleTemplate<Animator>("BattleResultWin"));
@@ -796,9 +815,22 @@ namespace Player
 			Activate(root);
 		}
 
+		/// <summary>
+		/// Quest (QuestMain with QuestSceneCtrl and QuestStateCtrl; its other controllers are made for their fields): the
+		/// quest's field between its battles. Its message layer shows the lines of a wave's field event (QuestEventCtrl
+		/// through the scene's AdventureCtrl): "MessageWindow" reads on.
+		/// </summary>
+		private static void BuildQuest()
+		{
+			GameObject root = RootObject("QuestMain", typeof(QuestSceneCtrl), typeof(QuestMain), typeof(QuestStateCtrl));
+			QuestMain main = root.GetComponent<QuestMain>();
+			MessageLayer(Get<MessageCtrl>(main, "message_ctrl_"), true);
+			Activate(root);
+		}
+
 		/// <summary>A story's message layer (MessageCtrl): the window (its body with the name and the text, the button that
-		/// reads on), the skip and log buttons; its retire menu stays hidden.</summary>
-		public static void MessageLayer(MessageCtrl message)
+		/// reads on), the skip and log buttons; its retire menu stays hidden unless keep_menu.</summary>
+		public static void MessageLayer(MessageCtrl message, bool keep_menu = false)
 		{
 			MessageObj window = Get<MessageObj>(message, "message_obj_");
 			Common.UI.ButtonObj read = Get<Common.UI.ButtonObj>(window, "button_obj_");
@@ -811,7 +843,7 @@ namespace Player
 			skip.gameObject.name = "StorySkipButton";
 			skip.gameObject.AddComponent<BoxCollider>();
 			Get<Common.UI.ButtonObj>(message, "message_button_log_").gameObject.name = "StoryLogButton";
-			Get<QuestMenu>(message, "menu_button_").gameObject.SetActive(false);
+			if (!keep_menu) Get<QuestMenu>(message, "menu_button_").gameObject.SetActive(false);
 		}
 
 		// ---- Menu_Lose ----
