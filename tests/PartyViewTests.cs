@@ -85,7 +85,8 @@ namespace Tests
 				Assert.Equal(3, Json.Long((JsonObject)party[0], "weapon"));
 				// The friend is lent for this quest only: the saved party keeps the slot empty.
 				Assert.Equal(0, Json.Long((JsonObject)party[3], "costume"));
-				Assert.Equal("Battle", run.Player.SceneName);
+				// The quest is on: chapter 01's first mission opens with its story.
+				Assert.Equal("Adventure", run.Player.SceneName);
 
 				// Read back: the same device logs in again, and the party screen shows the saved party.
 				run.Player.Stop();

@@ -376,6 +376,7 @@ namespace Tests
 				run.Run("wait 5");
 				Assert.Contains(100000011, Json.Arr(Player(run), "episodes_seen").Select(n => (int)Json.ToLong(n)));
 				// The Quest scene hands the episode on to the story player, which ends back on the episodes.
+				QuestTests.ReadStory(run);
 				Assert.Equal("Menu_Episode", run.Player.SceneName);
 			}
 		}
