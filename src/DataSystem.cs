@@ -208,54 +208,24 @@ public class DataSystem : MonoBehaviour
 		// The write is a background task: it ends on a later frame, never inside SaveParam, so a
 		// caller that starts waiting for is_end right after SaveParam sees the save still running.
 		yield return null;
-		GameSystem game_system = GameSystem.instance;
-		ThreadJson<SaveData> thread_json = game_system.thread_json_ctrl.ToJsonParse<SaveData>(save_data_);
-		while (!thread_json.is_end)
-		{
-			yield return null;
-		}
-
-		// Text that could not be made leaves no file behind, so a later load finds no stale data.
-		ThreadFile thread_file = (thread_json.error == null)
-			? game_system.thread_file_ctrl.FileWriteText(in_file_path, in_file_name, thread_json.text)
-			: game_system.thread_file_ctrl.FileDelete(in_file_path, in_file_name);
-		while (!thread_file.is_end)
-		{
-			yield return null;
-		}
-
+		yield return GameSystem.instance.thread_file_ctrl.JsonFileWrite<SaveData>(in_file_path, in_file_name, save_data_);
 		is_end_ = true;
 	}
 
 	private IEnumerator FileReadWait(string in_file_path, string in_file_name)
 	{
-		GameSystem game_system = GameSystem.instance;
-		ThreadFile thread_file = game_system.thread_file_ctrl.FileReadText(in_file_path, in_file_name);
-		while (!thread_file.is_end)
+		// No saved data leaves the current values.
+		yield return GameSystem.instance.thread_file_ctrl.JsonFileRead<SaveData>(in_file_path, in_file_name, data =>
 		{
-			yield return null;
-		}
-
-		// An empty read means there is no saved data: the current values stay.
-		if (!string.IsNullOrEmpty(thread_file.text))
-		{
-			ThreadJson<SaveData> thread_json = game_system.thread_json_ctrl.JsonParse<SaveData>(thread_file.text);
-			while (!thread_json.is_end)
+			if (data == null) return;
+			string uuid = save_data_.uuid;
+			save_data_ = data;
+			if (string.IsNullOrEmpty(save_data_.uuid))
 			{
-				yield return null;
+				save_data_.uuid = uuid;
 			}
-			if (thread_json.data != null)
-			{
-				string uuid = save_data_.uuid;
-				save_data_ = thread_json.data;
-				if (string.IsNullOrEmpty(save_data_.uuid))
-				{
-					save_data_.uuid = uuid;
-				}
-				is_load_ = true;
-			}
-		}
-
+			is_load_ = true;
+		});
 		is_end_ = true;
 	}
 

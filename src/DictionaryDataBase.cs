@@ -110,49 +110,19 @@ public abstract class DictionaryDataBase<TObj, TParam, TData> : MonoBehaviour
 
 	private IEnumerator FileWriteWait(string in_file_path, string in_file_name)
 	{
-		GameSystem game_system = GameSystem.instance;
-		ThreadJson<TParam> thread_json = game_system.thread_json_ctrl.ToJsonParse<TParam>(param_);
-		while (!thread_json.is_end)
-		{
-			yield return null;
-		}
-
-		// Text that could not be made leaves no file behind, so a later load finds no stale data.
-		ThreadFile thread_file = (thread_json.error == null)
-			? game_system.thread_file_ctrl.FileWriteText(in_file_path, in_file_name, thread_json.text)
-			: game_system.thread_file_ctrl.FileDelete(in_file_path, in_file_name);
-		while (!thread_file.is_end)
-		{
-			yield return null;
-		}
-
+		yield return GameSystem.instance.thread_file_ctrl.JsonFileWrite<TParam>(in_file_path, in_file_name, param_);
 		is_end_ = true;
 	}
 
 	private IEnumerator FileReadWait(string in_file_path, string in_file_name)
 	{
-		GameSystem game_system = GameSystem.instance;
-		ThreadFile thread_file = game_system.thread_file_ctrl.FileReadText(in_file_path, in_file_name);
-		while (!thread_file.is_end)
-		{
-			yield return null;
-		}
-
 		// No file (an empty read) leaves the table as it is and is_load false.
-		if (!string.IsNullOrEmpty(thread_file.text))
+		yield return GameSystem.instance.thread_file_ctrl.JsonFileRead<TParam>(in_file_path, in_file_name, data =>
 		{
-			ThreadJson<TParam> thread_json = game_system.thread_json_ctrl.JsonParse<TParam>(thread_file.text);
-			while (!thread_json.is_end)
-			{
-				yield return null;
-			}
-			if (thread_json.data != null)
-			{
-				SetParam(thread_json.data);
-				is_load_ = true;
-			}
-		}
-
+			if (data == null) return;
+			SetParam(data);
+			is_load_ = true;
+		});
 		is_end_ = true;
 	}
 }

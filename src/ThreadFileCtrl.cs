@@ -1,3 +1,5 @@
+using System;
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -39,5 +41,51 @@ public class ThreadFileCtrl : MonoBehaviour
 		ThreadFile task = new ThreadFile(in_path, in_file_name);
 		task.RunDelete();
 		return task;
+	}
+
+	/// <summary>
+	/// Writes in_data as JSON text to the file; text that could not be made leaves no file behind,
+	/// so a later read finds no stale data. A coroutine: it ends once the file is written.
+	/// </summary>
+	public IEnumerator JsonFileWrite<T>(string in_path, string in_file_name, T in_data)
+	{
+		ThreadJson<T> thread_json = GameSystem.instance.thread_json_ctrl.ToJsonParse<T>(in_data);
+		while (!thread_json.is_end)
+		{
+			yield return null;
+		}
+
+		ThreadFile thread_file = (thread_json.error == null)
+			? FileWriteText(in_path, in_file_name, thread_json.text)
+			: FileDelete(in_path, in_file_name);
+		while (!thread_file.is_end)
+		{
+			yield return null;
+		}
+	}
+
+	/// <summary>
+	/// Reads the file's JSON text and hands on what it holds: null when there is no file (an empty
+	/// read) or the text is not a T. A coroutine.
+	/// </summary>
+	public IEnumerator JsonFileRead<T>(string in_path, string in_file_name, Action<T> on_read) where T : class
+	{
+		ThreadFile thread_file = FileReadText(in_path, in_file_name);
+		while (!thread_file.is_end)
+		{
+			yield return null;
+		}
+
+		T data = null;
+		if (!string.IsNullOrEmpty(thread_file.text))
+		{
+			ThreadJson<T> thread_json = GameSystem.instance.thread_json_ctrl.JsonParse<T>(thread_file.text);
+			while (!thread_json.is_end)
+			{
+				yield return null;
+			}
+			data = thread_json.data;
+		}
+		on_read(data);
 	}
 }

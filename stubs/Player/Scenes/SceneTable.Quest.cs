@@ -249,7 +249,7 @@ namespace Player
 			Set(character, "weapon_icon_prefab_", EquipIconTemplate("WeaponIcon").transform);
 			Set(party, "character_window_prefab_", character.transform);
 			Set(party, "follow_window_prefab_", Prefab<MenuPartyFollowWindow>("FollowWindow").transform);
-			Set(party, "select_popup_prefab_", QuestIconWindowTemplate("IconWindow").transform);
+			Set(party, "select_popup_prefab_", IconWindowTemplate("IconWindow", false).transform);
 			Set(party, "drop_window_prefab_", Prefab<MissionDropWindow>("DropWindow").transform);
 			Set(party, "detail_new_prefab_", Prefab<ArenaPvpNewDetailWindow>("DetailWindow").transform);
 
@@ -265,11 +265,11 @@ namespace Player
 			SpeedrunPartyTabs(prefab, party);
 		}
 
-		/// <summary>A memoria icon (QuestEquipIcon's) as a template outside the scene, for a field the game spawns
+		/// <summary>A memoria icon (EquipIcon's) as a template outside the scene, for a field the game spawns
 		/// copies of.</summary>
 		private static MenuEquipIcon EquipIconTemplate(string name)
 		{
-			MenuEquipIcon icon = QuestEquipIcon(name);
+			MenuEquipIcon icon = EquipIcon(name);
 			if (s_TemplateRoot == null) s_TemplateRoot = Resources.Load<GameObject>("SceneTable/Templates");
 			icon.transform.SetParent(s_TemplateRoot.transform, false);
 			return icon;
@@ -1005,130 +1005,6 @@ namespace Player
 			{
 				kind.animator_asset_name_ = prefix + path.Substring(path.LastIndexOf('/') + 1);
 			}
-		}
-
-		// ---- the memoria list (MenuIconWindow): a copy of the memoria job's IconWindowTemplate (SceneTable.Memoria.cs)
-		// until that one is merged; then the party uses it and these go ----
-
-		/// <summary>The memoria list: a weapon grid and a costume grid (MenuIconMatrixScroll on an endless scroll,
-		/// rows of five icons), the kind buttons, the sort popup and the filters, the decide (ok) button.</summary>
-		private static MenuIconWindow QuestIconWindowTemplate(string name)
-		{
-			MenuIconWindow window = PrefabOf<MenuIconWindow>(name);
-			Add<UIPanel>(Get<GameObject>(window, "fade_"));
-			MenuIconMatrixScroll weapons = QuestIconGrid("WeaponGrid", window.gameObject);
-			MenuIconMatrixScroll costumes = QuestIconGrid("CostumeGrid", window.gameObject);
-			Set(window, "weapon_list_object_", weapons.gameObject);
-			Set(window, "costume_list_object_", costumes.gameObject);
-			Set(window, "items_root_", new List<MenuIconMatrixScroll> { weapons, costumes });
-			Button(Get<GameObject>(window, "ok_button_"), ButtonState.Popup, "CloseCallBack", window.gameObject);
-			Button(Get<GameObject>(window, "weapon_button_"), ButtonState.Popup, "WeaponButton", window.gameObject);
-			Button(Get<GameObject>(window, "costume_button_"), ButtonState.Popup, "CostumeButton", window.gameObject);
-			Button(Obj("sort_button_", window.gameObject), ButtonState.Popup, "PushSort", window.gameObject);
-			Set(window, "sort_popup_prefab_", QuestSortPopupTemplate().transform);
-			QuestWeaponFilter(Get<MenuWeaponFilterPopup>(window, "filter_popup_"));
-			QuestCostumeFilter(Get<MenuCostumeFilterPopup>(window, "costume_popup_"));
-			return window;
-		}
-
-		/// <summary>The weapon filter: one button per attribute ("filter_Non" shows all), each with its mark.</summary>
-		private static void QuestWeaponFilter(MenuWeaponFilterPopup filter)
-		{
-			List<Common.UI.ButtonObj> buttons = new List<Common.UI.ButtonObj>();
-			List<GameObject> marks = new List<GameObject>();
-			foreach (Attribute attribute in new[] { Attribute.Non, Attribute.Fire, Attribute.Water, Attribute.Wind, Attribute.Shine, Attribute.Dark })
-			{
-				Common.UI.ButtonObj button = Obj<Common.UI.ButtonObj>("filter_" + attribute, filter.gameObject);
-				button.gameObject.AddComponent<BoxCollider>();
-				buttons.Add(button);
-				marks.Add(Obj("selected_", button.gameObject));
-			}
-			Set(filter, "attribute_buttons_", buttons);
-			Set(filter, "selected_marks_", marks);
-		}
-
-		/// <summary>The costume filter: the clear icon and one character icon per character of the user, in a
-		/// scroll list.</summary>
-		private static void QuestCostumeFilter(MenuCostumeFilterPopup filter)
-		{
-			GameObject clear = Prefab<MenuSelectUnit>("filter_clear_");
-			Button(clear, ButtonState.Popup, "PushIcon");
-			Set(filter, "filter_clear_icon_prefab_", clear.transform);
-			GameObject icon = Prefab<MenuCharacterIcon>("filter_character_", typeof(MenuDragScrollView));
-			MenuCharacterIcon character = icon.GetComponent<MenuCharacterIcon>();
-			MenuSelectUnit unit = Get<MenuSelectUnit>(character, "select_unit_");
-			Set(unit, "icon_base_", character);
-			Button(unit.gameObject, ButtonState.Popup, "PushIcon");
-			Set(filter, "icon_prefab_", icon.transform);
-		}
-
-		/// <summary>One grid of the list: a scroll view holding an endless scroll of rows.</summary>
-		private static MenuIconMatrixScroll QuestIconGrid(string name, GameObject parent)
-		{
-			MenuIconMatrixScroll grid = Obj<MenuIconMatrixScroll>(name, parent);
-			GameObject view = Obj(name + "View", grid.gameObject);
-			Add<UIPanel>(view);
-			Add<UIScrollView>(view);
-			Common.UI.EndlessScroll scroll = Obj<Common.UI.EndlessScroll>("Scroll", view);
-			scroll.itemSize = 120;
-			Set(grid, "endless_scroll_", scroll);
-			Set(grid, "row_prefab_", QuestIconRowTemplate());
-			Set(grid, "row_count_", 4);
-			return grid;
-		}
-
-		/// <summary>A row of five memoria icons.</summary>
-		private static MonoBehaviour QuestIconRowTemplate()
-		{
-			GameObject row = Prefab<UIWidget>("IconRow");
-			for (int i = 0; i < 5; i++)
-			{
-				MenuEquipIcon icon = QuestEquipIcon("Icon" + i);
-				icon.transform.SetParent(row.transform, false);
-			}
-			return row.GetComponent<UIWidget>();
-		}
-
-		/// <summary>A memoria icon: a tap selects it (its select unit reports to the list).</summary>
-		private static MenuEquipIcon QuestEquipIcon(string name)
-		{
-			GameObject go = null;
-			MenuEquipIcon icon = null;
-			EngineHost.Build(() =>
-			{
-				go = new GameObject(name);
-				MenuSelectUnit unit = go.AddComponent<MenuSelectUnit>();
-				icon = go.AddComponent<MenuEquipIcon>();
-				go.AddComponent<MenuDragScrollView>();
-				Set(unit, "icon_base_", icon);
-				Set(icon, "select_unit_", unit);
-				Set(icon, "collider_", go.AddComponent<BoxCollider>());
-				Set(icon, "widgets_", new List<UIWidget>());
-				Set(icon, "rarity_sprite_format_yellow_", "common_rare_number_yellow_{0}");
-				Set(icon, "rarity_sprite_format_pink_", "common_rare_number_pink_{0}");
-				Set(icon, "rarity_star_format_yellow_", "common_rare_star_yellow");
-				Set(icon, "rarity_star_format_pink_", "common_rare_star_pink");
-				Set(icon, "sub_icom_list_", new List<UIWidget> { Obj<UISprite>("sub_mark_0", go), Obj<UISprite>("sub_mark_1", go) });
-			});
-			Button(go, ButtonState.Popup, "PushIcon");
-			return icon;
-		}
-
-		/// <summary>The sort popup: eight key buttons (rarity, level, HP, attack, defence, speed, critical rate
-		/// and power) and ok.</summary>
-		private static MenuSortPopup QuestSortPopupTemplate()
-		{
-			MenuSortPopup popup = PrefabOf<MenuSortPopup>("SortPopup");
-			List<UISprite> sprites = new List<UISprite>();
-			foreach (string key in new[] { "Rare", "Lv", "HP", "Atk", "Def", "Spd", "CriticalRate", "CriticalPower" })
-			{
-				GameObject button = Obj("sort_" + key, popup.gameObject);
-				sprites.Add(Add<UISprite>(button));
-				Button(button, ButtonState.Popup, "Push" + key, popup.gameObject);
-			}
-			popup.button_sprite_ = sprites;
-			Button(Obj("sort_ok_", popup.gameObject), ButtonState.Popup, "PushOk", popup.gameObject);
-			return popup;
 		}
 	}
 }
