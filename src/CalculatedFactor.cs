@@ -61,7 +61,7 @@ public class CalculatedFactor {
        {
             if (( int ) type == symbol_[0].sub_effect[i].param_type )
             {
-                sub_value += symbol_[0].sub_effect[i].param_type;
+                sub_value += symbol_[0].sub_effect[i].value;
             }
        }
 		return (int)sub_value;

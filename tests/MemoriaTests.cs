@@ -588,7 +588,8 @@ namespace Tests
 		[Fact]
 		public void SymbolPowerupIsShownAndKeptByTheServer()
 		{
-			// Symbols are open (and their opening seen); costume 2 carries a symbol of rarity 1 at level 1; 1000 strengthening stones.
+			// Symbols are open (and their opening seen); costume 2 carries a symbol of rarity 1 at level 1, with a sub
+			// effect of attack +50; 1000 strengthening stones.
 			using (GameRun run = ToHome(user =>
 			{
 				user["open_list"] = new JsonArray { 0, 0, 2 };
@@ -596,7 +597,8 @@ namespace Tests
 				{
 					new JsonObject
 					{
-						["instance_id"] = 500, ["master_id"] = 40000001, ["level"] = 1, ["sub_effect"] = new JsonArray(),
+						["instance_id"] = 500, ["master_id"] = 40000001, ["level"] = 1,
+						["sub_effect"] = new JsonArray { new JsonObject { ["param_type"] = 2, ["value"] = 50, ["level"] = 1 } },
 						["status"] = 0, ["item_type"] = 2, ["item"] = 2,
 					},
 				};
@@ -632,6 +634,12 @@ namespace Tests
 				Assert.Equal("", run.Run("tap MenuFade"));
 				run.Run("wait 2");
 				Assert.Equal("300", Label(run, "SymbolPowerupButton(Clone)/cost_amount_/amount_label_"));
+
+				// The sub effect adds its value to the costume's attack.
+				UserEquipParam costume = GameSystem.instance.data_system.user_param.get_memoria_instance_data(2);
+				int attack = new CalculatedEquipParam(costume, CalculatedEquipParam.CalculationType.All).attack;
+				costume.symbol[0].sub_effect.Clear();
+				Assert.Equal(50, attack - new CalculatedEquipParam(costume, CalculatedEquipParam.CalculationType.All).attack);
 			}
 		}
 

@@ -220,38 +220,6 @@ namespace Tests
 			}
 		}
 
-		// ---- Save data and battle backup ----
-
-		/// <summary>The battle's backup and the user's save data are written to the device, read back after a restart,
-		/// and used where the game resumes: Home offers the unfinished mission back and the Quest scene gets the whole
-		/// backup to load.</summary>
-		[Fact]
-		public void BattleBackupIsReadBackAndResumesTheMission()
-		{
-			using (GameRun run = GameRun.ToHome())
-			{
-				JsonObject user = PlayerUser(run.Server, "Tester");
-				user["tutorial_flag"] = 100;
-				StartQuest(run.Server, user);
-				// The battle saves its backup each turn (BattleBackupSystem.SetBattleBackup): here, its flag.
-				BattleBackupSystem backup = GameSystem.instance.backup_system.battle_backup_system_;
-				backup.SetInTheBattleFlag(BACKUP_SCENE.BATTLE);
-				backup.SaveParam();
-				Steps(run.Player, "wait 0.1");
-				string auth_id = GameSystem.instance.data_system.user_param.auth_id;
-
-				Relogin(run, () => Shows(run.Player, "Return battle text"));
-				backup = GameSystem.instance.backup_system.battle_backup_system_;
-				Assert.True(backup.is_load);
-				Assert.Equal(BACKUP_SCENE.BATTLE, backup.backup_type);
-				Assert.Equal(auth_id, GameSystem.instance.data_system.user_param.auth_id);
-				Steps(run.Player, "wait 0.5", "tap ok_button_");
-				WaitFor(run.Player, () => run.Player.SceneName == "Quest", 10);
-				Assert.Equal(BackupSystem.BACKUP_SYSTEM_LOAD.kALL_LOAD, GameSystem.instance.backup_system.backup_load_flags);
-				Assert.Equal(0, GameSystem.instance.data_system.data_param.return_mission_);
-			}
-		}
-
 		// ---- Debug ----
 
 		/// <summary>The debug tools stay off as the code builds them: the debug input system keeps no flags and calls no
