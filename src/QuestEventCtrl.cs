@@ -116,7 +116,8 @@ public class QuestEventCtrl : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Calls a step of event index every frame until it answers true, then sets done.
+	/// Calls a step of event index every frame until it answers true, then sets done; the story
+	/// lines a call queues ("Adventure" library) are read on the quest's message window first.
 	/// </summary>
 	private IEnumerator StepCoroutine(int index, System.Func<QuestEventLua, int> step, System.Action done)
 	{
@@ -126,9 +127,30 @@ public class QuestEventCtrl : MonoBehaviour
 			int reference = step(ev);
 			if (reference != LuaScript.NO_METHOD)
 			{
-				while (!ev.lua_script.CallMethod(reference, index))
+				bool is_done = false;
+				while (!is_done)
 				{
-					yield return null;
+					is_done = ev.lua_script.CallMethod(reference, index);
+					// The story commands a call queued are played (and read) before the next call.
+					if (ev.adv_command_data.count > 0 && adventure_ctrl != null)
+					{
+						AdventureLuaCommandData.Command command;
+						while ((command = ev.adv_command_data.Dequeue()) != null)
+						{
+							adventure_ctrl.command_data.Add(command);
+						}
+						adventure_ctrl.initUI();
+						adventure_ctrl.play(index);
+						yield return null;
+						while (!adventure_ctrl.is_end)
+						{
+							yield return null;
+						}
+					}
+					else if (!is_done)
+					{
+						yield return null;
+					}
 				}
 			}
 		}
@@ -190,44 +212,7 @@ public class QuestEventCtrl : MonoBehaviour
 	public void play(int index)
 	{
 		is_play_ = false;
-		StartCoroutine(PlayCoroutine(index));
-	}
-
-	/// <summary>
-	/// Calls the event's loop every frame until it answers true; the story commands a step queues
-	/// are played (and read) before the next step.
-	/// </summary>
-	private IEnumerator PlayCoroutine(int index)
-	{
-		QuestEventLua ev = GetEvent(index);
-		if (ev != null && ev.lua_script != null && ev.ref_quest_event_loop != LuaScript.NO_METHOD)
-		{
-			bool is_done = false;
-			while (!is_done)
-			{
-				is_done = ev.lua_script.CallMethod(ev.ref_quest_event_loop, index);
-				if (ev.adv_command_data.count > 0 && adventure_ctrl != null)
-				{
-					AdventureLuaCommandData.Command command;
-					while ((command = ev.adv_command_data.Dequeue()) != null)
-					{
-						adventure_ctrl.command_data.Add(command);
-					}
-					adventure_ctrl.initUI();
-					adventure_ctrl.play(index);
-					yield return null;
-					while (!adventure_ctrl.is_end)
-					{
-						yield return null;
-					}
-				}
-				else if (!is_done)
-				{
-					yield return null;
-				}
-			}
-		}
-		is_play_ = true;
+		StartCoroutine(StepCoroutine(index, ev => ev.ref_quest_event_loop, () => is_play_ = true));
 	}
 
 	/// <summary>
