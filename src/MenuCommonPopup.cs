@@ -41,17 +41,6 @@ public class MenuCommonPopup : PopupBase
 		WireButton(no_button_, "PushNoButton");
 	}
 
-	private void WireButton(Common.UI.ButtonObj button, string function_name)
-	{
-		if (button == null) return;
-		if (string.IsNullOrEmpty(button.function_name))
-		{
-			button.function_name = function_name;
-			button.target = gameObject;
-		}
-		button.state = ButtonState.Popup;
-	}
-
 	protected override void OnSpawned()
 	{
 		base.OnSpawned();

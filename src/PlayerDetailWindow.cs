@@ -70,21 +70,10 @@ public class PlayerDetailWindow : PopupBase
 	public override void Awake()
 	{
 		base.Awake();
-		Wire(close_button_, "PushCloseButton");
-		Wire(rename_button_, "PushRenameButton");
-		Wire(intro_button_, "PushIntroButton");
+		WireButton(close_button_, "PushCloseButton");
+		WireButton(rename_button_, "PushRenameButton");
+		WireButton(intro_button_, "PushIntroButton");
 		if (intro_keyboard_ != null) intro_keyboard_.on_end_input_ += OnIntroTyped;
-	}
-
-	private void Wire(Common.UI.ButtonObj button, string function_name)
-	{
-		if (button == null) return;
-		if (string.IsNullOrEmpty(button.function_name))
-		{
-			button.function_name = function_name;
-			button.target = gameObject;
-		}
-		button.state = ButtonState.Popup;
 	}
 
 	/// <summary>

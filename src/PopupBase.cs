@@ -27,6 +27,21 @@ public class PopupBase : WindowLikeUIBase
 		if (collider != null) collider.enabled = is_open;
 	}
 
+	/// <summary>
+	/// Points a button that names no method at this popup's function_name, and lets it work while
+	/// the popup is open.
+	/// </summary>
+	protected void WireButton(Common.UI.ButtonObj button, string function_name)
+	{
+		if (button == null) return;
+		if (string.IsNullOrEmpty(button.function_name))
+		{
+			button.function_name = function_name;
+			button.target = gameObject;
+		}
+		button.state = ButtonState.Popup;
+	}
+
 	public virtual void Awake()
 	{
 		// A popup is closed until Open.
