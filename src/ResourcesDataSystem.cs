@@ -81,55 +81,28 @@ public class ResourcesDataSystem : MonoBehaviour
 
 	private void Build()
 	{
-		character_avatar_dict_.Clear();
-		foreach (ResourcesAvatar avatar in character_avatar_list_)
-		{
-			if (avatar != null && !character_avatar_dict_.ContainsKey(avatar.character_id))
-			{
-				character_avatar_dict_.Add(avatar.character_id, avatar);
-			}
-		}
-		AddEquipments(enemy_model_dict_, enemy_model_list_);
-		AddEquipments(weapon_avatar_dict_, weapon_avatar_list_);
-
-		enemy_kind_dict_.Clear();
-		foreach (EnemyKindParam kind in enemy_kind_list_)
-		{
-			if (kind != null && !enemy_kind_dict_.ContainsKey(kind.enemy_id_))
-			{
-				enemy_kind_dict_.Add(kind.enemy_id_, kind);
-			}
-		}
-
-		weapon_kind_dict_.Clear();
-		foreach (WeaponKindParam kind in weapon_kind_list_)
-		{
-			if (kind != null && !weapon_kind_dict_.ContainsKey((int)kind.weapon_kaind_))
-			{
-				weapon_kind_dict_.Add((int)kind.weapon_kaind_, kind);
-			}
-		}
-
-		passive_action_motion_dict_.Clear();
-		foreach (PassiveActionSkillMotionParam motion in passive_action_motion_list_)
-		{
-			if (motion != null && !passive_action_motion_dict_.ContainsKey(motion.skill_motion_id))
-			{
-				passive_action_motion_dict_.Add(motion.skill_motion_id, motion);
-			}
-		}
+		AddAll(character_avatar_dict_, character_avatar_list_, avatar => avatar.character_id);
+		AddAll(enemy_model_dict_, enemy_model_list_, equipment => equipment.id);
+		AddAll(weapon_avatar_dict_, weapon_avatar_list_, equipment => equipment.id);
+		AddAll(enemy_kind_dict_, enemy_kind_list_, kind => kind.enemy_id_);
+		AddAll(weapon_kind_dict_, weapon_kind_list_, kind => (int)kind.weapon_kaind_);
+		AddAll(passive_action_motion_dict_, passive_action_motion_list_, motion => motion.skill_motion_id);
 
 		is_built_ = true;
 	}
 
-	private static void AddEquipments(Dictionary<int, AvatarEquipment> dict, List<AvatarEquipment> list)
+	/// <summary>
+	/// Fills dict afresh from the registered assets of list by their id; with several assets of
+	/// one id, the first is kept.
+	/// </summary>
+	private static void AddAll<T>(Dictionary<int, T> dict, List<T> list, System.Func<T, int> id_of) where T : Object
 	{
 		dict.Clear();
-		foreach (AvatarEquipment equipment in list)
+		foreach (T asset in list)
 		{
-			if (equipment != null && !dict.ContainsKey(equipment.id))
+			if (asset != null && !dict.ContainsKey(id_of(asset)))
 			{
-				dict.Add(equipment.id, equipment);
+				dict.Add(id_of(asset), asset);
 			}
 		}
 	}
