@@ -88,10 +88,7 @@ public class RequestActionControl
 	/// </summary>
 	public void HealingRequestAction(List<CharacterControl> character_list, int id)
 	{
-		foreach (CharacterControl character in GetRequestActionList(character_list, id))
-		{
-			character.request_action.RemoveAll(r => r.request_action_id == id);
-		}
+		AllRemoveRequestAction(character_list, id);
 	}
 
 	/// <summary>
