@@ -21,21 +21,23 @@ public class MoveAnimation : BaseAnimation
 	/// </summary>
 	public void BasePositionReset()
 	{
-		if (!has_base_)
-		{
-			base_position_ = transform.localPosition;
-			has_base_ = true;
-		}
+		TakeBase();
 		transform.localPosition = base_position_;
+	}
+
+	/// <summary>
+	/// Takes the current position as the base when none is taken yet.
+	/// </summary>
+	private void TakeBase()
+	{
+		if (has_base_) return;
+		base_position_ = transform.localPosition;
+		has_base_ = true;
 	}
 
 	protected override void ApplyValue(float value)
 	{
-		if (!has_base_)
-		{
-			base_position_ = transform.localPosition;
-			has_base_ = true;
-		}
+		TakeBase();
 		Vector3 offset = SetAxis(Vector3.zero, value);
 		transform.localPosition = base_position_ + offset;
 	}
