@@ -317,21 +317,23 @@ namespace UnityEngine
 
         private static void DestroyComponent(Component c)
         {
-            MonoBehaviour mb = c as MonoBehaviour;
-            if (mb != null)
-            {
-                Coroutines.StopAll(mb);
-                CancelInvoke(mb, null);
-                if (mb.m_EnableCalled)
-                {
-                    mb.m_EnableCalled = false;
-                    Messaging.CallLife(mb, "OnDisable");
-                }
-                if (mb.m_Awoken) Messaging.CallLife(mb, "OnDestroy");
-            }
+            if (c is MonoBehaviour mb) TearDown(mb);
             c.m_Destroyed = true;
             c.OnEngineDestroy();
             if (c.m_GameObject != null) c.m_GameObject.m_Components.Remove(c);
+        }
+
+        /// <summary>A script's end before it is marked destroyed: coroutines and Invokes stop, OnDisable, OnDestroy.</summary>
+        private static void TearDown(MonoBehaviour mb)
+        {
+            Coroutines.StopAll(mb);
+            CancelInvoke(mb, null);
+            if (mb.m_EnableCalled)
+            {
+                mb.m_EnableCalled = false;
+                Messaging.CallLife(mb, "OnDisable");
+            }
+            if (mb.m_Awoken) Messaging.CallLife(mb, "OnDestroy");
         }
 
         private static void DestroyGameObject(GameObject go)
@@ -354,21 +356,7 @@ namespace UnityEngine
             if (g.m_Destroyed) return;
             g.m_DestroyPending = true;
             foreach (Component c in g.m_Components.ToArray())
-            {
-                if (c.m_Destroyed) continue;
-                MonoBehaviour mb = c as MonoBehaviour;
-                if (mb != null)
-                {
-                    Coroutines.StopAll(mb);
-                    CancelInvoke(mb, null);
-                    if (mb.m_EnableCalled)
-                    {
-                        mb.m_EnableCalled = false;
-                        Messaging.CallLife(mb, "OnDisable");
-                    }
-                    if (mb.m_Awoken) Messaging.CallLife(mb, "OnDestroy");
-                }
-            }
+                if (!c.m_Destroyed && c is MonoBehaviour mb) TearDown(mb);
             foreach (Transform child in g.m_Transform.m_Children.ToArray()) DestroyTree(child.m_GameObject);
             foreach (Component c in g.m_Components)
             {
