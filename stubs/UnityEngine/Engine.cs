@@ -65,11 +65,10 @@ namespace UnityEngine
             }
             if (typeof(Component).IsAssignableFrom(type) || type.IsInterface || type == typeof(Object))
             {
-                List<GameObject> gos = new List<GameObject>(LiveGameObjects());
-                foreach (GameObject go in gos)
+                foreach (GameObject go in LiveGameObjects())
                 {
                     if (!includeInactive && !go.activeInHierarchy) continue;
-                    foreach (Component c in go.m_Components.ToArray())
+                    foreach (Component c in go.m_Components)
                         if (!c.m_Destroyed && type.IsInstanceOfType(c)) yield return c;
                 }
             }
