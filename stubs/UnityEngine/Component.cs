@@ -66,9 +66,6 @@ namespace UnityEngine
         public void BroadcastMessage(string methodName, object parameter) { m_GameObject.BroadcastMessage(methodName, parameter); }
         public void BroadcastMessage(string methodName, SendMessageOptions options) { m_GameObject.BroadcastMessage(methodName, options); }
         public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { m_GameObject.BroadcastMessage(methodName, parameter, options); }
-
-        /// <summary>Copies the engine-held state of a built-in component into its clone (Instantiate).</summary>
-        internal virtual void CopyBuiltinState(Component source, Cloner cloner) { }
     }
 
     public class Behaviour : Component

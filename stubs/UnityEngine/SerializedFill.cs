@@ -328,7 +328,6 @@ namespace UnityEngine
                 }
             }
             if (src.GetType().Assembly != s_Engine) CopyFields(src, dst, src.GetType());
-            dst.CopyBuiltinState(src, this);
         }
 
         internal void CopyFields(object src, object dst, Type type)

@@ -258,13 +258,5 @@ namespace UnityEngine
             Vector3 d = worldPosition - position;
             if (d.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(d, worldUp);
         }
-
-        internal override void CopyBuiltinState(Component source, Cloner cloner)
-        {
-            Transform s = (Transform)source;
-            m_LocalPosition = s.m_LocalPosition;
-            m_LocalRotation = s.m_LocalRotation;
-            m_LocalScale = s.m_LocalScale;
-        }
     }
 }
