@@ -173,13 +173,8 @@ public class UIScrollView : MonoBehaviour
 	public virtual void UpdatePosition()
 	{
 		if (mIgnoreCallbacks || (horizontalScrollBar == null && verticalScrollBar == null)) return;
-		mIgnoreCallbacks = true;
 		mCalculatedBounds = false;
-		Vector2 pv = NGUIMath.GetPivotOffset(contentPivot);
-		float x = horizontalScrollBar != null ? horizontalScrollBar.value : pv.x;
-		float y = verticalScrollBar != null ? verticalScrollBar.value : 1f - pv.y;
-		SetDragAmount(x, y, false);
-		mIgnoreCallbacks = false;
+		OnScrollBar();
 		UpdateScrollbars(true);
 	}
 
