@@ -82,9 +82,7 @@ namespace UnityEngine
 
         public static float LerpAngle(float a, float b, float t)
         {
-            float d = Repeat(b - a, 360f);
-            if (d > 180f) d -= 360f;
-            return a + d * Clamp01(t);
+            return a + DeltaAngle(a, b) * Clamp01(t);
         }
 
         public static float InverseLerp(float a, float b, float value)
