@@ -183,11 +183,7 @@ namespace UnityEngine
         {
             get
             {
-                if (m_Text == null)
-                {
-                    int skip = m_Bytes.Length >= 3 && m_Bytes[0] == 0xEF && m_Bytes[1] == 0xBB && m_Bytes[2] == 0xBF ? 3 : 0;
-                    m_Text = Encoding.UTF8.GetString(m_Bytes, skip, m_Bytes.Length - skip);
-                }
+                if (m_Text == null) m_Text = TextAsset.Decode(m_Bytes);
                 return m_Text;
             }
         }
