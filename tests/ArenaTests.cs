@@ -22,19 +22,13 @@ namespace Tests
 		/// </summary>
 		public static GameRun ToArenaHome(Action<JsonObject> change = null)
 		{
-			GameRun run = new GameRun();
-			JsonObject template = run.Server.State.File("new_user");
-			template["tutorial_flag"] = 100;
-			template["last_bonus_date"] = DateTime.Now.ToString("yyyy-MM-dd");
-			template["open_list"] = new JsonArray(1, 0, 0);
-			template["opened_missions"] = new JsonArray(
-				Mission(101010101, 1), Mission(101010102, 1), Mission(101010103, 1), Mission(101010104, 0));
-			if (change != null) change(template);
-			foreach (string step in GameRun.ToNameEntry) run.Run(step);
-			run.Run("text input_label_ Tester");
-			run.Run("tap decide_button_");
-			run.Run("wait 15");
-			Assert.Equal("Home", run.Player.SceneName);
+			GameRun run = GameRun.PastTutorialToHome(template =>
+			{
+				template["open_list"] = new JsonArray(1, 0, 0);
+				template["opened_missions"] = new JsonArray(
+					Mission(101010101, 1), Mission(101010102, 1), Mission(101010103, 1), Mission(101010104, 0));
+				if (change != null) change(template);
+			});
 			// Home tells of the newly opened arena first.
 			Assert.Contains("アリーナが開放されました", run.Player.Show());
 			Assert.Equal("", run.Run("tap ok_button_"));
@@ -84,11 +78,6 @@ namespace Tests
 			return values;
 		}
 
-		private static JsonObject Player(GameRun run)
-		{
-			return run.Server.State.Users.Find(u => u["is_player"] != null && (bool)u["is_player"]);
-		}
-
 		private static JsonObject User(GameRun run, string name)
 		{
 			return run.Server.State.Users.Find(u => Json.Str(u["user_info"], "name") == name);
@@ -133,7 +122,7 @@ namespace Tests
 				Assert.Equal(new[] { "1250", "1100", "980" }, All(run, "ArenaPvpEnemyPlate/score_"));
 				Assert.Equal(new[] { "15", "15", "15" }, All(run, "ArenaPvpEnemyPlate/prize_point_"));
 				Assert.Equal("Arena mydata combo 0", run.Screen()["ArenaPvp/combo_win_text"]);
-				Assert.Equal(3, Json.Arr(Json.Obj(Player(run), "arena"), "match_list").Count);
+				Assert.Equal(3, Json.Arr(Json.Obj(run.User, "arena"), "match_list").Count);
 
 				// Back: the top again.
 				Tap(run, "back_button_", 3f);
@@ -218,7 +207,7 @@ namespace Tests
 			}))
 			{
 				// The attackers' ids on this server.
-				foreach (JsonObject record in Json.Objects(Json.Arr(Json.Obj(Player(run), "arena"), "defense_records")))
+				foreach (JsonObject record in Json.Objects(Json.Arr(Json.Obj(run.User, "arena"), "defense_records")))
 				{
 					record["user_id"] = Json.Long(User(run, Json.Str(record, "user_name")), "user_id");
 				}
@@ -244,9 +233,9 @@ namespace Tests
 				FightAndGiveUp(run);
 				Assert.Equal("ArenaResult", run.Player.SceneName);
 				Assert.Equal("ミナト", run.Screen()["ArenaResultPvpInfoPlate/enemy_name_text_"]);
-				JsonObject avenged = Json.Find(Json.Arr(Json.Obj(Player(run), "arena"), "defense_records"), "defense_record_id", 1);
+				JsonObject avenged = Json.Find(Json.Arr(Json.Obj(run.User, "arena"), "defense_records"), "defense_record_id", 1);
 				Assert.Equal(2, Json.Int(avenged, "revenge_flag"));
-				Assert.Equal(985, Json.Int(Json.Obj(Player(run), "arena"), "battle_score"));
+				Assert.Equal(985, Json.Int(Json.Obj(run.User, "arena"), "battle_score"));
 				Tap(run, "NextButton", 6f);
 				Tap(run, "CenterButton", 8f);
 				Assert.Equal("DefenseMain", MenuState());
@@ -333,15 +322,15 @@ namespace Tests
 				Assert.Equal("Arena defence", run.Screen()["PartyMain/name_text_"]);
 				Assert.True(GameSystem.instance.data_system.arena_system.defense_team);
 				// Meanwhile the server's record changes (as from another device); saving sends the party shown.
-				Json.Arr(Player(run), "arena_defense_party")[0] = new JsonObject { ["costume"] = 2, ["weapon"] = 4 };
+				Json.Arr(run.User, "arena_defense_party")[0] = new JsonObject { ["costume"] = 2, ["weapon"] = 4 };
 				Tap(run, "StartArenaDefence", 8f);
 				Assert.Equal("Menu_Arena", run.Player.SceneName);
 				Assert.Equal("TopMain", MenuState());
-				JsonArray saved = Json.Arr(Player(run), "arena_defense_party");
+				JsonArray saved = Json.Arr(run.User, "arena_defense_party");
 				Assert.Equal(1L, Json.Long((JsonObject)saved[0], "costume"));
 				Assert.Equal(3L, Json.Long((JsonObject)saved[0], "weapon"));
 				Assert.Equal(0L, Json.Long((JsonObject)saved[1], "costume"));
-				Assert.Equal(2L, Json.Long((JsonObject)Json.Arr(Player(run), "arena_attack_party")[1], "costume"));
+				Assert.Equal(2L, Json.Long((JsonObject)Json.Arr(run.User, "arena_attack_party")[1], "costume"));
 				Assert.False(GameSystem.instance.data_system.arena_system.defense_team);
 			}
 		}
@@ -387,7 +376,7 @@ namespace Tests
 				Assert.Equal("+30", screen["ArenaResultPvpInfoPlate/player_add_text_"]);
 				Assert.Equal("(1030)", screen["ArenaResultPvpInfoPlate/player_score_text_"]);
 				Assert.Equal(new[] { "100", "10" }, All(run, "ResultPointItemPlate/number_text_"));
-				JsonObject player = Player(run);
+				JsonObject player = run.User;
 				JsonObject arena = Json.Obj(player, "arena");
 				Assert.Equal(1030, Json.Int(arena, "battle_score"));
 				Assert.Equal(1, Json.Int(arena, "victory"));
@@ -431,11 +420,11 @@ namespace Tests
 				Assert.Equal("-15", screen["ArenaResultPvpInfoPlate/player_reduce_text_"]);
 				Assert.Equal("(985)", screen["ArenaResultPvpInfoPlate/player_score_text_"]);
 				Assert.Equal(new[] { "0", "0" }, All(run, "ResultPointItemPlate/number_text_"));
-				JsonObject arena = Json.Obj(Player(run), "arena");
+				JsonObject arena = Json.Obj(run.User, "arena");
 				Assert.Equal(985, Json.Int(arena, "battle_score"));
 				Assert.Equal(1, Json.Int(arena, "defeat"));
 				Assert.Null(arena["fight"]);
-				Assert.Equal(4, Json.Int((JsonObject)Json.Arr(Player(run), "stamina_list")[1], "current"));
+				Assert.Equal(4, Json.Int((JsonObject)Json.Arr(run.User, "stamina_list")[1], "current"));
 				// The rival's defence held: it is in the rival's records.
 				JsonObject other = Json.Obj(User(run, rival), "arena");
 				Assert.Equal(1, Json.Int(other, "defense_victory"));
@@ -468,11 +457,11 @@ namespace Tests
 				// Stones, medals and gems: none for a lost boss fight.
 				Assert.Equal(new[] { "強化石", "バトルメダル", "無償ジェム" }, All(run, "ResultPointItemPlate/title_text_"));
 				Assert.Equal(new[] { "0", "0", "0" }, All(run, "ResultPointItemPlate/number_text_"));
-				JsonObject arena = Json.Obj(Player(run), "arena");
+				JsonObject arena = Json.Obj(run.User, "arena");
 				Assert.Null(arena["boss_fight"]);
 				Assert.Empty(Json.Obj(arena, "boss_beaten"));
-				Assert.Equal(300, Players.ItemCount(Player(run), Players.Gem));
-				Assert.Equal(4, Json.Int((JsonObject)Json.Arr(Player(run), "stamina_list")[1], "current"));
+				Assert.Equal(300, Players.ItemCount(run.User, Players.Gem));
+				Assert.Equal(4, Json.Int((JsonObject)Json.Arr(run.User, "stamina_list")[1], "current"));
 
 				Tap(run, "NextButton", 6f);
 				Assert.Equal("Menu_Lose", run.Player.SceneName);
@@ -501,7 +490,7 @@ namespace Tests
 				Tap(run, "Pvp", 3f);
 				Assert.Equal(2, Arena.self_data.combo);
 				Assert.Equal("Arena mydata combo 2", run.Screen()["ArenaPvp/combo_win_text"]);
-				JsonObject arena = Json.Obj(Player(run), "arena");
+				JsonObject arena = Json.Obj(run.User, "arena");
 				string first_list = Json.Arr(arena, "match_list").ToJsonString();
 
 				// During the streak a search is paid and keeps the streak.
@@ -511,7 +500,7 @@ namespace Tests
 				Tap(run, "PopupSelect/ok_button_", 3f);
 				Assert.Equal("PvpMain", MenuState());
 				Assert.Equal(5, Arena.gem);
-				Assert.Equal(5, Players.ItemCount(Player(run), Players.Gem));
+				Assert.Equal(5, Players.ItemCount(run.User, Players.Gem));
 				Assert.Equal(2, Arena.self_data.combo);
 				Assert.Equal(2, Json.Int(arena, "succession_victory"));
 
@@ -527,7 +516,7 @@ namespace Tests
 				Assert.Equal("PvpReloadRapid", MenuState());
 				Tap(run, "PopupSelect/ok_button_", 4f);
 				Assert.Equal("Menu_Shop", run.Player.SceneName);
-				Assert.Equal(5, Players.ItemCount(Player(run), Players.Gem));
+				Assert.Equal(5, Players.ItemCount(run.User, Players.Gem));
 			}
 		}
 
@@ -550,7 +539,7 @@ namespace Tests
 				Tap(run, "ArenaPvpEnemyPlate/button_obj_", 2f);
 				Tap(run, "PopupSelect/ok_button_", 4f);
 				Assert.Equal("Menu_Shop", run.Player.SceneName);
-				Assert.Null(Json.Obj(Player(run), "arena")["fight"]);
+				Assert.Null(Json.Obj(run.User, "arena")["fight"]);
 			}
 		}
 
@@ -573,8 +562,8 @@ namespace Tests
 				Tap(run, "reload_button_", 3f);
 				Assert.Equal("PvpMain", MenuState());
 				Assert.Equal(0, Arena.self_data.combo);
-				Assert.Equal(0, Json.Int(Json.Obj(Player(run), "arena"), "succession_victory"));
-				Assert.Equal(300, Players.ItemCount(Player(run), Players.Gem));
+				Assert.Equal(0, Json.Int(Json.Obj(run.User, "arena"), "succession_victory"));
+				Assert.Equal(300, Players.ItemCount(run.User, Players.Gem));
 				// The next free search in 120 s (counting down).
 				Assert.InRange(Arena.last_reload_time, 115, 120);
 			}

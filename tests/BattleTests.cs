@@ -46,7 +46,7 @@ namespace Tests
 				QuestTests.ReadStory(run);
 				// The battle's return to the quest ends it: cleared on the server (status 1).
 				QuestTests.WaitForLabel(run, "result_get_reward_/label_exp_");
-				Assert.Equal(1, Json.Int(QuestTests.OpenedMission(QuestTests.PlayerUser(run.Server), QuestTests.PrologueMission), "status"));
+				Assert.Equal(1, Json.Int(QuestTests.OpenedMission(run.User, QuestTests.PrologueMission), "status"));
 			}
 		}
 
@@ -64,7 +64,7 @@ namespace Tests
 				run.Run("wait 10");
 
 				Assert.Equal("QuestResult", run.Player.SceneName);
-				JsonObject user = QuestTests.PlayerUser(run.Server);
+				JsonObject user = run.User;
 				Assert.Equal(0, Json.Int(QuestTests.OpenedMission(user, QuestTests.PrologueMission), "status"));
 				QuestTests.TapWhenReady(run, "CloseButton");
 				run.Run("wait 5");
@@ -112,7 +112,7 @@ namespace Tests
 				run.Run("wait 3");
 				int hp = ShownHp(run, "ENEMY0");
 				Assert.InRange(hp, 1, 399);
-				JsonObject user = QuestTests.PlayerUser(run.Server);
+				JsonObject user = run.User;
 				// Past the tutorial (a newbie's Home drops an unfinished battle).
 				user["tutorial_flag"] = 100;
 

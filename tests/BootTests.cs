@@ -74,7 +74,7 @@ namespace Tests
 		private static void AssertHomeShows(GamePlayer player, Server server, string name)
 		{
 			Assert.Equal("Home", player.SceneName);
-			JsonObject user = server.State.Users.Find(u => u["is_player"] != null && (bool)u["is_player"]);
+			JsonObject user = GameRun.PlayerUser(server);
 			Assert.NotNull(user);
 			JsonObject info = Json.Obj(user, "user_info");
 			Assert.Equal(name, Json.Str(info, "name"));

@@ -28,7 +28,7 @@ namespace Tests
 			public User(bool returning, Action<JsonObject> setup = null)
 			{
 				Run = GameRun.ToHome();
-				Record = Run.Server.State.Users.Find(u => u["is_player"] != null && (bool)u["is_player"]);
+				Record = Run.User;
 				if (!returning)
 				{
 					if (setup != null) setup(Record);
@@ -59,16 +59,7 @@ namespace Tests
 			/// <summary>The texts of the screen's labels whose path ends in parent/name, in screen order.</summary>
 			public List<string> Labels(string parent_name)
 			{
-				List<string> texts = new List<string>();
-				foreach (string line in Player.Show().Split('\n'))
-				{
-					int colon = line.IndexOf(": ", StringComparison.Ordinal);
-					if (colon > 0 && ("/" + line.Substring(0, colon)).EndsWith("/" + parent_name, StringComparison.Ordinal))
-					{
-						texts.Add(line.Substring(colon + 2));
-					}
-				}
-				return texts;
+				return GameRun.Labels(Player.Show(), parent_name);
 			}
 
 			/// <summary>The text of the label at parent/name (the last one shown); fails with the screen when none is.</summary>

@@ -12,32 +12,9 @@ namespace Tests
 	[Collection(EngineCollection.Name)]
 	public class MemoriaTests
 	{
-		/// <summary>A new user past the newbie tutorial (in which raising memoria is free) who has had today's
-		/// login bonus, the new user record changed by setup first, at Home.</summary>
-		public static GameRun ToHome(Action<JsonObject> setup = null)
-		{
-			GameRun run = new GameRun();
-			JsonObject new_user = run.Server.State.File("new_user");
-			new_user["tutorial_flag"] = 100;
-			new_user["last_bonus_date"] = DateTime.Now.ToString("yyyy-MM-dd");
-			if (setup != null) setup(new_user);
-			foreach (string step in GameRun.ToNameEntry) run.Run(step);
-			run.Run("text input_label_ Tester");
-			run.Run("tap decide_button_");
-			run.Run("wait 15");
-			Assert.Equal("Home", run.Player.SceneName);
-			return run;
-		}
-
-		/// <summary>The server's record of the player.</summary>
-		public static JsonObject User(GameRun run)
-		{
-			return run.Server.State.Users.Find(u => u["is_player"] != null && (bool)u["is_player"]);
-		}
-
 		public static JsonObject Equip(GameRun run, long instance_id)
 		{
-			return Players.FindEquip(User(run), instance_id);
+			return Players.FindEquip(run.User, instance_id);
 		}
 
 		/// <summary>Adds a memoria to the new user record (status 0, level 1, rack 1, no party).</summary>
@@ -70,14 +47,8 @@ namespace Tests
 		/// <summary>The text of the active label whose path ends with suffix (null when none).</summary>
 		public static string Label(GameRun run, string suffix)
 		{
-			foreach (string line in run.Player.Show().Split('\n'))
-			{
-				int colon = line.IndexOf(": ", StringComparison.Ordinal);
-				if (colon < 0) continue;
-				string path = line.Substring(0, colon);
-				if (path == suffix || path.EndsWith("/" + suffix, StringComparison.Ordinal)) return line.Substring(colon + 2);
-			}
-			return null;
+			List<string> texts = GameRun.Labels(run.Player.Show(), suffix);
+			return texts.Count > 0 ? texts[0] : null;
 		}
 
 		/// <summary>Taps the first active object of the name (a list's first row when rows share names).</summary>
@@ -104,7 +75,7 @@ namespace Tests
 		[Fact]
 		public void PowerupIsShownAndKeptByTheServer()
 		{
-			using (GameRun run = ToHome())
+			using (GameRun run = GameRun.PastTutorialToHome())
 			{
 				OpenTab(run, "Memoria_Training");
 				// The list: the user's two costumes, by rarity then id (instance 1, then 2).
@@ -120,7 +91,7 @@ namespace Tests
 				run.Run("wait 2");
 				Assert.Equal("Lv 2", Label(run, "PowerupResult/level_localizer_"));
 				Assert.Equal(2, Json.Int(Equip(run, 2), "level"));
-				Assert.Equal(980, Players.ItemCount(User(run), 70200001));
+				Assert.Equal(980, Players.ItemCount(run.User, 70200001));
 
 				// A tap on the curtain goes back to the page, which shows the new level and the next cost.
 				Assert.Equal("", run.Run("tap MenuFade"));
@@ -144,7 +115,7 @@ namespace Tests
 		public void EvolutionIsShownAndKeptByTheServer()
 		{
 			// Costume 2 at its level cap (rarity 3: level 40) and exactly the rarity 3 evolution cost.
-			using (GameRun run = ToHome(user =>
+			using (GameRun run = GameRun.PastTutorialToHome(user =>
 			{
 				((JsonObject)Json.Arr(user, "costumes")[1])["level"] = 40;
 				SetItem(user, 70300003, 6);
@@ -168,8 +139,8 @@ namespace Tests
 				JsonObject equip = Equip(run, 2);
 				Assert.Equal(4, Json.Int(equip, "rarity"));
 				Assert.Equal(1, Json.Int(equip, "level"));
-				Assert.Equal(0, Players.ItemCount(User(run), 70300003));
-				Assert.Equal(0, Players.ItemCount(User(run), 70200001));
+				Assert.Equal(0, Players.ItemCount(run.User, 70300003));
+				Assert.Equal(0, Players.ItemCount(run.User, 70200001));
 
 				// Back on the page: the evolved memoria (rarity 4, level 1 of 50), whose next evolution it cannot pay.
 				Assert.Equal("", run.Run("tap MenuFade"));
@@ -187,7 +158,7 @@ namespace Tests
 		public void AwakeningIsShownAndKeptByTheServer()
 		{
 			// Costume 1 (evolved to rarity 4) awakens with a second copy of its memoria as the material.
-			using (GameRun run = ToHome(user =>
+			using (GameRun run = GameRun.PastTutorialToHome(user =>
 			{
 				((JsonObject)Json.Arr(user, "costumes")[0])["rarity"] = 4;
 				AddEquip(user, "costumes", 20001001, 10, 3);
@@ -240,7 +211,7 @@ namespace Tests
 		public void DismantleIsShownAndKeptByTheServer()
 		{
 			// An awakened costume of character 2 (rarity 4), in no party.
-			using (GameRun run = ToHome(user => AddEquip(user, "costumes", 20002002, 11, 4)))
+			using (GameRun run = GameRun.PastTutorialToHome(user => AddEquip(user, "costumes", 20002002, 11, 4)))
 			{
 				OpenTab(run, "Memoria_Dismantle");
 				// The main memoria and one in the arena defence can't be sold.
@@ -269,7 +240,7 @@ namespace Tests
 				Assert.Equal("", run.Run("tap dismantle_yes_"));
 				run.Run("wait 3");
 				Assert.Null(Equip(run, 11));
-				Assert.Equal(1200, Players.ItemCount(User(run), 70200001));
+				Assert.Equal(1200, Players.ItemCount(run.User, 70200001));
 				Assert.Null(GameSystem.instance.data_system.user_param.get_memoria_instance_data(11));
 				// Back on the list, which no longer holds it.
 				Assert.Equal("0/10", Label(run, "SellCount/label_"));
@@ -280,7 +251,7 @@ namespace Tests
 		[Fact]
 		public void LockAndMainAreKeptByTheServer()
 		{
-			using (GameRun run = ToHome())
+			using (GameRun run = GameRun.PastTutorialToHome())
 			{
 				OpenTab(run, "Memoria_Training");
 				Assert.Equal("", run.Run("tap CostumeIcon_1"));
@@ -317,7 +288,7 @@ namespace Tests
 		public void PowerupAndEvolutionRefusals()
 		{
 			// Costume 2 two levels below its cap (rarity 3: 40), 1000 stones; an awakened costume at the top rarity.
-			using (GameRun run = ToHome(user =>
+			using (GameRun run = GameRun.PastTutorialToHome(user =>
 			{
 				((JsonObject)Json.Arr(user, "costumes")[1])["level"] = 38;
 				AddEquip(user, "costumes", 20001002, 10, 6, 70);
@@ -333,7 +304,7 @@ namespace Tests
 				Assert.Equal("", run.Run("tap unit_button_"));
 				run.Run("wait 2");
 				Assert.Equal(40, Json.Int(Equip(run, 2), "level"));
-				Assert.Equal(210, Players.ItemCount(User(run), 70200001));
+				Assert.Equal(210, Players.ItemCount(run.User, 70200001));
 				Assert.Equal("", run.Run("tap MenuFade"));
 				run.Run("wait 2");
 
@@ -394,7 +365,7 @@ namespace Tests
 		public void SortAndFilterOrders()
 		{
 			// Four costumes of the user's two characters: rarity 5 level 3, rarity 4 level 10, and the two of rarity 3 level 1.
-			using (GameRun run = ToHome(user =>
+			using (GameRun run = GameRun.PastTutorialToHome(user =>
 			{
 				AddEquip(user, "costumes", 20001002, 10, 4, 10);
 				AddEquip(user, "costumes", 20002002, 11, 5, 3);
@@ -460,7 +431,7 @@ namespace Tests
 		{
 			// Sold together: an awakened costume (base rarity 4) evolved to rarity 5 and raised to level 10, and
 			// one of rarity 4 at level 1.
-			using (GameRun run = ToHome(user =>
+			using (GameRun run = GameRun.PastTutorialToHome(user =>
 			{
 				AddEquip(user, "costumes", 20001002, 10, 5, 10);
 				AddEquip(user, "costumes", 20002002, 11, 4);
@@ -488,7 +459,7 @@ namespace Tests
 				run.Run("wait 2");
 				Assert.Equal("", run.Run("tap dismantle_yes_"));
 				run.Run("wait 3");
-				Assert.Equal(1000 + value, Players.ItemCount(User(run), 70200001));
+				Assert.Equal(1000 + value, Players.ItemCount(run.User, 70200001));
 				Assert.Equal(1000 + value, GameSystem.instance.data_system.user_param.get_item_count(70200001));
 			}
 		}
@@ -507,7 +478,7 @@ namespace Tests
 		public void PieceRestorationIsShownAndKeptByTheServer()
 		{
 			// 12 pieces of the costume 20001002 (10 restore it); none of the weapon's.
-			using (GameRun run = ToHome(user => SetItem(user, 71200001, 12)))
+			using (GameRun run = GameRun.PastTutorialToHome(user => SetItem(user, 71200001, 12)))
 			{
 				OpenShortcut(run, "Menu_Piece");
 				// The weapon tab: its recipe, without pieces; its confirmation can't restore.
@@ -532,7 +503,7 @@ namespace Tests
 				Assert.Equal("", run.Run("tap piece_yes_button_"));
 				run.Run("wait 2");
 				Assert.Equal("Piece synthesis result Costume 2", Label(run, "PieceResultWindow/label_"));
-				JsonObject user = User(run);
+				JsonObject user = run.User;
 				Assert.Equal(2, Players.ItemCount(user, 71200001));
 				Assert.Contains(Json.Objects(Json.Arr(user, "costumes")), c => Json.Long(c, "master_id") == 20001002);
 
@@ -553,7 +524,7 @@ namespace Tests
 		public void SynthesisExchangesAreKeptByTheServerWhenTheScreenCloses()
 		{
 			// Ten small evolution crystals: two exchanges of recipe 1 (five each for one middle crystal).
-			using (GameRun run = ToHome(user => SetItem(user, 70300001, 10)))
+			using (GameRun run = GameRun.PastTutorialToHome(user => SetItem(user, 70300001, 10)))
 			{
 				OpenShortcut(run, "Menu_Synthesis");
 				Assert.Equal("10", Label(run, "synthesis_plate_/material_item_count_"));
@@ -562,7 +533,7 @@ namespace Tests
 				// Held counts change at once; the server hears of it when the screen closes.
 				Assert.Equal("5", Label(run, "synthesis_plate_/material_item_count_"));
 				Assert.Equal("1", Label(run, "synthesis_plate_/result_item_count_"));
-				Assert.Equal(10, Players.ItemCount(User(run), 70300001));
+				Assert.Equal(10, Players.ItemCount(run.User, 70300001));
 
 				// The second exchange; a tap skips its effect.
 				TapFirst(run, "synthesis_button_");
@@ -578,7 +549,7 @@ namespace Tests
 				Assert.Equal("", run.Run("tap back_button_"));
 				run.Run("wait 8");
 				Assert.Equal("Home", run.Player.SceneName);
-				JsonObject user = User(run);
+				JsonObject user = run.User;
 				Assert.Equal(0, Players.ItemCount(user, 70300001));
 				Assert.Equal(2, Players.ItemCount(user, 70300002));
 				Assert.Equal(2, GameSystem.instance.data_system.user_param.get_item_count(70300002));
@@ -590,7 +561,7 @@ namespace Tests
 		{
 			// Symbols are open (and their opening seen); costume 2 carries a symbol of rarity 1 at level 1, with a sub
 			// effect of attack +50; 1000 strengthening stones.
-			using (GameRun run = ToHome(user =>
+			using (GameRun run = GameRun.PastTutorialToHome(user =>
 			{
 				user["open_list"] = new JsonArray { 0, 0, 2 };
 				((JsonObject)Json.Arr(user, "costumes")[1])["symbol"] = new JsonArray
@@ -626,7 +597,7 @@ namespace Tests
 				run.Run("wait 2");
 				JsonObject symbol = (JsonObject)Json.Arr(Equip(run, 2), "symbol")[0];
 				Assert.Equal(2, Json.Int(symbol, "level"));
-				Assert.Equal(800, Players.ItemCount(User(run), 70200001));
+				Assert.Equal(800, Players.ItemCount(run.User, 70200001));
 				Assert.Equal(800, GameSystem.instance.data_system.user_param.get_item_count(70200001));
 				Assert.Equal(2, GameSystem.instance.data_system.user_param.get_memoria_instance_data(2).symbol[0].level);
 
@@ -656,7 +627,7 @@ namespace Tests
 		public void PieceListPutsTheRestorableFirst()
 		{
 			// Five pieces: enough for the second costume recipe (5), not for the first (10).
-			using (GameRun run = ToHome(user => SetItem(user, 71200001, 5)))
+			using (GameRun run = GameRun.PastTutorialToHome(user => SetItem(user, 71200001, 5)))
 			{
 				OpenShortcut(run, "Menu_Piece");
 				Assert.Equal(new List<string> { "5/5", "[FF0000]5[-]/10" }, PieceCounts());
@@ -675,7 +646,7 @@ namespace Tests
 				run.Run("wait 2");
 				Assert.Equal("", run.Run("tap PieceResultWindow"));
 				run.Run("wait 2");
-				Assert.Equal(0, Players.ItemCount(User(run), 71200001));
+				Assert.Equal(0, Players.ItemCount(run.User, 71200001));
 				// The restored recipe's count follows at once; the list is sorted again when made again.
 				Assert.Equal("[FF0000]0[-]/5", PieceCounts()[0]);
 				Assert.Equal("", run.Run("tap piece_tab_2"));

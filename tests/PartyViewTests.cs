@@ -44,7 +44,7 @@ namespace Tests
 		{
 			// A third weapon, in no party; the user follows user 100000001 (whose main memoria are a costume of
 			// character 2 and a weapon).
-			using (GameRun run = MemoriaTests.ToHome(user =>
+			using (GameRun run = GameRun.PastTutorialToHome(user =>
 			{
 				MemoriaTests.AddEquip(user, "weapons", 31030103, 12, 2);
 				Json.Arr(user, "follows").Add("100000001");
@@ -79,7 +79,7 @@ namespace Tests
 				// The start saves the party (mission 1000: every main mission's) and starts the quest.
 				Assert.Equal("", run.Run("tap StartButton"));
 				run.Run("wait 4");
-				JsonArray party = Json.Arr(Json.Obj(MemoriaTests.User(run), "parties"), "1000");
+				JsonArray party = Json.Arr(Json.Obj(run.User, "parties"), "1000");
 				Assert.Equal(12, Json.Long((JsonObject)party[1], "weapon"));
 				Assert.Equal(2, Json.Long((JsonObject)party[1], "costume"));
 				Assert.Equal(3, Json.Long((JsonObject)party[0], "weapon"));
@@ -109,7 +109,7 @@ namespace Tests
 		public void PartyRefusalsAndSwaps()
 		{
 			// A second costume of character 1 (rarity 4) and a third weapon (rarity 2), in no party.
-			using (GameRun run = MemoriaTests.ToHome(user =>
+			using (GameRun run = GameRun.PastTutorialToHome(user =>
 			{
 				MemoriaTests.AddEquip(user, "costumes", 20001002, 10, 4);
 				MemoriaTests.AddEquip(user, "weapons", 31030103, 12, 2);
@@ -154,31 +154,20 @@ namespace Tests
 				Assert.Equal(0, windows[0].memoria_.weapon_.instance_id);
 
 				// Nothing of it reached the server.
-				JsonArray party = Json.Arr(Json.Obj(MemoriaTests.User(run), "parties"), "1000");
+				JsonArray party = Json.Arr(Json.Obj(run.User, "parties"), "1000");
 				Assert.Equal(3, Json.Long((JsonObject)party[0], "weapon"));
 				Assert.Equal(0, Json.Long((JsonObject)party[2], "costume"));
 			}
-		}
-
-		/// <summary>A tap on the collider holding the label of that text (member names are labels of their plates).</summary>
-		private static void TapLabel(GameRun run, string text)
-		{
-			UILabel label = Array.Find(UnityEngine.Object.FindObjectsOfType<UILabel>(), l => l.gameObject.activeInHierarchy && l.text == text);
-			Assert.NotNull(label);
-			Transform t = label.transform;
-			while (t != null && t.GetComponent<Collider>() == null) t = t.parent;
-			Assert.NotNull(t);
-			Assert.True(UICamera.Tap(t.gameObject), "not touchable: " + t.name);
 		}
 
 		[Fact]
 		public void CostumeChangeIsSavedWithTheAvatar()
 		{
 			// Character 1 has a second costume (20001002).
-			using (GameRun run = MemoriaTests.ToHome(user => MemoriaTests.AddEquip(user, "costumes", 20001002, 10, 4)))
+			using (GameRun run = GameRun.PastTutorialToHome(user => MemoriaTests.AddEquip(user, "costumes", 20001002, 10, 4)))
 			{
 				MemoriaTests.OpenShortcut(run, "Menu_Member");
-				TapLabel(run, "Chara 01");
+				run.TapLabel("Chara 01");
 				run.Run("wait 6");
 				Assert.Equal("Menu_Profile", run.Player.SceneName);
 				Assert.Equal("", run.Run("tap AvaterButton"));
@@ -196,7 +185,7 @@ namespace Tests
 				Assert.Equal("", run.Run("tap back_button_"));
 				run.Run("wait 6");
 				Assert.Equal("Menu_Profile", run.Player.SceneName);
-				JsonObject chara = Json.Find(Json.Arr(MemoriaTests.User(run), "characters"), "master_id", 10000001);
+				JsonObject chara = Json.Find(Json.Arr(run.User, "characters"), "master_id", 10000001);
 				Assert.Equal(20001002, Json.Long(chara, "avatar_id"));
 				Assert.Equal(20001002, GameSystem.instance.data_system.user_param.get_avatar_data(10000001).body_id);
 			}
@@ -206,7 +195,7 @@ namespace Tests
 		public void ViewModePlacesDressesPosesAndArranges()
 		{
 			// Character 1 has a second costume (20001002).
-			using (GameRun run = MemoriaTests.ToHome(user => MemoriaTests.AddEquip(user, "costumes", 20001002, 10, 4)))
+			using (GameRun run = GameRun.PastTutorialToHome(user => MemoriaTests.AddEquip(user, "costumes", 20001002, 10, 4)))
 			{
 				MemoriaTests.OpenShortcut(run, "Menu_Member");
 				Assert.Equal("", run.Run("tap MemberToViewModeButton"));
@@ -234,7 +223,7 @@ namespace Tests
 				Assert.Equal("", run.Run("tap ViewCostumeIcon_1"));
 				run.Run("wait 2");
 				Assert.Equal(20001002, GameSystem.instance.data_system.user_param.get_view_mode_avatar_data(10000001).body_id);
-				Assert.Equal(0, Json.Long(Json.Find(Json.Arr(MemoriaTests.User(run), "characters"), "master_id", 10000001), "avatar_id"));
+				Assert.Equal(0, Json.Long(Json.Find(Json.Arr(run.User, "characters"), "master_id", 10000001), "avatar_id"));
 
 				// Poses (the seventh tab): the second plays.
 				List<MenuSelectTabButton> tabs = new List<MenuSelectTabButton>(UnityEngine.Object.FindObjectsOfType<MenuSelectTabButton>());

@@ -85,22 +85,9 @@ namespace Tests
 		/// <summary>A run whose new user (named Tester) starts past the tutorial (the server's new user template), at Home.</summary>
 		public static GameRun PastTutorialToHome()
 		{
-			GameRun run = new GameRun();
-			JsonObject template = run.Server.State.File("new_user");
-			template["tutorial_flag"] = 100;
-			template["last_bonus_date"] = DateTime.Now.ToString("yyyy-MM-dd");
-			foreach (string step in GameRun.ToNameEntry) run.Run(step);
-			run.Run("text input_label_ Tester");
-			run.Run("tap decide_button_");
-			run.Run("wait 15");
-			Assert.Equal("Home", run.Player.SceneName);
+			GameRun run = GameRun.PastTutorialToHome();
 			Assert.False(GameSystem.instance.tutorial_system.is_newbie_tutorial);
 			return run;
-		}
-
-		public static JsonObject PlayerUser(Server server)
-		{
-			return server.State.Users.Find(u => u["is_player"] != null && (bool)u["is_player"]);
 		}
 
 		public static JsonObject OpenedMission(JsonObject user, long mission_id)
@@ -125,7 +112,7 @@ namespace Tests
 				run.Run("wait 8");
 				Assert.Equal("Menu_Party", run.Player.SceneName);
 				Assert.Equal("3", run.Screen()["cost_amount_/amount_label_"]);
-				JsonObject user = PlayerUser(run.Server);
+				JsonObject user = run.User;
 				int stamina = Json.Int(Players.Stamina(run.Server.State, user, 0), "current");
 
 				run.Run("tap StartButton");
@@ -157,7 +144,7 @@ namespace Tests
 				Assert.Equal("10", screen["Mission01/stage_stamina_index_"]);
 				foreach (string step in PrologueToBattle) run.Run(step);
 				Assert.Equal("Battle", run.Player.SceneName);
-				Assert.Equal(102010101, Json.Long((JsonObject)PlayerUser(run.Server)["quest_run"], "mission_id"));
+				Assert.Equal(102010101, Json.Long((JsonObject)run.User["quest_run"], "mission_id"));
 			}
 		}
 
@@ -166,7 +153,7 @@ namespace Tests
 		{
 			using (GameRun run = ToBattle())
 			{
-				JsonObject user = PlayerUser(run.Server);
+				JsonObject user = run.User;
 				int coin = Json.Int(user, "coin");
 				FightUntilOver(run);
 				ReadStory(run);
@@ -226,7 +213,7 @@ namespace Tests
 		{
 			using (GameRun run = ToBattle())
 			{
-				JsonObject user = PlayerUser(run.Server);
+				JsonObject user = run.User;
 				run.Run("tap MenuButton");
 				run.Run("wait 1");
 				run.Run("tap RetireYesButton");
@@ -257,7 +244,7 @@ namespace Tests
 		{
 			using (GameRun run = GameRun.ToHome())
 			{
-				JsonObject user = PlayerUser(run.Server);
+				JsonObject user = run.User;
 				Assert.True(Json.Int(user, "tutorial_flag") < 100);
 				run.Player.Stop();
 				run.Player.Start();
@@ -286,7 +273,7 @@ namespace Tests
 		{
 			using (GameRun run = GameRun.ToHome())
 			{
-				JsonObject user = PlayerUser(run.Server);
+				JsonObject user = run.User;
 				Json.Arr(user, "opened_missions").Add(new JsonObject { ["released_id"] = 101010102, ["status"] = 0 });
 				foreach (string step in new[] { "tap HomeMissionIcon", "wait 5", "tap MainMission", "wait 3", "tap Story01", "wait 3",
 					"tap Mission02", "wait 8", "tap StartButton", "wait 10" }) run.Run(step);

@@ -92,11 +92,11 @@ namespace Tests
 			using (GameRun run = GameRun.ToHome())
 			{
 				int gems = ItemCount(run, 70100001);
-				int costumes = Json.Arr(Player(run), "costumes").Count;
+				int costumes = Json.Arr(run.User, "costumes").Count;
 				OpenMailbox(run);
 				Assert.Equal(new[] { "ようこそ！", "はじめてのメモリア" }, MailSubjects(run));
 
-				Tap(run, "ようこそ！");
+				run.TapLabel("ようこそ！");
 				run.Run("wait 2");
 				Dictionary<string, string> screen = run.Screen();
 				Assert.Equal("ご登録ありがとうございます。ささやかな贈り物です。", screen["GiftPopup/message_label_"]);
@@ -112,8 +112,8 @@ namespace Tests
 				run.Run("tap close_button_");
 				run.Run("wait 2");
 				Assert.Empty(MailSubjects(run));
-				Assert.Empty(Json.Arr(Player(run), "gifts"));
-				Assert.Equal(costumes + 1, Json.Arr(Player(run), "costumes").Count);
+				Assert.Empty(Json.Arr(run.User, "gifts"));
+				Assert.Equal(costumes + 1, Json.Arr(run.User, "costumes").Count);
 
 				run.Run("tap BackButton");
 				run.Run("wait 5");
@@ -128,7 +128,7 @@ namespace Tests
 		{
 			using (GameRun run = GameRun.ToHome())
 			{
-				JsonArray gifts = Json.Arr(Player(run), "gifts");
+				JsonArray gifts = Json.Arr(run.User, "gifts");
 				gifts.Clear();
 				int now = run.Server.State.Now;
 				AddGift(gifts, 11, "A", 0, false);
@@ -154,7 +154,7 @@ namespace Tests
 				run.Run("tap DeleteLumpButton");
 				run.Run("wait 2");
 				Assert.Empty(MailSubjects(run));
-				Assert.Empty(Json.Arr(Player(run), "gifts"));
+				Assert.Empty(Json.Arr(run.User, "gifts"));
 			}
 		}
 
@@ -283,7 +283,7 @@ namespace Tests
 
 		private static string[] Follows(GameRun run)
 		{
-			return Json.Arr(Player(run), "follows").Select(n => n.GetValue<string>()).ToArray();
+			return Json.Arr(run.User, "follows").Select(n => n.GetValue<string>()).ToArray();
 		}
 
 		/// <summary>The user names of a list page's plates, top to bottom.</summary>
@@ -306,7 +306,7 @@ namespace Tests
 		{
 			using (GameRun run = GameRun.ToHome())
 			{
-				Json.Arr(Player(run), "album_opened").Add(3);
+				Json.Arr(run.User, "album_opened").Add(3);
 				Assert.Equal("", run.Run("tap CoordinationBuuton"));
 				run.Run("wait 3");
 				Assert.Equal("", run.Run("tap Menu_Album"));
@@ -326,13 +326,13 @@ namespace Tests
 				Assert.Equal("", run.Run("tap StillController"));
 				run.Run("wait 2");
 				Assert.Null(UnityEngine.Object.FindObjectOfType<StillController>());
-				Assert.Contains(1, Json.Arr(Player(run), "album_seen").Select(n => (int)Json.ToLong(n)));
+				Assert.Contains(1, Json.Arr(run.User, "album_seen").Select(n => (int)Json.ToLong(n)));
 				Assert.False(AlbumPlateOf("はじまりの日").Find("new_icon_").gameObject.activeSelf);
 
-				Tap(run, "Shop name speedrun");
+				run.TapLabel("Shop name speedrun");
 				run.Run("wait 1");
 				Assert.Equal(new[] { "星降る夜" }, AlbumTitles());
-				Tap(run, "Ex characard");
+				run.TapLabel("Ex characard");
 				run.Run("wait 1");
 				Assert.Empty(AlbumTitles());
 			}
@@ -374,7 +374,7 @@ namespace Tests
 
 				Assert.True(UICamera.Tap(EpisodePlates()[0].gameObject));
 				run.Run("wait 5");
-				Assert.Contains(100000011, Json.Arr(Player(run), "episodes_seen").Select(n => (int)Json.ToLong(n)));
+				Assert.Contains(100000011, Json.Arr(run.User, "episodes_seen").Select(n => (int)Json.ToLong(n)));
 				// The Quest scene hands the episode on to the story player, which ends back on the episodes.
 				QuestTests.ReadStory(run);
 				Assert.Equal("Menu_Episode", run.Player.SceneName);
@@ -388,7 +388,7 @@ namespace Tests
 		{
 			using (GameRun run = GameRun.ToHome())
 			{
-				JsonObject chara = Json.Find(Json.Arr(Player(run), "characters"), "master_id", 10000001);
+				JsonObject chara = Json.Find(Json.Arr(run.User, "characters"), "master_id", 10000001);
 				chara["intimacy"] = 99;
 				OpenEpisodes(run, "Chara 01");
 				Assert.Equal(new[] { "放課後の約束", "" }, EpisodeNames());
@@ -413,7 +413,7 @@ namespace Tests
 			Assert.Equal("", run.Run("tap Menu_Member"));
 			run.Run("wait 5");
 			Assert.Equal("Menu_Member", run.Player.SceneName);
-			Tap(run, member);
+			run.TapLabel(member);
 			run.Run("wait 6");
 			Assert.Equal("Menu_Profile", run.Player.SceneName);
 			Assert.Equal("", run.Run("tap EpisodeButton"));
@@ -447,7 +447,7 @@ namespace Tests
 				JsonObject login = Achievement(run, 1);
 				login["status"] = 3;
 				login["current_point"] = 1;
-				int gifts = Json.Arr(Player(run), "gifts").Count;
+				int gifts = Json.Arr(run.User, "gifts").Count;
 				OpenChallenges(run);
 				Assert.Equal(new[] { "ログインしよう" }, ChallengeTitles(run));
 				Assert.Equal("1/1", run.Screen()["ChallengePlate/progress_label_"]);
@@ -455,14 +455,14 @@ namespace Tests
 				TapIn(run, "MenuChallengeMain", "ログインしよう", "get_item_button_");
 				run.Run("wait 2");
 				Assert.Equal(4, Json.Int(login, "status"));
-				JsonArray box = Json.Arr(Player(run), "gifts");
+				JsonArray box = Json.Arr(run.User, "gifts");
 				Assert.Equal(gifts + 1, box.Count);
 				Assert.Equal("ログインしよう", Json.Str(box[box.Count - 1], "title"));
 				Transform plate = ChallengePlateOf(run, "ログインしよう");
 				Assert.True(plate.Find("received_mark_").gameObject.activeSelf);
 				Assert.False(plate.Find("get_item_button_").gameObject.activeSelf);
 
-				Tap(run, "Event");
+				run.TapLabel("Event");
 				run.Run("wait 1");
 				Assert.Equal(new[] { "ミッションを3回クリア", "ガチャを引こう" }, ChallengeTitles(run));
 
@@ -479,7 +479,7 @@ namespace Tests
 		{
 			using (GameRun run = GameRun.ToHome())
 			{
-				JsonArray rows = Json.Arr(Player(run), "achievements");
+				JsonArray rows = Json.Arr(run.User, "achievements");
 				foreach (int[] row in new[] { new[] { 8, 5 }, new[] { 7, 1 }, new[] { 6, 3 }, new[] { 5, 4 } })
 				{
 					JsonObject copy = (JsonObject)Achievement(run, 1).DeepClone();
@@ -508,7 +508,7 @@ namespace Tests
 
 		private static JsonObject Achievement(GameRun run, int id)
 		{
-			return Json.Find(Json.Arr(Player(run), "achievements"), "achievement_id", id);
+			return Json.Find(Json.Arr(run.User, "achievements"), "achievement_id", id);
 		}
 
 		private static string[] ChallengeTitles(GameRun run)
@@ -540,26 +540,9 @@ namespace Tests
 			Assert.True(UICamera.Tap(button.gameObject), "not touchable: " + child);
 		}
 
-		/// <summary>Taps the touchable object showing the label of that text (the label or its nearest parent with a collider).</summary>
-		private static void Tap(GameRun run, string text)
-		{
-			UILabel label = UnityEngine.Object.FindObjectsOfType<UILabel>()
-				.FirstOrDefault(l => l.gameObject.activeInHierarchy && l.text == text);
-			Assert.NotNull(label);
-			Transform t = label.transform;
-			while (t != null && t.GetComponent<Collider>() == null) t = t.parent;
-			Assert.NotNull(t);
-			Assert.True(UICamera.Tap(t.gameObject), "not touchable: " + t.name);
-		}
-
-		private static JsonObject Player(GameRun run)
-		{
-			return run.Server.State.Users.Find(u => u["is_player"] != null && (bool)u["is_player"]);
-		}
-
 		private static JsonObject Info(GameRun run)
 		{
-			return Json.Obj(Player(run), "user_info");
+			return Json.Obj(run.User, "user_info");
 		}
 
 		private static string Str(JsonObject obj, string key)
@@ -569,7 +552,7 @@ namespace Tests
 
 		private static int ItemCount(GameRun run, int id)
 		{
-			return Players.ItemCount(Player(run), id);
+			return Players.ItemCount(run.User, id);
 		}
 	}
 }

@@ -261,7 +261,7 @@ namespace Tests
 		/// <summary>The player's server record.</summary>
 		public JsonObject User
 		{
-			get { return Server.State.Users.Find(u => u["is_player"] != null && (bool)u["is_player"]); }
+			get { return GameRun.PlayerUser(Server); }
 		}
 
 		/// <summary>The record's stamina (stamina_list entry 0).</summary>
