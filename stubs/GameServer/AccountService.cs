@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Runtime.CompilerServices;
-using System.Text;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 
@@ -63,13 +62,13 @@ namespace GameServer
 			string code = (query[CodeField] ?? string.Empty).Trim();
 			if (string.IsNullOrEmpty(redirect))
 			{
-				Send(context, 400, "text/plain; charset=utf-8", "redirect_uri is missing");
+				Server.Send(context, 400, "text/plain; charset=utf-8", "redirect_uri is missing");
 				return;
 			}
 			if (!CodePattern.IsMatch(code))
 			{
 				string message = code.Length == 0 ? string.Empty : "<p class=\"error\">引き継ぎコードは4～32文字の英数字です。</p>";
-				Send(context, 200, "text/html; charset=utf-8", "<html><body><form method=\"get\" action=\"authorize\">" + message
+				Server.Send(context, 200, "text/html; charset=utf-8", "<html><body><form method=\"get\" action=\"authorize\">" + message
 					+ "<p>引き継ぎコード</p><input type=\"text\" name=\"" + CodeField + "\"><input type=\"submit\"></form></body></html>");
 				return;
 			}
@@ -81,18 +80,18 @@ namespace GameServer
 			accounts.codes[grant] = code;
 			string location = redirect + (redirect.Contains("?") ? "&" : "?") + "code=" + grant + "&state=" + WebUtility.UrlEncode(query["state"] ?? string.Empty);
 			context.Response.RedirectLocation = location;
-			Send(context, 302, "text/plain; charset=utf-8", string.Empty);
+			Server.Send(context, 302, "text/plain; charset=utf-8", string.Empty);
 		}
 
 		/// <summary>Exchanges a one-time authorization code for its account's access token.</summary>
 		private static void Token(Accounts accounts, HttpListenerContext context, string body)
 		{
-			string grant = Field(body, "code");
+			string grant = Server.FormField(body, "code");
 			string code;
-			if (context.Request.HttpMethod != "POST" || Field(body, "grant_type") != "authorization_code" || grant == null
+			if (context.Request.HttpMethod != "POST" || Server.FormField(body, "grant_type") != "authorization_code" || grant == null
 				|| !accounts.codes.TryGetValue(grant, out code))
 			{
-				Send(context, 400, "application/json", "{\"error\":\"invalid_grant\"}");
+				Server.Send(context, 400, "application/json", "{\"error\":\"invalid_grant\"}");
 				return;
 			}
 			accounts.codes.Remove(grant);
@@ -104,7 +103,7 @@ namespace GameServer
 				["refresh_token"] = "refresh." + accounts.tokens[code],
 				["token_type"] = "Bearer",
 			};
-			Send(context, 200, "application/json", answer.ToJsonString());
+			Server.Send(context, 200, "application/json", answer.ToJsonString());
 		}
 
 		private static string Hex(GameState state, int bytes)
@@ -112,28 +111,6 @@ namespace GameServer
 			byte[] data = new byte[bytes];
 			state.Random.NextBytes(data);
 			return Convert.ToHexString(data).ToLowerInvariant();
-		}
-
-		private static string Field(string body, string name)
-		{
-			foreach (string pair in (body ?? string.Empty).Split('&'))
-			{
-				int equals = pair.IndexOf('=');
-				if (equals < 0) continue;
-				if (WebUtility.UrlDecode(pair.Substring(0, equals)) == name) return WebUtility.UrlDecode(pair.Substring(equals + 1));
-			}
-			return null;
-		}
-
-		private static void Send(HttpListenerContext context, int status, string type, string text)
-		{
-			byte[] bytes = Encoding.UTF8.GetBytes(text);
-			HttpListenerResponse response = context.Response;
-			response.StatusCode = status;
-			response.ContentType = type;
-			response.ContentLength64 = bytes.Length;
-			response.OutputStream.Write(bytes, 0, bytes.Length);
-			response.OutputStream.Close();
 		}
 	}
 }

@@ -183,18 +183,23 @@ namespace GameServer
 			{
 				param = request.QueryString["param"];
 			}
-			string answer = dispatcher.Handle(path, param);
-			byte[] bytes = Encoding.UTF8.GetBytes(answer);
+			Send(context, 200, "text/plain; charset=utf-8", dispatcher.Handle(path, param));
+		}
+
+		/// <summary>Answers with the status and the text (UTF-8) of the content type.</summary>
+		internal static void Send(HttpListenerContext context, int status, string type, string text)
+		{
+			byte[] bytes = Encoding.UTF8.GetBytes(text);
 			HttpListenerResponse response = context.Response;
-			response.StatusCode = 200;
-			response.ContentType = "text/plain; charset=utf-8";
+			response.StatusCode = status;
+			response.ContentType = type;
 			response.ContentLength64 = bytes.Length;
 			response.OutputStream.Write(bytes, 0, bytes.Length);
 			response.OutputStream.Close();
 		}
 
 		/// <summary>One field of an application/x-www-form-urlencoded body, or null.</summary>
-		private static string FormField(string body, string name)
+		internal static string FormField(string body, string name)
 		{
 			foreach (string pair in body.Split('&'))
 			{
