@@ -406,20 +406,7 @@ namespace GameServer
 
 		private static JsonObject SetParty(Call call, string key)
 		{
-			JsonObject user = call.User;
-			JsonArray party = new JsonArray();
-			for (int i = 1; i <= 4; i++)
-			{
-				long costume = call.Long("member" + i + "_cos");
-				long weapon = call.Long("member" + i + "_weapon");
-				if (costume != 0 && Json.Find(Json.Arr(user, "costumes"), "instance_id", costume) == null
-					|| weapon != 0 && Json.Find(Json.Arr(user, "weapons"), "instance_id", weapon) == null)
-				{
-					throw ApiError.Refuse("40001", "所持していないメモリアは編成できません。");
-				}
-				party.Add(new JsonObject { ["costume"] = costume, ["weapon"] = weapon });
-			}
-			user[key] = party;
+			call.User[key] = QuestHandlers.ReadParty(call, i => "member" + (i + 1) + "_cos", i => "member" + (i + 1) + "_weapon");
 			return UserHandlers.Ok();
 		}
 

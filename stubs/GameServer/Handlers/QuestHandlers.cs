@@ -132,7 +132,7 @@ namespace GameServer
 		}
 
 		/// <summary>Reads member1_cos, member1_weapon... (or prefix_cos_N / prefix_wea_N) into four slots, checking ownership.</summary>
-		private static JsonArray ReadParty(Call call, Func<int, string> costume_name, Func<int, string> weapon_name, bool with_friend = false)
+		public static JsonArray ReadParty(Call call, Func<int, string> costume_name, Func<int, string> weapon_name, bool with_friend = false)
 		{
 			JsonObject user = call.User;
 			JsonArray party = new JsonArray();
