@@ -230,6 +230,13 @@ namespace GameServer
 			return false;
 		}
 
+		/// <summary>True when the user's costumes and weapons leave room for this many more memorias.</summary>
+		public static bool HasRoom(JsonObject user, int memorias)
+		{
+			int owned = Json.Arr(user, "costumes").Count + Json.Arr(user, "weapons").Count;
+			return memorias == 0 || owned + memorias <= Json.Int(user, "costume_max") + Json.Int(user, "weapon_max");
+		}
+
 		/// <summary>The master row of a costume or weapon.</summary>
 		public static JsonObject EquipMaster(GameState state, long master_id)
 		{

@@ -146,8 +146,7 @@ namespace GameServer
 					memorias += num * Math.Max(1, i < counts.Count ? (int)Json.ToLong(counts[i]) : 1);
 				}
 			}
-			int owned = Json.Arr(user, "costumes").Count + Json.Arr(user, "weapons").Count;
-			if (memorias > 0 && owned + memorias > Json.Int(user, "costume_max") + Json.Int(user, "weapon_max"))
+			if (!Players.HasRoom(user, memorias))
 			{
 				throw ApiError.Refuse("40009", "メモリアの所持数が上限です。");
 			}
@@ -256,8 +255,7 @@ namespace GameServer
 		/// <summary>Checks the room for count memorias and pays the price of a draw; refused when short.</summary>
 		private static void PayDraw(JsonObject user, long pay_item, int pay_count, int count)
 		{
-			int owned = Json.Arr(user, "costumes").Count + Json.Arr(user, "weapons").Count;
-			if (owned + count > Json.Int(user, "costume_max") + Json.Int(user, "weapon_max"))
+			if (!Players.HasRoom(user, count))
 			{
 				throw ApiError.Refuse("40009", "メモリアの所持数が上限です。");
 			}

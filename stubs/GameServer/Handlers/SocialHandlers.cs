@@ -262,12 +262,6 @@ namespace GameServer
 			return count;
 		}
 
-		private static bool HasRoom(JsonObject user, int memorias)
-		{
-			int owned = Json.Arr(user, "costumes").Count + Json.Arr(user, "weapons").Count;
-			return memorias == 0 || owned + memorias <= Json.Int(user, "costume_max") + Json.Int(user, "weapon_max");
-		}
-
 		private static JsonObject OpenGift(Call call)
 		{
 			GameState state = call.State;
@@ -278,7 +272,7 @@ namespace GameServer
 			{
 				throw ApiError.Refuse("70010", "プレゼントが見つかりません。受け取り期限が過ぎた可能性があります。");
 			}
-			if (!HasRoom(user, MemoriaCount(gift)))
+			if (!Players.HasRoom(user, MemoriaCount(gift)))
 			{
 				throw ApiError.Refuse("40009", "メモリアの所持数が上限です。");
 			}
@@ -302,7 +296,7 @@ namespace GameServer
 			JsonArray memorias = new JsonArray();
 			foreach (JsonObject gift in Json.Objects(Gifts(state, user)))
 			{
-				if (!HasRoom(user, MemoriaCount(gift))) continue;
+				if (!Players.HasRoom(user, MemoriaCount(gift))) continue;
 				Receive(state, user, gift, items, memorias);
 			}
 			return new JsonObject { ["result"] = 1, ["item_info"] = items, ["memoria_info"] = memorias };
