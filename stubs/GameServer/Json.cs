@@ -96,6 +96,12 @@ namespace GameServer
 			return null;
 		}
 
+		/// <summary>True when an item of the array reads as the number.</summary>
+		public static bool Contains(JsonArray array, long value)
+		{
+			foreach (JsonNode item in array) if (ToLong(item) == value) return true;
+			return false;
+		}
 
 		public static List<JsonObject> Objects(JsonArray array)
 		{

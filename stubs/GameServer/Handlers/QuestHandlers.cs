@@ -363,8 +363,7 @@ namespace GameServer
 			JsonObject cleared = Json.Find(Json.Arr(user, "opened_missions"), "released_id", mission_id);
 			JsonObject reward = section == null ? null : section["nodeath_reward"] as JsonObject;
 			JsonArray perfect = Json.Arr(user, "perfect_missions");
-			bool first_perfect = !perfect.ToJsonString().Contains(mission_id.ToString());
-			if (status == 2 && reward != null && Json.Long(reward, "id") != 0 && first_perfect)
+			if (status == 2 && reward != null && Json.Long(reward, "id") != 0 && !Json.Contains(perfect, mission_id))
 			{
 				perfect.Add(mission_id);
 				Players.Give(state, user, Json.Long(reward, "id"), Math.Max(1, Json.Int(reward, "cnt")));
@@ -470,9 +469,7 @@ namespace GameServer
 			foreach (JsonObject area in Json.Objects(areas))
 			{
 				if (Json.Int(area, "status") == 1) continue;
-				bool done = false;
-				foreach (JsonNode id in cleared) done |= Json.ToLong(id) == Json.Long(area, "area_id");
-				area["status"] = done ? 0 : 2;
+				area["status"] = Json.Contains(cleared, Json.Long(area, "area_id")) ? 0 : 2;
 			}
 			return new JsonObject
 			{
@@ -646,9 +643,7 @@ namespace GameServer
 			{
 				// The last floor: the area is cleared.
 				JsonArray cleared = Json.Arr(user, "speedrun_cleared");
-				bool known = false;
-				foreach (JsonNode id in cleared) known |= Json.ToLong(id) == Json.Long(area, "area_id");
-				if (!known) cleared.Add(Json.Long(area, "area_id"));
+				if (!Json.Contains(cleared, Json.Long(area, "area_id"))) cleared.Add(Json.Long(area, "area_id"));
 			}
 			answer["next_floor"] = next;
 			answer["exp"] = exp;

@@ -327,7 +327,7 @@ namespace GameServer
 		public static bool OpenStill(JsonObject user, int still_id)
 		{
 			JsonArray opened = Json.Arr(user, "album_opened");
-			foreach (JsonNode id in opened) if (Json.ToLong(id) == still_id) return false;
+			if (Json.Contains(opened, still_id)) return false;
 			opened.Add(still_id);
 			return true;
 		}
@@ -345,19 +345,13 @@ namespace GameServer
 			{
 				if (type != 0 && Json.Int(still, "type") != type) continue;
 				int id = Json.Int(still, "id");
-				bool open = Contains(opened, id);
+				bool open = Json.Contains(opened, id);
 				JsonObject row = (JsonObject)still.DeepClone();
 				if (!open) row["play_target"] = "0";
-				row["is_new"] = open && !Contains(seen, id) ? 1 : 0;
+				row["is_new"] = open && !Json.Contains(seen, id) ? 1 : 0;
 				list.Add(row);
 			}
 			return new JsonObject { ["result"] = 1, ["list"] = list };
-		}
-
-		private static bool Contains(JsonArray array, long value)
-		{
-			foreach (JsonNode item in array) if (Json.ToLong(item) == value) return true;
-			return false;
 		}
 
 		private static JsonObject ResetAlbumNewFlag(Call call)
@@ -365,7 +359,7 @@ namespace GameServer
 			JsonObject user = call.User;
 			int id = call.Int("still_id");
 			JsonArray seen = Json.Arr(user, "album_seen");
-			if (!Contains(seen, id)) seen.Add(id);
+			if (!Json.Contains(seen, id)) seen.Add(id);
 			return UserHandlers.Ok();
 		}
 
@@ -404,7 +398,7 @@ namespace GameServer
 					["id"] = id,
 					["type"] = 1,
 					["status"] = open ? 1 : 0,
-					["is_new"] = open && !Contains(seen, id) ? 1 : 0,
+					["is_new"] = open && !Json.Contains(seen, id) ? 1 : 0,
 					["play_target"] = Json.Str(episode, "play_target"),
 					["next_open"] = open ? 0 : Json.Int(episode, "intimacy_rank"),
 					["text"] = Json.Str(episode, "text"),
@@ -423,7 +417,7 @@ namespace GameServer
 			JsonObject episode = Json.Find(Json.Arr(state.File("episode"), "episodes"), "id", id);
 			if (episode == null) return UserHandlers.Ok();
 			JsonArray seen = Json.Arr(user, "episodes_seen");
-			if (!Contains(seen, id)) seen.Add(id);
+			if (!Json.Contains(seen, id)) seen.Add(id);
 			JsonObject character = Json.Find(Json.Arr(user, "characters"), "master_id", Json.Int(episode, "character_id"));
 			if (character != null)
 			{
@@ -432,7 +426,7 @@ namespace GameServer
 				foreach (JsonObject other in Json.Objects(Json.Arr(state.File("episode"), "episodes")))
 				{
 					if (Json.Int(other, "character_id") == Json.Int(character, "master_id") && rank >= Json.Int(other, "intimacy_rank")
-						&& !Contains(seen, Json.Int(other, "id"))) unseen++;
+						&& !Json.Contains(seen, Json.Int(other, "id"))) unseen++;
 				}
 				character["new_episode_num"] = unseen;
 			}
