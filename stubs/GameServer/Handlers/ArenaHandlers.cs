@@ -71,11 +71,17 @@ namespace GameServer
 			return best;
 		}
 
-		private static string TitleName(GameState state, int score)
+		/// <summary>The title_rank of a score's title; 0 without one.</summary>
+		private static int TitleRank(GameState state, int score)
 		{
 			JsonObject title = Title(state, score);
+			return title == null ? 0 : Json.Int(title, "title_rank");
+		}
+
+		private static string TitleName(GameState state, int score)
+		{
 			JsonArray names = Json.Arr(Config(state), "title_names");
-			int rank = title == null ? 0 : Json.Int(title, "title_rank");
+			int rank = TitleRank(state, score);
 			return rank > 0 && rank <= names.Count ? names[rank - 1].GetValue<string>() : string.Empty;
 		}
 
@@ -330,11 +336,9 @@ namespace GameServer
 			{
 				JsonObject other_arena = Arena(other);
 				other_arena[win ? "defense_defeat" : "defense_victory"] = Json.Int(other_arena, win ? "defense_defeat" : "defense_victory") + 1;
-				JsonObject costume = Players.MainEquip(user, "costumes");
-				JsonObject weapon = Players.MainEquip(user, "weapons");
 				long record_id = Json.Long(other_arena, "next_record_id") + 1;
 				other_arena["next_record_id"] = record_id;
-				Json.Arr(other_arena, "defense_records").Add(new JsonObject
+				JsonObject record = new JsonObject
 				{
 					["defense_record_id"] = record_id,
 					["user_id"] = Json.Long(user, "user_id"),
@@ -342,16 +346,12 @@ namespace GameServer
 					["user_lv"] = Json.Int(user["user_info"], "level"),
 					["battle_medal"] = medal,
 					["battle_score"] = Math.Abs(change),
-					["battle_title"] = Title(state, score) == null ? 0 : Json.Int(Title(state, score), "title_rank"),
-					["costume_id"] = costume == null ? 0 : Json.Int(costume, "master_id"),
-					["costume_lv"] = costume == null ? 0 : Json.Int(costume, "level"),
-					["costume_rarity"] = costume == null ? 0 : Json.Int(costume, "rarity"),
-					["weapon_id"] = weapon == null ? 0 : Json.Int(weapon, "master_id"),
-					["weapon_lv"] = weapon == null ? 0 : Json.Int(weapon, "level"),
-					["weapon_rarity"] = weapon == null ? 0 : Json.Int(weapon, "rarity"),
-					["defense_result"] = win ? 0 : 1,
-					["revenge_flag"] = 0,
-				});
+					["battle_title"] = TitleRank(state, score),
+				};
+				AddMainEquips(record, user);
+				record["defense_result"] = win ? 0 : 1;
+				record["revenge_flag"] = 0;
+				Json.Arr(other_arena, "defense_records").Add(record);
 			}
 			return new JsonObject
 			{
@@ -432,27 +432,34 @@ namespace GameServer
 			for (int i = offset - 1; i >= 0 && i < users.Count && rows.Count < num; i++)
 			{
 				JsonObject other = users[i];
-				JsonObject costume = Players.MainEquip(other, "costumes");
-				JsonObject weapon = Players.MainEquip(other, "weapons");
 				int score = Json.Int(Arena(other), "battle_score");
-				JsonObject title = Title(state, score);
-				rows.Add(new JsonObject
+				JsonObject row = new JsonObject
 				{
 					["recoad_number"] = i + 1,
 					["rank"] = Ranking(state, other),
 					["battle_score"] = score,
-					["battle_title"] = title == null ? 0 : Json.Int(title, "title_rank"),
+					["battle_title"] = TitleRank(state, score),
 					["user_name"] = Json.Str(other["user_info"], "name"),
 					["user_lv"] = Json.Int(other["user_info"], "level"),
-					["costume_id"] = costume == null ? 0 : Json.Int(costume, "master_id"),
-					["costume_lv"] = costume == null ? 0 : Json.Int(costume, "level"),
-					["costume_rarity"] = costume == null ? 0 : Json.Int(costume, "rarity"),
-					["weapon_id"] = weapon == null ? 0 : Json.Int(weapon, "master_id"),
-					["weapon_lv"] = weapon == null ? 0 : Json.Int(weapon, "level"),
-					["weapon_rarity"] = weapon == null ? 0 : Json.Int(weapon, "rarity"),
-				});
+				};
+				AddMainEquips(row, other);
+				rows.Add(row);
 			}
 			return new JsonObject { ["result"] = 1, ["arena_ranking_list"] = new JsonObject { ["arena_user_ranking"] = rows, ["update_time"] = state.Now } };
+		}
+
+		/// <summary>The id, level and rarity of a user's main costume and main weapon (0 without one), as a ranking row
+		/// and a defence record show them.</summary>
+		private static void AddMainEquips(JsonObject row, JsonObject user)
+		{
+			JsonObject costume = Players.MainEquip(user, "costumes");
+			JsonObject weapon = Players.MainEquip(user, "weapons");
+			row["costume_id"] = costume == null ? 0 : Json.Int(costume, "master_id");
+			row["costume_lv"] = costume == null ? 0 : Json.Int(costume, "level");
+			row["costume_rarity"] = costume == null ? 0 : Json.Int(costume, "rarity");
+			row["weapon_id"] = weapon == null ? 0 : Json.Int(weapon, "master_id");
+			row["weapon_lv"] = weapon == null ? 0 : Json.Int(weapon, "level");
+			row["weapon_rarity"] = weapon == null ? 0 : Json.Int(weapon, "rarity");
 		}
 
 		private static JsonObject GetRankingRecord(Call call)
