@@ -34,7 +34,7 @@ namespace GameServer
 		/// <summary>The plain answer {"result": 1} (1 is success to the client) after checking the session.</summary>
 		public static JsonObject Ok(JsonObject user_checked)
 		{
-			return new JsonObject { ["result"] = 1 };
+			return Ok();
 		}
 
 		public static JsonObject Ok()
@@ -335,7 +335,6 @@ namespace GameServer
 			return Ok();
 		}
 
-		/// <summary>Turns material pieces into the recipe's result (master exchange table).</summary>
 		/// <summary>
 		/// The exchanges made on the synthesis screen, sent when it closes: recipe_id holds their recipe ids
 		/// joined by commas (a recipe once per exchange). All are refused when one is unknown or the materials
