@@ -262,12 +262,6 @@ namespace GameServer
 			return count;
 		}
 
-		private static bool HasRoom(JsonObject user, int memorias)
-		{
-			int owned = Json.Arr(user, "costumes").Count + Json.Arr(user, "weapons").Count;
-			return memorias == 0 || owned + memorias <= Json.Int(user, "costume_max") + Json.Int(user, "weapon_max");
-		}
-
 		private static JsonObject OpenGift(Call call)
 		{
 			GameState state = call.State;
@@ -278,7 +272,7 @@ namespace GameServer
 			{
 				throw ApiError.Refuse("70010", "プレゼントが見つかりません。受け取り期限が過ぎた可能性があります。");
 			}
-			if (!HasRoom(user, MemoriaCount(gift)))
+			if (!Players.HasRoom(user, MemoriaCount(gift)))
 			{
 				throw ApiError.Refuse("40009", "メモリアの所持数が上限です。");
 			}
@@ -302,7 +296,7 @@ namespace GameServer
 			JsonArray memorias = new JsonArray();
 			foreach (JsonObject gift in Json.Objects(Gifts(state, user)))
 			{
-				if (!HasRoom(user, MemoriaCount(gift))) continue;
+				if (!Players.HasRoom(user, MemoriaCount(gift))) continue;
 				Receive(state, user, gift, items, memorias);
 			}
 			return new JsonObject { ["result"] = 1, ["item_info"] = items, ["memoria_info"] = memorias };
@@ -333,7 +327,7 @@ namespace GameServer
 		public static bool OpenStill(JsonObject user, int still_id)
 		{
 			JsonArray opened = Json.Arr(user, "album_opened");
-			foreach (JsonNode id in opened) if (Json.ToLong(id) == still_id) return false;
+			if (Json.Contains(opened, still_id)) return false;
 			opened.Add(still_id);
 			return true;
 		}
@@ -351,19 +345,13 @@ namespace GameServer
 			{
 				if (type != 0 && Json.Int(still, "type") != type) continue;
 				int id = Json.Int(still, "id");
-				bool open = Contains(opened, id);
+				bool open = Json.Contains(opened, id);
 				JsonObject row = (JsonObject)still.DeepClone();
 				if (!open) row["play_target"] = "0";
-				row["is_new"] = open && !Contains(seen, id) ? 1 : 0;
+				row["is_new"] = open && !Json.Contains(seen, id) ? 1 : 0;
 				list.Add(row);
 			}
 			return new JsonObject { ["result"] = 1, ["list"] = list };
-		}
-
-		private static bool Contains(JsonArray array, long value)
-		{
-			foreach (JsonNode item in array) if (Json.ToLong(item) == value) return true;
-			return false;
 		}
 
 		private static JsonObject ResetAlbumNewFlag(Call call)
@@ -371,7 +359,7 @@ namespace GameServer
 			JsonObject user = call.User;
 			int id = call.Int("still_id");
 			JsonArray seen = Json.Arr(user, "album_seen");
-			if (!Contains(seen, id)) seen.Add(id);
+			if (!Json.Contains(seen, id)) seen.Add(id);
 			return UserHandlers.Ok();
 		}
 
@@ -410,7 +398,7 @@ namespace GameServer
 					["id"] = id,
 					["type"] = 1,
 					["status"] = open ? 1 : 0,
-					["is_new"] = open && !Contains(seen, id) ? 1 : 0,
+					["is_new"] = open && !Json.Contains(seen, id) ? 1 : 0,
 					["play_target"] = Json.Str(episode, "play_target"),
 					["next_open"] = open ? 0 : Json.Int(episode, "intimacy_rank"),
 					["text"] = Json.Str(episode, "text"),
@@ -429,7 +417,7 @@ namespace GameServer
 			JsonObject episode = Json.Find(Json.Arr(state.File("episode"), "episodes"), "id", id);
 			if (episode == null) return UserHandlers.Ok();
 			JsonArray seen = Json.Arr(user, "episodes_seen");
-			if (!Contains(seen, id)) seen.Add(id);
+			if (!Json.Contains(seen, id)) seen.Add(id);
 			JsonObject character = Json.Find(Json.Arr(user, "characters"), "master_id", Json.Int(episode, "character_id"));
 			if (character != null)
 			{
@@ -438,7 +426,7 @@ namespace GameServer
 				foreach (JsonObject other in Json.Objects(Json.Arr(state.File("episode"), "episodes")))
 				{
 					if (Json.Int(other, "character_id") == Json.Int(character, "master_id") && rank >= Json.Int(other, "intimacy_rank")
-						&& !Contains(seen, Json.Int(other, "id"))) unseen++;
+						&& !Json.Contains(seen, Json.Int(other, "id"))) unseen++;
 				}
 				character["new_episode_num"] = unseen;
 			}
