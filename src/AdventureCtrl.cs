@@ -108,6 +108,17 @@ public class AdventureCtrl : MonoBehaviour
 		play_coroutine_ = StartCoroutine(PlayCoroutine());
 	}
 
+	/// <summary>Plays the commands waiting and returns once they are done (yield it in a coroutine).</summary>
+	public IEnumerator playWait(int in_no)
+	{
+		play(in_no);
+		yield return null;
+		while (!is_end_)
+		{
+			yield return null;
+		}
+	}
+
 	/// <summary>Ends the scene: stops what plays, closes the message window, drops the commands left.</summary>
 	public void end(int in_no)
 	{

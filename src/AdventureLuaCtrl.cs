@@ -92,12 +92,7 @@ public class AdventureLuaCtrl : LuaScriptCtrl
 			}
 		}
 
-		adventure_ctrl_.play(adventure_no_);
-		yield return null;
-		while (!adventure_ctrl_.is_end)
-		{
-			yield return null;
-		}
+		yield return adventure_ctrl_.playWait(adventure_no_);
 
 		if (ref_loop != LuaScript.NO_METHOD)
 		{
@@ -106,12 +101,7 @@ public class AdventureLuaCtrl : LuaScriptCtrl
 				// Commands the loop queues are played before the next step.
 				if (adventure_ctrl_.command_data.count > 0)
 				{
-					adventure_ctrl_.play(adventure_no_);
-					yield return null;
-					while (!adventure_ctrl_.is_end)
-					{
-						yield return null;
-					}
+					yield return adventure_ctrl_.playWait(adventure_no_);
 				}
 				else
 				{
@@ -122,12 +112,7 @@ public class AdventureLuaCtrl : LuaScriptCtrl
 			// The last step may have queued commands too.
 			if (adventure_ctrl_.command_data.count > 0)
 			{
-				adventure_ctrl_.play(adventure_no_);
-				yield return null;
-				while (!adventure_ctrl_.is_end)
-				{
-					yield return null;
-				}
+				yield return adventure_ctrl_.playWait(adventure_no_);
 			}
 		}
 

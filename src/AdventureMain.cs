@@ -76,9 +76,7 @@ public class AdventureMain : MonoBehaviour
 		}
 		else
 		{
-			adventure_ctrl_.play(0);
-			yield return null;
-			while (!adventure_ctrl_.is_end) yield return null;
+			yield return adventure_ctrl_.playWait(0);
 		}
 
 		// On to the quest's next scene (unless the script asked for a scene of its own).

@@ -81,12 +81,7 @@ public class HomeEventLuaControl : LuaScriptCtrl
 		AdventureCtrl ctrl = adv_ctrl;
 		if (ctrl != null && ctrl.command_data.count > 0)
 		{
-			ctrl.play(in_number);
-			yield return null;
-			while (!ctrl.is_end)
-			{
-				yield return null;
-			}
+			yield return ctrl.playWait(in_number);
 		}
 		is_play_ = false;
 		is_play_end_ = true;
