@@ -73,7 +73,7 @@ public class LoadingMemberCtrl : MonoBehaviour
 	/// </summary>
 	public void play()
 	{
-		Begin(-1.0f);
+		Begin();
 	}
 
 	/// <summary>
@@ -82,7 +82,7 @@ public class LoadingMemberCtrl : MonoBehaviour
 	/// </summary>
 	public void loading()
 	{
-		Begin(-1.0f);
+		Begin();
 		StartCoroutine(DownloadAllCoroutine());
 	}
 
@@ -139,27 +139,25 @@ public class LoadingMemberCtrl : MonoBehaviour
 		is_stop = true;
 	}
 
-	private void Begin(float duration)
+	private void Begin()
 	{
 		if (coroutine_ != null) StopCoroutine(coroutine_);
 		is_stop = false;
 		is_end_ = false;
-		coroutine_ = StartCoroutine(PlayCoroutine(duration));
+		coroutine_ = StartCoroutine(PlayCoroutine());
 	}
 
-	private IEnumerator PlayCoroutine(float duration)
+	private IEnumerator PlayCoroutine()
 	{
 		if (body_ != null) body_.SetActive(true);
 		is_play_ = true;
 
-		float time = 0.0f;
 		float member_time = 0.0f;
 		int index = 0;
 		ShowMember(index);
-		while (!is_stop && (duration < 0.0f || time < duration))
+		while (!is_stop)
 		{
 			yield return null;
-			time += Time.unscaledDeltaTime;
 			member_time += Time.unscaledDeltaTime;
 			if (member_time >= member_time_)
 			{
