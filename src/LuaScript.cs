@@ -186,16 +186,7 @@ public class LuaScript
 			return true;
 		}
 		lua_.RawGetI(LuaConstants.LUA_REGISTRYINDEX, in_ref);
-		int nargs = 0;
-		if (in_args != null)
-		{
-			foreach (object arg in in_args)
-			{
-				Push(arg);
-				nargs++;
-			}
-		}
-		if (lua_.PCall(nargs, 1, 0) != ThreadStatus.LUA_OK)
+		if (lua_.PCall(PushArgs(in_args), 1, 0) != ThreadStatus.LUA_OK)
 		{
 			SetError("LuaScript.CallMethod: " + PopError());
 			return true;
@@ -218,21 +209,26 @@ public class LuaScript
 			lua_.Pop(1);
 			return false;
 		}
-		int nargs = 0;
-		if (in_args != null)
-		{
-			foreach (object arg in in_args)
-			{
-				Push(arg);
-				nargs++;
-			}
-		}
-		if (lua_.PCall(nargs, 0, 0) != ThreadStatus.LUA_OK)
+		if (lua_.PCall(PushArgs(in_args), 0, 0) != ThreadStatus.LUA_OK)
 		{
 			SetError("LuaScript.CallFunction: " + PopError());
 			return false;
 		}
 		return true;
+	}
+
+	/// <summary>Pushes the arguments (none when null); returns how many.</summary>
+	int PushArgs(object[] in_args)
+	{
+		if (in_args == null)
+		{
+			return 0;
+		}
+		foreach (object arg in in_args)
+		{
+			Push(arg);
+		}
+		return in_args.Length;
 	}
 
 	void Push(object in_value)
