@@ -41,19 +41,8 @@ public class AgreementPopup : PopupBase
 	public override void Awake()
 	{
 		base.Awake();
-		Wire(agree_button_, "PushAgree");
-		Wire(disagree_button_, "PushDisagree");
-	}
-
-	private void Wire(Common.UI.ButtonObj button, string function_name)
-	{
-		if (button == null) return;
-		if (string.IsNullOrEmpty(button.function_name))
-		{
-			button.function_name = function_name;
-			button.target = gameObject;
-		}
-		button.state = ButtonState.Popup;
+		WireButton(agree_button_, "PushAgree");
+		WireButton(disagree_button_, "PushDisagree");
 	}
 
 	public override void Open()
