@@ -22,11 +22,7 @@ public class ButtonReferer : MonoBehaviour
 			{
 				button_obj_ = GetComponentInChildren<Common.UI.ButtonObj>(true);
 				// An unwired button reports to this referer.
-				if (button_obj_ != null && string.IsNullOrEmpty(button_obj_.function_name))
-				{
-					button_obj_.function_name = "OnPush";
-					button_obj_.target = gameObject;
-				}
+				if (button_obj_ != null) button_obj_.SetDefaultMessage(gameObject, "OnPush");
 			}
 			return button_obj_;
 		}

@@ -31,15 +31,8 @@ public class ChallengePlate : MonoBehaviour
 
 	void Awake()
 	{
-		Wire(plate_button_, "PushPlate");
-		Wire(get_item_button_, "PushGetItemButton");
-	}
-
-	private void Wire(Common.UI.ButtonObj button, string function_name)
-	{
-		if (button == null || !string.IsNullOrEmpty(button.function_name)) return;
-		button.function_name = function_name;
-		button.target = gameObject;
+		if (plate_button_ != null) plate_button_.SetDefaultMessage(gameObject, "PushPlate");
+		if (get_item_button_ != null) get_item_button_.SetDefaultMessage(gameObject, "PushGetItemButton");
 	}
 
 	public void SetPlateData(ChallengeDisplayData data, Action<ChallengePlate, ChallengeDisplayData> push_callback, float received_time)

@@ -22,11 +22,7 @@ public class FindFriendWindow : MonoBehaviour
 	public void Initialize(Action<string> on_find)
 	{
 		on_find_ = on_find;
-		if (search_button_ != null && string.IsNullOrEmpty(search_button_.function_name))
-		{
-			search_button_.function_name = "PushSearchButton";
-			search_button_.target = gameObject;
-		}
+		if (search_button_ != null) search_button_.SetDefaultMessage(gameObject, "PushSearchButton");
 		if (own_code_label_ != null) own_code_label_.text = GameSystem.instance.data_system.user_param.friend_id;
 		if (input_label_ != null) input_label_.text = string.Empty;
 	}

@@ -33,11 +33,7 @@ public class ItemInformationPopup : PopupBase
 	{
 		if (is_started_) return;
 		is_started_ = true;
-		if (close_button_ != null && string.IsNullOrEmpty(close_button_.function_name))
-		{
-			close_button_.function_name = "PushCloseButton";
-			close_button_.target = gameObject;
-		}
+		if (close_button_ != null) close_button_.SetDefaultMessage(gameObject, "PushCloseButton");
 	}
 
 	public void Open(int master_id)

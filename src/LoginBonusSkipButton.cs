@@ -13,11 +13,7 @@ public class LoginBonusSkipButton : MonoBehaviour
 	void Awake()
 	{
 		if (button_obj_ == null) button_obj_ = GetComponentInChildren<Common.UI.ButtonObj>(true);
-		if (button_obj_ != null && string.IsNullOrEmpty(button_obj_.function_name))
-		{
-			button_obj_.function_name = "PushSkipButton";
-			button_obj_.target = gameObject;
-		}
+		if (button_obj_ != null) button_obj_.SetDefaultMessage(gameObject, "PushSkipButton");
 	}
 
 	public void PushSkipButton()

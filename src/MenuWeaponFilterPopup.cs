@@ -24,11 +24,7 @@ public class MenuWeaponFilterPopup : MenuFilterPopup
 		{
 			Common.UI.ButtonObj button = attribute_buttons_[i];
 			if (button == null) continue;
-			if (string.IsNullOrEmpty(button.function_name))
-			{
-				button.function_name = "PushAttribute" + (Attribute)i;
-				button.target = gameObject;
-			}
+			button.SetDefaultMessage(gameObject, "PushAttribute" + (Attribute)i);
 			button.state = ButtonState.Popup;
 		}
 		Select(Attribute.Non, false);

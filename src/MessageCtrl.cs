@@ -54,11 +54,7 @@ public class MessageCtrl : MonoBehaviour
 
 	void Awake()
 	{
-		if (message_button_skip_ != null && string.IsNullOrEmpty(message_button_skip_.function_name))
-		{
-			message_button_skip_.function_name = "PushSkip";
-			message_button_skip_.target = gameObject;
-		}
+		if (message_button_skip_ != null) message_button_skip_.SetDefaultMessage(gameObject, "PushSkip");
 	}
 
 	/// <summary>

@@ -71,11 +71,7 @@ public class MessageObj : MonoBehaviour
 
 	void Awake()
 	{
-		if (button_obj_ != null && string.IsNullOrEmpty(button_obj_.function_name))
-		{
-			button_obj_.function_name = "PushMessage";
-			button_obj_.target = gameObject;
-		}
+		if (button_obj_ != null) button_obj_.SetDefaultMessage(gameObject, "PushMessage");
 		if (window_state_ == WindowState.Closed && body_ != null) body_.SetActive(false);
 	}
 

@@ -34,11 +34,7 @@ public class PopupBase : WindowLikeUIBase
 	protected void WireButton(Common.UI.ButtonObj button, string function_name)
 	{
 		if (button == null) return;
-		if (string.IsNullOrEmpty(button.function_name))
-		{
-			button.function_name = function_name;
-			button.target = gameObject;
-		}
+		button.SetDefaultMessage(gameObject, function_name);
 		button.state = ButtonState.Popup;
 	}
 

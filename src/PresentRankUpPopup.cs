@@ -29,11 +29,7 @@ public class PresentRankUpPopup : PopupBase
 	public override void Awake()
 	{
 		base.Awake();
-		if (ok_button_ != null && string.IsNullOrEmpty(ok_button_.function_name))
-		{
-			ok_button_.function_name = "PushOkButton";
-			ok_button_.target = gameObject;
-		}
+		if (ok_button_ != null) ok_button_.SetDefaultMessage(gameObject, "PushOkButton");
 	}
 
 	/// <summary>

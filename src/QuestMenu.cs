@@ -37,11 +37,7 @@ public class QuestMenu : BattleUIBase
 	{
 		// The retire popup is spawned under "QuestMenu" (also in a battle, which has no quest pools).
 		GameSystem.instance.pool_system.CreateTag("QuestMenu");
-		if (menu_button_ != null && string.IsNullOrEmpty(menu_button_.function_name))
-		{
-			menu_button_.function_name = "PushMenuButton";
-			menu_button_.target = gameObject;
-		}
+		if (menu_button_ != null) menu_button_.SetDefaultMessage(gameObject, "PushMenuButton");
 	}
 
 	/// <summary>

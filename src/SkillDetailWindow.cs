@@ -26,11 +26,7 @@ public class SkillDetailWindow : PopupBase
 	public override void Awake()
 	{
 		base.Awake();
-		if (close_button_ != null && string.IsNullOrEmpty(close_button_.function_name))
-		{
-			close_button_.function_name = "PushCloseButton";
-			close_button_.target = gameObject;
-		}
+		if (close_button_ != null) close_button_.SetDefaultMessage(gameObject, "PushCloseButton");
 	}
 
 	/// <summary>

@@ -31,11 +31,7 @@ namespace MenuMemoria
 			cost_root_ = nested_instance_list_.Find(n => n is MemoriaInfoAwakeCostRoot) as MemoriaInfoAwakeCostRoot;
 			if (cost_root_ == null) cost_root_ = GetComponentInChildren<MemoriaInfoAwakeCostRoot>(true);
 			if (cost_root_ != null) cost_root_.on_material_button_tapped_ = OnCostButton;
-			if (execute_button_ != null && string.IsNullOrEmpty(execute_button_.function_name))
-			{
-				execute_button_.function_name = "PushExecuteButton";
-				execute_button_.target = gameObject;
-			}
+			if (execute_button_ != null) execute_button_.SetDefaultMessage(gameObject, "PushExecuteButton");
 		}
 
 		public void SetData(UserEquipParam target, List<UserEquipParam> materials)

@@ -31,11 +31,7 @@ namespace MenuMemoria
 		protected override void Awake()
 		{
 			base.Awake();
-			if (execute_button_ != null && string.IsNullOrEmpty(execute_button_.function_name))
-			{
-				execute_button_.function_name = "PushExecuteButton";
-				execute_button_.target = gameObject;
-			}
+			if (execute_button_ != null) execute_button_.SetDefaultMessage(gameObject, "PushExecuteButton");
 		}
 
 		public void Setcallback(Action<bool> callback)

@@ -34,11 +34,7 @@ namespace MenuMemoria
 			base.Awake();
 			cost_ = nested_instance_list_.Find(n => n is MemoriaInfoRaiseRackCost) as MemoriaInfoRaiseRackCost;
 			if (cost_ == null) cost_ = GetComponentInChildren<MemoriaInfoRaiseRackCost>(true);
-			if (execute_button_ != null && string.IsNullOrEmpty(execute_button_.function_name))
-			{
-				execute_button_.function_name = "PushExecuteButton";
-				execute_button_.target = gameObject;
-			}
+			if (execute_button_ != null) execute_button_.SetDefaultMessage(gameObject, "PushExecuteButton");
 		}
 
 		/// <summary>

@@ -47,6 +47,17 @@ namespace Common.UI
 			set { function_name_ = value; }
 		}
 
+		/// <summary>
+		/// A button whose prefab names no method sends in_function_name to in_target; one that names
+		/// one keeps it.
+		/// </summary>
+		public void SetDefaultMessage(GameObject in_target, string in_function_name)
+		{
+			if (!string.IsNullOrEmpty(function_name_)) return;
+			function_name_ = in_function_name;
+			target_ = in_target;
+		}
+
 		public override ButtonState state
 		{
 			get { return state_; }
