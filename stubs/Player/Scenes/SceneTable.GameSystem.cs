@@ -42,6 +42,7 @@ namespace Player
 			}
 			GameSystemTitleHomeParts(prefab);
 			SpeedrunGameSystem(prefab);
+			BuildGameSystemBattle(prefab);
 		}
 
 		/// <summary>The common popup (MenuCommonPopup): header, message, the ok button with its label and the

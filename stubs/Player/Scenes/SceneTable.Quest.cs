@@ -38,14 +38,6 @@ namespace Player
 			ResourcePrefab(LosePrefabs + "LoseTop", BuildLoseTop);
 			ResourcePrefab(BattleUIPrefabs + "*", BuildBattleUIPanel);
 
-			// The battle's parts of the GameSystem prefab (after the GameSystem group's own builder).
-			Action<UnityEngine.Object, string> game_system = s_Assets["Prefabs/GameSystem"];
-			s_Assets["Prefabs/GameSystem"] = (asset, path) =>
-			{
-				game_system(asset, path);
-				if (asset is GameObject go) BuildGameSystemBattle(go);
-			};
-
 			// The battle's data assets (ScriptableObjects and bundles no file holds).
 			ResourceAsset<BattleBackGroundParamObj>("ResourcesData/BattleBackGround/*", BuildBattleBackGroundParam);
 			BundleContents(BattleBackGroundBundles + "*", path => new[] { path.Substring(path.LastIndexOf('/') + 1) });

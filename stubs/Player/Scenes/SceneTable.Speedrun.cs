@@ -530,8 +530,8 @@ namespace Player
 		// ---- the GameSystem prefab's speedrun parts ----
 
 		/// <summary>The strategy shop's goods (DictionaryDataStrategyShop's assets, ids 1..4 in the shop's order; the
-		/// server's product list gives their prices and limits), the fade effects and the battle data's kizuna gauges
-		/// (one per side, PLAYER_PARTY_NUM), as the GameSystem prefab holds them.</summary>
+		/// server's product list gives their prices and limits), as the GameSystem prefab holds them (the fade effects
+		/// and the kizuna gauges the results and the battle need: BuildGameSystemBattle).</summary>
 		private static void SpeedrunGameSystem(GameObject prefab)
 		{
 			DictionaryDataSystem dictionary = prefab.GetComponentInChildren<DictionaryDataSystem>(true);
@@ -547,21 +547,6 @@ namespace Player
 					rows.Add(row);
 				}
 				if (shop != null) Set(shop, "list_", rows);
-			}
-			// The fade effects (FadeEffectCtrl makes one of each in Start; the results wait on them).
-			FadeEffectCtrl fades = prefab.GetComponentInChildren<FadeEffectCtrl>(true);
-			if (fades != null)
-			{
-				foreach (string field in new[] { "fade_effect_prefab_", "failure_effect_prefab_", "floor_effect_prefab_" })
-				{
-					GameObject effect = Get<GameObject>(fades, field);
-					if (effect == null || effect.GetComponent<FadeEffect>() == null) Set(fades, field, Prefab<FadeEffect>(field));
-				}
-			}
-			BattleDataSystem battle = prefab.GetComponentInChildren<BattleDataSystem>(true);
-			if (battle != null && (battle.kizuna_gauge == null || battle.kizuna_gauge.Length == 0))
-			{
-				battle.kizuna_gauge = new[] { new BattleDataSystem.KizunaGaugeParam(), new BattleDataSystem.KizunaGaugeParam() };
 			}
 		}
 	}
