@@ -34,10 +34,9 @@ namespace Player
 			ArenaScreen("ArenaReward", BuildArenaReward);
 		}
 
-		/// <summary>The arena's part of the battle's assets and the party screen (after their own builders, group 110): a
-		/// rival fights as a human enemy, whose basic attack is its weapon kind's (BattleResourcesLoadState: skill
-		/// 81000001 + 10000 × kind); the party screen shows the rival in the arena's party window; a passive's motion
-		/// names its passive.</summary>
+		/// <summary>The arena's part of the battle's assets (after their own builders, group 110): a rival fights as a
+		/// human enemy, whose basic attack is its weapon kind's (BattleResourcesLoadState: skill 81000001 + 10000 ×
+		/// kind); a passive's motion names its passive.</summary>
 		[SceneGroup(111)]
 		private static void RegisterArenaBattle()
 		{
@@ -57,19 +56,6 @@ namespace Player
 				motion.instance_id = attack_id;
 				kind.skill_list_.Add(motion);
 			};
-
-			// The party screen's rival (and own party) window, from an arena fight's party: the arena's party window.
-			string party_window = PartyPrefabs + "PartyWindowManager";
-			System.Action<UnityEngine.Object, string> party_builder;
-			if (s_Assets.TryGetValue(party_window, out party_builder))
-			{
-				s_Assets[party_window] = (asset, path) =>
-				{
-					party_builder(asset, path);
-					PartyWindowManager party = asset is GameObject go ? go.GetComponent<PartyWindowManager>() : null;
-					if (party != null) EngineHost.Build(() => Set(party, "detail_new_prefab_", ArenaDetailWindow()));
-				};
-			}
 
 			// A passive action's motion (Resources "ResourcesData/PassiveActionSkillMotionParam/N", N its motion id): the
 			// passive it plays (the master's passive whose production is N), whose name the battle shows ("passive_name_ID").

@@ -29,23 +29,8 @@ namespace Player
 			ResourcePrefab(SynthesisPrefabs + "SynthesisManager", BuildSynthesisList);
 		}
 
-		/// <summary>The party edit's parts of the party window (after the quest group's builder of the window): the
-		/// character windows' taps (the costume and the weapon of a window open the memoria list).</summary>
-		[SceneGroup(130)]
-		private static void RegisterPartyEdit()
-		{
-			const string party_window = "Prefabs/Party/PartyWindowManager";
-			Action<UnityEngine.Object, string> quest;
-			if (!s_Assets.TryGetValue(party_window, out quest)) return;
-			s_Assets[party_window] = (asset, path) =>
-			{
-				quest(asset, path);
-				if (asset is GameObject go) BuildPartyEdit(go.GetComponent<PartyWindowManager>());
-			};
-		}
-
-		/// <summary>A character window's costume (shown or empty) and weapon (shown or empty) open the memoria list
-		/// of that kind for the window.</summary>
+		/// <summary>The party edit's parts of the party window (called from its builder): a character window's costume
+		/// (shown or empty) and weapon (shown or empty) open the memoria list of that kind for the window.</summary>
 		private static void BuildPartyEdit(PartyWindowManager party)
 		{
 			Transform prefab = Get<Transform>(party, "character_window_prefab_");

@@ -243,7 +243,8 @@ namespace Player
 			Set(party, "follow_window_prefab_", Prefab<MenuPartyFollowWindow>("FollowWindow").transform);
 			Set(party, "select_popup_prefab_", IconWindowTemplate("IconWindow", false).transform);
 			Set(party, "drop_window_prefab_", Prefab<MissionDropWindow>("DropWindow").transform);
-			Set(party, "detail_new_prefab_", Prefab<ArenaPvpNewDetailWindow>("DetailWindow").transform);
+			// The rival's (and own party's) window of an arena fight: the arena's party window.
+			Set(party, "detail_new_prefab_", ArenaDetailWindow());
 
 			GameObject start = Obj("StartButton", prefab);
 			CostButton cost = Built<CostButton>(start);
@@ -255,6 +256,7 @@ namespace Player
 			ButtonObj("AutoButton", prefab, "PushAutoButton", prefab);
 			ButtonObj("AvatarButton", prefab, "PushAvatarButton", prefab);
 			SpeedrunPartyTabs(prefab, party);
+			BuildPartyEdit(party);
 		}
 
 		/// <summary>A memoria icon (EquipIcon's) as a template outside the scene, for a field the game spawns
