@@ -200,15 +200,6 @@ namespace Player
 			return go.GetComponent<MenuPrefabBase>() ?? go.AddComponent<MenuPrefabBase>();
 		}
 
-		/// <summary>A button of the game's kind on a new child of parent: a tap sends function to target.</summary>
-		private static GameObject ArenaButton(GameObject parent, string name, string function, GameObject target,
-			ButtonState state = ButtonState.Normal)
-		{
-			GameObject go = Obj(name, parent);
-			Button(go, state, function, target);
-			return go;
-		}
-
 		/// <summary>The name board (MenuNameBoard): the screen's title.</summary>
 		private static void BuildArenaNameBoard(GameObject go)
 		{
@@ -256,10 +247,10 @@ namespace Player
 			string[] names = { "hp_text_", "atk_text_", "def_text_", "spd_text_", "cri_per_text_", "cri_pow_text_" };
 			for (int i = 0; i < status.Length; i++) status[i] = Obj<UILabel>(names[i], plate.gameObject);
 			Set(plate, "status_text_", status);
-			ArenaButton(plate.gameObject, "detail_button_", "PushDetail", plate.gameObject, ButtonState.Popup);
+			ButtonObj("detail_button_", plate.gameObject, "PushDetail", plate.gameObject, ButtonState.Popup);
 			Set(window, "party_prefab_", plate.transform);
 			Set(window, "character_window_prefab_", Prefab<CharacterWindowManager>("CharacterWindow"));
-			ArenaButton(window.gameObject, "close_button_", "PushBackButton", window.gameObject, ButtonState.Popup);
+			ButtonObj("close_button_", window.gameObject, "PushBackButton", window.gameObject, ButtonState.Popup);
 			s_ArenaDetailWindow = window.transform;
 			return s_ArenaDetailWindow;
 		}
@@ -272,10 +263,10 @@ namespace Player
 			Set(top, "menu_base_", Screen(go));
 			foreach (string menu in new[] { "Pvp", "Boss", "Defense", "Ranking", "Record", "Reward" })
 			{
-				ArenaButton(go, menu, "PushMenu", go);
+				ButtonObj(menu, go, "PushMenu", go);
 			}
-			ArenaButton(go, "AttackParty", "PushAttackParty", go);
-			ArenaButton(go, "DefenseParty", "PushDefenseParty", go);
+			ButtonObj("AttackParty", go, "PushAttackParty", go);
+			ButtonObj("DefenseParty", go, "PushDefenseParty", go);
 		}
 
 		/// <summary>PvP: the score and streak, the rivals' list (plates with a challenge and a detail
@@ -296,11 +287,11 @@ namespace Player
 			GameObject challenge = Get<GameObject>(plate, "button_obj_");
 			Button(challenge, ButtonState.Normal, "PushButton", plate.gameObject);
 			Set(plate, "button_col_", challenge.GetComponent<BoxCollider>());
-			ArenaButton(plate.gameObject, "detail_button_", "PushDetail", plate.gameObject);
+			ButtonObj("detail_button_", plate.gameObject, "PushDetail", plate.gameObject);
 			Set(list, "prefab_", plate.transform);
 
-			ArenaButton(go, "reload_button_", "PushReload", go);
-			ArenaButton(go, "combo_button_", "PushComboDetail", go);
+			ButtonObj("reload_button_", go, "PushReload", go);
+			ButtonObj("combo_button_", go, "PushComboDetail", go);
 		}
 
 		private static void BuildArenaReloadConfirm(GameObject go, string text_key)
@@ -317,7 +308,7 @@ namespace Player
 			Set(window, "ui_scroll_view_", Obj<UIScrollView>("ui_scroll_view_", go));
 			Set(window, "grid_", Obj<UIGrid>("grid_", Get<UIScrollView>(window, "ui_scroll_view_").gameObject));
 			Set(window, "scroll_list_", Obj<ScrollList>("scroll_list_", Get<UIGrid>(window, "grid_").gameObject));
-			ArenaButton(go, "close_button_", "PushBackButton", go, ButtonState.Popup);
+			ButtonObj("close_button_", go, "PushBackButton", go, ButtonState.Popup);
 		}
 
 		/// <summary>Bosses: the list (plates with a challenge button, greyed while locked or beaten).</summary>
@@ -354,7 +345,7 @@ namespace Player
 			MoveUnder(Get<GameObject>(plate, "button_clear_obj_"), plate, "button_clear_text_");
 			Button(revenge, ButtonState.Normal, "PushEnemy", plate.gameObject);
 			Set(plate, "button_col_", revenge.GetComponent<BoxCollider>());
-			ArenaButton(plate.gameObject, "detail_button_", "PushDetail", plate.gameObject);
+			ButtonObj("detail_button_", plate.gameObject, "PushDetail", plate.gameObject);
 			Set(list, "prefab_", plate.transform);
 		}
 
@@ -384,7 +375,7 @@ namespace Player
 			Set(plate, "common_icon_prefab_", ArenaIcon());
 			Set(list, "prefab_", plate.transform);
 			Set(list, "spawn_connect_prefab_", PrefabOf<ArenaGetRankingListConnect>("ArenaGetRankingListConnect").transform);
-			ArenaButton(go, "search_button_", "PushSearch", go);
+			ButtonObj("search_button_", go, "PushSearch", go);
 		}
 
 		/// <summary>The ranking search: one button per place to jump to (the player's own first).</summary>
@@ -395,9 +386,9 @@ namespace Player
 			for (int i = 1; i <= 12; i++)
 			{
 				string sort = "PushSort" + i.ToString("D2");
-				ArenaButton(go, "sort_button_" + i.ToString("D2"), sort, go, ButtonState.Popup);
+				ButtonObj("sort_button_" + i.ToString("D2"), go, sort, go, ButtonState.Popup);
 			}
-			ArenaButton(go, "close_button_", "PushBack", go, ButtonState.Popup);
+			ButtonObj("close_button_", go, "PushBack", go, ButtonState.Popup);
 		}
 
 		/// <summary>The rewards: the player's score and place, and the reward of each band of places.</summary>

@@ -310,19 +310,11 @@ namespace Player
 			Activate(main.gameObject);
 		}
 
-		/// <summary>Adds T to a Resources template in a build (its serialized fields get the blank fill).</summary>
-		private static T AddBuilt<T>(GameObject go) where T : Component
-		{
-			T component = go.GetComponent<T>();
-			if (component == null) EngineHost.Build(() => component = go.AddComponent<T>());
-			return component;
-		}
-
 		/// <summary>The list screen (MenuGachaTop): page markers and price buttons from templates, the arrows, the lineup
 		/// button and the drag area.</summary>
 		private static void BuildGachaTopPrefab(GameObject go)
 		{
-			MenuGachaTop top = AddBuilt<MenuGachaTop>(go);
+			MenuGachaTop top = Built<MenuGachaTop>(go);
 			GameObject button = Prefab<MenuGachaNewButton>("GachaPriceButton");
 			button.AddComponent<BoxCollider>();
 			MenuGachaNewButton price = button.GetComponent<MenuGachaNewButton>();
@@ -341,8 +333,8 @@ namespace Player
 		/// from templates; Back returns.</summary>
 		private static void BuildGachaLineupPrefab(GameObject go)
 		{
-			MenuPrefabBase menu = AddBuilt<MenuPrefabBase>(go);
-			MenuGachaLineupWindow window = AddBuilt<MenuGachaLineupWindow>(go);
+			MenuPrefabBase menu = Built<MenuPrefabBase>(go);
+			MenuGachaLineupWindow window = Built<MenuGachaLineupWindow>(go);
 			Set(window, "menu_base_", menu);
 			GameObject plate = Prefab<MenuGachaLineupPlate>("GachaLineupPlate");
 			Set(window, "prefab_", plate.transform);
@@ -399,8 +391,8 @@ namespace Player
 		/// <summary>The draw's confirmation (MenuGachaCheckWindow on its menu prefab): OK draws, Cancel returns.</summary>
 		private static void BuildGachaCheckPrefab(GameObject go)
 		{
-			MenuPrefabBase menu = AddBuilt<MenuPrefabBase>(go);
-			MenuGachaCheckWindow window = AddBuilt<MenuGachaCheckWindow>(go);
+			MenuPrefabBase menu = Built<MenuPrefabBase>(go);
+			MenuGachaCheckWindow window = Built<MenuGachaCheckWindow>(go);
 			Set(window, "menu_base_", menu);
 			Button(Obj("ok_button_", go), ButtonState.Popup, "PushOKButton", go);
 			Button(Obj("cancel_button_", go), ButtonState.Popup, "PushBackButton", go);
@@ -410,8 +402,8 @@ namespace Player
 		/// else OK.</summary>
 		private static void BuildGachaShortagePrefab(GameObject go)
 		{
-			MenuPrefabBase menu = AddBuilt<MenuPrefabBase>(go);
-			MenuGachaShortageWindow window = AddBuilt<MenuGachaShortageWindow>(go);
+			MenuPrefabBase menu = Built<MenuPrefabBase>(go);
+			MenuGachaShortageWindow window = Built<MenuGachaShortageWindow>(go);
 			Set(window, "menu_base_", menu);
 			GameObject single = Get<GameObject>(window, "single_button_set_obj_");
 			GameObject both = Get<GameObject>(window, "double_button_set_obj_");
@@ -424,7 +416,7 @@ namespace Player
 		/// costume icons), the new memoria's effect, OK and Retry, and the whole screen's tap that hurries the capsules.</summary>
 		private static void BuildGachaResultPrefab(GameObject go)
 		{
-			MenuGachaResult result = AddBuilt<MenuGachaResult>(go);
+			MenuGachaResult result = Built<MenuGachaResult>(go);
 			GameObject capsule = Prefab<MenuGachaCapsule>("GachaCapsule", typeof(Common.UI.MenuGachaCapsuleButton));
 			MenuGachaCapsule capsule_script = capsule.GetComponent<MenuGachaCapsule>();
 			Set(capsule_script, "prefab_list_", new List<Transform> { EquipIconPrefab("GachaWeaponIcon").transform, EquipIconPrefab("GachaCostumeIcon").transform });

@@ -51,24 +51,6 @@ namespace Player
 			BundleContents(AttackParamBase.kASSET_PATH + "*", path => new[] { path.Substring(path.LastIndexOf('/') + 1) });
 		}
 
-		/// <summary>A component added to an object of a template or scene with the engine's serialized fill (as a prefab
-		/// or scene file would have it).</summary>
-		private static T Built<T>(GameObject go) where T : Component
-		{
-			T component = null;
-			EngineHost.Build(() => component = go.AddComponent<T>());
-			return component;
-		}
-
-		/// <summary>A child object, the button of the game's kind: a tap sends function to target (go itself when null).</summary>
-		private static GameObject ButtonObj(string name, GameObject parent, string function, GameObject target = null,
-			ButtonState state = ButtonState.Normal)
-		{
-			GameObject go = Obj(name, parent);
-			Button(go, state, function, target);
-			return go;
-		}
-
 		/// <summary>A menu background's picture (MenuBackGround.sprite_, which the scene file points at its child).</summary>
 		private static void BackGroundSprite(MenuBackGround back_ground)
 		{
@@ -264,8 +246,7 @@ namespace Player
 		private static MenuEquipIcon EquipIconTemplate(string name)
 		{
 			MenuEquipIcon icon = EquipIcon(name);
-			if (s_TemplateRoot == null) s_TemplateRoot = Resources.Load<GameObject>("SceneTable/Templates");
-			icon.transform.SetParent(s_TemplateRoot.transform, false);
+			icon.transform.SetParent(TemplateRoot, false);
 			return icon;
 		}
 

@@ -73,8 +73,7 @@ namespace Player
 			/// takes an achieved challenge's reward) in an endless scroll, in ChallengePlateSort's order.</summary>
 			private static void BuildChallengeMain(GameObject prefab)
 			{
-				ChallengeMain main = null;
-				EngineHost.Build(() => main = prefab.GetComponent<ChallengeMain>() ?? prefab.AddComponent<ChallengeMain>());
+				ChallengeMain main = Built<ChallengeMain>(prefab);
 				ChallengeTabManager tabs = Get<ChallengeTabManager>(main, "tab_manager_");
 				Set(tabs, "spawn_prefab_", ChallengeTab().transform);
 				ChallengePlateManager plates = Get<ChallengePlateManager>(main, "plate_manager_");
