@@ -44,10 +44,10 @@ namespace Player
 			});
 		}
 
+		/// <summary>go's status bar (MenuStatusBar) keeping only the given labels, gauges and button.</summary>
 		private static void StatusBarPrefab(GameObject go, params string[] keep)
 		{
-			MenuStatusBar bar = go.GetComponent<MenuStatusBar>();
-			if (bar == null) EngineHost.Build(() => bar = go.AddComponent<MenuStatusBar>());
+			MenuStatusBar bar = Built<MenuStatusBar>(go);
 			foreach (string field in new[] { "rank_text_", "player_name_", "jem_text_", "money_text_", "friend_point_text_",
 				"medal_text_", "exp_text_", "stamina_text_", "stamina_time_text_", "arena_text_", "arena_time_text_",
 				"stamina_gauge_", "exp_gauge_", "arena_gauge_", "button_obj_" })

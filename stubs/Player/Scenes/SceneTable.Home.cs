@@ -143,9 +143,9 @@ namespace Player
 			Set(ui, "status_bar_", PrefabOf<MenuHomeStatus>("StatusBar").transform);
 			List<Transform> user_data = new List<Transform>
 			{
-				StatusPart("Stamina", "stamina_text_", "stamina_time_text_", "stamina_gauge_"),
-				StatusPart("BattlePoint", "arena_text_", "arena_time_text_", "arena_gauge_"),
-				StatusPart("Jem", "jem_text_"),
+				StatusPart("Stamina", "stamina_text_", "stamina_time_text_", "stamina_gauge_", "button_obj_"),
+				StatusPart("BattlePoint", "arena_text_", "arena_time_text_", "arena_gauge_", "button_obj_"),
+				StatusPart("Jem", "jem_text_", "button_obj_"),
 			};
 			Set(ui, "user_data_", user_data);
 			Set(ui, "user_data_pos_", new List<Vector3> { Vector3.zero, Vector3.zero, Vector3.zero });
@@ -160,16 +160,11 @@ namespace Player
 			Set(ui, "Launcher_", Launcher().transform);
 		}
 
-		/// <summary>A status counter (MenuStatusBar) that keeps only the given labels and gauges.</summary>
+		/// <summary>A status counter template (MenuStatusBar) that keeps only the given parts (StatusBarPrefab).</summary>
 		private static Transform StatusPart(string name, params string[] keep)
 		{
 			MenuStatusBar bar = PrefabOf<MenuStatusBar>(name);
-			foreach (string field in new[] { "rank_text_", "player_name_", "jem_text_", "money_text_", "friend_point_text_",
-				"medal_text_", "exp_text_", "stamina_text_", "stamina_time_text_", "arena_text_", "arena_time_text_",
-				"stamina_gauge_", "exp_gauge_", "arena_gauge_" })
-			{
-				if (System.Array.IndexOf(keep, field) < 0) Set(bar, field, null);
-			}
+			StatusBarPrefab(bar.gameObject, keep);
 			return bar.transform;
 		}
 

@@ -119,28 +119,14 @@ namespace Player
 
 			// ---- shared parts ----
 
-			/// <summary>A menu button prefab (MenuPrefabButton): a tap sends the object's name to the menu's state controller.</summary>
-			private static void MenuButtonPrefab(GameObject prefab)
-			{
-				if (prefab.GetComponent<MenuPrefabButton>() == null) prefab.AddComponent<MenuPrefabButton>();
-				Button(prefab, ButtonState.Normal, "Push");
-			}
-
 			/// <summary>A status counter prefab named after what it counts ("Stamina", "Jem", "BattlePoint"): a MenuStatusBar
 			/// keeping that counter's labels and gauge.</summary>
 			private static void StatusBarPrefab(GameObject prefab)
 			{
-				MenuStatusBar bar = null;
-				EngineHost.Build(() => bar = prefab.AddComponent<MenuStatusBar>());
 				string[] keep = prefab.name == "Stamina" ? new[] { "stamina_text_", "stamina_time_text_", "stamina_gauge_" }
 					: prefab.name == "BattlePoint" ? new[] { "arena_text_", "arena_time_text_", "arena_gauge_" }
 					: new[] { "jem_text_" };
-				foreach (string field in new[] { "rank_text_", "player_name_", "jem_text_", "money_text_", "friend_point_text_",
-					"medal_text_", "exp_text_", "stamina_text_", "stamina_time_text_", "arena_text_", "arena_time_text_",
-					"stamina_gauge_", "exp_gauge_", "arena_gauge_" })
-				{
-					if (Array.IndexOf(keep, field) < 0) Set(bar, field, null);
-				}
+				SceneTable.StatusBarPrefab(prefab, Concat(keep, "button_obj_"));
 			}
 
 			/// <summary>A popup's button: a tap while popups take input sends function to the popup.</summary>

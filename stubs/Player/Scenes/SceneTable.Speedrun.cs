@@ -14,7 +14,7 @@ namespace Player
 		{
 			Scene("Menu_Speedrun_Top", BuildSpeedrunTop);
 			ResourcePrefab(SpeedrunPrefabs + "SpeedrunTopWindow", BuildSpeedrunTopWindow);
-			ResourcePrefab(SpeedrunPrefabs + "BackButton", BuildMenuButton);
+			ResourcePrefab(SpeedrunPrefabs + "BackButton", MenuButtonPrefab);
 			ResourcePrefab(SpeedrunPrefabs + "AlbumButton", BuildSpeedrunCharacterButton);
 			ResourcePrefab(SpeedrunPrefabs + "CharacterEpisodeButton", BuildSpeedrunCharacterButton);
 			ResourcePrefab(SpeedrunPrefabs + "SpeedrunAlbumWindow", BuildSpeedrunWindow);
@@ -123,13 +123,6 @@ namespace Player
 			Set(window, "enemy_information_popup_prefab_", Prefab<CharacterWindowManager>("EnemyInformationPopup").transform);
 			Button(Obj("CloseButton", prefab), ButtonState.Popup, "WindowClose", prefab);
 			return prefab;
-		}
-
-		/// <summary>A menu button (MenuPrefabButton): a tap sends the state its object is named after.</summary>
-		private static void BuildMenuButton(GameObject prefab)
-		{
-			Add<MenuPrefabButton>(prefab);
-			Button(prefab, ButtonState.Normal, "Push");
 		}
 
 		/// <summary>The top's character buttons (SpeedrunTopCharacterButton): a tap sends the button's name.</summary>

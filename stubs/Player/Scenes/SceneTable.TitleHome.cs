@@ -468,11 +468,7 @@ namespace Player
 			{
 				ResourcePrefab(MenuPrefabs + bar, prefab => BuildVolumeBarPrefab(prefab));
 			}
-			ResourcePrefab(MenuPrefabs + "OptionBackButton", prefab => EngineHost.Build(() =>
-			{
-				Add<MenuPrefabButton>(prefab);
-				Button(prefab, ButtonState.Normal, "Push");
-			}));
+			ResourcePrefab(MenuPrefabs + "OptionBackButton", MenuButtonPrefab);
 			ResourcePrefab(MenuPrefabs + "OptionDefaultButton", prefab => EngineHost.Build(() =>
 			{
 				Add<MenuPrefabBase>(prefab);
