@@ -65,7 +65,7 @@ namespace Player
 			Set(state_ctrl, "home_main_", main);
 
 			// The Home flow: the user's data and inventory from the server, an unfinished battle, the characters in the room, badges, login bonus and new
-			// character checks, then the home menu; its launcher buttons lead to the menu scenes.
+			// character checks, then the home menu; HomeFlow adds the rest (the checks' outcomes, the launcher buttons' scenes).
 			List<MenuStateController.StateData> states = new List<MenuStateController.StateData>
 			{
 				MenuState("GetUserData", MenuPrefabs + "MenuGetUserDataAPI"),
@@ -84,15 +84,6 @@ namespace Player
 				On("CheckReturnBattle", "Next", "SetCharacter"),
 				On("SetCharacter", "HomeSetCharacterArrangement", "SetBadge"),
 				On("SetBadge", "HomeSetBadge", "LoginBonusCheck"),
-				On("LoginBonusCheck", "HomeMain", "NewCharacterCheck"),
-				On("NewCharacterCheck", "HomeMain", "HomeMain"),
-				On("HomeMain", "HomeMemberIcon", null, "Menu_Party"),
-				On("HomeMain", "HomeGashaIcon", null, "Menu_Gacha"),
-				On("HomeMain", "HomeArenaIcon", null, "Menu_Arena"),
-				On("HomeMain", "HomeMissionIcon", null, "Menu_Mission"),
-				On("HomeMain", "HomeGiftIcon", null, "Menu_Present"),
-				On("HomeMain", "HomeChallengeIcon", null, "Menu_Mission"),
-				On("HomeMain", "HomeShopIcon", null, "Menu_Shop"),
 			};
 			MenuData(controller, "GetUserData", states, transitions, string.Empty);
 			HomeFlow(main, controller);

@@ -79,7 +79,7 @@ namespace Player
 		/// badges, the login bonus windows (the greeting in the room, the month's bonus, achievement bonuses,
 		/// then the characters come back), new characters' introduction, the arena ranking reward, opened
 		/// contents, intimacy rank-ups, a new challenge, a home event story, then the home menu, whose launcher
-		/// buttons lead to the menu scenes. Replaces the entries of the first cut it names again.
+		/// buttons lead to the menu scenes.
 		/// </summary>
 		private static void HomeFlow(HomeMain main, MenuStateController controller)
 		{
@@ -92,16 +92,9 @@ namespace Player
 
 			List<MenuStateController.StateData> states = Get<List<MenuStateController.StateData>>(controller, "states_");
 			List<MenuStateController.Transition> transitions = Get<List<MenuStateController.Transition>>(controller, "transitions_");
-			Action<string, string[]> state = (name, prefabs) =>
-			{
-				states.RemoveAll(s => s.name_ == name);
-				states.Add(MenuState(name, prefabs));
-			};
+			Action<string, string[]> state = (name, prefabs) => states.Add(MenuState(name, prefabs));
 			Action<string, string, string, string> on = (from, message, next_state, next_scene) =>
-			{
-				transitions.RemoveAll(t => t.state_ == from && t.message_ == message && !t.cancel_);
 				transitions.Add(On(from, message, next_state, next_scene));
-			};
 
 			// An unfinished battle: resume it (the mission or speedrun data come back and the scene is the
 			// battle's) or retire it on the server.
