@@ -83,11 +83,8 @@ namespace Player
 		/// </summary>
 		private static void BuildArena()
 		{
-			GameObject root = Obj("ArenaMain");
-			ArenaMain main = Add<ArenaMain>(root);
-			MenuUI(main);
-			MenuStateController controller = main.state_manager_.main_state_controller;
-			controller.prefab_manager = main.prefab_manager_;
+			MenuStateController controller;
+			ArenaMain main = MenuRoot<ArenaMain>("ArenaMain", out controller);
 			Set(main, "figure_prefab_", PrefabOf<FigureCtrl>("ArenaFigure").transform);
 
 			List<MenuStateController.StateData> states = new List<MenuStateController.StateData>
@@ -173,7 +170,7 @@ namespace Player
 				On(null, "Failed", null, "Home"),
 			};
 			MenuData(controller, "Init", states, transitions, "Home");
-			Activate(root);
+			Activate(main.gameObject);
 		}
 
 		/// <summary>A state of the arena: the name board and the given arena screens, kept across the arena's states.</summary>

@@ -69,14 +69,11 @@ namespace Player
 		}
 
 		/// <summary>The root of a menu scene (named so: the game finds it by name) with its main, UI root and state
-		/// controller; not active yet.</summary>
+		/// controller (RootObject); not active yet.</summary>
 		private static T MenuRoot<T>(string name, out MenuStateController controller) where T : MenuMainBase
 		{
-			GameObject root = Obj(name);
-			T main = Add<T>(root);
-			MenuUI(main);
+			T main = RootObject(name, typeof(T)).GetComponent<T>();
 			controller = main.state_manager_.main_state_controller;
-			controller.prefab_manager = main.prefab_manager_;
 			return main;
 		}
 

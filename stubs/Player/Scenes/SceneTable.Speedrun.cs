@@ -170,14 +170,11 @@ namespace Player
 		/// </summary>
 		private static void BuildStrategy()
 		{
-			GameObject root = Obj("StrategyMain");
-			StrategyMain main = Add<StrategyMain>(root);
+			MenuStateController controller;
+			StrategyMain main = MenuRoot<StrategyMain>("StrategyMain", out controller);
 			// Found at run time (the map and the shop's team window register themselves).
 			Set(main, "menu_strategy_", null);
 			Set(main, "shop_select_window_", null);
-			MenuUI(main);
-			MenuStateController controller = main.state_manager_.main_state_controller;
-			controller.prefab_manager = main.prefab_manager_;
 
 			List<MenuStateController.StateData> states = new List<MenuStateController.StateData>
 			{
@@ -227,7 +224,7 @@ namespace Player
 				On("Sortie", "Success", null, "Quest"),
 			};
 			MenuData(controller, "ActiveItem", states, transitions, string.Empty);
-			Activate(root);
+			Activate(main.gameObject);
 		}
 
 		/// <summary>
