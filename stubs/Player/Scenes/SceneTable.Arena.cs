@@ -32,45 +32,17 @@ namespace Player
 			ArenaScreen("ArenaRanking", BuildArenaRanking);
 			ArenaScreen("ArenaRankingPopup", BuildArenaRankingPopup);
 			ArenaScreen("ArenaReward", BuildArenaReward);
-		}
-
-		/// <summary>The arena's part of the battle's assets (after their own builders, group 110): a rival fights as a
-		/// human enemy, whose basic attack is its weapon kind's (BattleResourcesLoadState: skill 81000001 + 10000 ×
-		/// kind); a passive's motion names its passive.</summary>
-		[SceneGroup(111)]
-		private static void RegisterArenaBattle()
-		{
-			const string weapon_kinds = "ResourcesData/WeaponKindParam/*";
-			System.Action<UnityEngine.Object, string> battle_builder;
-			s_Assets.TryGetValue(weapon_kinds, out battle_builder);
-			s_Assets[weapon_kinds] = (asset, path) =>
-			{
-				if (battle_builder != null) battle_builder(asset, path);
-				WeaponKindParam kind = asset as WeaponKindParam;
-				int n;
-				if (kind == null || !int.TryParse(path.Substring(path.LastIndexOf('/') + 1), out n)) return;
-				int attack_id = 81000001 + 10000 * n;
-				if (kind.GetMotionParam(attack_id) != null) return;
-				MotionParam motion = Resources.Load<MotionParam>("ResourcesData/MotionParam/" + attack_id);
-				if (motion == null) return;
-				motion.instance_id = attack_id;
-				kind.skill_list_.Add(motion);
-			};
 
 			// A passive action's motion (Resources "ResourcesData/PassiveActionSkillMotionParam/N", N its motion id): the
 			// passive it plays (the master's passive whose production is N), whose name the battle shows ("passive_name_ID").
-			const string passive_motions = "ResourcesData/PassiveActionSkillMotionParam/*";
-			if (!s_Assets.ContainsKey(passive_motions))
+			ResourceAsset<PassiveActionSkillMotionParam>("ResourcesData/PassiveActionSkillMotionParam/*", (motion, path) =>
 			{
-				ResourceAsset<PassiveActionSkillMotionParam>(passive_motions, (motion, path) =>
-				{
-					int n;
-					if (motion.skill_id != 0 || !int.TryParse(path.Substring(path.LastIndexOf('/') + 1), out n)) return;
-					DictionaryDataPassiveActionSkillAttack table = Object.FindObjectOfType<DictionaryDataPassiveActionSkillAttack>();
-					PassiveActionMotionAttackData data = table == null ? null : table.param.list_.Find(d => d.motion_id == n);
-					if (data != null) motion.skill_id = data.skill_id;
-				});
-			}
+				int n;
+				if (motion.skill_id != 0 || !int.TryParse(path.Substring(path.LastIndexOf('/') + 1), out n)) return;
+				DictionaryDataPassiveActionSkillAttack table = Object.FindObjectOfType<DictionaryDataPassiveActionSkillAttack>();
+				PassiveActionMotionAttackData data = table == null ? null : table.param.list_.Find(d => d.motion_id == n);
+				if (data != null) motion.skill_id = data.skill_id;
+			});
 		}
 
 		// ---- Menu_Arena ----

@@ -44,7 +44,7 @@ namespace Player
 			ResourceAsset<AvatarEquipment>("ResourcesData/EnemyModel/*", BuildEnemyModel);
 			BundleContents(EnemyModelBundles + "*", path => new[] { path.Substring(path.LastIndexOf('/') + 1) });
 			ResourcePrefab(EnemyModelBundles + "*", BuildAvatarModel);
-			ResourceAsset<WeaponKindParam>("ResourcesData/WeaponKindParam/*", (kind, path) => AnimatorName(kind, "battle_weapon_", path));
+			ResourceAsset<WeaponKindParam>("ResourcesData/WeaponKindParam/*", BuildWeaponKind);
 			ResourceAsset<EnemyKindParam>("ResourcesData/EnemyKindParam/*", BuildEnemyKind);
 			ResourceAsset<MotionParam>("ResourcesData/MotionParam/*", BuildMotionParam);
 			ResourceAsset<AttributeAttackEffects>("ScriptableObjects/Battle/Effect/AttributeAttackEffects", BuildAttributeAttackEffects);
@@ -920,6 +920,22 @@ namespace Player
 			model.pass = "enemy_" + id;
 			model.enemy_model_name = id;
 			model.setObjectList.Add(new SetObject { object_name = model.pass });
+		}
+
+		/// <summary>A weapon kind (Resources "ResourcesData/WeaponKindParam/N"): its animator bundle and the basic attack of
+		/// an arena rival, who fights as a human enemy with it (BattleResourcesLoadState: skill 81000001 + 10000 N), a
+		/// MotionParam asset.</summary>
+		private static void BuildWeaponKind(WeaponKindParam kind, string path)
+		{
+			AnimatorName(kind, "battle_weapon_", path);
+			int n;
+			if (!int.TryParse(path.Substring(path.LastIndexOf('/') + 1), out n)) return;
+			int attack_id = 81000001 + 10000 * n;
+			if (kind.GetMotionParam(attack_id) != null) return;
+			MotionParam motion = Resources.Load<MotionParam>("ResourcesData/MotionParam/" + attack_id);
+			if (motion == null) return;
+			motion.instance_id = attack_id;
+			kind.skill_list_.Add(motion);
 		}
 
 		/// <summary>An enemy kind (Resources "ResourcesData/EnemyKindParam/N", N the kind an enemy's model id names:
