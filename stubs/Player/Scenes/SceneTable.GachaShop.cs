@@ -378,10 +378,7 @@ namespace Player
 		private static MenuEquipIcon EquipIconPrefab(string name)
 		{
 			MenuEquipIcon icon = PrefabOf<MenuEquipIcon>(name);
-			Set(icon, "rarity_sprite_format_yellow_", "common_rare_number_yellow_{0}");
-			Set(icon, "rarity_sprite_format_pink_", "common_rare_number_pink_{0}");
-			Set(icon, "rarity_star_format_yellow_", "common_rare_star_yellow");
-			Set(icon, "rarity_star_format_pink_", "common_rare_star_pink");
+			RarityFormats(icon);
 			return icon;
 		}
 

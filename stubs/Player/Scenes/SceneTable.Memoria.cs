@@ -73,11 +73,7 @@ namespace Player
 			FollowPlate follow_plate = plate.GetComponent<FollowPlate>();
 			foreach (string field in new[] { "weapon_icon_original_", "costume_icon_original_" })
 			{
-				MenuEquipIcon icon = Get<MenuEquipIcon>(follow_plate, field);
-				Set(icon, "rarity_sprite_format_yellow_", "common_rare_number_yellow_{0}");
-				Set(icon, "rarity_sprite_format_pink_", "common_rare_number_pink_{0}");
-				Set(icon, "rarity_star_format_yellow_", "common_rare_star_yellow");
-				Set(icon, "rarity_star_format_pink_", "common_rare_star_pink");
+				RarityFormats(Get<MenuEquipIcon>(follow_plate, field));
 			}
 			for (int i = 1; i <= 3; i++)
 			{
@@ -624,10 +620,7 @@ namespace Player
 			Set(window, "params_of_label_toggle_0_", new List<UIParameter.LabelParamObjectType>());
 			Set(window, "params_of_label_toggle_1_", new List<UIParameter.LabelParamObjectType>());
 			Set(window, "attribute_icon_name_", new List<string> { "common_attribute_1", "common_attribute_2", "common_attribute_3", "common_attribute_4", "common_attribute_5" });
-			Set(window, "rarity_sprite_format_yellow_", "common_rare_number_yellow_{0}");
-			Set(window, "rarity_sprite_format_pink_", "common_rare_number_pink_{0}");
-			Set(window, "rarity_star_format_yellow_", "common_rare_star_yellow");
-			Set(window, "rarity_star_format_pink_", "common_rare_star_pink");
+			RarityFormats(window);
 			UISprite main = Obj<UISprite>("detail_main_button_", window.gameObject);
 			Button(main.gameObject, ButtonState.Window, "PushMain", window.gameObject);
 			Set(window, "main_button_", main);
@@ -960,14 +953,20 @@ namespace Player
 				Set(icon, "select_unit_", unit);
 				Set(icon, "collider_", go.AddComponent<BoxCollider>());
 				Set(icon, "widgets_", new List<UIWidget>());
-				Set(icon, "rarity_sprite_format_yellow_", "common_rare_number_yellow_{0}");
-				Set(icon, "rarity_sprite_format_pink_", "common_rare_number_pink_{0}");
-				Set(icon, "rarity_star_format_yellow_", "common_rare_star_yellow");
-				Set(icon, "rarity_star_format_pink_", "common_rare_star_pink");
+				RarityFormats(icon);
 				Set(icon, "sub_icom_list_", new List<UIWidget> { Obj<UISprite>("sub_mark_0", go), Obj<UISprite>("sub_mark_1", go) });
 			});
 			Button(go, ButtonState.Popup, "PushIcon");
 			return icon;
+		}
+
+		/// <summary>A memoria's rarity sprite names (number and star, yellow, and pink once its limit is broken).</summary>
+		private static void RarityFormats(Component c)
+		{
+			Set(c, "rarity_sprite_format_yellow_", "common_rare_number_yellow_{0}");
+			Set(c, "rarity_sprite_format_pink_", "common_rare_number_pink_{0}");
+			Set(c, "rarity_star_format_yellow_", "common_rare_star_yellow");
+			Set(c, "rarity_star_format_pink_", "common_rare_star_pink");
 		}
 
 		/// <summary>The sort popup: eight key buttons (rarity, level, HP, attack, defence, speed, critical rate

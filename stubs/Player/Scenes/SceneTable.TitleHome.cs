@@ -430,7 +430,7 @@ namespace Player
 			List<OptionVolume> bars = new List<OptionVolume>();
 			foreach (string bar in new[] { "BGMBar", "SEBar", "VoiceBar" })
 			{
-				bars.Add(VolumeBar(bar, sound.gameObject));
+				bars.Add(VolumeBar(Obj(bar, sound.gameObject)));
 			}
 			Set(sound, "volume_bar_list_", bars);
 			Button(Obj("default_button_", sound.gameObject), ButtonState.Popup, "PushDefaultButton", sound.gameObject);
@@ -440,10 +440,10 @@ namespace Player
 			return popup;
 		}
 
-		/// <summary>A volume bar (OptionVolume): a slider of 11 steps whose drag reports to the bar.</summary>
-		private static OptionVolume VolumeBar(string name, GameObject parent)
+		/// <summary>Makes go a volume bar (OptionVolume): a slider of 11 steps whose drag reports to the bar.</summary>
+		private static OptionVolume VolumeBar(GameObject go)
 		{
-			OptionVolume bar = Add<OptionVolume>(Obj(name, parent));
+			OptionVolume bar = Add<OptionVolume>(go);
 			FixedUISlider slider = Get<FixedUISlider>(bar, "slider_");
 			slider.gameObject.AddComponent<BoxCollider>();
 			Set(slider, "number_of_steps_", 11);
@@ -556,11 +556,7 @@ namespace Player
 			EngineHost.Build(() =>
 			{
 				Add<MenuPrefabBase>(prefab);
-				OptionVolume bar = Add<OptionVolume>(prefab);
-				FixedUISlider slider = Get<FixedUISlider>(bar, "slider_");
-				slider.gameObject.AddComponent<BoxCollider>();
-				Set(slider, "number_of_steps_", 11);
-				Set(slider, "event_receiver_", prefab);
+				VolumeBar(prefab);
 			});
 		}
 
