@@ -32,59 +32,17 @@ namespace Player
 			ArenaScreen("ArenaRanking", BuildArenaRanking);
 			ArenaScreen("ArenaRankingPopup", BuildArenaRankingPopup);
 			ArenaScreen("ArenaReward", BuildArenaReward);
-		}
-
-		/// <summary>The arena's part of the battle's assets and the party screen (after their own builders, group 110): a
-		/// rival fights as a human enemy, whose basic attack is its weapon kind's (BattleResourcesLoadState: skill
-		/// 81000001 + 10000 × kind); the party screen shows the rival in the arena's party window; a passive's motion
-		/// names its passive.</summary>
-		[SceneGroup(111)]
-		private static void RegisterArenaBattle()
-		{
-			const string weapon_kinds = "ResourcesData/WeaponKindParam/*";
-			System.Action<UnityEngine.Object, string> battle_builder;
-			s_Assets.TryGetValue(weapon_kinds, out battle_builder);
-			s_Assets[weapon_kinds] = (asset, path) =>
-			{
-				if (battle_builder != null) battle_builder(asset, path);
-				WeaponKindParam kind = asset as WeaponKindParam;
-				int n;
-				if (kind == null || !int.TryParse(path.Substring(path.LastIndexOf('/') + 1), out n)) return;
-				int attack_id = 81000001 + 10000 * n;
-				if (kind.GetMotionParam(attack_id) != null) return;
-				MotionParam motion = Resources.Load<MotionParam>("ResourcesData/MotionParam/" + attack_id);
-				if (motion == null) return;
-				motion.instance_id = attack_id;
-				kind.skill_list_.Add(motion);
-			};
-
-			// The party screen's rival (and own party) window, from an arena fight's party: the arena's party window.
-			string party_window = PartyPrefabs + "PartyWindowManager";
-			System.Action<UnityEngine.Object, string> party_builder;
-			if (s_Assets.TryGetValue(party_window, out party_builder))
-			{
-				s_Assets[party_window] = (asset, path) =>
-				{
-					party_builder(asset, path);
-					PartyWindowManager party = asset is GameObject go ? go.GetComponent<PartyWindowManager>() : null;
-					if (party != null) EngineHost.Build(() => Set(party, "detail_new_prefab_", ArenaDetailWindow()));
-				};
-			}
 
 			// A passive action's motion (Resources "ResourcesData/PassiveActionSkillMotionParam/N", N its motion id): the
 			// passive it plays (the master's passive whose production is N), whose name the battle shows ("passive_name_ID").
-			const string passive_motions = "ResourcesData/PassiveActionSkillMotionParam/*";
-			if (!s_Assets.ContainsKey(passive_motions))
+			ResourceAsset<PassiveActionSkillMotionParam>("ResourcesData/PassiveActionSkillMotionParam/*", (motion, path) =>
 			{
-				ResourceAsset<PassiveActionSkillMotionParam>(passive_motions, (motion, path) =>
-				{
-					int n;
-					if (motion.skill_id != 0 || !int.TryParse(path.Substring(path.LastIndexOf('/') + 1), out n)) return;
-					DictionaryDataPassiveActionSkillAttack table = Object.FindObjectOfType<DictionaryDataPassiveActionSkillAttack>();
-					PassiveActionMotionAttackData data = table == null ? null : table.param.list_.Find(d => d.motion_id == n);
-					if (data != null) motion.skill_id = data.skill_id;
-				});
-			}
+				int n;
+				if (motion.skill_id != 0 || !int.TryParse(path.Substring(path.LastIndexOf('/') + 1), out n)) return;
+				DictionaryDataPassiveActionSkillAttack table = Object.FindObjectOfType<DictionaryDataPassiveActionSkillAttack>();
+				PassiveActionMotionAttackData data = table == null ? null : table.param.list_.Find(d => d.motion_id == n);
+				if (data != null) motion.skill_id = data.skill_id;
+			});
 		}
 
 		// ---- Menu_Arena ----
@@ -97,11 +55,8 @@ namespace Player
 		/// </summary>
 		private static void BuildArena()
 		{
-			GameObject root = Obj("ArenaMain");
-			ArenaMain main = Add<ArenaMain>(root);
-			MenuUI(main);
-			MenuStateController controller = main.state_manager_.main_state_controller;
-			controller.prefab_manager = main.prefab_manager_;
+			MenuStateController controller;
+			ArenaMain main = MenuRoot<ArenaMain>("ArenaMain", out controller);
 			Set(main, "figure_prefab_", PrefabOf<FigureCtrl>("ArenaFigure").transform);
 
 			List<MenuStateController.StateData> states = new List<MenuStateController.StateData>
@@ -187,7 +142,7 @@ namespace Player
 				On(null, "Failed", null, "Home"),
 			};
 			MenuData(controller, "Init", states, transitions, "Home");
-			Activate(root);
+			Activate(main.gameObject);
 		}
 
 		/// <summary>A state of the arena: the name board and the given arena screens, kept across the arena's states.</summary>
@@ -212,15 +167,6 @@ namespace Player
 		private static MenuPrefabBase Screen(GameObject go)
 		{
 			return go.GetComponent<MenuPrefabBase>() ?? go.AddComponent<MenuPrefabBase>();
-		}
-
-		/// <summary>A button of the game's kind on a new child of parent: a tap sends function to target.</summary>
-		private static GameObject ArenaButton(GameObject parent, string name, string function, GameObject target,
-			ButtonState state = ButtonState.Normal)
-		{
-			GameObject go = Obj(name, parent);
-			Button(go, state, function, target);
-			return go;
 		}
 
 		/// <summary>The name board (MenuNameBoard): the screen's title.</summary>
@@ -270,10 +216,10 @@ namespace Player
 			string[] names = { "hp_text_", "atk_text_", "def_text_", "spd_text_", "cri_per_text_", "cri_pow_text_" };
 			for (int i = 0; i < status.Length; i++) status[i] = Obj<UILabel>(names[i], plate.gameObject);
 			Set(plate, "status_text_", status);
-			ArenaButton(plate.gameObject, "detail_button_", "PushDetail", plate.gameObject, ButtonState.Popup);
+			ButtonObj("detail_button_", plate.gameObject, "PushDetail", plate.gameObject, ButtonState.Popup);
 			Set(window, "party_prefab_", plate.transform);
 			Set(window, "character_window_prefab_", Prefab<CharacterWindowManager>("CharacterWindow"));
-			ArenaButton(window.gameObject, "close_button_", "PushBackButton", window.gameObject, ButtonState.Popup);
+			ButtonObj("close_button_", window.gameObject, "PushBackButton", window.gameObject, ButtonState.Popup);
 			s_ArenaDetailWindow = window.transform;
 			return s_ArenaDetailWindow;
 		}
@@ -286,10 +232,10 @@ namespace Player
 			Set(top, "menu_base_", Screen(go));
 			foreach (string menu in new[] { "Pvp", "Boss", "Defense", "Ranking", "Record", "Reward" })
 			{
-				ArenaButton(go, menu, "PushMenu", go);
+				ButtonObj(menu, go, "PushMenu", go);
 			}
-			ArenaButton(go, "AttackParty", "PushAttackParty", go);
-			ArenaButton(go, "DefenseParty", "PushDefenseParty", go);
+			ButtonObj("AttackParty", go, "PushAttackParty", go);
+			ButtonObj("DefenseParty", go, "PushDefenseParty", go);
 		}
 
 		/// <summary>PvP: the score and streak, the rivals' list (plates with a challenge and a detail
@@ -310,11 +256,11 @@ namespace Player
 			GameObject challenge = Get<GameObject>(plate, "button_obj_");
 			Button(challenge, ButtonState.Normal, "PushButton", plate.gameObject);
 			Set(plate, "button_col_", challenge.GetComponent<BoxCollider>());
-			ArenaButton(plate.gameObject, "detail_button_", "PushDetail", plate.gameObject);
+			ButtonObj("detail_button_", plate.gameObject, "PushDetail", plate.gameObject);
 			Set(list, "prefab_", plate.transform);
 
-			ArenaButton(go, "reload_button_", "PushReload", go);
-			ArenaButton(go, "combo_button_", "PushComboDetail", go);
+			ButtonObj("reload_button_", go, "PushReload", go);
+			ButtonObj("combo_button_", go, "PushComboDetail", go);
 		}
 
 		private static void BuildArenaReloadConfirm(GameObject go, string text_key)
@@ -331,7 +277,7 @@ namespace Player
 			Set(window, "ui_scroll_view_", Obj<UIScrollView>("ui_scroll_view_", go));
 			Set(window, "grid_", Obj<UIGrid>("grid_", Get<UIScrollView>(window, "ui_scroll_view_").gameObject));
 			Set(window, "scroll_list_", Obj<ScrollList>("scroll_list_", Get<UIGrid>(window, "grid_").gameObject));
-			ArenaButton(go, "close_button_", "PushBackButton", go, ButtonState.Popup);
+			ButtonObj("close_button_", go, "PushBackButton", go, ButtonState.Popup);
 		}
 
 		/// <summary>Bosses: the list (plates with a challenge button, greyed while locked or beaten).</summary>
@@ -368,7 +314,7 @@ namespace Player
 			MoveUnder(Get<GameObject>(plate, "button_clear_obj_"), plate, "button_clear_text_");
 			Button(revenge, ButtonState.Normal, "PushEnemy", plate.gameObject);
 			Set(plate, "button_col_", revenge.GetComponent<BoxCollider>());
-			ArenaButton(plate.gameObject, "detail_button_", "PushDetail", plate.gameObject);
+			ButtonObj("detail_button_", plate.gameObject, "PushDetail", plate.gameObject);
 			Set(list, "prefab_", plate.transform);
 		}
 
@@ -398,7 +344,7 @@ namespace Player
 			Set(plate, "common_icon_prefab_", ArenaIcon());
 			Set(list, "prefab_", plate.transform);
 			Set(list, "spawn_connect_prefab_", PrefabOf<ArenaGetRankingListConnect>("ArenaGetRankingListConnect").transform);
-			ArenaButton(go, "search_button_", "PushSearch", go);
+			ButtonObj("search_button_", go, "PushSearch", go);
 		}
 
 		/// <summary>The ranking search: one button per place to jump to (the player's own first).</summary>
@@ -409,9 +355,9 @@ namespace Player
 			for (int i = 1; i <= 12; i++)
 			{
 				string sort = "PushSort" + i.ToString("D2");
-				ArenaButton(go, "sort_button_" + i.ToString("D2"), sort, go, ButtonState.Popup);
+				ButtonObj("sort_button_" + i.ToString("D2"), go, sort, go, ButtonState.Popup);
 			}
-			ArenaButton(go, "close_button_", "PushBack", go, ButtonState.Popup);
+			ButtonObj("close_button_", go, "PushBack", go, ButtonState.Popup);
 		}
 
 		/// <summary>The rewards: the player's score and place, and the reward of each band of places.</summary>

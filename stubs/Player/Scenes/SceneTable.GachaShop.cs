@@ -44,10 +44,10 @@ namespace Player
 			});
 		}
 
+		/// <summary>go's status bar (MenuStatusBar) keeping only the given labels, gauges and button.</summary>
 		private static void StatusBarPrefab(GameObject go, params string[] keep)
 		{
-			MenuStatusBar bar = go.GetComponent<MenuStatusBar>();
-			if (bar == null) EngineHost.Build(() => bar = go.AddComponent<MenuStatusBar>());
+			MenuStatusBar bar = Built<MenuStatusBar>(go);
 			foreach (string field in new[] { "rank_text_", "player_name_", "jem_text_", "money_text_", "friend_point_text_",
 				"medal_text_", "exp_text_", "stamina_text_", "stamina_time_text_", "arena_text_", "arena_time_text_",
 				"stamina_gauge_", "exp_gauge_", "arena_gauge_", "button_obj_" })
@@ -69,14 +69,11 @@ namespace Player
 		}
 
 		/// <summary>The root of a menu scene (named so: the game finds it by name) with its main, UI root and state
-		/// controller; not active yet.</summary>
+		/// controller (RootObject); not active yet.</summary>
 		private static T MenuRoot<T>(string name, out MenuStateController controller) where T : MenuMainBase
 		{
-			GameObject root = Obj(name);
-			T main = Add<T>(root);
-			MenuUI(main);
+			T main = RootObject(name, typeof(T)).GetComponent<T>();
 			controller = main.state_manager_.main_state_controller;
-			controller.prefab_manager = main.prefab_manager_;
 			return main;
 		}
 
@@ -310,19 +307,11 @@ namespace Player
 			Activate(main.gameObject);
 		}
 
-		/// <summary>Adds T to a Resources template in a build (its serialized fields get the blank fill).</summary>
-		private static T AddBuilt<T>(GameObject go) where T : Component
-		{
-			T component = go.GetComponent<T>();
-			if (component == null) EngineHost.Build(() => component = go.AddComponent<T>());
-			return component;
-		}
-
 		/// <summary>The list screen (MenuGachaTop): page markers and price buttons from templates, the arrows, the lineup
 		/// button and the drag area.</summary>
 		private static void BuildGachaTopPrefab(GameObject go)
 		{
-			MenuGachaTop top = AddBuilt<MenuGachaTop>(go);
+			MenuGachaTop top = Built<MenuGachaTop>(go);
 			GameObject button = Prefab<MenuGachaNewButton>("GachaPriceButton");
 			button.AddComponent<BoxCollider>();
 			MenuGachaNewButton price = button.GetComponent<MenuGachaNewButton>();
@@ -341,8 +330,8 @@ namespace Player
 		/// from templates; Back returns.</summary>
 		private static void BuildGachaLineupPrefab(GameObject go)
 		{
-			MenuPrefabBase menu = AddBuilt<MenuPrefabBase>(go);
-			MenuGachaLineupWindow window = AddBuilt<MenuGachaLineupWindow>(go);
+			MenuPrefabBase menu = Built<MenuPrefabBase>(go);
+			MenuGachaLineupWindow window = Built<MenuGachaLineupWindow>(go);
 			Set(window, "menu_base_", menu);
 			GameObject plate = Prefab<MenuGachaLineupPlate>("GachaLineupPlate");
 			Set(window, "prefab_", plate.transform);
@@ -389,18 +378,15 @@ namespace Player
 		private static MenuEquipIcon EquipIconPrefab(string name)
 		{
 			MenuEquipIcon icon = PrefabOf<MenuEquipIcon>(name);
-			Set(icon, "rarity_sprite_format_yellow_", "common_rare_number_yellow_{0}");
-			Set(icon, "rarity_sprite_format_pink_", "common_rare_number_pink_{0}");
-			Set(icon, "rarity_star_format_yellow_", "common_rare_star_yellow");
-			Set(icon, "rarity_star_format_pink_", "common_rare_star_pink");
+			RarityFormats(icon);
 			return icon;
 		}
 
 		/// <summary>The draw's confirmation (MenuGachaCheckWindow on its menu prefab): OK draws, Cancel returns.</summary>
 		private static void BuildGachaCheckPrefab(GameObject go)
 		{
-			MenuPrefabBase menu = AddBuilt<MenuPrefabBase>(go);
-			MenuGachaCheckWindow window = AddBuilt<MenuGachaCheckWindow>(go);
+			MenuPrefabBase menu = Built<MenuPrefabBase>(go);
+			MenuGachaCheckWindow window = Built<MenuGachaCheckWindow>(go);
 			Set(window, "menu_base_", menu);
 			Button(Obj("ok_button_", go), ButtonState.Popup, "PushOKButton", go);
 			Button(Obj("cancel_button_", go), ButtonState.Popup, "PushBackButton", go);
@@ -410,8 +396,8 @@ namespace Player
 		/// else OK.</summary>
 		private static void BuildGachaShortagePrefab(GameObject go)
 		{
-			MenuPrefabBase menu = AddBuilt<MenuPrefabBase>(go);
-			MenuGachaShortageWindow window = AddBuilt<MenuGachaShortageWindow>(go);
+			MenuPrefabBase menu = Built<MenuPrefabBase>(go);
+			MenuGachaShortageWindow window = Built<MenuGachaShortageWindow>(go);
 			Set(window, "menu_base_", menu);
 			GameObject single = Get<GameObject>(window, "single_button_set_obj_");
 			GameObject both = Get<GameObject>(window, "double_button_set_obj_");
@@ -424,7 +410,7 @@ namespace Player
 		/// costume icons), the new memoria's effect, OK and Retry, and the whole screen's tap that hurries the capsules.</summary>
 		private static void BuildGachaResultPrefab(GameObject go)
 		{
-			MenuGachaResult result = AddBuilt<MenuGachaResult>(go);
+			MenuGachaResult result = Built<MenuGachaResult>(go);
 			GameObject capsule = Prefab<MenuGachaCapsule>("GachaCapsule", typeof(Common.UI.MenuGachaCapsuleButton));
 			MenuGachaCapsule capsule_script = capsule.GetComponent<MenuGachaCapsule>();
 			Set(capsule_script, "prefab_list_", new List<Transform> { EquipIconPrefab("GachaWeaponIcon").transform, EquipIconPrefab("GachaCostumeIcon").transform });

@@ -38,43 +38,17 @@ namespace Player
 			ResourcePrefab(LosePrefabs + "LoseTop", BuildLoseTop);
 			ResourcePrefab(BattleUIPrefabs + "*", BuildBattleUIPanel);
 
-			// The battle's parts of the GameSystem prefab (after the GameSystem group's own builder).
-			Action<UnityEngine.Object, string> game_system = s_Assets["Prefabs/GameSystem"];
-			s_Assets["Prefabs/GameSystem"] = (asset, path) =>
-			{
-				game_system(asset, path);
-				if (asset is GameObject go) BuildGameSystemBattle(go);
-			};
-
 			// The battle's data assets (ScriptableObjects and bundles no file holds).
 			ResourceAsset<BattleBackGroundParamObj>("ResourcesData/BattleBackGround/*", BuildBattleBackGroundParam);
 			BundleContents(BattleBackGroundBundles + "*", path => new[] { path.Substring(path.LastIndexOf('/') + 1) });
 			ResourceAsset<AvatarEquipment>("ResourcesData/EnemyModel/*", BuildEnemyModel);
 			BundleContents(EnemyModelBundles + "*", path => new[] { path.Substring(path.LastIndexOf('/') + 1) });
 			ResourcePrefab(EnemyModelBundles + "*", BuildAvatarModel);
-			ResourceAsset<WeaponKindParam>("ResourcesData/WeaponKindParam/*", (kind, path) => AnimatorName(kind, "battle_weapon_", path));
+			ResourceAsset<WeaponKindParam>("ResourcesData/WeaponKindParam/*", BuildWeaponKind);
 			ResourceAsset<EnemyKindParam>("ResourcesData/EnemyKindParam/*", BuildEnemyKind);
 			ResourceAsset<MotionParam>("ResourcesData/MotionParam/*", BuildMotionParam);
 			ResourceAsset<AttributeAttackEffects>("ScriptableObjects/Battle/Effect/AttributeAttackEffects", BuildAttributeAttackEffects);
 			BundleContents(AttackParamBase.kASSET_PATH + "*", path => new[] { path.Substring(path.LastIndexOf('/') + 1) });
-		}
-
-		/// <summary>A component added to an object of a template or scene with the engine's serialized fill (as a prefab
-		/// or scene file would have it).</summary>
-		private static T Built<T>(GameObject go) where T : Component
-		{
-			T component = null;
-			EngineHost.Build(() => component = go.AddComponent<T>());
-			return component;
-		}
-
-		/// <summary>A child object, the button of the game's kind: a tap sends function to target (go itself when null).</summary>
-		private static GameObject ButtonObj(string name, GameObject parent, string function, GameObject target = null,
-			ButtonState state = ButtonState.Normal)
-		{
-			GameObject go = Obj(name, parent);
-			Button(go, state, function, target);
-			return go;
 		}
 
 		/// <summary>A menu background's picture (MenuBackGround.sprite_, which the scene file points at its child).</summary>
@@ -251,7 +225,8 @@ namespace Player
 			Set(party, "follow_window_prefab_", Prefab<MenuPartyFollowWindow>("FollowWindow").transform);
 			Set(party, "select_popup_prefab_", IconWindowTemplate("IconWindow", false).transform);
 			Set(party, "drop_window_prefab_", Prefab<MissionDropWindow>("DropWindow").transform);
-			Set(party, "detail_new_prefab_", Prefab<ArenaPvpNewDetailWindow>("DetailWindow").transform);
+			// The rival's (and own party's) window of an arena fight: the arena's party window.
+			Set(party, "detail_new_prefab_", ArenaDetailWindow());
 
 			GameObject start = Obj("StartButton", prefab);
 			CostButton cost = Built<CostButton>(start);
@@ -263,6 +238,7 @@ namespace Player
 			ButtonObj("AutoButton", prefab, "PushAutoButton", prefab);
 			ButtonObj("AvatarButton", prefab, "PushAvatarButton", prefab);
 			SpeedrunPartyTabs(prefab, party);
+			BuildPartyEdit(party);
 		}
 
 		/// <summary>A memoria icon (EquipIcon's) as a template outside the scene, for a field the game spawns
@@ -270,8 +246,7 @@ namespace Player
 		private static MenuEquipIcon EquipIconTemplate(string name)
 		{
 			MenuEquipIcon icon = EquipIcon(name);
-			if (s_TemplateRoot == null) s_TemplateRoot = Resources.Load<GameObject>("SceneTable/Templates");
-			icon.transform.SetParent(s_TemplateRoot.transform, false);
+			icon.transform.SetParent(TemplateRoot, false);
 			return icon;
 		}
 
@@ -945,6 +920,22 @@ namespace Player
 			model.pass = "enemy_" + id;
 			model.enemy_model_name = id;
 			model.setObjectList.Add(new SetObject { object_name = model.pass });
+		}
+
+		/// <summary>A weapon kind (Resources "ResourcesData/WeaponKindParam/N"): its animator bundle and the basic attack of
+		/// an arena rival, who fights as a human enemy with it (BattleResourcesLoadState: skill 81000001 + 10000 N), a
+		/// MotionParam asset.</summary>
+		private static void BuildWeaponKind(WeaponKindParam kind, string path)
+		{
+			AnimatorName(kind, "battle_weapon_", path);
+			int n;
+			if (!int.TryParse(path.Substring(path.LastIndexOf('/') + 1), out n)) return;
+			int attack_id = 81000001 + 10000 * n;
+			if (kind.GetMotionParam(attack_id) != null) return;
+			MotionParam motion = Resources.Load<MotionParam>("ResourcesData/MotionParam/" + attack_id);
+			if (motion == null) return;
+			motion.instance_id = attack_id;
+			kind.skill_list_.Add(motion);
 		}
 
 		/// <summary>An enemy kind (Resources "ResourcesData/EnemyKindParam/N", N the kind an enemy's model id names:

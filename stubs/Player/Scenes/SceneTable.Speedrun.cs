@@ -14,7 +14,7 @@ namespace Player
 		{
 			Scene("Menu_Speedrun_Top", BuildSpeedrunTop);
 			ResourcePrefab(SpeedrunPrefabs + "SpeedrunTopWindow", BuildSpeedrunTopWindow);
-			ResourcePrefab(SpeedrunPrefabs + "BackButton", BuildMenuButton);
+			ResourcePrefab(SpeedrunPrefabs + "BackButton", MenuButtonPrefab);
 			ResourcePrefab(SpeedrunPrefabs + "AlbumButton", BuildSpeedrunCharacterButton);
 			ResourcePrefab(SpeedrunPrefabs + "CharacterEpisodeButton", BuildSpeedrunCharacterButton);
 			ResourcePrefab(SpeedrunPrefabs + "SpeedrunAlbumWindow", BuildSpeedrunWindow);
@@ -125,13 +125,6 @@ namespace Player
 			return prefab;
 		}
 
-		/// <summary>A menu button (MenuPrefabButton): a tap sends the state its object is named after.</summary>
-		private static void BuildMenuButton(GameObject prefab)
-		{
-			Add<MenuPrefabButton>(prefab);
-			Button(prefab, ButtonState.Normal, "Push");
-		}
-
 		/// <summary>The top's character buttons (SpeedrunTopCharacterButton): a tap sends the button's name.</summary>
 		private static void BuildSpeedrunCharacterButton(GameObject prefab)
 		{
@@ -177,14 +170,11 @@ namespace Player
 		/// </summary>
 		private static void BuildStrategy()
 		{
-			GameObject root = Obj("StrategyMain");
-			StrategyMain main = Add<StrategyMain>(root);
+			MenuStateController controller;
+			StrategyMain main = MenuRoot<StrategyMain>("StrategyMain", out controller);
 			// Found at run time (the map and the shop's team window register themselves).
 			Set(main, "menu_strategy_", null);
 			Set(main, "shop_select_window_", null);
-			MenuUI(main);
-			MenuStateController controller = main.state_manager_.main_state_controller;
-			controller.prefab_manager = main.prefab_manager_;
 
 			List<MenuStateController.StateData> states = new List<MenuStateController.StateData>
 			{
@@ -234,7 +224,7 @@ namespace Player
 				On("Sortie", "Success", null, "Quest"),
 			};
 			MenuData(controller, "ActiveItem", states, transitions, string.Empty);
-			Activate(root);
+			Activate(main.gameObject);
 		}
 
 		/// <summary>
@@ -530,8 +520,8 @@ namespace Player
 		// ---- the GameSystem prefab's speedrun parts ----
 
 		/// <summary>The strategy shop's goods (DictionaryDataStrategyShop's assets, ids 1..4 in the shop's order; the
-		/// server's product list gives their prices and limits), the fade effects and the battle data's kizuna gauges
-		/// (one per side, PLAYER_PARTY_NUM), as the GameSystem prefab holds them.</summary>
+		/// server's product list gives their prices and limits), as the GameSystem prefab holds them (the fade effects
+		/// and the kizuna gauges the results and the battle need: BuildGameSystemBattle).</summary>
 		private static void SpeedrunGameSystem(GameObject prefab)
 		{
 			DictionaryDataSystem dictionary = prefab.GetComponentInChildren<DictionaryDataSystem>(true);
@@ -547,21 +537,6 @@ namespace Player
 					rows.Add(row);
 				}
 				if (shop != null) Set(shop, "list_", rows);
-			}
-			// The fade effects (FadeEffectCtrl makes one of each in Start; the results wait on them).
-			FadeEffectCtrl fades = prefab.GetComponentInChildren<FadeEffectCtrl>(true);
-			if (fades != null)
-			{
-				foreach (string field in new[] { "fade_effect_prefab_", "failure_effect_prefab_", "floor_effect_prefab_" })
-				{
-					GameObject effect = Get<GameObject>(fades, field);
-					if (effect == null || effect.GetComponent<FadeEffect>() == null) Set(fades, field, Prefab<FadeEffect>(field));
-				}
-			}
-			BattleDataSystem battle = prefab.GetComponentInChildren<BattleDataSystem>(true);
-			if (battle != null && (battle.kizuna_gauge == null || battle.kizuna_gauge.Length == 0))
-			{
-				battle.kizuna_gauge = new[] { new BattleDataSystem.KizunaGaugeParam(), new BattleDataSystem.KizunaGaugeParam() };
 			}
 		}
 	}

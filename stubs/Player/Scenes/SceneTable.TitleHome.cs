@@ -79,7 +79,7 @@ namespace Player
 		/// badges, the login bonus windows (the greeting in the room, the month's bonus, achievement bonuses,
 		/// then the characters come back), new characters' introduction, the arena ranking reward, opened
 		/// contents, intimacy rank-ups, a new challenge, a home event story, then the home menu, whose launcher
-		/// buttons lead to the menu scenes. Replaces the entries of the first cut it names again.
+		/// buttons lead to the menu scenes.
 		/// </summary>
 		private static void HomeFlow(HomeMain main, MenuStateController controller)
 		{
@@ -92,16 +92,9 @@ namespace Player
 
 			List<MenuStateController.StateData> states = Get<List<MenuStateController.StateData>>(controller, "states_");
 			List<MenuStateController.Transition> transitions = Get<List<MenuStateController.Transition>>(controller, "transitions_");
-			Action<string, string[]> state = (name, prefabs) =>
-			{
-				states.RemoveAll(s => s.name_ == name);
-				states.Add(MenuState(name, prefabs));
-			};
+			Action<string, string[]> state = (name, prefabs) => states.Add(MenuState(name, prefabs));
 			Action<string, string, string, string> on = (from, message, next_state, next_scene) =>
-			{
-				transitions.RemoveAll(t => t.state_ == from && t.message_ == message && !t.cancel_);
 				transitions.Add(On(from, message, next_state, next_scene));
-			};
 
 			// An unfinished battle: resume it (the mission or speedrun data come back and the scene is the
 			// battle's) or retire it on the server.
@@ -437,7 +430,7 @@ namespace Player
 			List<OptionVolume> bars = new List<OptionVolume>();
 			foreach (string bar in new[] { "BGMBar", "SEBar", "VoiceBar" })
 			{
-				bars.Add(VolumeBar(bar, sound.gameObject));
+				bars.Add(VolumeBar(Obj(bar, sound.gameObject)));
 			}
 			Set(sound, "volume_bar_list_", bars);
 			Button(Obj("default_button_", sound.gameObject), ButtonState.Popup, "PushDefaultButton", sound.gameObject);
@@ -447,10 +440,10 @@ namespace Player
 			return popup;
 		}
 
-		/// <summary>A volume bar (OptionVolume): a slider of 11 steps whose drag reports to the bar.</summary>
-		private static OptionVolume VolumeBar(string name, GameObject parent)
+		/// <summary>Makes go a volume bar (OptionVolume): a slider of 11 steps whose drag reports to the bar.</summary>
+		private static OptionVolume VolumeBar(GameObject go)
 		{
-			OptionVolume bar = Add<OptionVolume>(Obj(name, parent));
+			OptionVolume bar = Add<OptionVolume>(go);
 			FixedUISlider slider = Get<FixedUISlider>(bar, "slider_");
 			slider.gameObject.AddComponent<BoxCollider>();
 			Set(slider, "number_of_steps_", 11);
@@ -468,11 +461,7 @@ namespace Player
 			{
 				ResourcePrefab(MenuPrefabs + bar, prefab => BuildVolumeBarPrefab(prefab));
 			}
-			ResourcePrefab(MenuPrefabs + "OptionBackButton", prefab => EngineHost.Build(() =>
-			{
-				Add<MenuPrefabButton>(prefab);
-				Button(prefab, ButtonState.Normal, "Push");
-			}));
+			ResourcePrefab(MenuPrefabs + "OptionBackButton", MenuButtonPrefab);
 			ResourcePrefab(MenuPrefabs + "OptionDefaultButton", prefab => EngineHost.Build(() =>
 			{
 				Add<MenuPrefabBase>(prefab);
@@ -567,11 +556,7 @@ namespace Player
 			EngineHost.Build(() =>
 			{
 				Add<MenuPrefabBase>(prefab);
-				OptionVolume bar = Add<OptionVolume>(prefab);
-				FixedUISlider slider = Get<FixedUISlider>(bar, "slider_");
-				slider.gameObject.AddComponent<BoxCollider>();
-				Set(slider, "number_of_steps_", 11);
-				Set(slider, "event_receiver_", prefab);
+				VolumeBar(prefab);
 			});
 		}
 
