@@ -412,23 +412,14 @@ namespace Player
 			{
 				GameObject go = Prefab<FollowPlate>(name);
 				FollowPlate plate = go.GetComponent<FollowPlate>();
-				EquipIconFormats(Get<MenuEquipIcon>(plate, "weapon_icon_original_"));
-				EquipIconFormats(Get<MenuEquipIcon>(plate, "costume_icon_original_"));
+				RarityFormats(Get<MenuEquipIcon>(plate, "weapon_icon_original_"));
+				RarityFormats(Get<MenuEquipIcon>(plate, "costume_icon_original_"));
 				for (int i = 1; i <= 3; i++)
 				{
 					GameObject button = Get<GameObject>(plate, "button_" + i);
 					Button(button, group, "PushButton" + i, go);
 				}
 				return go;
-			}
-
-			/// <summary>An equipment icon's rarity sprite names (number and star, yellow, and pink once its limit is broken).</summary>
-			private static void EquipIconFormats(MenuEquipIcon icon)
-			{
-				Set(icon, "rarity_sprite_format_yellow_", "icon_rare_{0}");
-				Set(icon, "rarity_sprite_format_pink_", "icon_rare_pink_{0}");
-				Set(icon, "rarity_star_format_yellow_", "icon_rare_star");
-				Set(icon, "rarity_star_format_pink_", "icon_rare_star_pink");
 			}
 
 			/// <summary>The find-by-code page: the code label is the field that opens the keyboard, search sends it.</summary>
