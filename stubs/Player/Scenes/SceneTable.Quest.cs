@@ -722,12 +722,13 @@ namespace Player
 			GameObject skip = Obj("SkipButton", reward.gameObject);
 			Set(reward, "skip_colider_", Add<BoxCollider>(skip));
 			// The result's buttons work whatever the button system's state (no screen of the result sets it).
-			Set(reward, "result_skip_", Add<SpeedrunResultSkip>(skip));
-			reward.GetComponentInChildren<SpeedrunResultSkip>(true).state_ = ButtonState.All;
+			SpeedrunResultSkip result_skip = Add<SpeedrunResultSkip>(skip);
+			result_skip.state_ = ButtonState.All;
+			Set(reward, "result_skip_", result_skip);
 			GameObject close = ButtonObj("CloseButton", reward.gameObject, "ResultGetRewardPush", reward.gameObject, ButtonState.All);
 			Set(reward, "push_colider_", close.GetComponent<BoxCollider>());
 			// Both take taps only when the reward list turns them on.
-			reward.GetComponentInChildren<SpeedrunResultSkip>(true).GetComponent<BoxCollider>().enabled = false;
+			skip.GetComponent<BoxCollider>().enabled = false;
 			close.GetComponent<BoxCollider>().enabled = false;
 		}
 
