@@ -385,7 +385,7 @@ namespace Tests
 				Assert.Equal(1100, Players.ItemCount(player, Players.Stone));
 				// The rival's defence fell: its record says so.
 				JsonObject record = (JsonObject)Assert.Single(Json.Arr(Json.Obj(User(run, rival), "arena"), "defense_records"));
-				Assert.Equal(0, Json.Int(record, "defense_result"));
+				Assert.Equal(1, Json.Int(record, "defense_result"));
 
 				// On: back to the rivals, the beaten one cleared, a streak of one running.
 				Tap(run, "NextButton", 8f);
@@ -430,7 +430,7 @@ namespace Tests
 				Assert.Equal(1, Json.Int(other, "defense_victory"));
 				JsonObject record = (JsonObject)Assert.Single(Json.Arr(other, "defense_records"));
 				Assert.Equal("Tester", Json.Str(record, "user_name"));
-				Assert.Equal(1, Json.Int(record, "defense_result"));
+				Assert.Equal(0, Json.Int(record, "defense_result"));
 
 				// On: the lose screen, whose centre button leads back to the rivals.
 				Tap(run, "NextButton", 6f);

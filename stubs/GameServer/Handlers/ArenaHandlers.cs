@@ -349,7 +349,7 @@ namespace GameServer
 					["battle_title"] = TitleRank(state, score),
 				};
 				AddMainEquips(record, user);
-				record["defense_result"] = win ? 0 : 1;
+				record["defense_result"] = win ? 1 : 0;
 				record["revenge_flag"] = 0;
 				Json.Arr(other_arena, "defense_records").Add(record);
 			}
