@@ -201,7 +201,8 @@ namespace Player
 		private static Transform s_ArenaStatus;
 
 		/// <summary>The rival's party window (ArenaPvpNewDetailWindow) with its member plates and the
-		/// character window a member opens; its close button goes back.</summary>
+		/// character window a member opens (the memoria screen's costume and weapon windows); its close
+		/// button goes back.</summary>
 		private static Transform ArenaDetailWindow()
 		{
 			if (s_ArenaDetailWindow != null) return s_ArenaDetailWindow;
@@ -218,7 +219,14 @@ namespace Player
 			Set(plate, "status_text_", status);
 			ButtonObj("detail_button_", plate.gameObject, "PushDetail", plate.gameObject, ButtonState.Popup);
 			Set(window, "party_prefab_", plate.transform);
-			Set(window, "character_window_prefab_", Prefab<CharacterWindowManager>("CharacterWindow"));
+			CharacterWindowManager character = PrefabOf<CharacterWindowManager>("CharacterWindow");
+			CostumeWindowManager costume = CostumeWindowTemplate();
+			costume.transform.SetParent(character.transform, false);
+			Set(character, "costume_window_", costume);
+			WeaponWindowManager weapon = WeaponWindowTemplate();
+			weapon.transform.SetParent(character.transform, false);
+			Set(character, "weapon_window_", weapon);
+			Set(window, "character_window_prefab_", character.gameObject);
 			ButtonObj("close_button_", window.gameObject, "PushBackButton", window.gameObject, ButtonState.Popup);
 			s_ArenaDetailWindow = window.transform;
 			return s_ArenaDetailWindow;

@@ -223,6 +223,8 @@ namespace Player
 			Set(character, "weapon_icon_prefab_", EquipIconTemplate("WeaponIcon").transform);
 			Set(party, "character_window_prefab_", character.transform);
 			Set(party, "follow_window_prefab_", Prefab<MenuPartyFollowWindow>("FollowWindow").transform);
+			// The follow window is spawned from its prefab (InitFollowPopup): no window in the prefab.
+			Set(party, "follow_window_", null);
 			Set(party, "select_popup_prefab_", IconWindowTemplate("IconWindow", false).transform);
 			Set(party, "drop_window_prefab_", Prefab<MissionDropWindow>("DropWindow").transform);
 			// The rival's (and own party's) window of an arena fight: the arena's party window.
