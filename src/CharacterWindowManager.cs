@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -25,7 +26,8 @@ public class CharacterWindowManager : MenuPrefabBase
 	}
 
 	/// <summary>
-	/// Shows a character wearing costume and holding weapon (either may be null).
+	/// Shows a character wearing costume and holding weapon (either may be null): the costume's window, then the
+	/// weapon's once it has closed (each window keeps the button state it opened in, so they take turns).
 	/// </summary>
 	public void SetWindowData(UserEquipParam weapon, UserEquipParam costume, Action close_call_back)
 	{
@@ -35,13 +37,32 @@ public class CharacterWindowManager : MenuPrefabBase
 		Start();
 		if (costume != null && costume_window_ != null)
 		{
-			costume_window_.SetCallBack(OnClosed);
+			// The costume's window gives the button state back after its callback: the weapon's opens a frame later.
+			costume_window_.SetCallBack(() => StartCoroutine(OpenWeaponLater()));
 			costume_window_.SetWindowData(costume);
 		}
+		else
+		{
+			OpenWeapon();
+		}
+	}
+
+	private IEnumerator OpenWeaponLater()
+	{
+		yield return null;
+		OpenWeapon();
+	}
+
+	private void OpenWeapon()
+	{
 		if (weapon != null && weapon_window_ != null)
 		{
-			weapon_window_.SetCallBack(costume != null ? null : (Action)OnClosed);
+			weapon_window_.SetCallBack(OnClosed);
 			weapon_window_.SetWindowData(weapon);
+		}
+		else
+		{
+			OnClosed();
 		}
 	}
 

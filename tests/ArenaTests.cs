@@ -149,6 +149,19 @@ namespace Tests
 				Assert.All(All(run, "ArenaPvpNewDetailSoloPlate/hp_text_"), hp => Assert.True(int.Parse(hp) > 0));
 				Assert.Equal(members, Arena.select_enemy_party.Count);
 
+				// A member's detail: its costume's window, then (that one closed) its weapon's, each with its skills and
+				// its figures, which together are the plate's.
+				int plate_hp = int.Parse(All(run, "ArenaPvpNewDetailSoloPlate/hp_text_")[0]);
+				Tap(run, "ArenaPvpNewDetailSoloPlate/detail_button_", 3f);
+				int costume_hp = int.Parse(Assert.Single(All(run, "CostumeWindow/EquipDetailWindow/hp_text_")));
+				Assert.NotEmpty(All(run, "SkillPlate(Clone)/skill_name_label_text_"));
+				Tap(run, "CostumeWindow/EquipDetailWindow/detail_back_button_", 3f);
+				Assert.Empty(All(run, "CostumeWindow/EquipDetailWindow/hp_text_"));
+				Assert.Equal(plate_hp, costume_hp + int.Parse(Assert.Single(All(run, "WeaponWindow/EquipDetailWindow/hp_text_"))));
+				Assert.NotEmpty(All(run, "SkillPlate(Clone)/skill_name_label_text_"));
+				Tap(run, "WeaponWindow/EquipDetailWindow/detail_back_button_", 3f);
+				Assert.Empty(All(run, "WeaponWindow/EquipDetailWindow/hp_text_"));
+
 				// Closing the window leaves the list as it was.
 				Tap(run, "ArenaPvpNewDetailWindow/close_button_", 2f);
 				Assert.Empty(All(run, "ArenaPvpNewDetailWindow/title_text_"));
