@@ -175,36 +175,26 @@ namespace Tests
 		{
 			using (GameRun run = ToArenaHome())
 			{
-				// Ten more players above and below the new user's 1000 points (a page needs more than five rows).
-				JsonObject model = User(run, "ユズ");
-				for (int i = 0; i < 10; i++)
-				{
-					JsonObject other = (JsonObject)model.DeepClone();
-					other["user_id"] = 9000 + i;
-					Json.Obj(other, "user_info")["name"] = "Rival" + i;
-					Json.Obj(other, "user_info")["friend_id"] = (200000000 + i).ToString();
-					Json.Obj(other, "arena")["battle_score"] = 700 + i * 100;
-					run.Server.State.Users.Add(other);
-				}
 				EnterArena(run);
 				Tap(run, "Ranking", 3f);
 				Assert.Equal("RankingMain", MenuState());
-				// From the player's own place (10th: 1600, 1600, 1500, 1400, 1300, 1250, 1200, 1100, 1100 score higher).
+				// From the player's own place (4th: 1600, 1250, 1100 score higher).
 				List<string> ranks = All(run, "ArenaRankingPlate/rank_text_");
 				List<string> names = All(run, "ArenaRankingPlate/name_text_");
-				Assert.Equal(10, Arena.self_data.rank);
-				Assert.Equal("Arena rank 10", ranks[0]);
+				Assert.Equal(4, Arena.self_data.rank);
+				Assert.Equal("Arena rank 4", ranks[0]);
 				Assert.Contains("Tester", names);
 				Assert.Equal(Arena.ranking_list.Count, names.Count);
 
-				// Search: the top of the ranking.
+				// Search: the top of the ranking, a page of the server's users (a page needs more than five rows).
 				Tap(run, "search_button_", 2f);
 				Assert.Equal("RankingSearch", MenuState());
 				Tap(run, "sort_button_02", 3f);
 				Assert.Equal("RankingMain", MenuState());
 				ranks = All(run, "ArenaRankingPlate/rank_text_");
 				Assert.Equal("Arena rank 1", ranks[0]);
-				Assert.Equal(new[] { "1600", "1600", "1500" }, All(run, "ArenaRankingPlate/score_text_").GetRange(0, 3));
+				Assert.Equal(run.Server.State.Users.Count, ranks.Count);
+				Assert.Equal(new[] { "1600", "1250", "1100" }, All(run, "ArenaRankingPlate/score_text_").GetRange(0, 3));
 				Assert.Equal("Arena rank 1", run.Screen()["ArenaRanking/search_text_"]);
 			}
 		}

@@ -236,7 +236,7 @@ namespace Tests
 				OpenFollow(run);
 				run.Run("tap RecommendedTab");
 				run.Run("wait 1");
-				Assert.Equal(new[] { "カナデ", "ミナト", "ツバサ", "ユズ" }, PlateNames(run, "RecommendedPage(Clone)"));
+				Assert.Equal(new[] { "カナデ", "ミナト", "ツバサ", "ユズ", "ハルカ", "リク" }, PlateNames(run, "RecommendedPage(Clone)"));
 
 				foreach (string code in new[] { "999999999", Str(Info(run), "friend_id") })
 				{
@@ -256,7 +256,7 @@ namespace Tests
 				run.Run("tap ok_button_");
 				run.Run("wait 2");
 				Assert.Equal(new[] { "100000001" }, Follows(run));
-				Assert.Equal(new[] { "カナデ", "ツバサ", "ユズ" }, PlateNames(run, "RecommendedPage(Clone)"));
+				Assert.Equal(new[] { "カナデ", "ツバサ", "ユズ", "ハルカ", "リク" }, PlateNames(run, "RecommendedPage(Clone)"));
 				Find(run, "100000001");
 				Assert.True(GameObject.Find("FoundWindow").GetComponent<FoundWindow>().is_open);
 				Assert.Contains("not touchable", run.Run("tap follow_button_"));
