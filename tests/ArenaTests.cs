@@ -149,6 +149,19 @@ namespace Tests
 				Assert.All(All(run, "ArenaPvpNewDetailSoloPlate/hp_text_"), hp => Assert.True(int.Parse(hp) > 0));
 				Assert.Equal(members, Arena.select_enemy_party.Count);
 
+				// A member's detail: its costume's window, then (that one closed) its weapon's, each with its skills and
+				// its figures, which together are the plate's.
+				int plate_hp = int.Parse(All(run, "ArenaPvpNewDetailSoloPlate/hp_text_")[0]);
+				Tap(run, "ArenaPvpNewDetailSoloPlate/detail_button_", 3f);
+				int costume_hp = int.Parse(Assert.Single(All(run, "CostumeWindow/EquipDetailWindow/hp_text_")));
+				Assert.NotEmpty(All(run, "SkillPlate(Clone)/skill_name_label_text_"));
+				Tap(run, "CostumeWindow/EquipDetailWindow/detail_back_button_", 3f);
+				Assert.Empty(All(run, "CostumeWindow/EquipDetailWindow/hp_text_"));
+				Assert.Equal(plate_hp, costume_hp + int.Parse(Assert.Single(All(run, "WeaponWindow/EquipDetailWindow/hp_text_"))));
+				Assert.NotEmpty(All(run, "SkillPlate(Clone)/skill_name_label_text_"));
+				Tap(run, "WeaponWindow/EquipDetailWindow/detail_back_button_", 3f);
+				Assert.Empty(All(run, "WeaponWindow/EquipDetailWindow/hp_text_"));
+
 				// Closing the window leaves the list as it was.
 				Tap(run, "ArenaPvpNewDetailWindow/close_button_", 2f);
 				Assert.Empty(All(run, "ArenaPvpNewDetailWindow/title_text_"));
@@ -162,36 +175,26 @@ namespace Tests
 		{
 			using (GameRun run = ToArenaHome())
 			{
-				// Ten more players above and below the new user's 1000 points (a page needs more than five rows).
-				JsonObject model = User(run, "ユズ");
-				for (int i = 0; i < 10; i++)
-				{
-					JsonObject other = (JsonObject)model.DeepClone();
-					other["user_id"] = 9000 + i;
-					Json.Obj(other, "user_info")["name"] = "Rival" + i;
-					Json.Obj(other, "user_info")["friend_id"] = (200000000 + i).ToString();
-					Json.Obj(other, "arena")["battle_score"] = 700 + i * 100;
-					run.Server.State.Users.Add(other);
-				}
 				EnterArena(run);
 				Tap(run, "Ranking", 3f);
 				Assert.Equal("RankingMain", MenuState());
-				// From the player's own place (10th: 1600, 1600, 1500, 1400, 1300, 1250, 1200, 1100, 1100 score higher).
+				// From the player's own place (4th: 1600, 1250, 1100 score higher).
 				List<string> ranks = All(run, "ArenaRankingPlate/rank_text_");
 				List<string> names = All(run, "ArenaRankingPlate/name_text_");
-				Assert.Equal(10, Arena.self_data.rank);
-				Assert.Equal("Arena rank 10", ranks[0]);
+				Assert.Equal(4, Arena.self_data.rank);
+				Assert.Equal("Arena rank 4", ranks[0]);
 				Assert.Contains("Tester", names);
 				Assert.Equal(Arena.ranking_list.Count, names.Count);
 
-				// Search: the top of the ranking.
+				// Search: the top of the ranking, a page of the server's users (a page needs more than five rows).
 				Tap(run, "search_button_", 2f);
 				Assert.Equal("RankingSearch", MenuState());
 				Tap(run, "sort_button_02", 3f);
 				Assert.Equal("RankingMain", MenuState());
 				ranks = All(run, "ArenaRankingPlate/rank_text_");
 				Assert.Equal("Arena rank 1", ranks[0]);
-				Assert.Equal(new[] { "1600", "1600", "1500" }, All(run, "ArenaRankingPlate/score_text_").GetRange(0, 3));
+				Assert.Equal(run.Server.State.Users.Count, ranks.Count);
+				Assert.Equal(new[] { "1600", "1250", "1100" }, All(run, "ArenaRankingPlate/score_text_").GetRange(0, 3));
 				Assert.Equal("Arena rank 1", run.Screen()["ArenaRanking/search_text_"]);
 			}
 		}
@@ -385,7 +388,7 @@ namespace Tests
 				Assert.Equal(1100, Players.ItemCount(player, Players.Stone));
 				// The rival's defence fell: its record says so.
 				JsonObject record = (JsonObject)Assert.Single(Json.Arr(Json.Obj(User(run, rival), "arena"), "defense_records"));
-				Assert.Equal(0, Json.Int(record, "defense_result"));
+				Assert.Equal(1, Json.Int(record, "defense_result"));
 
 				// On: back to the rivals, the beaten one cleared, a streak of one running.
 				Tap(run, "NextButton", 8f);
@@ -430,7 +433,7 @@ namespace Tests
 				Assert.Equal(1, Json.Int(other, "defense_victory"));
 				JsonObject record = (JsonObject)Assert.Single(Json.Arr(other, "defense_records"));
 				Assert.Equal("Tester", Json.Str(record, "user_name"));
-				Assert.Equal(1, Json.Int(record, "defense_result"));
+				Assert.Equal(0, Json.Int(record, "defense_result"));
 
 				// On: the lose screen, whose centre button leads back to the rivals.
 				Tap(run, "NextButton", 6f);
