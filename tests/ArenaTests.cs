@@ -292,7 +292,7 @@ namespace Tests
 				Assert.Equal("+20", screen["ArenaBossPlate/gem_"]);
 				Assert.Equal("+50", screen["ArenaBossPlate/medal_"]);
 				Assert.Equal("-", screen["ArenaBossPlate/time_"]);
-				Assert.EndsWith("Lv.10", screen["ArenaBossPlate/name_"]);
+				Assert.Equal("アリーナの主 Lv.10", screen["ArenaBossPlate/name_"]);
 				ArenaBossData boss = Assert.Single(Arena.boss_list);
 				Assert.False(boss.lock_);
 				Assert.False(boss.defeat_);
@@ -336,13 +336,15 @@ namespace Tests
 		}
 
 		/// <summary>From the party screen's start to the battle, where the fight is given up (the battle menu's retire).</summary>
-		private static void FightAndGiveUp(GameRun run)
+		private static Dictionary<string, string> FightAndGiveUp(GameRun run)
 		{
 			Assert.Equal("Menu_Party", run.Player.SceneName);
 			Tap(run, "StartButton", 12f);
 			Assert.Equal("Battle", run.Player.SceneName);
+			Dictionary<string, string> battle = run.Screen();
 			Tap(run, "MenuButton", 2f);
 			Tap(run, "RetireYesButton", 8f);
+			return battle;
 		}
 
 		[Fact]
@@ -451,7 +453,7 @@ namespace Tests
 				EnterArena(run);
 				Tap(run, "Boss", 3f);
 				Tap(run, "ArenaBossPlate/button_obj_", 5f);
-				FightAndGiveUp(run);
+				Assert.Equal("アリーナの主 Boss Lv.10", FightAndGiveUp(run)["HP - ENEMY0/character_name_label_"]);
 
 				Assert.Equal("BossArenaResult", run.Player.SceneName);
 				// Stones, medals and gems: none for a lost boss fight.

@@ -278,6 +278,8 @@ namespace Tests
 				foreach (string step in new[] { "tap HomeMissionIcon", "wait 5", "tap MainMission", "wait 3", "tap Story01", "wait 3",
 					"tap Mission02", "wait 8", "tap StartButton", "wait 10" }) run.Run(step);
 				Assert.Equal("Battle", run.Player.SceneName);
+				// Each battle's gauge names its own enemy.
+				Assert.StartsWith("森のスライム ", run.Screen()["HP - ENEMY0/character_name_label_"]);
 				for (int i = 0; i < 30 && run.Player.SceneName == "Battle"; i++)
 				{
 					run.Run("tap Button(Clone)");
@@ -295,6 +297,7 @@ namespace Tests
 				TapWhenReady(run, "MessageWindow");
 				run.Run("wait 10");
 				Assert.Equal("Battle", run.Player.SceneName);
+				Assert.StartsWith("森のゴブリン ", run.Screen()["HP - ENEMY0/character_name_label_"]);
 			}
 		}
 

@@ -35,6 +35,10 @@ namespace Tests
 				Assert.Equal("追憶の回廊 第一層", top["SpeedrunTopWindow/area_name_label_"]);
 				Assert.Equal("3", top["SpeedrunTopWindow/area_count_label_"]);
 				Assert.Equal("10", top["SpeedrunTopWindow/stamina_label_"]);
+				// The area's enemies by name (the enemy_name texts of their models), then closed.
+				game.Step("tap EnemyButton", "wait 2");
+				Assert.Equal(new[] { "森のスライム", "森のゴブリン" }, GameRun.Labels(game.Player.Show(), "DropItemData/enemy_name_"));
+				game.Step("tap CloseButton", "wait 2");
 
 				game.Step("tap PartyButton", "wait 6");
 				Assert.Equal("Menu_Party", game.Player.SceneName);
