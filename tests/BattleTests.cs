@@ -83,13 +83,15 @@ namespace Tests
 					run.Run(step);
 				foreach (string step in QuestTests.PrologueToBattle) run.Run(step);
 				Assert.Equal("Battle", run.Player.SceneName);
-				for (int i = 0; i < 20 && run.Screen()["KizunaGaugeController(Clone)/kizuna_numerator_"] != "5"; i++)
+				for (int i = 0; i < 30 && run.Screen()["KizunaGaugeController(Clone)/kizuna_numerator_"] != "5"; i++)
 				{
 					run.Run("tap Button(Clone)");
 					run.Run("wait 3");
 				}
 				Assert.Equal("5", run.Screen()["KizunaGaugeController(Clone)/kizuna_numerator_"]);
 				BattleStateManager state = UnityEngine.Object.FindObjectOfType<BattleMain>().battle_state;
+				// The enemy has had its turns in the order of its speed between the party's: the party is hurt.
+				Assert.Contains(state.player_list, p => p.CharaParam.hp_ < p.CharaParam.max_hp_);
 				CharacterControl enemy = state.enemy_list[0];
 				int hp = enemy.CharaParam.hp_;
 

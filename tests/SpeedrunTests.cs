@@ -113,11 +113,14 @@ namespace Tests
 			using (SpeedrunGame game = SpeedrunGame.AtHome())
 			{
 				game.StartRun();
+				// The healing charm is greyed while every member has full HP (before the first floor's enemy has hurt
+				// the team).
+				game.Step("tap ShopButton", "wait 2");
+				Assert.Contains("not touchable", game.Player.Run("tap ShopPlate#1"));
+				game.Step("tap BackButton", "wait 2");
 				game.ClearFloor();
 				int points = Json.Int((JsonObject)game.User["speedrun_run"], "point");
 				game.Step("tap ShopButton", "wait 2");
-				// The healing charm is greyed while every member has full HP.
-				Assert.Contains("not touchable", game.Player.Run("tap ShopPlate#1"));
 				game.Step("tap ShopPlate#2", "wait 2", "tap OkButton", "wait 3", "tap OkButton", "wait 2",
 					"tap ShopButton", "wait 2");
 				Dictionary<string, string> shop = game.Screen();
@@ -184,7 +187,15 @@ namespace Tests
 		[Fact]
 		public void FloorAndDungeonResults()
 		{
-			using (SpeedrunGame game = SpeedrunGame.AtHome())
+			// The memorias at level 20: the first team strong enough for the three floors' enemies, their turns taken,
+			// without a heal.
+			using (SpeedrunGame game = SpeedrunGame.AtHome(2, user =>
+			{
+				foreach (string kind in new[] { "costumes", "weapons" })
+				{
+					foreach (JsonObject memoria in Json.Objects(Json.Arr(user, kind))) memoria["level"] = 20;
+				}
+			}))
 			{
 				int banked = game.ItemCount(71000002);
 				game.StartRun();
@@ -275,8 +286,8 @@ namespace Tests
 		}
 
 		/// <summary>A new user who has then played past the tutorial and opened the speedrun (open_list[1] =
-		/// open_status) logs in again and reaches the home menu, past its popups.</summary>
-		public static SpeedrunGame AtHome(int open_status = 2)
+		/// open_status), its record changed by change next, logs in again and reaches the home menu, past its popups.</summary>
+		public static SpeedrunGame AtHome(int open_status = 2, Action<JsonObject> change = null)
 		{
 			SpeedrunGame game = new SpeedrunGame();
 			foreach (string step in GameRun.ToNameEntry) game.Step(step);
@@ -284,6 +295,7 @@ namespace Tests
 			Assert.Equal("Home", game.Player.SceneName);
 			game.User["tutorial_flag"] = 100;
 			Json.Arr(game.User, "open_list")[1] = open_status;
+			if (change != null) change(game.User);
 			game.Restart();
 			return game;
 		}
