@@ -5,9 +5,10 @@
 public class DictionaryCostumeset
 {
 	/// <summary>
-	/// Accessory id of an empty slot.
+	/// Accessory id of an empty slot (not public: the saved master data holds the public fields,
+	/// and a constant can't be set back).
 	/// </summary>
-	public const int EMPTY_ACCESSORY_ID = 210000000;
+	private const int EMPTY_ACCESSORY_ID = 210000000;
 
 	public int costume_id;
 	public int accesary1_id;

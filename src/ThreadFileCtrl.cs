@@ -1,5 +1,7 @@
 using System;
 using System.Collections;
+using System.Reflection;
+using LitJson;
 using UnityEngine;
 
 /// <summary>
@@ -8,6 +10,34 @@ using UnityEngine;
 /// </summary>
 public class ThreadFileCtrl : MonoBehaviour
 {
+	static ThreadFileCtrl()
+	{
+		// An enemy row of the master data is written fields first, so that reading it back sets
+		// max_hp_ before the property hp_, whose setter keeps HP within max_hp_.
+		JsonMapper.RegisterExporter<BattleParam.CharacterParam>(WriteFieldsFirst);
+	}
+
+	/// <summary>
+	/// Writes an object as LitJson does (its public fields and readable properties), but the
+	/// fields before the properties.
+	/// </summary>
+	private static void WriteFieldsFirst<T>(T in_data, JsonWriter in_writer)
+	{
+		in_writer.WriteObjectStart();
+		foreach (FieldInfo field in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
+		{
+			in_writer.WritePropertyName(field.Name);
+			JsonMapper.ToJson(field.GetValue(in_data), in_writer);
+		}
+		foreach (PropertyInfo property in typeof(T).GetProperties())
+		{
+			if (!property.CanRead || property.GetIndexParameters().Length > 0) continue;
+			in_writer.WritePropertyName(property.Name);
+			JsonMapper.ToJson(property.GetValue(in_data, null), in_writer);
+		}
+		in_writer.WriteObjectEnd();
+	}
+
 	public ThreadFile FileReadBytes(string in_path, string in_file_name)
 	{
 		ThreadFile task = new ThreadFile(in_path, in_file_name);

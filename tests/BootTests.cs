@@ -10,7 +10,8 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>The boot job, driven through the player as a user would: Init, Opening and Title; a new user
-	/// (whose empty name is refused) reaches Home showing the server's user; the same device then logs in again.</summary>
+	/// (whose empty name is refused) reaches Home showing the server's user; the same device then reads the saved
+	/// master data back and logs in again.</summary>
 	[Collection(EngineCollection.Name)]
 	public class BootTests
 	{
@@ -46,12 +47,18 @@ namespace Tests
 					player.Stop();
 				}
 
-				// The same device again: the title logs the stored user in.
+				// The same device again: the title reads the master data that the first start saved, as it was, and logs
+				// the stored user in.
 				player = new GamePlayer(server.BaseUrl, device);
 				player.Start();
 				try
 				{
-					foreach (string step in new[] { "wait 5", "tap start_button_", "wait 1", "tap start_button_", "wait 15" })
+					Assert.Equal("", player.Run("wait 5"));
+					Assert.True(GameSystem.instance.data_system.dictionary_data_system.is_load);
+					// An enemy row: its HP, set back after its maximum, within it.
+					Assert.Equal(400, Enemy().max_hp_);
+					Assert.Equal(400, Enemy().hp_);
+					foreach (string step in new[] { "tap start_button_", "wait 1", "tap start_button_", "wait 15" })
 					{
 						Assert.Equal("", player.Run(step));
 					}
@@ -68,6 +75,12 @@ namespace Tests
 				try { Directory.Delete(device, true); } catch (IOException) { }
 			}
 			Assert.True(clock.Elapsed < TimeSpan.FromSeconds(20), "boot took " + clock.Elapsed);
+		}
+
+		/// <summary>The master data's first enemy (master.json's enemy 60000001, 400 HP).</summary>
+		private static BattleParam.CharacterParam Enemy()
+		{
+			return GameSystem.instance.data_system.dictionary_data_system.GetEnemyParam(60000001);
 		}
 
 		/// <summary>Home, with the status bar showing the server's record of the user.</summary>

@@ -9,9 +9,10 @@ namespace BattleParam
 	public class ConditionResistParameter
 	{
 		/// <summary>
-		/// Number of slots in the table.
+		/// Number of slots in the table (not public: the saved master data holds the public
+		/// fields, and a constant can't be set back).
 		/// </summary>
-		public const int kSLOT_COUNT = (int)CONDITION_RESIST_KIND.eMAX_COUNT;
+		private const int kSLOT_COUNT = (int)CONDITION_RESIST_KIND.eMAX_COUNT;
 
 		public int[] condition_resist = new int[kSLOT_COUNT];
 
