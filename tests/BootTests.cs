@@ -77,6 +77,24 @@ namespace Tests
 			Assert.True(clock.Elapsed < TimeSpan.FromSeconds(20), "boot took " + clock.Elapsed);
 		}
 
+		/// <summary>A newer app is required (the server's settings ask a higher version than the app's): the server's
+		/// message, then the store's page of the app opens and the game goes no further.</summary>
+		[Fact]
+		public void NewerAppRequiredLeadsToTheStore()
+		{
+			using (GameRun run = new GameRun())
+			{
+				run.Server.State.Settings["required_app_version"] = "2.0.0";
+				Assert.Equal("", run.Run("wait 3"));
+				Assert.Equal("新しいバージョンのアプリが必要です。", run.Screen()["PopupNormal/message_label_"]);
+				Assert.Equal("", run.Run("tap ok_button_"));
+				Assert.Equal("", run.Run("wait 10"));
+				Assert.Equal("https://play.google.com/store/apps/details?id=" + UnityEngine.Application.identifier,
+					UnityEngine.EngineHost.LastOpenedUrl);
+				Assert.Equal("Init", run.Player.SceneName);
+			}
+		}
+
 		/// <summary>The master data's first enemy (master.json's enemy 60000001, 400 HP).</summary>
 		private static BattleParam.CharacterParam Enemy()
 		{

@@ -8,11 +8,15 @@ namespace WebClient
 	/// <summary>
 	/// Base of every API request the game makes (WebClient.API.&lt;group&gt;.&lt;name&gt;API). It answers
 	/// the server's error commands: a retry goes to the failure handler as RELOAD (the menu offers to
-	/// send again, see RetryCommunication); title, maintenance, update and resource show the
-	/// server's message and then return to the title; any other command fails the call.
+	/// send again, see RetryCommunication); title, maintenance and resource show the server's
+	/// message and then return to the title; update shows it and then sends the user to the
+	/// store; any other command fails the call.
 	/// </summary>
 	public abstract class AppAPIRequest<RES> : APIRequest<RES> where RES : ApiStructBase
 	{
+		/// <summary>The store's page of an app, followed by the app's identifier.</summary>
+		private const string STORE_URL = "https://play.google.com/store/apps/details?id=";
+
 		private SuccessHandle success_handler_;
 		private FailureHandle failure_handler_;
 
@@ -77,10 +81,11 @@ namespace WebClient
 			ShowMessageThenTitle(in_error);
 		}
 
-		/// <summary>A newer app is needed: after the message the title checks the version again.</summary>
+		/// <summary>A newer app is needed: after the message the store's page of the app opens, and
+		/// the game goes no further.</summary>
 		protected override void CommandUpdate(ErrorClass in_error)
 		{
-			ShowMessageThenTitle(in_error);
+			ShowMessage(in_error, () => Application.OpenURL(STORE_URL + Application.identifier));
 		}
 
 		/// <summary>Resources must be fetched again: the title does the download.</summary>
@@ -100,6 +105,11 @@ namespace WebClient
 
 		private void ShowMessageThenTitle(ErrorClass in_error)
 		{
+			ShowMessage(in_error, GoTitle);
+		}
+
+		private void ShowMessage(ErrorClass in_error, WindowCallBack in_then)
+		{
 			Debug.LogWarning(GetType().Name + ": error " + in_error.code + " command " + in_error.command + " " + in_error.message);
 			PopupSystem popup_system = GameSystem.instance.popup_system;
 			PopupParam param = new PopupParam();
@@ -107,7 +117,7 @@ namespace WebClient
 			param.header_fixed_text_ = " ";
 			param.popup_fixed_text_ = in_error.message;
 			param.ok_call_back_ = popup_system.Close;
-			param.end_animation_call_back_ = GoTitle;
+			param.end_animation_call_back_ = in_then;
 			popup_system.param_ = param;
 			popup_system.OpenWindow();
 		}
