@@ -71,6 +71,26 @@ namespace Tests
 			}
 		}
 
+		/// <summary>The title's support popup: help, news and legal each open the web view on the server's page, which
+		/// shows its text until it is closed.</summary>
+		[Fact]
+		public void SupportPagesShowTheirText()
+		{
+			using (GameRun run = new GameRun())
+			{
+				Steps(run.Player, "wait 5", "tap start_button_", "wait 1", "tap support_button_", "wait 1");
+				foreach (string page in new[] { "help", "information", "legal" })
+				{
+					Steps(run.Player, "tap " + (page == "information" ? "news" : page) + "_button_", "wait 1");
+					string text = Json.Str(run.Server.State.File("webview"), "resource/webview/ja/" + page + "/list");
+					Assert.NotEmpty(text);
+					Assert.Equal(text.Replace("\n", "\\n"), run.Screen()["web_view_/web_view_obj_"]);
+					Steps(run.Player, "tap web_view_close_button_", "wait 1");
+					Assert.False(run.Screen().ContainsKey("web_view_/web_view_obj_"));
+				}
+			}
+		}
+
 		/// <summary>The full download (Home menu, other, download) fetches the resource list and its assets into the
 		/// device's cache and comes back through Opening to the title; the title's cache clear empties the cache but
 		/// keeps the user, and the next full download fetches what is missing again.</summary>

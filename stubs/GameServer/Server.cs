@@ -9,7 +9,8 @@ using System.Threading;
 namespace GameServer
 {
 	/// <summary>
-	/// Listens on 127.0.0.1 and answers every POST to /&lt;group&gt;/&lt;name&gt; through the Dispatcher.
+	/// Listens on 127.0.0.1 and answers every POST to /&lt;group&gt;/&lt;name&gt; through the Dispatcher, and the
+	/// web view's pages that webview.json holds.
 	/// Each Start loads the data files afresh, so users and changes live only until Stop.
 	/// </summary>
 	public class Server
@@ -176,6 +177,13 @@ namespace GameServer
 			if (AccountService.Serves(path))
 			{
 				AccountService.Answer(dispatcher.State, context, path, body);
+				return;
+			}
+			// The web view's pages (help, news, legal): plain text from webview.json, by path.
+			string page = Json.Str(dispatcher.State.File("webview"), path);
+			if (page.Length > 0)
+			{
+				Send(context, 200, "text/plain; charset=utf-8", page);
 				return;
 			}
 			string param = FormField(body, "param");

@@ -208,7 +208,8 @@ namespace Player
 			return string.Empty;
 		}
 
-		/// <summary>The screen: the current scene and the path and text of each active UILabel, in hierarchy order.</summary>
+		/// <summary>The screen: the current scene and the path and text of each active UILabel and visible web view's
+		/// page, in hierarchy order.</summary>
 		public string Show()
 		{
 			StringBuilder sb = new StringBuilder();
@@ -242,15 +243,24 @@ namespace Player
 			if (!t.gameObject.activeInHierarchy) return;
 			foreach (UILabel label in t.GetComponents<UILabel>())
 			{
-				// An empty label shows nothing on the screen.
-				if (!label.enabled || string.IsNullOrEmpty(label.text)) continue;
-				string text = label.text.Replace("\r", "").Replace("\n", "\\n");
-				sb.Append('\n').Append(PathOf(t)).Append(": ").Append(text);
+				if (label.enabled) AppendText(t, label.text, sb);
+			}
+			// A visible web view shows its page over the game.
+			foreach (WebViewObject view in t.GetComponents<WebViewObject>())
+			{
+				if (view.is_visible) AppendText(t, view.text, sb);
 			}
 			for (int i = 0; i < t.childCount; i++)
 			{
 				AppendLabels(t.GetChild(i), sb);
 			}
+		}
+
+		private static void AppendText(Transform t, string text, StringBuilder sb)
+		{
+			// An empty text shows nothing on the screen.
+			if (string.IsNullOrEmpty(text)) return;
+			sb.Append('\n').Append(PathOf(t)).Append(": ").Append(text.Replace("\r", "").Replace("\n", "\\n"));
 		}
 
 		/// <summary>The active root objects, in the order they were made.</summary>

@@ -1,4 +1,4 @@
-// Stands in for the WebViewObject plug-in (a native web view over the game): keeps the URL, margins, visibility and callback; shows nothing.
+// Stands in for the WebViewObject plug-in (a native web view over the game): keeps the URL, the page's text, margins, visibility and callback; draws nothing.
 using System;
 using System.Net;
 using System.Net.Http;
@@ -21,6 +21,8 @@ public class WebViewObject : MonoBehaviour
 	public bool is_visible { get; private set; }
 	/// <summary>The page last loaded, or null.</summary>
 	public string url { get; private set; }
+	/// <summary>The text of the page last fetched (what the view shows), or null.</summary>
+	public string text { get; private set; }
 	public int margin_left { get; private set; }
 	public int margin_top { get; private set; }
 	public int margin_right { get; private set; }
@@ -49,6 +51,7 @@ public class WebViewObject : MonoBehaviour
 	public void LoadURL(string in_url)
 	{
 		url = in_url;
+		text = null;
 		pending_url_ = in_url;
 	}
 
@@ -101,6 +104,7 @@ public class WebViewObject : MonoBehaviour
 			return;
 		}
 		int status = (int)response.StatusCode;
+		if (status == 200) text = body;
 		if (status >= 300 && status < 400 && response.Headers.Location != null) {
 			Uri location = response.Headers.Location;
 			string next = location.IsAbsoluteUri ? location.OriginalString : new Uri(new Uri(page), location).AbsoluteUri;
@@ -129,6 +133,7 @@ public class WebViewObject : MonoBehaviour
 		keyboard_ = null;
 		callback_ = null;
 		url = null;
+		text = null;
 		is_visible = false;
 		is_initialized = false;
 	}
