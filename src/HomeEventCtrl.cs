@@ -144,11 +144,14 @@ public class HomeEventCtrl : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Plays event number.
+	/// Plays event number (while the login bonus's greeting is up, with the day's item).
 	/// </summary>
 	public void play(int number)
 	{
 		is_play_ = false;
+		// The greeting at a login bonus shows the day's item as it plays.
+		HomeLoginBonus3DADV login_bonus = FindObjectOfType<HomeLoginBonus3DADV>();
+		if (login_bonus != null) login_bonus.SetItemData();
 		StartCoroutine(PlayCoroutine(number));
 	}
 

@@ -284,8 +284,8 @@ namespace Tests
 			return game;
 		}
 
-		/// <summary>The app starts again on the same device: the title logs the user in; to_menu: Home's popups are
-		/// passed up to its menu.</summary>
+		/// <summary>The app starts again on the same device: the title logs the user in; to_menu: Home's greeting and
+		/// popups are passed up to its menu.</summary>
 		public void Restart(bool to_menu = true)
 		{
 			Player.Stop();
@@ -296,7 +296,7 @@ namespace Tests
 			{
 				string header;
 				if (Screen().TryGetValue("PopupNormal/header_label_", out header) && !PopupsSeen.Contains(header)) PopupsSeen.Add(header);
-				foreach (string popup in new[] { "LoginBonusMonthly", "ok_button_", "web_view_close_button_" })
+				foreach (string popup in new[] { "LoginBonusMonthly", "ok_button_", "web_view_close_button_", "MessageWindow" })
 				{
 					if (Player.Run("tap " + popup).Length == 0) break;
 				}

@@ -123,9 +123,10 @@ namespace Tests
 
 		// ---- Home ----
 
-		/// <summary>A user past the tutorial logs in on a new day: the month's login bonus window (every day, the first
-		/// received), then the home menu with the user, the gifts on the gift launcher and the bonus in the mailbox;
-		/// a package icon opens its purchase window; the gift launcher leads to the mailbox scene.</summary>
+		/// <summary>A user past the tutorial logs in on a new day: a character's greeting in the room with the day's
+		/// item, read on with a tap; the month's login bonus window (every day, the first received), then the home menu
+		/// with the user, the gifts on the gift launcher and the bonus in the mailbox; a package icon opens its purchase
+		/// window; the gift launcher leads to the mailbox scene.</summary>
 		[Fact]
 		public void ReturningUserGetsTheLoginBonusThenTheHomeMenu()
 		{
@@ -134,8 +135,15 @@ namespace Tests
 				JsonObject user = PlayerUser(run.Server, "Tester");
 				user["tutorial_flag"] = 100;
 				int gifts = Json.Arr(user, "gifts").Count;
-				Relogin(run, () => Shows(run.Player, "1日目"));
+				Relogin(run, () => run.Player.Show().Contains("/LoginBonus3DADV/"));
+				Steps(run.Player, "wait 2");
 				Dictionary<string, string> screen = run.Screen();
+				Assert.Equal("おかえりなさい。\\n今日のログインボーナスです。", screen["body_/message_label_"]);
+				Assert.StartsWith("Character 0", screen["body_/name_label_"]);
+				Assert.Equal("×20", screen["LoginBonusTile(Clone)/quantity_label_"]);
+				Steps(run.Player, "tap MessageWindow");
+				WaitFor(run.Player, () => Shows(run.Player, "1日目"), 10);
+				screen = run.Screen();
 				Assert.Equal("ログインボーナス", screen["LoginBonusMonthly/titleComponent"]);
 				Assert.Equal("1日目", screen["LoginBonusMonthly/daysComponent"]);
 				Assert.Contains("×20", run.Player.LabelTexts());
@@ -172,6 +180,9 @@ namespace Tests
 				Relogin(run, () => Shows(run.Player, "Return battle text"));
 				Steps(run.Player, "wait 0.5", "tap no_button_", "wait 3");
 				Assert.Null(user["quest_run"]);
+				// The day's greeting in the room, then the home menu.
+				WaitFor(run.Player, () => run.Screen().ContainsKey("body_/message_label_"), 20);
+				Steps(run.Player, "wait 2", "tap MessageWindow");
 				WaitFor(run.Player, () => HomeState() == "HomeMain", 20);
 
 				StartQuest(run.Server, user);

@@ -56,7 +56,10 @@ namespace Player
 			HomeAdvMain adv = main.adventure_main;
 			Set(adv, "home_room_camera_", main.home_room_camera);
 			Set(adv, "bg_ctrl_prefab_", PrefabOf<BgCtrl>("BgCtrl"));
-			Set(adv, "message_ctrl_prefab_", PrefabOf<MessageCtrl>("MessageCtrl"));
+			// The room's message window reads on with a tap, as a story's does.
+			MessageCtrl message = PrefabOf<MessageCtrl>("MessageCtrl");
+			MessageLayer(message);
+			Set(adv, "message_ctrl_prefab_", message);
 			Set(adv, "adv_ctrl_prefab_", PrefabOf<AdventureCtrl>("AdventureCtrl"));
 			Set(adv, "adv_lua_ctrl_prefab_", PrefabOf<AdventureLuaCtrl>("AdventureLuaCtrl"));
 			Set(adv, "home_event_ctrl_prefab", PrefabOf<HomeEventCtrl>("HomeEvent", typeof(HomeEventLuaControl), typeof(HomeSceneCtrl)));
