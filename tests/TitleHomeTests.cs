@@ -193,6 +193,26 @@ namespace Tests
 			}
 		}
 
+		/// <summary>Characters the user did not have (costumes of theirs, as a draw gives them): Home's notice, then
+		/// each one's introduction in the room, read on with a tap or skipped with the skip button, then the home
+		/// menu.</summary>
+		[Fact]
+		public void NewCharactersAreIntroducedAtHome()
+		{
+			using (GameRun run = GameRun.PastTutorialToHome())
+			{
+				foreach (long costume in new long[] { 20003001, 20004001 }) Players.Give(run.Server.State, run.User, costume, 1);
+				Relogin(run, () => Shows(run.Player, "New character text"));
+				Steps(run.Player, "wait 0.5", "tap ok_button_");
+				WaitFor(run.Player, () => Shows(run.Player, "はじめまして、Character 03 です。\nこれからよろしくお願いします。"), 10);
+				Steps(run.Player, "wait 2", "tap MessageWindow");
+				WaitFor(run.Player, () => Shows(run.Player, "はじめまして、Character 04 です。\nこれからよろしくお願いします。"), 10);
+				Steps(run.Player, "wait 2", "tap LoginBonusSkipButton/button_obj_");
+				WaitFor(run.Player, () => HomeState() == "HomeMain", 20);
+				Assert.Equal("Tester", run.Screen()["StatusBar/player_name_"]);
+			}
+		}
+
 		// ---- Options ----
 
 		/// <summary>The options popup of the Home menu: battle motions off, battle talk off, low image quality and a

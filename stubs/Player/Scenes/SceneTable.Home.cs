@@ -46,6 +46,10 @@ namespace Player
 			Set(characters, "character_arrangement_", main.character_arrangement);
 			Set(characters, "anchor_top_left_", anchors[(int)Anchor.TopLeft]);
 			Set(characters, "anchor_bottom_", anchors[(int)Anchor.Bottom]);
+			// The skip button of the greeting and the introduction, spawned at the top right.
+			LoginBonusSkipButton skip = PrefabOf<LoginBonusSkipButton>("LoginBonusSkipButton");
+			skip.button_obj_.gameObject.AddComponent<BoxCollider>();
+			Set(characters, "skip_button_prefab", skip.transform);
 			// The room camera's eye-line anchors, one per screen anchor (Anchor 1..9).
 			Transform[] eye_lines = new Transform[9];
 			for (int i = 0; i < eye_lines.Length; i++)
