@@ -10,7 +10,8 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>The boot job, driven through the player as a user would: Init, Opening and Title; a new user
-	/// (whose empty name is refused) reaches Home showing the server's user; the same device then logs in again.</summary>
+	/// (whose empty name is refused) reaches Home showing the server's user; the same device then reads the saved
+	/// master data back and logs in again.</summary>
 	[Collection(EngineCollection.Name)]
 	public class BootTests
 	{
@@ -46,12 +47,18 @@ namespace Tests
 					player.Stop();
 				}
 
-				// The same device again: the title logs the stored user in.
+				// The same device again: the title reads the master data that the first start saved, as it was, and logs
+				// the stored user in.
 				player = new GamePlayer(server.BaseUrl, device);
 				player.Start();
 				try
 				{
-					foreach (string step in new[] { "wait 5", "tap start_button_", "wait 1", "tap start_button_", "wait 15" })
+					Assert.Equal("", player.Run("wait 5"));
+					Assert.True(GameSystem.instance.data_system.dictionary_data_system.is_load);
+					// An enemy row: its HP, set back after its maximum, within it.
+					Assert.Equal(400, Enemy().max_hp_);
+					Assert.Equal(400, Enemy().hp_);
+					foreach (string step in new[] { "tap start_button_", "wait 1", "tap start_button_", "wait 15" })
 					{
 						Assert.Equal("", player.Run(step));
 					}
@@ -68,6 +75,30 @@ namespace Tests
 				try { Directory.Delete(device, true); } catch (IOException) { }
 			}
 			Assert.True(clock.Elapsed < TimeSpan.FromSeconds(20), "boot took " + clock.Elapsed);
+		}
+
+		/// <summary>A newer app is required (the server's settings ask a higher version than the app's): the server's
+		/// message, then the store's page of the app opens and the game goes no further.</summary>
+		[Fact]
+		public void NewerAppRequiredLeadsToTheStore()
+		{
+			using (GameRun run = new GameRun())
+			{
+				run.Server.State.Settings["required_app_version"] = "2.0.0";
+				Assert.Equal("", run.Run("wait 3"));
+				Assert.Equal("新しいバージョンのアプリが必要です。", run.Screen()["PopupNormal/message_label_"]);
+				Assert.Equal("", run.Run("tap ok_button_"));
+				Assert.Equal("", run.Run("wait 10"));
+				Assert.Equal("https://play.google.com/store/apps/details?id=" + UnityEngine.Application.identifier,
+					UnityEngine.EngineHost.LastOpenedUrl);
+				Assert.Equal("Init", run.Player.SceneName);
+			}
+		}
+
+		/// <summary>The master data's first enemy (master.json's enemy 60000001, 400 HP).</summary>
+		private static BattleParam.CharacterParam Enemy()
+		{
+			return GameSystem.instance.data_system.dictionary_data_system.GetEnemyParam(60000001);
 		}
 
 		/// <summary>Home, with the status bar showing the server's record of the user.</summary>

@@ -71,6 +71,26 @@ namespace Tests
 			}
 		}
 
+		/// <summary>The title's support popup: help, news and legal each open the web view on the server's page, which
+		/// shows its text until it is closed.</summary>
+		[Fact]
+		public void SupportPagesShowTheirText()
+		{
+			using (GameRun run = new GameRun())
+			{
+				Steps(run.Player, "wait 5", "tap start_button_", "wait 1", "tap support_button_", "wait 1");
+				foreach (string page in new[] { "help", "information", "legal" })
+				{
+					Steps(run.Player, "tap " + (page == "information" ? "news" : page) + "_button_", "wait 1");
+					string text = Json.Str(run.Server.State.File("webview"), "resource/webview/ja/" + page + "/list");
+					Assert.NotEmpty(text);
+					Assert.Equal(text.Replace("\n", "\\n"), run.Screen()["web_view_/web_view_obj_"]);
+					Steps(run.Player, "tap web_view_close_button_", "wait 1");
+					Assert.False(run.Screen().ContainsKey("web_view_/web_view_obj_"));
+				}
+			}
+		}
+
 		/// <summary>The full download (Home menu, other, download) fetches the resource list and its assets into the
 		/// device's cache and comes back through Opening to the title; the title's cache clear empties the cache but
 		/// keeps the user, and the next full download fetches what is missing again.</summary>
@@ -103,9 +123,10 @@ namespace Tests
 
 		// ---- Home ----
 
-		/// <summary>A user past the tutorial logs in on a new day: the month's login bonus window (every day, the first
-		/// received), then the home menu with the user, the gifts on the gift launcher and the bonus in the mailbox;
-		/// a package icon opens its purchase window; the gift launcher leads to the mailbox scene.</summary>
+		/// <summary>A user past the tutorial logs in on a new day: a character's greeting in the room with the day's
+		/// item, read on with a tap; the month's login bonus window (every day, the first received), then the home menu
+		/// with the user, the gifts on the gift launcher and the bonus in the mailbox; a package icon opens its purchase
+		/// window; the gift launcher leads to the mailbox scene.</summary>
 		[Fact]
 		public void ReturningUserGetsTheLoginBonusThenTheHomeMenu()
 		{
@@ -114,8 +135,15 @@ namespace Tests
 				JsonObject user = PlayerUser(run.Server, "Tester");
 				user["tutorial_flag"] = 100;
 				int gifts = Json.Arr(user, "gifts").Count;
-				Relogin(run, () => Shows(run.Player, "1日目"));
+				Relogin(run, () => run.Player.Show().Contains("/LoginBonus3DADV/"));
+				Steps(run.Player, "wait 2");
 				Dictionary<string, string> screen = run.Screen();
+				Assert.Equal("おかえりなさい。\\n今日のログインボーナスです。", screen["body_/message_label_"]);
+				Assert.StartsWith("Character 0", screen["body_/name_label_"]);
+				Assert.Equal("×20", screen["LoginBonusTile(Clone)/quantity_label_"]);
+				Steps(run.Player, "tap MessageWindow");
+				WaitFor(run.Player, () => Shows(run.Player, "1日目"), 10);
+				screen = run.Screen();
 				Assert.Equal("ログインボーナス", screen["LoginBonusMonthly/titleComponent"]);
 				Assert.Equal("1日目", screen["LoginBonusMonthly/daysComponent"]);
 				Assert.Contains("×20", run.Player.LabelTexts());
@@ -152,6 +180,9 @@ namespace Tests
 				Relogin(run, () => Shows(run.Player, "Return battle text"));
 				Steps(run.Player, "wait 0.5", "tap no_button_", "wait 3");
 				Assert.Null(user["quest_run"]);
+				// The day's greeting in the room, then the home menu.
+				WaitFor(run.Player, () => run.Screen().ContainsKey("body_/message_label_"), 20);
+				Steps(run.Player, "wait 2", "tap MessageWindow");
 				WaitFor(run.Player, () => HomeState() == "HomeMain", 20);
 
 				StartQuest(run.Server, user);
@@ -159,6 +190,26 @@ namespace Tests
 				Steps(run.Player, "wait 0.5", "tap ok_button_");
 				WaitFor(run.Player, () => run.Player.SceneName == "Quest", 10);
 				Assert.NotNull(user["quest_run"]);
+			}
+		}
+
+		/// <summary>Characters the user did not have (costumes of theirs, as a draw gives them): Home's notice, then
+		/// each one's introduction in the room, read on with a tap or skipped with the skip button, then the home
+		/// menu.</summary>
+		[Fact]
+		public void NewCharactersAreIntroducedAtHome()
+		{
+			using (GameRun run = GameRun.PastTutorialToHome())
+			{
+				foreach (long costume in new long[] { 20003001, 20004001 }) Players.Give(run.Server.State, run.User, costume, 1);
+				Relogin(run, () => Shows(run.Player, "New character text"));
+				Steps(run.Player, "wait 0.5", "tap ok_button_");
+				WaitFor(run.Player, () => Shows(run.Player, "はじめまして、Character 03 です。\nこれからよろしくお願いします。"), 10);
+				Steps(run.Player, "wait 2", "tap MessageWindow");
+				WaitFor(run.Player, () => Shows(run.Player, "はじめまして、Character 04 です。\nこれからよろしくお願いします。"), 10);
+				Steps(run.Player, "wait 2", "tap LoginBonusSkipButton/button_obj_");
+				WaitFor(run.Player, () => HomeState() == "HomeMain", 20);
+				Assert.Equal("Tester", run.Screen()["StatusBar/player_name_"]);
 			}
 		}
 

@@ -46,6 +46,10 @@ namespace Player
 			Set(characters, "character_arrangement_", main.character_arrangement);
 			Set(characters, "anchor_top_left_", anchors[(int)Anchor.TopLeft]);
 			Set(characters, "anchor_bottom_", anchors[(int)Anchor.Bottom]);
+			// The skip button of the greeting and the introduction, spawned at the top right.
+			LoginBonusSkipButton skip = PrefabOf<LoginBonusSkipButton>("LoginBonusSkipButton");
+			skip.button_obj_.gameObject.AddComponent<BoxCollider>();
+			Set(characters, "skip_button_prefab", skip.transform);
 			// The room camera's eye-line anchors, one per screen anchor (Anchor 1..9).
 			Transform[] eye_lines = new Transform[9];
 			for (int i = 0; i < eye_lines.Length; i++)
@@ -56,7 +60,10 @@ namespace Player
 			HomeAdvMain adv = main.adventure_main;
 			Set(adv, "home_room_camera_", main.home_room_camera);
 			Set(adv, "bg_ctrl_prefab_", PrefabOf<BgCtrl>("BgCtrl"));
-			Set(adv, "message_ctrl_prefab_", PrefabOf<MessageCtrl>("MessageCtrl"));
+			// The room's message window reads on with a tap, as a story's does.
+			MessageCtrl message = PrefabOf<MessageCtrl>("MessageCtrl");
+			MessageLayer(message);
+			Set(adv, "message_ctrl_prefab_", message);
 			Set(adv, "adv_ctrl_prefab_", PrefabOf<AdventureCtrl>("AdventureCtrl"));
 			Set(adv, "adv_lua_ctrl_prefab_", PrefabOf<AdventureLuaCtrl>("AdventureLuaCtrl"));
 			Set(adv, "home_event_ctrl_prefab", PrefabOf<HomeEventCtrl>("HomeEvent", typeof(HomeEventLuaControl), typeof(HomeSceneCtrl)));
