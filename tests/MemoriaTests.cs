@@ -204,6 +204,19 @@ namespace Tests
 				UserParam client = GameSystem.instance.data_system.user_param;
 				Assert.Equal(20001002, client.get_memoria_instance_data(1).id);
 				Assert.Null(client.get_memoria_instance_data(10));
+
+				// After the effect (a tap ends it), the awake list again: the awakened costume stays, first, with the
+				// awakened (pink) rarity, and can't awake anymore.
+				run.Run("wait 4");
+				Assert.Equal("", run.Run("tap MenuFade"));
+				run.Run("wait 3");
+				MenuEquipIcon awakened = UnityEngine.GameObject.Find("CostumeIcon_0").GetComponent<MenuEquipIcon>();
+				Assert.Equal(1, awakened.GetEquipData().instance_id);
+				Assert.Equal("common_rare_star_pink", Player.SceneTable.Get<UISprite>(awakened, "rarity_star_sprite_").spriteName);
+				Assert.NotNull(Label(run, "CostumeIcon_1/icon_text_"));
+				Assert.Equal("", run.Run("tap CostumeIcon_0"));
+				run.Run("wait 1");
+				Assert.Equal("Memoria cant awake anymore", Label(run, "PopupNormal/message_label_"));
 			}
 		}
 
