@@ -251,7 +251,7 @@ public class EquipDetailWindow : MonoBehaviour
             SetAttribute(GameSystem.instance.data_system.dictionary_data_system.GetWeaponDictionary(equip_param_.id).attribute);
 
             DictionaryWeapon dw = equip_param_.GetDictionaryData() as DictionaryWeapon;
-            // Example: weapon_kind 3 gives the key "common_weapon_kind_3".
+            // The key takes the kind's name: weapon_kind Spear (3) gives "common_weapon_kind_Spear".
             string kind_key = "common_weapon_kind_" + dw.weapon_kind.ToString();
             Debug.Log(kind_key);
             equip_char_.text = GameSystem.instance.text_manager.GetTextData(kind_key).text;

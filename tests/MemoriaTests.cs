@@ -294,6 +294,22 @@ namespace Tests
 				Assert.Equal("", run.Run("tap detail_back_button_"));
 				run.Run("wait 2");
 				Assert.Null(Label(run, "EquipDetailWindow/equip_name_"));
+
+				// Back to the list: a weapon's detail names its kind (as its name part does) and closes.
+				Assert.Equal("", run.Run("tap back_button_"));
+				run.Run("wait 2");
+				Assert.Equal("", run.Run("tap weapon_button_"));
+				run.Run("wait 1");
+				Assert.Equal("", run.Run("tap WeaponIcon_0"));
+				run.Run("wait 2");
+				Assert.Equal("Sword", Label(run, "MemoriaName(Clone)/memoria_category_label_"));
+				Assert.Equal("", run.Run("tap OpenInfoButton"));
+				run.Run("wait 2");
+				Assert.Equal("Weapon 101", Label(run, "EquipDetailWindow/equip_name_"));
+				Assert.Equal("Sword", Label(run, "EquipDetailWindow/equip_char_"));
+				Assert.Equal("", run.Run("tap detail_back_button_"));
+				run.Run("wait 2");
+				Assert.Null(Label(run, "EquipDetailWindow/equip_name_"));
 			}
 		}
 
