@@ -230,7 +230,8 @@ namespace Tests
 
 		// ---- the shop ----
 
-		/// <summary>The shop's list; an item bought with gems: asked, paid, given, its purchases left counted down.</summary>
+		/// <summary>The shop's list; an item bought with gems: asked, paid, given, its purchases left counted down; the
+		/// memoria room's extension raises the room's maximum (the end window shows the one read again).</summary>
 		[Fact]
 		public void ShopPurchaseWithGems()
 		{
@@ -239,8 +240,9 @@ namespace Tests
 				int books = user.Items(70400001);
 				user.Steps("tap HomeShopIcon", "wait 3");
 				Assert.Equal("Menu_Shop", user.Player.SceneName);
-				Assert.Equal(new List<string> { "スタミナ回復薬", "バトルポイント回復薬", "スキル強化の書" }, user.Labels("ShopSalePlate/item_name_"));
-				Assert.Equal(new List<string> { "50", "30", "100" }, user.Labels("ShopSalePlate/price_"));
+				Assert.Equal(new List<string> { "スタミナ回復薬", "バトルポイント回復薬", "スキル強化の書", "武器所持枠拡張", "コスチューム所持枠拡張" },
+					user.Labels("ShopSalePlate/item_name_"));
+				Assert.Equal(new List<string> { "50", "30", "100", "50", "50" }, user.Labels("ShopSalePlate/price_"));
 				Assert.Equal("Buy limit 5", user.Label("ShopSalePlate/limit_"));
 
 				user.Steps("tap ShopSalePlate#3", "wait 1");
@@ -254,6 +256,18 @@ namespace Tests
 				Assert.Equal(books + 1, user.Items(70400001));
 				Assert.Equal("200", user.Label("Jem/jem_text_"));
 				Assert.Equal("Buy limit 4", user.Label("ShopSalePlate/limit_"));
+
+				// The weapon room: 100 now, 10 more once bought.
+				user.Steps("tap ShopSalePlate#4", "wait 1");
+				Assert.Equal("Weapon warehouse", user.Label("ShopCheckWindow/extention_label_"));
+				Assert.Equal("100", user.Label("ShopCheckWindow/extention_before_"));
+				Assert.Equal("110", user.Label("ShopCheckWindow/extention_after_"));
+				user.Steps("tap ShopCheckWindow/ok_button_", "wait 2");
+				Assert.Equal("110", user.Label("ShopEndWindow/extention_after_"));
+				user.Steps("tap ShopEndWindow/ok_button_", "wait 1");
+				Assert.Equal(110, Json.Int(user.Record, "weapon_max"));
+				Assert.Equal(100, Json.Int(user.Record, "costume_max"));
+				Assert.Equal(150, user.Items(Players.Gem));
 			}
 		}
 

@@ -11,6 +11,9 @@ namespace GameServer
 		public const int StrategyShop = 170600001;
 		public const int StaminaRecovery = 71601001;
 		public const int ArenaPointRecovery = 71602001;
+		/// <summary>The memoria room's extensions: each count raises the weapon or costume maximum by one.</summary>
+		public const int WeaponRoom = 71603001;
+		public const int CostumeRoom = 71604001;
 
 		public static void Register(Dictionary<string, Handler> table)
 		{
@@ -110,7 +113,8 @@ namespace GameServer
 
 		/// <summary>
 		/// Buys a product with in-game currency (its pay_item_id, pay_count each): the items go to
-		/// the user, a stamina or arena-point recovery is used at once. Products for money (pay
+		/// the user, a stamina or arena-point recovery is used at once, a room extension raises the
+		/// weapon_max or costume_max by its count. Products for money (pay
 		/// item 0) are refused here; they go through the store, which this server never grants.
 		/// </summary>
 		private static JsonObject RecoverItem(Call call)
@@ -164,6 +168,11 @@ namespace GameServer
 					JsonObject stamina = Players.Stamina(state, user, id == StaminaRecovery ? 0 : 1);
 					stamina["current"] = Math.Max(Json.Int(stamina, "current"), Json.Int(stamina, "max"));
 					stamina["last_recover"] = state.Now;
+				}
+				else if (id == WeaponRoom || id == CostumeRoom)
+				{
+					string max = id == WeaponRoom ? "weapon_max" : "costume_max";
+					user[max] = Json.Int(user, max) + count;
 				}
 				else
 				{
