@@ -98,6 +98,7 @@ public partial class Utility
                 return get_str_func( "item_name_" + master_id.ToString() );
 
             case ( int )GameDefine.TYPE.ITEM_SELECT:
+            case ( int )GameDefine.TYPE.PACKAGE:
                 return get_str_func( "item_name_" + master_id.ToString() );
 
             case ( int )GameDefine.TYPE.SKILL:

@@ -354,6 +354,8 @@ namespace Tests
 
 				// The package: its window lists the contents; buying ends the same way.
 				user.Steps("tap ShopTab#5", "wait 2", "tap ShopSalePlate#1", "wait 1");
+				Assert.Equal("はじめてパック", user.Label("ShopSalePlate/item_name_"));
+				Assert.Equal("はじめてパック", user.Label("ShopPackageWindow/package_name_label_"));
 				Assert.Equal("600", user.Label("ShopPackageWindow/pay_count_label_"));
 				user.Steps("tap buy_button_", "wait 2");
 				Assert.Equal("Pay cancel", user.Label("PopupNormal/header_label_"));
