@@ -536,9 +536,15 @@ namespace Tests
 				Assert.Equal(2, Players.ItemCount(user, 71200001));
 				Assert.Contains(Json.Objects(Json.Arr(user, "costumes")), c => Json.Long(c, "master_id") == 20001002);
 
-				// A tap on the result: the list again, with the pieces left.
+				// A tap on the result: a memoria never had before is revealed (until a tap), then the list again, with
+				// the pieces left.
 				Assert.Equal("", run.Run("tap PieceResultWindow"));
+				run.Run("wait 3");
+				Assert.Equal("Costume 2", Label(run, "MenuGetNewMemoria/costume_name_text_"));
+				run.Run("wait 3");
+				Assert.Equal("", run.Run("tap MenuGetNewMemoria"));
 				run.Run("wait 2");
+				Assert.Null(Label(run, "MenuGetNewMemoria/costume_name_text_"));
 				Assert.Null(Label(run, "PieceResultWindow/label_"));
 				Assert.Equal("[FF0000]2[-]/10", Label(run, "piece_element_/item_count_label_"));
 				// Home reads the inventory again: the restored costume is there.

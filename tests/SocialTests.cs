@@ -106,7 +106,13 @@ namespace Tests
 				run.Run("wait 2");
 				Assert.Equal(new[] { "はじめてのメモリア" }, MailSubjects(run));
 
+				// Its memoria is one the user never had: its reveal plays first, until a tap.
 				run.Run("tap OpenLumpButton");
+				run.Run("wait 2");
+				Assert.Equal(GameSystem.instance.text_manager.GetTextData("character_cos_name_20003001").text,
+					run.Screen()["MenuGetNewMemoria/costume_name_text_"]);
+				run.Run("wait 3");
+				Assert.Equal("", run.Run("tap MenuGetNewMemoria"));
 				run.Run("wait 2");
 				Assert.Contains("OpenLumpPopup/scroll_view_/container_/GiftItemIcon(Clone)/item_name_label_", run.Player.Show());
 				run.Run("tap close_button_");

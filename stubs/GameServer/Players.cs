@@ -353,6 +353,27 @@ namespace GameServer
 			return made;
 		}
 
+		/// <summary>True when the user holds a memoria of the master id.</summary>
+		public static bool Holds(JsonObject user, long master_id)
+		{
+			return Json.Find(Json.Arr(user, EquipListName(master_id)), "master_id", master_id) != null;
+		}
+
+		/// <summary>Gives count of a master id (Give) and returns the new memorias as EquipData; a memoria whose master id
+		/// the user did not hold has status 7 (first get: the client plays its reveal).</summary>
+		public static List<JsonObject> GiveFirstMarked(GameState state, JsonObject user, long master_id, int count)
+		{
+			bool first_time = !Holds(user, master_id);
+			List<JsonObject> list = new List<JsonObject>();
+			foreach (JsonObject equip in Give(state, user, master_id, count))
+			{
+				JsonObject data = EquipData(equip);
+				if (first_time) data["status"] = 7;
+				list.Add(data);
+			}
+			return list;
+		}
+
 		/// <summary>The rarity of any master id (memoria, item) for drop and gacha rows; 1 when unknown.</summary>
 		public static int Rarity(GameState state, long master_id)
 		{

@@ -455,7 +455,7 @@ namespace GameServer
 			return new JsonObject { ["result"] = 1, ["restoration_list"] = list };
 		}
 
-		/// <summary>Turns comp_val pieces (use_item_id) into the memoria change_item_id.</summary>
+		/// <summary>Turns comp_val pieces (use_item_id) into the memoria change_item_id (status 7 when first got).</summary>
 		private static JsonObject RestorationMemoria(Call call)
 		{
 			JsonObject user = call.User;
@@ -469,9 +469,9 @@ namespace GameServer
 				throw ApiError.Refuse("30015", "欠片が足りません。");
 			}
 			JsonArray made = new JsonArray();
-			foreach (JsonObject equip in Players.Give(call.State, user, Json.Long(recipe, "change_item_id"), 1))
+			foreach (JsonObject data in Players.GiveFirstMarked(call.State, user, Json.Long(recipe, "change_item_id"), 1))
 			{
-				made.Add(Players.EquipData(equip));
+				made.Add(data);
 			}
 			return new JsonObject { ["result"] = 1, ["memoria_list"] = made };
 		}

@@ -253,7 +253,7 @@ namespace GameServer
 		private static JsonObject GiveDrawn(GameState state, JsonObject user, JsonObject entry, out bool first_time, out int still_id)
 		{
 			long id = Json.Long(entry, "id");
-			first_time = Json.Find(Json.Arr(user, Players.EquipListName(id)), "master_id", id) == null;
+			first_time = !Players.Holds(user, id);
 			List<JsonObject> made = Players.Give(state, user, id, 1);
 			still_id = 0;
 			int still = Json.Int(entry, "still_id");

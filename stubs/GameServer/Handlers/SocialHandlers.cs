@@ -229,17 +229,18 @@ namespace GameServer
 			return new JsonObject { ["result"] = 1, ["gift_data"] = list };
 		}
 
-		/// <summary>Gives a gift's contents and removes it; the items and the new memorias are added to the lists.</summary>
+		/// <summary>Gives a gift's contents and removes it; the items and the new memorias (status 7 when first got) are
+		/// added to the lists.</summary>
 		private static void Receive(GameState state, JsonObject user, JsonObject gift, JsonArray items, JsonArray memorias)
 		{
 			foreach (JsonObject item in Json.Objects(Json.Arr(gift, "item_info")))
 			{
 				long id = Json.Long(item, "id");
 				int count = Math.Max(1, Json.Int(item, "cnt"));
-				List<JsonObject> made = Players.Give(state, user, id, count);
+				List<JsonObject> made = Players.GiveFirstMarked(state, user, id, count);
 				if (made.Count > 0)
 				{
-					foreach (JsonObject equip in made) memorias.Add(Players.EquipData(equip));
+					foreach (JsonObject data in made) memorias.Add(data);
 				}
 				else
 				{

@@ -17,7 +17,7 @@ namespace Player
 			ResourcePrefab(PiecePrefabs + "PieceList", BuildPieceList);
 			ResourcePrefab(PiecePrefabs + "PieceConfirmationWindow", BuildPieceConfirmation);
 			ResourcePrefab(PiecePrefabs + "PieceResultWindow", BuildPieceResult);
-			ResourcePrefab(PiecePrefabs + "PieceGetMemoria", prefab => Set(prefab.GetComponent<PieceGetMemoria>(), "new_effect_prefab_", null));
+			ResourcePrefab(PiecePrefabs + "PieceGetMemoria", prefab => Set(prefab.GetComponent<PieceGetMemoria>(), "new_effect_prefab_", NewMemoriaPrefab()));
 			Scene("Menu_ViewCharacter", BuildCharacterView);
 			ResourcePrefab(ViewPrefabs + "NameBoard", prefab => MenuBoard(prefab, "view_character"));
 			ResourcePrefab(ViewPrefabs + "MenuViewDressUpMainButtonManager", BuildViewButtonBar);

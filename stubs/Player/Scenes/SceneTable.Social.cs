@@ -239,7 +239,7 @@ namespace Player
 						On("List", "DeleteLumpButton", "DeleteLump"),
 						On("DeleteLump", "DeleteLumpRequestor", "Request"),
 					});
-				Set(root.GetComponent<MailboxMain>(), "first_getting_production", Prefab<MenuGetNewMemoria>("FirstGettingProduction"));
+				Set(root.GetComponent<MailboxMain>(), "first_getting_production", NewMemoriaPrefab().gameObject);
 				Activate(root);
 			}
 
