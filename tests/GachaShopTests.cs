@@ -110,8 +110,9 @@ namespace Tests
 
 		// ---- the gacha ----
 
-		/// <summary>The list, a single draw paid with gems (paid gems first, on the server as on the screen), the
-		/// capsule and the new memoria's effect, and back to the list.</summary>
+		/// <summary>The list, the lineup, a single draw paid with gems (paid gems first, on the server as on the screen),
+		/// the capsule and the new memoria's effect, and back to the list; a finger held on a lineup plate or the capsule
+		/// opens the memoria's detail.</summary>
 		[Fact]
 		public void GachaListToResult()
 		{
@@ -130,6 +131,11 @@ namespace Tests
 				Assert.Equal("4", user.Labels("GachaRarityLabel/rarity_label_")[0]);
 				Assert.Equal(new List<string> { Text("character_cos_name_20001002"), Text("character_cos_name_20002002") },
 					user.Labels("GachaLineupPlate/name_label_"));
+				// A finger held on a plate opens the memoria's detail; its Back closes it.
+				user.Steps("hold GachaLineupPlate#2 1", "wait 1");
+				Assert.Equal(Text("character_cos_name_20002002"), user.Label("EquipDetailWindow/equip_name_"));
+				user.Steps("tap detail_back_button_", "wait 2");
+				Assert.Empty(user.Labels("EquipDetailWindow/equip_name_"));
 				user.Steps("tap GachaLineup/back_button_", "wait 2");
 
 				user.Steps("tap GachaPriceButton#1", "wait 2");
@@ -152,6 +158,11 @@ namespace Tests
 					for (int i = 0; i < 5 && user.Player.Run("tap MenuGetNewMemoria") == ""; i++) user.Steps("wait 1");
 				}
 				user.Steps("wait 2");
+				// A finger held on the capsule opens the drawn memoria's detail.
+				user.Steps("hold GachaCapsule 1", "wait 1");
+				Assert.Equal(Text((costume ? "character_cos_name_" : "character_wp_name_") + drawn), user.Label("EquipDetailWindow/equip_name_"));
+				user.Steps("tap detail_back_button_", "wait 2");
+				Assert.Empty(user.Labels("EquipDetailWindow/equip_name_"));
 
 				// Paid gems go first.
 				Assert.Equal(270, user.Items(Players.Gem));

@@ -12,7 +12,7 @@ namespace Player
 	/// <summary>
 	/// Plays the game from its first scene: points the client at a server (GAME_SERVER, or a GameServer started
 	/// in-process), registers the scene table, loads "Init" and runs the steps one by one
-	/// (wait SECONDS, tap NAME, text NAME VALUE, show, quit). Tests drive it in-process.
+	/// (wait SECONDS, tap NAME, hold NAME SECONDS, text NAME VALUE, show, quit). Tests drive it in-process.
 	/// </summary>
 	public class GamePlayer
 	{
@@ -125,10 +125,11 @@ namespace Player
 			{
 				case "wait": return Wait(rest);
 				case "tap": return Tap(rest);
+				case "hold": return Hold(rest);
 				case "text": return Text(step.TrimStart().Substring(Math.Min(step.TrimStart().Length, 5)));
 				case "show": return Show();
 				case "quit": IsQuit = true; return string.Empty;
-				default: return "unknown step: " + line + " (steps: wait SECONDS, tap NAME, text NAME VALUE, show, quit)";
+				default: return "unknown step: " + line + " (steps: wait SECONDS, tap NAME, hold NAME SECONDS, text NAME VALUE, show, quit)";
 			}
 		}
 
@@ -157,7 +158,24 @@ namespace Player
 		/// <summary>The click a finger gives the active GameObject of that name (or path; NAME#N: the Nth of them).</summary>
 		public string Tap(string name)
 		{
-			if (name.Length == 0) return "tap: which object?";
+			return Touch("tap", name, UICamera.Tap);
+		}
+
+		/// <summary>A finger held on the object (NAME as tap names it) while the frames of SECONDS run, then lifted. The
+		/// argument is "NAME SECONDS".</summary>
+		public string Hold(string args)
+		{
+			int space = args.LastIndexOf(' ');
+			if (space <= 0) return "hold: NAME SECONDS";
+			string waited = string.Empty;
+			string held = Touch("hold", args.Substring(0, space).Trim(), go => UICamera.Hold(go, () => waited = Wait(args.Substring(space + 1))));
+			return held + waited;
+		}
+
+		/// <summary>A touch (UICamera.Tap or Hold) on the active GameObject of that name; verb names it in what it prints.</summary>
+		private string Touch(string verb, string name, Func<GameObject, bool> touch)
+		{
+			if (name.Length == 0) return verb + ": which object?";
 			// NAME#N: the Nth (from 1) active object of that name, in hierarchy order (list items share a name).
 			int nth = 1;
 			int hash = name.LastIndexOf('#');
@@ -165,11 +183,11 @@ namespace Player
 			if (indexed) name = name.Substring(0, hash);
 			else nth = 1;
 			List<GameObject> found = FindActive(name);
-			if (found.Count < nth) return "tap " + name + ": no active object of that name" + (nth > 1 ? " (#" + nth + ")" : "");
+			if (found.Count < nth) return verb + " " + name + ": no active object of that name" + (nth > 1 ? " (#" + nth + ")" : "");
 			GameObject go = found[nth - 1];
-			if (!UICamera.Tap(go)) return "tap " + name + ": not touchable (" + PathOf(go.transform) + ")";
+			if (!touch(go)) return verb + " " + name + ": not touchable (" + PathOf(go.transform) + ")";
 			KeepLog();
-			return found.Count > 1 && !indexed ? "tap " + name + ": " + found.Count + " objects of that name, tapped " + PathOf(go.transform) : string.Empty;
+			return found.Count > 1 && !indexed ? verb + " " + name + ": " + found.Count + " objects of that name, tapped " + PathOf(go.transform) : string.Empty;
 		}
 
 		/// <summary>Typed input: taps NAME when no keyboard is open (the field opens it), types VALUE and closes the

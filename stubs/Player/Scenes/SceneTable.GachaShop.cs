@@ -326,22 +326,27 @@ namespace Player
 			Get<MenuGachaDrag>(top, "drag_").gameObject.AddComponent<BoxCollider>();
 		}
 
-		/// <summary>The lineup (MenuGachaLineupWindow on its menu prefab): plates, headings, rarity labels, dividers
-		/// from templates; Back returns.</summary>
+		/// <summary>The lineup (MenuGachaLineupWindow on its menu prefab): plates (a held finger opens the memoria's
+		/// detail window), headings, rarity labels, dividers from templates; Back returns.</summary>
 		private static void BuildGachaLineupPrefab(GameObject go)
 		{
 			MenuPrefabBase menu = Built<MenuPrefabBase>(go);
 			MenuGachaLineupWindow window = Built<MenuGachaLineupWindow>(go);
 			Set(window, "menu_base_", menu);
 			GameObject plate = Prefab<MenuGachaLineupPlate>("GachaLineupPlate");
+			// A finger held on a plate opens its memoria's detail.
+			Common.UI.LongPressNotifier press = Add<Common.UI.LongPressNotifier>(plate);
+			plate.AddComponent<BoxCollider>();
+			press.state_ = ButtonState.Popup;
+			press.long_press_function_ = "PushLongPlate";
 			Set(window, "prefab_", plate.transform);
 			Set(window, "costume_label_prefab_", Prefab<UILabel>("GachaCostumeLabel").transform);
 			Set(window, "weapon_label_prefab_", Prefab<UILabel>("GachaWeaponLabel").transform);
 			Set(window, "rarity_label_prefab_", Prefab<MenuGachaRarity>("GachaRarityLabel").transform);
 			Set(window, "bottom_label_prefab_", Prefab<UILabel>("GachaBottomLabel").transform);
 			Set(window, "white_line_prefab_", Prefab<UISprite>("GachaWhiteLine").transform);
-			Set(window, "costume_detail_prefab_", null);
-			Set(window, "weapon_detail_prefab_", null);
+			Set(window, "costume_detail_prefab_", CostumeWindowTemplate().transform);
+			Set(window, "weapon_detail_prefab_", WeaponWindowTemplate().transform);
 			Button(Obj("back_button_", go), ButtonState.Popup, "PushBackButton", go);
 		}
 
@@ -407,7 +412,8 @@ namespace Player
 		}
 
 		/// <summary>The result (MenuGachaResult): one capsule a memoria drawn (MenuGachaCapsule with its weapon and
-		/// costume icons), the new memoria's effect, OK and Retry, and the whole screen's tap that hurries the capsules.</summary>
+		/// costume icons; a held finger opens the memoria's detail window), the new memoria's effect, OK and Retry, and
+		/// the whole screen's tap that hurries the capsules.</summary>
 		private static void BuildGachaResultPrefab(GameObject go)
 		{
 			MenuGachaResult result = Built<MenuGachaResult>(go);
@@ -416,11 +422,14 @@ namespace Player
 			Set(capsule_script, "prefab_list_", new List<Transform> { EquipIconPrefab("GachaWeaponIcon").transform, EquipIconPrefab("GachaCostumeIcon").transform });
 			Set(capsule_script, "auraeffect_prefab_", new[] { Prefab<ParticleSystem>("GachaAura4").transform, Prefab<ParticleSystem>("GachaAura5").transform });
 			Set(capsule_script, "openeffect_prefab_", Prefab<ParticleSystem>("GachaOpenEffect").transform);
-			Set(capsule.GetComponent<Common.UI.MenuGachaCapsuleButton>(), "collider_", capsule.AddComponent<BoxCollider>());
+			Common.UI.MenuGachaCapsuleButton capsule_button = capsule.GetComponent<Common.UI.MenuGachaCapsuleButton>();
+			Set(capsule_button, "collider_", capsule.AddComponent<BoxCollider>());
+			// A finger held on a capsule opens its memoria's detail.
+			capsule_button.long_press_function_ = "PushLongCapsule";
 			Set(result, "capsule_prefab_", capsule.transform);
 			Set(result, "new_get_memoria_prefab_", NewMemoriaPrefab());
-			Set(result, "costume_detail_prefab_", null);
-			Set(result, "weapon_detail_prefab_", null);
+			Set(result, "costume_detail_prefab_", CostumeWindowTemplate().transform);
+			Set(result, "weapon_detail_prefab_", WeaponWindowTemplate().transform);
 			Button(Get<GameObject>(result, "ok_button_"), ButtonState.All, "PushOkButton", go);
 			Button(Get<GameObject>(result, "retry_button_"), ButtonState.All, "PushRetryButton", go);
 			BoxCollider whole = Get<BoxCollider>(result, "collider_whole_");

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>Sends UI events to GameObjects as messages (OnPress, OnClick, OnDrag...). There is no pointer:
-/// the host's tap (UICamera.Tap) and drag (UICamera.Drag) are the only input.</summary>
+/// the host's tap (UICamera.Tap, or Hold for a held finger) and drag (UICamera.Drag) are the only input.</summary>
 public class UICamera : MonoBehaviour
 {
 	/// <summary>State of one touch while its events are sent.</summary>
@@ -119,6 +119,12 @@ public class UICamera : MonoBehaviour
 	/// False (and nothing sent) if the object cannot get touches.</summary>
 	public static bool Tap(GameObject go)
 	{
+		return Hold(go, null);
+	}
+
+	/// <summary>A finger held on the object: a tap whose press lasts while held runs (the host runs frames in it).</summary>
+	public static bool Hold(GameObject go, System.Action held)
+	{
 		if (!IsTouchable(go)) return false;
 		MouseOrTouch touch = BeginTouch(go);
 		try
@@ -126,6 +132,7 @@ public class UICamera : MonoBehaviour
 			Notify(go, "OnPress", true);
 			Select(go);
 			touch.touchBegan = false;
+			if (held != null) held();
 			Notify(go, "OnPress", false);
 			// The click goes out only if the object can still be touched after the release.
 			if (IsTouchable(go)) Notify(go, "OnClick", null);
