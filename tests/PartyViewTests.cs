@@ -8,7 +8,8 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>The party edit (a quest's party screen: equipment, friend, saved with the start) and the character
-	/// view (costumes, poses, arrangement, saved), driven as a user would; and the rules they rest on.</summary>
+	/// view (costumes, poses, arrangement, saved; save slots, picture, clear), driven as a user would; and the rules
+	/// they rest on.</summary>
 	[Collection(EngineCollection.Name)]
 	public class PartyViewTests
 	{
@@ -37,6 +38,20 @@ namespace Tests
 			Assert.NotNull(t);
 			Assert.True(UICamera.Tap(t.gameObject), child + " not touchable");
 			run.Run("wait 0.1");
+		}
+
+		/// <summary>The view's save or load (action): the bar's button, the second slot's, yes; returns the end's message
+		/// (its popup closed, the slots still open).</summary>
+		private static string SecondSlot(GameRun run, string action)
+		{
+			foreach (string step in new[] { "tap view_" + action + "_button_", "wait 2", "tap view_slot_" + action + "_button_#2", "wait 1", "tap " + MemoriaTests.SelectYes, "wait 2" })
+			{
+				Assert.Equal("", run.Run(step));
+			}
+			string message = MemoriaTests.Label(run, "PopupNormal/message_label_");
+			Assert.Equal("", run.Run("tap " + MemoriaTests.PopupOk));
+			run.Run("wait 1");
+			return message;
 		}
 
 		[Fact]
@@ -255,6 +270,57 @@ namespace Tests
 				run.Run("wait 1");
 				Assert.Equal(0, stage.total_count_);
 				Assert.Equal(new[] { -1, -1 }, main.arrangement_service_.GetCharacterPosition(10000001));
+
+				// Save, load, picture and clear want a character on the stage: on it again, its arrangement is saved
+				// to the second slot.
+				Assert.Equal("", run.Run("tap ViewCharacterIcon_0"));
+				run.Run("wait 2");
+				Assert.Equal("セーブリストに保存されました。", SecondSlot(run, "save"));
+				AvatarSaveData saved = Assert.Single(GameSystem.instance.data_system.user_param.view_mode_avatar_save_data[1].save_data);
+				Assert.Equal(10000001, saved.save_data.character_id);
+				Assert.Equal(new[] { 2, 1 }, new[] { saved.x, saved.y });
+				Assert.NotNull(MemoriaTests.Label(run, "ViewSavePlate/date_text_"));
+				Assert.Equal("", run.Run("tap view_save_close_button_"));
+				run.Run("wait 2");
+
+				// Moved, then loaded back from the slot.
+				Assert.Equal("", run.Run("tap view_arrange_button_"));
+				run.Run("wait 1");
+				Assert.Equal("", run.Run("tap arrange_board_10"));
+				run.Run("wait 0.1");
+				Assert.Equal("", run.Run("tap arrange_ok_button_"));
+				run.Run("wait 1");
+				Assert.Equal(new[] { 3, 1 }, main.arrangement_service_.GetCharacterPosition(10000001));
+				Assert.Equal("ロードが完了しました。", SecondSlot(run, "load"));
+				Assert.Equal(1, stage.total_count_);
+				Assert.Equal(new[] { 2, 1 }, main.arrangement_service_.GetCharacterPosition(10000001));
+				Assert.Equal("", run.Run("tap view_save_close_button_"));
+				run.Run("wait 2");
+
+				// The picture: the stage alone with the shutter, whose shot offers to keep it; back to the menu.
+				Assert.Equal("", run.Run("tap view_picture_button_"));
+				run.Run("wait 2");
+				Assert.Null(MemoriaTests.Label(run, "NameBoard/name_text_"));
+				Assert.Equal("", run.Run("tap picture_button_"));
+				run.Run("wait 2");
+				Assert.Equal("写真を保存しますか？", MemoriaTests.Label(run, "PopupSelect/message_label_"));
+				Assert.Equal("", run.Run("tap " + MemoriaTests.SelectYes));
+				run.Run("wait 2");
+				Assert.Equal("写真は保存されました。", MemoriaTests.Label(run, "PopupNormal/message_label_"));
+				Assert.Equal("", run.Run("tap " + MemoriaTests.PopupOk));
+				run.Run("wait 1");
+				Assert.Equal("", run.Run("tap picture_end_button_"));
+				run.Run("wait 2");
+				Assert.NotNull(MemoriaTests.Label(run, "NameBoard/name_text_"));
+
+				// Clear: every character off the stage, and the character select.
+				Assert.Equal("", run.Run("tap view_clear_button_"));
+				run.Run("wait 2");
+				Assert.Equal("", run.Run("tap clear_ok_button_"));
+				run.Run("wait 2");
+				Assert.Equal(0, stage.total_count_);
+				Assert.Equal(new[] { -1, -1 }, main.arrangement_service_.GetCharacterPosition(10000001));
+				Assert.NotNull(GameObject.Find("ViewCharacterIcon_0"));
 			}
 		}
 	}

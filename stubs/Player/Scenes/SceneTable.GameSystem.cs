@@ -40,6 +40,12 @@ namespace Player
 			{
 				HideUnderBody(member, "name_label_");
 			}
+			// The default save data's character view slots (the view mode's save window shows one plate each).
+			foreach (DataSystem data in prefab.GetComponentsInChildren<DataSystem>(true))
+			{
+				SaveData defaults = Get<SaveDataObj>(data, "save_data_obj_").param;
+				for (int i = 0; i < 10; i++) defaults.view_mode_avatar_save_data.Add(new AvatarSaveList());
+			}
 			GameSystemTitleHomeParts(prefab);
 			SpeedrunGameSystem(prefab);
 			BuildGameSystemBattle(prefab);

@@ -24,6 +24,9 @@ namespace Player
 			ResourcePrefab(ViewPrefabs + "MenuViewDressUpManager", BuildDressUp);
 			ResourcePrefab(ViewPrefabs + "MenuViewCharacterSelectManager", BuildViewSelect);
 			ResourcePrefab(ViewPrefabs + "MenuViewArrangeWindow", BuildArrange);
+			ResourcePrefab(ViewPrefabs + "MenuViewSaveWindow", BuildViewSave);
+			ResourcePrefab(ViewPrefabs + "MenuViewShutterManager", BuildViewShutter);
+			ResourcePrefab(ViewPrefabs + "ClearMenuCommonPopup", BuildViewClear);
 			Scene("Menu_Synthesis", BuildSynthesis);
 			ResourcePrefab(SynthesisPrefabs + "SynthesisNameBoard", prefab => MenuBoard(prefab, "synthesis"));
 			ResourcePrefab(SynthesisPrefabs + "SynthesisManager", BuildSynthesisList);
@@ -122,8 +125,9 @@ namespace Player
 		/// Menu_ViewCharacter (CharacterViewMain): the stage of up to four characters (ViewModeCharacterManager), its
 		/// grid (CharacterViewArrangementService), camera and touch control, and the menu: the name board, the button
 		/// bar (hidden while a character's avatar is edited) and the dress-up window (costumes, sets, accessories,
-		/// expressions, poses, backgrounds). Editing an avatar (from a character's profile) saves the look when the
-		/// screen closes; the back button returns to the scene it came from.
+		/// expressions, poses, backgrounds); the bar's save and load open the save slots, its picture the shutter, its
+		/// clear the clear popup. Editing an avatar (from a character's profile) saves the look when the screen closes;
+		/// the back button returns to the scene it came from.
 		/// </summary>
 		private static void BuildCharacterView()
 		{
@@ -143,13 +147,23 @@ namespace Player
 				// The dress-up window stays (its lists follow the selected character).
 				Over(MenuState("Select", board, bar, dress, ViewPrefabs + "MenuViewCharacterSelectManager")),
 				Over(MenuState("Arrange", board, bar, dress, ViewPrefabs + "MenuViewArrangeWindow")),
+				// Save and load share the slot window (each slot saves and loads).
+				Over(MenuState("Save", board, bar, dress, ViewPrefabs + "MenuViewSaveWindow")),
+				Over(MenuState("Load", board, bar, dress, ViewPrefabs + "MenuViewSaveWindow")),
+				// The picture: the stage alone with the shutter.
+				MenuState("Picture", ViewPrefabs + "MenuViewShutterManager"),
+				Over(MenuState("Clear", board, bar, dress, ViewPrefabs + "ClearMenuCommonPopup")),
 			};
-			// The bar's buttons from any state; the arrangement's ok goes back to the dress-up.
+			// The bar's buttons from any state; the arrangement's ok goes back to the dress-up, a clear to the select.
 			List<MenuStateController.Transition> transitions = new List<MenuStateController.Transition>
 			{
 				On(null, "DressUp", "Main"),
 				On(null, "Select", "Select"),
 				On(null, "Arrange", "Arrange"),
+				On(null, "Save", "Save"),
+				On(null, "Load", "Load"),
+				On(null, "Picture", "Picture"),
+				On(null, "Clear", "Clear"),
 				On(null, "Back", "Main"),
 			};
 			// Back to where it came from (a character's profile, the members).
@@ -261,6 +275,64 @@ namespace Player
 				Button(Obj("arrange_ok_button_", prefab), ButtonState.Normal, "PushOkButton", prefab);
 				Button(Obj("arrange_right_button_", prefab), ButtonState.Normal, "PushRightButton", prefab);
 				Button(Obj("arrange_left_button_", prefab), ButtonState.Normal, "PushLeftButton", prefab);
+			});
+		}
+
+		/// <summary>The save slots (MenuViewSaveWindow with its MenuViewDataPlateManager): a plate a slot on an endless
+		/// scroll, and close ("view_save_close_button_").</summary>
+		private static void BuildViewSave(GameObject prefab)
+		{
+			EngineHost.Build(() =>
+			{
+				Set(prefab.GetComponent<MenuViewSaveWindow>(), "_meun_base", prefab.AddComponent<MenuPrefabBase>());
+				MenuViewDataPlateManager plates = prefab.AddComponent<MenuViewDataPlateManager>();
+				GameObject view = Obj("view_save_scroll_view_", prefab);
+				Add<UIPanel>(view);
+				Add<UIScrollView>(view);
+				Common.UI.EndlessScroll scroll = Obj<Common.UI.EndlessScroll>("view_save_scroll_", view);
+				scroll.itemSize = 160;
+				// The plates are made as the window is (its Awake resets the scroll view's position).
+				scroll.mScroll = view.GetComponent<UIScrollView>();
+				Set(plates, "plate_root_", scroll);
+				Set(plates, "spawn_prefab_", ViewSavePlateTemplate().transform);
+				Button(Obj("view_save_close_button_", prefab), ButtonState.Window, "PushCloseButton", prefab);
+			});
+		}
+
+		/// <summary>A slot's plate (MenuViewDressUpDataPlate): number, date, the characters' icons, the editing mark, save
+		/// ("view_slot_save_button_") and load ("view_slot_load_button_", untouchable while the slot is empty).</summary>
+		private static MenuViewDressUpDataPlate ViewSavePlateTemplate()
+		{
+			MenuViewDressUpDataPlate plate = PrefabOf<MenuViewDressUpDataPlate>("ViewSavePlate");
+			Button(Obj("view_slot_save_button_", plate.gameObject), ButtonState.Window, "PushSaveButton", plate.gameObject);
+			UISprite load = Obj<UISprite>("view_slot_load_button_", plate.gameObject);
+			Button(load.gameObject, ButtonState.Window, "PushLoadButton", plate.gameObject);
+			Set(plate, "load_button_sprite_", load);
+			Set(plate, "load_button_collider", load.GetComponent<BoxCollider>());
+			Set(plate, "spawn_chara_icon_", CommonIconTemplate("ViewSaveCharaIcon").transform);
+			return plate;
+		}
+
+		/// <summary>The picture (MenuViewShutterManager): the shutter ("picture_button_") and back ("picture_end_button_").</summary>
+		private static void BuildViewShutter(GameObject prefab)
+		{
+			EngineHost.Build(() =>
+			{
+				MenuViewShutterManager shutter = prefab.GetComponent<MenuViewShutterManager>();
+				Button(Get<GameObject>(shutter, "picture_button_"), ButtonState.Normal, "OnShutter", prefab);
+				Button(Get<GameObject>(shutter, "picture_end_button_"), ButtonState.Normal, "PushBack", prefab);
+			});
+		}
+
+		/// <summary>The clear (ClearMenuCommonPopup): ok ("clear_ok_button_") takes every character off the stage,
+		/// cancel ("clear_cancel_button_") keeps them.</summary>
+		private static void BuildViewClear(GameObject prefab)
+		{
+			EngineHost.Build(() =>
+			{
+				Set(prefab.GetComponent<ClearMenuCommonPopup>(), "_meun_base", prefab.AddComponent<MenuPrefabBase>());
+				Button(Obj("clear_ok_button_", prefab), ButtonState.Popup, "PushOkButton", prefab);
+				Button(Obj("clear_cancel_button_", prefab), ButtonState.Popup, "PushCancelButton", prefab);
 			});
 		}
 
