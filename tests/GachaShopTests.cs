@@ -110,8 +110,9 @@ namespace Tests
 
 		// ---- the gacha ----
 
-		/// <summary>The list, a single draw paid with gems (paid gems first, on the server as on the screen), the
-		/// capsule and the new memoria's effect, and back to the list.</summary>
+		/// <summary>The list, the lineup, a single draw paid with gems (paid gems first, on the server as on the screen),
+		/// the capsule and the new memoria's effect, and back to the list; a finger held on a lineup plate or the capsule
+		/// opens the memoria's detail.</summary>
 		[Fact]
 		public void GachaListToResult()
 		{
@@ -130,6 +131,11 @@ namespace Tests
 				Assert.Equal("4", user.Labels("GachaRarityLabel/rarity_label_")[0]);
 				Assert.Equal(new List<string> { Text("character_cos_name_20001002"), Text("character_cos_name_20002002") },
 					user.Labels("GachaLineupPlate/name_label_"));
+				// A finger held on a plate opens the memoria's detail; its Back closes it.
+				user.Steps("hold GachaLineupPlate#2 1", "wait 1");
+				Assert.Equal(Text("character_cos_name_20002002"), user.Label("EquipDetailWindow/equip_name_"));
+				user.Steps("tap detail_back_button_", "wait 2");
+				Assert.Empty(user.Labels("EquipDetailWindow/equip_name_"));
 				user.Steps("tap GachaLineup/back_button_", "wait 2");
 
 				user.Steps("tap GachaPriceButton#1", "wait 2");
@@ -152,6 +158,11 @@ namespace Tests
 					for (int i = 0; i < 5 && user.Player.Run("tap MenuGetNewMemoria") == ""; i++) user.Steps("wait 1");
 				}
 				user.Steps("wait 2");
+				// A finger held on the capsule opens the drawn memoria's detail.
+				user.Steps("hold GachaCapsule 1", "wait 1");
+				Assert.Equal(Text((costume ? "character_cos_name_" : "character_wp_name_") + drawn), user.Label("EquipDetailWindow/equip_name_"));
+				user.Steps("tap detail_back_button_", "wait 2");
+				Assert.Empty(user.Labels("EquipDetailWindow/equip_name_"));
 
 				// Paid gems go first.
 				Assert.Equal(270, user.Items(Players.Gem));
@@ -230,7 +241,8 @@ namespace Tests
 
 		// ---- the shop ----
 
-		/// <summary>The shop's list; an item bought with gems: asked, paid, given, its purchases left counted down.</summary>
+		/// <summary>The shop's list; an item bought with gems: asked, paid, given, its purchases left counted down; the
+		/// memoria room's extension raises the room's maximum (the end window shows the one read again).</summary>
 		[Fact]
 		public void ShopPurchaseWithGems()
 		{
@@ -239,8 +251,9 @@ namespace Tests
 				int books = user.Items(70400001);
 				user.Steps("tap HomeShopIcon", "wait 3");
 				Assert.Equal("Menu_Shop", user.Player.SceneName);
-				Assert.Equal(new List<string> { "スタミナ回復薬", "バトルポイント回復薬", "スキル強化の書" }, user.Labels("ShopSalePlate/item_name_"));
-				Assert.Equal(new List<string> { "50", "30", "100" }, user.Labels("ShopSalePlate/price_"));
+				Assert.Equal(new List<string> { "スタミナ回復薬", "バトルポイント回復薬", "スキル強化の書", "武器所持枠拡張", "コスチューム所持枠拡張" },
+					user.Labels("ShopSalePlate/item_name_"));
+				Assert.Equal(new List<string> { "50", "30", "100", "50", "50" }, user.Labels("ShopSalePlate/price_"));
 				Assert.Equal("Buy limit 5", user.Label("ShopSalePlate/limit_"));
 
 				user.Steps("tap ShopSalePlate#3", "wait 1");
@@ -254,6 +267,18 @@ namespace Tests
 				Assert.Equal(books + 1, user.Items(70400001));
 				Assert.Equal("200", user.Label("Jem/jem_text_"));
 				Assert.Equal("Buy limit 4", user.Label("ShopSalePlate/limit_"));
+
+				// The weapon room: 100 now, 10 more once bought.
+				user.Steps("tap ShopSalePlate#4", "wait 1");
+				Assert.Equal("Weapon warehouse", user.Label("ShopCheckWindow/extention_label_"));
+				Assert.Equal("100", user.Label("ShopCheckWindow/extention_before_"));
+				Assert.Equal("110", user.Label("ShopCheckWindow/extention_after_"));
+				user.Steps("tap ShopCheckWindow/ok_button_", "wait 2");
+				Assert.Equal("110", user.Label("ShopEndWindow/extention_after_"));
+				user.Steps("tap ShopEndWindow/ok_button_", "wait 1");
+				Assert.Equal(110, Json.Int(user.Record, "weapon_max"));
+				Assert.Equal(100, Json.Int(user.Record, "costume_max"));
+				Assert.Equal(150, user.Items(Players.Gem));
 			}
 		}
 
@@ -340,6 +365,8 @@ namespace Tests
 
 				// The package: its window lists the contents; buying ends the same way.
 				user.Steps("tap ShopTab#5", "wait 2", "tap ShopSalePlate#1", "wait 1");
+				Assert.Equal("はじめてパック", user.Label("ShopSalePlate/item_name_"));
+				Assert.Equal("はじめてパック", user.Label("ShopPackageWindow/package_name_label_"));
 				Assert.Equal("600", user.Label("ShopPackageWindow/pay_count_label_"));
 				user.Steps("tap buy_button_", "wait 2");
 				Assert.Equal("Pay cancel", user.Label("PopupNormal/header_label_"));

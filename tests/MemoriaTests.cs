@@ -204,6 +204,19 @@ namespace Tests
 				UserParam client = GameSystem.instance.data_system.user_param;
 				Assert.Equal(20001002, client.get_memoria_instance_data(1).id);
 				Assert.Null(client.get_memoria_instance_data(10));
+
+				// After the effect (a tap ends it), the awake list again: the awakened costume stays, first, with the
+				// awakened (pink) rarity, and can't awake anymore.
+				run.Run("wait 4");
+				Assert.Equal("", run.Run("tap MenuFade"));
+				run.Run("wait 3");
+				MenuEquipIcon awakened = UnityEngine.GameObject.Find("CostumeIcon_0").GetComponent<MenuEquipIcon>();
+				Assert.Equal(1, awakened.GetEquipData().instance_id);
+				Assert.Equal("common_rare_star_pink", Player.SceneTable.Get<UISprite>(awakened, "rarity_star_sprite_").spriteName);
+				Assert.NotNull(Label(run, "CostumeIcon_1/icon_text_"));
+				Assert.Equal("", run.Run("tap CostumeIcon_0"));
+				run.Run("wait 1");
+				Assert.Equal("Memoria cant awake anymore", Label(run, "PopupNormal/message_label_"));
 			}
 		}
 
@@ -278,6 +291,22 @@ namespace Tests
 				Assert.False(client.get_memoria_instance_data(1).is_main);
 				Assert.Equal("", run.Run("tap " + PopupOk));
 				run.Run("wait 1");
+				Assert.Equal("", run.Run("tap detail_back_button_"));
+				run.Run("wait 2");
+				Assert.Null(Label(run, "EquipDetailWindow/equip_name_"));
+
+				// Back to the list: a weapon's detail names its kind (as its name part does) and closes.
+				Assert.Equal("", run.Run("tap back_button_"));
+				run.Run("wait 2");
+				Assert.Equal("", run.Run("tap weapon_button_"));
+				run.Run("wait 1");
+				Assert.Equal("", run.Run("tap WeaponIcon_0"));
+				run.Run("wait 2");
+				Assert.Equal("Sword", Label(run, "MemoriaName(Clone)/memoria_category_label_"));
+				Assert.Equal("", run.Run("tap OpenInfoButton"));
+				run.Run("wait 2");
+				Assert.Equal("Weapon 101", Label(run, "EquipDetailWindow/equip_name_"));
+				Assert.Equal("Sword", Label(run, "EquipDetailWindow/equip_char_"));
 				Assert.Equal("", run.Run("tap detail_back_button_"));
 				run.Run("wait 2");
 				Assert.Null(Label(run, "EquipDetailWindow/equip_name_"));
@@ -507,9 +536,15 @@ namespace Tests
 				Assert.Equal(2, Players.ItemCount(user, 71200001));
 				Assert.Contains(Json.Objects(Json.Arr(user, "costumes")), c => Json.Long(c, "master_id") == 20001002);
 
-				// A tap on the result: the list again, with the pieces left.
+				// A tap on the result: a memoria never had before is revealed (until a tap), then the list again, with
+				// the pieces left.
 				Assert.Equal("", run.Run("tap PieceResultWindow"));
+				run.Run("wait 3");
+				Assert.Equal("Costume 2", Label(run, "MenuGetNewMemoria/costume_name_text_"));
+				run.Run("wait 3");
+				Assert.Equal("", run.Run("tap MenuGetNewMemoria"));
 				run.Run("wait 2");
+				Assert.Null(Label(run, "MenuGetNewMemoria/costume_name_text_"));
 				Assert.Null(Label(run, "PieceResultWindow/label_"));
 				Assert.Equal("[FF0000]2[-]/10", Label(run, "piece_element_/item_count_label_"));
 				// Home reads the inventory again: the restored costume is there.
