@@ -41,7 +41,7 @@ namespace Player
 				ResourcePrefab(EpisodePrefabs + "BackButton", MenuButtonPrefab);
 				ResourcePrefab(EpisodePrefabs + "EpisodeMain", BuildEpisodeMain);
 				ResourcePrefab(AlbumPrefabs + "AlbumManager", BuildAlbumManager);
-				ResourcePrefab(AlbumPrefabs + "AlbumStillController", BuildAlbumStillController);
+				ResourcePrefab(AlbumPrefabs + "StillManager", BuildAlbumStillController);
 				ResourcePrefab(AlbumPrefabs + "BackButton", MenuButtonPrefab);
 				ResourcePrefab(FollowPrefabs + "BackButton", MenuButtonPrefab);
 				ResourcePrefab(MailboxPrefabs + "MailListWindow", BuildMailListWindow);
@@ -461,9 +461,10 @@ namespace Player
 
 			/// <summary>The album: the scene's menu (a MenuMainBase with its UI and state controller) and AlbumMain on the
 			/// root "AlbumMain". The list is read (AlbumGetListConnection), then the tabs and plates show (the AlbumManager
-			/// prefab); a plate's tap ("PushThumbnail") shows the still (AlbumStillController), a tap on it closes it
-			/// ("PushStillArea") and its new mark is cleared on the server (AlbumResetNewFlagConnection). The speedrun
-			/// stills' replay player (AlbumAdventureStateCtrl) waits inactive until a still of that category opens.</summary>
+			/// prefab); a plate's tap ("PushThumbnail") shows the still (AlbumStillController, "StillManager", which the
+			/// replay's end finds by name), a tap on it closes it ("PushStillArea") and its new mark is cleared on the server
+			/// (AlbumResetNewFlagConnection). The speedrun stills' replay player (AlbumAdventureStateCtrl) waits inactive
+			/// until a still of that category opens.</summary>
 			private static void BuildAlbum()
 			{
 				string[] screens = { AlbumPrefabs + "AlbumManager", AlbumPrefabs + "BackButton" };
@@ -472,7 +473,7 @@ namespace Player
 					{
 						MenuState("Connect", AlbumPrefabs + "AlbumGetListConnection"),
 						MenuState("Album", screens),
-						Over(MenuState("Still", Concat(screens, AlbumPrefabs + "AlbumStillController"))),
+						Over(MenuState("Still", Concat(screens, AlbumPrefabs + "StillManager"))),
 						Over(MenuState("Reset", Concat(screens, AlbumPrefabs + "AlbumResetNewFlagConnection"))),
 					},
 					new[]
@@ -542,7 +543,7 @@ namespace Player
 			/// <summary>The still shown over the album (StillController; a tap on it closes it).</summary>
 			private static void BuildAlbumStillController(GameObject prefab)
 			{
-				AlbumStillController still = prefab.GetComponent<AlbumStillController>();
+				AlbumStillController still = Built<AlbumStillController>(prefab);
 				GameObject viewer = Prefab<StillController>("StillController");
 				viewer.AddComponent<BoxCollider>();
 				Set(still, "spawn_prefab_", viewer.transform);
@@ -565,12 +566,24 @@ namespace Player
 				Set(main, "state_obj_", go);
 				Set(main, "prefab_bg_ctrl_", PrefabOf<BgCtrl>("BgCtrl"));
 				Set(main, "prefab_figure_ctrl_", PrefabOf<FigureCtrl>("FigureCtrl"));
-				Set(main, "prefab_message_ctrl_", PrefabOf<MessageCtrl>("MessageCtrl"));
+				// The story player's message layer; the load state looks its read-on button up by the prefab's path
+				// (body/window).
+				MessageCtrl message = PrefabOf<MessageCtrl>("MessageCtrl");
+				MessageLayer(message);
+				MessageObj window = Get<MessageObj>(message, "message_obj_");
+				GameObject body = Get<GameObject>(window, "body_");
+				body.name = "body";
+				Common.UI.ButtonObj read = Get<Common.UI.ButtonObj>(window, "button_obj_");
+				read.transform.SetParent(body.transform, false);
+				read.gameObject.name = "window";
+				Set(main, "prefab_message_ctrl_", message);
 				Set(main, "prefab_adventure_ctrl_", PrefabOf<AdventureCtrl>("AdventureCtrl"));
 				Set(main, "prefab_adventure_lua_ctrl_", PrefabOf<AdventureLuaCtrl>("AdventureLuaCtrl"));
 				Set(main, "prefab_flash_effect_", PrefabOf<FlashEffect>("FlashEffect"));
 				GameObject start = Prefab<AdvStartButton>("AdvStartButton");
-				start.AddComponent<BoxCollider>();
+				AdvStartButton start_button = start.GetComponent<AdvStartButton>();
+				start_button.box_collider_ = start.AddComponent<BoxCollider>();
+				start_button.SetDefaultMessage(start, "PushStartButton");
 				Set(state, "adv_start_button_prefab_", start.transform);
 				return state;
 			}
