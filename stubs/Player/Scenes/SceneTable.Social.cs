@@ -346,8 +346,8 @@ namespace Player
 				Set(main, "follow_settings_prefab_", FollowSettingsTemplate());
 				Set(main, "found_window_prefab_", FoundWindowTemplate());
 				Set(main, "detail_window_prefab_", PlayerDetailTemplate().transform);
-				Set(main, "message_no_following_", "follow_no_following");
-				Set(main, "message_no_recommended_", "follow_no_recommended");
+				Set(main, "message_no_following_", "フォローしているユーザーはいません。");
+				Set(main, "message_no_recommended_", "おすすめのユーザーはいません。");
 				Activate(root);
 			}
 
