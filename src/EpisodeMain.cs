@@ -11,9 +11,13 @@ using UnityEngine;
 /// </summary>
 public class EpisodeMain : MenuPrefabBase
 {
+	/// <summary>
+	/// The branch EpisodeController takes for the plates: Menu_Mission a character's episodes (opened from its
+	/// profile: stories in data/story/sub/, the intimacy hint), Menu_Speedrun the speedrun's, Event the event episodes.
+	/// </summary>
 	public enum EpisodeState
 	{
-		Menu_Profile = 0,
+		Event = 0,
 		Menu_Mission = 1,
 		Menu_Speedrun = 2,
 	}
@@ -40,12 +44,12 @@ public class EpisodeMain : MenuPrefabBase
 	[SerializeField]
 	private string common_voice_name_ = "vo_common";
 
-	private EpisodeState current_state_ = EpisodeState.Menu_Profile;
+	private EpisodeState current_state_ = EpisodeState.Menu_Mission;
 	private EpisodeCategory category_ = EpisodeCategory.Character;
 	private List<EpisodeController> plates_ = new List<EpisodeController>();
 	private bool is_scene_end_ = false;
 
-	public EpisodeState current_state { get { return current_state_; } }
+	public EpisodeState current_state { get { return category_ == EpisodeCategory.Event ? EpisodeState.Event : current_state_; } }
 	public EpisodeCategory category { get { return category_; } }
 	public List<EpisodeController> plates { get { return plates_; } }
 
@@ -53,9 +57,7 @@ public class EpisodeMain : MenuPrefabBase
 	{
 		instance_ = this;
 		string back_scene = GameSystem.instance.data_system.menu_system.EpisodeBackSceneName;
-		if (back_scene == "Menu_Mission") current_state_ = EpisodeState.Menu_Mission;
-		else if (back_scene == "Menu_Speedrun_Top") current_state_ = EpisodeState.Menu_Speedrun;
-		else current_state_ = EpisodeState.Menu_Profile;
+		current_state_ = back_scene == "Menu_Speedrun_Top" ? EpisodeState.Menu_Speedrun : EpisodeState.Menu_Mission;
 	}
 
 	void Start()

@@ -362,7 +362,7 @@ namespace Tests
 			{
 				OpenEpisodes(run, "Chara 01");
 				Assert.Equal(new[] { "放課後の約束", "" }, EpisodeNames());
-				Assert.Equal("Episode open event", EpisodePlates()[1].Find("EpNextLabel").GetComponent<UILabel>().text);
+				Assert.Equal("Episode open profile", EpisodePlates()[1].Find("EpNextLabel").GetComponent<UILabel>().text);
 				Assert.True(EpisodePlates()[0].Find("EpNewMark").gameObject.activeSelf);
 
 				Assert.Equal("", run.Run("tap CategoryButton"));
@@ -375,7 +375,8 @@ namespace Tests
 				Assert.True(UICamera.Tap(EpisodePlates()[0].gameObject));
 				run.Run("wait 5");
 				Assert.Contains(100000011, Json.Arr(run.User, "episodes_seen").Select(n => (int)Json.ToLong(n)));
-				// The Quest scene hands the episode on to the story player, which ends back on the episodes.
+				// The Quest scene hands the episode (data/story/sub/) on to the story player, which ends back on the episodes.
+				Assert.Equal("放課後の約束", run.Screen()["body_/message_label_"]);
 				QuestTests.ReadStory(run);
 				Assert.Equal("Menu_Episode", run.Player.SceneName);
 			}

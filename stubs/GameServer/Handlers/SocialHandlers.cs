@@ -449,11 +449,13 @@ namespace GameServer
 			return new JsonObject { ["result"] = 1, ["event_episode_list"] = list };
 		}
 
-		/// <summary>A new event episode has been seen (the client sends the episode's id in character_id).</summary>
+		/// <summary>A new event episode has been seen (the client sends the episode's id in character_id); a character's
+		/// list (EpisodeController's Menu_Mission branch) tells of its open episodes this way too.</summary>
 		private static JsonObject ResetNewEventEpisode(Call call)
 		{
 			JsonObject row = Json.Find(Json.Arr(call.User, "event_episodes"), "episode_id", call.Int("character_id"));
-			if (row != null && Json.Int(row, "status") == 1) row["status"] = 2;
+			if (row == null) return ResetNewEpisode(call);
+			if (Json.Int(row, "status") == 1) row["status"] = 2;
 			return UserHandlers.Ok();
 		}
 
