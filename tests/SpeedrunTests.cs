@@ -120,12 +120,19 @@ namespace Tests
 				Assert.Equal((points - 150).ToString(), shop["MenuStrategyShop/now_point_"]);
 				Assert.Contains("あと2個購入可能", game.Player.LabelTexts());
 
-				// The shield costs 150 too: what is left cannot pay, so the shop stays and nothing is bought.
+				// The shield costs 150 too: what is left cannot pay, so the shop says so, stays and nothing is bought; the
+				// shop takes taps again.
 				game.Step("tap ShopPlate#3", "wait 2", "tap OkButton", "wait 3");
+				Assert.Equal("ポイントが足りません。", game.Screen()["PopupNormal/message_label_"]);
+				game.Step("tap ok_button_", "wait 2");
 				Assert.Equal("Shop", game.MenuState());
 				JsonObject run = (JsonObject)game.User["speedrun_run"];
 				Assert.Equal(points - 150, Json.Int(run, "point"));
 				Assert.Null(Json.Find(Json.Arr(run, "active_items"), "item_id", 71501032));
+				game.Step("tap ShopPlate#3", "wait 2");
+				Assert.Equal("BuyConfirm", game.MenuState());
+				game.Step("tap BackButton", "wait 2", "tap BackButton", "wait 2");
+				Assert.Equal("Strategy", game.MenuState());
 			}
 		}
 

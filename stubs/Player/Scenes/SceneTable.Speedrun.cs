@@ -224,6 +224,19 @@ namespace Player
 				On("Sortie", "Success", null, "Quest"),
 			};
 			MenuData(controller, "ActiveItem", states, transitions, string.Empty);
+			// The state script's part: a purchase the check refuses (too few points, none left) is told in a popup over
+			// the shop, whose buttons (window group) take taps again once it closes (the confirm's ok turned them off).
+			controller.on_message += (text, cancel) =>
+			{
+				if (text != "LackPoint" && text != "BuyOver") return;
+				GameSystem.instance.button_system.state = ButtonState.Window;
+				GameSystem.instance.popup_system.OpenWindow(new PopupParam
+				{
+					popup_mode_ = PopupMode.Normal,
+					header_fixed_text_ = string.Empty,
+					popup_fixed_text_ = text == "LackPoint" ? "ポイントが足りません。" : "これ以上は購入できません。",
+				});
+			};
 			Activate(main.gameObject);
 		}
 
@@ -326,16 +339,17 @@ namespace Player
 		}
 
 		/// <summary>The shop (MenuStrategyShop): the run's points, the next floor's, the goods (one
-		/// MenuStrategyShopPlate each, a tap buys) and the back button.</summary>
+		/// MenuStrategyShopPlate each, a tap buys) and the back button, of the window group (the confirm's back leaves
+		/// the state at Window).</summary>
 		private static void BuildStrategyShop(GameObject prefab)
 		{
 			MenuStrategyShop shop = prefab.GetComponent<MenuStrategyShop>();
 			Set(shop, "main_", null);
 			GameObject plate = Prefab<MenuStrategyShopPlate>("ShopPlate");
-			Button(plate, ButtonState.Normal, "PushPlate");
+			Button(plate, ButtonState.Window, "PushPlate");
 			Set(plate.GetComponent<MenuStrategyShopPlate>(), "collider_", plate.GetComponent<BoxCollider>());
 			shop.prefab_ = plate.transform;
-			Button(Obj("BackButton", prefab), ButtonState.Normal, "PushBack", prefab);
+			Button(Obj("BackButton", prefab), ButtonState.Window, "PushBack", prefab);
 		}
 
 		/// <summary>The purchase's confirm window (MenuStrategyShopCheckWindow): the good (MenuStrategyCheckPlate),
