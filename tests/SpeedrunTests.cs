@@ -84,6 +84,8 @@ namespace Tests
 				JsonObject run = (JsonObject)game.User["speedrun_run"];
 				int points = Json.Int(run, "point");
 				Assert.True(points >= 150, "points " + points);
+				// The map shows the floor reached and the run's points.
+				Assert.Equal("Floor get reward 2 " + points, game.Screen()["MenuStrategy/next_point_"]);
 
 				game.Step("tap ShopButton", "wait 2");
 				Assert.Equal(points.ToString(), game.Screen()["MenuStrategyShop/now_point_"]);
