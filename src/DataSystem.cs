@@ -243,13 +243,18 @@ public class DataSystem : MonoBehaviour
 	}
 
 	/// <summary>
-	/// クエストデータリセット: clears the quest counters and the battle results between floors;
-	/// the enemy parties stay.
+	/// クエストデータリセット: clears the quest counters and the battle results between floors, and
+	/// the last floor's result (its exp, rank-up and points, as the come-back path clears them; not a
+	/// success yet), so a retire's result shows none of it; the enemy parties stay.
 	/// </summary>
 	public void QuestDataReset()
 	{
 		quest_data_system_.Reset();
 		battle_data_system_.Clear(this);
+		speedrun_system_.result_data.get_exp = 0;
+		speedrun_system_.result_data.rank_up = 0;
+		speedrun_system_.result_data.get_point = 0;
+		speedrun_system_.is_success = false;
 	}
 
 	// ---------- 音量（0〜100） ----------
