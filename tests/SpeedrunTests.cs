@@ -138,6 +138,8 @@ namespace Tests
 			}
 		}
 
+		/// <summary>A retire on the second floor: the result shows the rank and exp the server keeps (the first floor's
+		/// exp is not counted again), the run's points are lost; the top, then the missions.</summary>
 		[Fact]
 		public void RetireFromTheBattleLosesTheRun()
 		{
@@ -145,10 +147,15 @@ namespace Tests
 			{
 				int banked = game.ItemCount(71000002);
 				game.StartRun();
+				game.ClearFloor();
 				game.Step("tap SortieButton", "wait 10", "tap MenuButton", "wait 1", "tap RetireYesButton", "wait 12");
 				Assert.Equal("SpeedrunResult", game.Player.SceneName);
 				Assert.Null(game.User["speedrun_run"]);
-				Assert.Equal("1F Get reward", game.Screen()["result_title_ctrl_/sub_text_"]);
+				Dictionary<string, string> result = game.Screen();
+				Assert.Equal("2F Get reward", result["result_title_ctrl_/sub_text_"]);
+				JsonObject info = (JsonObject)game.User["user_info"];
+				Assert.Equal(Json.Int(info, "level").ToString(), result["result_reward_/label_rank_"]);
+				Assert.Equal(Json.Int(info, "exp").ToString(), result["result_reward_/label_exp_"]);
 				game.UntilGuideSpeaks();
 				Assert.Contains("残念だったわね。", game.Screen()["MessageWindow/message_label_"]);
 				game.Step("tap MessageButton", "wait 1", "tap MessageButton", "wait 4");
@@ -157,6 +164,10 @@ namespace Tests
 				Assert.Equal(banked, game.ItemCount(71000002));
 				game.Step("tap CenterButton", "wait 6");
 				Assert.Equal("Menu_Speedrun_Top", game.Player.SceneName);
+				// The missions open on the speedrun's floors (the section entries of the last mission played).
+				game.Step("tap BackButton", "wait 6");
+				Assert.Equal("Menu_Mission", game.Player.SceneName);
+				Assert.Equal("追憶の回廊 第一層 2F", game.Screen()["Mission02/area_name_label_"]);
 			}
 		}
 
