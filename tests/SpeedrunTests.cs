@@ -26,9 +26,10 @@ namespace Tests
 			{
 				Assert.Contains("追憶の回廊開放", game.PopupsSeen);
 				int stamina = Json.Int(game.Stamina, "current");
-				game.Step("tap HomeMissionIcon", "wait 4", "tap SpeedrunMission", "wait 2");
+				game.Step("tap HomeMissionIcon", "wait 4", "tap SpeedrunMission", "wait 4");
 				Assert.Equal("Adventure", game.Player.SceneName);
-				game.Step("wait 6");
+				Assert.Equal("ここは追憶の回廊。", game.Screen()["body_/message_label_"]);
+				game.Step("tap MessageWindow", "wait 1", "tap MessageWindow", "wait 6");
 				Assert.Equal("Menu_Speedrun_Top", game.Player.SceneName);
 				Assert.Equal(2L, Json.ToLong(Json.Arr(game.User, "open_list")[1]));
 				Dictionary<string, string> top = game.Screen();
