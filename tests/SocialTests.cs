@@ -221,6 +221,7 @@ namespace Tests
 				run.Run("wait 2");
 				Assert.Empty(Follows(run));
 				Assert.Empty(PlateNames(run, "FollowingPage(Clone)"));
+				Assert.Equal("フォローしているユーザーはいません。", run.Screen()["FollowingPage(Clone)/empty_label_"]);
 				Assert.Equal("フォロー 0 / 21", run.Screen()["FollowWindow/follow_count"]);
 			}
 		}
@@ -300,7 +301,8 @@ namespace Tests
 		// ---- album ----
 
 		/// <summary>The story stills show, the locked one as such (it takes no tap); an opened still shows and closes on a
-		/// tap, and its new mark is cleared on the server; the other tabs show only their opened stills.</summary>
+		/// tap, and its new mark is cleared on the server; the other tabs show only their opened stills, a speedrun still
+		/// with its story; Back leaves the album.</summary>
 		[Fact]
 		public void AlbumShowsAStillAndClearsItsNewMark()
 		{
@@ -332,9 +334,27 @@ namespace Tests
 				run.TapLabel("Shop name speedrun");
 				run.Run("wait 1");
 				Assert.Equal(new[] { "星降る夜" }, AlbumTitles());
+				// A speedrun still plays its story once the start button is tapped; then a tap closes the still.
+				Assert.True(UICamera.Tap(AlbumPlateOf("星降る夜").gameObject));
+				run.Run("wait 3");
+				Assert.Equal("", run.Run("tap AdvStartButton"));
+				run.Run("wait 3");
+				Assert.Equal("星がきれいな夜ですね。", run.Screen()["body/message_label_"]);
+				run.Run("tap window");
+				run.Run("wait 1");
+				Assert.Equal("また一緒に見に来ましょう。", run.Screen()["body/message_label_"]);
+				run.Run("tap window");
+				run.Run("wait 3");
+				Assert.Equal("", run.Run("tap StillController"));
+				run.Run("wait 2");
+				Assert.Null(UnityEngine.Object.FindObjectOfType<StillController>());
+
 				run.TapLabel("Ex characard");
 				run.Run("wait 1");
 				Assert.Empty(AlbumTitles());
+				run.Run("tap BackButton");
+				run.Run("wait 5");
+				Assert.Equal("Home", run.Player.SceneName);
 			}
 		}
 
