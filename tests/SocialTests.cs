@@ -227,6 +227,7 @@ namespace Tests
 				run.Run("wait 2");
 				Assert.Empty(Follows(run));
 				Assert.Empty(PlateNames(run, "FollowingPage(Clone)"));
+				Assert.Equal("フォローしているユーザーはいません。", run.Screen()["FollowingPage(Clone)/empty_label_"]);
 				Assert.Equal("フォロー 0 / 21", run.Screen()["FollowWindow/follow_count"]);
 			}
 		}
@@ -306,7 +307,8 @@ namespace Tests
 		// ---- album ----
 
 		/// <summary>The story stills show, the locked one as such (it takes no tap); an opened still shows and closes on a
-		/// tap, and its new mark is cleared on the server; the other tabs show only their opened stills.</summary>
+		/// tap, and its new mark is cleared on the server; the other tabs show only their opened stills, a speedrun still
+		/// with its story; Back leaves the album.</summary>
 		[Fact]
 		public void AlbumShowsAStillAndClearsItsNewMark()
 		{
@@ -338,9 +340,27 @@ namespace Tests
 				run.TapLabel("Shop name speedrun");
 				run.Run("wait 1");
 				Assert.Equal(new[] { "星降る夜" }, AlbumTitles());
+				// A speedrun still plays its story once the start button is tapped; then a tap closes the still.
+				Assert.True(UICamera.Tap(AlbumPlateOf("星降る夜").gameObject));
+				run.Run("wait 3");
+				Assert.Equal("", run.Run("tap AdvStartButton"));
+				run.Run("wait 3");
+				Assert.Equal("星がきれいな夜ですね。", run.Screen()["body/message_label_"]);
+				run.Run("tap window");
+				run.Run("wait 1");
+				Assert.Equal("また一緒に見に来ましょう。", run.Screen()["body/message_label_"]);
+				run.Run("tap window");
+				run.Run("wait 3");
+				Assert.Equal("", run.Run("tap StillController"));
+				run.Run("wait 2");
+				Assert.Null(UnityEngine.Object.FindObjectOfType<StillController>());
+
 				run.TapLabel("Ex characard");
 				run.Run("wait 1");
 				Assert.Empty(AlbumTitles());
+				run.Run("tap BackButton");
+				run.Run("wait 5");
+				Assert.Equal("Home", run.Player.SceneName);
 			}
 		}
 
@@ -368,7 +388,7 @@ namespace Tests
 			{
 				OpenEpisodes(run, "Chara 01");
 				Assert.Equal(new[] { "放課後の約束", "" }, EpisodeNames());
-				Assert.Equal("Episode open event", EpisodePlates()[1].Find("EpNextLabel").GetComponent<UILabel>().text);
+				Assert.Equal("Episode open profile", EpisodePlates()[1].Find("EpNextLabel").GetComponent<UILabel>().text);
 				Assert.True(EpisodePlates()[0].Find("EpNewMark").gameObject.activeSelf);
 
 				Assert.Equal("", run.Run("tap CategoryButton"));
@@ -381,7 +401,8 @@ namespace Tests
 				Assert.True(UICamera.Tap(EpisodePlates()[0].gameObject));
 				run.Run("wait 5");
 				Assert.Contains(100000011, Json.Arr(run.User, "episodes_seen").Select(n => (int)Json.ToLong(n)));
-				// The Quest scene hands the episode on to the story player, which ends back on the episodes.
+				// The Quest scene hands the episode (data/story/sub/) on to the story player, which ends back on the episodes.
+				Assert.Equal("放課後の約束", run.Screen()["body_/message_label_"]);
 				QuestTests.ReadStory(run);
 				Assert.Equal("Menu_Episode", run.Player.SceneName);
 			}

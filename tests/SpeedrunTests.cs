@@ -26,9 +26,10 @@ namespace Tests
 			{
 				Assert.Contains("追憶の回廊開放", game.PopupsSeen);
 				int stamina = Json.Int(game.Stamina, "current");
-				game.Step("tap HomeMissionIcon", "wait 4", "tap SpeedrunMission", "wait 2");
+				game.Step("tap HomeMissionIcon", "wait 4", "tap SpeedrunMission", "wait 4");
 				Assert.Equal("Adventure", game.Player.SceneName);
-				game.Step("wait 6");
+				Assert.Equal("ここは追憶の回廊。", game.Screen()["body_/message_label_"]);
+				game.Step("tap MessageWindow", "wait 1", "tap MessageWindow", "wait 6");
 				Assert.Equal("Menu_Speedrun_Top", game.Player.SceneName);
 				Assert.Equal(2L, Json.ToLong(Json.Arr(game.User, "open_list")[1]));
 				Dictionary<string, string> top = game.Screen();
@@ -88,6 +89,8 @@ namespace Tests
 				JsonObject run = (JsonObject)game.User["speedrun_run"];
 				int points = Json.Int(run, "point");
 				Assert.True(points >= 150, "points " + points);
+				// The map shows the floor reached and the run's points.
+				Assert.Equal("Floor get reward 2 " + points, game.Screen()["MenuStrategy/next_point_"]);
 
 				game.Step("tap ShopButton", "wait 2");
 				Assert.Equal(points.ToString(), game.Screen()["MenuStrategyShop/now_point_"]);
@@ -127,15 +130,24 @@ namespace Tests
 				Assert.Equal((points - 150).ToString(), shop["MenuStrategyShop/now_point_"]);
 				Assert.Contains("あと2個購入可能", game.Player.LabelTexts());
 
-				// The shield costs 150 too: what is left cannot pay, so the shop stays and nothing is bought.
+				// The shield costs 150 too: what is left cannot pay, so the shop says so, stays and nothing is bought; the
+				// shop takes taps again.
 				game.Step("tap ShopPlate#3", "wait 2", "tap OkButton", "wait 3");
+				Assert.Equal("ポイントが足りません。", game.Screen()["PopupNormal/message_label_"]);
+				game.Step("tap ok_button_", "wait 2");
 				Assert.Equal("Shop", game.MenuState());
 				JsonObject run = (JsonObject)game.User["speedrun_run"];
 				Assert.Equal(points - 150, Json.Int(run, "point"));
 				Assert.Null(Json.Find(Json.Arr(run, "active_items"), "item_id", 71501032));
+				game.Step("tap ShopPlate#3", "wait 2");
+				Assert.Equal("BuyConfirm", game.MenuState());
+				game.Step("tap BackButton", "wait 2", "tap BackButton", "wait 2");
+				Assert.Equal("Strategy", game.MenuState());
 			}
 		}
 
+		/// <summary>A retire on the second floor: the result shows the rank and exp the server keeps (the first floor's
+		/// exp is not counted again), the run's points are lost; the top, then the missions.</summary>
 		[Fact]
 		public void RetireFromTheBattleLosesTheRun()
 		{
@@ -143,10 +155,15 @@ namespace Tests
 			{
 				int banked = game.ItemCount(71000002);
 				game.StartRun();
+				game.ClearFloor();
 				game.Step("tap SortieButton", "wait 10", "tap MenuButton", "wait 1", "tap RetireYesButton", "wait 12");
 				Assert.Equal("SpeedrunResult", game.Player.SceneName);
 				Assert.Null(game.User["speedrun_run"]);
-				Assert.Equal("1F Get reward", game.Screen()["result_title_ctrl_/sub_text_"]);
+				Dictionary<string, string> result = game.Screen();
+				Assert.Equal("2F Get reward", result["result_title_ctrl_/sub_text_"]);
+				JsonObject info = (JsonObject)game.User["user_info"];
+				Assert.Equal(Json.Int(info, "level").ToString(), result["result_reward_/label_rank_"]);
+				Assert.Equal(Json.Int(info, "exp").ToString(), result["result_reward_/label_exp_"]);
 				game.UntilGuideSpeaks();
 				Assert.Contains("残念だったわね。", game.Screen()["MessageWindow/message_label_"]);
 				game.Step("tap MessageButton", "wait 1", "tap MessageButton", "wait 4");
@@ -155,6 +172,10 @@ namespace Tests
 				Assert.Equal(banked, game.ItemCount(71000002));
 				game.Step("tap CenterButton", "wait 6");
 				Assert.Equal("Menu_Speedrun_Top", game.Player.SceneName);
+				// The missions open on the speedrun's floors (the section entries of the last mission played).
+				game.Step("tap BackButton", "wait 6");
+				Assert.Equal("Menu_Mission", game.Player.SceneName);
+				Assert.Equal("追憶の回廊 第一層 2F", game.Screen()["Mission02/area_name_label_"]);
 			}
 		}
 
