@@ -219,14 +219,7 @@ namespace Player
 			Set(plate, "status_text_", status);
 			ButtonObj("detail_button_", plate.gameObject, "PushDetail", plate.gameObject, ButtonState.Popup);
 			Set(window, "party_prefab_", plate.transform);
-			CharacterWindowManager character = PrefabOf<CharacterWindowManager>("CharacterWindow");
-			CostumeWindowManager costume = CostumeWindowTemplate();
-			costume.transform.SetParent(character.transform, false);
-			Set(character, "costume_window_", costume);
-			WeaponWindowManager weapon = WeaponWindowTemplate();
-			weapon.transform.SetParent(character.transform, false);
-			Set(character, "weapon_window_", weapon);
-			Set(window, "character_window_prefab_", character.gameObject);
+			Set(window, "character_window_prefab_", CharacterWindowTemplate("CharacterWindow").gameObject);
 			ButtonObj("close_button_", window.gameObject, "PushBackButton", window.gameObject, ButtonState.Popup);
 			s_ArenaDetailWindow = window.transform;
 			return s_ArenaDetailWindow;

@@ -656,6 +656,19 @@ namespace Player
 			return button;
 		}
 
+		/// <summary>A character's detail (CharacterWindowManager) with the costume and weapon window holders under it.</summary>
+		public static CharacterWindowManager CharacterWindowTemplate(string name)
+		{
+			CharacterWindowManager character = PrefabOf<CharacterWindowManager>(name);
+			CostumeWindowManager costume = CostumeWindowTemplate();
+			costume.transform.SetParent(character.transform, false);
+			Set(character, "costume_window_", costume);
+			WeaponWindowManager weapon = WeaponWindowTemplate();
+			weapon.transform.SetParent(character.transform, false);
+			Set(character, "weapon_window_", weapon);
+			return character;
+		}
+
 		/// <summary>The weapon detail window holder (WeaponWindowManager with its EquipDetailWindow template).</summary>
 		public static WeaponWindowManager WeaponWindowTemplate()
 		{

@@ -120,7 +120,7 @@ namespace Player
 			Set(plate.GetComponent<DropItemData>(), "common_icon_", Prefab<MenuCommonIcon>("CommonIcon").transform);
 			Set(window, "drop_item_prefab_", plate);
 			Set(window, "item_information_popup_prefab_", Prefab<ItemInformationPopup>("ItemInformationPopup").transform);
-			Set(window, "enemy_information_popup_prefab_", Prefab<CharacterWindowManager>("EnemyInformationPopup").transform);
+			Set(window, "enemy_information_popup_prefab_", CharacterWindowTemplate("EnemyInformationPopup").transform);
 			Button(Obj("CloseButton", prefab), ButtonState.Popup, "WindowClose", prefab);
 			return prefab;
 		}
