@@ -388,7 +388,7 @@ namespace Tests
 			{
 				OpenEpisodes(run, "Chara 01");
 				Assert.Equal(new[] { "放課後の約束", "" }, EpisodeNames());
-				Assert.Equal("Episode open profile", EpisodePlates()[1].Find("EpNextLabel").GetComponent<UILabel>().text);
+				Assert.Equal("Episode open profile 2", EpisodePlates()[1].Find("EpNextLabel").GetComponent<UILabel>().text);
 				Assert.True(EpisodePlates()[0].Find("EpNewMark").gameObject.activeSelf);
 
 				Assert.Equal("", run.Run("tap CategoryButton"));
