@@ -140,6 +140,12 @@ namespace UnityEngine
             return true;
         }
 
+        /// <summary>The fingers on the screen (Input.touches) from now until the next call; none lifts them all.</summary>
+        public static void SetTouches(params Touch[] touches)
+        {
+            Input.s_Touches = touches ?? new Touch[0];
+        }
+
         /// <summary>Sends OnApplicationPause(paused) to every active script.</summary>
         public static void SetPaused(bool paused)
         {

@@ -1,4 +1,4 @@
-// Part of the Unity engine stand-in: Input (no touches, mouse up, no keys), the on-screen keyboard, Screen, SystemInfo, Handheld.
+// Part of the Unity engine stand-in: Input (the host's touches, mouse up, no keys), the on-screen keyboard, Screen, SystemInfo, Handheld.
 using System;
 using System.Collections.Generic;
 
@@ -21,12 +21,15 @@ namespace UnityEngine
         public TouchPhase phase { get; set; }
     }
 
-    /// <summary>No device input: no touches, no keys, the mouse up at the screen centre.</summary>
+    /// <summary>Device input: the touches the host puts on the screen (EngineHost.SetTouches), no keys, the mouse up at
+    /// the screen centre.</summary>
     public static class Input
     {
+        internal static Touch[] s_Touches = new Touch[0];
+
         public static Vector3 mousePosition { get { return new Vector3(Screen.width / 2f, Screen.height / 2f, 0f); } }
-        public static int touchCount { get { return 0; } }
-        public static Touch[] touches { get { return new Touch[0]; } }
+        public static int touchCount { get { return s_Touches.Length; } }
+        public static Touch[] touches { get { return (Touch[])s_Touches.Clone(); } }
         public static bool GetKey(KeyCode key) { return false; }
         public static bool GetKeyDown(KeyCode key) { return false; }
         public static bool GetKeyUp(KeyCode key) { return false; }
@@ -34,7 +37,11 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) { return false; }
         public static bool GetMouseButtonUp(int button) { return false; }
 
-        internal static void Reset() { TouchScreenKeyboard.s_Current = null; }
+        internal static void Reset()
+        {
+            TouchScreenKeyboard.s_Current = null;
+            s_Touches = new Touch[0];
+        }
     }
 
     public enum TouchScreenKeyboardType

@@ -1,4 +1,4 @@
-// Part of the Unity engine stand-in: physics types keep state only; raycasts hit nothing.
+// Part of the Unity engine stand-in: physics types keep state only; a raycast tests the box colliders of active objects.
 namespace UnityEngine
 {
     public class Collider : Component
@@ -30,15 +30,16 @@ namespace UnityEngine
         public Vector3 GetPoint(float distance) { return m_Origin + m_Direction * distance; }
     }
 
-    /// <summary>A hit; the stand-in never reports one, so it stays empty.</summary>
+    /// <summary>A hit: the collider struck, the point and its distance along the ray.</summary>
     public struct RaycastHit
     {
         public Vector3 point { get; set; }
         public float distance { get; set; }
-        public Collider collider { get { return null; } }
-        public Transform transform { get { return null; } }
+        public Collider collider { get; internal set; }
+        public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 
+    [System.Serializable]
     public struct LayerMask
     {
         private int m_Mask;
@@ -71,20 +72,62 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>No physics world: every query finds nothing.</summary>
+    /// <summary>No physics world: a ray is tested against the enabled box colliders of active objects on the layers of
+    /// the mask (Ignore Raycast left out by default), and the nearest hit is reported.</summary>
     public static class Physics
     {
-        public static bool Raycast(Vector3 origin, Vector3 direction) { return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { hitInfo = default(RaycastHit); return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { hitInfo = default(RaycastHit); return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = default(RaycastHit); return false; }
-        public static bool Raycast(Ray ray) { return false; }
-        public static bool Raycast(Ray ray, float maxDistance) { return false; }
-        public static bool Raycast(Ray ray, float maxDistance, int layerMask) { return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = default(RaycastHit); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = default(RaycastHit); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = default(RaycastHit); return false; }
+        public const int DefaultRaycastLayers = ~(1 << 2);
+
+        public static bool Raycast(Vector3 origin, Vector3 direction) { RaycastHit hit; return Raycast(new Ray(origin, direction), out hit, Mathf.Infinity, DefaultRaycastLayers); }
+        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { RaycastHit hit; return Raycast(new Ray(origin, direction), out hit, maxDistance, DefaultRaycastLayers); }
+        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { RaycastHit hit; return Raycast(new Ray(origin, direction), out hit, maxDistance, layerMask); }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return Raycast(new Ray(origin, direction), out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, DefaultRaycastLayers); }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask); }
+        public static bool Raycast(Ray ray) { RaycastHit hit; return Raycast(ray, out hit, Mathf.Infinity, DefaultRaycastLayers); }
+        public static bool Raycast(Ray ray, float maxDistance) { RaycastHit hit; return Raycast(ray, out hit, maxDistance, DefaultRaycastLayers); }
+        public static bool Raycast(Ray ray, float maxDistance, int layerMask) { RaycastHit hit; return Raycast(ray, out hit, maxDistance, layerMask); }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers); }
+
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
+        {
+            hitInfo = default(RaycastHit);
+            bool found = false;
+            foreach (BoxCollider box in Object.FindObjectsOfType<BoxCollider>())
+            {
+                float distance;
+                if (!box.enabled || (layerMask & (1 << box.gameObject.layer)) == 0 || !HitBox(box, ray, out distance)) continue;
+                if (distance > maxDistance || (found && distance >= hitInfo.distance)) continue;
+                hitInfo = new RaycastHit { collider = box, distance = distance, point = ray.GetPoint(distance) };
+                found = true;
+            }
+            return found;
+        }
+
+        /// <summary>Where the ray enters the box (slabs in the box's own space, where the ray keeps its parameter); a
+        /// ray that starts inside hits at 0. A box scaled flat has no inside and is not hit.</summary>
+        private static bool HitBox(BoxCollider box, Ray ray, out float distance)
+        {
+            distance = 0f;
+            Vector3 origin = box.transform.InverseTransformPoint(ray.origin) - box.center;
+            Vector3 direction = box.transform.InverseTransformVector(ray.direction);
+            if (direction == Vector3.zero) return false;
+            float far = float.PositiveInfinity;
+            for (int i = 0; i < 3; i++)
+            {
+                float half = Mathf.Abs(box.size[i]) * 0.5f;
+                if (direction[i] == 0f)
+                {
+                    if (Mathf.Abs(origin[i]) > half) return false;
+                    continue;
+                }
+                float a = (-half - origin[i]) / direction[i];
+                float b = (half - origin[i]) / direction[i];
+                distance = Mathf.Max(distance, Mathf.Min(a, b));
+                far = Mathf.Min(far, Mathf.Max(a, b));
+            }
+            return distance <= far;
+        }
     }
 }
