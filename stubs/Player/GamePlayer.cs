@@ -154,7 +154,8 @@ namespace Player
 			return string.Empty;
 		}
 
-		/// <summary>The click a finger gives the active GameObject of that name (or path; NAME#N: the Nth of them).</summary>
+		/// <summary>The click a finger gives the active GameObject of that name (or path; NAME#N: the Nth of them); on a 3D
+		/// object, the finger's touch (TouchObject).</summary>
 		public string Tap(string name)
 		{
 			if (name.Length == 0) return "tap: which object?";
@@ -167,9 +168,31 @@ namespace Player
 			List<GameObject> found = FindActive(name);
 			if (found.Count < nth) return "tap " + name + ": no active object of that name" + (nth > 1 ? " (#" + nth + ")" : "");
 			GameObject go = found[nth - 1];
-			if (!UICamera.Tap(go)) return "tap " + name + ": not touchable (" + PathOf(go.transform) + ")";
+			if (!TouchObject(go) && !UICamera.Tap(go)) return "tap " + name + ": not touchable (" + PathOf(go.transform) + ")";
 			KeepLog();
 			return found.Count > 1 && !indexed ? "tap " + name + ": " + found.Count + " objects of that name, tapped " + PathOf(go.transform) : string.Empty;
+		}
+
+		/// <summary>A finger on a 3D object (a collider outside the UI that the scene's main camera sees first at its
+		/// centre, on the screen): it touches that point for a frame and lifts off the next (Input.touches), and the
+		/// game's own touch code does the rest. False, and nothing done, for anything else.</summary>
+		private static bool TouchObject(GameObject go)
+		{
+			Collider collider = go.GetComponent<Collider>();
+			Camera camera = Camera.main;
+			if (collider == null || !collider.enabled || camera == null || go.GetComponentInParent<UIRoot>() != null) return false;
+			BoxCollider box = collider as BoxCollider;
+			Vector3 point = camera.WorldToScreenPoint(go.transform.TransformPoint(box != null ? box.center : Vector3.zero));
+			if (point.z <= 0f || point.x < 0f || point.y < 0f || point.x > Screen.width || point.y > Screen.height) return false;
+			RaycastHit hit;
+			if (!Physics.Raycast(camera.ScreenPointToRay(point), out hit) || hit.collider != collider) return false;
+			Vector2 position = new Vector2(point.x, point.y);
+			EngineHost.SetTouches(new Touch { position = position, phase = TouchPhase.Began });
+			EngineHost.Step(1);
+			EngineHost.SetTouches(new Touch { position = position, phase = TouchPhase.Ended });
+			EngineHost.Step(1);
+			EngineHost.SetTouches();
+			return true;
 		}
 
 		/// <summary>Typed input: taps NAME when no keyboard is open (the field opens it), types VALUE and closes the
@@ -228,7 +251,7 @@ namespace Player
 			{
 				foreach (UILabel label in root.GetComponentsInChildren<UILabel>(false))
 				{
-					if (label.enabled && !string.IsNullOrEmpty(label.text)) texts.Add(label.text);
+					if (label.enabled && !string.IsNullOrEmpty(label.text) && Reachable(label.transform)) texts.Add(label.text);
 				}
 			}
 			return texts;
@@ -239,7 +262,7 @@ namespace Player
 
 		private static void AppendLabels(Transform t, StringBuilder sb)
 		{
-			if (!t.gameObject.activeInHierarchy) return;
+			if (!t.gameObject.activeInHierarchy || !Reachable(t)) return;
 			foreach (UILabel label in t.GetComponents<UILabel>())
 			{
 				// An empty label shows nothing on the screen.
@@ -274,7 +297,7 @@ namespace Player
 			{
 				foreach (Transform t in root.GetComponentsInChildren<Transform>(false))
 				{
-					if (!t.gameObject.activeInHierarchy) continue;
+					if (!t.gameObject.activeInHierarchy || !Reachable(t)) continue;
 					if (!path)
 					{
 						if (t.name == name) found.Add(t.gameObject);
@@ -285,6 +308,16 @@ namespace Player
 				}
 			}
 			return found;
+		}
+
+		/// <summary>False under a popup that has closed to scale 0 (PopupBase): nothing of it shows and no finger reaches it.</summary>
+		private static bool Reachable(Transform t)
+		{
+			for (Transform p = t; p != null; p = p.parent)
+			{
+				if (p.GetComponent<PopupBase>() != null && (p.localScale.x == 0f || p.localScale.y == 0f)) return false;
+			}
+			return true;
 		}
 
 		private static string PathOf(Transform t)
