@@ -161,7 +161,8 @@ public class HomeEventCtrl : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Downloads the event script file_name ahead of time.
+	/// Downloads the event script file_name ahead of time: it is kept in the local cache as a text
+	/// (downloadAsset would keep a bundle's reference there, which lua_load cannot read).
 	/// </summary>
 	public IEnumerator lua_downLoadCoroutine(string file_name)
 	{
@@ -171,6 +172,6 @@ public class HomeEventCtrl : MonoBehaviour
 			name = file_name,
 			is_platform = true,
 		};
-		yield return StartCoroutine(GameSystem.instance.assets_data_load.downloadAsset(data));
+		yield return StartCoroutine(GameSystem.instance.assets_data_load.loadText(data));
 	}
 }

@@ -162,6 +162,35 @@ namespace Tests
 			}
 		}
 
+		/// <summary>A tap on a room character (a finger on its collider, as the room camera sees it) brings it close up
+		/// ("model": over the home menu, with a back button); a tap on its body, then under its chin, plays a reaction of
+		/// its home event script, a line until the message window is tapped; the back button returns to the home menu,
+		/// the character to the room.</summary>
+		[Fact]
+		public void TappedRoomCharacterComesCloseUpReactsAndGoesBack()
+		{
+			using (GameRun run = GameRun.PastTutorialToHome())
+			{
+				UnityEngine.Transform close_up = ((HomeMain)MenuMainBase.current_scene_main).home_room_camera.adv_anchor_transform;
+				Steps(run.Player, "wait 3", "tap BodyCollider#1");
+				WaitFor(run.Player, () => HomeState() == "model", 5);
+				HomeCharacterControl character = close_up.GetComponentInChildren<HomeCharacterControl>();
+				Assert.NotNull(character);
+				// Its event script loads, then it takes taps.
+				Steps(run.Player, "wait 3", "tap BodyCollider#1", "wait 1");
+				Dictionary<string, string> screen = run.Screen();
+				Assert.Equal("Chara " + (character.character_id % 100).ToString("D2"), screen["body_/name_label_"]);
+				Assert.Contains(screen["body_/message_label_"], new[] { "どうしたの？", "わっ、びっくりした！", "もう、いたずらしないで。" });
+				Steps(run.Player, "tap MessageWindow", "wait 2", "tap ChinCollider#1", "wait 1");
+				Assert.Contains(run.Screen()["body_/message_label_"], new[] { "なあに？", "くすぐったいよ。", "えへへ。" });
+
+				Steps(run.Player, "tap MessageWindow", "wait 2", "tap BackButton", "wait 3");
+				Assert.Equal("HomeMain", HomeState());
+				Assert.Null(close_up.GetComponentInChildren<HomeCharacterControl>());
+				Assert.Equal(ButtonState.Normal, GameSystem.instance.button_system.state);
+			}
+		}
+
 		// ---- Options ----
 
 		/// <summary>The options popup of the Home menu: battle motions off, battle talk off, low image quality and a

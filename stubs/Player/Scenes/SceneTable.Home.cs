@@ -53,10 +53,21 @@ namespace Player
 				eye_lines[i] = Obj("eye_line_" + AnchorNames[i + 1], main.home_room_camera.gameObject).transform;
 			}
 			Set(main.home_room_camera, "eye_line_anchor_", eye_lines);
+			// The room camera stands before the classroom looking into it, with the close-up's anchor (where a tapped
+			// character stands) in front of it. Its floor camera is the scene's camera and the touch manager's, which
+			// reports a tap on a character's collider (layer "Character").
+			main.home_room_camera.transform.localPosition = new Vector3(3.7f, 1.5f, 2f);
+			main.home_room_camera.transform.localEulerAngles = new Vector3(0f, 180f, 0f);
+			main.home_room_camera.adv_anchor_transform.localPosition = new Vector3(0f, -1.5f, 2f);
+			main.home_room_camera.floor_camera.tag = "MainCamera";
+			Set(main.touch_system, "myCamera", main.home_room_camera.floor_camera);
+			main.touch_system.obj_mask = 1 << LayerMask.NameToLayer("Character");
 			HomeAdvMain adv = main.adventure_main;
 			Set(adv, "home_room_camera_", main.home_room_camera);
 			Set(adv, "bg_ctrl_prefab_", PrefabOf<BgCtrl>("BgCtrl"));
-			Set(adv, "message_ctrl_prefab_", PrefabOf<MessageCtrl>("MessageCtrl"));
+			MessageCtrl message = PrefabOf<MessageCtrl>("MessageCtrl");
+			MessageLayer(message);
+			Set(adv, "message_ctrl_prefab_", message);
 			Set(adv, "adv_ctrl_prefab_", PrefabOf<AdventureCtrl>("AdventureCtrl"));
 			Set(adv, "adv_lua_ctrl_prefab_", PrefabOf<AdventureLuaCtrl>("AdventureLuaCtrl"));
 			Set(adv, "home_event_ctrl_prefab", PrefabOf<HomeEventCtrl>("HomeEvent", typeof(HomeEventLuaControl), typeof(HomeSceneCtrl)));
@@ -100,7 +111,10 @@ namespace Player
 			{
 				GameObject go = Obj(i == 0 ? "BodyCollider" : "ChinCollider", model);
 				colliders[i] = Add<HomeCharacterCollider>(go);
-				Set(colliders[i], "collider_", Add<BoxCollider>(go));
+				// The body's box takes its height from the character (SetHeight); the chin's stays this size.
+				BoxCollider box = Add<BoxCollider>(go);
+				box.size = Vector3.one * 0.4f;
+				Set(colliders[i], "collider_", box);
 				Set(colliders[i], "ctrl_", control);
 				Set(colliders[i], "body_", i == 0);
 			}

@@ -37,13 +37,15 @@ namespace Player
 			part.setObjectList.Add(new SetObject { object_name = part.pass });
 		}
 
-		/// <summary>A part's model: an animated skeleton (Animator; "root" with the "Head" bone, where the face and hair
-		/// go) and a skinned mesh with its material.</summary>
+		/// <summary>A part's model: an animated skeleton (Animator; "root" with the "Chest" bone a metre up, where the
+		/// home's touch collider and the battle's effects go, and on it the "Head" bone, where the face and hair go) and
+		/// a skinned mesh with its material.</summary>
 		private static void BuildAvatarModel(GameObject model)
 		{
 			if (model.GetComponent<Animator>() == null) Add<Animator>(model);
-			GameObject root = Obj("root", model);
-			Obj("Head", root);
+			GameObject chest = Obj("Chest", Obj("root", model));
+			chest.transform.localPosition = Vector3.up;
+			Obj("Head", chest);
 			Add<SkinnedMeshRenderer>(Obj("mesh", model)).sharedMaterial = new Material(Shader.Find("Standard"));
 		}
 	}

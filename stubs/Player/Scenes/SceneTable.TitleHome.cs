@@ -72,6 +72,13 @@ namespace Player
 			ResourcePrefab(HomePrefabs + "LoginBonusMonthly", BuildLoginBonusMonthly);
 			ResourcePrefab(HomePrefabs + "LoginBonusAchievement", BuildLoginBonusAchievement);
 			ResourcePrefab(HomePrefabs + "ComprehensiveMenu", BuildComprehensiveMenu);
+			// The close-up's back button: the character manager points its message at its return.
+			ResourcePrefab(HomePrefabs + "BackButton", go =>
+			{
+				Add<MenuPrefabBase>(go);
+				Add<UIButtonMessage>(go);
+				Add<BoxCollider>(go);
+			});
 		}
 
 		/// <summary>
@@ -79,7 +86,7 @@ namespace Player
 		/// badges, the login bonus windows (the greeting in the room, the month's bonus, achievement bonuses,
 		/// then the characters come back), new characters' introduction, the arena ranking reward, opened
 		/// contents, intimacy rank-ups, a new challenge, a home event story, then the home menu, whose launcher
-		/// buttons lead to the menu scenes.
+		/// buttons lead to the menu scenes and whose room characters come close up at a tap.
 		/// </summary>
 		private static void HomeFlow(HomeMain main, MenuStateController controller)
 		{
@@ -182,6 +189,14 @@ namespace Player
 			{
 				on("Coordination", scene, null, scene);
 			}
+
+			// A tap on a room character (HomeMenuControl) brings it close up ("model"), over the home menu (its launcher
+			// slid away) with the back button; the character manager's return ("CharacterTop") comes back.
+			List<string> model = home.prefabs_.ConvertAll(pr => pr.path_);
+			model.Add(HomePrefabs + "BackButton");
+			state("model", model.ToArray());
+			states.Find(st => st.name_ == "model").overlay_ = true;
+			transitions.Add(On("model", "CharacterTop", "HomeMain", null, true));
 
 			// The launcher (MenuLauncherManager.PushLancher's names) and the banners' jump scenes.
 			foreach (KeyValuePair<string, string> launch in LauncherScenes)
