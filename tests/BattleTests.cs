@@ -20,7 +20,7 @@ namespace Tests
 		}
 
 		/// <summary>The HP a fighter's gauge shows ("HP - NAME": its parameter line "MHP:..\nHP:..").</summary>
-		private static int ShownHp(GameRun run, string fighter)
+		public static int ShownHp(GameRun run, string fighter)
 		{
 			string text = run.Screen()["HP - " + fighter + "/debug_param_label_"];
 			string from = text.Substring(text.IndexOf("\\nHP:", StringComparison.Ordinal) + 5);

@@ -299,7 +299,8 @@ namespace Tests
 		}
 
 		/// <summary>A mission's opening story (its floor's start_adv, 101: story_main_01_01) plays before its field: the
-		/// party's start leads to the story, whose end leads to the quest and its battle.</summary>
+		/// party's start leads to the story, whose end leads to the quest and its battle. There, of two enemies, a tap on
+		/// the second (a finger on its collider, as the battle camera sees it) makes it the target of the attack.</summary>
 		[Fact]
 		public void MissionsOpeningStoryPlaysBeforeItsField()
 		{
@@ -313,6 +314,19 @@ namespace Tests
 				ReadStory(run);
 				run.Run("wait 8");
 				Assert.Equal("Battle", run.Player.SceneName);
+
+				BattleStateManager state = UnityEngine.Object.FindObjectOfType<BattleMain>().battle_state;
+				for (int i = 0; i < 20 && state.currentState != "PlayerAttackCommandState"; i++) run.Run("wait 0.5");
+				int first = BattleTests.ShownHp(run, "ENEMY0");
+				int second = BattleTests.ShownHp(run, "ENEMY1");
+				// The skill information window waits closed (scale 0): no finger reaches it.
+				Assert.Contains("no active object", run.Run("tap SkillInformationWindow(Clone)/weapon_icon_/collider_"));
+				Assert.Equal("", run.Run("tap ENEMY1"));
+				Assert.Equal("ENEMY1", state.action_chara_.targetCtrl.name);
+				run.Run("tap Button(Clone)");
+				run.Run("wait 3");
+				Assert.Equal(first, BattleTests.ShownHp(run, "ENEMY0"));
+				Assert.InRange(BattleTests.ShownHp(run, "ENEMY1"), 0, second - 1);
 			}
 		}
 	}

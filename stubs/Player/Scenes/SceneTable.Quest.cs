@@ -308,9 +308,14 @@ namespace Player
 			Set(model_root, "model_roots_", model_roots);
 			Set(model_root, "model_anchors_", model_anchors);
 			GameObject camera = Obj("MayaCamera", root);
-			camera.tag = "MainCamera";
-			Add<Camera>(camera);
 			MayaCamera maya = Add<MayaCamera>(camera);
+			// The camera the battle is seen through (and taps aimed with): the select shot, from behind the characters
+			// the rig faces and over them.
+			GameObject lens = Obj("lens", camera);
+			lens.transform.localPosition = new Vector3(0f, 1.6f, 3f);
+			lens.transform.localEulerAngles = new Vector3(0f, 180f, 0f);
+			lens.tag = "MainCamera";
+			Camera view = Add<Camera>(lens);
 			Set(main, "maya_camera_", maya);
 			// The camera's controller: a passive skill's camera (Passive_Skill_NN) plays through to its closing state.
 			AnimatorGraph camera_graph = Add<AnimatorGraph>(Get<Animator>(maya, "animator").gameObject);
@@ -321,7 +326,8 @@ namespace Player
 			}
 			parts.Add(maya);
 			MapTouchSystemManager touch = Add<MapTouchSystemManager>(camera);
-			Set(touch, "myCamera", camera.GetComponent<Camera>());
+			Set(touch, "myCamera", view);
+			touch.obj_mask = (1 << LayerMask.NameToLayer("Character")) | (1 << LayerMask.NameToLayer("Enemy"));
 			parts.Add(Part<BattleStateManager>(main, "battle_state_", root));
 			BattleUIControl ui = Part<BattleUIControl>(main, "ui_control_", root);
 			parts.Add(ui);
@@ -366,7 +372,7 @@ namespace Player
 			FollowMarker follow = Get<FollowMarker>(markers, "target_marker_");
 			Set(follow, "marker_tf_", Obj("marker", follow.gameObject).transform);
 			follow.gameObject.SetActive(false);
-			Set(maya, "mayacamera", camera.GetComponent<Camera>());
+			Set(maya, "mayacamera", view);
 			Set(state, "characterControlPrefab", CharacterControlTemplate());
 			Set(state, "PrefHPGauge", HPGaugeTemplate("HPGauge"));
 			Set(state, "PrefHPGaugeBoss", HPGaugeTemplate("HPGaugeBoss"));
@@ -387,12 +393,15 @@ namespace Player
 			return gauge;
 		}
 
-		/// <summary>A battle character (CharacterControl): its collider for taps, the model root, the target marker and
-		/// arrow anchors, the living and dead bodies; its chosen skills start unset.</summary>
+		/// <summary>A battle character (CharacterControl): its collider for taps (a body collider, off while it is down),
+		/// the model root, the target marker and arrow anchors, the living and dead bodies; its chosen skills start
+		/// unset.</summary>
 		private static GameObject CharacterControlTemplate()
 		{
-			GameObject go = BattleTemplate<CharacterControl>("CharacterControl", typeof(BoxCollider));
+			GameObject go = BattleTemplate<CharacterControl>("CharacterControl", typeof(BoxCollider), typeof(CharacterControlCollider));
 			CharacterControl control = go.GetComponent<CharacterControl>();
+			control.colliders = new[] { go.GetComponent<CharacterControlCollider>() };
+			Set(control, "body_box_collider", new List<BoxCollider> { go.GetComponent<BoxCollider>() });
 			Set(control, "SelectSkill", null);
 			Set(control, "SelectChageSkill", null);
 			return go;
