@@ -78,7 +78,7 @@ namespace Player
 				MenuState("GetOpenedList", MissionPrefabs + "MenuGetOpenedListAPI"),
 				MenuState("Init", MissionPrefabs + "MissionInit"),
 				MenuState("SelectType", MissionPrefabs + "SelectMissionType"),
-				MenuState("SelectStory", MissionPrefabs + "MissionSelectStory"),
+				MenuState("SelectStory", MissionPrefabs + "MissionSelectStory", MenuPrefabs + "BackButton"),
 				MenuState("SelectMission", MissionPrefabs + "MissionSelectChapter"),
 			};
 			List<MenuStateController.Transition> transitions = new List<MenuStateController.Transition>
@@ -135,13 +135,13 @@ namespace Player
 		}
 
 		/// <summary>The story list: a plate per opened story (main) or per event / advent, from the plate templates
-		/// (a tap on a plate picks it), in a grid of a scroll view.</summary>
+		/// (a tap on a plate picks it), in a grid of a scroll view. Its state's back button (the menus' "BackButton")
+		/// goes back to the mission types.</summary>
 		private static void BuildMissionSelectStory(GameObject prefab)
 		{
 			MissionSelectStory story = prefab.GetComponent<MissionSelectStory>();
 			Set(story, "story_plate_object_", StoryPlate("StoryPlate"));
 			Set(story, "special_plate_object_", StoryPlate("SpecialPlate"));
-			ButtonObj("BackButton", prefab, "PushBackKey", prefab);
 		}
 
 		/// <summary>A story plate template (MissionSelectPlate): a tap calls its PushPlate.</summary>
