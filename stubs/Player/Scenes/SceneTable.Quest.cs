@@ -135,13 +135,15 @@ namespace Player
 		}
 
 		/// <summary>The story list: a plate per opened story (main) or per event / advent, from the plate templates
-		/// (a tap on a plate picks it), in a grid of a scroll view. Its state's back button (the menus' "BackButton")
-		/// goes back to the mission types.</summary>
+		/// (a tap on a plate picks it; an advent plate's detail button opens its detail page), in a grid of a scroll
+		/// view. Its state's back button (the menus' "BackButton") goes back to the mission types.</summary>
 		private static void BuildMissionSelectStory(GameObject prefab)
 		{
 			MissionSelectStory story = prefab.GetComponent<MissionSelectStory>();
 			Set(story, "story_plate_object_", StoryPlate("StoryPlate"));
-			Set(story, "special_plate_object_", StoryPlate("SpecialPlate"));
+			GameObject special = StoryPlate("SpecialPlate");
+			Button(Get<GameObject>(special.GetComponent<MissionSelectPlate>(), "mission_detail_object_"), ButtonState.Normal, "PushAdventButton", special);
+			Set(story, "special_plate_object_", special);
 		}
 
 		/// <summary>A story plate template (MissionSelectPlate): a tap calls its PushPlate.</summary>
