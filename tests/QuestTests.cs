@@ -148,6 +148,50 @@ namespace Tests
 			}
 		}
 
+		/// <summary>The advent missions: the advent story's plate, whose detail button opens the mission's detail page (the
+		/// web view) and Back leaves the story list; its mission is played and cleared, and the symbol it drops shows the
+		/// emblem windows at the result (the new emblem put on, then its message) before the result's end.</summary>
+		[Fact]
+		public void AdventMissionIsPlayedAndItsSymbolDropShowsTheEmblemWindows()
+		{
+			using (GameRun run = GameRun.ToHome())
+			{
+				foreach (string step in new[] { "tap HomeMissionIcon", "wait 5", "tap AdventMission", "wait 3" }) run.Run(step);
+				Assert.Equal("荒れ野の主", run.Screen()["Advent0101/story_index_"]);
+				run.Run("tap BackButton");
+				run.Run("wait 3");
+				Assert.DoesNotContain("Advent0101/story_index_", run.Screen().Keys);
+				Assert.Equal("", run.Run("tap AdventMission"));
+				run.Run("wait 3");
+
+				Assert.Equal("", run.Run("tap mission_detail_object_"));
+				run.Run("wait 1");
+				Assert.Contains("mission/detail/?detail_id=1040101", GameSystem.instance.web_view_system.url_);
+				Assert.Equal("", run.Run("tap web_view_close_button_"));
+				run.Run("wait 1");
+				run.Run("tap Advent0101");
+				run.Run("wait 3");
+				Assert.Equal("荒れ野の奥", run.Screen()["Mission01/area_name_label_"]);
+				foreach (string step in PrologueToBattle) run.Run(step);
+				Assert.Equal("Battle", run.Player.SceneName);
+				const long advent = 104010101;
+				Assert.Equal(advent, Json.Long((JsonObject)run.User["quest_run"], "mission_id"));
+				FightUntilOver(run);
+
+				TapWhenReady(run, "CloseButton");
+				Dictionary<string, string> screen = WaitForLabel(run, "after/name_");
+				Assert.Equal("Emblem 1", screen["after/name_"]);
+				TapWhenReady(run, "EmblemEntryButton");
+				WaitForLabel(run, "body_/message_");
+				Assert.Equal(1, Json.Int(run.User, "symbol_equip_place"));
+				TapWhenReady(run, "EmblemEnterButton");
+				TapWhenReady(run, "PayButton");
+				run.Run("wait 5");
+				Assert.Equal("Menu_Mission", run.Player.SceneName);
+				Assert.Equal(1, Json.Int(OpenedMission(run.User, advent), "status"));
+			}
+		}
+
 		[Fact]
 		public void ResultShowsTheRewardsMovesTheTutorialOnAndLeadsToTheNextMission()
 		{

@@ -702,7 +702,8 @@ namespace Player
 			return go;
 		}
 
-		/// <summary>The reward list's templates and buttons (ResultGetReward, also the speedrun result's).</summary>
+		/// <summary>The reward list's templates and buttons and a symbol drop's windows (ResultGetReward, also the speedrun
+		/// result's).</summary>
 		public static void RewardLists(ResultGetReward reward)
 		{
 			List<GameObject> icons = new List<GameObject>();
@@ -732,6 +733,49 @@ namespace Player
 			// Both take taps only when the reward list turns them on.
 			skip.GetComponent<BoxCollider>().enabled = false;
 			close.GetComponent<BoxCollider>().enabled = false;
+			EmblemWindows(Get<ResultEmblemCtrl>(reward, "result_emblem_ctrl_"));
+		}
+
+		/// <summary>The windows of a symbol (emblem) drop (ResultEmblemCtrl), each shown while open: the leader's emblem
+		/// beside the new one (ResultEmblemInfoCtrl: "EmblemEntryButton" puts the new one on, "EmblemCancelButton" keeps
+		/// it), then a message (ResultEmblemMessageCtrl: "EmblemEnterButton" closes it). Both are made here, as the
+		/// engine's fill does not reach their parts from the result.</summary>
+		private static void EmblemWindows(ResultEmblemCtrl emblem)
+		{
+			ResultEmblemInfoCtrl info = Obj<ResultEmblemInfoCtrl>("EmblemInfo", emblem.gameObject);
+			Set(emblem, "info_ctrl_", info);
+			GameObject body = Get<GameObject>(info, "body_");
+			MoveUnder(body, info, "mesage00_", "mesage01_", "mesage02_", "num_", "warning_");
+			EmblemSide(Get<ResultEmblemInfoCtrl.EmblemInfo>(info, "emblem_before_"), Obj("before", body));
+			EmblemSide(Get<ResultEmblemInfoCtrl.EmblemInfo>(info, "emblem_after_"), Obj("after", body));
+			ButtonObj("EmblemEntryButton", body, "push_entry", info.gameObject, ButtonState.All);
+			ButtonObj("EmblemCancelButton", body, "push_cancel", info.gameObject, ButtonState.All);
+			ResultEmblemMessageCtrl message = Obj<ResultEmblemMessageCtrl>("EmblemMessage", emblem.gameObject);
+			Set(emblem, "message_ctrl_", message);
+			GameObject message_body = Get<GameObject>(message, "body_");
+			MoveUnder(message_body, message, "message_");
+			ButtonObj("EmblemEnterButton", message_body, "push_enter", message.gameObject, ButtonState.All);
+			foreach (GameObject hidden in new[] { body, Get<GameObject>(info, "mask_"), message_body, Get<GameObject>(message, "mask_") })
+			{
+				hidden.SetActive(false);
+			}
+		}
+
+		/// <summary>A side of the emblem window (ResultEmblemInfoCtrl.EmblemInfo) moved under parent (its panels, texts and
+		/// sub-effect rows), with its symbol's icon.</summary>
+		private static void EmblemSide(ResultEmblemInfoCtrl.EmblemInfo side, GameObject parent)
+		{
+			foreach (System.Reflection.FieldInfo f in typeof(ResultEmblemInfoCtrl.EmblemInfo).GetFields())
+			{
+				object part = f.GetValue(side);
+				GameObject go = part as GameObject ?? (part is Component c ? c.gameObject : null);
+				if (go != null) go.transform.SetParent(parent.transform, false);
+			}
+			// The symbol's icon has no rarity number (the window's rarity label shows it).
+			MenuEquipIcon icon = EquipIcon("EmblemIcon");
+			Set(icon, "rarity_number_sprite_", null);
+			icon.transform.SetParent(side.icon_.transform, false);
+			side.icon_data_.obj = icon.gameObject;
 		}
 
 		/// <summary>A reward slot (StrategyItemIcon): the item icon and the weapon and costume icons it spawns, its count.</summary>
