@@ -60,7 +60,8 @@ public class UnisonAttackStateManager : MonoBehaviour
 		BattleSystemManager system_control = context.battle_main.battle_system_control;
 		CharacterControl action_chara = context.action_chara_;
 
-		List<CharacterControl> members = GetUnisonMembers(action_chara.CheckPlayer() ? context.player_list : context.enemy_list);
+		List<CharacterControl> side = action_chara.CheckPlayer() ? context.player_list : context.enemy_list;
+		List<CharacterControl> members = GetUnisonMembers(side);
 
 		// The drive kept everybody alive; the finish may kill.
 		foreach (CharacterControl chara in context.player_list)
@@ -106,6 +107,10 @@ public class UnisonAttackStateManager : MonoBehaviour
 		}
 
 		yield return new WaitForSeconds(end_wait_time_);
+
+		// The drive broke into its leader's turn (the leader left the time line to act): the leader's turn goes on,
+		// and its end puts it back into the time line.
+		context.action_chara_ = side.Find(chara => chara.unison_attack_main_);
 
 		play_co_ = null;
 		is_play = false;

@@ -73,7 +73,8 @@ namespace Tests
 		}
 
 		/// <summary>The kizuna drive (past the tutorial, whose mission keeps the battle's outside input off): the gauge fills
-		/// from the party's chained turns, its button then strikes with the whole party and empties the gauge.</summary>
+		/// from the party's chained turns, its button then strikes with the whole party and empties the gauge; the turn
+		/// it broke into goes on, and the event mission goes on through its boss wave to its result.</summary>
 		[Fact]
 		public void KizunaDriveStrikesWithThePartyAndEmptiesTheGauge()
 		{
@@ -92,12 +93,26 @@ namespace Tests
 				BattleStateManager state = UnityEngine.Object.FindObjectOfType<BattleMain>().battle_state;
 				CharacterControl enemy = state.enemy_list[0];
 				int hp = enemy.CharaParam.hp_;
+				CharacterControl leader = state.action_chara_;
 
 				QuestTests.TapWhenReady(run, "KizunaDriveButton");
 				run.Run("wait 12");
 				Assert.Equal("0", run.Screen()["KizunaGaugeController(Clone)/kizuna_numerator_"]);
 				Assert.True(enemy.CharaParam.hp_ < hp, "the drive did no damage");
 				Assert.Equal("Battle", run.Player.SceneName);
+				// The leader's turn goes on; every other fighter waits on the time line, once.
+				Assert.Same(leader, state.action_chara_);
+				List<OrderControl> order = state.battle_main.battle_system_control.time_line_controller.order_control_list;
+				Assert.DoesNotContain(leader.order_control, order);
+				Assert.Equal(state.player_list.Count + state.enemy_list.Count - 1, order.Count);
+
+				// Its turns (and their chain bonuses) go on through the field to the boss wave, and the quest ends in its result.
+				for (int i = 0; i < 120 && run.Player.SceneName != "QuestResult"; i++)
+				{
+					run.Run("tap Button(Clone)");
+					run.Run("wait 3");
+				}
+				Assert.Equal("QuestResult", run.Player.SceneName);
 			}
 		}
 
