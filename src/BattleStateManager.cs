@@ -1126,15 +1126,13 @@ public partial class BattleStateManager : StateContextBase<BattleStateManager, B
       }
       else if (GameSystem.instance.data_system.battle_data_system.type == BattleDataSystem.Type.Boss)
       {
-        // A boss battle is won once every boss is down.
         foreach (var v in context.boss_enemy_list)
         {
-          if (!v.CharaParam.is_dead)
+          if (v.CharaParam.is_dead)
           {
-            return AfterTransition.kNone;
+            return AfterTransition.EndtoVictory;
           }
         }
-        return AfterTransition.EndtoVictory;
       }
       else if (context.enemy_list.Count <= 0)
       {

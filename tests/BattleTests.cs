@@ -8,7 +8,7 @@ namespace Tests
 {
 	/// <summary>
 	/// The battle driven through the player: won by its commands, lost when the turn limit runs out, a boss battle
-	/// that ends only with its last boss.
+	/// that ends when a boss is down.
 	/// </summary>
 	[Collection(EngineCollection.Name)]
 	public class BattleTests
@@ -151,7 +151,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void BossBattleEndsOnlyWhenEveryBossIsDown()
+		public void BossBattleEndsWhenABossIsDown()
 		{
 			using (GameRun run = GameRun.ToHome())
 			{
@@ -168,13 +168,12 @@ namespace Tests
 				Assert.Equal(2, state.boss_enemy_list.Count);
 				state.boss_enemy_list[0].CharaParam.hp_ = 1;
 
-				// The attack goes to the weakest boss and downs it; the other boss fights on.
+				// The attack goes to the weakest boss and downs it: the battle is won, the other boss still standing.
 				run.Run("tap Button(Clone)");
 				run.Run("wait 5");
 				Assert.True(state.boss_enemy_list[0].CharaParam.is_dead);
-				Assert.Equal("Battle", run.Player.SceneName);
-				Assert.NotEqual("BattleResultState", state.currentState);
-				Assert.Single(state.enemy_list);
+				Assert.False(state.boss_enemy_list[1].CharaParam.is_dead);
+				Assert.Equal("BattleResultState", state.currentState);
 			}
 		}
 	}
