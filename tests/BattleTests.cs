@@ -19,12 +19,10 @@ namespace Tests
 			return (JsonObject)Json.Obj(run.Server.State.File("quest"), "floors")[mission_id.ToString()];
 		}
 
-		/// <summary>The HP a fighter's gauge shows ("HP - NAME": its parameter line "MHP:..\nHP:..").</summary>
-		private static int ShownHp(GameRun run, string fighter)
+		/// <summary>The HP of the battle's first enemy.</summary>
+		private static int EnemyHp()
 		{
-			string text = run.Screen()["HP - " + fighter + "/debug_param_label_"];
-			string from = text.Substring(text.IndexOf("\\nHP:", StringComparison.Ordinal) + 5);
-			return int.Parse(from.Substring(0, from.IndexOf('\\')));
+			return UnityEngine.Object.FindObjectOfType<BattleMain>().battle_state.enemy_list[0].CharaParam.hp_;
 		}
 
 		[Fact]
@@ -33,13 +31,16 @@ namespace Tests
 			using (GameRun run = QuestTests.ToBattle())
 			{
 				Dictionary<string, string> screen = run.Screen();
-				Assert.Contains("HP:400", screen["HP - ENEMY0/debug_param_label_"]);
+				// The HP gauges show no debug figures (the debug tools are off).
+				Assert.Contains("HP - ENEMY0/character_name_label_", screen.Keys);
+				Assert.DoesNotContain("HP - ENEMY0/debug_param_label_", screen.Keys);
+				Assert.Equal(400, EnemyHp());
 				Assert.Equal("Skill 1", screen["Button(Clone)/skill_name"]);
 
 				// The first attack takes HP off the enemy.
 				run.Run("tap Button(Clone)");
 				run.Run("wait 3");
-				int hp = ShownHp(run, "ENEMY0");
+				int hp = EnemyHp();
 				Assert.InRange(hp, 1, 399);
 
 				QuestTests.FightUntilOver(run);
@@ -125,7 +126,7 @@ namespace Tests
 			{
 				run.Run("tap Button(Clone)");
 				run.Run("wait 3");
-				int hp = ShownHp(run, "ENEMY0");
+				int hp = EnemyHp();
 				Assert.InRange(hp, 1, 399);
 				JsonObject user = run.User;
 				// Past the tutorial (a newbie's Home drops an unfinished battle).
@@ -141,7 +142,7 @@ namespace Tests
 				for (int i = 0; i < 20 && run.Player.SceneName != "Battle"; i++) run.Run("wait 1");
 				run.Run("wait 5");
 				Assert.Equal("Battle", run.Player.SceneName);
-				Assert.Equal(hp, ShownHp(run, "ENEMY0"));
+				Assert.Equal(hp, EnemyHp());
 
 				QuestTests.FightUntilOver(run);
 				QuestTests.ReadStory(run);

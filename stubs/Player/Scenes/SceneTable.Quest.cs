@@ -378,10 +378,12 @@ namespace Player
 			Activate(root);
 		}
 
-		/// <summary>A character's HP gauge (HPGaugeControl): its condition icons (a sprite with its turn or power label).</summary>
+		/// <summary>A character's HP gauge (HPGaugeControl): its condition icons (a sprite with its turn or power label); its
+		/// debug figures stay hidden, as the debug tools are off.</summary>
 		private static HPGaugeControl HPGaugeTemplate(string name)
 		{
 			HPGaugeControl gauge = BattleTemplateOf<HPGaugeControl>(name);
+			gauge.debug_param_label_.gameObject.SetActive(false);
 			UISprite icon = BattleTemplateOf<UISprite>(name + "BuffIcon", typeof(BuffIconControl));
 			BuffIconControl control = icon.GetComponent<BuffIconControl>();
 			EngineHost.Build(() => control.turn_number_label_ = Add<UILabel>(Obj("turn_number_label_", icon.gameObject)));
