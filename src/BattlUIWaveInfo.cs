@@ -34,10 +34,11 @@ public class BattlUIWaveInfo : BattleUIBase
 	{
 		int wave_num = (int)GameSystem.instance.data_system.quest_data_system.quest_wave_id;
 		
-		// The displayed wave is quest_wave_id minus one.
+		// The displayed wave is quest_wave_id minus one: the floor's waves counted with its field events, as
+		// quest_wave_max counts them.
 		wave_num--;
 		
 		wave_now.text = wave_num.ToString();
-		wave_max.text = GameSystem.instance.data_system.quest_data_system.quest_battle_wave_max.ToString();
+		wave_max.text = GameSystem.instance.data_system.quest_data_system.quest_wave_max.ToString();
 	}
 }

@@ -339,6 +339,10 @@ namespace Tests
 				TapWhenReady(run, "MessageWindow");
 				run.Run("wait 10");
 				Assert.Equal("Battle", run.Player.SceneName);
+				// The wave counter counts the talk among the floor's waves: the last battle is the third of three.
+				screen = run.Screen();
+				Assert.Equal("3", screen["BattlUIWaveInfo(Clone)/wave_now"]);
+				Assert.Equal("3", screen["BattlUIWaveInfo(Clone)/wave_max"]);
 			}
 		}
 
