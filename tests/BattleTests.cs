@@ -8,7 +8,7 @@ namespace Tests
 {
 	/// <summary>
 	/// The battle driven through the player: won by its commands, lost when the turn limit runs out, a boss battle
-	/// that ends only with its last boss.
+	/// that ends when a boss is down.
 	/// </summary>
 	[Collection(EngineCollection.Name)]
 	public class BattleTests
@@ -19,12 +19,10 @@ namespace Tests
 			return (JsonObject)Json.Obj(run.Server.State.File("quest"), "floors")[mission_id.ToString()];
 		}
 
-		/// <summary>The HP a fighter's gauge shows ("HP - NAME": its parameter line "MHP:..\nHP:..").</summary>
-		public static int ShownHp(GameRun run, string fighter)
+		/// <summary>The HP of the battle's enemy of that index (its gauge "HP - ENEMYn").</summary>
+		public static int EnemyHp(int index = 0)
 		{
-			string text = run.Screen()["HP - " + fighter + "/debug_param_label_"];
-			string from = text.Substring(text.IndexOf("\\nHP:", StringComparison.Ordinal) + 5);
-			return int.Parse(from.Substring(0, from.IndexOf('\\')));
+			return UnityEngine.Object.FindObjectOfType<BattleMain>().battle_state.enemy_list[index].CharaParam.hp_;
 		}
 
 		[Fact]
@@ -33,13 +31,16 @@ namespace Tests
 			using (GameRun run = QuestTests.ToBattle())
 			{
 				Dictionary<string, string> screen = run.Screen();
-				Assert.Contains("HP:400", screen["HP - ENEMY0/debug_param_label_"]);
+				// The HP gauges show no debug figures (the debug tools are off).
+				Assert.Contains("HP - ENEMY0/character_name_label_", screen.Keys);
+				Assert.DoesNotContain("HP - ENEMY0/debug_param_label_", screen.Keys);
+				Assert.Equal(400, EnemyHp());
 				Assert.Equal("Skill 1", screen["Button(Clone)/skill_name"]);
 
 				// The first attack takes HP off the enemy.
 				run.Run("tap Button(Clone)");
 				run.Run("wait 3");
-				int hp = ShownHp(run, "ENEMY0");
+				int hp = EnemyHp();
 				Assert.InRange(hp, 1, 399);
 
 				QuestTests.FightUntilOver(run);
@@ -73,7 +74,8 @@ namespace Tests
 		}
 
 		/// <summary>The kizuna drive (past the tutorial, whose mission keeps the battle's outside input off): the gauge fills
-		/// from the party's chained turns, its button then strikes with the whole party and empties the gauge.</summary>
+		/// from the party's chained turns, its button then strikes with the whole party and empties the gauge; the turn
+		/// it broke into goes on, and the event mission goes on through its boss wave to its result.</summary>
 		[Fact]
 		public void KizunaDriveStrikesWithThePartyAndEmptiesTheGauge()
 		{
@@ -94,12 +96,26 @@ namespace Tests
 				Assert.Contains(state.player_list, p => p.CharaParam.hp_ < p.CharaParam.max_hp_);
 				CharacterControl enemy = state.enemy_list[0];
 				int hp = enemy.CharaParam.hp_;
+				CharacterControl leader = state.action_chara_;
 
 				QuestTests.TapWhenReady(run, "KizunaDriveButton");
 				run.Run("wait 12");
 				Assert.Equal("0", run.Screen()["KizunaGaugeController(Clone)/kizuna_numerator_"]);
 				Assert.True(enemy.CharaParam.hp_ < hp, "the drive did no damage");
 				Assert.Equal("Battle", run.Player.SceneName);
+				// The leader's turn goes on; every other fighter waits on the time line, once.
+				Assert.Same(leader, state.action_chara_);
+				List<OrderControl> order = state.battle_main.battle_system_control.time_line_controller.order_control_list;
+				Assert.DoesNotContain(leader.order_control, order);
+				Assert.Equal(state.player_list.Count + state.enemy_list.Count - 1, order.Count);
+
+				// Its turns (and their chain bonuses) go on through the field to the boss wave, and the quest ends in its result.
+				for (int i = 0; i < 120 && run.Player.SceneName != "QuestResult"; i++)
+				{
+					run.Run("tap Button(Clone)");
+					run.Run("wait 3");
+				}
+				Assert.Equal("QuestResult", run.Player.SceneName);
 			}
 		}
 
@@ -112,7 +128,7 @@ namespace Tests
 			{
 				run.Run("tap Button(Clone)");
 				run.Run("wait 3");
-				int hp = ShownHp(run, "ENEMY0");
+				int hp = EnemyHp();
 				Assert.InRange(hp, 1, 399);
 				JsonObject user = run.User;
 				// Past the tutorial (a newbie's Home drops an unfinished battle).
@@ -128,7 +144,7 @@ namespace Tests
 				for (int i = 0; i < 20 && run.Player.SceneName != "Battle"; i++) run.Run("wait 1");
 				run.Run("wait 5");
 				Assert.Equal("Battle", run.Player.SceneName);
-				Assert.Equal(hp, ShownHp(run, "ENEMY0"));
+				Assert.Equal(hp, EnemyHp());
 
 				QuestTests.FightUntilOver(run);
 				QuestTests.ReadStory(run);
@@ -138,7 +154,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void BossBattleEndsOnlyWhenEveryBossIsDown()
+		public void BossBattleEndsWhenABossIsDown()
 		{
 			using (GameRun run = GameRun.ToHome())
 			{
@@ -155,13 +171,12 @@ namespace Tests
 				Assert.Equal(2, state.boss_enemy_list.Count);
 				state.boss_enemy_list[0].CharaParam.hp_ = 1;
 
-				// The attack goes to the weakest boss and downs it; the other boss fights on.
+				// The attack goes to the weakest boss and downs it: the battle is won, the other boss still standing.
 				run.Run("tap Button(Clone)");
 				run.Run("wait 5");
 				Assert.True(state.boss_enemy_list[0].CharaParam.is_dead);
-				Assert.Equal("Battle", run.Player.SceneName);
-				Assert.NotEqual("BattleResultState", state.currentState);
-				Assert.Single(state.enemy_list);
+				Assert.False(state.boss_enemy_list[1].CharaParam.is_dead);
+				Assert.Equal("BattleResultState", state.currentState);
 			}
 		}
 	}

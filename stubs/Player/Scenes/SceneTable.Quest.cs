@@ -78,7 +78,7 @@ namespace Player
 				MenuState("GetOpenedList", MissionPrefabs + "MenuGetOpenedListAPI"),
 				MenuState("Init", MissionPrefabs + "MissionInit"),
 				MenuState("SelectType", MissionPrefabs + "SelectMissionType"),
-				MenuState("SelectStory", MissionPrefabs + "MissionSelectStory"),
+				MenuState("SelectStory", MissionPrefabs + "MissionSelectStory", MenuPrefabs + "BackButton"),
 				MenuState("SelectMission", MissionPrefabs + "MissionSelectChapter"),
 			};
 			List<MenuStateController.Transition> transitions = new List<MenuStateController.Transition>
@@ -135,13 +135,15 @@ namespace Player
 		}
 
 		/// <summary>The story list: a plate per opened story (main) or per event / advent, from the plate templates
-		/// (a tap on a plate picks it), in a grid of a scroll view.</summary>
+		/// (a tap on a plate picks it; an advent plate's detail button opens its detail page), in a grid of a scroll
+		/// view. Its state's back button (the menus' "BackButton") goes back to the mission types.</summary>
 		private static void BuildMissionSelectStory(GameObject prefab)
 		{
 			MissionSelectStory story = prefab.GetComponent<MissionSelectStory>();
 			Set(story, "story_plate_object_", StoryPlate("StoryPlate"));
-			Set(story, "special_plate_object_", StoryPlate("SpecialPlate"));
-			ButtonObj("BackButton", prefab, "PushBackKey", prefab);
+			GameObject special = StoryPlate("SpecialPlate");
+			Button(Get<GameObject>(special.GetComponent<MissionSelectPlate>(), "mission_detail_object_"), ButtonState.Normal, "PushAdventButton", special);
+			Set(story, "special_plate_object_", special);
 		}
 
 		/// <summary>A story plate template (MissionSelectPlate): a tap calls its PushPlate.</summary>
@@ -384,10 +386,12 @@ namespace Player
 			Activate(root);
 		}
 
-		/// <summary>A character's HP gauge (HPGaugeControl): its condition icons (a sprite with its turn or power label).</summary>
+		/// <summary>A character's HP gauge (HPGaugeControl): its condition icons (a sprite with its turn or power label); its
+		/// debug figures stay hidden, as the debug tools are off.</summary>
 		private static HPGaugeControl HPGaugeTemplate(string name)
 		{
 			HPGaugeControl gauge = BattleTemplateOf<HPGaugeControl>(name);
+			gauge.debug_param_label_.gameObject.SetActive(false);
 			UISprite icon = BattleTemplateOf<UISprite>(name + "BuffIcon", typeof(BuffIconControl));
 			BuffIconControl control = icon.GetComponent<BuffIconControl>();
 			EngineHost.Build(() => control.turn_number_label_ = Add<UILabel>(Obj("turn_number_label_", icon.gameObject)));
@@ -711,7 +715,8 @@ namespace Player
 			return go;
 		}
 
-		/// <summary>The reward list's templates and buttons (ResultGetReward, also the speedrun result's).</summary>
+		/// <summary>The reward list's templates and buttons and a symbol drop's windows (ResultGetReward, also the speedrun
+		/// result's).</summary>
 		public static void RewardLists(ResultGetReward reward)
 		{
 			List<GameObject> icons = new List<GameObject>();
@@ -741,6 +746,49 @@ namespace Player
 			// Both take taps only when the reward list turns them on.
 			skip.GetComponent<BoxCollider>().enabled = false;
 			close.GetComponent<BoxCollider>().enabled = false;
+			EmblemWindows(Get<ResultEmblemCtrl>(reward, "result_emblem_ctrl_"));
+		}
+
+		/// <summary>The windows of a symbol (emblem) drop (ResultEmblemCtrl), each shown while open: the leader's emblem
+		/// beside the new one (ResultEmblemInfoCtrl: "EmblemEntryButton" puts the new one on, "EmblemCancelButton" keeps
+		/// it), then a message (ResultEmblemMessageCtrl: "EmblemEnterButton" closes it). Both are made here, as the
+		/// engine's fill does not reach their parts from the result.</summary>
+		private static void EmblemWindows(ResultEmblemCtrl emblem)
+		{
+			ResultEmblemInfoCtrl info = Obj<ResultEmblemInfoCtrl>("EmblemInfo", emblem.gameObject);
+			Set(emblem, "info_ctrl_", info);
+			GameObject body = Get<GameObject>(info, "body_");
+			MoveUnder(body, info, "mesage00_", "mesage01_", "mesage02_", "num_", "warning_");
+			EmblemSide(Get<ResultEmblemInfoCtrl.EmblemInfo>(info, "emblem_before_"), Obj("before", body));
+			EmblemSide(Get<ResultEmblemInfoCtrl.EmblemInfo>(info, "emblem_after_"), Obj("after", body));
+			ButtonObj("EmblemEntryButton", body, "push_entry", info.gameObject, ButtonState.All);
+			ButtonObj("EmblemCancelButton", body, "push_cancel", info.gameObject, ButtonState.All);
+			ResultEmblemMessageCtrl message = Obj<ResultEmblemMessageCtrl>("EmblemMessage", emblem.gameObject);
+			Set(emblem, "message_ctrl_", message);
+			GameObject message_body = Get<GameObject>(message, "body_");
+			MoveUnder(message_body, message, "message_");
+			ButtonObj("EmblemEnterButton", message_body, "push_enter", message.gameObject, ButtonState.All);
+			foreach (GameObject hidden in new[] { body, Get<GameObject>(info, "mask_"), message_body, Get<GameObject>(message, "mask_") })
+			{
+				hidden.SetActive(false);
+			}
+		}
+
+		/// <summary>A side of the emblem window (ResultEmblemInfoCtrl.EmblemInfo) moved under parent (its panels, texts and
+		/// sub-effect rows), with its symbol's icon.</summary>
+		private static void EmblemSide(ResultEmblemInfoCtrl.EmblemInfo side, GameObject parent)
+		{
+			foreach (System.Reflection.FieldInfo f in typeof(ResultEmblemInfoCtrl.EmblemInfo).GetFields())
+			{
+				object part = f.GetValue(side);
+				GameObject go = part as GameObject ?? (part is Component c ? c.gameObject : null);
+				if (go != null) go.transform.SetParent(parent.transform, false);
+			}
+			// The symbol's icon has no rarity number (the window's rarity label shows it).
+			MenuEquipIcon icon = EquipIcon("EmblemIcon");
+			Set(icon, "rarity_number_sprite_", null);
+			icon.transform.SetParent(side.icon_.transform, false);
+			side.icon_data_.obj = icon.gameObject;
 		}
 
 		/// <summary>A reward slot (StrategyItemIcon): the item icon and the weapon and costume icons it spawns, its count.</summary>
