@@ -59,7 +59,8 @@ public class QuestUICtrl : MonoBehaviour
 	private void ShowWave()
 	{
 		if (wave_label_ == null) return;
-		int last = quest_data_ != null ? Mathf.Max(0, quest_data_.param.Count - 1) : 0;
+		// The floor's waves: the quest's entries less its start and its end.
+		int last = quest_data_ != null ? Mathf.Max(0, quest_data_.param.Count - 2) : 0;
 		wave_label_.text = wave_count_ + "/" + last;
 	}
 

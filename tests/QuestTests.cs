@@ -333,6 +333,8 @@ namespace Tests
 				Assert.Equal("Quest", run.Player.SceneName);
 				Dictionary<string, string> screen = WaitForLabel(run, "body_/message_label_");
 				Assert.Equal("しるべ", screen["body_/name_label_"]);
+				// The field's wave counter: the talk is the second of the floor's three waves.
+				Assert.Equal("2/3", screen["UI_ctrl_/wave_label_"]);
 				Assert.Equal("少し休みましょう。", screen["body_/message_label_"]);
 				TapWhenReady(run, "MessageWindow");
 				run.Run("wait 2");
