@@ -167,6 +167,7 @@ namespace Tests
 				Assert.Equal("", run.Run("tap mission_detail_object_"));
 				run.Run("wait 1");
 				Assert.Contains("mission/detail/?detail_id=1040101", GameSystem.instance.web_view_system.url_);
+				Assert.StartsWith("ミッション詳細", run.Screen()["web_view_/web_view_obj_"]);
 				Assert.Equal("", run.Run("tap web_view_close_button_"));
 				run.Run("wait 1");
 				run.Run("tap Advent0101");
@@ -182,7 +183,7 @@ namespace Tests
 				Dictionary<string, string> screen = WaitForLabel(run, "after/name_");
 				Assert.Equal("Emblem 1", screen["after/name_"]);
 				TapWhenReady(run, "EmblemEntryButton");
-				WaitForLabel(run, "body_/message_");
+				Assert.Equal("エンブレムを装備しました。", WaitForLabel(run, "body_/message_")["body_/message_"]);
 				Assert.Equal(1, Json.Int(run.User, "symbol_equip_place"));
 				TapWhenReady(run, "EmblemEnterButton");
 				TapWhenReady(run, "PayButton");
