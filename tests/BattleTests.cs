@@ -96,6 +96,8 @@ namespace Tests
 				Assert.Contains(state.player_list, p => p.CharaParam.hp_ < p.CharaParam.max_hp_);
 				CharacterControl enemy = state.enemy_list[0];
 				int hp = enemy.CharaParam.hp_;
+				// The drive breaks into a player's turn.
+				for (int i = 0; i < 20 && state.currentState != "PlayerAttackCommandState"; i++) run.Run("wait 0.5");
 				CharacterControl leader = state.action_chara_;
 
 				QuestTests.TapWhenReady(run, "KizunaDriveButton");
