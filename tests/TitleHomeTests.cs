@@ -139,7 +139,7 @@ namespace Tests
 				Steps(run.Player, "wait 2");
 				Dictionary<string, string> screen = run.Screen();
 				Assert.Equal("おかえりなさい。\\n今日のログインボーナスです。", screen["body_/message_label_"]);
-				Assert.StartsWith("Character 0", screen["body_/name_label_"]);
+				Assert.StartsWith("Chara 0", screen["body_/name_label_"]);
 				Assert.Equal("×20", screen["LoginBonusTile(Clone)/quantity_label_"]);
 				Steps(run.Player, "tap MessageWindow");
 				WaitFor(run.Player, () => Shows(run.Player, "1日目"), 10);
