@@ -242,6 +242,29 @@ namespace Tests
 			}
 		}
 
+		/// <summary>A user past the tutorial clears a mission and comes back Home: a notice for each of the party's
+		/// characters, whose affection rose (no rank gained), each closed with its ok button, then the home menu.</summary>
+		[Fact]
+		public void ClearedMissionsAffectionIsNoticedAtHome()
+		{
+			using (GameRun run = QuestTests.PastTutorialToHome())
+			{
+				Steps(run.Player, QuestTests.ToPrologueMissions.Concat(QuestTests.PrologueToBattle).ToArray());
+				QuestTests.FightUntilOver(run);
+				QuestTests.ReadStory(run);
+				QuestTests.TapWhenReady(run, "CloseButton");
+				QuestTests.TapWhenReady(run, "PayButton");
+				Steps(run.Player, "wait 5", "tap BackButton", "wait 3", "tap BackButton", "wait 3", "tap BackButton");
+				WaitFor(run.Player, () => run.Screen().ContainsKey("PresentRankUpPopup/rank_label_"), 20);
+				Assert.Equal("1 → 1", run.Screen()["PresentRankUpPopup/rank_label_"]);
+				WaitFor(run.Player, () =>
+				{
+					run.Run("tap PresentRankUpPopup/ok_button_");
+					return HomeState() == "HomeMain";
+				}, 10);
+			}
+		}
+
 		// ---- Options ----
 
 		/// <summary>The options popup of the Home menu: battle motions off, battle talk off, low image quality and a

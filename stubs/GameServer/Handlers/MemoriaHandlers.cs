@@ -595,7 +595,8 @@ namespace GameServer
 			return UserHandlers.Ok();
 		}
 
-		/// <summary>Adds intimacy and notes the change for character/checkIntimacy (with a rank-up when a master threshold is crossed).</summary>
+		/// <summary>Adds intimacy and notes the change for character/checkIntimacy: the ranks gained (master thresholds crossed)
+		/// since the last check, which the client takes from the character's rank for the rank before.</summary>
 		public static void AddIntimacy(GameState state, JsonObject user, JsonObject character, int points)
 		{
 			int before = Json.Int(character, "intimacy");
@@ -605,7 +606,7 @@ namespace GameServer
 			foreach (JsonObject rank in Json.Objects(state.Master["character_intimacy_rank"] as JsonArray))
 			{
 				int threshold = Json.Int(rank, "intimacy");
-				if (before < threshold && after >= threshold) rank_up = 1;
+				if (before < threshold && after >= threshold) rank_up++;
 			}
 			JsonArray pending = Json.Arr(user, "pending_intimacy");
 			JsonObject row = Json.Find(pending, "master_id", Json.Long(character, "master_id"));
@@ -614,8 +615,8 @@ namespace GameServer
 				row = new JsonObject { ["master_id"] = Json.Long(character, "master_id"), ["intimacy"] = 0, ["is_rankup"] = 0, ["item"] = new JsonArray() };
 				pending.Add(row);
 			}
-			row["intimacy"] = after;
-			if (rank_up == 1) row["is_rankup"] = 1;
+			row["intimacy"] = Json.Int(row, "intimacy") + rank_up;
+			if (rank_up > 0) row["is_rankup"] = 1;
 		}
 
 		/// <summary>The intimacy changes since the last check (then forgotten).</summary>

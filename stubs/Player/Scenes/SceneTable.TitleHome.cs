@@ -79,6 +79,15 @@ namespace Player
 				Add<UIButtonMessage>(go);
 				Add<BoxCollider>(go);
 			});
+			// The intimacy check's rank-up popup, whose ok button closes it while it is open.
+			ResourcePrefab(HomePrefabs + "HomeCheckIntimacy", go =>
+			{
+				PresentRankUpPopup popup = PrefabOf<PresentRankUpPopup>("PresentRankUpPopup");
+				Common.UI.ButtonObj ok = Get<Common.UI.ButtonObj>(popup, "ok_button_");
+				ok.gameObject.AddComponent<BoxCollider>();
+				ok.state = ButtonState.Popup;
+				Set(go.GetComponent<HomeCheckIntimacy>(), "popup_prefab_", popup.transform);
+			});
 		}
 
 		/// <summary>
