@@ -195,7 +195,7 @@ namespace Tests
 
 		/// <summary>Characters the user did not have (costumes of theirs, as a draw gives them): Home's notice, then
 		/// each one's introduction in the room, read on with a tap or skipped with the skip button, then the home
-		/// menu.</summary>
+		/// menu; the next start introduces nobody.</summary>
 		[Fact]
 		public void NewCharactersAreIntroducedAtHome()
 		{
@@ -210,6 +210,7 @@ namespace Tests
 				Steps(run.Player, "wait 2", "tap LoginBonusSkipButton/button_obj_");
 				WaitFor(run.Player, () => HomeState() == "HomeMain", 20);
 				Assert.Equal("Tester", run.Screen()["StatusBar/player_name_"]);
+				Relogin(run, () => HomeState() == "HomeMain");
 			}
 		}
 

@@ -167,14 +167,18 @@ namespace Player
 			on("CheckNewChallenge", "Yes", null, ChallengeScene);
 
 			// New characters: the notice, then each one's introduction in the room (while the room is still
-			// being set up after a login bonus or an introduction, the check waits for it).
+			// being set up after a login bonus or an introduction, the check waits for it); after the last one
+			// the server clears their new mark.
 			state("NewCharacterStart", new[] { HomePrefabs + "HomeNewCharacterStart" });
 			state("NewCharacter", new[] { HomePrefabs + "HomeNewCharacter" });
+			state("ResetNewCharacter", new[] { MenuPrefabs + "MenuGetResetNewCharacterAPI" });
 			on("NewCharacterStart", "NewCharacter", "NewCharacterCheck", null);
 			on("NewCharacterCheck", "NewCharacter", "NewCharacter", null);
 			on("NewCharacterCheck", "HomeMain", "ArenaRewardStart", null);
 			on("NewCharacter", "Check", "NewCharacterCheck", null);
-			on("NewCharacter", "End", "NewCharacterCheck", null);
+			on("NewCharacter", "End", "ResetNewCharacter", null);
+			on("ResetNewCharacter", "Success", "NewCharacterCheck", null);
+			on("ResetNewCharacter", "Failure", "NewCharacterCheck", null);
 
 			// A home event story not seen yet plays in the Adventure scene.
 			state("Event", new[] { HomePrefabs + "HomeEvent" });
