@@ -217,7 +217,7 @@ namespace Tests
 		/// <summary>A tap on a room character (a finger on its collider, as the room camera sees it) brings it close up
 		/// ("model": over the home menu, with a back button); a tap on its body, then under its chin, plays a reaction of
 		/// its home event script, a line until the message window is tapped; the back button returns to the home menu,
-		/// the character to the room.</summary>
+		/// the character to the room; a second close-up does the same.</summary>
 		[Fact]
 		public void TappedRoomCharacterComesCloseUpReactsAndGoesBack()
 		{
@@ -240,6 +240,11 @@ namespace Tests
 				Assert.Equal("HomeMain", HomeState());
 				Assert.Null(close_up.GetComponentInChildren<HomeCharacterControl>());
 				Assert.Equal(ButtonState.Normal, GameSystem.instance.button_system.state);
+
+				Steps(run.Player, "tap BodyCollider#1", "wait 6", "tap BodyCollider#1", "wait 1");
+				Assert.Contains(run.Screen()["body_/message_label_"], new[] { "どうしたの？", "わっ、びっくりした！", "もう、いたずらしないで。" });
+				Steps(run.Player, "tap MessageWindow", "wait 2", "tap BackButton", "wait 3");
+				Assert.Equal("HomeMain", HomeState());
 			}
 		}
 

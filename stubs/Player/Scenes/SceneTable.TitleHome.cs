@@ -99,9 +99,11 @@ namespace Player
 		/// </summary>
 		private static void HomeFlow(HomeMain main, MenuStateController controller)
 		{
-			// The room camera's animator controller: zoom out to the waiting view, zoom in from it.
+			// The room camera's animator controller: it starts in the waiting view (where HomeRoomCamera starts),
+			// zooms out to it and zooms in from it.
 			Animator camera = Get<Animator>(main.home_room_camera, "camera_animator_");
 			Add<AnimatorGraph>(camera.gameObject)
+				.On("", "camera_wait")
 				.On("camera_in_wait|camera_in", "camera_out", "out", true)
 				.On("camera_out", "camera_wait", null, true, true)
 				.On("camera_wait", "camera_in", "in", true);
