@@ -195,7 +195,7 @@ namespace Tests
 
 		/// <summary>Characters the user did not have (costumes of theirs, as a draw gives them): Home's notice, then
 		/// each one's introduction in the room, read on with a tap or skipped with the skip button, then the home
-		/// menu.</summary>
+		/// menu; the next start introduces nobody.</summary>
 		[Fact]
 		public void NewCharactersAreIntroducedAtHome()
 		{
@@ -210,13 +210,14 @@ namespace Tests
 				Steps(run.Player, "wait 2", "tap LoginBonusSkipButton/button_obj_");
 				WaitFor(run.Player, () => HomeState() == "HomeMain", 20);
 				Assert.Equal("Tester", run.Screen()["StatusBar/player_name_"]);
+				Relogin(run, () => HomeState() == "HomeMain");
 			}
 		}
 
 		/// <summary>A tap on a room character (a finger on its collider, as the room camera sees it) brings it close up
 		/// ("model": over the home menu, with a back button); a tap on its body, then under its chin, plays a reaction of
 		/// its home event script, a line until the message window is tapped; the back button returns to the home menu,
-		/// the character to the room.</summary>
+		/// the character to the room; a second close-up does the same.</summary>
 		[Fact]
 		public void TappedRoomCharacterComesCloseUpReactsAndGoesBack()
 		{
@@ -239,6 +240,34 @@ namespace Tests
 				Assert.Equal("HomeMain", HomeState());
 				Assert.Null(close_up.GetComponentInChildren<HomeCharacterControl>());
 				Assert.Equal(ButtonState.Normal, GameSystem.instance.button_system.state);
+
+				Steps(run.Player, "tap BodyCollider#1", "wait 6", "tap BodyCollider#1", "wait 1");
+				Assert.Contains(run.Screen()["body_/message_label_"], new[] { "どうしたの？", "わっ、びっくりした！", "もう、いたずらしないで。" });
+				Steps(run.Player, "tap MessageWindow", "wait 2", "tap BackButton", "wait 3");
+				Assert.Equal("HomeMain", HomeState());
+			}
+		}
+
+		/// <summary>A user past the tutorial clears a mission and comes back Home: a notice for each of the party's
+		/// characters, whose affection rose (no rank gained), each closed with its ok button, then the home menu.</summary>
+		[Fact]
+		public void ClearedMissionsAffectionIsNoticedAtHome()
+		{
+			using (GameRun run = QuestTests.PastTutorialToHome())
+			{
+				Steps(run.Player, QuestTests.ToPrologueMissions.Concat(QuestTests.PrologueToBattle).ToArray());
+				QuestTests.FightUntilOver(run);
+				QuestTests.ReadStory(run);
+				QuestTests.TapWhenReady(run, "CloseButton");
+				QuestTests.TapWhenReady(run, "PayButton");
+				Steps(run.Player, "wait 5", "tap BackButton", "wait 3", "tap BackButton", "wait 3", "tap BackButton");
+				WaitFor(run.Player, () => run.Screen().ContainsKey("PresentRankUpPopup/rank_label_"), 20);
+				Assert.Equal("1 → 1", run.Screen()["PresentRankUpPopup/rank_label_"]);
+				WaitFor(run.Player, () =>
+				{
+					run.Run("tap PresentRankUpPopup/ok_button_");
+					return HomeState() == "HomeMain";
+				}, 10);
 			}
 		}
 

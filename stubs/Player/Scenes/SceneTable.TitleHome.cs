@@ -79,6 +79,15 @@ namespace Player
 				Add<UIButtonMessage>(go);
 				Add<BoxCollider>(go);
 			});
+			// The intimacy check's rank-up popup, whose ok button closes it while it is open.
+			ResourcePrefab(HomePrefabs + "HomeCheckIntimacy", go =>
+			{
+				PresentRankUpPopup popup = PrefabOf<PresentRankUpPopup>("PresentRankUpPopup");
+				Common.UI.ButtonObj ok = Get<Common.UI.ButtonObj>(popup, "ok_button_");
+				ok.gameObject.AddComponent<BoxCollider>();
+				ok.state = ButtonState.Popup;
+				Set(go.GetComponent<HomeCheckIntimacy>(), "popup_prefab_", popup.transform);
+			});
 		}
 
 		/// <summary>
@@ -90,9 +99,11 @@ namespace Player
 		/// </summary>
 		private static void HomeFlow(HomeMain main, MenuStateController controller)
 		{
-			// The room camera's animator controller: zoom out to the waiting view, zoom in from it.
+			// The room camera's animator controller: it starts in the waiting view (where HomeRoomCamera starts),
+			// zooms out to it and zooms in from it.
 			Animator camera = Get<Animator>(main.home_room_camera, "camera_animator_");
 			Add<AnimatorGraph>(camera.gameObject)
+				.On("", "camera_wait")
 				.On("camera_in_wait|camera_in", "camera_out", "out", true)
 				.On("camera_out", "camera_wait", null, true, true)
 				.On("camera_wait", "camera_in", "in", true);
@@ -158,14 +169,18 @@ namespace Player
 			on("CheckNewChallenge", "Yes", null, ChallengeScene);
 
 			// New characters: the notice, then each one's introduction in the room (while the room is still
-			// being set up after a login bonus or an introduction, the check waits for it).
+			// being set up after a login bonus or an introduction, the check waits for it); after the last one
+			// the server clears their new mark.
 			state("NewCharacterStart", new[] { HomePrefabs + "HomeNewCharacterStart" });
 			state("NewCharacter", new[] { HomePrefabs + "HomeNewCharacter" });
+			state("ResetNewCharacter", new[] { MenuPrefabs + "MenuGetResetNewCharacterAPI" });
 			on("NewCharacterStart", "NewCharacter", "NewCharacterCheck", null);
 			on("NewCharacterCheck", "NewCharacter", "NewCharacter", null);
 			on("NewCharacterCheck", "HomeMain", "ArenaRewardStart", null);
 			on("NewCharacter", "Check", "NewCharacterCheck", null);
-			on("NewCharacter", "End", "NewCharacterCheck", null);
+			on("NewCharacter", "End", "ResetNewCharacter", null);
+			on("ResetNewCharacter", "Success", "NewCharacterCheck", null);
+			on("ResetNewCharacter", "Failure", "NewCharacterCheck", null);
 
 			// A home event story not seen yet plays in the Adventure scene.
 			state("Event", new[] { HomePrefabs + "HomeEvent" });
