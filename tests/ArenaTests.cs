@@ -369,7 +369,7 @@ namespace Tests
 				// The fight: the first command of each turn until the battle ends.
 				for (int turn = 0; turn < 40 && run.Player.SceneName == "Battle"; turn++)
 				{
-					run.Run("tap Button(Clone)");
+					run.Run("tap Button(Clone)#2");
 					run.Run("wait 2");
 				}
 				run.Run("wait 4");

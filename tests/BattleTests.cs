@@ -37,11 +37,17 @@ namespace Tests
 				Assert.Equal(400, EnemyHp());
 				Assert.Equal("Skill 1", screen["Button(Clone)/skill_name"]);
 
-				// The first attack takes HP off the enemy.
-				run.Run("tap Button(Clone)");
+				// The first attack (the centred command) takes HP off the enemy.
+				run.Run("tap Button(Clone)#2");
 				run.Run("wait 3");
 				int hp = EnemyHp();
 				Assert.InRange(hp, 1, 399);
+				// The skill's button (above it, a self-heal) does the skill, not the attack: the enemy is not hit.
+				BattleStateManager state = UnityEngine.Object.FindObjectOfType<BattleMain>().battle_state;
+				for (int i = 0; i < 20 && state.currentState != "PlayerAttackCommandState"; i++) run.Run("wait 0.5");
+				QuestTests.TapWhenReady(run, "Button(Clone)#1");
+				run.Run("wait 3");
+				Assert.Equal(hp, EnemyHp());
 
 				QuestTests.FightUntilOver(run);
 				QuestTests.ReadStory(run);
@@ -61,7 +67,7 @@ namespace Tests
 				foreach (string step in QuestTests.ToPrologueMissions) run.Run(step);
 				foreach (string step in QuestTests.PrologueToBattle) run.Run(step);
 				Assert.Equal("1", run.Screen()["limit_turn/count"]);
-				run.Run("tap Button(Clone)");
+				run.Run("tap Button(Clone)#2");
 				run.Run("wait 10");
 
 				Assert.Equal("QuestResult", run.Player.SceneName);
@@ -87,7 +93,7 @@ namespace Tests
 				Assert.Equal("Battle", run.Player.SceneName);
 				for (int i = 0; i < 30 && run.Screen()["KizunaGaugeController(Clone)/kizuna_numerator_"] != "5"; i++)
 				{
-					run.Run("tap Button(Clone)");
+					run.Run("tap Button(Clone)#2");
 					run.Run("wait 3");
 				}
 				Assert.Equal("5", run.Screen()["KizunaGaugeController(Clone)/kizuna_numerator_"]);
@@ -114,7 +120,7 @@ namespace Tests
 				// Its turns (and their chain bonuses) go on through the field to the boss wave, and the quest ends in its result.
 				for (int i = 0; i < 120 && run.Player.SceneName != "QuestResult"; i++)
 				{
-					run.Run("tap Button(Clone)");
+					run.Run("tap Button(Clone)#2");
 					run.Run("wait 3");
 				}
 				Assert.Equal("QuestResult", run.Player.SceneName);
@@ -128,7 +134,7 @@ namespace Tests
 		{
 			using (GameRun run = QuestTests.ToBattle())
 			{
-				run.Run("tap Button(Clone)");
+				run.Run("tap Button(Clone)#2");
 				run.Run("wait 3");
 				int hp = EnemyHp();
 				Assert.InRange(hp, 1, 399);
@@ -174,7 +180,7 @@ namespace Tests
 				state.boss_enemy_list[0].CharaParam.hp_ = 1;
 
 				// The attack goes to the weakest boss and downs it: the battle is won, the other boss still standing.
-				run.Run("tap Button(Clone)");
+				run.Run("tap Button(Clone)#2");
 				run.Run("wait 5");
 				Assert.True(state.boss_enemy_list[0].CharaParam.is_dead);
 				Assert.False(state.boss_enemy_list[1].CharaParam.is_dead);

@@ -35,12 +35,13 @@ namespace Tests
 			return run;
 		}
 
-		/// <summary>Confirms the centred command (the attack) at each player turn until the battle leaves its scene.</summary>
+		/// <summary>Confirms the centred command (the attack, the second button: the skill's is above it) at each player turn
+		/// until the battle leaves its scene.</summary>
 		public static void FightUntilOver(GameRun run, int max_turns = 30)
 		{
 			for (int i = 0; i < max_turns && run.Player.SceneName == "Battle"; i++)
 			{
-				run.Run("tap Button(Clone)");
+				run.Run("tap Button(Clone)#2");
 				run.Run("wait 3");
 			}
 			Assert.NotEqual("Battle", run.Player.SceneName);
@@ -327,7 +328,7 @@ namespace Tests
 				Assert.StartsWith("森のスライム ", run.Screen()["HP - ENEMY0/character_name_label_"]);
 				for (int i = 0; i < 30 && run.Player.SceneName == "Battle"; i++)
 				{
-					run.Run("tap Button(Clone)");
+					run.Run("tap Button(Clone)#2");
 					run.Run("wait 3");
 				}
 				run.Run("wait 3");
@@ -377,7 +378,7 @@ namespace Tests
 				Assert.Contains("no active object", run.Run("tap SkillInformationWindow(Clone)/weapon_icon_/collider_"));
 				Assert.Equal("", run.Run("tap ENEMY1"));
 				Assert.Equal("ENEMY1", state.action_chara_.targetCtrl.name);
-				run.Run("tap Button(Clone)");
+				run.Run("tap Button(Clone)#2");
 				run.Run("wait 3");
 				Assert.Equal(first, BattleTests.EnemyHp(0));
 				Assert.InRange(BattleTests.EnemyHp(1), 0, second - 1);

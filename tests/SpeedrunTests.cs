@@ -372,7 +372,7 @@ namespace Tests
 		{
 			for (int i = 0; i < 40 && (Player.SceneName == "Battle" || Player.SceneName == "Quest"); i++)
 			{
-				Player.Run("tap Button(Clone)");
+				Player.Run("tap Button(Clone)#2");
 				Player.Run("wait 3");
 			}
 			Assert.Equal("SpeedrunResult", Player.SceneName);

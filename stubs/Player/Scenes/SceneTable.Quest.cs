@@ -567,15 +567,16 @@ namespace Player
 			ChildTransforms(panel);
 		}
 
-		/// <summary>The command menu (CommandBattleMenuManager): a looping scroll of command buttons (the attack, then
-		/// each skill: "Button(Clone)"; a tap on the centred one confirms it, on another centres and then confirms it),
-		/// with the centring and the hovered (centred) button it reports.</summary>
+		/// <summary>The command menu (CommandBattleMenuManager): a looping vertical scroll of command buttons (the skills above
+		/// the attack, which it opens centred: "Button(Clone)"; a tap on the centred one confirms it, on another centres and
+		/// then confirms it), with the centring and the hovered (centred) button it reports.</summary>
 		private static void CommandMenu(CommandBattleMenuManager menu)
 		{
 			GameObject body = menu.body_;
 			GameObject view = Obj("ScrollView", body);
 			UIPanel view_panel = Add<UIPanel>(view);
 			EndlessScrollView scroll_view = Add<EndlessScrollView>(view);
+			scroll_view.movement = UIScrollView.Movement.Vertical;
 			GameObject content = Obj("Scroll", view);
 			Common.UI.EndlessScroll scroll = Add<Common.UI.EndlessScroll>(content);
 			scroll.itemSize = 120;
