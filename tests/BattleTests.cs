@@ -42,11 +42,16 @@ namespace Tests
 				run.Run("wait 3");
 				int hp = EnemyHp();
 				Assert.InRange(hp, 1, 399);
-				// The skill's button (above it, a self-heal) does the skill, not the attack: the enemy is not hit.
+				// The skill's button (above it, a self-heal of 300) does the skill, not the attack: it heals its user and the
+				// enemy is not hit.
 				BattleStateManager state = UnityEngine.Object.FindObjectOfType<BattleMain>().battle_state;
 				for (int i = 0; i < 20 && state.currentState != "PlayerAttackCommandState"; i++) run.Run("wait 0.5");
+				BattleParam.CharacterParam user = state.action_chara_.CharaParam;
+				user.hp_ -= 400;
+				int user_hp = user.hp_;
 				QuestTests.TapWhenReady(run, "Button(Clone)#1");
 				run.Run("wait 3");
+				Assert.Equal(user_hp + 300, user.hp_);
 				Assert.Equal(hp, EnemyHp());
 
 				QuestTests.FightUntilOver(run);

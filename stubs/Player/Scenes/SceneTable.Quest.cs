@@ -1013,15 +1013,16 @@ namespace Player
 			kind.skill_list_.Add(motion);
 		}
 
-		/// <summary>A skill's motion (Resources "ResourcesData/MotionParam/ID"): one hit a third of a second into the
-		/// motion, no effect or sound of its own (the skill's numbers come from the master data, attack_data).</summary>
+		/// <summary>A skill's motion (Resources "ResourcesData/MotionParam/ID"): what its skill does a third of a second
+		/// into the motion, one hit for an attack, a buff entry (its heal and conditions) for a support skill or an
+		/// attack with conditions; no effect or sound of its own (the skill's numbers come from the master data,
+		/// attack_data).</summary>
 		private static void BuildMotionParam(MotionParam motion, string path)
 		{
 			if (motion.attackEffect == null) motion.attackEffect = new AttackEffect();
 			if (motion.attackEffect.Effects == null) motion.attackEffect.Effects = new List<AttackEffectData>();
 			if (motion.attackEffect.BuffDatas == null) motion.attackEffect.BuffDatas = new List<BuffData>();
 			if (motion.attackEffect.DamageDatas == null) motion.attackEffect.DamageDatas = new List<DamageData>();
-			if (motion.attackEffect.DamageDatas.Count == 0) motion.attackEffect.DamageDatas.Add(new DamageData { DelayTime = 0.3f });
 			if (motion.SoundEffectDatas == null) motion.SoundEffectDatas = new List<SoundEffectData>();
 			if (motion.VoiceDatas == null) motion.VoiceDatas = new List<VoicesData>();
 			// A motion carries its skill's data (the battle sets it again from the master data for most skills;
@@ -1033,6 +1034,10 @@ namespace Player
 				MotionAttackData data = GameSystem.instance.data_system.dictionary_data_system.GetMotionAttackData(id);
 				if (data != null) motion.attack_data = data.Clone();
 			}
+			bool support = motion.attack_data != null && motion.attack_data.skillKind == SkillKind.Efficacy;
+			if (!support && motion.attackEffect.DamageDatas.Count == 0) motion.attackEffect.DamageDatas.Add(new DamageData { DelayTime = 0.3f });
+			if ((support || (motion.attack_data != null && motion.attack_data.conditionParam.Count > 0)) && motion.attackEffect.BuffDatas.Count == 0)
+				motion.attackEffect.BuffDatas.Add(new BuffData { DelayTime = 0.3f });
 		}
 
 		/// <summary>The hit effects by attribute: each a (blank) effect that turns to the camera (BillboardEffect, which
