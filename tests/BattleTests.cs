@@ -36,6 +36,8 @@ namespace Tests
 				Assert.DoesNotContain("HP - ENEMY0/debug_param_label_", screen.Keys);
 				Assert.Equal(400, EnemyHp());
 				Assert.Equal("Skill 1", screen["Button(Clone)/skill_name"]);
+				// The battle talk opens the boss battle with a party member's line (the code's "…!": no words are shipped).
+				Assert.Equal("…!", screen["BattleLogManager(Clone)/current_message_"]);
 
 				// The first attack (the centred command) takes HP off the enemy.
 				run.Run("tap Button(Clone)#2");
