@@ -144,6 +144,7 @@ namespace Tests
 				AddGift(gifts, 15, "E", 0, true);
 				OpenMailbox(run);
 				Assert.Equal(new[] { "A", "B", "C", "D", "E" }, MailSubjects(run));
+				Assert.Contains("23 hours left", GameRun.Labels(run.Player.Show(), "count_down_/expiration_label_"));
 
 				run.Run("tap SortToggle");
 				run.Run("wait 1");
@@ -474,10 +475,15 @@ namespace Tests
 				JsonObject login = Achievement(run, 1);
 				login["status"] = 3;
 				login["current_point"] = 1;
+				login["remain_time"] = 3605;
 				int gifts = Json.Arr(run.User, "gifts").Count;
 				OpenChallenges(run);
 				Assert.Equal(new[] { "ログインしよう" }, ChallengeTitles(run));
 				Assert.Equal("1/1", run.Screen()["ChallengePlate/progress_label_"]);
+				// Its time left counts down from the list's arrival.
+				Assert.Equal("1 hours left", run.Screen()["count_down_/expiration_label_"]);
+				run.Run("wait 6");
+				Assert.Equal("59 minutes left", run.Screen()["count_down_/expiration_label_"]);
 
 				TapIn(run, "MenuChallengeMain", "ログインしよう", "get_item_button_");
 				run.Run("wait 2");

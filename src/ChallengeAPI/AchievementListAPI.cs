@@ -52,7 +52,7 @@ namespace ChallengeAPI
             
             // The receive time is stored so the menu can count remain_time down from the moment
             // the reply came in.
-            menu.response_recieved_time_ = recieved_time;
+            menu.response_recieved_time_ = Time.unscaledTime;
             base.Success(response);
         }
 

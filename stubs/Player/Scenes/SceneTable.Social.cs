@@ -103,11 +103,12 @@ namespace Player
 				return go;
 			}
 
-			/// <summary>A challenge plate: title, progress, reward, and its two buttons.</summary>
+			/// <summary>A challenge plate: title, progress, reward, time left, and its two buttons.</summary>
 			private static GameObject ChallengePlateTemplate()
 			{
 				GameObject go = Prefab<ChallengePlate>("ChallengePlate");
 				ChallengePlate plate = go.GetComponent<ChallengePlate>();
+				Obj<UILabel>("expiration_label_", Child(plate, "count_down_"));
 				foreach (string name in new[] { "plate_button_", "get_item_button_" })
 				{
 					Common.UI.ButtonObj button = Get<Common.UI.ButtonObj>(plate, name);
@@ -254,7 +255,9 @@ namespace Player
 				items.transform.SetParent(scroll.transform, false);
 				items.itemSize = 120;
 				Set(window, "element_controller_", items.gameObject.AddComponent<Common.UI.EndlessScrollElementController>());
-				Set(window, "gift_prefab_", MailPlate<GiftMail>("GiftMail"));
+				GiftMail gift = MailPlate<GiftMail>("GiftMail").GetComponent<GiftMail>();
+				MoveUnder(Child(gift, "count_down_"), gift, "expiration_label_");
+				Set(window, "gift_prefab_", gift.gameObject);
 				Set(window, "mail_prefab_", MailPlate<JustMail>("JustMail"));
 
 				// The sort key toggle (as received, by expiration) and the order toggle (ascending first).
