@@ -208,6 +208,7 @@ namespace Tests
 				// After the effect (a tap ends it), the awake list again: the awakened costume stays, first, with the
 				// awakened (pink) rarity, and can't awake anymore.
 				run.Run("wait 4");
+				Assert.NotNull(UnityEngine.Object.FindObjectOfType<MenuMemoria.MemoriaEffectController>().spawn_effect_list[3].GetComponent<SpringPosition>());
 				Assert.Equal("", run.Run("tap MenuFade"));
 				run.Run("wait 3");
 				MenuEquipIcon awakened = UnityEngine.GameObject.Find("CostumeIcon_0").GetComponent<MenuEquipIcon>();

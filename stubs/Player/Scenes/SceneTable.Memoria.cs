@@ -554,6 +554,11 @@ namespace Player
 			Set(state_ctrl, "main_", main);
 			Set(state_ctrl, "model_initializer_", model);
 			Set(state_ctrl, "effect_controller_", effect);
+			// The awakening's effects (Load(TabType.kArousal)); its state moves the fourth aside.
+			Set(effect, "tab_effect_prefabs_", new List<MemoriaEffectController.TabEffectPrefabs>
+			{
+				new MemoriaEffectController.TabEffectPrefabs { tab_ = TabType.kArousal, prefabs_ = new List<Transform>(Effects("MemoriaArousal", 4)) },
+			});
 			Set(main, "front_parent_", anchors[(int)Anchor.Centor]);
 			Set(main, "fade_prefab_", MenuFadeTemplate().transform);
 			Set(main, "menu_name_prefab_", NameBoardTemplate().transform);
