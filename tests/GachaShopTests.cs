@@ -154,7 +154,7 @@ namespace Tests
 				if (!before.Contains(drawn))
 				{
 					Assert.Equal(Text((costume ? "character_cos_name_" : "character_wp_name_") + drawn),
-						user.Label("MenuGetNewMemoria/" + (costume ? "costume_name_text_" : "weapon_name_text_")));
+						user.Label(costume ? "costume_name_/costume_name_text_" : "weapon_name_/weapon_name_text_"));
 					for (int i = 0; i < 5 && user.Player.Run("tap MenuGetNewMemoria") == ""; i++) user.Steps("wait 1");
 				}
 				user.Steps("wait 2");

@@ -541,11 +541,11 @@ namespace Tests
 				// the pieces left.
 				Assert.Equal("", run.Run("tap PieceResultWindow"));
 				run.Run("wait 3");
-				Assert.Equal("Costume 2", Label(run, "MenuGetNewMemoria/costume_name_text_"));
+				Assert.Equal("Costume 2", Label(run, "MenuGetNewMemoria/costume_name_/costume_name_text_"));
 				run.Run("wait 3");
 				Assert.Equal("", run.Run("tap MenuGetNewMemoria"));
 				run.Run("wait 2");
-				Assert.Null(Label(run, "MenuGetNewMemoria/costume_name_text_"));
+				Assert.Null(Label(run, "MenuGetNewMemoria/costume_name_/costume_name_text_"));
 				Assert.Null(Label(run, "PieceResultWindow/label_"));
 				Assert.Equal("[FF0000]2[-]/10", Label(run, "piece_element_/item_count_label_"));
 				// Home reads the inventory again: the restored costume is there.

@@ -93,8 +93,9 @@ namespace Tests
 			{
 				int gems = ItemCount(run, 70100001);
 				int costumes = Json.Arr(run.User, "costumes").Count;
+				AddGift(Json.Arr(run.User, "gifts"), 3, "W", 0, false, 31030103);
 				OpenMailbox(run);
-				Assert.Equal(new[] { "ようこそ！", "はじめてのメモリア" }, MailSubjects(run));
+				Assert.Equal(new[] { "ようこそ！", "はじめてのメモリア", "W" }, MailSubjects(run));
 
 				run.TapLabel("ようこそ！");
 				run.Run("wait 2");
@@ -104,13 +105,20 @@ namespace Tests
 				Assert.Equal((gems + 100).ToString(), screen["Jem/jem_text_"]);
 				run.Run("tap close_button_");
 				run.Run("wait 2");
-				Assert.Equal(new[] { "はじめてのメモリア" }, MailSubjects(run));
+				Assert.Equal(new[] { "はじめてのメモリア", "W" }, MailSubjects(run));
 
 				// Its memoria is one the user never had: its reveal plays first, until a tap.
 				run.Run("tap OpenLumpButton");
 				run.Run("wait 2");
 				Assert.Equal(GameSystem.instance.text_manager.GetTextData("character_cos_name_20003001").text,
-					run.Screen()["MenuGetNewMemoria/costume_name_text_"]);
+					run.Screen()["costume_name_/costume_name_text_"]);
+				run.Run("wait 3");
+				Assert.Equal("", run.Run("tap MenuGetNewMemoria"));
+				run.Run("wait 2");
+				// Then the weapon's, by its own name only.
+				Dictionary<string, string> reveal = run.Screen();
+				Assert.Equal("Weapon 103", reveal["weapon_name_/weapon_name_text_"]);
+				Assert.False(reveal.ContainsKey("costume_name_/costume_name_text_"));
 				run.Run("wait 3");
 				Assert.Equal("", run.Run("tap MenuGetNewMemoria"));
 				run.Run("wait 2");
@@ -165,12 +173,12 @@ namespace Tests
 			}
 		}
 
-		private static void AddGift(JsonArray gifts, int id, string title, int expires, bool seen)
+		private static void AddGift(JsonArray gifts, int id, string title, int expires, bool seen, int item = 70100001)
 		{
 			gifts.Add(new JsonObject
 			{
 				["gift_id"] = id,
-				["item_info"] = new JsonArray { new JsonObject { ["id"] = 70100001, ["cnt"] = 10 } },
+				["item_info"] = new JsonArray { new JsonObject { ["id"] = item, ["cnt"] = 10 } },
 				["title"] = title,
 				["message"] = title,
 				["receipt_period"] = expires,

@@ -357,6 +357,9 @@ namespace Player
 			GameObject go = Prefab<MenuGetNewMemoria>("MenuGetNewMemoria");
 			go.AddComponent<BoxCollider>();
 			MenuGetNewMemoria effect = go.GetComponent<MenuGetNewMemoria>();
+			// The name labels under the objects that the reveal shows for a costume or for a weapon.
+			MoveUnder(Child(effect, "costume_name_"), effect, "costume_character_name_text_", "costume_name_text_");
+			MoveUnder(Child(effect, "weapon_name_"), effect, "weapon_name_text_");
 			Set(effect, "ef_card_front_", Effects("GachaCardFront", 3));
 			Set(effect, "ef_card_back_", Effects("GachaCardBack", 3));
 			Set(effect, "ef_star_", Effects("GachaStar", 5));
