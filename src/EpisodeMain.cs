@@ -130,8 +130,8 @@ public class EpisodeMain : MenuPrefabBase
 	{
 		if (plate_prefab_ == null) return null;
 		Transform root = plate_root_ != null ? plate_root_ : transform;
-		Transform t = GameSystem.instance.pool_system.Spawn("Menu", plate_prefab_, Vector3.zero, Quaternion.identity, root);
-		if (t == null) return null;
+		// A new plate for each list: EpisodeController sets a plate up once (its tap handler, its labels).
+		Transform t = Instantiate(plate_prefab_, root, false);
 		t.localScale = Vector3.one;
 		t.localPosition = new Vector3(0.0f, -index * 120.0f, 0.0f);
 		EpisodeController plate = t.GetComponent<EpisodeController>();
@@ -143,7 +143,7 @@ public class EpisodeMain : MenuPrefabBase
 	{
 		foreach (EpisodeController plate in plates_)
 		{
-			if (plate != null) GameSystem.instance.pool_system.Despawn("Menu", plate.transform, 0.0f);
+			if (plate != null) Destroy(plate.gameObject);
 		}
 		plates_.Clear();
 	}

@@ -404,8 +404,13 @@ namespace Tests
 				run.Run("wait 2");
 				Assert.Equal(new[] { "イベント「星祭り」で解放", "イベント「冬休み」で解放" },
 					EpisodePlates().Select(p => p.Find("EpNextLabel").GetComponent<UILabel>().text).ToArray());
+				// A locked event episode does not play; back on the character's, the open one shows no hint.
+				UICamera.Tap(EpisodePlates()[0].gameObject);
+				run.Run("wait 5");
+				Assert.Equal("Menu_Episode", run.Player.SceneName);
 				run.Run("tap CategoryButton");
 				run.Run("wait 2");
+				Assert.Equal("", EpisodePlates()[0].Find("EpNextLabel").GetComponent<UILabel>().text);
 
 				Assert.True(UICamera.Tap(EpisodePlates()[0].gameObject));
 				run.Run("wait 5");
