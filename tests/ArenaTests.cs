@@ -445,6 +445,8 @@ namespace Tests
 				Assert.Equal("Menu_Arena", run.Player.SceneName);
 				Assert.Equal("PvpMain", MenuState());
 				Assert.Equal("985", run.Screen()["ArenaPvp/score_text"]);
+				// The rival's score there is the one the result showed.
+				Assert.Equal(screen["ArenaResultPvpInfoPlate/enemy_score_text_"], "(" + All(run, "ArenaPvpEnemyPlate/score_")[0] + ")");
 			}
 		}
 

@@ -286,7 +286,7 @@ namespace GameServer
 		/// <summary>
 		/// Ends a fight: a win (battle_result 1) gives score (win_score, plus streak_bonus per streak
 		/// win), the title's medals, stones and experience; a loss takes lose_score. The opponent
-		/// gets a defence record of it.
+		/// gets a defence record of it and the opposite score change.
 		/// </summary>
 		private static JsonObject FinishFight(Call call, long opponent_id, bool is_revenge)
 		{
@@ -335,6 +335,9 @@ namespace GameServer
 			if (other != null && !is_revenge)
 			{
 				JsonObject other_arena = Arena(other);
+				// The opponent's score moves by the opposite of the user's, as the result shows it (ArenaResultPvpInfoPlate).
+				other_arena["battle_score"] = Json.Int(other_arena, "battle_score") - change;
+				other_arena["highest_score"] = Math.Max(Json.Int(other_arena, "highest_score"), Json.Int(other_arena, "battle_score"));
 				other_arena[win ? "defense_defeat" : "defense_victory"] = Json.Int(other_arena, win ? "defense_defeat" : "defense_victory") + 1;
 				long record_id = Json.Long(other_arena, "next_record_id") + 1;
 				other_arena["next_record_id"] = record_id;
