@@ -209,6 +209,8 @@ namespace Tests
 				Assert.Equal("20", screen["result_get_reward_/label_exp_"]);
 				Assert.Equal("10", screen["result_get_reward_/label_stone_"]);
 				Assert.Equal(Json.Int(user["user_info"], "level").ToString(), screen["result_get_reward_/label_rank_"]);
+				// The rank-up adds the new rank's stamina on the client, and the server keeps the same (Home shows it).
+				Assert.Equal(GameSystem.instance.data_system.user_param.stamina, Json.Int(Players.Stamina(run.Server.State, user, 0), "current"));
 				Assert.Equal("5", screen["ItemIcon/count_label_"]);
 				Assert.Equal("5", screen["MissionPay/label_num_"]);
 				Assert.Equal(1, Json.Int(OpenedMission(user, PrologueMission), "status"));

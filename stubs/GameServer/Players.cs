@@ -163,14 +163,16 @@ namespace GameServer
 			}
 			if (new_level == level) return false;
 			info["level"] = new_level;
-			// A new rank fills the stamina and sets its maximum from the table.
-			JsonObject row = state.MasterRow("user_rank", "user_rank", new_level);
+			// Each new rank below the top one sets the stamina's maximum from the table and adds it to the current
+			// stamina, as the client's result does (ResultGetReward).
 			JsonObject stamina = Stamina(state, user, 0);
-			if (row != null && Json.Int(row, "stamina") > 0)
+			for (int rank = level + 1; rank <= new_level; rank++)
 			{
+				JsonObject row = state.MasterRow("user_rank", "user_rank", rank);
+				if (row == null || state.MasterRow("user_rank", "user_rank", rank + 1) == null) continue;
 				stamina["max"] = Json.Int(row, "stamina");
+				stamina["current"] = Json.Int(stamina, "current") + Json.Int(row, "stamina");
 			}
-			stamina["current"] = Math.Max(Json.Int(stamina, "current"), Json.Int(stamina, "max"));
 			stamina["last_recover"] = state.Now;
 			return true;
 		}
