@@ -127,15 +127,17 @@ namespace Tests
 			}
 		}
 
-		/// <summary>The event missions: the running event's story plate (its title coloured by its gradation), its
-		/// chapter's missions, and a start the server takes (an event's missions are open while it is listed).</summary>
+		/// <summary>The event missions: the running event's story plate (its title coloured by its gradation, its time
+		/// left), its chapter's missions, and a start the server takes (an event's missions are open while it is listed).</summary>
 		[Fact]
 		public void EventMissionIsListedAndStarts()
 		{
 			using (GameRun run = GameRun.ToHome())
 			{
+				run.Server.State.File("quest")["event_story_list"][0]["chapter_list"][0]["difficulty"][0]["secsion_list"][0]["remain_time"] = 5400;
 				foreach (string step in new[] { "tap HomeMissionIcon", "wait 5", "tap EventMission", "wait 3" }) run.Run(step);
 				Assert.Equal("星降る夜の祭り", run.Screen()["Event0101/story_index_"]);
+				Assert.Equal("1 hours left", run.Screen()["menu_count_down_/expiration_label_"]);
 				UILabel title = UnityEngine.GameObject.Find("Event0101").transform.Find("story_index_").GetComponent<UILabel>();
 				Assert.Equal(new UnityEngine.Color(1f, 200f / 255f, 80f / 255f), title.gradientBottom);
 				run.Run("tap Event0101");

@@ -135,6 +135,7 @@ namespace Tests
 				JsonObject user = PlayerUser(run.Server, "Tester");
 				user["tutorial_flag"] = 100;
 				int gifts = Json.Arr(user, "gifts").Count;
+				Json.Arr(run.Server.State.File("shop"), "package_list")[0]["limit_time"] = 5400;
 				Relogin(run, () => run.Player.Show().Contains("/LoginBonus3DADV/"));
 				Steps(run.Player, "wait 2");
 				Dictionary<string, string> screen = run.Screen();
@@ -157,7 +158,8 @@ namespace Tests
 				Assert.Equal((gifts + 1).ToString(), screen["HomeGiftIcon/batch_label_"]);
 				Assert.Equal("HomeMain", HomeState());
 
-				// A package icon of the launcher opens the package's purchase window.
+				// A package icon of the launcher shows its time left and opens the package's purchase window.
+				Assert.Equal("1 hours left", screen["count_down_/expiration_label_"]);
 				Steps(run.Player, "tap PackageIcon", "wait 3");
 				Assert.Contains(run.Player.Show().Split('\n'), line => line.Contains("/HomePackage/ShopPackageWindow/"));
 				Steps(run.Player, "tap ShopPackageWindow/cancel_button_", "wait 2");

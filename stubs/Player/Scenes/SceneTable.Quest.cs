@@ -146,13 +146,16 @@ namespace Player
 			Set(story, "special_plate_object_", special);
 		}
 
-		/// <summary>A story plate template (MissionSelectPlate): a tap calls its PushPlate.</summary>
+		/// <summary>A story plate template (MissionSelectPlate): a tap calls its PushPlate; its time left lies in the time
+		/// object that SetData shows for a deadline.</summary>
 		private static GameObject StoryPlate(string name)
 		{
 			GameObject plate = Prefab<MissionSelectPlate>(name);
 			Button(plate, ButtonState.Normal, "PushPlate");
 			MissionSelectPlate select = plate.GetComponent<MissionSelectPlate>();
 			Set(select, "status_back_", new List<GameObject> { Obj("clear", plate), Obj("new", plate), Obj("open", plate), Obj("complete", plate) });
+			MoveUnder(Get<GameObject>(select, "time"), select, "menu_count_down_");
+			Obj<UILabel>("expiration_label_", Get<MenuCountDown>(select, "menu_count_down_").gameObject);
 			return plate;
 		}
 

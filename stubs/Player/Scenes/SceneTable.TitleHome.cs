@@ -590,13 +590,14 @@ namespace Player
 			});
 		}
 
-		/// <summary>A package icon of the launcher: its collider is the one the launcher switches, a tap opens the
-		/// package's purchase window (HomePackageIcon.PushIcon).</summary>
+		/// <summary>A package icon of the launcher: its time left, its collider (the one the launcher switches); a tap
+		/// opens the package's purchase window (HomePackageIcon.PushIcon).</summary>
 		private static void PackageIconParts(GameObject package)
 		{
 			HomePackageIcon icon = package.GetComponent<HomePackageIcon>();
 			BoxCollider collider = package.GetComponent<BoxCollider>() ?? package.AddComponent<BoxCollider>();
 			Set(icon, "box_collider_", collider);
+			Obj<UILabel>("expiration_label_", Child(icon, "count_down_"));
 			Button(package, ButtonState.Normal, "PushIcon");
 		}
 
