@@ -154,11 +154,11 @@ namespace Tests
 				int plate_hp = int.Parse(All(run, "ArenaPvpNewDetailSoloPlate/hp_text_")[0]);
 				Tap(run, "ArenaPvpNewDetailSoloPlate/detail_button_", 3f);
 				int costume_hp = int.Parse(Assert.Single(All(run, "CostumeWindow/EquipDetailWindow/hp_text_")));
-				Assert.NotEmpty(All(run, "SkillPlate(Clone)/skill_name_label_text_"));
+				Assert.NotEmpty(All(run, "SkillPlate(Clone)/skill_enpty/skill_name_label_text_"));
 				Tap(run, "CostumeWindow/EquipDetailWindow/detail_back_button_", 3f);
 				Assert.Empty(All(run, "CostumeWindow/EquipDetailWindow/hp_text_"));
 				Assert.Equal(plate_hp, costume_hp + int.Parse(Assert.Single(All(run, "WeaponWindow/EquipDetailWindow/hp_text_"))));
-				Assert.NotEmpty(All(run, "SkillPlate(Clone)/skill_name_label_text_"));
+				Assert.NotEmpty(All(run, "SkillPlate(Clone)/skill_enpty/skill_name_label_text_"));
 				Tap(run, "WeaponWindow/EquipDetailWindow/detail_back_button_", 3f);
 				Assert.Empty(All(run, "WeaponWindow/EquipDetailWindow/hp_text_"));
 

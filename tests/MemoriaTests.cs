@@ -127,9 +127,9 @@ namespace Tests
 				run.Run("wait 2");
 				Assert.Equal("", run.Run("tap PowerupTabEvolution"));
 				run.Run("wait 1");
-				Assert.Equal("3", Label(run, "EvolutionChanges(Clone)/rarity_before_"));
-				Assert.Equal("4", Label(run, "EvolutionChanges(Clone)/rarity_after_"));
-				Assert.Equal("50", Label(run, "EvolutionChanges(Clone)/max_level_after_"));
+				Assert.Equal("3", Label(run, "EvolutionChanges(Clone)/detail/rarity_before_"));
+				Assert.Equal("4", Label(run, "EvolutionChanges(Clone)/detail/rarity_after_"));
+				Assert.Equal("50", Label(run, "EvolutionChanges(Clone)/detail/max_level_after_"));
 				Assert.Equal("6/6", Label(run, "EvolutionCost0(Clone)/amount_label_"));
 				// Holdings past 999 are shown as 999+.
 				Assert.Equal("999+/1500", Label(run, "EvolutionCost1(Clone)/amount_label_"));
@@ -145,8 +145,8 @@ namespace Tests
 				// Back on the page: the evolved memoria (rarity 4, level 1 of 50), whose next evolution it cannot pay.
 				Assert.Equal("", run.Run("tap MenuFade"));
 				run.Run("wait 2");
-				Assert.Equal("4", Label(run, "EvolutionChanges(Clone)/rarity_before_"));
-				Assert.Equal("50", Label(run, "EvolutionChanges(Clone)/max_level_before_"));
+				Assert.Equal("4", Label(run, "EvolutionChanges(Clone)/detail/rarity_before_"));
+				Assert.Equal("50", Label(run, "EvolutionChanges(Clone)/detail/max_level_before_"));
 				Assert.Equal("[FF1F1FFF]0[-]/8", Label(run, "EvolutionCost0(Clone)/amount_label_"));
 				Assert.Equal("", run.Run("tap execute_button_"));
 				run.Run("wait 1");
@@ -265,7 +265,15 @@ namespace Tests
 		[Fact]
 		public void LockAndMainAreKeptByTheServer()
 		{
-			using (GameRun run = GameRun.PastTutorialToHome())
+			// Costume 2 carries a symbol; a third costume, of rarity 2 (its third skill locked), carries none.
+			using (GameRun run = GameRun.PastTutorialToHome(user =>
+			{
+				((JsonObject)Json.Arr(user, "costumes")[1])["symbol"] = new JsonArray
+				{
+					new JsonObject { ["instance_id"] = 500, ["master_id"] = 40000001, ["level"] = 1, ["sub_effect"] = new JsonArray() },
+				};
+				AddEquip(user, "costumes", 20002001, 10, 2);
+			}))
 			{
 				OpenTab(run, "Memoria_Training");
 				Assert.Equal("", run.Run("tap CostumeIcon_1"));
@@ -273,6 +281,8 @@ namespace Tests
 				Assert.Equal("", run.Run("tap OpenInfoButton"));
 				run.Run("wait 2");
 				Assert.Equal("Costume 1", Label(run, "EquipDetailWindow/equip_name_"));
+				Assert.Equal("Emblem 1", Label(run, "emblem_name_"));
+				Assert.Equal(new[] { "Skill 1", "Ability 1", "Passive skill 1" }, GameRun.Labels(run.Player.Show(), "skill_name_label_text_"));
 
 				Assert.Equal("", run.Run("tap detail_lock_button_"));
 				run.Run("wait 1");
@@ -295,6 +305,20 @@ namespace Tests
 				Assert.Equal("", run.Run("tap detail_back_button_"));
 				run.Run("wait 2");
 				Assert.Null(Label(run, "EquipDetailWindow/equip_name_"));
+
+				// The rarity 2 costume's detail (the same window again) shows its own skills and no emblem.
+				Assert.Equal("", run.Run("tap back_button_"));
+				run.Run("wait 2");
+				Assert.Equal("", run.Run("tap CostumeIcon_2"));
+				run.Run("wait 2");
+				Assert.Equal("", run.Run("tap OpenInfoButton"));
+				run.Run("wait 2");
+				string show = run.Player.Show();
+				Assert.Equal(new[] { "Skill 1", "Ability 1" }, GameRun.Labels(show, "skill_name_label_text_"));
+				Assert.Equal(new[] { "Memoria unlock by rarity 3", "Empty" }, GameRun.Labels(show, "unlock_text_"));
+				Assert.Empty(GameRun.Labels(show, "emblem_name_"));
+				Assert.Equal("", run.Run("tap detail_back_button_"));
+				run.Run("wait 2");
 
 				// Back to the list: a weapon's detail names its kind (as its name part does) and closes.
 				Assert.Equal("", run.Run("tap back_button_"));
@@ -338,8 +362,9 @@ namespace Tests
 				Assert.Equal("", run.Run("tap MenuFade"));
 				run.Run("wait 2");
 
-				// At the cap: no more levels, and not enough stones to evolve (6 stones of 70300003 and 1500).
+				// At the cap: no stat changes shown, no more levels, and not enough stones to evolve (6 stones of 70300003 and 1500).
 				Assert.Equal("Lv 40", Label(run, "MemoriaLevel(Clone)/level_localizer_"));
+				Assert.Null(Label(run, "before_hp_"));
 				Assert.Equal("", run.Run("tap level_button_"));
 				run.Run("wait 1");
 				Assert.Equal("Memoria already max level", Label(run, "PopupNormal/message_label_"));
@@ -360,13 +385,14 @@ namespace Tests
 				Assert.Equal("", run.Run("tap " + PopupOk));
 				run.Run("wait 1");
 
-				// The top rarity (6) can't evolve further; the server agrees.
+				// The top rarity (6) shows no changes and can't evolve further; the server agrees.
 				Assert.Equal("", run.Run("tap back_button_"));
 				run.Run("wait 2");
 				Assert.Equal("", run.Run("tap CostumeIcon_0"));
 				run.Run("wait 2");
 				Assert.Equal("", run.Run("tap PowerupTabEvolution"));
 				run.Run("wait 1");
+				Assert.Null(Label(run, "rarity_before_"));
 				Assert.Equal("", run.Run("tap execute_button_"));
 				run.Run("wait 1");
 				Assert.Equal("Memoria already max rarity", Label(run, "PopupNormal/message_label_"));

@@ -699,7 +699,13 @@ namespace Player
 			EquipDetailWindow window = PrefabOf<EquipDetailWindow>("EquipDetailWindow");
 			BattleSkillInformationPlate plate = PrefabOf<BattleSkillInformationPlate>("SkillPlate");
 			Set(plate, "box_collider_", plate.gameObject.AddComponent<BoxCollider>());
+			// A skill's parts under skill_enpty (shown for a skill, its wait under wait_obj_), the unlock text under
+			// skill_fill (shown for an empty slot), as SetText and SetEmpty switch them.
+			MoveUnder(Child(plate, "wait_obj_"), plate, "wait_time");
+			MoveUnder(Child(plate, "skill_enpty"), plate, "skill_icon", "skill_name_label_text_", "information_text", "wait_obj_");
+			MoveUnder(Child(plate, "skill_fill"), plate, "unlock_text_");
 			Set(window, "PlatePrefab", plate);
+			MoveUnder(Child(window, "emblem_detail_"), window, "emblem_name_", "emblem_text_", "emblem_lv_");
 			Set(window, "tab_sprite_name_", new List<string> { "memoria_tab_on", "memoria_tab_off" });
 			List<UISprite> tabs = Children<UISprite>(window.gameObject, "detail_tab_", 2);
 			foreach (UISprite tab in tabs) tab.gameObject.AddComponent<BoxCollider>();
@@ -790,8 +796,10 @@ namespace Player
 			MemoriaPowerupPage page = PrefabOf<MemoriaPowerupPage>("PowerupPage");
 			CostButtonParts(Get<CostButton>(page, "level_button_"));
 			CostButtonParts(Get<CostButton>(page, "unit_button_"));
-			Nest(page, MemoriaNameTemplate(), MemoriaLevelTemplate(),
-				InfoPart<MemoriaInfoPowerupChanges>("PowerupChanges"));
+			MemoriaInfoPowerupChanges changes = InfoPart<MemoriaInfoPowerupChanges>("PowerupChanges");
+			// The stat changes under detail, which the part hides at the level cap.
+			MoveUnder(Child(changes, "detail"), changes, "before_hp_", "after_hp_", "before_attack_", "after_attack_", "before_defence_", "after_defence_");
+			Nest(page, MemoriaNameTemplate(), MemoriaLevelTemplate(), changes);
 			return page;
 		}
 
@@ -810,8 +818,15 @@ namespace Player
 			execute.gameObject.AddComponent<BoxCollider>();
 			execute.state_ = ButtonState.Normal;
 			MemoriaInfoEvolutionChanges changes = InfoPart<MemoriaInfoEvolutionChanges>("EvolutionChanges");
+			// Under detail, which the part hides at the top rarity: the rarity and level changes, the cost slots and
+			// the next skill to earn (its icon and labels in one object, hidden when none is left).
+			GameObject detail = Child(changes, "detail");
+			GameObject earn = Obj("earn_skill_", detail);
+			MoveUnder(earn, changes, "new_skill_name_", "earn_rarity_", "wait_turn_");
+			MoveUnder(detail, changes, "rarity_before_", "rarity_after_", "max_level_before_", "max_level_after_");
 			Set(changes, "common_icon_prefabs_", new List<MenuCommonIcon> { CommonIconTemplate("SkillIcon") });
-			Set(changes, "disable_on_no_earn_skill_", new List<GameObject>());
+			Set(changes, "common_icon_parents_", new List<Transform> { earn.transform });
+			Set(changes, "disable_on_no_earn_skill_", new List<GameObject> { earn });
 			List<MemoriaInfoBase> costs = new List<MemoriaInfoBase>();
 			for (int i = 0; i < 4; i++)
 			{
@@ -821,6 +836,7 @@ namespace Player
 				costs.Add(cost);
 			}
 			Set(changes, "nested_prefabs_", costs);
+			Set(changes, "nested_parents_", costs.ConvertAll(cost => detail.transform));
 			Nest(page, MemoriaNameTemplate(), changes);
 			return page;
 		}
