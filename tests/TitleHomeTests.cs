@@ -248,12 +248,14 @@ namespace Tests
 			}
 		}
 
-		/// <summary>A user past the tutorial clears a mission and comes back Home: a notice for each of the party's
-		/// characters, whose affection rose (no rank gained), each closed with its ok button, then the home menu.</summary>
+		/// <summary>A user past the tutorial clears a mission and comes back Home: a notice for the party's character
+		/// whose affection gained a rank, none for the other (its affection rose within its rank), closed with its ok
+		/// button, then the home menu.</summary>
 		[Fact]
 		public void ClearedMissionsAffectionIsNoticedAtHome()
 		{
-			using (GameRun run = QuestTests.PastTutorialToHome())
+			// The first character is 5 points (a mission's affection) short of rank 2.
+			using (GameRun run = GameRun.PastTutorialToHome(user => Json.Find(Json.Arr(user, "characters"), "master_id", 10000001)["intimacy"] = 95))
 			{
 				Steps(run.Player, QuestTests.ToPrologueMissions.Concat(QuestTests.PrologueToBattle).ToArray());
 				QuestTests.FightUntilOver(run);
@@ -262,12 +264,11 @@ namespace Tests
 				QuestTests.TapWhenReady(run, "PayButton");
 				Steps(run.Player, "wait 5", "tap BackButton", "wait 3", "tap BackButton", "wait 3", "tap BackButton");
 				WaitFor(run.Player, () => run.Screen().ContainsKey("PresentRankUpPopup/rank_label_"), 20);
-				Assert.Equal("1 → 1", run.Screen()["PresentRankUpPopup/rank_label_"]);
-				WaitFor(run.Player, () =>
-				{
-					run.Run("tap PresentRankUpPopup/ok_button_");
-					return HomeState() == "HomeMain";
-				}, 10);
+				Assert.Equal("1 → 2", run.Screen()["PresentRankUpPopup/rank_label_"]);
+				// Once open, one ok closes it and no other notice follows.
+				WaitFor(run.Player, () => GameSystem.instance.button_system.state == ButtonState.Popup, 5);
+				Steps(run.Player, "tap PresentRankUpPopup/ok_button_");
+				WaitFor(run.Player, () => HomeState() == "HomeMain", 10);
 			}
 		}
 

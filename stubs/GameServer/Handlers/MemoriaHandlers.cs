@@ -595,8 +595,8 @@ namespace GameServer
 			return UserHandlers.Ok();
 		}
 
-		/// <summary>Adds intimacy and notes the change for character/checkIntimacy: the ranks gained (master thresholds crossed)
-		/// since the last check, which the client takes from the character's rank for the rank before.</summary>
+		/// <summary>Adds intimacy and, when a rank is gained, notes it for character/checkIntimacy: the ranks gained (master
+		/// thresholds crossed) since the last check, which the client takes from the character's rank for the rank before.</summary>
 		public static void AddIntimacy(GameState state, JsonObject user, JsonObject character, int points)
 		{
 			int before = Json.Int(character, "intimacy");
@@ -608,6 +608,7 @@ namespace GameServer
 				int threshold = Json.Int(rank, "intimacy");
 				if (before < threshold && after >= threshold) rank_up++;
 			}
+			if (rank_up == 0) return;
 			JsonArray pending = Json.Arr(user, "pending_intimacy");
 			JsonObject row = Json.Find(pending, "master_id", Json.Long(character, "master_id"));
 			if (row == null)
