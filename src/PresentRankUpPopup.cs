@@ -43,7 +43,7 @@ public class PresentRankUpPopup : PopupBase
 		this.now_rank = now_rank;
 		if (data == null) return false;
 
-		if (name_label_ != null) name_label_.text = Utility.GetName(data.master_id);
+		if (name_label_ != null) name_label_.text = GameSystem.instance.text_manager.GetTextData("character_name_" + (data.master_id % 100).ToString("D2")).text;
 		if (rank_label_ != null) rank_label_.text = before_rank + " → " + now_rank;
 		if (item_label_ != null)
 		{

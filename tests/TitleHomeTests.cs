@@ -248,9 +248,9 @@ namespace Tests
 			}
 		}
 
-		/// <summary>A user past the tutorial clears a mission and comes back Home: a notice for the party's character
-		/// whose affection gained a rank, none for the other (its affection rose within its rank), closed with its ok
-		/// button, then the home menu.</summary>
+		/// <summary>A user past the tutorial clears a mission and comes back Home: a notice naming the party's character
+		/// whose affection gained a rank, with its ranks, none for the other (its affection rose within its rank),
+		/// closed with its ok button, then the home menu.</summary>
 		[Fact]
 		public void ClearedMissionsAffectionIsNoticedAtHome()
 		{
@@ -264,7 +264,9 @@ namespace Tests
 				QuestTests.TapWhenReady(run, "PayButton");
 				Steps(run.Player, "wait 5", "tap BackButton", "wait 3", "tap BackButton", "wait 3", "tap BackButton");
 				WaitFor(run.Player, () => run.Screen().ContainsKey("PresentRankUpPopup/rank_label_"), 20);
-				Assert.Equal("1 → 2", run.Screen()["PresentRankUpPopup/rank_label_"]);
+				Dictionary<string, string> screen = run.Screen();
+				Assert.Equal("Chara 01", screen["PresentRankUpPopup/name_label_"]);
+				Assert.Equal("1 → 2", screen["PresentRankUpPopup/rank_label_"]);
 				// Once open, one ok closes it and no other notice follows.
 				WaitFor(run.Player, () => GameSystem.instance.button_system.state == ButtonState.Popup, 5);
 				Steps(run.Player, "tap PresentRankUpPopup/ok_button_");
