@@ -164,14 +164,18 @@ namespace GameServer
 			if (new_level == level) return false;
 			info["level"] = new_level;
 			// Each new rank below the top one sets the stamina's maximum from the table and adds it to the current
-			// stamina, as the client's result does (ResultGetReward).
+			// stamina, and sets the arena points' maximum and current to its arena figure, as the client's result does
+			// (ResultGetReward).
 			JsonObject stamina = Stamina(state, user, 0);
+			JsonObject arena = Stamina(state, user, 1);
 			for (int rank = level + 1; rank <= new_level; rank++)
 			{
 				JsonObject row = state.MasterRow("user_rank", "user_rank", rank);
 				if (row == null || state.MasterRow("user_rank", "user_rank", rank + 1) == null) continue;
 				stamina["max"] = Json.Int(row, "stamina");
 				stamina["current"] = Json.Int(stamina, "current") + Json.Int(row, "stamina");
+				arena["max"] = Json.Int(row, "arena");
+				arena["current"] = Json.Int(row, "arena");
 			}
 			stamina["last_recover"] = state.Now;
 			return true;
