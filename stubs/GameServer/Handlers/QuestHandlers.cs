@@ -677,7 +677,8 @@ namespace GameServer
 			return new JsonObject { ["result"] = 1, ["point"] = point };
 		}
 
-		/// <summary>The unfinished run's floor and state, for the client to resume it.</summary>
+		/// <summary>The unfinished run's floor and state, for the client to resume it; floor_point is the run's points, as
+		/// startSpeedrun's point gives them at a floor's start (the map shows them).</summary>
 		private static JsonObject ReturnSpeedrun(Call call)
 		{
 			JsonObject run = SpeedrunRun(call.User);
@@ -687,7 +688,7 @@ namespace GameServer
 				["resume_floor"] = (run["floor"] ?? new JsonObject()).DeepClone(),
 				["kizuna_gage"] = Json.Arr(run, "kizuna_gage").DeepClone(),
 				["point"] = Json.Int(run, "point"),
-				["floor_point"] = Json.Int(run, "floor_point"),
+				["floor_point"] = Json.Int(run, "point"),
 				["remain_hp"] = Json.Str(run, "remain_hp"),
 				["item_list"] = Json.Arr(run, "item_list").DeepClone(),
 			};
