@@ -270,15 +270,22 @@ namespace Tests
 
 				// The weapon room: 100 now, 10 more once bought.
 				user.Steps("tap ShopSalePlate#4", "wait 1");
-				Assert.Equal("Weapon warehouse", user.Label("ShopCheckWindow/extention_label_"));
-				Assert.Equal("100", user.Label("ShopCheckWindow/extention_before_"));
-				Assert.Equal("110", user.Label("ShopCheckWindow/extention_after_"));
+				Assert.Equal("Weapon warehouse", user.Label("ShopCheckWindow/extention_object_/extention_label_"));
+				Assert.Equal("100", user.Label("ShopCheckWindow/extention_object_/extention_before_"));
+				Assert.Equal("110", user.Label("ShopCheckWindow/extention_object_/extention_after_"));
 				user.Steps("tap ShopCheckWindow/ok_button_", "wait 2");
-				Assert.Equal("110", user.Label("ShopEndWindow/extention_after_"));
+				Assert.Equal("110", user.Label("ShopEndWindow/extention_object_/extention_after_"));
 				user.Steps("tap ShopEndWindow/ok_button_", "wait 1");
 				Assert.Equal(110, Json.Int(user.Record, "weapon_max"));
 				Assert.Equal(100, Json.Int(user.Record, "costume_max"));
 				Assert.Equal(150, user.Items(Players.Gem));
+
+				// The next purchase, of the book again: its windows have no room line.
+				user.Steps("tap ShopSalePlate#3", "wait 1");
+				Assert.DoesNotContain("extention_", user.Player.Show());
+				user.Steps("tap ShopCheckWindow/ok_button_", "wait 2");
+				Assert.Equal("Buy end", user.Label("ShopEndWindow/localize_"));
+				Assert.DoesNotContain("extention_", user.Player.Show());
 			}
 		}
 
@@ -356,7 +363,7 @@ namespace Tests
 				int paid = user.Items(Players.PaidGem);
 				int gems = user.Items(Players.Gem);
 				user.Steps("tap HomeShopIcon", "wait 3", "tap ShopTab#2", "wait 2");
-				Assert.Equal(new List<string> { "×60", "×300" }, user.Labels("ShopSalePlate/sale_count_text_"));
+				Assert.Equal(new List<string> { "×60", "×300" }, user.Labels("ShopSalePlate/sale_count_obj_/sale_count_text_"));
 				user.Steps("tap ShopSalePlate#1", "wait 1");
 				Assert.Equal("Check accounting buy 120", user.Label("ShopCheckWindow/confirmation_label_"));
 				user.Steps("tap ShopCheckWindow/ok_button_", "wait 2");

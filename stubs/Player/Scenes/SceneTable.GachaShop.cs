@@ -166,6 +166,12 @@ namespace Player
 			Set(plate, "common_icon_", MenuCommonIconPrefab());
 			Button(go, ButtonState.Window, "BuyItem");
 			Set(plate, "collider_", go.GetComponent<BoxCollider>());
+			// Each group's labels (and the gem's picture) under the object that SetData shows and hides.
+			MoveUnder(Child(plate, "day_obj_"), plate, "day_");
+			MoveUnder(Child(plate, "sale_count_obj_"), plate, "sale_count_text_");
+			MoveUnder(Child(plate, "discount_parent_"), plate, "discount_origin_count_", "discount_price_count_");
+			MoveUnder(Child(plate, "bonus_parent_"), plate, "bonus_count_");
+			MoveUnder(Child(plate, "gem_icon_obj_"), plate, "gem_sprite_");
 			UISprite gem = Get<UISprite>(plate, "gem_sprite_");
 			gem.atlas = PlaceholderAtlas();
 			return go;
@@ -197,6 +203,9 @@ namespace Player
 			Set(window, "icon_prefab_", MenuCommonIconPrefab());
 			Set(window, "ver_prefab_list_", new List<GameObject> { Obj("ver_0", go) });
 			Get<UISprite>(window, "gem_sprite_").atlas = PlaceholderAtlas();
+			// The room line and the gem's picture under the objects that SetProductData shows and hides.
+			MoveUnder(Child(window, "extention_object_"), window, "extention_before_", "extention_after_", "extention_label_");
+			MoveUnder(Child(window, "gem_icon_obj_"), window, "gem_sprite_");
 			Button(Obj("ok_button_", go), ButtonState.Popup, "PushOKButton", go);
 			Button(Obj("cancel_button_", go), ButtonState.Popup, "OnBackKey", go);
 			return go;
@@ -221,6 +230,8 @@ namespace Player
 			GameObject go = Prefab<ShopEndWindow>("ShopEndWindow");
 			ShopEndWindow window = go.GetComponent<ShopEndWindow>();
 			Set(window, "menu_window_base_", MenuWindowBasePrefab());
+			// The room line under the object that SetExtention shows and hides.
+			MoveUnder(Child(window, "extention_object_"), window, "extention_after_", "extention_label_");
 			Button(Obj("ok_button_", go), ButtonState.Popup, "OnBackKey", go);
 			return go;
 		}
