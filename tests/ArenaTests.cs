@@ -296,6 +296,8 @@ namespace Tests
 				Assert.Equal("+50", screen["ArenaBossPlate/medal_"]);
 				Assert.Equal("-", screen["ArenaBossPlate/time_"]);
 				Assert.Equal("アリーナの主 Lv.10", screen["ArenaBossPlate/name_"]);
+				// An open boss: no unlock help.
+				Assert.DoesNotContain("Arena boss unlock help 01", screen.Values);
 				ArenaBossData boss = Assert.Single(Arena.boss_list);
 				Assert.False(boss.lock_);
 				Assert.False(boss.defeat_);

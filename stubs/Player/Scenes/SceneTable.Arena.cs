@@ -294,6 +294,8 @@ namespace Player
 			GameObject challenge = Get<GameObject>(plate, "button_obj_");
 			Button(challenge, ButtonState.Normal, "PushButton", plate.gameObject);
 			Set(plate, "button_col_", challenge.GetComponent<BoxCollider>());
+			// The unlock help shows with the lock (SetLock fills it for every plate).
+			MoveUnder(Get<GameObject>(plate, "lock_obj_"), plate, "unlock_text_");
 			Set(list, "prefab_", plate.transform);
 		}
 
