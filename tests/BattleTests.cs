@@ -48,6 +48,8 @@ namespace Tests
 				// enemy is not hit.
 				BattleStateManager state = UnityEngine.Object.FindObjectOfType<BattleMain>().battle_state;
 				for (int i = 0; i < 20 && state.currentState != "PlayerAttackCommandState"; i++) run.Run("wait 0.5");
+				// Between combos (the enemy's turn reset the count) no hit count shows.
+				Assert.DoesNotContain("hit_count_label_", run.Player.Show());
 				BattleParam.CharacterParam user = state.action_chara_.CharaParam;
 				user.hp_ -= 400;
 				int user_hp = user.hp_;

@@ -551,6 +551,10 @@ namespace Player
 					speed.target = prefab;
 					break;
 				}
+				case "BattlUIHitCountManager":
+					// The count shows with its body, which a reset hides.
+					MoveUnder(Get<GameObject>(panel, "hit_count_body"), panel, "hit_count_label_");
+					break;
 				case "QuestMenu":
 				{
 					// The menu button opens the retire popup: yes gives the quest up, no goes back.
