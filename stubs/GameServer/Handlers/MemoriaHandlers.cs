@@ -617,7 +617,7 @@ namespace GameServer
 				pending.Add(row);
 			}
 			row["intimacy"] = Json.Int(row, "intimacy") + rank_up;
-			if (rank_up > 0) row["is_rankup"] = 1;
+			row["is_rankup"] = 1;
 		}
 
 		/// <summary>The intimacy changes since the last check (then forgotten).</summary>
