@@ -283,6 +283,15 @@ namespace Tests
 				Assert.Equal("Costume 1", Label(run, "EquipDetailWindow/equip_name_"));
 				Assert.Equal("Emblem 1", Label(run, "emblem_name_"));
 				Assert.Equal(new[] { "Skill 1", "Ability 1", "Passive skill 1" }, GameRun.Labels(run.Player.Show(), "skill_name_label_text_"));
+				// A tap on an earned skill shows its detail; closing it returns to the memoria's.
+				Assert.Equal("", run.Run("tap SkillPlate(Clone)#2"));
+				run.Run("wait 2");
+				Assert.Equal("Ability 1", Label(run, "SkillDetailWindow/name_label_"));
+				Assert.Equal("Lv.1", Label(run, "SkillDetailWindow/level_label_"));
+				Assert.Equal("", run.Run("tap close_button_"));
+				run.Run("wait 2");
+				Assert.Null(Label(run, "SkillDetailWindow/name_label_"));
+				Assert.Equal("Costume 1", Label(run, "EquipDetailWindow/equip_name_"));
 
 				Assert.Equal("", run.Run("tap detail_lock_button_"));
 				run.Run("wait 1");
@@ -362,9 +371,11 @@ namespace Tests
 				Assert.Equal("", run.Run("tap MenuFade"));
 				run.Run("wait 2");
 
-				// At the cap: no stat changes shown, no more levels, and not enough stones to evolve (6 stones of 70300003 and 1500).
+				// At the cap: no stat changes shown, no cost on either button, no more levels, and not enough stones to evolve (6 stones of 70300003 and 1500).
 				Assert.Equal("Lv 40", Label(run, "MemoriaLevel(Clone)/level_localizer_"));
 				Assert.Null(Label(run, "before_hp_"));
+				Assert.Equal("0", Label(run, "level_button_/cost_amount_/amount_label_"));
+				Assert.Equal("0", Label(run, "unit_button_/cost_amount_/amount_label_"));
 				Assert.Equal("", run.Run("tap level_button_"));
 				run.Run("wait 1");
 				Assert.Equal("Memoria already max level", Label(run, "PopupNormal/message_label_"));

@@ -36,7 +36,7 @@ namespace MenuMemoria
 			int levels_left = Mathf.Max(0, level_max - equip.level);
 			bool can_rise = levels_left > 0;
 
-			SetButton(level_button_, 0, LevelCost(equip.level, 1), can_rise);
+			SetButton(level_button_, 0, LevelCost(equip.level, Mathf.Min(levels_left, 1)), can_rise);
 			SetButton(unit_button_, 1, LevelCost(equip.level, Mathf.Min(levels_left, kMaxLevels)), can_rise);
 		}
 

@@ -697,14 +697,8 @@ namespace Player
 		public static EquipDetailWindow EquipDetailTemplate()
 		{
 			EquipDetailWindow window = PrefabOf<EquipDetailWindow>("EquipDetailWindow");
-			BattleSkillInformationPlate plate = PrefabOf<BattleSkillInformationPlate>("SkillPlate");
-			Set(plate, "box_collider_", plate.gameObject.AddComponent<BoxCollider>());
-			// A skill's parts under skill_enpty (shown for a skill, its wait under wait_obj_), the unlock text under
-			// skill_fill (shown for an empty slot), as SetText and SetEmpty switch them.
-			MoveUnder(Child(plate, "wait_obj_"), plate, "wait_time");
-			MoveUnder(Child(plate, "skill_enpty"), plate, "skill_icon", "skill_name_label_text_", "information_text", "wait_obj_");
-			MoveUnder(Child(plate, "skill_fill"), plate, "unlock_text_");
-			Set(window, "PlatePrefab", plate);
+			Set(window, "PlatePrefab", SkillPlateTemplate());
+			Set(window, "skill_detail_popup_prefab_", SkillDetailTemplate().transform);
 			MoveUnder(Child(window, "emblem_detail_"), window, "emblem_name_", "emblem_text_", "emblem_lv_");
 			Set(window, "tab_sprite_name_", new List<string> { "memoria_tab_on", "memoria_tab_off" });
 			List<UISprite> tabs = Children<UISprite>(window.gameObject, "detail_tab_", 2);
@@ -724,6 +718,33 @@ namespace Player
 			Button(lock_button.gameObject, ButtonState.Window, "PushFavorite", window.gameObject);
 			Set(window, "favorite_button_", lock_button);
 			Button(Obj("detail_back_button_", window.gameObject), ButtonState.Window, "PushBackButton", window.gameObject);
+			return window;
+		}
+
+		/// <summary>A skill's plate: a tap on it (its button_obj_, on the plate's collider) sends PushIcon, which opens the
+		/// skill's detail when SetText gave a callback.</summary>
+		private static BattleSkillInformationPlate SkillPlateTemplate()
+		{
+			BattleSkillInformationPlate plate = PrefabOf<BattleSkillInformationPlate>("SkillPlate");
+			Set(plate, "box_collider_", plate.gameObject.AddComponent<BoxCollider>());
+			Common.UI.ButtonObj button = Add<Common.UI.ButtonObj>(plate.gameObject);
+			button.function_name = "PushIcon";
+			Set(plate, "button_obj_", button);
+			// A skill's parts under skill_enpty (shown for a skill, its wait under wait_obj_), the unlock text under
+			// skill_fill (shown for an empty slot), as SetText and SetEmpty switch them.
+			MoveUnder(Child(plate, "wait_obj_"), plate, "wait_time");
+			MoveUnder(Child(plate, "skill_enpty"), plate, "skill_icon", "skill_name_label_text_", "information_text", "wait_obj_");
+			MoveUnder(Child(plate, "skill_fill"), plate, "unlock_text_");
+			return plate;
+		}
+
+		/// <summary>A skill's detail popup (SkillDetailWindow): name, level, text; its close button closes it.</summary>
+		private static SkillDetailWindow SkillDetailTemplate()
+		{
+			SkillDetailWindow window = PrefabOf<SkillDetailWindow>("SkillDetailWindow");
+			Common.UI.ButtonObj close = Get<Common.UI.ButtonObj>(window, "close_button_");
+			close.gameObject.AddComponent<BoxCollider>();
+			close.state = ButtonState.Popup;
 			return window;
 		}
 
