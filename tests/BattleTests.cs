@@ -100,13 +100,27 @@ namespace Tests
 					run.Run(step);
 				foreach (string step in QuestTests.PrologueToBattle) run.Run(step);
 				Assert.Equal("Battle", run.Player.SceneName);
+				BattleStateManager state = UnityEngine.Object.FindObjectOfType<BattleMain>().battle_state;
+				// At the command a tap on a member's order icon, then on the enemy's, shows each one's window (the enemy's
+				// skill with no "Empty" beside it); closing it returns to the command.
+				TapOrderIcon(run, state.player_list[0]);
+				Assert.Equal("Character 01", run.Screen()["SkillInformationWindow(Clone)/name_label_text_"]);
+				Assert.Equal("", run.Run("tap CloseButton"));
+				run.Run("wait 2");
+				TapOrderIcon(run, state.enemy_list[0]);
+				string show = run.Player.Show();
+				Assert.Equal("回廊の影", GameRun.Labels(show)["SkillInformationWindow(Clone)/name_label_text_"]);
+				Assert.Equal(new[] { "Skill 1" }, GameRun.Labels(show, "skill_name_label_text_"));
+				Assert.Equal(7, GameRun.Labels(show, "unlock_text_").Count);
+				Assert.Equal("", run.Run("tap CloseButton"));
+				run.Run("wait 2");
+				Assert.DoesNotContain("SkillInformationWindow", run.Player.Show());
 				for (int i = 0; i < 30 && run.Screen()["KizunaGaugeController(Clone)/kizuna_numerator_"] != "5"; i++)
 				{
 					run.Run("tap Button(Clone)#2");
 					run.Run("wait 3");
 				}
 				Assert.Equal("5", run.Screen()["KizunaGaugeController(Clone)/kizuna_numerator_"]);
-				BattleStateManager state = UnityEngine.Object.FindObjectOfType<BattleMain>().battle_state;
 				// The enemy has had its turns in the order of its speed between the party's: the party is hurt.
 				Assert.Contains(state.player_list, p => p.CharaParam.hp_ < p.CharaParam.max_hp_);
 				CharacterControl enemy = state.enemy_list[0];
@@ -134,6 +148,14 @@ namespace Tests
 				}
 				Assert.Equal("QuestResult", run.Player.SceneName);
 			}
+		}
+
+		/// <summary>Taps the order icon of a fighter, once it takes taps (at the player's command), as a finger would.</summary>
+		private static void TapOrderIcon(GameRun run, CharacterControl fighter)
+		{
+			Battle.UI.BattleOrderIcon icon = Array.Find(UnityEngine.Object.FindObjectsOfType<Battle.UI.BattleOrderIcon>(), i => i.target_ == fighter);
+			for (int i = 0; i < 15 && !UICamera.Tap(icon.button_.gameObject); i++) run.Run("wait 1");
+			run.Run("wait 2");
 		}
 
 		/// <summary>A battle whose device stops midway is offered back at Home after the next start and resumes from

@@ -22,7 +22,8 @@ namespace Tests
 		{
 			// Right after mission 101010202's clear (open_list[1] = 1): Home tells of the opened mode, the first visit
 			// plays its story and marks it seen (updateOpenSpeedRunFlag), then the top comes.
-			using (SpeedrunGame game = SpeedrunGame.AtHome(1))
+			// The second team's costume is of rarity 2 (no passive skill yet).
+			using (SpeedrunGame game = SpeedrunGame.AtHome(1, user => ((JsonObject)Json.Arr(user, "costumes")[1])["rarity"] = 2))
 			{
 				Assert.Contains("追憶の回廊開放", game.PopupsSeen);
 				int stamina = Json.Int(game.Stamina, "current");
@@ -60,6 +61,19 @@ namespace Tests
 				JsonArray teams = Json.Arr(game.User, "speedrun_parties");
 				Assert.Equal(3, teams.Count);
 				Assert.NotEqual(0, Json.Long(teams[0][0], "costume"));
+
+				// A long press on a member, then on the next team's, shows each one's own memoria skills ("Empty" only for
+				// the empty plates).
+				game.Step("hold StrategyCharacterIcon#1 1", "wait 2");
+				string show = game.Player.Show();
+				Assert.Equal("Character 01", GameRun.Labels(show)["SkillInformationWindow/name_label_text_"]);
+				Assert.Equal(new[] { "Skill 1", "Passive skill 1", "Ability 1" }, GameRun.Labels(show, "skill_name_label_text_"));
+				Assert.Equal(5, GameRun.Labels(show, "unlock_text_").Count);
+				game.Step("tap CloseButton", "wait 2", "hold StrategyCharacterIcon#2 1", "wait 2");
+				show = game.Player.Show();
+				Assert.Equal("Character 02", GameRun.Labels(show)["SkillInformationWindow/name_label_text_"]);
+				Assert.Equal(new[] { "Skill 1", "Ability 1" }, GameRun.Labels(show, "skill_name_label_text_"));
+				Assert.Equal(6, GameRun.Labels(show, "unlock_text_").Count);
 			}
 		}
 

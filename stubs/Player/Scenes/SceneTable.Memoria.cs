@@ -748,6 +748,46 @@ namespace Player
 			return window;
 		}
 
+		/// <summary>A character's window (SkillInformationWindow), a template shared by the battle's BattleSkillInformation
+		/// and the speedrun map's team windows: name, the stats (player_status_) or the enemy's icon (enemy_status_), the
+		/// weapon and costume icons (spawned from templates, each opening its memoria's detail), the eight skill plates
+		/// under skill_info_ (each opening a skill's detail), the conditions under condition_info_, the battle's two tabs
+		/// under status_button_ ("info_tab_0" skills, "info_tab_1" conditions) and its close button ("CloseButton").</summary>
+		private static Transform SkillInformationWindowTemplate()
+		{
+			if (s_SkillInformationWindow != null) return s_SkillInformationWindow;
+			SkillInformationWindow window = PrefabOf<SkillInformationWindow>("SkillInformationWindow");
+			Set(window, "PlatePrefab", SkillPlateTemplate());
+			Set(window, "ConditionPlatePrefab", PrefabOf<BattleConditionInformationPlate>("ConditionPlate"));
+			GameObject skills = Get<GameObject>(window, "skill_info_");
+			Set(window, "weapon_skill_parent", Obj("weapon_skill_parent", skills).transform);
+			Set(window, "passive_skill_parent", Obj("passive_skill_parent", skills).transform);
+			Set(window, "auto_skill_parent", Obj("auto_skill_parent", skills).transform);
+			Set(window, "condition_parent", Obj<UIGrid>("condition_parent", Get<GameObject>(window, "condition_info_")).transform);
+			GameObject player = Get<GameObject>(window, "player_status_");
+			MoveUnder(player, window, "hp_text_", "atk_text_", "def_text_", "spd_text_", "crt_rate_text_", "crt_power_text_",
+				"en_hp_text_", "en_atk_text_", "en_def_text_", "en_spd_text_", "en_crt_rate_text_", "en_crt_power_text_");
+			MoveUnder(Get<GameObject>(window, "enemy_status_"), window, "enemy_icon_");
+			// The equipment icons are spawned under their parents (CreateIcon) when the window has none.
+			Set(window, "weapon_icon_", null);
+			Set(window, "costume_icon_", null);
+			Set(window, "weapon_prefab_", EquipIconTemplate("WeaponIcon").transform);
+			Set(window, "costume_prefab_", EquipIconTemplate("CostumeIcon").transform);
+			Set(window, "weapon_parent_", Obj("weapon_parent_", player).transform);
+			Set(window, "costume_parent_", Obj("costume_parent_", player).transform);
+			Set(window, "skill_detail_popup_prefab_", SkillDetailTemplate().transform);
+			Set(window, "equip_detail_popup_prefab_", EquipDetailTemplate().transform);
+			Set(window, "tab_sprite_name_", new List<string> { "battle_tab_on", "battle_tab_off" });
+			List<UISprite> tabs = Children<UISprite>(Get<GameObject>(window, "status_button_"), "info_tab_", 2);
+			Button(tabs[0].gameObject, ButtonState.Popup, "SetSkillWindow", window.gameObject);
+			Button(tabs[1].gameObject, ButtonState.Popup, "SetConditionWindow", window.gameObject);
+			Set(window, "tab_sprite_list_", tabs);
+			Button(Obj("CloseButton", window.gameObject), ButtonState.Popup, "OnBackKey", window.gameObject);
+			s_SkillInformationWindow = window.transform;
+			return s_SkillInformationWindow;
+		}
+		private static Transform s_SkillInformationWindow;
+
 		/// <summary>The holding of one cost kind (its label shows the amount).</summary>
 		private static CostAmount CostAmountTemplate(string name)
 		{

@@ -457,7 +457,7 @@ namespace Player
 			switch (panel.GetType().Name)
 			{
 				case "BattleSkillInformation":
-					Set(panel, "window_prefab_", BattleTemplate<SkillInformationWindow>("SkillInformationWindow").transform);
+					Set(panel, "window_prefab_", SkillInformationWindowTemplate());
 					break;
 				case "DamageSpriteManager":
 					Set(panel, "damagePrefab_", BattleTemplate<Battle.UI.BattlUIDamageLabel>("DamageLabel").transform);
@@ -472,10 +472,18 @@ namespace Player
 					Set(panel, "hit_num_sprite_label_prefab_", BattleTemplateOf<Battle.UI.BattlUIActionLabel>("HitNumLabel"));
 					break;
 				case "BattleOrderIconManager":
-					Set(panel, "icon_prefab", BattleTemplate<Battle.UI.BattleOrderIcon>("OrderIcon").transform);
+				{
+					// A tap on an icon (its button_, whose collider the command turns on) opens its character's window.
+					Battle.UI.BattleOrderIcon icon = BattleTemplateOf<Battle.UI.BattleOrderIcon>("OrderIcon");
+					Common.UI.ButtonObj button = Get<Common.UI.ButtonObj>(icon, "button_");
+					button.function_name = "SkillInformationWindowOpen";
+					button.target = icon.gameObject;
+					Set(icon, "button_collider_", button.gameObject.AddComponent<BoxCollider>());
+					Set(panel, "icon_prefab", icon.transform);
 					// The chain bonus's fire flies from the icon to the chain bonus display (MoveToTransform).
 					Set(panel, "friendship_fire_effect_pref", BattleTemplate<MoveToTransform>("FriendshipFireEffect").transform);
 					break;
+				}
 				case "BattlUITresureBoxInfo":
 				{
 					Set(panel, "tresurebox_prefab_", BattleTemplate<UIWidget>("TreasureBox").transform);

@@ -311,7 +311,7 @@ namespace Player
 			for (int i = 0; i < 4; i++) slots.Add(Obj("member_" + i, prefab).transform);
 			Set(window, "parent_list_", slots);
 			Set(window, "icon_prefab_", CharacterIcon().transform);
-			Set(window, "skill_information_window_prefab_", Prefab<SkillInformationWindow>("SkillInformationWindow").transform);
+			Set(window, "skill_information_window_prefab_", SkillInformationWindowTemplate());
 			return prefab;
 		}
 
@@ -323,6 +323,11 @@ namespace Player
 			MenuStrategyCharacterIcon icon = prefab.GetComponent<MenuStrategyCharacterIcon>();
 			Set(icon, "icon_trans_", Prefab<MenuCharacterIcon>("CharacterIcon", typeof(Common.UI.ButtonObj)).transform);
 			Set(icon, "hp_gauge_width_", 200f);
+			// A finger held on a member opens its window (the team window's LongTapIcon).
+			Common.UI.LongPressNotifier press = Add<Common.UI.LongPressNotifier>(prefab);
+			prefab.AddComponent<BoxCollider>();
+			press.state_ = ButtonState.Window;
+			press.long_press_function_ = "LongTapIcon";
 			return prefab;
 		}
 
