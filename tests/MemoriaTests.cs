@@ -288,6 +288,7 @@ namespace Tests
 				run.Run("wait 2");
 				Assert.Equal("Ability 1", Label(run, "SkillDetailWindow/name_label_"));
 				Assert.Equal("Lv.1", Label(run, "SkillDetailWindow/level_label_"));
+				Assert.Equal("Ability 1 text", Label(run, "SkillDetailWindow/text_label_"));
 				Assert.Equal("", run.Run("tap close_button_"));
 				run.Run("wait 2");
 				Assert.Null(Label(run, "SkillDetailWindow/name_label_"));
