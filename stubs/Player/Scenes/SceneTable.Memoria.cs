@@ -697,14 +697,8 @@ namespace Player
 		public static EquipDetailWindow EquipDetailTemplate()
 		{
 			EquipDetailWindow window = PrefabOf<EquipDetailWindow>("EquipDetailWindow");
-			BattleSkillInformationPlate plate = PrefabOf<BattleSkillInformationPlate>("SkillPlate");
-			Set(plate, "box_collider_", plate.gameObject.AddComponent<BoxCollider>());
-			// A skill's parts under skill_enpty (shown for a skill, its wait under wait_obj_), the unlock text under
-			// skill_fill (shown for an empty slot), as SetText and SetEmpty switch them.
-			MoveUnder(Child(plate, "wait_obj_"), plate, "wait_time");
-			MoveUnder(Child(plate, "skill_enpty"), plate, "skill_icon", "skill_name_label_text_", "information_text", "wait_obj_");
-			MoveUnder(Child(plate, "skill_fill"), plate, "unlock_text_");
-			Set(window, "PlatePrefab", plate);
+			Set(window, "PlatePrefab", SkillPlateTemplate());
+			Set(window, "skill_detail_popup_prefab_", SkillDetailTemplate().transform);
 			MoveUnder(Child(window, "emblem_detail_"), window, "emblem_name_", "emblem_text_", "emblem_lv_");
 			Set(window, "tab_sprite_name_", new List<string> { "memoria_tab_on", "memoria_tab_off" });
 			List<UISprite> tabs = Children<UISprite>(window.gameObject, "detail_tab_", 2);
@@ -726,6 +720,73 @@ namespace Player
 			Button(Obj("detail_back_button_", window.gameObject), ButtonState.Window, "PushBackButton", window.gameObject);
 			return window;
 		}
+
+		/// <summary>A skill's plate: a tap on it (its button_obj_, on the plate's collider) sends PushIcon, which opens the
+		/// skill's detail when SetText gave a callback.</summary>
+		private static BattleSkillInformationPlate SkillPlateTemplate()
+		{
+			BattleSkillInformationPlate plate = PrefabOf<BattleSkillInformationPlate>("SkillPlate");
+			Set(plate, "box_collider_", plate.gameObject.AddComponent<BoxCollider>());
+			Common.UI.ButtonObj button = Add<Common.UI.ButtonObj>(plate.gameObject);
+			button.function_name = "PushIcon";
+			Set(plate, "button_obj_", button);
+			// A skill's parts under skill_enpty (shown for a skill, its wait under wait_obj_), the unlock text under
+			// skill_fill (shown for an empty slot), as SetText and SetEmpty switch them.
+			MoveUnder(Child(plate, "wait_obj_"), plate, "wait_time");
+			MoveUnder(Child(plate, "skill_enpty"), plate, "skill_icon", "skill_name_label_text_", "information_text", "wait_obj_");
+			MoveUnder(Child(plate, "skill_fill"), plate, "unlock_text_");
+			return plate;
+		}
+
+		/// <summary>A skill's detail popup (SkillDetailWindow): name, level, text; its close button closes it.</summary>
+		private static SkillDetailWindow SkillDetailTemplate()
+		{
+			SkillDetailWindow window = PrefabOf<SkillDetailWindow>("SkillDetailWindow");
+			Common.UI.ButtonObj close = Get<Common.UI.ButtonObj>(window, "close_button_");
+			close.gameObject.AddComponent<BoxCollider>();
+			close.state = ButtonState.Popup;
+			return window;
+		}
+
+		/// <summary>A character's window (SkillInformationWindow), a template shared by the battle's BattleSkillInformation
+		/// and the speedrun map's team windows: name, the stats (player_status_) or the enemy's icon (enemy_status_), the
+		/// weapon and costume icons (spawned from templates, each opening its memoria's detail), the eight skill plates
+		/// under skill_info_ (each opening a skill's detail), the conditions under condition_info_, the battle's two tabs
+		/// under status_button_ ("info_tab_0" skills, "info_tab_1" conditions) and its close button ("CloseButton").</summary>
+		private static Transform SkillInformationWindowTemplate()
+		{
+			if (s_SkillInformationWindow != null) return s_SkillInformationWindow;
+			SkillInformationWindow window = PrefabOf<SkillInformationWindow>("SkillInformationWindow");
+			Set(window, "PlatePrefab", SkillPlateTemplate());
+			Set(window, "ConditionPlatePrefab", PrefabOf<BattleConditionInformationPlate>("ConditionPlate"));
+			GameObject skills = Get<GameObject>(window, "skill_info_");
+			Set(window, "weapon_skill_parent", Obj("weapon_skill_parent", skills).transform);
+			Set(window, "passive_skill_parent", Obj("passive_skill_parent", skills).transform);
+			Set(window, "auto_skill_parent", Obj("auto_skill_parent", skills).transform);
+			Set(window, "condition_parent", Obj<UIGrid>("condition_parent", Get<GameObject>(window, "condition_info_")).transform);
+			GameObject player = Get<GameObject>(window, "player_status_");
+			MoveUnder(player, window, "hp_text_", "atk_text_", "def_text_", "spd_text_", "crt_rate_text_", "crt_power_text_",
+				"en_hp_text_", "en_atk_text_", "en_def_text_", "en_spd_text_", "en_crt_rate_text_", "en_crt_power_text_");
+			MoveUnder(Get<GameObject>(window, "enemy_status_"), window, "enemy_icon_");
+			// The equipment icons are spawned under their parents (CreateIcon) when the window has none.
+			Set(window, "weapon_icon_", null);
+			Set(window, "costume_icon_", null);
+			Set(window, "weapon_prefab_", EquipIconTemplate("WeaponIcon").transform);
+			Set(window, "costume_prefab_", EquipIconTemplate("CostumeIcon").transform);
+			Set(window, "weapon_parent_", Obj("weapon_parent_", player).transform);
+			Set(window, "costume_parent_", Obj("costume_parent_", player).transform);
+			Set(window, "skill_detail_popup_prefab_", SkillDetailTemplate().transform);
+			Set(window, "equip_detail_popup_prefab_", EquipDetailTemplate().transform);
+			Set(window, "tab_sprite_name_", new List<string> { "battle_tab_on", "battle_tab_off" });
+			List<UISprite> tabs = Children<UISprite>(Get<GameObject>(window, "status_button_"), "info_tab_", 2);
+			Button(tabs[0].gameObject, ButtonState.Popup, "SetSkillWindow", window.gameObject);
+			Button(tabs[1].gameObject, ButtonState.Popup, "SetConditionWindow", window.gameObject);
+			Set(window, "tab_sprite_list_", tabs);
+			Button(Obj("CloseButton", window.gameObject), ButtonState.Popup, "OnBackKey", window.gameObject);
+			s_SkillInformationWindow = window.transform;
+			return s_SkillInformationWindow;
+		}
+		private static Transform s_SkillInformationWindow;
 
 		/// <summary>The holding of one cost kind (its label shows the amount).</summary>
 		private static CostAmount CostAmountTemplate(string name)
