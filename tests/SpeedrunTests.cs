@@ -107,6 +107,11 @@ namespace Tests
 				run = (JsonObject)game.User["speedrun_run"];
 				Assert.Equal(points - 150, Json.Int(run, "point"));
 				Assert.NotNull(Json.Find(Json.Arr(run, "active_items"), "item_id", 71501031));
+
+				// The app starts again: the resumed map shows the points of the floor's start, as before the purchase.
+				game.Restart(false);
+				game.Step("wait 6", "tap ok_button_", "wait 6");
+				Assert.EndsWith(" " + points, game.Screen()["MenuStrategy/next_point_"]);
 			}
 		}
 

@@ -543,6 +543,7 @@ namespace GameServer
 			JsonObject floor = Floor(state, "speedrun", mission_id);
 			run["mission_id"] = mission_id;
 			run["floor"] = floor.DeepClone();
+			run["start_point"] = Json.Int(run, "point");
 			return new JsonObject
 			{
 				["result"] = 1,
@@ -677,8 +678,8 @@ namespace GameServer
 			return new JsonObject { ["result"] = 1, ["point"] = point };
 		}
 
-		/// <summary>The unfinished run's floor and state, for the client to resume it; floor_point is the run's points, as
-		/// startSpeedrun's point gives them at a floor's start (the map shows them).</summary>
+		/// <summary>The unfinished run's floor and state, for the client to resume it; floor_point is the run's points at the
+		/// floor's start, as startSpeedrun's point gave them (the map shows them; a purchase since lowers only point).</summary>
 		private static JsonObject ReturnSpeedrun(Call call)
 		{
 			JsonObject run = SpeedrunRun(call.User);
@@ -688,7 +689,7 @@ namespace GameServer
 				["resume_floor"] = (run["floor"] ?? new JsonObject()).DeepClone(),
 				["kizuna_gage"] = Json.Arr(run, "kizuna_gage").DeepClone(),
 				["point"] = Json.Int(run, "point"),
-				["floor_point"] = Json.Int(run, "point"),
+				["floor_point"] = Json.Int(run, "start_point"),
 				["remain_hp"] = Json.Str(run, "remain_hp"),
 				["item_list"] = Json.Arr(run, "item_list").DeepClone(),
 			};
