@@ -449,6 +449,14 @@ namespace Tests
 				Assert.Equal("985", run.Screen()["ArenaPvp/score_text"]);
 				// The rival's score there is the one the result showed.
 				Assert.Equal(screen["ArenaResultPvpInfoPlate/enemy_score_text_"], "(" + All(run, "ArenaPvpEnemyPlate/score_")[0] + ")");
+
+				// Home: the battle points are the server's, and stay so for the next minute (their recovery is 30 minutes).
+				Tap(run, "back_button_", 3f);
+				Tap(run, "back_button_", 8f);
+				Assert.Equal("Home", run.Player.SceneName);
+				Assert.Equal("4 / 5", run.Screen()["StatusBar/arena_text_"]);
+				run.Run("wait 60");
+				Assert.Equal("4 / 5", run.Screen()["StatusBar/arena_text_"]);
 			}
 		}
 

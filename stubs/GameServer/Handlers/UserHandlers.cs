@@ -278,6 +278,8 @@ namespace GameServer
 		{
 			JsonObject user = call.User;
 			JsonObject data = UserData(call.State, user);
+			// The client counts the recovery timers from login_time as the present time.
+			Json.Obj(data, "user_info")["login_time"] = call.State.Now;
 			// A login bonus is shown once: by the first user data after the login that gave it.
 			JsonArray pending = user["pending_loginbonus"] as JsonArray;
 			if (pending != null)
