@@ -196,6 +196,34 @@ namespace Tests
 				Assert.Equal("BattleResultState", state.currentState);
 			}
 		}
+
+		/// <summary>With the battle speed-up on (the options' production cut), a chain bonus's extra attack that deals the
+		/// last blow ends the battle in its result: the enemy it downs acts no more.</summary>
+		[Fact]
+		public void ChainBonusExtraAttackDealingTheLastBlowEndsTheBattleWithTheSpeedUpOn()
+		{
+			using (GameRun run = QuestTests.PastTutorialToHome())
+			{
+				GameSystem.instance.data_system.user_param.skip_battle_motion = true;
+				foreach (string step in QuestTests.ToPrologueMissions) run.Run(step);
+				foreach (string step in QuestTests.PrologueToBattle) run.Run(step);
+				BattleStateManager state = UnityEngine.Object.FindObjectOfType<BattleMain>().battle_state;
+				// The party's chain bonus comes at each chance; the first attack is followed by one.
+				foreach (CharacterControl player in state.player_list) player.PassiveAction.attack_data.incidence = 100;
+				run.Run("tap Button(Clone)#2");
+				for (int i = 0; i < 20 && state.currentState != "BattleChainBonusState"; i++) run.Run("wait 0.5");
+				// The enemy left at 1 HP: the extra attack downs it.
+				CharacterControl enemy = state.enemy_list[0];
+				enemy.CharaParam.hp_ = 1;
+				for (int i = 0; i < 40 && state.currentState == "BattleChainBonusState"; i++) run.Run("wait 0.5");
+				Assert.True(enemy.CharaParam.is_dead);
+				Assert.Equal("BattleResultState", state.currentState);
+
+				QuestTests.FightUntilOver(run);
+				QuestTests.ReadStory(run);
+				QuestTests.WaitForLabel(run, "result_get_reward_/label_exp_");
+			}
+		}
 	}
 
 	/// <summary>

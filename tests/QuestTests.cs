@@ -242,8 +242,10 @@ namespace Tests
 			{
 				FightUntilOver(run);
 				Assert.Equal("Adventure", run.Player.SceneName);
-				// The Lua story's lines, each with its speaker, one a tap.
-				Dictionary<string, string> screen = WaitForLabel(run, "body_/message_label_", 5);
+				// The Lua story's lines, each with its speaker, one a tap (read once typed out).
+				WaitForLabel(run, "body_/message_label_", 5);
+				run.Run("wait 2");
+				Dictionary<string, string> screen = run.Screen();
 				Assert.Equal("しるべ", screen["body_/name_label_"]);
 				Assert.Equal("森の番人を退けましたね。", screen["body_/message_label_"]);
 				run.Run("tap MessageWindow");
