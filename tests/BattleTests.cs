@@ -115,6 +115,20 @@ namespace Tests
 				Assert.Equal("", run.Run("tap CloseButton"));
 				run.Run("wait 2");
 				Assert.DoesNotContain("SkillInformationWindow", run.Player.Show());
+				// The member's self-heal gives it attack up (30%, 3 turns): its gauge shows it, its window's conditions tab one
+				// plate of it, the other member's and the enemy's none, however often they open.
+				CharacterControl healer = state.action_chara_;
+				CharacterControl other = state.player_list.Find(p => p != healer);
+				QuestTests.TapWhenReady(run, "Button(Clone)#1");
+				for (int i = 0; i < 2; i++)
+				{
+					show = ConditionTab(run, healer);
+					Assert.Equal(new[] { "Attack up30%" }, GameRun.Labels(show, "condition_name_label_text_"));
+					Assert.Equal(new[] { "Remaining3Turn" }, GameRun.Labels(show, "condition_buff_turn_label_text_"));
+					Assert.Empty(GameRun.Labels(ConditionTab(run, other), "condition_buff_turn_label_text_"));
+					Assert.Empty(GameRun.Labels(ConditionTab(run, state.enemy_list[0]), "condition_buff_turn_label_text_"));
+				}
+				Assert.Equal(new[] { "30%" }, GameRun.Labels(run.Player.Show(), healer.HPGauge.name + "/" + GaugeIcon));
 				for (int i = 0; i < 30 && run.Screen()["KizunaGaugeController(Clone)/kizuna_numerator_"] != "5"; i++)
 				{
 					run.Run("tap Button(Clone)#2");
@@ -140,7 +154,19 @@ namespace Tests
 				Assert.DoesNotContain(leader.order_control, order);
 				Assert.Equal(state.player_list.Count + state.enemy_list.Count - 1, order.Count);
 
-				// Its turns (and their chain bonuses) go on through the field to the boss wave, and the quest ends in its result.
+				// Its turns (and their chain bonuses) go on through the field to the boss wave, where the boss's skill 80000002
+				// (drawn at each of its turns here) gives the party defence down (20%) on their gauges; the quest ends in its
+				// result.
+				MotionAttackData debuff = GameSystem.instance.data_system.dictionary_data_system.GetMotionAttackData(80000002);
+				int rate = debuff.skill_ai_Probability;
+				debuff.skill_ai_Probability = 100000;
+				for (int i = 0; i < 120 && !GameRun.Labels(run.Player.Show(), GaugeIcon).Contains("20%"); i++)
+				{
+					run.Run("tap Button(Clone)#2");
+					run.Run("wait 3");
+				}
+				Assert.Contains("20%", GameRun.Labels(run.Player.Show(), GaugeIcon));
+				debuff.skill_ai_Probability = rate;
 				for (int i = 0; i < 120 && run.Player.SceneName != "QuestResult"; i++)
 				{
 					run.Run("tap Button(Clone)#2");
@@ -157,6 +183,21 @@ namespace Tests
 			for (int i = 0; i < 15 && !UICamera.Tap(icon.button_.gameObject); i++) run.Run("wait 1");
 			run.Run("wait 2");
 		}
+
+		/// <summary>The screen of a fighter's window on its conditions tab (opened from its order icon, then closed).</summary>
+		private static string ConditionTab(GameRun run, CharacterControl fighter)
+		{
+			TapOrderIcon(run, fighter);
+			Assert.Equal("", run.Run("tap info_tab_1"));
+			run.Run("wait 1");
+			string show = run.Player.Show();
+			Assert.Equal("", run.Run("tap CloseButton"));
+			run.Run("wait 2");
+			return show;
+		}
+
+		/// <summary>The path end of a condition icon's figure on an HP gauge.</summary>
+		private const string GaugeIcon = "buff_parent_/HPGaugeBuffIcon(Clone)/turn_number_label_";
 
 		/// <summary>A battle whose device stops midway is offered back at Home after the next start and resumes from
 		/// its backup (the enemy's HP as it was), then is won and reported cleared.</summary>

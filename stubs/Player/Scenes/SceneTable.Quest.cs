@@ -952,10 +952,12 @@ namespace Player
 			BattleDataSystem.KizunaGaugeParam[] gauges = new BattleDataSystem.KizunaGaugeParam[Enum.GetValues(typeof(PLAYER_PARTY_NUM)).Length];
 			for (int i = 0; i < gauges.Length; i++) gauges[i] = new BattleDataSystem.KizunaGaugeParam();
 			Set(battle, "kizuna_gauge_", gauges);
-			// The motion of the support (sub) skills, whose numbers come from the master data.
+			// The motion of the support (sub) skills, whose numbers come from the master data: a hit and a buff entry (its
+			// heal and conditions).
 			MotionParam sub_skill = Get<MotionParam>(battle, "sub_skill_default_") ?? ScriptableObject.CreateInstance<MotionParam>();
 			sub_skill.name = "sub_skill_default";
 			BuildMotionParam(sub_skill, "sub_skill_default");
+			sub_skill.attackEffect.BuffDatas.Add(new BuffData { DelayTime = 0.3f });
 			Set(battle, "sub_skill_default_", sub_skill);
 			// The battle voice table: a row per voice type (BattleVoiceManager.SOUNDTYPE, none excluded), no line recorded.
 			ResourcesDataSystem resources = prefab.GetComponentInChildren<ResourcesDataSystem>(true);
