@@ -454,9 +454,9 @@ namespace Tests
 				Tap(run, "back_button_", 3f);
 				Tap(run, "back_button_", 8f);
 				Assert.Equal("Home", run.Player.SceneName);
-				Assert.Equal("4 / 5", run.Screen()["StatusBar/arena_text_"]);
+				Assert.Equal("4 / 5", run.Screen()["BattlePoint/arena_text_"]);
 				run.Run("wait 60");
-				Assert.Equal("4 / 5", run.Screen()["StatusBar/arena_text_"]);
+				Assert.Equal("4 / 5", run.Screen()["BattlePoint/arena_text_"]);
 			}
 		}
 

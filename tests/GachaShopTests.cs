@@ -301,14 +301,16 @@ namespace Tests
 				user.Steps("tap PopupNormal/ok_button_", "wait 1");
 				Assert.Equal(300, user.Items(Players.Gem));
 
-				// Later, with stamina spent: Home reads the user again.
+				// Later, with stamina spent and its next point due in 10 s: Home reads the user again and counts that
+				// point once, as the shop then shows.
 				JsonObject stamina = Players.Stamina(user.Run.Server.State, user.Record, 0);
 				int max = Json.Int(stamina, "max");
-				// The last point came 100 s before the login: the next one is 200 s away.
 				stamina["current"] = 3;
-				stamina["last_recover"] = Json.Int(Json.Obj(user.Record, "user_info"), "login_time") - 100;
-				user.Steps("tap BackButton", "wait 5", "tap HomeShopIcon", "wait 3");
-				Assert.Equal("3 / " + max, user.Label("Stamina/stamina_text_"));
+				stamina["last_recover"] = user.Run.Server.State.Now - Json.Int(stamina, "revocer_interval") + 10;
+				user.Steps("tap BackButton", "wait 15");
+				Assert.Equal("4 / " + max, user.Label("Stamina/stamina_text_"));
+				user.Steps("tap HomeShopIcon", "wait 3");
+				Assert.Equal("4 / " + max, user.Label("Stamina/stamina_text_"));
 				user.Steps("tap ShopSalePlate#1", "wait 1", "tap ShopCheckWindow/ok_button_", "wait 2", "tap ShopEndWindow/ok_button_", "wait 1");
 				Assert.Equal(max, user.Stamina());
 				Assert.Equal(250, user.Items(Players.Gem));

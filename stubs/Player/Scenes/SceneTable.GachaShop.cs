@@ -28,7 +28,7 @@ namespace Player
 		/// button, whose tap sends "BackButton" to the menu's state controller.</summary>
 		private static void MenuStatusPrefabs()
 		{
-			ResourcePrefab(MenuPrefabs + "MenuStatusBar", go => StatusBarPrefab(go, "rank_text_", "player_name_", "money_text_", "friend_point_text_", "exp_text_", "exp_gauge_"));
+			ResourcePrefab(MenuPrefabs + "MenuStatusBar", go => StatusBarPrefab(go, UserBarParts));
 			ResourcePrefab(MenuPrefabs + "Stamina", go => StatusBarPrefab(go, "stamina_text_", "stamina_time_text_", "stamina_gauge_"));
 			ResourcePrefab(MenuPrefabs + "BattlePoint", go => StatusBarPrefab(go, "arena_text_", "arena_time_text_", "arena_gauge_"));
 			ResourcePrefab(MenuPrefabs + "Jem", go =>
@@ -43,6 +43,10 @@ namespace Player
 				Button(go, ButtonState.All, "Push");
 			});
 		}
+
+		/// <summary>The user's bar (the menus' and Home's status bar): rank, name, money, friend points and exp; the
+		/// stamina and battle points are counted by their own counters beside it.</summary>
+		private static readonly string[] UserBarParts = { "rank_text_", "player_name_", "money_text_", "friend_point_text_", "exp_text_", "exp_gauge_" };
 
 		/// <summary>go's status bar (MenuStatusBar) keeping only the given labels, gauges and button.</summary>
 		private static void StatusBarPrefab(GameObject go, params string[] keep)

@@ -150,7 +150,9 @@ namespace Player
 		private static void BuildHomeUIManagerPrefab(GameObject prefab)
 		{
 			HomeUIManager ui = prefab.GetComponent<HomeUIManager>();
-			Set(ui, "status_bar_", PrefabOf<MenuHomeStatus>("StatusBar").transform);
+			MenuHomeStatus status_bar = PrefabOf<MenuHomeStatus>("StatusBar");
+			StatusBarPrefab(status_bar.gameObject, UserBarParts);
+			Set(ui, "status_bar_", status_bar.transform);
 			List<Transform> user_data = new List<Transform>
 			{
 				StatusPart("Stamina", "stamina_text_", "stamina_time_text_", "stamina_gauge_", "button_obj_"),
