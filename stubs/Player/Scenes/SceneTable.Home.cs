@@ -150,14 +150,12 @@ namespace Player
 		private static void BuildHomeUIManagerPrefab(GameObject prefab)
 		{
 			HomeUIManager ui = prefab.GetComponent<HomeUIManager>();
-			MenuHomeStatus status_bar = PrefabOf<MenuHomeStatus>("StatusBar");
-			StatusBarPrefab(status_bar.gameObject, UserBarParts);
-			Set(ui, "status_bar_", status_bar.transform);
+			Set(ui, "status_bar_", StatusPart<MenuHomeStatus>("StatusBar", UserBarParts));
 			List<Transform> user_data = new List<Transform>
 			{
-				StatusPart("Stamina", "stamina_text_", "stamina_time_text_", "stamina_gauge_", "button_obj_"),
-				StatusPart("BattlePoint", "arena_text_", "arena_time_text_", "arena_gauge_", "button_obj_"),
-				StatusPart("Jem", "jem_text_", "button_obj_"),
+				StatusPart<MenuStatusBar>("Stamina", "stamina_text_", "stamina_time_text_", "stamina_gauge_", "button_obj_"),
+				StatusPart<MenuStatusBar>("BattlePoint", "arena_text_", "arena_time_text_", "arena_gauge_", "button_obj_"),
+				StatusPart<MenuStatusBar>("Jem", "jem_text_", "button_obj_"),
 			};
 			Set(ui, "user_data_", user_data);
 			Set(ui, "user_data_pos_", new List<Vector3> { Vector3.zero, Vector3.zero, Vector3.zero });
@@ -172,10 +170,10 @@ namespace Player
 			Set(ui, "Launcher_", Launcher().transform);
 		}
 
-		/// <summary>A status counter template (MenuStatusBar) that keeps only the given parts (StatusBarPrefab).</summary>
-		private static Transform StatusPart(string name, params string[] keep)
+		/// <summary>A status bar or counter template (a MenuStatusBar) that keeps only the given parts (StatusBarPrefab).</summary>
+		private static Transform StatusPart<T>(string name, params string[] keep) where T : MenuStatusBar
 		{
-			MenuStatusBar bar = PrefabOf<MenuStatusBar>(name);
+			T bar = PrefabOf<T>(name);
 			StatusBarPrefab(bar.gameObject, keep);
 			return bar.transform;
 		}
