@@ -222,7 +222,7 @@ public class MissionPlate : MonoBehaviour
 
 
 		// クエストの場合
-		if (main_.mission_type == MissionType.None)
+		if (main_.mission_type == MissionType.StoryMission)
 		{
 			foreach (var data in main_.mission_system.mission_status)
 			{
@@ -272,7 +272,7 @@ public class MissionPlate : MonoBehaviour
 		}
 		else
 		{
-			if (main_.mission_type != MissionType.None)
+			if (main_.mission_type != MissionType.StoryMission)
 			{
 				if (mission.status == 0)
 				{

@@ -235,6 +235,50 @@ namespace Tests
 			}
 		}
 
+		/// <summary>The first chapter's last mission, 101010103, won by a new user's party with its attack alone: its clear
+		/// opens the next story mission, 101010201 of chapter 森の奥, and not the speedrun floor listed after it, and the
+		/// mission select then shows that chapter, whose second mission is still locked.</summary>
+		[Fact]
+		public void FirstChaptersBossIsBeatenAndItsClearOpensTheNextChapter()
+		{
+			using (GameRun run = GameRun.PastTutorialToHome(new_user =>
+			{
+				JsonArray opened = new JsonArray();
+				foreach (long id in new long[] { PrologueMission, 101010101, 101010102 }) opened.Add(new JsonObject { ["released_id"] = id, ["status"] = 1 });
+				opened.Add(new JsonObject { ["released_id"] = 101010103, ["status"] = 0 });
+				new_user["opened_missions"] = opened;
+			}))
+			{
+				foreach (string step in new[] { "tap HomeMissionIcon", "wait 5", "tap MainMission", "wait 3", "tap Story01", "wait 3", "tap Mission03", "wait 8",
+					"tap StartButton", "wait 10" }) run.Run(step);
+				Assert.Equal("Battle", run.Player.SceneName);
+				// The field leads from the first battle to the boss's; each one's turns are confirmed until the result.
+				for (int i = 0; i < 120 && run.Player.SceneName != "QuestResult"; i++)
+				{
+					run.Run("tap Button(Clone)#2");
+					run.Run("wait 3");
+				}
+				Assert.Equal("QuestResult", run.Player.SceneName);
+				Assert.Equal(1, Json.Int(OpenedMission(run.User, 101010103), "status"));
+				JsonObject next = OpenedMission(run.User, 101010201);
+				Assert.NotNull(next);
+				Assert.Equal(0, Json.Int(next, "status"));
+				Assert.Null(OpenedMission(run.User, 105010101));
+
+				TapWhenReady(run, "CloseButton");
+				TapWhenReady(run, "PayButton");
+				run.Run("wait 5");
+				Assert.Equal("Menu_Mission", run.Player.SceneName);
+				Dictionary<string, string> screen = run.Screen();
+				Assert.Equal("森の奥", screen["Chapter02/chapter_label_"]);
+				Assert.Equal("奥へ続く道", screen["Mission01/area_name_label_"]);
+				// The chapter's second mission is not open yet: its plate is locked, and a tap says so.
+				Assert.Equal("", run.Run("tap Mission02"));
+				Assert.Equal("No open mission condition text", WaitForLabel(run, "PopupNormal/message_label_")["PopupNormal/message_label_"]);
+				Assert.Equal("Menu_Mission", run.Player.SceneName);
+			}
+		}
+
 		[Fact]
 		public void ProloguesStoryIsReadAfterItsBossLineByLine()
 		{

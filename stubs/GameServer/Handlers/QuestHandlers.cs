@@ -371,11 +371,13 @@ namespace GameServer
 			}
 			if (cleared != null) cleared["status"] = 1;
 			SocialHandlers.Progress(user, "quest_clear", 1);
+			// The clear opens the next mission of its own kind (a chapter may list speedrun floors between two story missions).
 			List<JsonObject> sections = AllSections(state);
 			int index = sections.FindIndex(s => Json.Long(s, "mission_id") == mission_id);
-			if (index >= 0 && index + 1 < sections.Count && MissionKind(Json.Long(sections[index + 1], "mission_id")) == MissionKind(mission_id))
+			int next = index < 0 ? -1 : sections.FindIndex(index + 1, s => MissionKind(Json.Long(s, "mission_id")) == MissionKind(mission_id));
+			if (next >= 0)
 			{
-				OpenMission(user, Json.Long(sections[index + 1], "mission_id"));
+				OpenMission(user, Json.Long(sections[next], "mission_id"));
 			}
 
 			// Content that this clear opens: open_list[index] from 0 (locked) to 1 (opened).
