@@ -26,7 +26,7 @@ namespace Tests
 			{
 				template["open_list"] = new JsonArray(1, 0, 0);
 				template["opened_missions"] = new JsonArray(
-					Mission(101010101, 1), Mission(101010102, 1), Mission(101010103, 1), Mission(101010104, 0));
+					QuestTests.Mission(101010101, 1), QuestTests.Mission(101010102, 1), QuestTests.Mission(101010103, 1), QuestTests.Mission(101010104, 0));
 				if (change != null) change(template);
 			});
 			// Home tells of the newly opened arena first.
@@ -34,11 +34,6 @@ namespace Tests
 			Assert.Equal("", run.Run("tap ok_button_"));
 			run.Run("wait 2");
 			return run;
-		}
-
-		private static JsonObject Mission(long id, int status)
-		{
-			return new JsonObject { ["released_id"] = id, ["status"] = status };
 		}
 
 		/// <summary>Home's arena button, to the arena's top.</summary>

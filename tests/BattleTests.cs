@@ -167,12 +167,7 @@ namespace Tests
 				}
 				Assert.Contains("20%", GameRun.Labels(run.Player.Show(), GaugeIcon));
 				debuff.skill_ai_Probability = rate;
-				for (int i = 0; i < 120 && run.Player.SceneName != "QuestResult"; i++)
-				{
-					run.Run("tap Button(Clone)#2");
-					run.Run("wait 3");
-				}
-				Assert.Equal("QuestResult", run.Player.SceneName);
+				QuestTests.FightUntilResult(run);
 			}
 		}
 

@@ -47,6 +47,18 @@ namespace Tests
 			Assert.NotEqual("Battle", run.Player.SceneName);
 		}
 
+		/// <summary>Confirms the attack at each player turn through all of the field's battles (the quest's scene between
+		/// them takes no taps) until the result.</summary>
+		public static void FightUntilResult(GameRun run)
+		{
+			for (int i = 0; i < 120 && run.Player.SceneName != "QuestResult"; i++)
+			{
+				run.Run("tap Button(Clone)#2");
+				run.Run("wait 3");
+			}
+			Assert.Equal("QuestResult", run.Player.SceneName);
+		}
+
 		/// <summary>Reads the story that follows the prologue's boss: a tap on the message window for each line.</summary>
 		public static void ReadStory(GameRun run, int max_lines = 10)
 		{
@@ -94,6 +106,12 @@ namespace Tests
 		public static JsonObject OpenedMission(JsonObject user, long mission_id)
 		{
 			return Json.Find(Json.Arr(user, "opened_missions"), "released_id", mission_id);
+		}
+
+		/// <summary>An entry of the user's opened missions (status 0 open, 1 cleared).</summary>
+		public static JsonObject Mission(long id, int status)
+		{
+			return new JsonObject { ["released_id"] = id, ["status"] = status };
 		}
 
 		[Fact]
@@ -241,24 +259,13 @@ namespace Tests
 		[Fact]
 		public void FirstChaptersBossIsBeatenAndItsClearOpensTheNextChapter()
 		{
-			using (GameRun run = GameRun.PastTutorialToHome(new_user =>
-			{
-				JsonArray opened = new JsonArray();
-				foreach (long id in new long[] { PrologueMission, 101010101, 101010102 }) opened.Add(new JsonObject { ["released_id"] = id, ["status"] = 1 });
-				opened.Add(new JsonObject { ["released_id"] = 101010103, ["status"] = 0 });
-				new_user["opened_missions"] = opened;
-			}))
+			using (GameRun run = GameRun.PastTutorialToHome(new_user => new_user["opened_missions"] = new JsonArray(
+				Mission(PrologueMission, 1), Mission(101010101, 1), Mission(101010102, 1), Mission(101010103, 0))))
 			{
 				foreach (string step in new[] { "tap HomeMissionIcon", "wait 5", "tap MainMission", "wait 3", "tap Story01", "wait 3", "tap Mission03", "wait 8",
 					"tap StartButton", "wait 10" }) run.Run(step);
 				Assert.Equal("Battle", run.Player.SceneName);
-				// The field leads from the first battle to the boss's; each one's turns are confirmed until the result.
-				for (int i = 0; i < 120 && run.Player.SceneName != "QuestResult"; i++)
-				{
-					run.Run("tap Button(Clone)#2");
-					run.Run("wait 3");
-				}
-				Assert.Equal("QuestResult", run.Player.SceneName);
+				FightUntilResult(run);
 				Assert.Equal(1, Json.Int(OpenedMission(run.User, 101010103), "status"));
 				JsonObject next = OpenedMission(run.User, 101010201);
 				Assert.NotNull(next);
@@ -370,7 +377,7 @@ namespace Tests
 			using (GameRun run = GameRun.ToHome())
 			{
 				JsonObject user = run.User;
-				Json.Arr(user, "opened_missions").Add(new JsonObject { ["released_id"] = 101010102, ["status"] = 0 });
+				Json.Arr(user, "opened_missions").Add(Mission(101010102, 0));
 				foreach (string step in new[] { "tap HomeMissionIcon", "wait 5", "tap MainMission", "wait 3", "tap Story01", "wait 3",
 					"tap Mission02", "wait 8", "tap StartButton", "wait 10" }) run.Run(step);
 				Assert.Equal("Battle", run.Player.SceneName);
