@@ -120,6 +120,27 @@ namespace Tests
 			}
 		}
 
+		/// <summary>The party's Back closes an open memoria list and stays; with none open it returns to the mission list.</summary>
+		[Fact]
+		public void BackClosesTheMemoriaListThenReturnsToTheMissionList()
+		{
+			using (GameRun run = GameRun.PastTutorialToHome())
+			{
+				OpenParty(run);
+				TapIn(run, Windows()[1], "weapon_item_");
+				run.Run("wait 1");
+				Assert.Equal("", run.Run("tap back_button_"));
+				run.Run("wait 2");
+				Assert.Equal("Menu_Party", run.Player.SceneName);
+				Assert.StartsWith("tap WeaponIcon_0: no active object", run.Run("tap WeaponIcon_0"));
+
+				Assert.Equal("", run.Run("tap back_button_"));
+				run.Run("wait 5");
+				Assert.Equal("Menu_Mission", run.Player.SceneName);
+				Assert.Equal("森の入口", run.Screen()["Mission01/area_name_label_"]);
+			}
+		}
+
 		[Fact]
 		public void PartyRefusalsAndSwaps()
 		{

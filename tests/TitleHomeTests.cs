@@ -306,6 +306,19 @@ namespace Tests
 			}
 		}
 
+		/// <summary>The Home menu's official information popup opens with its plates spawned in its scroll, and Back closes it.</summary>
+		[Fact]
+		public void OfficialInformationPopupShowsItsPlatesAndCloses()
+		{
+			using (GameRun run = GameRun.ToHome())
+			{
+				Steps(run.Player, "tap CoordinationBuuton", "wait 3", "tap official_info_button_", "wait 2");
+				Assert.Equal("", run.Run("tap OfficialInformationPlate#" + OfficialInformationList.MAX_PLATE_NUM));
+				Steps(run.Player, "tap official_back_button_", "wait 2");
+				Assert.StartsWith("tap official_back_button_: no active object", run.Run("tap official_back_button_"));
+			}
+		}
+
 		/// <summary>The option scene (Menu_Option, from the Home menu's shortcut): the default button puts every volume
 		/// back to its default, the battle production cut toggles the battle motions, and leaving saves both.</summary>
 		[Fact]

@@ -105,9 +105,10 @@ namespace Common.UI
 			float offset = ScrollOffset();
 			last_offset_ = offset;
 			int first = ClampFirst(minIndex + Mathf.FloorToInt(offset / itemSize));
-			if (first == first_index_) return;
+			// The same first entry: the children only follow a changed range (minIndex..maxIndex).
+			bool moved = first != first_index_;
 			first_index_ = first;
-			Layout(true);
+			Layout(moved);
 		}
 
 		void LateUpdate()

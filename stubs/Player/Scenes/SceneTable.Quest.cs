@@ -205,6 +205,11 @@ namespace Player
 			BackGroundSprite(main.menu_back_ground_);
 			Transform[] anchors = Get<Transform[]>(main.prefab_manager_, "anchors_");
 			MenuStatusBar stamina = Built<MenuStatusBar>(Obj("StaminaWindow", anchors[(int)Anchor.TopRight].gameObject));
+			// The back button (MenuPartyBackButton): its ButtonObj sends PushBackButton to it.
+			Common.UI.ButtonObj back = Built<Common.UI.ButtonObj>(main.back_button_.gameObject);
+			back.function_name = "PushBackButton";
+			back.gameObject.AddComponent<BoxCollider>();
+			Set(main.back_button_, "button_", back);
 			List<MenuStateController.StateData> states = new List<MenuStateController.StateData>
 			{
 				MenuState("GetParty", MenuPrefabs + "MenuGetPartyAPI"),

@@ -306,10 +306,12 @@ namespace Player
 			}
 		}
 
-		/// <summary>The comprehensive menu's shortcut buttons (MenuCoordinationButton, named after the scene they open).</summary>
+		/// <summary>The comprehensive menu's shortcut buttons (MenuCoordinationButton, named after the scene they open). A
+		/// character's profile is opened from the members, and the episodes from a profile or the speedrun top, which set
+		/// whose they are and where Back goes.</summary>
 		public static readonly string[] MenuShortcutScenes =
 		{
-			"Menu_Profile", "Menu_Member", "Menu_Follow", "Menu_Episode", "Menu_Album", "Menu_Piece", "Menu_Synthesis",
+			"Menu_Member", "Menu_Follow", "Menu_Album", "Menu_Piece", "Menu_Synthesis",
 			ChallengeScene, "Menu_Option",
 		};
 
@@ -379,6 +381,13 @@ namespace Player
 				Set(menu, "option_popup_prefab_", OptionPopupPrefab().transform);
 				OfficialInformationPopup official = PrefabOf<OfficialInformationPopup>("OfficialInformationPopup");
 				Button(Obj("official_back_button_", official.gameObject), ButtonState.Popup, "PushBackButton", official.gameObject);
+				// Its list: the plates are spawned into an endless scroll in a scroll view.
+				OfficialInformationList list = Get<OfficialInformationList>(official, "list_");
+				GameObject view = Obj("official_scroll_view_", list.gameObject);
+				Add<UIPanel>(view);
+				Add<UIScrollView>(view);
+				Set(list, "plate_root_", Obj<Common.UI.EndlessScroll>("plate_root_", view));
+				Set(list, "spawn_prefab_", Prefab<UIWidget>("OfficialInformationPlate").transform);
 				Set(menu, "official_info_prefab_", official.transform);
 				PlayerDetailWindow profile = PrefabOf<PlayerDetailWindow>("PlayerDetailWindow", typeof(UIPanel));
 				Set(menu, "profile_window_prefab_", profile.transform);
