@@ -34,7 +34,7 @@ namespace Tests
 				// The HP gauges show no debug figures (the debug tools are off).
 				Assert.Contains("HP - ENEMY0/character_name_label_", screen.Keys);
 				Assert.DoesNotContain("HP - ENEMY0/debug_param_label_", screen.Keys);
-				Assert.Equal(400, EnemyHp());
+				Assert.Equal(200, EnemyHp());
 				Assert.Equal("Skill 1", screen["Button(Clone)/skill_name"]);
 				// The battle talk opens the boss battle with a party member's line (the code's "…!": no words are shipped).
 				Assert.Equal("…!", screen["BattleLogManager(Clone)/current_message_"]);
@@ -43,7 +43,7 @@ namespace Tests
 				run.Run("tap Button(Clone)#2");
 				run.Run("wait 3");
 				int hp = EnemyHp();
-				Assert.InRange(hp, 1, 399);
+				Assert.InRange(hp, 1, 199);
 				// The skill's button (above it, a self-heal of 300) does the skill, not the attack: it heals its user and the
 				// enemy is not hit.
 				BattleStateManager state = UnityEngine.Object.FindObjectOfType<BattleMain>().battle_state;

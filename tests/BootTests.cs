@@ -56,8 +56,8 @@ namespace Tests
 					Assert.Equal("", player.Run("wait 5"));
 					Assert.True(GameSystem.instance.data_system.dictionary_data_system.is_load);
 					// An enemy row: its HP, set back after its maximum, within it.
-					Assert.Equal(400, Enemy().max_hp_);
-					Assert.Equal(400, Enemy().hp_);
+					Assert.Equal(200, Enemy().max_hp_);
+					Assert.Equal(200, Enemy().hp_);
 					foreach (string step in new[] { "tap start_button_", "wait 1", "tap start_button_", "wait 15" })
 					{
 						Assert.Equal("", player.Run(step));
@@ -95,7 +95,7 @@ namespace Tests
 			}
 		}
 
-		/// <summary>The master data's first enemy (master.json's enemy 60000001, 400 HP).</summary>
+		/// <summary>The master data's first enemy (master.json's enemy 60000001, 200 HP).</summary>
 		private static BattleParam.CharacterParam Enemy()
 		{
 			return GameSystem.instance.data_system.dictionary_data_system.GetEnemyParam(60000001);

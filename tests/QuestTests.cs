@@ -146,7 +146,8 @@ namespace Tests
 		}
 
 		/// <summary>The event missions: the running event's story plate (its title coloured by its gradation, its time
-		/// left), its chapter's missions, and a start the server takes (an event's missions are open while it is listed).</summary>
+		/// left, the text of the boost the server gives its missions), its chapter's missions, and a start the server takes
+		/// (an event's missions are open while it is listed).</summary>
 		[Fact]
 		public void EventMissionIsListedAndStarts()
 		{
@@ -156,6 +157,7 @@ namespace Tests
 				foreach (string step in new[] { "tap HomeMissionIcon", "wait 5", "tap EventMission", "wait 3" }) run.Run(step);
 				Assert.Equal("星降る夜の祭り", run.Screen()["Event0101/story_index_"]);
 				Assert.Equal("1 hours left", run.Screen()["menu_count_down_/expiration_label_"]);
+				Assert.Equal("素材獲得量アップ中！", run.Screen()["Event0101/boost_label_"]);
 				UILabel title = UnityEngine.GameObject.Find("Event0101").transform.Find("story_index_").GetComponent<UILabel>();
 				Assert.Equal(new UnityEngine.Color(1f, 200f / 255f, 80f / 255f), title.gradientBottom);
 				run.Run("tap Event0101");

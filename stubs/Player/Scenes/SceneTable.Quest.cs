@@ -63,10 +63,10 @@ namespace Player
 		// ---- Menu_Mission: mission type, story, chapter and mission ----
 
 		/// <summary>
-		/// Menu_Mission (MissionMain): the opened missions are fetched; coming back from a quest they lead straight to the
-		/// chapter of the mission to play next ("SelectChapter"), else the mission id is cleared (MissionInit) and the
-		/// mission type (main story, event, advent, speedrun), the story, the chapter and the mission are chosen; a
-		/// mission goes on to the party (Menu_Party).
+		/// Menu_Mission (MissionMain): the boosts that the plates show and then the opened missions are fetched; coming
+		/// back from a quest they lead straight to the chapter of the mission to play next ("SelectChapter"), else the
+		/// mission id is cleared (MissionInit) and the mission type (main story, event, advent, speedrun), the story, the
+		/// chapter and the mission are chosen; a mission goes on to the party (Menu_Party).
 		/// </summary>
 		private static void BuildMission()
 		{
@@ -75,6 +75,7 @@ namespace Player
 			BackGroundSprite(Get<MenuBackGround>(main, "back_ground_"));
 			List<MenuStateController.StateData> states = new List<MenuStateController.StateData>
 			{
+				MenuState("GetBoostList", MissionPrefabs + "MenuGetBoostListAPI"),
 				MenuState("GetOpenedList", MissionPrefabs + "MenuGetOpenedListAPI"),
 				MenuState("Init", MissionPrefabs + "MissionInit"),
 				MenuState("SelectType", MissionPrefabs + "SelectMissionType"),
@@ -83,6 +84,8 @@ namespace Player
 			};
 			List<MenuStateController.Transition> transitions = new List<MenuStateController.Transition>
 			{
+				On("GetBoostList", "Success", "GetOpenedList"),
+				On("GetBoostList", "Failure", null, "Home"),
 				On("GetOpenedList", "Success", "Init"),
 				On("Init", "MissionInit", "SelectType"),
 				On("GetOpenedList", "SelectChapter", "SelectMission"),
@@ -99,7 +102,7 @@ namespace Player
 				On("SelectMission", "SelectParty", null, "Menu_Party"),
 				On("SelectMission", "BackButton", "SelectStory"),
 			};
-			MenuData(main.state_manager_.main_state_controller, "GetOpenedList", states, transitions, "Home");
+			MenuData(main.state_manager_.main_state_controller, "GetBoostList", states, transitions, "Home");
 			Activate(root);
 		}
 
