@@ -272,7 +272,6 @@ namespace Tests
 				JsonObject next = OpenedMission(run.User, 101010201);
 				Assert.NotNull(next);
 				Assert.Equal(0, Json.Int(next, "status"));
-				Assert.Null(OpenedMission(run.User, 105010101));
 
 				TapWhenReady(run, "CloseButton");
 				TapWhenReady(run, "PayButton");

@@ -55,7 +55,7 @@ namespace Tests
 				Assert.Contains("チーム3", game.Player.LabelTexts());
 				JsonObject run = game.User["speedrun_run"] as JsonObject;
 				Assert.NotNull(run);
-				Assert.Equal(105010101, Json.Long(run, "mission_id"));
+				Assert.Equal(103010101, Json.Long(run, "mission_id"));
 				Assert.Equal(stamina - 10, Json.Int(game.Stamina, "current"));
 				// The teams are kept on the server (three of four slots each), the first one led by a memoria.
 				JsonArray teams = Json.Arr(game.User, "speedrun_parties");
@@ -191,10 +191,24 @@ namespace Tests
 				Assert.Equal(banked, game.ItemCount(71000002));
 				game.Step("tap CenterButton", "wait 6");
 				Assert.Equal("Menu_Speedrun_Top", game.Player.SceneName);
-				// The missions open on the speedrun's floors (the section entries of the last mission played).
+				// The missions open on their types, and the story's chapters are listed.
+				game.Step("tap BackButton", "wait 6", "tap MainMission", "wait 3", "tap Story01", "wait 3");
+				Assert.Equal("大樹の前", game.Screen()["Mission03/area_name_label_"]);
+			}
+		}
+
+		/// <summary>The top's party and its Back, then the top's Back: the mission types.</summary>
+		[Fact]
+		public void TopsBackAfterItsPartyReturnsToTheMissionTypes()
+		{
+			using (SpeedrunGame game = SpeedrunGame.AtHome())
+			{
+				game.ToTop();
+				game.Step("tap PartyButton", "wait 6", "tap back_button_", "wait 6");
+				Assert.Equal("Menu_Speedrun_Top", game.Player.SceneName);
 				game.Step("tap BackButton", "wait 6");
 				Assert.Equal("Menu_Mission", game.Player.SceneName);
-				Assert.Equal("追憶の回廊 第一層 2F", game.Screen()["Mission02/area_name_label_"]);
+				Assert.Equal("SelectType", game.MenuState());
 			}
 		}
 
@@ -251,7 +265,7 @@ namespace Tests
 				Assert.Equal("100", floor["floor_clear_reward_/label_num_"]);
 				Assert.Equal(floor_total.ToString(), floor["total_point_/label_num_"]);
 				game.FloorResultToMap();
-				Assert.Equal(105010102, Json.Long(run, "mission_id"));
+				Assert.Equal(103010102, Json.Long(run, "mission_id"));
 
 				game.ClearFloor();
 				int points = Json.Int((JsonObject)game.User["speedrun_run"], "point");
@@ -267,7 +281,7 @@ namespace Tests
 				Assert.Equal("Return battle", game.Screen()["PopupSelect/header_label_"]);
 				game.Step("tap ok_button_", "wait 6");
 				Assert.Equal("Menu_Speedrun_Strategy", game.Player.SceneName);
-				Assert.Equal(105010103, GameSystem.instance.data_system.quest_data_system.mission_id);
+				Assert.Equal(103010103, GameSystem.instance.data_system.quest_data_system.mission_id);
 				Assert.Equal(hp, game.TeamHp(0));
 
 				game.Step("tap SortieButton", "wait 10");

@@ -319,6 +319,19 @@ namespace Tests
 			}
 		}
 
+		/// <summary>The Home menu's title button leads to the title, whose start logs the same user in again.</summary>
+		[Fact]
+		public void HomeMenusTitleButtonLeadsToATitleThatLogsIn()
+		{
+			using (GameRun run = GameRun.PastTutorialToHome())
+			{
+				Steps(run.Player, "tap CoordinationBuuton", "wait 3", "tap title_button_", "wait 8");
+				Assert.Equal("Title", run.Player.SceneName);
+				Steps(run.Player, "tap start_button_", "wait 1", "tap start_button_");
+				WaitFor(run.Player, () => HomeState() == "HomeMain", 20);
+			}
+		}
+
 		/// <summary>The option scene (Menu_Option, from the Home menu's shortcut): the default button puts every volume
 		/// back to its default, the battle production cut toggles the battle motions, and leaving saves both.</summary>
 		[Fact]

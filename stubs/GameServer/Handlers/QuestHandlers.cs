@@ -75,7 +75,7 @@ namespace GameServer
 			return AllSections(state).Find(s => Json.Long(s, "mission_id") == mission_id);
 		}
 
-		/// <summary>The kind digit of a mission id (third digit): 1 story, 2 event, 4 advent, 5 and 6 speedrun.</summary>
+		/// <summary>The kind digit of a mission id (third digit): 1, 5 and 6 story, 2 event, 3 speedrun, 4 advent.</summary>
 		public static int MissionKind(long mission_id)
 		{
 			string text = mission_id.ToString();
@@ -371,7 +371,7 @@ namespace GameServer
 			}
 			if (cleared != null) cleared["status"] = 1;
 			SocialHandlers.Progress(user, "quest_clear", 1);
-			// The clear opens the next mission of its own kind (a chapter may list speedrun floors between two story missions).
+			// The clear opens the next mission of its own kind.
 			List<JsonObject> sections = AllSections(state);
 			int index = sections.FindIndex(s => Json.Long(s, "mission_id") == mission_id);
 			int next = index < 0 ? -1 : sections.FindIndex(index + 1, s => MissionKind(Json.Long(s, "mission_id")) == MissionKind(mission_id));

@@ -45,6 +45,8 @@ namespace Player
 		private static void BuildTitle()
 		{
 			GameObject scene = Obj("Title");
+			// The title starts with every button on, as at boot: the way back from Home's menu leaves the state Off.
+			GameSystem.instance.button_system.state = ButtonState.All;
 			TitleSceneCtrl scene_ctrl = Add<TitleSceneCtrl>(scene);
 			TitleMain main = Add<TitleMain>(scene);
 			Set(main, "title_scene_ctrl_", scene_ctrl);
