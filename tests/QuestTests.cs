@@ -256,8 +256,8 @@ namespace Tests
 		}
 
 		/// <summary>The first chapter's last mission, 101010103, won by a new user's party with its attack alone: its clear
-		/// opens the next story mission, 101010201 of chapter 森の奥, and not the speedrun floor listed after it, and the
-		/// mission select then shows that chapter, whose second mission is still locked.</summary>
+		/// opens the next story mission, 101010201 of chapter 森の奥, and the mission select then shows that chapter, whose
+		/// second mission is still locked.</summary>
 		[Fact]
 		public void FirstChaptersBossIsBeatenAndItsClearOpensTheNextChapter()
 		{
