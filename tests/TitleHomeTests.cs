@@ -121,6 +121,23 @@ namespace Tests
 			}
 		}
 
+		/// <summary>The Other menu's store button asks the device's activity to start the store's page (logged where this
+		/// machine has no browser); the menu's back buttons still lead Home.</summary>
+		[Fact]
+		public void OtherMenusStoreButtonStartsTheStoresActivity()
+		{
+			using (GameRun run = GameRun.ToHome())
+			{
+				List<string> calls = new List<string>();
+				Func<string, string, object[], Type, object> device = UnityEngine.EngineHost.JavaCallHandler;
+				UnityEngine.EngineHost.JavaCallHandler = (c, member, args, type) => { calls.Add(member); return device(c, member, args, type); };
+				Steps(run.Player, "tap CoordinationBuuton", "wait 3", "tap other_button_", "wait 2", "tap game_center_button_", "wait 1");
+				Assert.Contains("startActivity", calls);
+				Steps(run.Player, "tap back_button_", "wait 2", "tap back_button_", "wait 2");
+				Assert.DoesNotContain("HomeNameBoard", run.Player.Show());
+			}
+		}
+
 		// ---- Home ----
 
 		/// <summary>A user past the tutorial logs in on a new day: a character's greeting in the room with the day's
