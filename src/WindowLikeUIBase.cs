@@ -40,6 +40,7 @@ public class WindowLikeUIBase : MonoBehaviour
 	private bool is_animating_ = false;
 	private bool back_key_pushed_ = false;
 	private ButtonState state_before_open_ = ButtonState.All;
+	private static WindowLikeUIBase s_last_opened_;
 	private Coroutine animation_coroutine_;
 
 	protected GameSystem game_system { get { return GameSystem.instance; } }
@@ -91,7 +92,9 @@ public class WindowLikeUIBase : MonoBehaviour
 	{
 		if (!gameObject.activeSelf) gameObject.SetActive(true);
 		ButtonSystem button_system = game_system.button_system;
-		if (!is_animating_ && !is_open) state_before_open_ = button_system.state;
+		// A window opened while another one's animation has set the buttons Off gives back that one's state.
+		if (!is_animating_ && !is_open) state_before_open_ = s_last_opened_ != null && s_last_opened_.is_animating_ ? s_last_opened_.state_before_open_ : button_system.state;
+		s_last_opened_ = this;
 		button_system.state = ButtonState.Off;
 		is_open = true;
 
@@ -188,10 +191,12 @@ public class WindowLikeUIBase : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Forgets an open or a close in progress (the window was despawned or hidden).
+	/// Forgets an open or a close in progress (the window was despawned or hidden); one cut short
+	/// gives back the button state from before Open, as the end of a close does.
 	/// </summary>
 	protected void ResetWindowState()
 	{
+		if (is_animating_) game_system.button_system.state = state_before_open_;
 		StopAnimationCoroutine();
 		PopBackKey();
 		is_open = false;

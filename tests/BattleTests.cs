@@ -25,6 +25,27 @@ namespace Tests
 			return UnityEngine.Object.FindObjectOfType<BattleMain>().battle_state.enemy_list[index].CharaParam.hp_;
 		}
 
+		/// <summary>Past the tutorial, the speed button goes x1, x2, x3 and back to x1, and the game runs at the speed shown.</summary>
+		[Fact]
+		public void SpeedButtonGoesThroughItsThreeSpeeds()
+		{
+			using (GameRun run = QuestTests.PastTutorialToHome())
+			{
+				foreach (string step in new[] { "tap HomeMissionIcon", "wait 5", "tap MainMission", "wait 3", "tap Story01", "wait 3",
+					"tap Mission01", "wait 8", "tap StartButton", "wait 5" }) run.Run(step);
+				QuestTests.ReadStory(run);
+				run.Run("wait 8");
+				Assert.Equal("x 1", run.Screen()["BattleSpeedControl(Clone)/speed_button_text"]);
+				foreach (float speed in new[] { 2f, 3f, 1f })
+				{
+					run.Run("tap SpeedButton");
+					run.Run("wait 0.5");
+					Assert.Equal("x " + speed, run.Screen()["BattleSpeedControl(Clone)/speed_button_text"]);
+					Assert.Equal(speed, UnityEngine.Time.timeScale);
+				}
+			}
+		}
+
 		[Fact]
 		public void BattleIsWonByTheCommandsAndReportedCleared()
 		{

@@ -223,6 +223,12 @@ namespace Tests
 				int points = Json.Int((JsonObject)game.User["speedrun_run"], "point");
 				Assert.Equal("Strategy return button", game.Screen()["RetireButton/retire_text_"]);
 
+				// No keeps the run on the map, whose buttons work again.
+				game.Step("tap RetireButton", "wait 2", "tap NoButton", "wait 2");
+				game.Step("tap ShopButton", "wait 2");
+				Assert.Equal(points.ToString(), game.Screen()["MenuStrategyShop/now_point_"]);
+				game.Step("tap BackButton", "wait 2");
+
 				// Return: the window lists what the run has won (its points); yes brings them home.
 				game.Step("tap RetireButton", "wait 2");
 				Assert.Equal("Return window", game.Screen()["ReturnWindow/title_label_"]);

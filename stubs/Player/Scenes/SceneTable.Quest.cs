@@ -567,6 +567,7 @@ namespace Player
 					speed.gameObject.name = "SpeedButton";
 					speed.gameObject.AddComponent<BoxCollider>();
 					speed.function_name = "TimeScaleChange";
+					Set(speed, "toggle_count_", 3);
 					speed.target = prefab;
 					break;
 				}
