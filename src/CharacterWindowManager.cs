@@ -3,8 +3,8 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Detail of a character: its costume and weapon windows (a player's set, or an enemy shown by
-/// its costume id and level). The close callback runs when the windows have closed.
+/// Detail of a character: its costume and weapon windows (a player's set), or an enemy's detail. The close
+/// callback runs when the windows have closed.
 /// </summary>
 public class CharacterWindowManager : MenuPrefabBase
 {
@@ -67,14 +67,11 @@ public class CharacterWindowManager : MenuPrefabBase
 	}
 
 	/// <summary>
-	/// Shows an enemy: its costume master id at level.
+	/// Shows an enemy at level: the enemy detail (name, icon and skills) of the SkillInformationWindow on this object.
 	/// </summary>
 	public void SetWindowData(int enemy_id, int level)
 	{
-		UserEquipParam param = new UserEquipParam();
-		param.id = enemy_id;
-		param.level = level;
-		SetWindowData(null, param, null);
+		GetComponent<SkillInformationWindow>().Open(enemy_id, level);
 	}
 
 	private void OnClosed()

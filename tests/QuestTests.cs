@@ -411,6 +411,56 @@ namespace Tests
 			}
 		}
 
+		/// <summary>The party's mission button lists the mission: its section's line and a plate per enemy, with the
+		/// enemy's name and its first drop; closed, the party's start still works.</summary>
+		[Fact]
+		public void PartysMissionButtonListsTheMissionsEnemies()
+		{
+			using (GameRun run = GameRun.ToHome())
+			{
+				foreach (string step in ToPrologueMissions) run.Run(step);
+				run.Run("tap Mission01");
+				run.Run("wait 8");
+				run.Run("tap MissionButton");
+				run.Run("wait 2");
+				Dictionary<string, string> screen = run.Screen();
+				Assert.Equal("旅立ちの朝", screen["DropItemLine/chapter_label_"]);
+				Assert.Equal(new[] { "森のスライム" }, GameRun.Labels(run.Player.Show(), "DropItemData/enemy_name_"));
+				// The drop's icon (70200001, its popup's name in the next test) sits on the plate's item part.
+				Assert.NotNull(UnityEngine.Object.FindObjectOfType<DropItemData>().transform.Find("item_back_/drop_parent").GetComponentInChildren<MenuCommonIcon>());
+				run.Run("tap MissionDropWindow/CloseButton");
+				run.Run("wait 2");
+				Assert.DoesNotContain("DropItemData", run.Player.Show());
+				foreach (string step in PrologueToBattle) if (step != "tap Mission01") run.Run(step);
+				Assert.Equal("Battle", run.Player.SceneName);
+			}
+		}
+
+		/// <summary>A tap on a drop list's enemy plate opens that enemy's window, one on its drop the item's popup; each
+		/// closes back to the list.</summary>
+		[Fact]
+		public void DropListsPlatesOpenTheEnemyAndTheItem()
+		{
+			using (GameRun run = GameRun.ToHome())
+			{
+				foreach (string step in ToPrologueMissions) run.Run(step);
+				foreach (string step in new[] { "tap Mission01", "wait 8", "tap MissionButton", "wait 2", "tap DropItemData", "wait 2" }) run.Run(step);
+				Assert.Equal("森のスライム", run.Screen()["EnemyInformationPopup/name_label_text_"]);
+				run.Run("tap EnemyInformationPopup/CloseButton");
+				run.Run("wait 2");
+				Assert.DoesNotContain("EnemyInformationPopup/", run.Player.Show());
+				run.Run("tap item_back_");
+				run.Run("wait 2");
+				Dictionary<string, string> screen = run.Screen();
+				Assert.Equal("強化石", screen["ItemInformationPopup/name_label_"]);
+				Assert.Equal("メモリアの強化に使う石", screen["ItemInformationPopup/flavor_label_"]);
+				run.Run("tap ItemInformationPopup/close_button_");
+				run.Run("wait 2");
+				Assert.DoesNotContain("ItemInformationPopup/", run.Player.Show());
+				Assert.Contains("DropItemData/enemy_name_", run.Player.Show());
+			}
+		}
+
 		/// <summary>A mission's opening story (its floor's start_adv, 101: story_main_01_01) plays before its field: the
 		/// party's start leads to the story, whose end leads to the quest and its battle. There, of two enemies, a tap on
 		/// the second (a finger on its collider, as the battle camera sees it) makes it the target of the attack.</summary>

@@ -40,7 +40,11 @@ namespace Tests
 				// The area's enemies by name (the enemy_name texts of their models), then closed.
 				game.Step("tap EnemyButton", "wait 2");
 				Assert.Equal(new[] { "森のスライム", "森のゴブリン" }, GameRun.Labels(game.Player.Show(), "DropItemData/enemy_name_"));
-				game.Step("tap CloseButton", "wait 2");
+				// The area's plates show no drops; a plate's tap opens its enemy's window.
+				Assert.Contains("no active object", game.Player.Run("tap item_back_"));
+				game.Step("tap DropItemData#2", "wait 2");
+				Assert.Equal("森のゴブリン", game.Screen()["EnemyInformationPopup/name_label_text_"]);
+				game.Step("tap EnemyInformationPopup/CloseButton", "wait 2", "tap MissionDropWindow/CloseButton", "wait 2");
 
 				game.Step("tap PartyButton", "wait 6");
 				Assert.Equal("Menu_Party", game.Player.SceneName);

@@ -755,8 +755,15 @@ namespace Player
 		/// under status_button_ ("info_tab_0" skills, "info_tab_1" conditions) and its close button ("CloseButton").</summary>
 		private static Transform SkillInformationWindowTemplate()
 		{
-			if (s_SkillInformationWindow != null) return s_SkillInformationWindow;
-			SkillInformationWindow window = PrefabOf<SkillInformationWindow>("SkillInformationWindow");
+			if (s_SkillInformationWindow == null) s_SkillInformationWindow = SkillInformationWindowTemplate("SkillInformationWindow");
+			return s_SkillInformationWindow;
+		}
+		private static Transform s_SkillInformationWindow;
+
+		/// <summary>The same window as a template of its own, named name, with the other components given.</summary>
+		private static Transform SkillInformationWindowTemplate(string name, params Type[] more)
+		{
+			SkillInformationWindow window = PrefabOf<SkillInformationWindow>(name, more);
 			Set(window, "PlatePrefab", SkillPlateTemplate());
 			Set(window, "ConditionPlatePrefab", PrefabOf<BattleConditionInformationPlate>("ConditionPlate"));
 			GameObject skills = Get<GameObject>(window, "skill_info_");
@@ -783,10 +790,8 @@ namespace Player
 			Button(tabs[1].gameObject, ButtonState.Popup, "SetConditionWindow", window.gameObject);
 			Set(window, "tab_sprite_list_", tabs);
 			Button(Obj("CloseButton", window.gameObject), ButtonState.Popup, "OnBackKey", window.gameObject);
-			s_SkillInformationWindow = window.transform;
-			return s_SkillInformationWindow;
+			return window.transform;
 		}
-		private static Transform s_SkillInformationWindow;
 
 		/// <summary>The holding of one cost kind (its label shows the amount).</summary>
 		private static CostAmount CostAmountTemplate(string name)

@@ -239,7 +239,7 @@ namespace Player
 			// The follow window is spawned from its prefab (InitFollowPopup): no window in the prefab.
 			Set(party, "follow_window_", null);
 			Set(party, "select_popup_prefab_", IconWindowTemplate("IconWindow", false).transform);
-			Set(party, "drop_window_prefab_", Prefab<MissionDropWindow>("DropWindow").transform);
+			Set(party, "drop_window_prefab_", DropWindow().transform);
 			// The rival's (and own party's) window of an arena fight: the arena's party window.
 			Set(party, "detail_new_prefab_", ArenaDetailWindow());
 

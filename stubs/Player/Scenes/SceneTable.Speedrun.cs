@@ -108,7 +108,8 @@ namespace Player
 		}
 
 		/// <summary>The enemy and drop list (MissionDropWindow): its frame, the area's line, one DropItemData per enemy
-		/// (with the common icon of its drops), the filler line, the item and enemy detail popups; close.</summary>
+		/// (with the common icon of its drops; a tap on the plate shows the enemy, one on its item part the drop), the
+		/// filler line, the item and enemy detail popups (the enemy's: a character window on the enemy detail); close.</summary>
 		private static GameObject DropWindow()
 		{
 			GameObject prefab = Prefab<MissionDropWindow>("MissionDropWindow");
@@ -117,10 +118,23 @@ namespace Player
 			Set(window, "drop_item_line_", Prefab<DropItemLine>("DropItemLine").transform);
 			Set(window, "drop_dummy_line_", Prefab<UIWidget>("DropDummyLine").transform);
 			GameObject plate = Prefab<DropItemData>("DropItemData");
-			Set(plate.GetComponent<DropItemData>(), "common_icon_", Prefab<MenuCommonIcon>("CommonIcon").transform);
+			DropItemData data = plate.GetComponent<DropItemData>();
+			Set(data, "common_icon_", Prefab<MenuCommonIcon>("CommonIcon").transform);
+			Button(plate, ButtonState.Popup, "OpenEnemyInformation");
+			GameObject item = Get<GameObject>(data, "item_back_");
+			MoveUnder(item, data, "drop_parent", "symbol_obj_");
+			Button(item, ButtonState.Popup, "OpenItemInformation", plate);
 			Set(window, "drop_item_prefab_", plate);
-			Set(window, "item_information_popup_prefab_", Prefab<ItemInformationPopup>("ItemInformationPopup").transform);
-			Set(window, "enemy_information_popup_prefab_", CharacterWindowTemplate("EnemyInformationPopup").transform);
+			ItemInformationPopup item_popup = PrefabOf<ItemInformationPopup>("ItemInformationPopup");
+			Common.UI.ButtonObj close = Get<Common.UI.ButtonObj>(item_popup, "close_button_");
+			close.gameObject.AddComponent<BoxCollider>();
+			close.state = ButtonState.Popup;
+			Set(window, "item_information_popup_prefab_", item_popup.transform);
+			Transform enemy = SkillInformationWindowTemplate("EnemyInformationPopup", typeof(CharacterWindowManager));
+			// An enemy has no memoria windows.
+			Set(enemy.GetComponent<CharacterWindowManager>(), "costume_window_", null);
+			Set(enemy.GetComponent<CharacterWindowManager>(), "weapon_window_", null);
+			Set(window, "enemy_information_popup_prefab_", enemy);
 			Button(Obj("CloseButton", prefab), ButtonState.Popup, "WindowClose", prefab);
 			return prefab;
 		}
