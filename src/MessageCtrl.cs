@@ -59,9 +59,10 @@ public class MessageCtrl : MonoBehaviour
 
 	/// <summary>
 	/// Places the layer under the UI root named ui_root (when there is one) at depth, for
-	/// message window message_no; with_menu shows the menu button.
+	/// message window message_no; the menu button stays shown (the quest's field: give the quest
+	/// up), unless hide_menu.
 	/// </summary>
-	public void init(int message_no, string ui_root, int depth, bool with_menu = false)
+	public void init(int message_no, string ui_root, int depth, bool hide_menu = false)
 	{
 		message_no_ = message_no;
 		if (!string.IsNullOrEmpty(ui_root))
@@ -73,7 +74,8 @@ public class MessageCtrl : MonoBehaviour
 			}
 		}
 		if (panel_ != null) panel_.depth = depth;
-		if (menu_button_ != null) menu_button_.gameObject.SetActive(with_menu);
+		if (hide_menu) UIclose();
+		else UIopen(QuestMenu.ScenType.QUEST);
 		is_skip_ = false;
 		is_init_ = true;
 	}

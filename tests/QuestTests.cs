@@ -411,6 +411,33 @@ namespace Tests
 			}
 		}
 
+		/// <summary>The quest's field keeps its menu (QuestStartState: "メニューを常時表示"), which takes taps while the talk
+		/// between the battles plays: it opens the retire popup, whose no goes back to the talk and whose yes gives the
+		/// quest up (the result with nothing earned), as the battle's menu does.</summary>
+		[Fact]
+		public void FieldsMenuGivesTheQuestUp()
+		{
+			using (GameRun run = GameRun.ToHome())
+			{
+				Json.Arr(run.User, "opened_missions").Add(Mission(101010102, 0));
+				foreach (string step in new[] { "tap HomeMissionIcon", "wait 5", "tap MainMission", "wait 3", "tap Story01", "wait 3",
+					"tap Mission02", "wait 8", "tap StartButton", "wait 10" }) run.Run(step);
+				FightUntilOver(run);
+				WaitForLabel(run, "body_/message_label_");
+				Assert.Equal("", run.Run("tap MenuButton"));
+				run.Run("wait 1");
+				Assert.Equal("", run.Run("tap RetireNoButton"));
+				run.Run("wait 1");
+				Assert.Equal("少し休みましょう。", run.Screen()["body_/message_label_"]);
+				Assert.Equal("", run.Run("tap MenuButton"));
+				run.Run("wait 1");
+				Assert.Equal("", run.Run("tap RetireYesButton"));
+				WaitForLabel(run, "result_get_reward_/label_exp_");
+				Assert.Equal("QuestResult", run.Player.SceneName);
+				Assert.Equal("0", run.Screen()["result_get_reward_/label_exp_"]);
+			}
+		}
+
 		/// <summary>The party's mission button lists the mission: its section's line and a plate per enemy, with the
 		/// enemy's name and its first drop; closed, the party's start still works.</summary>
 		[Fact]

@@ -576,19 +576,23 @@ namespace Player
 					MoveUnder(Get<GameObject>(panel, "hit_count_body"), panel, "hit_count_label_");
 					break;
 				case "QuestMenu":
-				{
-					// The menu button opens the retire popup: yes gives the quest up, no goes back.
-					Common.UI.ButtonObj menu = Get<Common.UI.ButtonObj>(panel, "menu_button_");
-					menu.gameObject.name = "MenuButton";
-					menu.gameObject.AddComponent<BoxCollider>();
-					GameObject popup = BattleTemplate<RetirePopup>("RetirePopup");
-					ButtonObj("RetireYesButton", popup, "PushOkButton", popup, ButtonState.Popup);
-					ButtonObj("RetireNoButton", popup, "PushBackButton", popup, ButtonState.Popup);
-					Set(panel, "retire_popup_prefab_", popup.transform);
+					QuestMenuButton((QuestMenu)panel);
 					break;
-				}
 			}
 			ChildTransforms(panel);
+		}
+
+		/// <summary>A quest menu (the battle's, and the one the quest field's message layer keeps): its button
+		/// ("MenuButton") opens the retire popup; yes gives the quest up, no goes back.</summary>
+		private static void QuestMenuButton(QuestMenu panel)
+		{
+			Common.UI.ButtonObj menu = Get<Common.UI.ButtonObj>(panel, "menu_button_");
+			menu.gameObject.name = "MenuButton";
+			menu.gameObject.AddComponent<BoxCollider>();
+			GameObject popup = BattleTemplate<RetirePopup>("RetirePopup");
+			ButtonObj("RetireYesButton", popup, "PushOkButton", popup, ButtonState.Popup);
+			ButtonObj("RetireNoButton", popup, "PushBackButton", popup, ButtonState.Popup);
+			Set(panel, "retire_popup_prefab_", popup.transform);
 		}
 
 		/// <summary>The command menu (CommandBattleMenuManager): a looping vertical scroll of command buttons (the skills above
@@ -889,7 +893,7 @@ namespace Player
 		}
 
 		/// <summary>A story's message layer (MessageCtrl): the window (its body with the name and the text, the button that
-		/// reads on), the skip and log buttons; its retire menu stays hidden unless keep_menu.</summary>
+		/// reads on), the skip and log buttons; its retire menu stays hidden unless keep_menu (then built as the battle's).</summary>
 		public static void MessageLayer(MessageCtrl message, bool keep_menu = false)
 		{
 			MessageObj window = Get<MessageObj>(message, "message_obj_");
@@ -903,7 +907,9 @@ namespace Player
 			skip.gameObject.name = "StorySkipButton";
 			skip.gameObject.AddComponent<BoxCollider>();
 			Get<Common.UI.ButtonObj>(message, "message_button_log_").gameObject.name = "StoryLogButton";
-			if (!keep_menu) Get<QuestMenu>(message, "menu_button_").gameObject.SetActive(false);
+			QuestMenu menu = Get<QuestMenu>(message, "menu_button_");
+			if (keep_menu) QuestMenuButton(menu);
+			else menu.gameObject.SetActive(false);
 		}
 
 		// ---- Menu_Lose ----
