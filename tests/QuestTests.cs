@@ -458,7 +458,8 @@ namespace Tests
 				run.Run("tap MissionDropWindow/CloseButton");
 				run.Run("wait 2");
 				Assert.DoesNotContain("DropItemData", run.Player.Show());
-				foreach (string step in PrologueToBattle) if (step != "tap Mission01") run.Run(step);
+				run.Run("tap StartButton");
+				run.Run("wait 10");
 				Assert.Equal("Battle", run.Player.SceneName);
 			}
 		}

@@ -742,10 +742,17 @@ namespace Player
 		private static SkillDetailWindow SkillDetailTemplate()
 		{
 			SkillDetailWindow window = PrefabOf<SkillDetailWindow>("SkillDetailWindow");
-			Common.UI.ButtonObj close = Get<Common.UI.ButtonObj>(window, "close_button_");
+			PopupCloseButton(window);
+			return window;
+		}
+
+		/// <summary>A popup's own close button (its close_button_, which it points at itself): a collider, in the popup's
+		/// button group.</summary>
+		private static void PopupCloseButton(Component popup)
+		{
+			Common.UI.ButtonObj close = Get<Common.UI.ButtonObj>(popup, "close_button_");
 			close.gameObject.AddComponent<BoxCollider>();
 			close.state = ButtonState.Popup;
-			return window;
 		}
 
 		/// <summary>A character's window (SkillInformationWindow), a template shared by the battle's BattleSkillInformation

@@ -126,14 +126,13 @@ namespace Player
 			Button(item, ButtonState.Popup, "OpenItemInformation", plate);
 			Set(window, "drop_item_prefab_", plate);
 			ItemInformationPopup item_popup = PrefabOf<ItemInformationPopup>("ItemInformationPopup");
-			Common.UI.ButtonObj close = Get<Common.UI.ButtonObj>(item_popup, "close_button_");
-			close.gameObject.AddComponent<BoxCollider>();
-			close.state = ButtonState.Popup;
+			PopupCloseButton(item_popup);
 			Set(window, "item_information_popup_prefab_", item_popup.transform);
 			Transform enemy = SkillInformationWindowTemplate("EnemyInformationPopup", typeof(CharacterWindowManager));
+			CharacterWindowManager enemy_window = enemy.GetComponent<CharacterWindowManager>();
 			// An enemy has no memoria windows.
-			Set(enemy.GetComponent<CharacterWindowManager>(), "costume_window_", null);
-			Set(enemy.GetComponent<CharacterWindowManager>(), "weapon_window_", null);
+			Set(enemy_window, "costume_window_", null);
+			Set(enemy_window, "weapon_window_", null);
 			Set(window, "enemy_information_popup_prefab_", enemy);
 			Button(Obj("CloseButton", prefab), ButtonState.Popup, "WindowClose", prefab);
 			return prefab;
