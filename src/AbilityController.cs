@@ -298,7 +298,7 @@ public class AbilityController
                     // Same scheme with blocks of 300. For example, an id of 900 gives slot 3 of
                     // the attribute array.
                     attribute_resist_value /= 300;
-                    condition_resist_value = character.ability_basic_param.condition_resist_parameter.condition_resist[attribute_resist_value];
+                    condition_resist_value = character.ability_basic_param.attribute_resist_parameter.Attribute_resist[attribute_resist_value];
 
                     character.ability_basic_param.attribute_resist_parameter.Attribute_resist[attribute_resist_value] = condition_resist_value += param;
                     break;
@@ -320,16 +320,16 @@ public class AbilityController
     private void SetParameter(BattleParam.CharacterParam character)
     {
         //最大HP
-        character.max_hp_ = character.max_hp_ * (character.ability_basic_param.max_hp_ / 100);
+        character.max_hp_ = character.max_hp_ + character.max_hp_ * character.ability_basic_param.max_hp_ / 100;
 
         //攻撃力
-        character.attack_ = character.attack_ * ( character.ability_basic_param.attack_ / 100);
+        character.attack_ = character.attack_ + character.attack_ * character.ability_basic_param.attack_ / 100;
 
         //防御力
-        character.defense_ = character.defense_ * (character.ability_basic_param.defense_ / 100);
+        character.defense_ = character.defense_ + character.defense_ * character.ability_basic_param.defense_ / 100;
 
         //素早さ
-        character.speed_ = character.speed_ * (character.ability_basic_param.speed_ / 100);
+        character.speed_ = character.speed_ + character.speed_ * character.ability_basic_param.speed_ / 100;
 
         //会心率
         character.critical_rate_ = character.critical_rate_ + character.ability_basic_param.critical_rate_;
@@ -1842,9 +1842,8 @@ public class AbilityController
         //特性を参照して数値をリセットしています。
         ResetAbilityParamTurn(in_character_control.CharaParam);
 
-        // character_target_loop counts the source character's abilities but indexes the target
-        // character's ability_lvup_param_list. The target's list must therefore have an entry at
-        // every such index.
+        // character_target_loop counts the source character's abilities and indexes that same
+        // character's ability_lvup_param_list.
         foreach (var character in in_character_list)
         {
             //特性を参照
@@ -1871,8 +1870,8 @@ public class AbilityController
                         if (execution_flag)
                         {
                             // Turn and power take the growth bonus for this slot. It is read from
-                            // the receiving character's level-up list.
-                            SetAbilityParamTurn(ability_data, in_character_control.CharaParam.ability_lvup_param_list[character_target_loop].auto_skill_condition_turn[ability_data_loop], in_character_control.CharaParam.ability_lvup_param_list[character_target_loop].auto_skill_condition_power[ability_data_loop], in_character_control.CharaParam, in_character_control);
+                            // the owning character's level-up list.
+                            SetAbilityParamTurn(ability_data, character.CharaParam.ability_lvup_param_list[character_target_loop].auto_skill_condition_turn[ability_data_loop], character.CharaParam.ability_lvup_param_list[character_target_loop].auto_skill_condition_power[ability_data_loop], in_character_control.CharaParam, in_character_control);
                             AbilityKindLog(ability, ability_data, "AbilityParamTurn");
                         }
                     }
