@@ -192,15 +192,15 @@ public class AlbumPlateManager : MenuPrefabBase
         main_.still_data_[main_.select_id_].is_new_ = 0;
         // Rescans the whole category, without the unlock filter, to decide whether the tab still
         // needs its "new" mark.
-        still_data_list_.Clear();
+        List<StillData> category_list = new List<StillData>();
         foreach (StillData a in main_.still_data_)
         {
             if (a.still_type_ == main_.category_)
             {
-                still_data_list_.Add(a);
+                category_list.Add(a);
             }
         }
-        foreach (StillData a in still_data_list_)
+        foreach (StillData a in category_list)
         {
             if (a.is_new_ == 1)
             {
