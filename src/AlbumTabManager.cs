@@ -34,6 +34,9 @@ public class AlbumTabManager : MonoBehaviour
         // in order.
         int tab_count = System.Enum.GetValues(typeof(StillCategory)).Length;
 
+        foreach (AlbumTabEvent a in tab_list_)
+            game_system_.pool_system.Despawn("Menu", a.transform);
+        tab_list_.Clear();
         for (int i = 1; i <= tab_count; i++)
         {
             Transform inst = game_system_.pool_system.Spawn("Menu", spawn_prefab_, Vector3.zero, Quaternion.identity, grid_.transform);
