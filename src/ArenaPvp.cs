@@ -55,7 +55,10 @@ public class ArenaPvp : MonoBehaviour
 	void Awake()
 	{
 		GameObject obj = GameObject.Find( "ArenaMain" );
-		main_ = obj.GetComponent<ArenaMain>();
+		if ( obj != null )
+		{
+			main_ = obj.GetComponent<ArenaMain>();
+		}
 	}
 	/// <summary>
 	/// Start looks up ArenaMain again because Awake's lookup may run before that object exists;
