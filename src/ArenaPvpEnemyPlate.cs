@@ -12,6 +12,8 @@ public class ArenaPvpEnemyPlate : MenuPrefabBase
 	int list_id_;
 
 	PoolSystem pool_;
+	Transform costume_icon_;
+	Transform weapon_icon_;
 
 	[SerializeField]
 	UILabel rank_;
@@ -58,7 +60,12 @@ public class ArenaPvpEnemyPlate : MenuPrefabBase
 
         Transform tmp_tr_ = null;
 
-		tmp_tr_ = pool_.Spawn("Menu", common_icon_prefab_, Vector3.zero, Quaternion.identity, costume_parent_);
+		tmp_tr_ = costume_icon_;
+		if( tmp_tr_ == null )
+		{
+			tmp_tr_ = pool_.Spawn("Menu", common_icon_prefab_, Vector3.zero, Quaternion.identity, costume_parent_);
+			costume_icon_ = tmp_tr_;
+		}
         tmp_tr_.localScale = Vector3.one;
         tmp_tr_.localPosition = Vector3.zero;
         MenuCommonIcon icon1 = tmp_tr_.GetComponent<MenuCommonIcon>();
@@ -70,7 +77,12 @@ public class ArenaPvpEnemyPlate : MenuPrefabBase
 			icon1.gameObject.AddComponent<MenuDragScrollView>();
 		}
 
-		tmp_tr_ = pool_.Spawn("Menu", common_icon_prefab_, Vector3.zero, Quaternion.identity, weapon_parent_);
+		tmp_tr_ = weapon_icon_;
+		if( tmp_tr_ == null )
+		{
+			tmp_tr_ = pool_.Spawn("Menu", common_icon_prefab_, Vector3.zero, Quaternion.identity, weapon_parent_);
+			weapon_icon_ = tmp_tr_;
+		}
         tmp_tr_.localScale = Vector3.one;
         tmp_tr_.localPosition = Vector3.zero;
         MenuCommonIcon icon2 = tmp_tr_.GetComponent<MenuCommonIcon>();
