@@ -217,9 +217,14 @@ public class ArenaRankingDataList : MenuPrefabBase
 	IEnumerator RankingReloadOffset()
 	{
 		while( ranking_connect_.IsConnect() ) yield return null;
-		// On failure the coroutine exits without re-enabling the scroll collider or despawning the
-		// connect window.
-		if( !ranking_connect_.IsSuccess() ) yield break;
+		// On failure the connect window is despawned and the scroll collider re-enabled before the
+		// coroutine exits.
+		if( !ranking_connect_.IsSuccess() )
+		{
+			GameSystem.instance.pool_system.Despawn( "Menu", ranking_connect_.transform, 0.0f );
+			scroll_col_.enabled = true;
+			yield break;
+		}
 
 		// 最後までスクロールした場合 ( 自分の近くのデータがない場合 ) は元に戻します
 		if( arena_system_.ranking_list.Count > LIMIT_RELOAD )
@@ -268,7 +273,12 @@ public class ArenaRankingDataList : MenuPrefabBase
 	IEnumerator RankingReload()
 	{
 		while( ranking_connect_.IsConnect() ) yield return null;
-		if( !ranking_connect_.IsSuccess() ) yield break;
+		if( !ranking_connect_.IsSuccess() )
+		{
+			GameSystem.instance.pool_system.Despawn( "Menu", ranking_connect_.transform, 0.0f );
+			scroll_col_.enabled = true;
+			yield break;
+		}
 
 		// 最後までスクロールした場合 ( 自分の近くのデータがない場合 ) は元に戻します
 		if( arena_system_.ranking_list.Count > LIMIT_RELOAD )
