@@ -48,6 +48,8 @@ public class ArenaRankingPlate : MenuPrefabBase
 		pool_ = GameSystem.instance.pool_system;
 
 		data_ = data;
+		call_back_ = call_back;
+		detail_call_back_ = detail_call_back;
 
 		Transform obj = null;
 
@@ -89,8 +91,8 @@ public class ArenaRankingPlate : MenuPrefabBase
 
 	public void PushButton( int number )
 	{
-		// call_back_ and detail_call_back_ are not set in SetPlate, so these handlers do nothing
-		// unless they are assigned somewhere else.
+		// call_back_ and detail_call_back_ are set in SetPlate; when either is null, its handler
+		// does nothing.
 		if( call_back_ != null ) call_back_( this, number );
 	}
 
