@@ -19,8 +19,7 @@ public class ArenaReward : MonoBehaviour {
 	}
 
 	void Start() {
-		// Start runs once per instance, so a pooled instance spawned again keeps the score and
-		// rank it read the first time.
+		// Start runs once per instance; OnSpawned refreshes the score and rank on each later spawn.
 		this.SetScore(this.arena_system_.self_data.score);
 		this.SetRanking(this.arena_system_.self_data.rank);
 	}
@@ -28,6 +27,8 @@ public class ArenaReward : MonoBehaviour {
 	void OnSpawned () {
 		// 名前ボードを設定する
 		this.main_.SetNameBoard("arena_title_reward");
+		this.SetScore(this.arena_system_.self_data.score);
+		this.SetRanking(this.arena_system_.self_data.rank);
 
 		GameSystem.instance.button_system.back_key.enabled = true;
 		// The handler is pushed on each spawn and removed by the Pop in OnDespawaned.
