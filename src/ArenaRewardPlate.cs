@@ -9,6 +9,8 @@ public class ArenaRewardPlate : MenuPrefabBase {
 	private ArenaRewardPlateCallBack detail_call_back_;
 	private PoolSystem pool_;
 	private ArenaRewardData data_;
+	private Transform main_icon_tf_;
+	private Transform sub_icon_tf_;
 
 	[SerializeField] private Transform reward_main_parent_;
 	[SerializeField] private Transform reward_sub_parent_;
@@ -101,10 +103,13 @@ public class ArenaRewardPlate : MenuPrefabBase {
 			this.nothing_obj_.SetActive(false);
 		}
 
-		// Each call spawns a new icon under reward_main_parent_.
+		// The icon under reward_main_parent_ is spawned once and reused on later calls.
 		pool_     = GameSystem.instance.pool_system;
 		Transform tf = null;
-		tf = pool_.Spawn("Menu", common_icon_prefab_, Vector3.zero, Quaternion.identity, this.reward_main_parent_);
+		if(main_icon_tf_ == null){
+			main_icon_tf_ = pool_.Spawn("Menu", common_icon_prefab_, Vector3.zero, Quaternion.identity, this.reward_main_parent_);
+		}
+		tf = main_icon_tf_;
 		tf.localScale    = Vector3.one;
 		tf.localPosition = Vector3.zero;
 		MenuCommonIcon icon = tf.GetComponent<MenuCommonIcon>();
@@ -141,7 +146,10 @@ public class ArenaRewardPlate : MenuPrefabBase {
 
 		pool_     = GameSystem.instance.pool_system;
 		Transform tf = null;
-		tf = pool_.Spawn("Menu", common_icon_prefab_, Vector3.zero, Quaternion.identity, this.reward_sub_parent_);
+		if(sub_icon_tf_ == null){
+			sub_icon_tf_ = pool_.Spawn("Menu", common_icon_prefab_, Vector3.zero, Quaternion.identity, this.reward_sub_parent_);
+		}
+		tf = sub_icon_tf_;
 		tf.localScale    = Vector3.one;
 		tf.localPosition = Vector3.zero;
 		MenuCommonIcon icon = tf.GetComponent<MenuCommonIcon>();
