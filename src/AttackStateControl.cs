@@ -266,9 +266,9 @@ public class AttackStateControl : StateContextBase<AttackStateControl, AttackSta
 
                 string target_camera_name = context.charaCtrl.GetManager.battle_main.battle_system_control.skill_camera_controller.GetChangeCameraName( context.charaCtrl.KIND, context.motionParam_.attack_data.attackTarget, context.manager_.model_root.enemy_size );
 
-                // Kinds ordered at or below kEnemy count as the player's side; anything above is
-                // treated as an enemy attacker for camera placement.
-                if ( context.charaCtrl.KIND <= CharacterKind.kEnemy )
+                // Kinds ordered below kEnemy count as the player's side; kEnemy and anything above
+                // is treated as an enemy attacker for camera placement.
+                if ( context.charaCtrl.KIND < CharacterKind.kEnemy )
                 {
                     attacker_enemy = false;
                 }
@@ -784,10 +784,8 @@ public class AttackStateControl : StateContextBase<AttackStateControl, AttackSta
 
         protected override void PassiveSituationOnEnd( AttackStateControl context )
         {
-            // Cheers end immediately after the scene; the cheer's own callback runs before control
+            // Cheers end immediately after the scene; the callback runs once, after control
             // returns to the original actor.
-            context.passive_endAction_();
-
 			PassiveAttackEnd();
         }
 
