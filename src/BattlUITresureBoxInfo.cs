@@ -193,7 +193,6 @@ public class BattlUITresureBoxInfo : BattleUIBase
 			normal_tresure_box				+= context.battle_main.battle_system_control.GetDropItemNumber(normal_tresure_box_num);
 			rare_tresure_box01				+= context.battle_main.battle_system_control.GetDropItemNumber(rare_tresure_box_num01);
 			rare_tresure_box02				+= context.battle_main.battle_system_control.GetDropItemNumber(rare_tresure_box_num02);
-			power_stone						+= context.battle_main.battle_system_control.GetDropItemNumber(rare_tresure_box_num02);
 			power_stone						+= context.battle_main.battle_system_control.GetDropPowerStone();
 			speedrun_point					+= context.battle_main.battle_system_control.GetSpeedRunPoint();
 			limit_turn						= context.battle_main.battle_system_control.limited_turn;
@@ -206,10 +205,11 @@ public class BattlUITresureBoxInfo : BattleUIBase
 		SetTreasureNumber(BATTLE_UI_TREASURE.kLIMIT_TURN, limit_turn, effect);
 		SetTreasureNumber(BATTLE_UI_TREASURE.kSPEEDRUN_POINT, (speedrun_point), effect);
 
-		// se_flag is never reset here, so once set the sound plays on every later update.
+		// se_flag is reset after playing, so the sound plays only for updates that changed a value.
 		if(se_flag)
 		{
 			GameSystem.instance.sound_ctrl.PlaySE("se_qu_00_000_52");
+			se_flag = false;
 		}
 	}
 };
