@@ -40,12 +40,9 @@ namespace Battle.UI
 					instantiate_label_list_.Add( label );
 				}
 				
-				if( !string_flag )
-				{
-			 		// The color tween callback is hooked only for numeric damage, never for text
-			 		// labels.
-			 		colorAnim.OnTween += damageLabelUpdate;
-				}
+				// Hooked whatever the first use is, as a pooled label may later show numeric damage;
+				// colorAnim plays only for numeric damage.
+				colorAnim.OnTween += damageLabelUpdate;
 
 				base.Init( damage_base, string_flag );
 			}
@@ -71,6 +68,7 @@ namespace Battle.UI
 			float scale = 1.0f;
 			float space_scale = 1.0f;
 			widget.alpha = 1.0f;
+			position_offset = Vector3.zero;
 			
 			switch( advantage )
 			{
@@ -166,6 +164,7 @@ namespace Battle.UI
 			float scale = 1.0f;
 			float space_scale = 1.0f;
 			widget.alpha = 1.0f;
+			position_offset = Vector3.zero;
 			
 			int digit = text.Length;
 				

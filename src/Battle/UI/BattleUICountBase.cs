@@ -41,10 +41,9 @@ public class BattleUICountBase : UINumberBase
 			thisTransform = transform;
 			damase_base_ = damage_base;
 			
-			if(!string_flag)
-				colorAnim.OnTween += damageLabelColorUpdate;
-			else
-				missColorAnim.OnTween += damageLabelColorUpdate;
+			// Both are hooked, as a pooled object may later show the other kind.
+			colorAnim.OnTween += damageLabelColorUpdate;
+			missColorAnim.OnTween += damageLabelColorUpdate;
 		}
 	}
 	
