@@ -24,7 +24,14 @@ namespace Battle.UI
         /// <summary>キャッシュTransform</summary>
         public UnityEngine.Transform cached_transform
         {
-            get { return cached_transform_; }
+            get
+            {
+                if (cached_transform_ == null)
+                {
+                    cached_transform_ = transform;
+                }
+                return cached_transform_;
+            }
         }
 
         /// <summary>
@@ -161,7 +168,7 @@ namespace Battle.UI
 
         void Awake()
         {
-            // Must run before any place is set, since both place methods use cached_transform.
+            // The getter also fills this if a place is set before Awake runs.
             this.cached_transform_ = transform;
         }
     }
