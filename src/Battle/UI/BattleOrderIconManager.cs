@@ -78,8 +78,8 @@ namespace Battle.UI
                 return;
 
             init_ = true;
-            // Slots start at 1 here, while UpdateOrder creates new icons at i and moves existing
-            // ones to i + 1.
+            // Slots start at 1 here, as UpdateOrder also places icons at i + 1 before its delayed
+            // shift back one slot.
             int index = 1;
             foreach(var order in list)
             {
@@ -232,9 +232,9 @@ namespace Battle.UI
                 }
                 else
                 {
-                    // A newly seen character is created at slot i, one slot ahead of the i + 1
-                    // used for existing icons in this loop.
-                    IconCreate(i, list[i].character_control);
+                    // A newly seen character is created at slot i + 1, the same slot used for
+                    // existing icons in this loop.
+                    IconCreate(i + 1, list[i].character_control);
                 }
             }
             UpdatePanel(icon_dic_.Count - 1);
