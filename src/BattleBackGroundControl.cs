@@ -54,9 +54,8 @@ public class BattleBackGroundControl : MonoBehaviour
                         }
 
                         // Excludes the previous pick so consecutive activations never repeat a
-                        // location; with one location the list is empty after the first pick and
-                        // the origin is used.
-                        list.Remove(pre_angle_index);
+                        // location; with one location that location is always used.
+                        if (list.Count > 1) list.Remove(pre_angle_index);
 
                         if(list.Count > 0)
                         {
