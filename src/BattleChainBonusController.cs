@@ -205,10 +205,13 @@ public class BattleChainBonusController : BattleUIBase
 			if(battle_chain_bonus_item_list[0].roulette_end || battle_chain_bonus_item_list[1].roulette_end || battle_chain_bonus_item_list[2].roulette_end)	
             {
 				roulette_end = true;
-				get_chain_bonus_item.Render(true);
-                var dic_chain_bonus = GameSystem.instance.data_system.dictionary_data_system.GetChainBonusDictionary(select_chain_bonus.bonus_id);
-                bonus_type = (int)dic_chain_bonus.type;
-				get_chain_bonus_item.change_item_texture((int)dic_chain_bonus.type);
+				if(select_chain_bonus != null)
+				{
+					get_chain_bonus_item.Render(true);
+					var dic_chain_bonus = GameSystem.instance.data_system.dictionary_data_system.GetChainBonusDictionary(select_chain_bonus.bonus_id);
+					bonus_type = (int)dic_chain_bonus.type;
+					get_chain_bonus_item.change_item_texture((int)dic_chain_bonus.type);
+				}
 				
                 for(int i = 0; i < 3; ++i)
                 {
@@ -329,7 +332,7 @@ public class BattleChainBonusController : BattleUIBase
         int total = 0;
         // If no entry passes the filters, or all priorities are 0, the total is 0, Random.Range(0,
         // 0) returns 0, the loop matches nothing, and select_chain_bonus stays null.
-        // ChainBonusUpdate and GetItem then read select_chain_bonus.bonus_id.
+        // ChainBonusUpdate and GetItem then apply no bonus.
         select_chain_bonus = null;
         for (int num = 0; num < (chain_bonus_lottery_list.Count); num++)
         {
@@ -421,6 +424,10 @@ public class BattleChainBonusController : BattleUIBase
     /// </summary>
     public void GetItem()
     {
+        if(select_chain_bonus == null)
+        {
+            return;
+        }
         var bonus = GameSystem.instance.data_system.dictionary_data_system.GetChainBonusDictionary(select_chain_bonus.bonus_id);
 
         BattleParam.BuffParameter buff_param = new BattleParam.BuffParameter();
