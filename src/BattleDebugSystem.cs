@@ -76,6 +76,8 @@ public class BattleDebugSystem : MonoBehaviour
 			DamageRender(false);
 			DialogRender(false);
 			GameSystem.instance.debug_input_system.DeleteDebugFlag("[09]CharaParamRender");
+			GameSystem.instance.debug_input_system.DeleteDebugFlag("[10]SimpleParamRender");
+			GameSystem.instance.debug_input_system.DeleteDebugFlag("[11]CharaResistRender");
 			GameSystem.instance.debug_input_system.DeleteDebugStatus("[14]Kizuna_Up");
 			GameSystem.instance.debug_input_system.DeleteDebugStatus("[15]Kizuna_Down");
 			GameSystem.instance.debug_input_system.DeleteDebugStatus("[13]Player_ALL_Dying");
