@@ -240,11 +240,12 @@ public class BattleEffectControl : EffectControlBase
                     if(param.attackTarget == MotionTarget.DifferentRandom ||
                         param.attackTarget == MotionTarget.SecondaryEffect) {
                         if (target_list_copy.Count >= 1){
-                            // Index i indexes the damage list and is reused on the copied target
-                            // list, so a target list shorter than the hit list can go out of
-                            // range; a hit without a target is skipped in StartDamageEffect.
-                            random_target = target_list_copy[i];
-                            target_list_copy.Remove(target_list_copy[i]);
+                            // Index i indexes the damage list, so it is wrapped to the copied
+                            // target list; once that list is empty, a hit without a target is
+                            // skipped in StartDamageEffect.
+                            int target_index = i % target_list_copy.Count;
+                            random_target = target_list_copy[target_index];
+                            target_list_copy.Remove(target_list_copy[target_index]);
                         }
                     }
 				
@@ -491,10 +492,10 @@ public class BattleEffectControl : EffectControlBase
 		if (skill_cnt <= 0)	return;
 
 		//補助スキルの場合、補助効果であればバフを、補助無効効果であればデバフを付与させる
-		if (param.UseCnditionParam[skill_cnt - 1].use_purpose == UsePurposeType.Add)
+		if (param.UseCnditionParam[ordinal_number].use_purpose == UsePurposeType.Add)
 		{
-			int turn = param.UseCnditionParam[skill_cnt - 1].condition_turn;
-			int power = param.UseCnditionParam[skill_cnt - 1].condition_power;
+			int turn = param.UseCnditionParam[ordinal_number].condition_turn;
+			int power = param.UseCnditionParam[ordinal_number].condition_power;
 
 			BattleParam.BuffParameter param2 = new BattleParam.BuffParameter();
 			param2.Condition_Mark = buff_kind;
@@ -507,7 +508,7 @@ public class BattleEffectControl : EffectControlBase
 			}
 		}
 		//基本補助効果
-		if (param.UseCnditionParam[skill_cnt - 1].use_purpose == UsePurposeType.Remove)
+		if (param.UseCnditionParam[ordinal_number].use_purpose == UsePurposeType.Remove)
 		{
 			RemoveCondition(target_list, buff_kind);
 		}
@@ -801,7 +802,7 @@ public class BattleEffectControl : EffectControlBase
 	{
 		//死んだ後に攻撃しないようにする
 		if(control.CharaParam.dead) {
-			yield return null;
+			yield break;
 		}
 		
 		AttackResult hit_result = AttackResult.Hit;
