@@ -116,8 +116,13 @@ public class BattleResourcesManager : MonoBehaviour
 	/* 武器アニメータ全破棄 */
 	public void AnimatorAllUnload()
 	{	
-		// Running load coroutines are not stopped here, so one still in progress can add a weapon
+		// Running load coroutines are stopped here, so none still in progress can add a weapon
 		// again after this clear.
+		foreach (KeyValuePair<Weapon, IEnumerator> col in weapon_anim_load_col_dic_)
+		{
+			StopCoroutine(col.Value);
+		}
+		weapon_anim_load_col_dic_.Clear();
 		weapon_list_.Clear();
 		foreach (KeyValuePair<Weapon, WeaponKindParam> param in weapon_anim_dic)
 		{
@@ -187,10 +192,12 @@ public class BattleResourcesManager : MonoBehaviour
 		asset.is_platform = true;
 		asset.callback = (AssetsDataLoad.AssetsData in_data)=>
 		{
-			// Add throws if the same id arrives twice; PassiveControlerLoad prevents that while
-			// the flag is present.
-			passive_skill_anim_dic.Add(motion_id, in_data.assets as RuntimeAnimatorController);
-			passive_list_.Add(passive_skill_anim_dic[motion_id]);
+			// Skipped when the flags were cleared during the load or the id was already added.
+			if(passive_controlor_load_flag_dic_.ContainsKey(motion_id) && passive_skill_anim_dic.ContainsKey(motion_id) == false)
+			{
+				passive_skill_anim_dic.Add(motion_id, in_data.assets as RuntimeAnimatorController);
+				passive_list_.Add(passive_skill_anim_dic[motion_id]);
+			}
 		};
 
 
