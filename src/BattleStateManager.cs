@@ -305,7 +305,7 @@ public partial class BattleStateManager : StateContextBase<BattleStateManager, B
   }
 
   /// <summary>
-  /// This sums max_hp_, not hp_, so it returns the same value as CharacterTotalMaxHp.
+  /// This sums the current hp_ of every character on the given side.
   /// </summary>
   public int CharacterTotalHp(CharacterSimpleKind character_kind)
   {
@@ -314,21 +314,21 @@ public partial class BattleStateManager : StateContextBase<BattleStateManager, B
       case CharacterSimpleKind.kPlayer:
         for (int i = 0; i < player_list.Count; ++i)
         {
-          total_hp = total_hp + player_list[i].CharaParam.max_hp_;
+          total_hp = total_hp + player_list[i].CharaParam.hp_;
         }
         for (int i = 0; i < dead_player_list.Count; ++i)
         {
-          total_hp = total_hp + dead_player_list[i].CharaParam.max_hp_;
+          total_hp = total_hp + dead_player_list[i].CharaParam.hp_;
         }
         break;
       case CharacterSimpleKind.kEnemy:
         for (int i = 0; i < enemy_list.Count; ++i)
         {
-          total_hp = total_hp + enemy_list[i].CharaParam.max_hp_;
+          total_hp = total_hp + enemy_list[i].CharaParam.hp_;
         }
         for (int i = 0; i < dead_enemy_list.Count; ++i)
         {
-          total_hp = total_hp + dead_enemy_list[i].CharaParam.max_hp_;
+          total_hp = total_hp + dead_enemy_list[i].CharaParam.hp_;
         }
         break;
     }
@@ -2293,6 +2293,10 @@ public partial class BattleStateManager : StateContextBase<BattleStateManager, B
       // The team-attack actor attacks at once with the AI-chosen skill; the base OnUpdate is
       // replaced by an empty one.
       base.OnEnter(context);
+      if (context.enemy_list.Count <= 0)
+      {
+        return;
+      }
       AttackStart();
     }
 
@@ -2319,10 +2323,11 @@ public partial class BattleStateManager : StateContextBase<BattleStateManager, B
       context.PushState(this);
       context_ = context;
 
-      // With no enemies left this goes to the result screen but still runs the rest of OnEnter.
+      // With no enemies left this goes to the result screen and skips the rest of OnEnter.
       if (context.enemy_list.Count <= 0)
       {
         context.SetState<BattleResultState>();
+        return;
       }
 
       atack_chara = context.action_chara_;
