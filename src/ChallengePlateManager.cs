@@ -64,13 +64,17 @@ public class ChallengePlateManager : MonoBehaviour
 
         foreach (ChallengeDisplayData dis in main.display_data_)
         {
-            // Category 2 also gathers category 4 entries, and in that branch clear_count is never
-            // counted, so it stays 0.
+            // Category 2 also gathers category 4 entries, but only its own cleared ones are
+            // counted, as for the tab's badge.
             if (main_.category_type_ == 2)
             {
                 if (dis.category_type_ == 2 || dis.category_type_ == 4)
                 {
                     copy_list.Add(dis);
+                    if (dis.category_type_ == 2 && (dis.status_ == 3 || dis.status_ == 4))
+                    {
+                        clear_count++;
+                    }
                 }
             }
             else
@@ -115,8 +119,7 @@ public class ChallengePlateManager : MonoBehaviour
         plate_root_.maxIndex = dis_data_list_.Count - 1;
         plate_root_.ForceUpdateItem();
         plate_root_.WarpTo(0);
-        // main_.is_new_ ends up reflecting only the last plate in sort order, not whether any
-        // plate is new.
+        // main_.is_new_ ends up reflecting whether any plate is new.
         foreach (var tmp in dis_data_list_.Select((value, index) => new { value, index }))
         {
             if (tmp.value.is_new_ == 1)
@@ -129,7 +132,7 @@ public class ChallengePlateManager : MonoBehaviour
             }
             else
             {
-                main_.is_new_ = false;
+                main_.is_new_ = new_list_.Count > 0;
             }
         }
         plate_root_.mScroll.ResetPosition();
