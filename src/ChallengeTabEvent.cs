@@ -14,7 +14,7 @@ public class ChallengeTabEvent : ButtonObj
     //-------変数-------
     private int category_type_ = 0;
     /// <summary>
-    /// Reset on each SetTab, while clear_num_ is not and keeps counting across repeated calls.
+    /// Reset on each SetTab, as is clear_num_.
     /// </summary>
     private bool new_flag_ = false;
     private bool tab_active_ = false;
@@ -35,6 +35,7 @@ public class ChallengeTabEvent : ButtonObj
     public void SetTab(int number, ChallengeMain main_, TabCallBack call_back)
     {
         new_flag_ = false;
+        clear_num_ = 0;
 
         category_type_ = number;
         call_back_ = call_back;
@@ -75,6 +76,8 @@ public class ChallengeTabEvent : ButtonObj
 
         clear_num_text_.text = clear_num_.ToString();
 
+        clear_num_sprite_.gameObject.SetActive(true);
+        clear_num_text_.gameObject.SetActive(true);
         if (clear_num_ <= 0)
         {
             clear_num_sprite_.gameObject.SetActive(false);
@@ -113,8 +116,9 @@ public class ChallengeTabEvent : ButtonObj
     {
         clear_num_ = count;
 
-        // A count of 0 hides the badge, but nothing here shows it again when the count rises
-        // later.
+        // A count of 0 hides the badge; a positive count shows it again.
+        clear_num_sprite_.gameObject.SetActive(true);
+        clear_num_text_.gameObject.SetActive(true);
         if (clear_num_ <= 0)
         {
             clear_num_sprite_.gameObject.SetActive(false);
