@@ -646,7 +646,7 @@ public class CharacterControl : MonoBehaviour
 		for (int i = condition_list_.Count - 1; i >= 0; i--)
 		{
 			BattleParam.BuffParameter buff_parameter = condition_list_[i];
-			if (buff_parameter.Condition_Mark == ConditionKind.kREVIVAL_RESERVE && condition_list_[i].Condition_Mark == ConditionKind.kREVIVAL_INVALID)
+			if (buff_parameter.Condition_Mark != ConditionKind.kREVIVAL_RESERVE && condition_list_[i].Condition_Mark != ConditionKind.kREVIVAL_INVALID)
 			{
 				HPGauge.RemoveBuffIcon(i);
 				condition_list_.RemoveAt(i);
@@ -1021,6 +1021,7 @@ public class CharacterControl : MonoBehaviour
 		{
 			manager_.dead_player_list.Remove(this);
 			manager_.player_list.Add(this);
+			ColliderEnable(true);
 		}
 		else
 		{
