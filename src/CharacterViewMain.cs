@@ -143,7 +143,7 @@ public class CharacterViewMain : MenuMainBase
 	{
         Debug.Log("CharacterViewEnd");
 		// In edit mode, cleanup waits for the server save to finish. The flag is cleared now, so
-		// the retry path still ends in EndCharacterView.
+		// the error path still ends in EndCharacterView.
 		if(game_system_.data_system.menu_system.is_edit_avatar)//アバターを探索
 		{
             SetAvatarRequest();
@@ -190,8 +190,8 @@ public class CharacterViewMain : MenuMainBase
 	}
 
     /// <summary>
-    /// Waits for the request to end, then waits one more frame. On error it sends the whole request
-    /// again, with no limit on retries, and the loading indicator is played again each time.
+    /// Waits for the request to end, then waits one more frame. On error the failure is logged and
+    /// the view still closes, keeping the locally saved look.
     /// </summary>
     IEnumerator GetAllInventoryCoroutine()
     {
@@ -208,7 +208,8 @@ public class CharacterViewMain : MenuMainBase
         }
         else
         {
-            SetAvatarRequest();
+            Debug.LogWarning("setAvatarAPI failed");
+            EndCharacterView();
         }
     }
 
