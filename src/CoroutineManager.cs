@@ -83,8 +83,8 @@ public class CoroutineManager
     class CoroutineImplementation : ManagedCoroutine
     {
         /// <summary>
-        /// Lets a coroutine yield on this object and wait until the routine ends. Stays true after
-        /// a Stop.
+        /// Lets a coroutine yield on this object and wait until the routine ends. Drops to false
+        /// after a Stop.
         /// </summary>
         public override bool keepWaiting
         {
@@ -213,12 +213,17 @@ public class CoroutineManager
             // Halting outer_ means the end callback and OnCoroutineEnded never run for a stopped
             // routine.
             runner_.StopCoroutine(outer_);
+            keepWaiting_ = false;
 
             // C# iterator methods implement IDisposable, and Dispose runs their pending finally
             // blocks. A hand-written IEnumerator without IDisposable makes the cast null.
             if (source != null)
             {
-                (source as IDisposable).Dispose();
+                var disposable = source as IDisposable;
+                if (disposable != null)
+                {
+                    disposable.Dispose();
+                }
             }
             else
             {
