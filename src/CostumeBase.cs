@@ -6,8 +6,8 @@ using UnityChan;
 public class CostumeBase : MonoBehaviour {
 
 	/// <summary>
-	/// Camera transform the head and eyes follow; ChangeCostume and releasing the gaze read its
-	/// position, so it must be set before either runs.
+	/// Camera transform the head and eyes follow; setting it and releasing the gaze take its
+	/// position as the held point, so it must be set before the gaze is released.
 	/// </summary>
 	[SerializeField]
 	private Transform lock_target_;
@@ -20,6 +20,7 @@ public class CostumeBase : MonoBehaviour {
 	public Transform lock_target {
 		set {
 			lock_target_ = value;
+			fix_eye_pos = lock_target_.position;
 			manager.HeadLook(lock_target_);
 		}
 	}
@@ -116,7 +117,6 @@ public class CostumeBase : MonoBehaviour {
 			manager.EyeLook(lock_target_);
 		}
 		else {
-			fix_eye_pos = lock_target_.position;
 			manager.HeadLook(fix_eye_pos);
 			manager.EyeLook(fix_eye_pos);
 		}
