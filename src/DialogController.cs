@@ -598,6 +598,8 @@ public class  DialogController : MonoBehaviour {
 					ENEMY_PARAMETER_TYPE.kCOMMON );
 			}
 
+		}else if ( action_character.SelectSkill.UseCnditionParam.Count == 0 ) {
+			return dialog_id_; //キーなし
 		}else if ( action_character.SelectSkill.UseCnditionParam[0].condition_id == ConditionKind.kATTACK_UP 
 			&& action_character.SelectSkill.UseCnditionParam[0].use_purpose == UsePurposeType.Add ) { //攻撃上昇
 
@@ -914,8 +916,8 @@ public class  DialogController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Lines for an enemy's support skill. It reads UseCnditionParam[0] right away, so the skill
-	/// must carry at least one condition entry.
+	/// Lines for an enemy's support skill. The condition checks run only when the skill carries at
+	/// least one condition entry; a skill without one goes straight to the heal check.
 	/// </summary>
 	private long SetSingleSubSkillEnemy(CharacterControl action_character ,CharacterControl target_character ){
 		BattleStateManager  manager      = action_character.GetManager;
@@ -923,6 +925,7 @@ public class  DialogController : MonoBehaviour {
 
 		bool            request    = false;
 
+		if ( action_character.SelectSkill.UseCnditionParam.Count >= 1 ) {
 		ConditionKind skill_condition_id = action_character.SelectSkill.UseCnditionParam[0].condition_id;
 
 		//相手の行動で返す
@@ -1019,6 +1022,7 @@ public class  DialogController : MonoBehaviour {
 				TALK_KEY_NUMBER.kENEMY_ACTION_SKILL_CONDITION_CHANGE , 
 				ENEMY_PARAMETER_TYPE.kCOMMON );
 		}
+		}
 
 		// kHIGH_RECOVERY and kBOSS_RECOVERY healers get a lead line keyed by their type. Other
 		// healers get the common line.
@@ -1081,6 +1085,7 @@ public class  DialogController : MonoBehaviour {
 		if ((talk_list [0].talk_dialog == null) || (talk_list[0].talk_character == null)) {
 			return;
 		}
+		talk_list.RemoveAll( p => p.talk_dialog == null );
 
 		//どのキャラが発言しているか
 		var num = GetDialgTalkNum();
