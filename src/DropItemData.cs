@@ -95,6 +95,8 @@ public class DropItemData : MonoBehaviour
             return;
         }
 
+        item_back_.SetActive(true);
+
         // Item 4xxx ids show the emblem and leave item_master_id_ unchanged.
         if(int.Parse(icon_id) != 4)
         {
