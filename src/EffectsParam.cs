@@ -394,7 +394,7 @@ using UnityEditor;
 			param.Add (ConditionKind.kREVIVAL_INVALID, new BattleEffectParam () {
 				effect_gameobject_ = eff_revival_invalid,
 				se_name_ = "se_bt_01_000_89",
-				effect_gameobject_loop = eff_revival_reserve_loop,
+				effect_gameobject_loop = eff_revival_invalid_loop,
 				effect_position = effect_base_position.head,
 			});
 			param.Add (ConditionKind.kWEAKENING, new BattleEffectParam () {
