@@ -66,10 +66,10 @@ public class EvolutionEffectPlayer : TimeLagSpawner
 
 			var star_model_pos = new Vector3( locator_x_[i] , locator_y_ ) ;
 			var star_model_scaled = Vector3.Scale( star_model_pos , original_scale ) ;
-			// The locator is scaled by this object's world scale and offset from its position
-			// before rotating, turning the star's local slot into a world point seen by the effect
+			// The locator is scaled by this object's world scale, rotated, then offset from its
+			// position, turning the star's local slot into a world point seen by the effect
 			// camera.
-			var star_model_3d_pos = original_qt * ( original_pos + star_model_scaled ) ;
+			var star_model_3d_pos = original_pos + original_qt * star_model_scaled ;
 
 			// Projecting through the effect camera and back through the UI camera puts each frame
 			// on the UI layer at the same screen spot as its star.
