@@ -264,10 +264,13 @@ public class ExpResultCtrl : MonoBehaviour
 					
 					yield return new WaitForSeconds(1f);
 					
-					// The rank table is read again for the new rank. Unlike the start of the
-					// method, these entries are not checked for null.
+					// The rank table is read again for the new rank. As at the start of the
+					// method, a missing entry ends the animation.
 					now_rank = game_system.data_system.dictionary_data_system.GetUserRankDictionary(rank_num);
 					next_rank = game_system.data_system.dictionary_data_system.GetUserRankDictionary(rank_num + 1);
+					if(now_rank == null || next_rank == null){
+						break;
+					}
 					
 					// Later ranks step at span/30, floored to 1, so a large gain still moves
 					// quickly.
@@ -333,7 +336,7 @@ public class ExpResultCtrl : MonoBehaviour
 		// Walks ranks until the next threshold exceeds total experience. Example: exp 950 + 100
 		// passes a 1000 threshold once, so rank goes up by one.
 		while (true) {	
-			if(next_rank.exp > user.exp + get_exp_){
+			if(next_rank == null || next_rank.exp > user.exp + get_exp_){
 				break;
 			}
 			
@@ -344,12 +347,12 @@ public class ExpResultCtrl : MonoBehaviour
 		}
 		
 		int plus_exp_num = quest_data_system.result_data.exp;
-		int next_num = next_rank.exp  - (user.exp + get_exp_);
+		int next_num = next_rank != null ? next_rank.exp  - (user.exp + get_exp_) : 0;
 		
 		now_rank = game_system.data_system.dictionary_data_system.GetUserRankDictionary(rank_num);
 		next_rank = game_system.data_system.dictionary_data_system.GetUserRankDictionary(rank_num + 1);
 		
-		SetGauge(1.0f - (float)next_num / (float)(next_rank.exp - now_rank.exp), sprite_gauge_size_);
+		SetGauge(next_rank != null ? 1.0f - (float)next_num / (float)(next_rank.exp - now_rank.exp) : 1.0f, sprite_gauge_size_);
 		label_rank_.text = rank_num.ToString();
 		label_exp_.text = string.Format("{0:#,0}", plus_exp_num);
 		label_next_.text = string.Format("{0:#,0}", next_num);
