@@ -422,6 +422,7 @@ public partial class GachaSystem : MonoBehaviour {
 			//ボタン情報
 			{
 				int price_num = 0;
+				int price_start = 0;
 				// During the newbie tutorial only the single-pull button is built, even when a
 				// ten-pull cost is set.
 				if( GameSystem.instance.tutorial_system.is_newbie_tutorial ){
@@ -429,21 +430,19 @@ public partial class GachaSystem : MonoBehaviour {
 				}else{
 					price_num = 0;
 					// A price tier is counted when it has a description or a positive cost. If
-					// only the ten-pull tier qualifies, price_num is 1 and the single-pull button
-					// is built instead.
-					if(gatshaData.description1 != string.Empty || gatshaData.cost1 > 0 ){ price_num++; }
+					// only the ten-pull tier qualifies, only the ten-pull button is built.
+					if(gatshaData.description1 != string.Empty || gatshaData.cost1 > 0 ){ price_num++; }else{ price_start = 1; }
 					if(gatshaData.description10 != string.Empty || gatshaData.cost10 > 0 ){ price_num++; }
 				}
 
-				for( int i = 0; i < price_num; i++ ){
+				for( int i = price_start; i < price_start + price_num; i++ ){
 
 					MenuGachaButtonParam buttonParam = new MenuGachaButtonParam();
 					GameDefine.ITEM_KIND price_kind = itemKind;
 
 					price = 0;
 	
-					// Here the price ID is just the button position: 0 for a single pull and 1 for
-					// ten.
+					// Here the price ID is the tier: 0 for a single pull and 1 for ten.
 					buttonParam.price_id_ = i;
 					if( i == 0 ){	//ガチャ１
 						price = gatshaData.cost1;
@@ -493,9 +492,12 @@ public partial class GachaSystem : MonoBehaviour {
 				pickupParam.passive2_ = default_skill_name;
 
 				if( pickupParam.type_ == (int)GameDefine.ITEM_KIND.ITEM_KIND_COSTUME ){
-					// Unlike the newer path, a missing dictionary entry is not checked here before
-					// its fields are read.
+					// As in the newer path, a reward missing from the dictionary is dropped.
 					DictionaryCostume cosDic = GameSystem.instance.data_system.dictionary_data_system.GetCostumeDictionary( pickupParam.id_ );
+					if( cosDic == null ){
+						Debug.LogWarning( "costume not found!! id = " + pickupParam.id_ );
+						continue;
+					}
 					pickupParam.name_ = GetNameFromGachaId( pickupParam.id_, pickupParam.type_ );
 					// The vertical name variant is used for these old-style banners.
 					pickupParam.character_name_ = GetCharacterNameFromGachaIdVertical( pickupParam.id_, pickupParam.type_ );
@@ -540,6 +542,10 @@ public partial class GachaSystem : MonoBehaviour {
 
 				}else if( pickupParam.type_ == (int)GameDefine.ITEM_KIND.ITEM_KIND_WEAPON ){
 					DictionaryWeapon wpDic = GameSystem.instance.data_system.dictionary_data_system.GetWeaponDictionary( pickupParam.id_ );
+					if( wpDic == null ){
+						Debug.LogWarning( "weapon not found!! id = " + pickupParam.id_ );
+						continue;
+					}
 					pickupParam.name_ = GetNameFromGachaId( pickupParam.id_, pickupParam.type_ );
 					pickupParam.character_name_ = string.Empty;
 	
