@@ -58,12 +58,11 @@ public class GooglePlaySystem : MonoBehaviour {
 
 	public void callBackParmit( bool in_ret )
 	{
-	    // On a denial the request is made again, but is_parmit_end_ is still set. So "ended" can
-	    // be true with is_parmit false while a new request is pending.
+	    // On a denial no new request is made; is_parmit_end_ is set and is_parmit stays false.
 	    if( in_ret ){
 	        is_parmit_ = true;
 	    }else{
-			android_permission_.RequestPremission( "CAMERA",gameObject, "callBackParmit" );
+			is_parmit_ = false;
 	    }
 		is_parmit_end_ = true;
 	}
@@ -86,7 +85,7 @@ public class GooglePlaySystem : MonoBehaviour {
 	    if( in_ret ){
 	        is_storage_parmit_ = true;
 	    }else{
-			android_permission_.RequestPremission( "WRITE_EXTERNAL_STORAGE",gameObject, "callBackStorageParmit" );
+			is_storage_parmit_ = false;
 	    }
 		is_storage_parmit_end_ = true;
 	}
