@@ -112,16 +112,19 @@ public class HomeArenaRewardReward : MenuPrefabBase
         if (this.figure_tr_ != null)
         {
             this.pool_system_.Despawn("Adventure", this.figure_tr_);
+            this.figure_tr_ = null;
         }
 
         if (this.message_object_ctrl_ != null)
         {
             this.pool_system_.Despawn("Adventure", this.message_object_ctrl_.transform);
+            this.message_object_ctrl_ = null;
         }
 
         if (this.message_button_ != null)
         {
             this.pool_system_.Despawn("Adventure", this.message_button_.transform);
+            this.message_button_ = null;
         }
     }
 
