@@ -347,6 +347,10 @@ public class HomeBannerPlate : MenuPrefabBase
         {
             this.SetBanner(this.banner_name_);
         }
+        else
+        {
+            this.load_ok_ = true;    //読み込み不要
+        }
     }
 
     //バナー設定
