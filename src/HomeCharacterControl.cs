@@ -1356,7 +1356,7 @@ public class HomeCharacterControl :
 				// Both characters are paired with each other before turning, so each one's
 				// talk_target_ is set for Rotation.
 				target_.SetListenerState (context);
-				context.SetListenerState (target_);
+				context.talk_target_ = target_;
 				context.Rotation ();
 
 				context.StartCoroutine (RotWait (context));
