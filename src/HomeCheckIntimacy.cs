@@ -83,10 +83,11 @@ public class HomeCheckIntimacy : MenuPrefabBase {
             if (popup_.Check (data, now_rank - data.intimacy, now_rank,true)) {
                 popup_.Open ();
                 popup_.close_callback += CloseWindow;
+            } else {
+                continue;
             }
 
-            // Waits for the close callback; if Check returns false no callback is added and this
-            // loop never exits.
+            // Waits for the close callback; if Check returns false no popup opens and the wait is skipped.
             while (true) {
                 if (end_close) {
                     break;
