@@ -121,10 +121,10 @@ public class HomeResourcesManager : MonoBehaviour
 			chara_list.RemoveAll( ( UserCharacterParam item ) => { return ret_list.Contains( item.character_id ); } );
 
 			// Shuffling before the sort randomises the order of characters with equal
-			// feeling_point. After Reverse the highest are at the end, and the loop reads from
+			// feeling_point. After Reverse the highest are at the front, and the loop reads from
 			// index i-1 down.
 			GenericUtility.RandomizeSelf( chara_list );
-			chara_list.Sort( ( UserCharacterParam a, UserCharacterParam b ) => { return ( b.feeling_point - a.feeling_point ); } );
+			chara_list.Sort( ( UserCharacterParam a, UserCharacterParam b ) => { return ( a.feeling_point - b.feeling_point ); } );
 			chara_list.Reverse();
 			// Number of favourite slots left, capped by how many candidates remain. With 1 already
 			// taken and 10 candidates this is 3.
