@@ -84,8 +84,8 @@ public class HomeUIManager : MenuPrefabBase {
 
 	/// <summary>
 	/// Runs once per spawn and builds everything in a fixed order. The launcher must exist before
-	/// PlayAnimation, which dereferences launcher_manager_. collider_list_ is cleared here, but
-	/// spawn_list_ and anim_list_ are not, so a second spawn adds more entries to both.
+	/// PlayAnimation, which dereferences launcher_manager_. collider_list_, spawn_list_ and
+	/// anim_list_ are cleared here, so a second spawn starts from empty lists.
 	/// </summary>
 	private void OnSpawned() {
 		HomeMain main = MenuMainBase.current_scene_main as HomeMain;
@@ -94,6 +94,8 @@ public class HomeUIManager : MenuPrefabBase {
 		pool_ = GameSystem.instance.pool_system;
 
 		collider_list_.Clear();
+		spawn_list_.Clear();
+		anim_list_.Clear();
 
 		// If any login-bonus list has entries, the button state becomes Popup and the information
 		// web view opens. CloseNotice puts the state back to Normal when it closes.
@@ -143,7 +145,8 @@ public class HomeUIManager : MenuPrefabBase {
 		sTransform.localPosition = status_bar_pos_;
 		sTransform.localScale = Vector3.one;
 
-		MenuMoveAnimation a_script = sTransform.gameObject.AddComponent<MenuMoveAnimation>();
+		MenuMoveAnimation a_script = sTransform.gameObject.GetComponent<MenuMoveAnimation>();
+		if( a_script == null ) a_script = sTransform.gameObject.AddComponent<MenuMoveAnimation>();
 		a_script.SetParam( status_bar_anim_param_.param_start_, status_bar_anim_param_.param_end_, status_bar_anim_param_.axis_ );
 
 		home_status_bar_ = sTransform.GetComponent<MenuHomeStatus>();
@@ -169,7 +172,8 @@ public class HomeUIManager : MenuPrefabBase {
 			sTransform.localPosition = user_data_pos_[i];
 			sTransform.localScale = Vector3.one;
 
-			MenuMoveAnimation a_script = sTransform.gameObject.AddComponent<MenuMoveAnimation>();
+			MenuMoveAnimation a_script = sTransform.gameObject.GetComponent<MenuMoveAnimation>();
+			if( a_script == null ) a_script = sTransform.gameObject.AddComponent<MenuMoveAnimation>();
 			a_script.SetParam( user_data_anim_param_[i].param_start_, user_data_anim_param_[i].param_end_, user_data_anim_param_[i].axis_ );
 
 			// Only the first BoxCollider found under each panel joins collider_list_. Panels
@@ -196,7 +200,8 @@ public class HomeUIManager : MenuPrefabBase {
 		sTransform.localPosition = banner_pos_;
 		sTransform.localScale = Vector3.one;
 
-		MenuMoveAnimation a_script = sTransform.gameObject.AddComponent<MenuMoveAnimation>();
+		MenuMoveAnimation a_script = sTransform.gameObject.GetComponent<MenuMoveAnimation>();
+		if( a_script == null ) a_script = sTransform.gameObject.AddComponent<MenuMoveAnimation>();
 		a_script.SetParam( banner_anim_param_.param_start_, banner_anim_param_.param_end_, banner_anim_param_.axis_ );
 
 		home_banner_ = sTransform.GetComponent<HomeBanner>();
@@ -221,7 +226,8 @@ public class HomeUIManager : MenuPrefabBase {
 		sTransform.localScale = Vector3.one;
 		sTransform.name = "CoordinationBuuton";
 
-		MenuMoveAnimation a_script = sTransform.gameObject.AddComponent<MenuMoveAnimation>();
+		MenuMoveAnimation a_script = sTransform.gameObject.GetComponent<MenuMoveAnimation>();
+		if( a_script == null ) a_script = sTransform.gameObject.AddComponent<MenuMoveAnimation>();
 		a_script.SetParam( menu_coordination_button_anim_param_.param_start_, menu_coordination_button_anim_param_.param_end_, menu_coordination_button_anim_param_.axis_ );
 
 		// GetComponent may return null here. A null entry would throw inside SetCollider.
