@@ -409,13 +409,16 @@ public class InheritSystem : MonoBehaviour {
 		yield return null;
 		DataSystem data_system	= game_system_.data_system;
 		UserParam user_param = data_system.user_param;
-		// Registration sends the current session id with the new access token. Its result is not
-		// read, so is_error_ reflects only the token exchange.
+		// Registration sends the current session id with the new access token. Its error flag
+		// marks the flow as failed.
 		register_api_.Request(user_param.session_id,in_inherit_param.access_token);
 		while( true )
 		{
 			if( register_api_.is_end ){ break; }
 			yield return null;
+		}
+		if(register_api_.is_error){
+			is_error_ = true;
 		}
 	}
 
