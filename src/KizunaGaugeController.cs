@@ -99,7 +99,7 @@ public class KizunaGaugeController : KizunaGaugeControllerBase
         if (target == KizunaGaugeTarget.kPLAYER)
         {
             now_point = current_chain_point;
-            current_chain_point = data_system.battle_data_system.kizuna_gauge[(int)target].kizuna_gauge_num + chain_point;
+            current_chain_point = now_point + chain_point;
             // now_point becomes the change after clamping, e.g. 90 + 30 with a maximum of 100
             // gives +10, and a gauge already full gives 0.
             now_point = current_chain_point - now_point;
