@@ -97,6 +97,7 @@ public class LoseTop : MonoBehaviour
 	{
 		// 遷移中無効にする
 		is_open_ = true;
+		is_close_ = false;
 		// 画面表示状態にする
 		body_.SetActive( true );
 
@@ -123,7 +124,7 @@ public class LoseTop : MonoBehaviour
 
 	IEnumerator CloseCoroutine()
 	{
-		// is_close_ is never cleared, so once closing starts no further push is accepted.
+		// is_close_ is cleared only when the screen opens again, so once closing starts no further push is accepted.
 		is_close_ = true;
 		trans_anime_.reverse();
 		while ( true )
