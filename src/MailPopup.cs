@@ -78,7 +78,7 @@ public class MailPopup : PopupBase, OpenMailFlow.IDisplayMail {
 
     /*長い行を考慮した加算用*/
     int plus_carriage_return_lines = char_length_line_list.
-      Count(line => (line.Length - 1 ) / max_characters_in_line_ > 0);
+      Sum(line => line.Length > 0 ? (line.Length - 1 ) / max_characters_in_line_ : 0);
 
     return char_length_line_list.Length + plus_carriage_return_lines;
   }
