@@ -57,8 +57,8 @@ public class MemberListManager : MonoBehaviour
 			{
 				this.Members.Add(new CharacterListData { master_id = id, status = 0 });
 				NotOpenID.Add(id);
-				// The collider flags follow dictionary order, not the sorted order of Members, so
-				// they line up only if the dictionary list is already sorted ascending.
+				// Provisional flags in dictionary order; they are rebuilt in the sorted order of
+				// Members below.
 				member_collider_active_list_.Add(false);
 			}
 			else if(id != 10000000)
@@ -68,6 +68,7 @@ public class MemberListManager : MonoBehaviour
 		}
 
 		this.Members.Sort((a,b) => a.master_id - b.master_id );
+		member_collider_active_list_ = this.Members.Select(m => !NotOpenID.Contains(m.master_id)).ToList();
 	}
 	public void InstantiateMembers()
 	{
