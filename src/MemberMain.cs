@@ -22,8 +22,10 @@ public class MemberMain : MemberBase<MemberMain>
 	{
 		GameSystem.instance.button_system.state = ButtonState.Off;
 	
+		bool listBuilt = false;
 		yield return StartCoroutine(CharaDataRequestCoroutine((bool success) =>
 			{
+				listBuilt = success;
 				if (!success)
 					memberToViewButton.gameObject.SetActive(false);
 			}));
@@ -35,7 +37,8 @@ public class MemberMain : MemberBase<MemberMain>
 		{
 			GameSystem.instance.data_system.menu_system.isProfileBack = false;
 			yield return null;
-			memberListManager.JumpIndex(GameSystem.instance.data_system.menu_system.MemberGroupIndex);
+			if (listBuilt)
+				memberListManager.JumpIndex(GameSystem.instance.data_system.menu_system.MemberGroupIndex);
 			yield return new WaitForSeconds(0.2f);
 		}
 		
