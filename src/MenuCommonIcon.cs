@@ -86,6 +86,13 @@ public class MenuCommonIcon : TextureRequestorBase {
 
 		if(0 == in_master_id)
 		{
+            master_id_ = 0;
+            skill_data_ = null;
+            icon_kind_ = IconKind.OTHER;
+            if (attribute_icon_ != null)
+            {
+                attribute_icon_.enabled = false;
+            }
             return;
 		}
 
