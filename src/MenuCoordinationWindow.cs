@@ -110,8 +110,8 @@ public class MenuCoordinationWindow : PopupBase
 		{
 			//タイマーが0以下 or Jamを開いたら終了
 			this.timer_ -= Time.unscaledDeltaTime;
-			// One more frame is yielded before leaving so the elapsed time below reflects the
-			// resume.
+			// One more frame is yielded before leaving; after a return from the launched app the
+			// elapsed time below is not judged.
 			if(timer_ <= 0.0f || open_jam_)
 			{
 				yield return null;
@@ -121,7 +121,7 @@ public class MenuCoordinationWindow : PopupBase
 		}
 
 		//TimeOutしたか
-		if((now_time - Time.realtimeSinceStartup) < -3.0f)
+		if(!open_jam_ && (now_time - Time.realtimeSinceStartup) < -3.0f)
 		{
 			//Timeoutされた
 			this.is_time_out_ = true;
