@@ -11,6 +11,8 @@ public class MenuFade : FadeBase
 	//当たり判定
 	[SerializeField]
 	private BoxCollider collider_ = null;
+	//当たり判定切り替えの処理
+	private Coroutine collider_routine_ = null;
 
 	//深さ情報の設定
 	public void SetDepth( int depth )
@@ -31,7 +33,7 @@ public class MenuFade : FadeBase
 		base.fade_in( in_depth ) ;
 		// The collider is turned off only once the fade in has ended, so taps stay blocked for the
 		// whole transition.
-		StartCoroutine ( SetColliderEnabled(false) ) ;
+		collider_routine_ = StartCoroutine ( SetColliderEnabled(false) ) ;
 	}
 
 	public override void fade_in( Color in_color ,
@@ -39,13 +41,14 @@ public class MenuFade : FadeBase
 	{
 		sprite_.color = in_color ;
 		base.fade_in( in_depth ) ;
-		StartCoroutine ( SetColliderEnabled(false) ) ;
+		collider_routine_ = StartCoroutine ( SetColliderEnabled(false) ) ;
 	}
 
 	public override void fade_out( int in_depth = 0 )
 	{
 		base.fade_out( in_depth ) ;
 		// The tap collider is enabled immediately when fading out starts.
+		if( collider_routine_ != null ) { StopCoroutine( collider_routine_ ) ; collider_routine_ = null ; }
 		collider_.enabled = true;
 	}
 
@@ -54,6 +57,7 @@ public class MenuFade : FadeBase
 	{
 		sprite_.color = in_color ;
 		base.fade_out( in_depth ) ;
+		if( collider_routine_ != null ) { StopCoroutine( collider_routine_ ) ; collider_routine_ = null ; }
 		collider_.enabled = true;
 	}
 
