@@ -32,8 +32,8 @@ public class MenuGachaBgGacha00 : MonoBehaviour
 	{
 		bool ret = false;
 		AnimatorStateInfo stateInfo = animator_.GetCurrentAnimatorStateInfo(0);
-		// Compares normalized time with the clip length in seconds, not with 1.0.
-		if( stateInfo.normalizedTime < stateInfo.length )
+		// Compares normalized time with 1.0, the end of one pass of the clip.
+		if( stateInfo.normalizedTime < 1.0f )
 		{
 			ret = true;
 		}
