@@ -462,8 +462,9 @@ public class MenuGachaLineupWindow : PopupBase
 		{
 			GameSystem.instance.sound_ctrl.PlaySE("se_co_0006", false);
 			Open();
-			// plate_list_ is not cleared here, so plates from earlier builds stay in it.
+			// plate_list_ is cleared here along with the pooled list objects.
 			Reset();
+			plate_list_.Clear();
 			StartCoroutine(Opened());
 		}
 	}
