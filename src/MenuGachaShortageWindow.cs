@@ -95,9 +95,10 @@ public class MenuGachaShortageWindow : PopupBase
 			w_text = string.Format (w_text, t_manager.GetTextData("item_name_70600001").text);
 			myitem_icon = "common_item_icon_kizuna";
 			myitem_icon_.spriteName = myitem_icon;
-			// Find returns null if the player holds no such item, and reading item_count then
-			// throws.
-			myitem_num = p_param.item_list.Find(s_ => s_.id == 70600001).item_count;
+			// Find returns null if the player holds no such item, and the count is then shown as
+			// 0.
+			var kizuna_item = p_param.item_list.Find(s_ => s_.id == 70600001);
+			myitem_num = kizuna_item != null ? kizuna_item.item_count : 0;
 			myitem_text_.text = string.Empty + myitem_num;
 			GameSystem.instance.button_system.back_key.enabled = true;
 			GameSystem.instance.button_system.back_key.Push(PushOKButton);
