@@ -47,6 +47,8 @@ public class MenuGetProductListAPI : MenuPrefabBase
 			// When a connection is already running, every task is killed and no request is made
 			// for this activation.
 			GameSystem.instance.api_manager.killAllTask();
+			GameSystem.instance.loading.end();
+			NextState("Failure");
 			return;
 		}
 		
