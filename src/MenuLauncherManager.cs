@@ -435,6 +435,8 @@ public class MenuLauncherManager : MonoBehaviour
 		}
 		//消した画像を生成リストから消す
         launcher_list_.Clear();
+		launcher_event_list_.Clear();
+		package_event_list_.Clear();
     }
 
     private HomeMain main
