@@ -51,6 +51,7 @@ namespace MenuMemoria
             {
                 //モデルを元の階層に戻す
                 context.ChangeModelDepthForEffectState(false);
+                context.memoria_main.menu_fade.fade_in(0);
 
                 ConnectFailure();
             }
