@@ -597,12 +597,12 @@ namespace MenuMemoria {
 		public override void OnUpdate( MemoriaStateCtrl context ) {
 			//　戻るボタンを押した時
 			if ( context.memoria_main.is_back ) {
-				// The transition is added to the popup's close callback, so it happens only after
-				// the popup has closed.
-				context.memoria_main.select_popup.close_callback += delegate() {
+				context.memoria_main.is_back = false;
+				// The transition is Close's one-shot callback, so it happens only after the popup
+				// has closed.
+				context.memoria_main.select_popup.Close( delegate() {
 					SetState<MemoriaTopState>();
-				};
-				context.memoria_main.select_popup.Close();
+				} );
 				context.memoria_main.is_open_select_window = false;
 			}
 		}
