@@ -74,7 +74,7 @@ namespace MenuMemoria
 		}
 		
 		/// <summary>
-		/// Loads common voice banks 0001 to 0020 and records each four-digit number for release
+		/// Loads common voice banks 0001 to 0020 and records each bank title for release
 		/// later.
 		/// </summary>
 		public static void LoadVoice()
@@ -85,7 +85,7 @@ namespace MenuMemoria
 				var key = "voice/common/";
 				var title = "vo_common_" + no_str;
 				GameSystem.instance.sound_ctrl.SoundDataLoadList( key , title , null );
-				voice_list_.Add( no_str );
+				voice_list_.Add( title );
 			}
 		}
 
