@@ -62,15 +62,17 @@ public class MenuMemoriaSort {
 			    return in_list;
 		   	 }
 
-			    // Only costumes whose character id appears in sort_order are kept; the list's own
-			    // order is preserved.
+			    // Only costumes whose character id appears in sort_order are kept, ordered as in
+			    // sort_order.
 			    var costume_in_sortlist = in_list.Where(costume => sort_order.Contains(Utility.GetCharacterId_Short(costume))).ToList();
 			    // When there are more matches than ids, only the first entry per character is
 			    // kept, e.g. 5 matches over 3 ids give 3 entries.
 			    return (costume_in_sortlist.Count > sort_order.Count) ?
 				    costume_in_sortlist.GroupBy(equip => Utility.GetCharacterId_Short(equip))
-					    .Select(grouped => grouped.First()).ToList()
-				    : costume_in_sortlist;
+					    .Select(grouped => grouped.First())
+					    .OrderBy(equip => sort_order.ToList().IndexOf(Utility.GetCharacterId_Short(equip))).ToList()
+				    : costume_in_sortlist
+					    .OrderBy(equip => sort_order.ToList().IndexOf(Utility.GetCharacterId_Short(equip))).ToList();
 		    }
 
 		    // 武器の固定ソート
