@@ -184,7 +184,10 @@ public class MenuPartyCharacterWindow : MonoBehaviour
 	{
 		SetCostumeIcon( costume, false );
 		// Only the second call rebuilds the model, so a single load covers both icons.
-		SetWeaponIcon( weapon, true );
+		if( weapon.instance_id == 0 )
+			ResetWeapon( true );
+		else
+			SetWeaponIcon( weapon, true );
 	}
 
 	public void SetWeaponIcon( UserEquipParam param, bool set_model_ = true )
