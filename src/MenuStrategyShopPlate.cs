@@ -104,11 +104,15 @@ public class MenuStrategyShopPlate : MonoBehaviour
     /// <param name="index">買った数[引数で指定した数]</param>
     public void BuyItem(int index)
     {
-        // Adds to the bought count only; the limit read next is the server value, which this
-        // method never lowers.
+        // Adds to the bought count and lowers the remaining limit held in the product list and
+        // the shop data by the same amount.
         data_.shop_data.buy_num += index;
 
-        int max = GameSystem.instance.data_system.speedrun_system.menuGetProductListAPI.Response.shop_item_list[data_.shop_data.item_id - 1].limit_max_pay_count;
+        var item_data = GameSystem.instance.data_system.speedrun_system.menuGetProductListAPI.Response.shop_item_list[data_.shop_data.item_id - 1];
+        item_data.limit_max_pay_count -= index;
+        data_.shop_data.limit = item_data.limit_max_pay_count;
+
+        int max = item_data.limit_max_pay_count;
 
         if (max <= 0)
         {

@@ -169,6 +169,20 @@ namespace Tests
 			}
 		}
 
+		[Fact]
+		public void ShopCountsABuyDownWhenTheTeamChoiceIsLeft()
+		{
+			using (SpeedrunGame game = SpeedrunGame.AtHome())
+			{
+				game.StartRun();
+				game.ClearFloor();
+				// The sword (three a run) bought, then Back at the team choice: the shop again, one fewer left.
+				game.Step("tap ShopButton", "wait 2", "tap ShopPlate#2", "wait 2", "tap OkButton", "wait 3", "tap BackButton", "wait 2");
+				Assert.Equal("Shop", game.MenuState());
+				Assert.Contains("あと2個購入可能", game.Player.LabelTexts());
+			}
+		}
+
 		/// <summary>A retire on the second floor: the result shows the rank and exp the server keeps (the first floor's
 		/// exp is not counted again), the run's points are lost; the top, then the missions.</summary>
 		[Fact]
