@@ -77,6 +77,7 @@ public class MenuStrategyTeamWindow : MonoBehaviour
 		else
 		{
 			non_select_label_object_.SetActive( true );
+			non_set_label_.gameObject.SetActive( false );
 		
 			foreach( StrategyCharacterData character in data.character_data_ )
 			{
