@@ -19,6 +19,7 @@ public class MenuViewDressUpWindowSelectController : MenuSelectWindowController
 
         main_ = GameObject.Find("CharacterViewMain").GetComponent<CharacterViewMain>();
         // Rebuilds the list whenever another character is selected.
+        main_.change_character_.OnChangeSelectCharacterCallback -= CallSelectCharacterBack;
         main_.change_character_.OnChangeSelectCharacterCallback += CallSelectCharacterBack;
 
         SetWindowItem(window_mode_);
