@@ -38,21 +38,28 @@ public class MissionEventPlate : MonoBehaviour
 
 	private List<BoostData> boost_list_ = new List<BoostData>();
 
+	private Coroutine flash_boost_;
+
 	public void OnSpawned()
 	{
-		StartCoroutine(FlashBoost());
+		flash_boost_ = StartCoroutine(FlashBoost());
 	}
 
 	public void OnDespawned()
 	{
-		// StopCoroutine with a new enumerator instance does not match the one started in
-		// OnSpawned.
-		StopCoroutine(FlashBoost());
+		// Stops the FlashBoost run started in OnSpawned.
+		if (flash_boost_ != null)
+		{
+			StopCoroutine(flash_boost_);
+			flash_boost_ = null;
+		}
+		set_end_ = false;
 	}
 
 	public IEnumerator SetData(List<ReleaseStatus> mission_status, List<MissionResource> resources, int index_, List<MissionInfo> info)
 	{
 		List<BoostData> boost = new List<BoostData>();
+		boost_list_.Clear();
 		bool[] label_kind = new bool[4];
 		close_sprite_.color = new Color(0.5f, 0.5f, 0.5f, 1f);
 		open_ = false;
@@ -209,7 +216,11 @@ public class MissionEventPlate : MonoBehaviour
 		int count = 0;
 		string text = string.Empty;
 		TextManager manager = GameSystem.instance.text_manager;
-		// Checked only once at start: if SetData adds boosts later, this run still shows nothing.
+		while (!set_end_)
+		{
+			yield return null;
+		}
+		// Checked once SetData has finished filling the list.
 		if (boost_list_.Count != 0)
 		{
 			boost_label_.alpha = 1f;
