@@ -141,13 +141,15 @@ public class MissionRetryCtrl : MonoBehaviour
     {
         // in_wait is not used; the wait ends on the first button pressed.
         is_wait_ = false;
+        is_retry_ = false;
+        is_mission_ = false;
 
         retry_colider_.enabled = true;
         mission_colider_.enabled = true;
         while (true)
         {
-            // is_retry_ and is_mission_ are never cleared, so reusing this prompt ends the wait at
-            // once.
+            // is_retry_ and is_mission_ are cleared on entry, so only a new press ends the
+            // wait.
             if (is_mission_ || is_retry_) break;
             yield return null;
         }
