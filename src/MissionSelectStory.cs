@@ -45,6 +45,8 @@ public class MissionSelectStory : MenuPrefabBase
 	private List<int> event_number = new List<int>();
 	private List<int> story_number = new List<int>();
 	private List<int> advent_number = new List<int>();
+	private List<int> event_story_index = new List<int>();
+	private List<int> advent_story_index = new List<int>();
 
 	private MissionMain main_;
 	/// <summary>
@@ -76,14 +78,18 @@ public class MissionSelectStory : MenuPrefabBase
 		ManagedCoroutine coroutine = null;
 		main_.ChangeBackGround("bg_2d_060001");
 
+		int last_open_count = open_count;
+		int last_event_count = event_count;
+		int last_advent_count = advent_count;
 		SetData();
+		if(open_count != last_open_count || event_count != last_event_count || advent_count != last_advent_count) last_type_ = MissionType.None;
 		// Special plates are shared by event and advent lists, so enough are created for the
 		// larger of the two counts, e.g. 3 events and 5 advents gives 5 plates.
 		max_plate_count_ = Math.Max(advent_count,event_count);
 		CreatePlate();
 
-		// A changed mission type means the plates show other data, so they are reset and refilled;
-		// the same type only reloads banners whose texture is still missing.
+		// A changed mission type or count means the plates show other data, so they are reset and
+		// refilled; otherwise only banners whose texture is still missing are reloaded.
 		if(main_.mission_type != last_type_)
 		{
 			RemovePlate();
@@ -156,6 +162,7 @@ public class MissionSelectStory : MenuPrefabBase
 		{
 			event_count = 0;
 			event_number.Clear();
+			event_story_index.Clear();
 			event_end_number.Clear();
 			for(int i = main_.mission_system.GetEventStoryCount() - 1; i >= 0; i--)
 			{
@@ -169,6 +176,7 @@ public class MissionSelectStory : MenuPrefabBase
 				if(CheckNotSameEvent(chapter_number,event_end_number) == true)
 				{
 					event_count++;
+					event_story_index.Add(i);
 					event_number.Add(main_.ReturnChapterResourceNumber(chapter_dictionary.difficulty[0].secsion_list[0].mission_id));
 					event_end_number.Add(chapter_number);
 				}
@@ -179,6 +187,7 @@ public class MissionSelectStory : MenuPrefabBase
 		{
 			advent_count = 0;
 			advent_number.Clear();
+			advent_story_index.Clear();
 			event_end_number.Clear();
 			for(int i = main_.mission_system.GetAdventStoryCount() - 1 ; i >= 0; i--)
 			{
@@ -190,6 +199,7 @@ public class MissionSelectStory : MenuPrefabBase
 				if(CheckNotSameEvent(chapter_number,event_end_number) == true)
 				{
 					advent_count++;
+					advent_story_index.Add(i);
 					advent_number.Add(main_.ReturnChapterResourceNumber(chapter_dictionary.difficulty[0].secsion_list[0].mission_id));
 					event_end_number.Add(chapter_number);
 				}
@@ -219,13 +229,13 @@ public class MissionSelectStory : MenuPrefabBase
 		MissionSelectPlate plate = null;
 
 		int plate_count = 0;
-		// Any difference from the existing count creates a full open_count more plates rather than
-		// the difference, so earlier plates stay in the list unused at the front.
+		// Only the plates missing from the existing count are created; extra plates stay in the
+		// list unused.
 		plate_count = open_count - story_trans_list_.Count;
 
 		if(plate_count != 0)
 		{
-			for(int i = 0; i < open_count; i++)
+			for(int i = story_trans_list_.Count; i < open_count; i++)
 			{
 				plate_parent = UnityEngine.Object.Instantiate(story_plate_object_.transform);
 				plate_parent.parent = story_plate_parent_;
@@ -243,7 +253,7 @@ public class MissionSelectStory : MenuPrefabBase
 
 		if(plate_count != 0)
 		{
-			for(int i = 0; i < max_plate_count_; i++)
+			for(int i = special_trans_list_.Count; i < max_plate_count_; i++)
 			{
 				plate_parent = UnityEngine.Object.Instantiate(special_plate_object_.transform);
 				plate_parent.parent = story_plate_parent_;
@@ -327,7 +337,7 @@ public class MissionSelectStory : MenuPrefabBase
 				DictionaryStoryData story_data = null;
 				for(int i = event_count, count = 0; i > 0; i--, count++)
 				{
-					story_data = main_.mission_system.GetEventStoryDataDictionary(i-1);
+					story_data = main_.mission_system.GetEventStoryDataDictionary(event_story_index[count]);
 					special_trans_list_[count].gameObject.SetActive(true);
 					special_trans_list_[count].parent = story_plate_parent_;
 					special_trans_list_[count].localScale = Vector3.one;
@@ -349,7 +359,7 @@ public class MissionSelectStory : MenuPrefabBase
 					{
 						if(special_plate_list_[story_count] != null)
 						{
-							story_data = main_.mission_system.GetEventStoryDataDictionary(i);
+							story_data = main_.mission_system.GetEventStoryDataDictionary(event_story_index[story_count]);
 							special_plate_list_[story_count].SetEventMissionAssetBundle(story_data);
 						}
 						story_count++;
@@ -368,7 +378,7 @@ public class MissionSelectStory : MenuPrefabBase
 				DictionaryStoryData story_data = null;
 				for(int i = advent_count, count = 0; i > 0; i--, count++)
 				{
-					story_data = main_.mission_system.GetAdventStoryDataDictionary(i-1);
+					story_data = main_.mission_system.GetAdventStoryDataDictionary(advent_story_index[count]);
 					special_trans_list_[count].gameObject.SetActive(true);
 					special_trans_list_[count].parent = story_plate_parent_;
 					special_trans_list_[count].localScale = Vector3.one;
@@ -389,7 +399,7 @@ public class MissionSelectStory : MenuPrefabBase
 					{
 						if(special_plate_list_[story_count] != null)
 						{
-							story_data = main_.mission_system.GetAdventStoryDataDictionary(i);
+							story_data = main_.mission_system.GetAdventStoryDataDictionary(advent_story_index[story_count]);
 							special_plate_list_[story_count].SetAdventMissionAssetBundle(story_data);
 						}
 						story_count++;
@@ -434,12 +444,12 @@ public class MissionSelectStory : MenuPrefabBase
 			{
 				DictionaryStoryData story_data = null;
 				int story_count = 0;
-				// Unlike the story branch, plate index and data index run forward together here.
+				// Plate i holds the entry recorded at event_story_index[i].
 				for(int i = 0; i < event_number.Count; i++)
 				{
 					if(special_plate_list_[i].texture.mainTexture == null)
 					{
-						story_data = main_.mission_system.GetEventStoryDataDictionary(i);
+						story_data = main_.mission_system.GetEventStoryDataDictionary(event_story_index[i]);
 						special_plate_list_[story_count].SetEventMissionAssetBundle(story_data);
 					}
 					story_count++;
@@ -456,7 +466,7 @@ public class MissionSelectStory : MenuPrefabBase
 				{
 					if(special_plate_list_[i].texture.mainTexture == null)
 					{
-						story_data = main_.mission_system.GetAdventStoryDataDictionary(i);
+						story_data = main_.mission_system.GetAdventStoryDataDictionary(advent_story_index[i]);
 						special_plate_list_[story_count].SetAdventMissionAssetBundle(story_data);
 					}
 					story_count++;
@@ -572,17 +582,16 @@ public class MissionSelectStory : MenuPrefabBase
 
 			if(main_.CheckSameMission() == false)
 			{
-				// Kind is taken from the type number only when it is 1; ids 5 and 6 are compared
-				// as raw ids.
+				// Kind is taken from the type number when it is 1, 5 or 6.
 				if(type_number == 1)
 				{
 					main_.select_mission_kind = 1;
 				}
-				else if(id == 5)
+				else if(type_number == 5)
 				{
 					main_.select_mission_kind = 5;
 				}
-				else if(id == 6)
+				else if(type_number == 6)
 				{
 					main_.select_mission_kind = 6;
 				}
