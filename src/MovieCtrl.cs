@@ -178,10 +178,14 @@ public class MovieCtrl : MonoBehaviour {
 
 		// ファイル読み込み待機
 		while (true) {
-			// Waits for READY with no limit; a failing file only ends this wait if the player
-			// reaches READY.
+			// Waits for READY; a failing file that reaches ERROR ends the coroutine without
+			// playing.
 			if(media_player_ctrl_.CurrentState == MediaPlayerCtrl.MEDIAPLAYER_STATE.READY) {
 				break;
+			}
+			if(media_player_ctrl_.CurrentState == MediaPlayerCtrl.MEDIAPLAYER_STATE.ERROR) {
+				is_end_ = true;
+				yield break;
 			}
 			yield return null;
 		}
@@ -214,10 +218,10 @@ public class MovieCtrl : MonoBehaviour {
 	/// ムービー削除
 	/// </summary>
 	public void MoiveDelete() {
-		// file_name_ holds the name given to load() without ".mp4", so the path built here lacks
+		// file_name_ holds the name given to load() without ".mp4", so the path built here adds
 		// the extension used when writing.
 		if (file_name_ != string.Empty){
-			string delete_path = local_path_ + file_name_;
+			string delete_path = local_path_ + file_name_ + ".mp4";
 			UtilityIO.Delete.File (delete_path);
 		}
 		file_name_ = string.Empty;
