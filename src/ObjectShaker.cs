@@ -30,17 +30,16 @@ public class ObjectShaker : MonoBehaviour
 		{
 			// The offset is random within a sphere whose radius is the current intensity, so the
 			// shake shrinks as intensity falls.
-			var shake_position = this.Target.localPosition + Random.insideUnitSphere * this.ShakeIntensity;
+			var shake_position = this.originPosition + Random.insideUnitSphere * this.ShakeIntensity;
 			switch( this.shakeType )
 			{
 			case ShakeType.Vertical:
 				// For a vertical shake x is pinned.
-				shake_position.x = this.Target.localPosition.x;
+				shake_position.x = this.originPosition.x;
 				break;
 			case ShakeType.Horizontaol:
-				// A lower bound above the upper bound makes this clamp give +Infinity, and the
-				// next clamp keeps it.
-				shake_position.y = Mathf.Clamp(this.Target.localPosition.y,float.PositiveInfinity,0.01f);
+				// For a horizontal shake y is pinned.
+				shake_position.y = this.originPosition.y;
 				break;
 			case ShakeType.Random:
 				break;
@@ -51,11 +50,19 @@ public class ObjectShaker : MonoBehaviour
 			// Intensity falls by ShakeDecay every frame, not by time, so the length of the shake
 			// depends on frame rate; with a decay of 0 or less it never stops.
 			this.ShakeIntensity -= ShakeDecay;
+			if (this.ShakeIntensity <= 0)
+			{
+				this.Target.localPosition = this.originPosition;
+			}
 		}
 	}
 
     public void Shake()
     {
+        if (this.ShakeIntensity <= 0)
+        {
+            this.originPosition = (this.Target != null ? this.Target : this.transform).localPosition;
+        }
         this.ShakeIntensity = CoefShakeIntensity;
     }
 }
