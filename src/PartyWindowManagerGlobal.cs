@@ -995,13 +995,13 @@ public partial class PartyWindowManager : MenuPrefabBase {
 					continue;
 				}
 
-				// Searches all four slots of this party, not just the current one. The first match
-				// removes the item from that slot and places it in the selected window.
+				// Only the current slot (i == window_count) can match: the slot holding the item gives
+				// it up and it is placed in the selected window.
 				for (int i = 0; i < 4; i++)
 				{
 					if (change_equip_param_.kind_ == MemoriaKind.Weapon) //武器入れ替え
 					{
-						if(party_data_list_[party_count][i].weapon_ == change_equip_param_.instance_id)
+						if(i == window_count && party_data_list_[party_count][i].weapon_ == change_equip_param_.instance_id)
 						{
 							memoria_id.weapon_ = 0;
 							party_data_list_[party_count][i].weapon_ = 0;
@@ -1023,7 +1023,7 @@ public partial class PartyWindowManager : MenuPrefabBase {
 					}
 					else if (change_equip_param_.kind_ == MemoriaKind.Costume) //メモリア入れ替え
 					{
-						if(party_data_list_[party_count][i].costume_ == change_equip_param_.instance_id)
+						if(i == window_count && party_data_list_[party_count][i].costume_ == change_equip_param_.instance_id)
 						{
 							memoria_id.costume_ = 0;
 							party_data_list_[party_count][i].costume_ = 0;
