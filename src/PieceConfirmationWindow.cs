@@ -122,8 +122,8 @@ public class PieceConfirmationWindow : PopupBase
 		GameSystem.instance.button_system.state = ButtonState.Off;
 		game_system_.loading.play();
 
-		// Handlers are added on every call, so a second request from this instance would fire each
-		// handler twice.
+		// A new request is made on every call, so handlers from an earlier call do not fire again.
+		api_ = new PieceAPI.PieceRestoration();
 		api_.on_succeeded += new WebClient.APIRequest<WebClient.API.memoria.restorationMemoriaResponse>.SuccessHandle(OnSuccess);
 		api_.on_failed += delegate(WebClient.API.ErrorClass in_error) {
 			Close(()=>{
