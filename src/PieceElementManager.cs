@@ -127,10 +127,10 @@ public class PieceElementManager : MonoBehaviour
 			}
 
 			// Runs inside the row loop, so the scroll is reset after each row, and maxIndex is
-			// num-1 rather than the total row count.
+			// the last row of the whole list.
 			element_list_root_.SortFromMinIndex();
 			element_list_root_.minIndex = 0;
-			element_list_root_.maxIndex = num-1;
+			element_list_root_.maxIndex = (recipe_data_list_.Count + list_horizontal_count_ - 1) / list_horizontal_count_ - 1;
 			element_list_root_.ForceUpdateItem();
 			element_list_root_.WarpTo(0);
 		}
