@@ -212,7 +212,7 @@ public class PointResultCtrl : MonoBehaviour
 	/// end, then re-lays out the grid.
 	/// </summary>
 	public void AddItem(int item_id, int count){
-		Transform ins = pool_system_.Spawn("ArenaResult", point_prefab_, new Vector3 (), new Quaternion (), point_parent_tr_);
+		Transform ins = pool_system_.Spawn("Menu", point_prefab_, new Vector3 (), new Quaternion (), point_parent_tr_);
 		
 		ins.localPosition = Vector3.zero;
 		ins.localScale = Vector3.one;
