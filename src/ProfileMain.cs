@@ -152,14 +152,17 @@ public class ProfileMain : MemberBase<ProfileMain>
                 // CharaData is only set when the profile request succeeded, so these cases depend
                 // on that request having completed.
                 GameSystem.instance.data_system.menu_system.edit_chara = CharaData.master_id;
+                GameSystem.instance.button_system.back_key.Pop();
                 NextScene("Menu_ViewCharacter");
                 break;
             case "EpisodeButton":
                 GameSystem.instance.data_system.menu_system.EpisodeBackSceneName = "Menu_Profile";
+                GameSystem.instance.button_system.back_key.Pop();
                 NextScene("Menu_Episode");
                 break;
             case "PresentButton":
                 GameSystem.instance.data_system.menu_system.SelectedProfileData = CharaData;
+                GameSystem.instance.button_system.back_key.Pop();
                 NextScene("Menu_Present");
                 break;
             default:
