@@ -19,11 +19,16 @@ public class PushInfo : MonoBehaviour
     }
 
     // Looks up a test object by message and creates one if none is found. objectList is read
-    // without checking e, so a failed query that returns a null list would throw.
+    // only when e is null, so a failed query is logged and nothing is created.
     NCMBQuery<NCMBObject>   query = new NCMBQuery<NCMBObject>( "TestClass" );
     query.WhereEqualTo( "message", "Hello, Tarou!" );
     query.FindAsync( ( List<NCMBObject> objectList, NCMBException e ) =>
     {
+      if( e != null )
+      {
+        Debug.Log( "FindAsync failed : " + e );
+        return;
+      }
       if( objectList.Count != 0 )
       {
         NCMBObject  found = objectList[0];
