@@ -84,11 +84,11 @@ public class ReferenceParamCalculation : MonoBehaviour {
     case COMMAND_SKILL_PARAMETER.kAFTER_ORDER:	// 順序順位(after)
       {
         for (int i = 0; i < target_list.Count; i++) {
-          // The first pass has j equal to Count, and the comparison indexes by i rather than j. A
-          // match adds every value from Count down to 0.
-          for (int j = time_line_controller.order_control_list.Count; j >= Constant.NUMBER_0; j--) {
-            if (target_list [i] == time_line_controller.order_control_list [i].character_control) {
-              point += j;
+          // Adds each target's zero-based position counted from the end of the timeline,
+          // summed over all targets.
+          for (int j = time_line_controller.order_control_list.Count - 1; j >= Constant.NUMBER_0; j--) {
+            if (target_list [i] == time_line_controller.order_control_list [j].character_control) {
+              point += time_line_controller.order_control_list.Count - 1 - j;
             }
           }
         }
