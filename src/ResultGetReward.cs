@@ -494,6 +494,7 @@ public class ResultGetReward : MonoBehaviour
 		UserParam up = gs.data_system.user_param;
 
 		int rank_num = up.level;
+		now_max_rank = (rank_num == gs.data_system.dictionary_data_system.GetMaxUserRank());
 		DictionaryUserRank now_rank = gs.data_system.dictionary_data_system.GetUserRankDictionary(rank_num);
 		DictionaryUserRank next_rank = null;
 		if (!now_max_rank)
