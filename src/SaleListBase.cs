@@ -129,6 +129,7 @@ public class SaleListBase : ShopStateCtrl
 			// Starts with zero height, presumably so the window can scale open vertically.
 			trans_.localScale = new Vector3( 1.0f, 0.0f, 1.0f );
 			
+			pack_check_ = null;
 			shop_check_ = trans_.GetComponent< ShopCheckWindow >();
 			shop_check_.call_back_      = BuyConnect;
 			shop_check_.cancel_call_back_ 	= BackSale;
@@ -150,6 +151,7 @@ public class SaleListBase : ShopStateCtrl
             }
 			trans_.localScale = new Vector3( 1.0f, 0.0f, 1.0f );
 			
+			shop_check_ = null;
 			pack_check_ = trans_.GetComponent< ShopPackageWindow >();
 			pack_check_.buy_call_back_      = BuyConnect;
 			pack_check_.cancel_call_back_   = BackSale;
@@ -167,9 +169,8 @@ public class SaleListBase : ShopStateCtrl
     protected override void BuySuccess()
 	{
 		base.BuySuccess();
-		// Hands the success to whichever window is open, based on sale_kind_; it must match the
-		// window BuyItem opened.
-		if( sale_kind_ != SaleKind.Package )
+		// Hands the success to whichever window is open, which is the window BuyItem opened.
+		if( shop_check_ != null )
 		{
             shop_check_.call_back_      = BuyResultWindow;
             shop_check_.BuySuccess();
@@ -272,7 +273,7 @@ public class SaleListBase : ShopStateCtrl
 
     public virtual IEnumerator BuyFailureWindow( SaleKind kind_ )
     {
-        if( sale_kind_ != SaleKind.Package )
+        if( shop_check_ != null )
         {
             yield return StartCoroutine( shop_check_.BuyFailure() );
         }
