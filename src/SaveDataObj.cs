@@ -115,6 +115,8 @@ public class SaveData
 		temp.select_party_id = this.select_party_id;
 		temp.end_review = this.end_review;
 		temp.clear_story = this.clear_story;
+		temp.friend_data = this.friend_data.Clone();
+		temp.inherit_data = this.inherit_data.Clone();
 
 		temp.avatar_data_list = new List<AvatarParam>( avatar_data_list );
 		temp.view_mode_avatar_data_list = new List<AvatarParam>( view_mode_avatar_data_list );
@@ -1109,6 +1111,7 @@ public class FriendData
 	public FriendData Clone()
 	{
 		var result = new FriendData();
+		result.friend_id = this.friend_id;
 		result.reader_avatar_data = this.reader_avatar_data.Clone();
 		result.reader_equip_weapon_data = this.reader_equip_weapon_data.Clone();
 		result.reader_equip_costume_data = this.reader_equip_costume_data.Clone();
