@@ -57,11 +57,11 @@ public class DictionaryDataIntimacyRank : DictionaryDataBase<DictionaryDataIntim
 
     /// <summary>
     /// Assumes the list is sorted by rising intimacy. The result is one below the first rank whose
-    /// threshold exceeds the value. If no threshold is exceeded the result stays 1.
+    /// threshold exceeds the value. If no threshold is exceeded the result is the last rank (1 when the list is empty).
     /// </summary>
     public int GetIntimacyRank(int intimacy)
     {
-        int rank = 1;
+        int rank = param_.list_.Count > 0 ? param_.list_[param_.list_.Count - 1].rank_id : 1;
 
         foreach(var hoge in param_.list_)
         {
