@@ -140,8 +140,8 @@ public class DictionaryDataEnemyParam : DictionaryDataBase<DictionaryDataEnemyPa
         {
             id = 111011101 ;
         }
-        // The ID needs at least nine digits, or Substring throws; the rate pairs overlap the kind
-        // and targetting digits.
+        // The ID needs at least nine digits, or Substring throws; the first rate pair overlaps the
+        // first targetting digit.
         string data = id.ToString();
         string[] kind = new string[]{
             data.Substring(1,1),
@@ -152,7 +152,7 @@ public class DictionaryDataEnemyParam : DictionaryDataBase<DictionaryDataEnemyPa
             data.Substring(5,1)
         };
         string[] rate = new string[]{
-            data.Substring(3,2),
+            data.Substring(2,2),
             data.Substring(7,2)
         };
 
