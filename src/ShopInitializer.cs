@@ -137,12 +137,12 @@ public class ShopInitializer : MenuPrefabBase
 
 	public void BuyEnd(int result)
 	{
-		// Lua also falls into the else branch below, because the second check is not an else-if.
+		// Lua finishes through NextState and skips the branches below.
 		if (select_kind_ == ShopKind.Lua)
 		{
 			NextState("Success");
 		}
-		if (select_kind_ == ShopKind.Simple)
+		else if (select_kind_ == ShopKind.Simple)
 		{
 			simple_plate_.ResetShopData();
 			back_type = 0;
