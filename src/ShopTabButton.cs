@@ -72,12 +72,14 @@ public class ShopTabButton : MonoBehaviour {
 
         manage_shop_id_ = manage_shop_id;
 
+        flg_sale_ = false;
+        flg_new_ = false;
         SetBadge(0, 0);
     }
 
     /// <summary>
-    /// Flags only ever turn on here; a 0 argument never clears an earlier NEW or SALE, so SetTab's
-    /// call with zeros keeps existing badges.
+    /// Flags only ever turn on here; a 0 argument never clears an earlier NEW or SALE. SetTab
+    /// clears the flags before its call with zeros.
     /// </summary>
     public void SetBadge(int is_new, int is_sale) {
         if (is_sale > 0) {
