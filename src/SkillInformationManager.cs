@@ -653,6 +653,10 @@ public class SkillInformationManager : MonoBehaviour
 		PassiveActionMotionAttackData passive_attack_data = new PassiveActionMotionAttackData();
 		DictionaryAbility ability_data = new DictionaryAbility();
 
+		if (select_icon_ >= skill_id_list.Count)
+		{
+			return;
+		}
 		skill_name_label_.text = Utility.GetName(select_skill_id);
 		// Shows the owned level of the selected skill; each row below compares itself against
 		// this.
