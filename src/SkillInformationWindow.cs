@@ -288,6 +288,9 @@ private bool is_start_ = false;
     }
 
     public void SetEnemyNameText(int id, int level) {
+        // Makes sure the plates exist, because this method can run through Open before Start.
+        SkillInformationInitialize();
+
         player_status_.SetActive(false);
         enemy_status_.SetActive(true);
 
@@ -372,9 +375,8 @@ private bool is_start_ = false;
         skill.localPosition = Vector3.zero;
 
         equip_detail_popup_ = skill.GetComponent<EquipDetailWindow>();
-        // This passes CloseSkillDetail, not CloseEquipDetail. Closing this window therefore runs
-        // the skill detail cleanup path.
-        equip_detail_popup_.Open(param, CloseSkillDetail);
+        // Closing this window runs the equipment detail cleanup path.
+        equip_detail_popup_.Open(param, CloseEquipDetail);
     }
 
     private void CloseEquipDetail()
