@@ -88,7 +88,7 @@ public class TargetController : MonoBehaviour {
                     // Works on a copy so that removing the current target does not change the
                     // shared force list.
                     List<CharacterControl> target_force_list = new List<CharacterControl>(force_list);
-                    for (int i = target_force_list.Count - 1; i > 0; i--)
+                    for (int i = target_force_list.Count - 1; i >= 0; i--)
                     {
                         if (target_force_list[i].player_number == attack_character.targetCtrl.player_number)
                         {
