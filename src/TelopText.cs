@@ -70,8 +70,8 @@ public class TelopText : MonoBehaviour {
 				if (WaitTime > Time) {
 					WaitTime = Time;
 				}
-				// The offset grows with WaitTime itself, not WaitTime divided by the duration.
-				PositionX = StartPos + Label.printedSize.x / 2.0f - (RightPos - (LeftPos - (StartPos + Label.printedSize.x / 2.0f))) * WaitTime / 1f;
+				// The offset grows with WaitTime divided by the duration.
+				PositionX = StartPos + Label.printedSize.x / 2.0f - (RightPos - (LeftPos - (StartPos + Label.printedSize.x / 2.0f))) * WaitTime / Time;
 				if (WaitTime >= Time) {
 					WaitTime = 0.0f;
 					++Step;
