@@ -258,11 +258,12 @@ public class VersionDataCtrl : MonoBehaviour {
 			addParam.path = addParam.path.Remove( 0 , addParam.path.IndexOf( "/" ) ); 
 			foreach ( VersionParam versionParam in version_data_.list ) { 
 				// An entry with the same name and path is never added twice. A different version
-				// only marks the existing entry as not loaded; its stored ver is left unchanged.
+				// marks the existing entry as not loaded and stores the new ver.
 				if ( versionParam.name == addParam.name && versionParam.path == addParam.path ) { 
 					is_add = false; 
 					if ( versionParam.ver != addParam.ver ) { 
 						versionParam.is_load = false; 
+						versionParam.ver = addParam.ver; 
 					}
 				}
 			}
