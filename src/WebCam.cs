@@ -13,7 +13,7 @@ public class WebCam : MonoBehaviour {
 	/// </summary>
 	void Start() {
 		WebCamDevice[] devices = WebCamTexture.devices;//デバイスの取得
-		// With no camera, webcamTexture stays null, so EndCam would throw.
+		// With no camera, webcamTexture stays null.
 		if (devices.Length >= 1)
 		{
 			//カメラの傾き取得
@@ -42,6 +42,6 @@ public class WebCam : MonoBehaviour {
 	/// </summary>
 	public void EndCam()
 	{
-		webcamTexture.Stop();
+		if (webcamTexture != null) webcamTexture.Stop();
 	}
 }
