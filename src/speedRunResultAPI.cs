@@ -108,12 +108,11 @@ public class speedRunResultAPI : MenuAPIBase<speedRunResultResponse, WebClient.A
             }
 
             // Entries with the same drop id are summed into the running list; new ids are added.
-            // Matching entries reuse the same objects, so later additions also change
-            // get_item_data.
+            // New ids are added as copies, so later additions do not change get_item_data.
             foreach (var _info in data_sys.speedrun_system.get_item_data)
             {
                 var get_all = data_sys.speedrun_system.result_data.get_all_item_data.Find(_data => _data.drop_id == _info.drop_id);
-                if (get_all == null) data_sys.speedrun_system.result_data.get_all_item_data.Add(_info);
+                if (get_all == null) data_sys.speedrun_system.result_data.get_all_item_data.Add(new GetItemData { drop_id = _info.drop_id, drop_cnt = _info.drop_cnt });
                 else data_sys.speedrun_system.result_data.get_all_item_data.Find(_data => _data.drop_id == _info.drop_id).drop_cnt += _info.drop_cnt;
             }
         }
