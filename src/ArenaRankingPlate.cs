@@ -21,6 +21,8 @@ public class ArenaRankingPlate : MenuPrefabBase
 	public	ArenaRankingData    gacha_data_ { get{ return data_; } }
 
 	private PoolSystem			pool_ = null;
+	private Transform			costume_icon_ = null;
+	private Transform			weapon_icon_ = null;
 
 	[SerializeField]
 	private UISprite decoration_;
@@ -53,7 +55,8 @@ public class ArenaRankingPlate : MenuPrefabBase
 
 		Transform obj = null;
 
-		obj = pool_.Spawn( "Menu", common_icon_prefab_, Vector3.zero, Quaternion.identity, costume_parent_  );
+		if( costume_icon_ == null ) costume_icon_ = pool_.Spawn( "Menu", common_icon_prefab_, Vector3.zero, Quaternion.identity, costume_parent_  );
+		obj = costume_icon_;
 		// Scale and position are reset because pooled objects come back with whatever transform
 		// they last had.
 		obj.localScale = Vector3.one;
@@ -69,7 +72,8 @@ public class ArenaRankingPlate : MenuPrefabBase
 			costume_icon.gameObject.AddComponent<MenuDragScrollView>();
 		}
 
-		obj = pool_.Spawn( "Menu", common_icon_prefab_, Vector3.zero, Quaternion.identity, weapon_parent_  );
+		if( weapon_icon_ == null ) weapon_icon_ = pool_.Spawn( "Menu", common_icon_prefab_, Vector3.zero, Quaternion.identity, weapon_parent_  );
+		obj = weapon_icon_;
 		obj.localScale = Vector3.one;
 		obj.localPosition = Vector3.zero;
 	
