@@ -32,6 +32,8 @@ public class ArenaRewardPlate : MenuPrefabBase {
 	/// </summary>
 	public void SetPlate(int in_index, ArenaRewardData data, 
 	                     ArenaRewardPlateCallBack call_back, ArenaRewardPlateCallBack detail_call_back){
+		call_back_ = call_back;
+		detail_call_back_ = detail_call_back;
 		data_      = data;
 		// reward_ must not be null. Only its first two entries are shown and any further ones are
 		// ignored.
