@@ -37,6 +37,8 @@ public class MenuBuySpeedrunShopItemAPI : MenuPrefabBase
 		if (GameSystem.instance.api_manager.IsConnect())
 		{
 			GameSystem.instance.api_manager.killAllTask();
+			GameSystem.instance.loading.end();
+			NextState("Failure");
 			return;
 		}
 
