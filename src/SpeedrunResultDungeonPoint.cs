@@ -56,6 +56,7 @@ public class SpeedrunResultDungeonPoint : MonoBehaviour {
 	public void stop()
 	{
 		stopCoroutine();
+		is_play_ = false;
 		
 		label_num_total_.stop();
 		label_num_get_.stop();

@@ -69,6 +69,7 @@ public class SpeedrunResultFloorPoint : MonoBehaviour
 	public void stop()
 	{
 		stopCoroutine();
+		is_play_ = false;
 
 		label_num_.stop();
 		if ( label_sub_count_ != null )
