@@ -102,17 +102,17 @@ public class BattleDebugSystem : MonoBehaviour
 		CharacterControl target_character = GetCharacter(target_name);
 
 		string condition_kind_str = GetStatus("Condition").ToString();
-		ConditionKind condition_kind_enum_list = ConditionKind.kNONE;
-		Utility.EnumTryParse(condition_kind_str, out condition_kind_enum_list);
+		ConditionKind condition_kind = ConditionKind.kNONE;
+		Utility.EnumTryParse(condition_kind_str, out condition_kind);
 
 		// Throws below if no list entry matches the parsed condition kind.
 		BattleDebugConditionParameter.DebugConditionParam parameter = condition_param_.condition_list_.Find((BattleDebugConditionParameter.DebugConditionParam item) =>
 		                                                                                                   {
-			return item.condition_kind_ == condition_kind_enum_list;
+			return item.condition_kind_ == condition_kind;
 		});
 
 		BuffParameter buff_parameter = new BuffParameter();
-		buff_parameter.Condition_Mark = condition_kind_enum_list;
+		buff_parameter.Condition_Mark = condition_kind;
 		// Duration and strength come from the asset entry, not from the input form.
 		buff_parameter.BuffTurn = parameter.buff_turn_;
 		/* 重複チェックしない */
@@ -130,10 +130,10 @@ public class BattleDebugSystem : MonoBehaviour
 		CharacterControl target_character = GetCharacter(target_name);
 
 		string condition_kind_str = GetStatus("Condition").ToString();
-		ConditionKind condition_kind_enum_list = ConditionKind.kNONE;
-		Utility.EnumTryParse(condition_kind_str, out condition_kind_enum_list);
+		ConditionKind condition_kind = ConditionKind.kNONE;
+		Utility.EnumTryParse(condition_kind_str, out condition_kind);
 		// A failed parse leaves kNONE, which is then passed to RemoveBuff.
-		target_character.RemoveBuff(condition_kind_enum_list);
+		target_character.RemoveBuff(condition_kind);
 		GameSystem.instance.battle_calculation_system.parameter_caluclation.SetBattleParameter(target_character);
 		Debug.Log("Dell Condition = " + GetStatus("Condition") + "  Target =" + target_character.name);
 	}

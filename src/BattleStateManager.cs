@@ -453,9 +453,9 @@ public partial class BattleStateManager : StateContextBase<BattleStateManager, B
   }
 
   /// <summary>状態異常のリクエストIDを設定</summary>
-  public void SetRequestAction(CharacterControl character_list, DialogController.RequestActionID id_num)
+  public void SetRequestAction(CharacterControl character, DialogController.RequestActionID id_num)
   {
-    request_action.SetRequestAction(character_list, (int)id_num);
+    request_action.SetRequestAction(character, (int)id_num);
   }
 
   /// <summary>全体用の状態異常のリクエストIDを設定</summary>

@@ -368,8 +368,8 @@ public class DamageController : MonoBehaviour {
 
 		total_damage += damage_list[target_count].total_damage;
 		// Guts, while its flag is on, keeps the target alive whatever the damage.
-		bool kurioneki = target_character.CheckCondition(ConditionKind.kGUTS);	//根性のフラグ
-		if(kurioneki && target_character.GutsFlags == Guts.kON){
+		bool has_guts = target_character.CheckCondition(ConditionKind.kGUTS);	//根性のフラグ
+		if(has_guts && target_character.GutsFlags == Guts.kON){
 			damage_list[target_count].dead = false;
 		}else if(maxhp <= total_damage){
 			damage_list[target_count].dead = true;

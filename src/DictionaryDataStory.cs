@@ -25,14 +25,14 @@ public class DictionaryDataStory : DictionaryDataBase<DictionaryDataStoryObj,Dic
 	/// </summary>
 	public void SetDictionaryData( List<StoryData> dic_data)
 	{
-		DictionaryStoryData story_list = new DictionaryStoryData();
+		DictionaryStoryData story_data = new DictionaryStoryData();
 		param_.list_.Clear();
 		
 		foreach( StoryData obj_temp in dic_data )
 		{
-			story_list = new DictionaryStoryData();
-			story_list = SetStoryData( obj_temp );
-			param_.list_.Add( story_list );
+			story_data = new DictionaryStoryData();
+			story_data = SetStoryData( obj_temp );
+			param_.list_.Add( story_data );
 		}
 	}
 
@@ -44,25 +44,25 @@ public class DictionaryDataStory : DictionaryDataBase<DictionaryDataStoryObj,Dic
 	/// </summary>
 	public DictionaryStoryData SetStoryData( StoryData dic_data )
 	{
-		DictionaryStoryData story_list = new DictionaryStoryData();
+		DictionaryStoryData story_data = new DictionaryStoryData();
 
 		string story_id = string.Empty;
 
 		int mission_id = dic_data.chapter_list[ 0 ].difficulty[ 0 ].secsion_list[ 0 ].mission_id;
 		story_id =  mission_id.ToString().Substring(3,2);
-		story_list.story_id = story_id;
+		story_data.story_id = story_id;
 
 		foreach( ChapterData chap_temp in dic_data.chapter_list )
 		{
 			story_id =  chap_temp.difficulty[ 0 ].secsion_list[ 0 ].mission_id.ToString().Substring(5,2);
-			story_list.chapter_id.Add( story_id );
+			story_data.chapter_id.Add( story_id );
 		}
 		
-		story_list.title = dic_data.title;
-		story_list.sub_title = dic_data.sub_title;
-		story_list.banner = dic_data.banner;
+		story_data.title = dic_data.title;
+		story_data.sub_title = dic_data.sub_title;
+		story_data.banner = dic_data.banner;
 
-		return story_list;
+		return story_data;
 	}
 
 	public override void SetParam( DictionaryParamStoryData in_param )

@@ -509,14 +509,14 @@ public partial class DictionaryDataSystem : MonoBehaviour
 	/// </summary>
 	public int VariableParameterCalculation(int min_param,int max_param,int level)
 	{
-		double hoge = 0;
+		double result = 0;
 		double r = System.Math.PI/180;
 		double angle = 45;
 		double lv = 100;
 		double a = 0.5;
 		double b = 0.5/100;
-		hoge = min_param + System.Math.Tan((r)*(angle/lv*level))*(max_param-min_param)*(a + b*level);
-		return (int)hoge;
+		result = min_param + System.Math.Tan((r)*(angle/lv*level))*(max_param-min_param)*(a + b*level);
+		return (int)result;
 
 	}
 

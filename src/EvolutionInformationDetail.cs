@@ -16,19 +16,19 @@ public class EvolutionInformationDetail : MonoBehaviour
     {
         MotionAttackData motion_attack_data = null;
 
-        int libe_kind = 0;          //---------ELE----------------
-        libe_kind = Utility.GetDictionaryKind(skill_id);
+        int skill_kind = 0;          //---------ELE----------------
+        skill_kind = Utility.GetDictionaryKind(skill_id);
 
         // Only kind 8 loads motion data, and the recast turn is read only for kind 8, so
         // motion_attack_data is never dereferenced for other kinds.
-        if (libe_kind == 8)
+        if (skill_kind == 8)
         {
             motion_attack_data = GameSystem.instance.data_system.dictionary_data_system.GetMotionAttackData(skill_id);
         }
-        else if (libe_kind == 26)
+        else if (skill_kind == 26)
         {
         }
-        else if (libe_kind == 5)
+        else if (skill_kind == 5)
         {
         }
         else

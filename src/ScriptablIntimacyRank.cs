@@ -37,12 +37,12 @@ public class DictionaryDataIntimacyRank : DictionaryDataBase<DictionaryDataIntim
     {
         param_.list_.Clear();
 
-        foreach (var hoge in dic_IntimacyRank)
+        foreach (var row in dic_IntimacyRank)
         {
-           DictionaryIntimacyRank me = new DictionaryIntimacyRank();
-           me.rank_id = hoge.rank_id;
-           me.intimacy = hoge.intimacy;
-           param_.list_.Add(me);
+           DictionaryIntimacyRank entry = new DictionaryIntimacyRank();
+           entry.rank_id = row.rank_id;
+           entry.intimacy = row.intimacy;
+           param_.list_.Add(entry);
         }
     }
 	public override void SetParam(DictionaryParamIntimacyRank in_param)
@@ -63,11 +63,11 @@ public class DictionaryDataIntimacyRank : DictionaryDataBase<DictionaryDataIntim
     {
         int rank = param_.list_.Count > 0 ? param_.list_[param_.list_.Count - 1].rank_id : 1;
 
-        foreach(var hoge in param_.list_)
+        foreach(var entry in param_.list_)
         {
-            if (intimacy < hoge.intimacy)
+            if (intimacy < entry.intimacy)
             {
-                rank = hoge.rank_id - 1;
+                rank = entry.rank_id - 1;
                 break;
             }
         }

@@ -40,54 +40,54 @@ public class DictionaryDataEnemyParam : DictionaryDataBase<DictionaryDataEnemyPa
     {
         param_.list_.Clear();
 
-        foreach (var hoge in dic_enemy)
+        foreach (var row in dic_enemy)
         {
             BattleParam.CharacterParam buf = new BattleParam.CharacterParam();
-            buf.instance_id = hoge.enemy_id;
-            buf.OriginalCharacterID = hoge.avatar_id;
+            buf.instance_id = row.enemy_id;
+            buf.OriginalCharacterID = row.avatar_id;
             buf.kind_ = CharacterKind.kEnemy;
-            buf.level_ = hoge.level;
+            buf.level_ = row.level;
             // The server element counts from 1 while Attribute counts from 0, so element 1 maps to
             // Attribute value 0.
-            buf.attribute_defense_ = (Attribute)(hoge.element - 1);
-            buf.max_hp_ = hoge.default_hp;
-            buf.attack_ = hoge.default_atk;
-            buf.defense_ = hoge.default_def;
-            buf.speed_ = hoge.agi;
-            buf.penetration_ = hoge.through_rate;
-            buf.guard_rate_ = hoge.guard_rate;
-            buf.critical_rate_ = hoge.critical_rate;
-            buf.critical_power_ = hoge.critical;
+            buf.attribute_defense_ = (Attribute)(row.element - 1);
+            buf.max_hp_ = row.default_hp;
+            buf.attack_ = row.default_atk;
+            buf.defense_ = row.default_def;
+            buf.speed_ = row.agi;
+            buf.penetration_ = row.through_rate;
+            buf.guard_rate_ = row.guard_rate;
+            buf.critical_rate_ = row.critical_rate;
+            buf.critical_power_ = row.critical;
 
-            for (int cnt = 0; cnt < hoge.type_match_list.Count; cnt++)
+            for (int cnt = 0; cnt < row.type_match_list.Count; cnt++)
             {
                 var data = new BattleParam.WeaknessParam();
-                data.weaknes = (AttackAttribyute)hoge.type_match_list[cnt].type;
-                data.waknes_power = hoge.type_match_list[cnt].value;
+                data.weaknes = (AttackAttribyute)row.type_match_list[cnt].type;
+                data.waknes_power = row.type_match_list[cnt].value;
                 buf.weakness.Add(data);
             }
 
-            for (int cnt = 0; cnt < hoge.attack_type.Count; cnt++)
+            for (int cnt = 0; cnt < row.attack_type.Count; cnt++)
             {
-                buf.attack_weakness.Add((AttackAttribyute)hoge.attack_type[cnt]);
+                buf.attack_weakness.Add((AttackAttribyute)row.attack_type[cnt]);
             }
 
             // Only the first ID in each skill entry is kept; an empty skill_id array throws.
-            foreach(var skill in hoge.skill_list)
+            foreach(var skill in row.skill_list)
             {
                 buf.sub_skill_id_list.Add(skill.skill_id[0]) ;
             }
 
 
-            buf.enemy_parameter_type = (ENEMY_PARAMETER_TYPE)hoge.characteristic;            
+            buf.enemy_parameter_type = (ENEMY_PARAMETER_TYPE)row.characteristic;            
 
             // The new list is overwritten on the next line, so only the parsed priorities are
             // used.
             var temp_priority = new List<TargetPriority>();
-            temp_priority = GetEnemyAiPriority(hoge.ai_id);
+            temp_priority = GetEnemyAiPriority(row.ai_id);
 
             /// 行動回数の取得
-            buf.action_count_ = GetEnemyActionCount(hoge.ai_id);
+            buf.action_count_ = GetEnemyActionCount(row.ai_id);
 
             // Exactly two priorities are copied, which matches the two that GetEnemyAiPriority
             // always returns.
@@ -98,20 +98,20 @@ public class DictionaryDataEnemyParam : DictionaryDataBase<DictionaryDataEnemyPa
 
             // The variable ranges run from the default stats as the minimum up to the hp, atk and
             // def fields as the maximum.
-            buf.enemy_variable_parameter.variable_max_hp_ = hoge.hp;
-            buf.enemy_variable_parameter.variable_min_hp_ = hoge.default_hp;
-            buf.enemy_variable_parameter.variable_max_attack_ = hoge.atk;
-            buf.enemy_variable_parameter.variable_min_attack_ = hoge.default_atk;
-            buf.enemy_variable_parameter.variable_max_defense_ = hoge.def;
-            buf.enemy_variable_parameter.variable_min_defense_ = hoge.default_def;
-            for(int i = 0; i < hoge.status_ailment_list.Count; i++)
+            buf.enemy_variable_parameter.variable_max_hp_ = row.hp;
+            buf.enemy_variable_parameter.variable_min_hp_ = row.default_hp;
+            buf.enemy_variable_parameter.variable_max_attack_ = row.atk;
+            buf.enemy_variable_parameter.variable_min_attack_ = row.default_atk;
+            buf.enemy_variable_parameter.variable_max_defense_ = row.def;
+            buf.enemy_variable_parameter.variable_min_defense_ = row.default_def;
+            for(int i = 0; i < row.status_ailment_list.Count; i++)
             {
                 // Ailment types of 100 or less are skipped; type 103 writes resistance slot 3.
-                if(hoge.status_ailment_list[i].type - 100 <= 0)
+                if(row.status_ailment_list[i].type - 100 <= 0)
                 {
                     continue;
                 }
-                buf.condition_resist_parameter.condition_resist[hoge.status_ailment_list[i].type - 100] = hoge.status_ailment_list[i].value;
+                buf.condition_resist_parameter.condition_resist[row.status_ailment_list[i].type - 100] = row.status_ailment_list[i].value;
             }
 
             param_.list_.Add(buf);

@@ -37,21 +37,21 @@ public class DictionaryDataEnemySet : DictionaryDataBase<DictionaryDataEnemySetO
     {
         param_.list_.Clear();
 
-        foreach (var hoge in dic_enemy_set)
+        foreach (var row in dic_enemy_set)
         {
-            DictionaryEnemySet me = new DictionaryEnemySet();
+            DictionaryEnemySet entry = new DictionaryEnemySet();
 
-            me.enemy_id = hoge.enemy_id;
-            me.set_id = hoge.set_id;
-            me.is_boss = hoge.is_boss;
+            entry.enemy_id = row.enemy_id;
+            entry.set_id = row.set_id;
+            entry.is_boss = row.is_boss;
 
             // The drop list is filled item by item rather than shared with the server struct.
-            me.drop_item_list.Clear();
-            foreach(var drop_item in hoge.drop_item_list)
+            entry.drop_item_list.Clear();
+            foreach(var drop_item in row.drop_item_list)
             {
-                me.drop_item_list.Add(drop_item);
+                entry.drop_item_list.Add(drop_item);
             }
-            param_.list_.Add(me);
+            param_.list_.Add(entry);
         }
     }
 	/// <summary>

@@ -93,15 +93,15 @@ public class DictionaryDataEvolution : DictionaryDataBase<DictionaryDataEvolutio
     {
         param_.list_.Clear();
 
-        foreach (var hoge in dic_evolution)
+        foreach (var row in dic_evolution)
         {
-            DictionaryEvolution me = new DictionaryEvolution();
-            me.memoria_id = hoge.memoria_id;
-            me.rarity = hoge.rarity;
-            me.cost_coin = hoge.coin;
+            DictionaryEvolution entry = new DictionaryEvolution();
+            entry.memoria_id = row.memoria_id;
+            entry.rarity = row.rarity;
+            entry.cost_coin = row.coin;
             // The item list is shared with the server struct, not copied.
-            me.cost_item_list = hoge.cost_item_list;
-            param_.list_.Add(me);
+            entry.cost_item_list = row.cost_item_list;
+            param_.list_.Add(entry);
         }
         // The lookup must be rebuilt after each load, or GetDictionaryEvolution reads stale sets.
         MakeDictionary(param_.list_);
@@ -129,16 +129,16 @@ public class DictionaryDataEvolution : DictionaryDataBase<DictionaryDataEvolutio
             rarity_costset_dictionary_.Add(i, new EvolutionCostSet());
         }
 
-        foreach(var hoge in source)
+        foreach(var entry in source)
         {
-            if (hoge.memoria_id > k_common_cost_id_max)
+            if (entry.memoria_id > k_common_cost_id_max)
             {
                 // A duplicate ID within the same rarity throws.
-                rarity_costset_dictionary_[hoge.rarity].unique_cost_dict.Add(hoge.memoria_id, hoge);
-            }else if(hoge.memoria_id > k_common_costume_cost_id_max){
-                rarity_costset_dictionary_[hoge.rarity].common_weapon_cost_dict.Add(hoge.memoria_id, hoge);
+                rarity_costset_dictionary_[entry.rarity].unique_cost_dict.Add(entry.memoria_id, entry);
+            }else if(entry.memoria_id > k_common_costume_cost_id_max){
+                rarity_costset_dictionary_[entry.rarity].common_weapon_cost_dict.Add(entry.memoria_id, entry);
             }else{
-                rarity_costset_dictionary_[hoge.rarity].common_costume_cost = hoge;
+                rarity_costset_dictionary_[entry.rarity].common_costume_cost = entry;
             }
         }
     }

@@ -37,15 +37,15 @@ public class DictionaryDataExchange : DictionaryDataBase<DictionaryDataExchangeO
     {
         param_.list_.Clear();
 
-        foreach (var hoge in dic_exchange_recipe)
+        foreach (var row in dic_exchange_recipe)
         {
-            DictionaryExchange me = new DictionaryExchange();
-            me.recipe_id = hoge.recipe_id;
-            me.material_id = hoge.material_id;
-            me.material_num = hoge.material_num;
-            me.result_id = hoge.result_id;
-            me.result_num = hoge.result_num;
-            param_.list_.Add(me);
+            DictionaryExchange entry = new DictionaryExchange();
+            entry.recipe_id = row.recipe_id;
+            entry.material_id = row.material_id;
+            entry.material_num = row.material_num;
+            entry.result_id = row.result_id;
+            entry.result_num = row.result_num;
+            param_.list_.Add(entry);
         }
     }
 	/// <summary>

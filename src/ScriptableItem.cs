@@ -38,15 +38,15 @@ public class DictionaryDataItem : DictionaryDataBase<DictionaryDataItemObj, Dict
     {
         param_.list_.Clear();
 
-        foreach (var hoge in dic_item)
+        foreach (var row in dic_item)
         {
-            DictionaryItem me = new DictionaryItem();
+            DictionaryItem entry = new DictionaryItem();
 
-            me.id = hoge.item_id;
-            me.item_name = hoge.name;
-            me.rarity = hoge.rarity;
-            me.icon_id = hoge.icon_id;
-            param_.list_.Add(me);
+            entry.id = row.item_id;
+            entry.item_name = row.name;
+            entry.rarity = row.rarity;
+            entry.icon_id = row.icon_id;
+            param_.list_.Add(entry);
         }
     }
 	/// <summary>

@@ -38,13 +38,13 @@ public class DictionaryDataMagicNumber : DictionaryDataBase<DictionaryDataMagicN
         param_.list_.Clear();
 
         int num = 0;
-        foreach (var hoge in dic_magic_number)
+        foreach (var value in dic_magic_number)
         {
-            DictionaryMagicNumber me = new DictionaryMagicNumber();
+            DictionaryMagicNumber entry = new DictionaryMagicNumber();
             
-            me.id = num;
-            me.magic_namber_num = hoge;
-            param_.list_.Add(me);
+            entry.id = num;
+            entry.magic_namber_num = value;
+            param_.list_.Add(entry);
             ++num;
         }
     }

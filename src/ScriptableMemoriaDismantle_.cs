@@ -42,14 +42,14 @@ public class DictionaryDataMemoriaDismantle : DictionaryDataBase<DictionaryDataM
     {
         param_.list_.Clear();
 
-        foreach (var hoge in dic_memoria_dismantle)
+        foreach (var row in dic_memoria_dismantle)
         {
-            DictionaryMemoriaDismantle me = new DictionaryMemoriaDismantle();
+            DictionaryMemoriaDismantle entry = new DictionaryMemoriaDismantle();
             
-            me.master_id = hoge.master_id;
-            me.item_list = hoge.item_list;
+            entry.master_id = row.master_id;
+            entry.item_list = row.item_list;
             
-            param_.list_.Add(me);
+            param_.list_.Add(entry);
         }
     }
     /// <summary>

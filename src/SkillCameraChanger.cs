@@ -37,35 +37,35 @@ public class SkillCameraChanger : MonoBehaviour
 	/// </summary>
 	public string GetChangeCameraName(CharacterKind character_kind_, MotionTarget skill_target_, EnemySize enemy_size)
 	{
-		string empty = string.Empty;
-		int num = 0;
+		string camera_name = string.Empty;
+		int size_index = 0;
 		if (enemy_size >= EnemySize.LARGE)
 		{
-			num = 1;
+			size_index = 1;
 		}
 		switch (skill_target_)
 		{
 		case MotionTarget.Target:
 			// Kinds above kFriend count as the enemy side, so their single target is a player.
-			empty = ((character_kind_ > CharacterKind.kFriend) ? single_player_view_camera_name : single_enemy_view_camera_name[num]);
+			camera_name = ((character_kind_ > CharacterKind.kFriend) ? single_player_view_camera_name : single_enemy_view_camera_name[size_index]);
 			break;
 		case MotionTarget.DifferentRandom:
 		case MotionTarget.SecondaryEffect:
 		case MotionTarget.DifferentSide:
 			// Hitting the other side frames the opposite team: an enemy acting frames players.
-			empty = ((character_kind_ > CharacterKind.kFriend) ? all_player_view_camera_name : all_enemy_view_camera_name[num]);
+			camera_name = ((character_kind_ > CharacterKind.kFriend) ? all_player_view_camera_name : all_enemy_view_camera_name[size_index]);
 			break;
 		case MotionTarget.CurrentSide:
 			// Hitting one's own side frames that side, the reverse of the case above.
-			empty = ((character_kind_ > CharacterKind.kFriend) ? all_enemy_view_camera_name[num] : all_player_view_camera_name);
+			camera_name = ((character_kind_ > CharacterKind.kFriend) ? all_enemy_view_camera_name[size_index] : all_player_view_camera_name);
 			break;
 		case MotionTarget.Myself:
 		case MotionTarget.CurrentTarget:
 			// A MotionTarget value not listed here returns the empty string.
-			empty = ((character_kind_ > CharacterKind.kFriend) ? single_enemy_view_camera_name[num] : single_player_view_camera_name);
+			camera_name = ((character_kind_ > CharacterKind.kFriend) ? single_enemy_view_camera_name[size_index] : single_player_view_camera_name);
 			break;
 		}
-		return empty;
+		return camera_name;
 	}
 
 	public void SecondaryEffectSetCamera()
@@ -75,20 +75,20 @@ public class SkillCameraChanger : MonoBehaviour
 		{
 			return;
 		}
-		bool flag = false;
+		bool is_enemy_acting = false;
 		if (manager_.battle_main.battle_state.action_chara_.KIND == CharacterKind.kEnemy || manager_.battle_main.battle_state.action_chara_.KIND == CharacterKind.kBoss || manager_.battle_main.battle_state.action_chara_.KIND == CharacterKind.kPvpEnemy)
 		{
-			flag = true;
+			is_enemy_acting = true;
 		}
 		// Enemy actors look from the player anchor at the player centre; players the reverse.
-		Vector3 eulerAngles = manager_.model_root.GetModelAnchors(!flag).eulerAngles;
-		Vector3 enemy_center_position = manager_.enemy_center_position;
-		if (flag)
+		Vector3 eulerAngles = manager_.model_root.GetModelAnchors(!is_enemy_acting).eulerAngles;
+		Vector3 center_position = manager_.enemy_center_position;
+		if (is_enemy_acting)
 		{
-			enemy_center_position = manager_.player_center_position;
+			center_position = manager_.player_center_position;
 		}
 		string secondaryEffectCameraName = GetSecondaryEffectCameraName(manager_.model_root.enemy_size, manager_.action_chara_.KIND);
-		manager_.maya_camera.SetPositionRotate(enemy_center_position, eulerAngles);
+		manager_.maya_camera.SetPositionRotate(center_position, eulerAngles);
 		manager_.maya_camera.PlayAnim(secondaryEffectCameraName, null);
 	}
 
@@ -114,7 +114,7 @@ public class SkillCameraChanger : MonoBehaviour
 	{
 		if (!GameSystem.instance.data_system.user_param.skip_battle_motion)
 		{
-			string text = string.Empty;
+			string camera_name = string.Empty;
 			Vector3 position = manager_.player_center_position;
 			Vector3 rotation = manager_.model_root.GetModelAnchors(false).eulerAngles;
 			switch (target_character.KIND)
@@ -123,13 +123,13 @@ public class SkillCameraChanger : MonoBehaviour
 			case CharacterKind.kFriend:
 				if (all_view_camera_flag)
 				{
-					text = all_player_view_camera_name;
+					camera_name = all_player_view_camera_name;
 					position = manager_.player_center_position;
 					rotation = manager_.model_root.GetModelAnchors(false).eulerAngles;
 				}
 				else
 				{
-					text = single_player_view_camera_name;
+					camera_name = single_player_view_camera_name;
 					position = target_character.ctrlTransform.position;
 					rotation = manager_.model_root.GetModelAnchors(true).eulerAngles;
 					// Turned round so the single-player view faces the character from the front.
@@ -141,13 +141,13 @@ public class SkillCameraChanger : MonoBehaviour
 			case CharacterKind.kPvpEnemy:
 				if (all_view_camera_flag)
 				{
-					text = GetChangeCameraName(target_character.KIND, MotionTarget.CurrentSide, manager_.model_root.enemy_size);
+					camera_name = GetChangeCameraName(target_character.KIND, MotionTarget.CurrentSide, manager_.model_root.enemy_size);
 					position = manager_.enemy_center_position;
 					rotation = manager_.model_root.GetModelAnchors(false).eulerAngles;
 				}
 				else
 				{
-					text = GetChangeCameraName(target_character.KIND, MotionTarget.Myself, manager_.model_root.enemy_size);
+					camera_name = GetChangeCameraName(target_character.KIND, MotionTarget.Myself, manager_.model_root.enemy_size);
 					position = target_character.ctrlTransform.position;
 					rotation = manager_.model_root.GetModelAnchors(true).eulerAngles;
 				}
@@ -157,7 +157,7 @@ public class SkillCameraChanger : MonoBehaviour
 				rotation = manager_.model_root.GetModelAnchors(true).eulerAngles;
 				break;
 			default:
-				text = GetCameraAnimationName();
+				camera_name = GetCameraAnimationName();
 				position = manager_.player_center_position;
 				// Negated angles match the use in SetSelectCameraAll with the all-view select
 				// camera.
@@ -165,30 +165,30 @@ public class SkillCameraChanger : MonoBehaviour
 				break;
 			}
 			manager_.maya_camera.SetPositionRotate(position, rotation);
-			manager_.maya_camera.PlayAnim(text, null);
+			manager_.maya_camera.PlayAnim(camera_name, null);
 			manager_.maya_camera.WaitStart(1.5f);
 		}
 	}
 
 	private string GetSecondaryEffectCameraName(EnemySize enemy_size, CharacterKind character_kind)
 	{
-		string empty = string.Empty;
+		string camera_name = string.Empty;
 		// Players and friends use the enemy camera; index 0 for LARGE and above, 1 for smaller.
 		if (character_kind <= CharacterKind.kFriend)
 		{
 			if (enemy_size >= EnemySize.LARGE)
 			{
-				empty = secondary_effect_enemy_camera_name[0];
+				camera_name = secondary_effect_enemy_camera_name[0];
 			}
 			else
 			{
-				empty = secondary_effect_enemy_camera_name[1];
+				camera_name = secondary_effect_enemy_camera_name[1];
 			}
 		}
 		else
 		{
-			empty = secondary_effect_player_camera_name;
+			camera_name = secondary_effect_player_camera_name;
 		}
-		return empty;
+		return camera_name;
 	}
 }

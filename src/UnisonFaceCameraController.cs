@@ -47,7 +47,7 @@ public class UnisonFaceCameraController : MonoBehaviour
 		{
 			List<CharacterControl> kizunaDriveCharacter = GetKizunaDriveCharacter(manage_.player_list);
 			int count = kizunaDriveCharacter.Count;
-			float num = 0f;
+			float start_x = 0f;
 			// Sorting by player number gives each face a stable slot order.
 			kizunaDriveCharacter.Sort((CharacterControl a, CharacterControl b) => a.player_number - b.player_number);
 			switch (count)
@@ -55,21 +55,21 @@ public class UnisonFaceCameraController : MonoBehaviour
 			case 1:
 				// Start x widens with count so the row stays centred, e.g. 3 faces sit at 0.6,
 				// 0.4, 0.2.
-				num = 0.4f;
+				start_x = 0.4f;
 				break;
 			case 2:
-				num = 0.5f;
+				start_x = 0.5f;
 				break;
 			case 3:
-				num = 0.6f;
+				start_x = 0.6f;
 				break;
 			case 4:
-				num = 0.7f;
+				start_x = 0.7f;
 				break;
 			}
 			for (int i = 0; i < count; i++)
 			{
-				float x = num - 0.2f * (float)i;
+				float x = start_x - 0.2f * (float)i;
 				face_camera[i].face_camera.rect = new Rect(x, face_camera[i].face_camera.rect.y, face_camera[i].face_camera.rect.width, face_camera[i].face_camera.rect.height);
 				Transform parent = kizunaDriveCharacter[i].BattleMotion.modelTransform;
 				// Parented with local pose kept so each camera follows its character's model.
