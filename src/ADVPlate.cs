@@ -24,10 +24,10 @@ public class ADVPlate : MonoBehaviour
 	{
 		// Drops the first three digits and keeps the next four. E.g. 1230405 gives "0405", so the
 		// name is "banner_mission_030405". The id needs at least 7 digits, or Substring throws.
-		string text = mission_id.ToString();
-		text = text.Substring(3, text.Length - 3);
-		string text2 = text.Substring(0, 2);
-		string text3 = text.Substring(2, 2);
-		return "banner_mission_03" + text2 + text3;
+		string id_text = mission_id.ToString();
+		id_text = id_text.Substring(3, id_text.Length - 3);
+		string story_digits = id_text.Substring(0, 2);
+		string chapter_digits = id_text.Substring(2, 2);
+		return "banner_mission_03" + story_digits + chapter_digits;
 	}
 }

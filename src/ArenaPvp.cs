@@ -35,7 +35,7 @@ public class ArenaPvp : MonoBehaviour
 
 	Transform status_tr_;
 
-    int view_effect_name;
+    int view_effect_index;
 
     [SerializeField]
     Transform detail_new_prefab_;
@@ -229,14 +229,14 @@ public class ArenaPvp : MonoBehaviour
                 {
                     SetComboTime(arena_system_.self_data.combo_time);
 
-                    view_effect_name++;
+                    view_effect_index++;
 
-                    if(view_effect_name >= combo_effect_name.Count)
+                    if(view_effect_index >= combo_effect_name.Count)
                     {
-                        view_effect_name = 0;
+                        view_effect_index = 0;
                     }
                    
-                    SetComboEffect(arena_system_.self_data.combo, view_effect_name);
+                    SetComboEffect(arena_system_.self_data.combo, view_effect_index);
                 }
                 else
                 {
@@ -244,7 +244,7 @@ public class ArenaPvp : MonoBehaviour
                     // bonus index stops advancing.
                     SetCombo(arena_system_.self_data.combo);
 
-                    SetComboEffect(arena_system_.self_data.combo, view_effect_name);
+                    SetComboEffect(arena_system_.self_data.combo, view_effect_index);
                     SetComboTime(arena_system_.self_data.combo_time);
                 }
             }

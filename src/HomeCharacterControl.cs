@@ -750,17 +750,17 @@ public class HomeCharacterControl :
 			DictionaryDataIntimacyRank intimacy = GameSystem.instance.data_system.dictionary_data_system.IntimacyRank;
 			int rank = intimacy.GetIntimacyRank(feeling);
 			
-			string listm = "_a";
+			string rank_suffix = "_a";
 			if (rank >= 35)
 			{
-				listm = "_c";
+				rank_suffix = "_c";
 			}
 			else if (rank >= 15)
 			{
-				listm = "_b";
+				rank_suffix = "_b";
 			}
 			
-			file_name += listm;
+			file_name += rank_suffix;
 			
 			return file_name;
 		}

@@ -226,16 +226,16 @@ public class MissionDropWindow : PopupBase
 		// The third digit of the mission id selects the data source: 3 speedrun area, 2 event, 4
 		// advent, anything else the regular dictionary. For example, 1020101 gives 2. Ids shorter
 		// than three digits throw here.
-		int num = int.Parse(mission_id.ToString().Substring(2, 1));
+		int mission_kind = int.Parse(mission_id.ToString().Substring(2, 1));
 		DataSystem data_system = GameSystem.instance.data_system;
 		// Cleared first because the speedrun branch takes its data from the selected area, not
 		// from a section lookup.
 		mission_info_ = null;
-		if (num == 3)
+		if (mission_kind == 3)
 		{
 			SetAllEnemyPlate(data_system.speedrun_system.area_data_list[data_system.speedrun_system.select_area_data].enemy_list, data_system.speedrun_system.area_data_list[data_system.speedrun_system.select_area_data].name, need_drop_item: false);
 		}
-		else if (num == 2)
+		else if (mission_kind == 2)
 		{
 			mission_info_ = GameSystem.instance.data_system.mission_system.GetEventSectionDataDictionary(mission_id);
 			// Shares the section's own list, so enemy_list_ is a reference to
@@ -243,7 +243,7 @@ public class MissionDropWindow : PopupBase
 			enemy_list_ = mission_info_.enemy_list;
 			SetData(mission_info_, need_drop_item);
 		}
-		else if (num == 4)
+		else if (mission_kind == 4)
 		{
 			mission_info_ = GameSystem.instance.data_system.mission_system.GetAdventSectionDataDictionary(mission_id);
 			enemy_list_ = mission_info_.enemy_list;

@@ -187,20 +187,20 @@ public class MissionEventPlate : MonoBehaviour
 		{
 			return;
 		}
-		int num = 0;
+		int mission_kind = 0;
 		// A plate that never matched a release keeps plte_index_ at 0 and reports -1 on tap.
-		num = ((plte_index_ > 0) ? int.Parse(plte_index_.ToString().Substring(2, 1)) : (-1));
-		if (num == 3 && open_)
+		mission_kind = ((plte_index_ > 0) ? int.Parse(plte_index_.ToString().Substring(2, 1)) : (-1));
+		if (mission_kind == 3 && open_)
 		{
 			GameSystem.instance.sound_ctrl.PlaySE("se_co_0002");
 			callBack_tap(plte_index_);
 		}
-		else if (num == 2 && open_)
+		else if (mission_kind == 2 && open_)
 		{
 			GameSystem.instance.sound_ctrl.PlaySE("se_co_0001");
 			callBack_tap(plte_index_);
 		}
-		else if (num == 0 && open_)
+		else if (mission_kind == 0 && open_)
 		{
 			GameSystem.instance.sound_ctrl.PlaySE("se_co_0001");
 			callBack_tap(plte_index_);

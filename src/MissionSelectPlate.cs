@@ -558,22 +558,22 @@ public class MissionSelectPlate : MonoBehaviour
             {
                 word = "boost_type_";
                 word += boost_list_[count].type;
-                int naio = 0;
+                int boost_rate = 0;
                 // The effect value becomes the {0} argument of the localized text: 100 gives 2,
                 // 200 gives 3, and anything else gives 1.
                 if (boost_list_[count].effect_value == 100)
                 {
-                    naio = 2;
+                    boost_rate = 2;
                 }
                 else if (boost_list_[count].effect_value == 200)
                 {
-                    naio = 3;
+                    boost_rate = 3;
                 }
                 else
                 {
-                    naio = 1;
+                    boost_rate = 1;
                 }
-                boost_label_.text = string.Format(manager.GetTextData("menu_mission", word).text, naio);
+                boost_label_.text = string.Format(manager.GetTextData("menu_mission", word).text, boost_rate);
 
 
                 // Each notice stays for 2 seconds. It then fades and the index moves to the next

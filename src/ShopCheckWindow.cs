@@ -112,16 +112,16 @@ public class ShopCheckWindow : PopupBase
 		GameSystem instance = GameSystem.instance;
 		TextManager text_manager = GameSystem.instance.text_manager;
 		string text = string.Empty;
-		int num = 0;
+		int wording_digit = 0;
 		item_data = data;
 		// The fourth digit of manage_shop_id picks the wording. For example 170200001 gives
 		// "1702..." and digit 2, so the paid-currency text is used. The id needs at least four
 		// digits, or Substring throws.
-		num = int.Parse(item_data.manage_shop_id.ToString().Substring(3, 1));
+		wording_digit = int.Parse(item_data.manage_shop_id.ToString().Substring(3, 1));
 		// Only item_id[0] is read, so an empty item_id list throws here.
 		price_label_.text = Utility.GetName(item_data.item_id[0]);
-		string text2 = (flavor_label_.text = Utility.GetFlavor(item_data.item_id[0]));
-		if (num == 2 || num == 5)
+		flavor_label_.text = Utility.GetFlavor(item_data.item_id[0]);
+		if (wording_digit == 2 || wording_digit == 5)
 		{
 			text = text_manager.GetTextData("shop", "check_accounting_buy").text;
 			confirmation_label_.text = string.Format(text, data.pay_count);
@@ -129,8 +129,8 @@ public class ShopCheckWindow : PopupBase
 		else
 		{
 			text = text_manager.GetTextData("shop", "check_normal_buy").text;
-			string text3 = Utility.GetName(data.pay_item_id);
-			confirmation_label_.text = string.Format(text, text3, data.pay_count);
+			string pay_item_name = Utility.GetName(data.pay_item_id);
+			confirmation_label_.text = string.Format(text, pay_item_name, data.pay_count);
 		}
 		SetVer();
 		// The gem sprite is used only when the product is that one item alone; bundles fall
@@ -143,26 +143,26 @@ public class ShopCheckWindow : PopupBase
 				icon_.gameObject.SetActive(false);
 			}
 			gem_icon_obj_.SetActive(true);
-			int num2 = data.count[0];
+			int gem_count = data.count[0];
 			// The thresholds are inclusive upper bounds on the count. For example 60 gives _02, 61
 			// gives _03, and anything above 800 gives _06.
-			if (num2 <= 10)
+			if (gem_count <= 10)
 			{
 				spriteName = "shop_icon_jem_01";
 			}
-			else if (num2 <= 60)
+			else if (gem_count <= 60)
 			{
 				spriteName = "shop_icon_jem_02";
 			}
-			else if (num2 <= 150)
+			else if (gem_count <= 150)
 			{
 				spriteName = "shop_icon_jem_03";
 			}
-			else if (num2 <= 340)
+			else if (gem_count <= 340)
 			{
 				spriteName = "shop_icon_jem_04";
 			}
-			else if (num2 <= 800)
+			else if (gem_count <= 800)
 			{
 				spriteName = "shop_icon_jem_05";
 			}
