@@ -26,17 +26,16 @@ namespace FollowAPI
 					" Weapon {3} / level {4} / rare {5}" + "\r\n" +
 					" costume {6} / level {7} / rare {8}";
 
-				// Example: 93784 seconds gives 1 day, 2 hours and 3 minutes; the variable
-				// secondsLeft holds minutes.
+				// Example: 93784 seconds gives 1 day, 2 hours and 3 minutes.
 				var seconds = response.current_unix_time - user_info.last_login;
-				var secondsLeft = seconds % 3600 / 60;
+				var minutesLeft = seconds % 3600 / 60;
 				var hoursLeft = seconds % 86400 / 3600;
 				var daysLeft = seconds / 86400;
 
 				// The first value shown in the log is last_login itself, while the day, hour and
 				// minute parts come from the difference.
 				Debug.Log(string.Format(str_message, user_info.name, user_info.friend_code,
-					user_info.last_login.ToString() + "秒前 = " + daysLeft.ToString() + "日" + hoursLeft.ToString() + "時間" + secondsLeft.ToString() + "分前",
+					user_info.last_login.ToString() + "秒前 = " + daysLeft.ToString() + "日" + hoursLeft.ToString() + "時間" + minutesLeft.ToString() + "分前",
 					user_info.weapon_item_id, user_info.weapon_level, user_info.weapon_rarity,
 					user_info.costume_item_id, user_info.costume_level, user_info.costume_rarity).Green());
 

@@ -30,7 +30,7 @@ namespace WebClient.API
 	public abstract class ApiRequestBase : HttpReceiveInterface
 
 	{
-        protected string crl;
+        protected string api_path;
 		protected HttpJobParam param; 
         protected ErrorClass error;
 
@@ -71,18 +71,18 @@ namespace WebClient.API
 
 		public void decode(string w_text)
 		{
-			string schroday = w_text.Substring(0,7) ;
+			string prefix = w_text.Substring(0,7) ;
 			string textData = w_text.Substring (7) ;
-			if (schroday == "PUBLIC=") {
+			if (prefix == "PUBLIC=") {
 				EncryptionKey = Encryption.ENCRYPT_KEY;
 				EncryptionVI  = Encryption.ENCRYPT_VI;
-			} else  if (schroday == "PRIVATE") {
+			} else  if (prefix == "PRIVATE") {
 				EncryptionKey = GameSystem.instance.data_system.user_param.api_key ;
 				EncryptionVI  = GameSystem.instance.data_system.user_param.api_vi ;
 			} else {
 				textData = w_text ;
 			}
-			Debug.Log(schroday);
+			Debug.Log(prefix);
 			encryption.Decode ( textData, EncryptionKey, EncryptionVI, IsEncryption  ); 
 		}
 
@@ -93,7 +93,7 @@ namespace WebClient.API
 
         public virtual String Path
         {
-            get { return crl; }
+            get { return api_path; }
         }
 
 		public virtual string EncryptionKey {
