@@ -804,11 +804,11 @@ public partial class ConditionManager : MonoBehaviour
 		float magic_namber_num = (float)dictionary_data_system.GetMagicNumberDictionary(56).magic_namber_num;
 		// Dividing by 100 and multiplying by 100 leaves the value as is; the cast to int below
 		// truncates it.
-		float num = magic_namber_num / 100f * 100f;
-		int num2 = UnityEngine.Random.Range(0, 100);
+		float threshold = magic_namber_num / 100f * 100f;
+		int roll = UnityEngine.Random.Range(0, 100);
 		// Shifts Range(0,100) (exclusive max) onto 1..100.
-		num2++;
-		return num2 >= (int)num;
+		roll++;
+		return roll >= (int)threshold;
 	}
 
 	private IEnumerator StartHealingCondition(CharacterControl target, ConditionKind condition, float delay_time)
@@ -900,34 +900,34 @@ public partial class ConditionManager : MonoBehaviour
 	private void SetBadConditionDamage(CharacterControl character_control, ConditionKind condition)
 	{
 		ConditionCalculation condition_calculation = GameSystem.instance.battle_calculation_system.condition_calculation;
-		int num = character_control.CharaParam.hp_;
-		int num2 = 0;
+		int hp = character_control.CharaParam.hp_;
+		int damage = 0;
 		ConditionKind conditionKind = condition;
 		switch (conditionKind)
 		{
 		case ConditionKind.kPOISON:
-			num2 = condition_calculation.GetPoisonDamage(character_control);
+			damage = condition_calculation.GetPoisonDamage(character_control);
 			break;
 		case ConditionKind.kBURN:
-			num2 = condition_calculation.GetBurnDamage(character_control);
+			damage = condition_calculation.GetBurnDamage(character_control);
 			break;
 		case ConditionKind.kBOMB:
 			// Bomb goes off only when some condition on the character has one turn or less left.
 			// The check scans the whole list, not only the bomb entry.
 			if (character_control.GetConditionList.Exists((BuffParameter x) => x.BuffTurn <= 1))
 			{
-				num2 = condition_calculation.GetBombDamage(character_control);
+				damage = condition_calculation.GetBombDamage(character_control);
 			}
 			break;
 		case ConditionKind.kREFLECT_DAMAGE:
-			num2 = character_control.GetManager.battle_main.battle_system_control.damage_controller_.GetReflectDamage();
+			damage = character_control.GetManager.battle_main.battle_system_control.damage_controller_.GetReflectDamage();
 			break;
 		case ConditionKind.kDEAD_COUNTDOWN:
 			if (character_control.GetConditionList.Exists((BuffParameter x) => x.BuffTurn <= 1))
 			{
 				// Dead countdown deals damage equal to current HP, so it kills outright once it
 				// fires. It skips the hurt motion.
-				num2 = character_control.CharaParam.hp_;
+				damage = character_control.CharaParam.hp_;
 			}
 			break;
 		}
@@ -935,13 +935,13 @@ public partial class ConditionManager : MonoBehaviour
 		{
 			character_control.BattleMotion.PlayDamaged(AttackResult.Hit, true);
 		}
-		if (num2 > 0)
+		if (damage > 0)
 		{
 			GameSystem.instance.sound_ctrl.PlaySE("se_bt_0012", false);
-			this.battle_state_manager_.battle_main.ui_control.damage_sprite_manager.SetDamage(character_control.tf_HpGauge_, num2, AttributeAdvantage.Apposition, false, false);
+			this.battle_state_manager_.battle_main.ui_control.damage_sprite_manager.SetDamage(character_control.tf_HpGauge_, damage, AttributeAdvantage.Apposition, false, false);
 		}
-		num -= num2;
-		character_control.CharaParam.hp_ = num;
+		hp -= damage;
+		character_control.CharaParam.hp_ = hp;
 		character_control.HPGauge.SetHP(character_control.CharaParam.hp_);
 		character_control.CheckDead(false);
 		if (character_control.CheckHumanModel)
@@ -1053,22 +1053,22 @@ public partial class ConditionManager : MonoBehaviour
 	private BuffDebuffDetection CheckConditionInfection(ConditionKind condition_kind, BattleParam.ConditionParam conditionParam, CharacterControl target_character, int auto_skill_add = 0)
 	{
 		ConditionParam condition_prm = this.m_conditionParamList.Find((ConditionParam x) => x.m_conditionKind == condition_kind);
-		float num = (float)auto_skill_add;
-		bool flag = target_character.GetConditionList.Exists((BuffParameter x) => x.Condition_Mark == ConditionKind.kWEAKENING);
+		float auto_skill_rate = (float)auto_skill_add;
+		bool is_weakened = target_character.GetConditionList.Exists((BuffParameter x) => x.Condition_Mark == ConditionKind.kWEAKENING);
 		// While the target carries kWEAKENING, debuff odds are scaled by
 		// weak_influence_probability percent instead of 100. With a value of 150 the factor is
 		// 1.5, so debuffs land more often. The scale applies to both debuff rolls.
-		float num2 = (float)((!flag) ? 100 : this.weak_influence_probability);
-		float num3 = num2 / 100f;
+		float weak_scale_percent = (float)((!is_weakened) ? 100 : this.weak_influence_probability);
+		float weak_scale = weak_scale_percent / 100f;
 		if (condition_prm.m_type == BuffDeBuffType.BUFF)
 		{
-			bool flag2 = target_character.GetConditionList.Exists((BuffParameter x) => x.Condition_Mark == ConditionKind.kBUFF_INVALID);
+			bool buff_invalid = target_character.GetConditionList.Exists((BuffParameter x) => x.Condition_Mark == ConditionKind.kBUFF_INVALID);
 			// kBUFF_INVALID zeroes the buff chance. Random.Range(0f,1f) can return 0, and 0 > 0 is
 			// false, so a zero chance never hits.
-			float num4 = (!flag2) ? 1f : 0f;
-			float num5 = conditionParam.condition_rate / 100f * num4;
-			float num6 = UnityEngine.Random.Range(0f, 1f);
-			if (num5 > num6)
+			float buff_factor = (!buff_invalid) ? 1f : 0f;
+			float buff_chance = conditionParam.condition_rate / 100f * buff_factor;
+			float buff_roll = UnityEngine.Random.Range(0f, 1f);
+			if (buff_chance > buff_roll)
 			{
 				return BuffDebuffDetection.HIT;
 			}
@@ -1076,18 +1076,18 @@ public partial class ConditionManager : MonoBehaviour
 		}
 		// Example: condition_rate 40 plus auto_skill_add 10 gives 0.5. With weakening at 150 the
 		// chance becomes 0.75, or 0 under kDEBUFF_INVALID.
-		float num7 = (conditionParam.condition_rate + num) / 100f;
-		bool flag3 = target_character.GetConditionList.Exists((BuffParameter x) => x.Condition_Mark == ConditionKind.kDEBUFF_INVALID);
-		float num8 = (!flag3) ? 1f : 0f;
-		float num9 = num7 * num3 * num8;
-		float num10 = UnityEngine.Random.Range(0f, 1f);
+		float debuff_rate = (conditionParam.condition_rate + auto_skill_rate) / 100f;
+		bool debuff_invalid = target_character.GetConditionList.Exists((BuffParameter x) => x.Condition_Mark == ConditionKind.kDEBUFF_INVALID);
+		float debuff_factor = (!debuff_invalid) ? 1f : 0f;
+		float debuff_chance = debuff_rate * weak_scale * debuff_factor;
+		float debuff_roll = UnityEngine.Random.Range(0f, 1f);
 		Tutorial.TutorialSystem tutorial_system = GameSystem.instance.tutorial_system;
 		// During the newbie tutorial, when returning from the tutorial mission, the first roll is
 		// skipped so the debuff always passes to the resist roll. In every other case a failed
 		// roll returns MISS.
 		if (!tutorial_system.is_newbie_tutorial || !tutorial_system.is_returning_from_tutorial_mission)
 		{
-			if (num10 > num9)
+			if (debuff_roll > debuff_chance)
 			{
 				return BuffDebuffDetection.MISS;
 			}
@@ -1096,14 +1096,14 @@ public partial class ConditionManager : MonoBehaviour
 		// The resist table is indexed by the enum's integer value, so the order of
 		// CONDITION_RESIST_KIND must match the layout of condition_resist.
 		int index = (int)conditionParam2.m_resist;
-		int num11 = target_character.CharaParam.condition_resist_parameter.condition_resist[index];
+		int resist = target_character.CharaParam.condition_resist_parameter.condition_resist[index];
 		// Example: resist 30 with add 0 gives (100-30)/100 = 0.7, times the weakening factor. A
 		// resist at or above 100 plus add drives the chance to zero or below, so the result is
 		// always GUARD.
-		float num12 = (100f + num - (float)num11) / 100f;
-		float num13 = num12 * num3;
-		float num14 = UnityEngine.Random.Range(0f, 1f);
-		if (num14 > num13)
+		float resist_pass_rate = (100f + auto_skill_rate - (float)resist) / 100f;
+		float resist_chance = resist_pass_rate * weak_scale;
+		float resist_roll = UnityEngine.Random.Range(0f, 1f);
+		if (resist_roll > resist_chance)
 		{
 			return BuffDebuffDetection.GUARD;
 		}
@@ -1156,8 +1156,7 @@ public partial class ConditionManager : MonoBehaviour
 		ConditionParam conditionParam = this.m_conditionParamList.Find((ConditionParam x) => x.m_conditionKind == add_buff);
 		if (conditionParam.m_addType == ConditionAddType.NONE_ADD)
 		{
-			bool flag = target_control.GetConditionList.Exists((BuffParameter x) => x.Condition_Mark == add_buff);
-			if (flag)
+			if (target_control.GetConditionList.Exists((BuffParameter x) => x.Condition_Mark == add_buff))
 			{
 				return ConditionAddType.NONE;
 			}
@@ -1189,8 +1188,7 @@ public partial class ConditionManager : MonoBehaviour
 			};
 			foreach (ConditionKind condition_kindE in array)
 			{
-				bool flag = conditionList.Exists((BuffParameter x) => x.Condition_Mark == condition_kindE);
-				if (flag)
+				if (conditionList.Exists((BuffParameter x) => x.Condition_Mark == condition_kindE))
 				{
 					return true;
 				}
@@ -1211,8 +1209,7 @@ public partial class ConditionManager : MonoBehaviour
 			};
 			foreach (ConditionKind condition_kindE2 in array)
 			{
-				bool flag2 = conditionList.Exists((BuffParameter charaKind) => charaKind.Condition_Mark == condition_kindE2);
-				if (flag2)
+				if (conditionList.Exists((BuffParameter charaKind) => charaKind.Condition_Mark == condition_kindE2))
 				{
 					return true;
 				}
@@ -1230,8 +1227,7 @@ public partial class ConditionManager : MonoBehaviour
 		{
 		case ConditionKind.kWEAKENING:
 		{
-			bool flag3 = conditionList.Exists((BuffParameter x) => x.Condition_Mark == ConditionKind.kDEBUFF_INVALID);
-			if (flag3)
+			if (conditionList.Exists((BuffParameter x) => x.Condition_Mark == ConditionKind.kDEBUFF_INVALID))
 			{
 				target_character_control.RemoveTargetbuff(ConditionKind.kWEAKENING, false);
 				target_character_control.RemoveConditionLoopEffect(ConditionKind.kWEAKENING);
@@ -1244,8 +1240,7 @@ public partial class ConditionManager : MonoBehaviour
 			break;
 		case ConditionKind.kDEBUFF_INVALID:
 		{
-			bool flag4 = conditionList.Exists((BuffParameter x) => x.Condition_Mark == ConditionKind.kWEAKENING);
-			if (flag4)
+			if (conditionList.Exists((BuffParameter x) => x.Condition_Mark == ConditionKind.kWEAKENING))
 			{
 				target_character_control.RemoveTargetbuff(ConditionKind.kWEAKENING, false);
 				target_character_control.RemoveConditionLoopEffect(ConditionKind.kWEAKENING);
@@ -1258,8 +1253,7 @@ public partial class ConditionManager : MonoBehaviour
 			{
 			case ConditionKind.kGUARD_ALWAYS:
 			{
-				bool flag5 = conditionList.Exists((BuffParameter x) => x.Condition_Mark == ConditionKind.kGUARD_IMPOSSIBLE);
-				if (flag5)
+				if (conditionList.Exists((BuffParameter x) => x.Condition_Mark == ConditionKind.kGUARD_IMPOSSIBLE))
 				{
 					target_character_control.RemoveTargetbuff(ConditionKind.kGUARD_IMPOSSIBLE, false);
 					target_character_control.RemoveConditionLoopEffect(ConditionKind.kGUARD_IMPOSSIBLE);
@@ -1269,8 +1263,7 @@ public partial class ConditionManager : MonoBehaviour
 			}
 			case ConditionKind.kGUARD_IMPOSSIBLE:
 			{
-				bool flag6 = conditionList.Exists((BuffParameter x) => x.Condition_Mark == ConditionKind.kGUARD_ALWAYS);
-				if (flag6)
+				if (conditionList.Exists((BuffParameter x) => x.Condition_Mark == ConditionKind.kGUARD_ALWAYS))
 				{
 					target_character_control.RemoveTargetbuff(ConditionKind.kGUARD_ALWAYS, false);
 					target_character_control.RemoveConditionLoopEffect(ConditionKind.kGUARD_ALWAYS);
@@ -1280,8 +1273,7 @@ public partial class ConditionManager : MonoBehaviour
 			}
 			case ConditionKind.kREVIVAL_RESERVE:
 			{
-				bool flag7 = conditionList.Exists((BuffParameter x) => x.Condition_Mark == ConditionKind.kREVIVAL_INVALID);
-				if (flag7)
+				if (conditionList.Exists((BuffParameter x) => x.Condition_Mark == ConditionKind.kREVIVAL_INVALID))
 				{
 					target_character_control.RemoveTargetbuff(ConditionKind.kREVIVAL_RESERVE, false);
 					target_character_control.RemoveConditionLoopEffect(ConditionKind.kREVIVAL_RESERVE);
@@ -1291,8 +1283,7 @@ public partial class ConditionManager : MonoBehaviour
 			}
 			case ConditionKind.kREVIVAL_INVALID:
 			{
-				bool flag8 = conditionList.Exists((BuffParameter x) => x.Condition_Mark == ConditionKind.kREVIVAL_RESERVE);
-				if (flag8)
+				if (conditionList.Exists((BuffParameter x) => x.Condition_Mark == ConditionKind.kREVIVAL_RESERVE))
 				{
 					target_character_control.RemoveTargetbuff(ConditionKind.kREVIVAL_RESERVE, false);
 					target_character_control.RemoveConditionLoopEffect(ConditionKind.kREVIVAL_RESERVE);
