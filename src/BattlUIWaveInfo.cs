@@ -32,7 +32,7 @@ public class BattlUIWaveInfo : BattleUIBase
 	/// </summary>
 	void UpdataWaveText( )
 	{
-		int wave_num = (int)GameSystem.instance.data_system.quest_data_system.quest_wave_id;
+		int wave_num = GameSystem.instance.data_system.quest_data_system.quest_wave_id;
 		
 		// The displayed wave is quest_wave_id minus one: the floor's waves counted with its field events, as
 		// quest_wave_max counts them.

@@ -1984,7 +1984,7 @@ public partial class BattleStateManager : StateContextBase<BattleStateManager, B
       // Integer division, so the ratio is 0 for any character below full HP and 1 at full.
       // Example: 300/1000 gives 0, 1000/1000 gives 1. This puts wounded characters first, but only
       // roughly.
-      list.Sort((CharacterControl a, CharacterControl b) => { return (int)a.CharaParam.hp_ / (int)a.CharaParam.max_hp_ - (int)b.CharaParam.hp_ / (int)b.CharaParam.max_hp_; });
+      list.Sort((CharacterControl a, CharacterControl b) => { return a.CharaParam.hp_ / a.CharaParam.max_hp_ - b.CharaParam.hp_ / b.CharaParam.max_hp_; });
 
       if (condition_kind == ConditionKind.kNONE)
       {

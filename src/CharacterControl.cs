@@ -1249,16 +1249,14 @@ public class CharacterControl : MonoBehaviour
 		// on "Enemy".
 		if (KIND <= CharacterKind.kFriend)
 		{
-			CharacterControlCollider[] array = colliders;
-			foreach (CharacterControlCollider col2 in array)
+			foreach (CharacterControlCollider col2 in colliders)
 			{
 				col2.gameObject.layer = LayerMask.NameToLayer("Character");
 			}
 		}
 		else
 		{
-			CharacterControlCollider[] array = colliders;
-			foreach (CharacterControlCollider col in array)
+			foreach (CharacterControlCollider col in colliders)
 			{
 				col.gameObject.layer = LayerMask.NameToLayer("Enemy");
 			}
@@ -1334,8 +1332,7 @@ public class CharacterControl : MonoBehaviour
 			return;
 		}
 		renderer_list_get = true;
-		Renderer[] componentsInChildren = model_root_.gameObject.GetComponentsInChildren<Renderer>();
-		foreach (Renderer renderer in componentsInChildren)
+		foreach (Renderer renderer in model_root_.gameObject.GetComponentsInChildren<Renderer>())
 		{
 			renderer_list.Add(renderer);
 		}

@@ -490,7 +490,7 @@ public class DamageController : MonoBehaviour {
 				damage = damage_max_count;
 			}
 			
-			int target_hit_count = (int)damage_max_count; // ヒット数
+			int target_hit_count = damage_max_count; // ヒット数
 			// アタッカーもランダム攻撃
 			int same_target_hit_count = 0;
 			// Extra random hits are added only when both Hit_count and Max_randam_hit_add are
@@ -650,7 +650,7 @@ public class DamageController : MonoBehaviour {
 				damage = 0;
 			}
 
-			damage_list.Add(new Damage_list_param{total_hit = (int)target_hit_count, total_damage = damage, remaining_damage = damage, 
+			damage_list.Add(new Damage_list_param{total_hit = target_hit_count, total_damage = damage, remaining_damage = damage, 
 				remaining_hit_num = target_hit_count, critical = critical, guard = guard, miss = miss, shield_damage = shield_decrease_value,
 				target_character = data.Key, add_condition_list = add_condition});
 

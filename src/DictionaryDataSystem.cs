@@ -248,8 +248,7 @@ public partial class DictionaryDataSystem : MonoBehaviour
 	}
 	public int GetStoryCount()
 	{
-		int data = story_data_.param.list_.Count;
-		return data;
+		return story_data_.param.list_.Count;
 	}
 
 	/// <summary>
@@ -269,8 +268,7 @@ public partial class DictionaryDataSystem : MonoBehaviour
 	}
 	public int GetChapterCount()
 	{
-		int data = chapter_data_.param.list_.Count;
-		return data;
+		return chapter_data_.param.list_.Count;
 	}
 
 	/// <summary>

@@ -50,7 +50,7 @@ public class MatrixScroll<TRow, TItem> : MonoBehaviour
 			columns_ = Mathf.Max(1, cells.Length);
 			for (int i = rows_.Count; i < row_count_; i++)
 			{
-				TRow row = Instantiate(row_prefab_) as TRow;
+				TRow row = Instantiate(row_prefab_);
 				row.transform.SetParent(endless_scroll_.transform, false);
 				row.transform.localScale = Vector3.one;
 				row.gameObject.SetActive(true);

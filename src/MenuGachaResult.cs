@@ -424,7 +424,7 @@ public class MenuGachaResult : MenuPrefabBase
 		int l_id = item_data.item_id_;
 		// The item kind is taken from the id's digits above 10,000,000; for example, 20000123 /
 		// 10000000 = 2.
-		int l_kind_id = (int)(l_id / 10000000);
+		int l_kind_id = l_id / 10000000;
 		switch (l_kind_id) {
 		case (int)ItemKind.Costume:
 		case (int)ItemKind.Weapon:

@@ -171,14 +171,12 @@ public class MenuSelectWindow : MonoBehaviour
 
     void DespawnItems()
     {
-        Transform tr;
         foreach (var spawnedTransform in spawned_transforms_)
         {
-            tr = (Transform)spawnedTransform;
             // Reparenting to this window first keeps the pooled icon from staying under the scroll
             // root.
             spawnedTransform.parent = transform;
-            GameSystem.instance.pool_system.Despawn("Menu", tr, 0f);
+            GameSystem.instance.pool_system.Despawn("Menu", spawnedTransform, 0f);
         }
         spawned_transforms_.Clear();
     }

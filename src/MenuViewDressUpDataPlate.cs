@@ -111,7 +111,7 @@ public class MenuViewDressUpDataPlate : MonoBehaviour
 		for (int i = 0; i < load_list.Count; i++)
 		{
 			// A slot with more than 4 entries would go past the four icons.
-			icon_list_[i].SetIcon((int)load_list[i].save_data.character_id,false);
+			icon_list_[i].SetIcon(load_list[i].save_data.character_id,false);
 		}
 
 		//無効なら非表示

@@ -167,7 +167,7 @@ public class MissionSelectChapter : MenuPrefabBase
 	{
 		while (plates.Count <= index)
 		{
-			GameObject go = (GameObject)Instantiate(template);
+			GameObject go = Instantiate(template);
 			go.transform.parent = parent;
 			go.transform.localPosition = Vector3.zero;
 			go.transform.localScale = Vector3.one;

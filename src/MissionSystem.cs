@@ -98,9 +98,7 @@ public class MissionSystem : MonoBehaviour
 	/// <returns> イベント数 </returns>
 	public int GetEventStoryCount()
 	{
-		int story_id_cout = event_story_data_.Count;
-
-		return story_id_cout;
+		return event_story_data_.Count;
 	}
 
 	public DictionaryChapterData GetEventChapterDataDictionary(int story_id , int chapter_id)
@@ -126,9 +124,7 @@ public class MissionSystem : MonoBehaviour
 	/// <returns> チャプター数 </returns>
 	public int GetEventChapterCount()
 	{
-		int chapter_id_count = event_chapter_data_.Count;
-		
-		return chapter_id_count;
+		return event_chapter_data_.Count;
 	}
 
 	public DictionarySectionData GetEventSectionDataDictionary(int in_id)
@@ -198,9 +194,7 @@ public class MissionSystem : MonoBehaviour
 	/// <returns> イベント数 </returns>
 	public int GetAdventStoryCount()
 	{
-		int advent_story_id_count = advent_story_data_.Count;
-		
-		return advent_story_id_count;
+		return advent_story_data_.Count;
 	}
 	
 	public DictionaryChapterData GetAdventChapterDataDictionary(int story_id , int chapter_id)
@@ -223,9 +217,7 @@ public class MissionSystem : MonoBehaviour
 	/// <returns> チャプター数 </returns>
 	public int GetAdventChapterCount()
 	{
-		int advent_chapter_id_count = advent_chapter_data_.Count;
-		
-		return advent_chapter_id_count;
+		return advent_chapter_data_.Count;
 	}
 	
 	public DictionarySectionData GetAdventSectionDataDictionary(int in_id)

@@ -131,7 +131,7 @@ public class ResultEmblemInfoCtrl : MonoBehaviour
             case (int)CommonConst.DATA_KIND.SYMBOL: prefab_type = 2; break;
         }
 
-        GameObject obj = (GameObject)game_system.pool_system.Spawn("QuestResult",
+        GameObject obj = game_system.pool_system.Spawn("QuestResult",
             icon_prefab_list_[prefab_type].transform, Vector3.zero, Quaternion.identity, null).gameObject;
         obj.transform.parent = in_root.transform;
         obj.transform.localPosition = new Vector3(0, 0, 0);
@@ -173,7 +173,7 @@ public class ResultEmblemInfoCtrl : MonoBehaviour
             case (int)CommonConst.DATA_KIND.SYMBOL: prefab_type = 2; break;
         }
 
-        GameObject obj = (GameObject)game_system.pool_system.Spawn("QuestResult",
+        GameObject obj = game_system.pool_system.Spawn("QuestResult",
             icon_prefab_list_[prefab_type].transform, Vector3.zero, Quaternion.identity, null).gameObject;
         obj.transform.parent = in_root.transform;
         obj.transform.localPosition = new Vector3(0, 0, 0);

@@ -764,12 +764,10 @@ public class UserEquipParam
 	{
 		if (IsSymbol() == false)
 		{
-			string symbol_name = "−−−−−−−";
-			return symbol_name;
+			return "−−−−−−−";
 		}
 
-		string name = symbol[0].GetSymbolName();
-		return name;
+		return symbol[0].GetSymbolName();
 	}
 
 	public string GetSymbolFlavorText()
@@ -793,51 +791,40 @@ public class UserEquipParam
 	{
 		if (IsSymbol() == false)
 		{
-			string main_name = "−−−−";
-			return main_name;
+			return "−−−−";
 		}
 
-		string name = symbol[0].GetMainEffectName();
-		return name;
+		return symbol[0].GetMainEffectName();
 	}
 
 	public string GetSubEffectName(int in_id)
 	{
 		if (IsSymbol() == false)
 		{
-			string sub_name = "−−−−";
-			return sub_name;
+			return "−−−−";
 		}
 
-		string name = symbol[0].GetSubEffectName(in_id);
-
-		return name;
+		return symbol[0].GetSubEffectName(in_id);
 	}
 
 	public string GetMainEffectNum()
 	{
 		if (IsSymbol() == false)
 		{
-			string value = "−−−−";
-			return value;
+			return "−−−−";
 		}
 
-		string num = symbol[0].GetMainEffectValue();
-
-		return num;
+		return symbol[0].GetMainEffectValue();
 	}
 
 	public string GetSubEffectNum(int in_id)
 	{
 		if (IsSymbol() == false)
 		{
-			string value = "−−−−";
-			return value;
+			return "−−−−";
 		}
 
-		string num = symbol[0].GetSubEffectValue(in_id);
-
-		return num;
+		return symbol[0].GetSubEffectValue(in_id);
 	}
 
 	public bool IsSymbol()

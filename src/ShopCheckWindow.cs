@@ -86,7 +86,7 @@ public class ShopCheckWindow : PopupBase
 	protected override void OnDespawned()
 	{
 		// The icon is only spawned for non-gem items, so it may still be null here.
-		if ((UnityEngine.Object)icon_trans_ != (UnityEngine.Object)null)
+		if (icon_trans_ != null)
 		{
 			icon_.SetIcon(0);
 			// Re-parenting the pooled icon under this window before hiding it keeps it from
@@ -138,7 +138,7 @@ public class ShopCheckWindow : PopupBase
 		if (data.item_id[0] == 70100002 && data.item_id.Count == 1)
 		{
 			string spriteName = string.Empty;
-			if ((UnityEngine.Object)icon_ != (UnityEngine.Object)null)
+			if (icon_ != null)
 			{
 				icon_.gameObject.SetActive(false);
 			}

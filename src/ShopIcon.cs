@@ -31,7 +31,7 @@ public class ShopIcon : MonoBehaviour
 	{
 		PoolSystem pool_system = GameSystem.instance.pool_system;
 		// The icon is created only once; later calls with another id leave the first icon shown.
-		if ((UnityEngine.Object)create_icon_ == (UnityEngine.Object)null)
+		if (create_icon_ == null)
 		{
 			// This icon goes into the "Menu" pool tag, not "Shop", so it is released by
 			// DespawnAll("Menu").

@@ -167,7 +167,7 @@ private bool is_start_ = false;
 
     private void CreatePlate(Transform parent) {
         // 子オブジェクト生成・登録
-        var create_plate = Instantiate(PlatePrefab, Vector3.zero, Quaternion.identity) as BattleSkillInformationPlate;
+        var create_plate = Instantiate(PlatePrefab, Vector3.zero, Quaternion.identity);
         create_plate.gameObject.transform.SetParent(parent);
         create_plate.gameObject.transform.localPosition = Vector3.zero;
         create_plate.gameObject.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
@@ -176,7 +176,7 @@ private bool is_start_ = false;
 
     private void CreateConditionPlate(BattleParam.BuffParameter param, IconRenderType icon_type){
         // 子オブジェクト生成・登録
-        var create_plate = Instantiate(ConditionPlatePrefab, Vector3.zero, Quaternion.identity) as BattleConditionInformationPlate;
+        var create_plate = Instantiate(ConditionPlatePrefab, Vector3.zero, Quaternion.identity);
         create_plate.gameObject.transform.SetParent(condition_parent);
         create_plate.gameObject.transform.localPosition = Vector3.zero;
         create_plate.gameObject.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);

@@ -27,7 +27,7 @@ public class Tap : MonoBehaviour
     private void Start()
     {
         // エフェクトのゲームオブジェクトを作る
-        var effectObj = Instantiate(effect_prefab_) as GameObject;
+        var effectObj = Instantiate(effect_prefab_);
 
         // 親オブジェクトを当てはめる。
         effectObj.transform.parent = syste_UI_.transform;

@@ -61,7 +61,7 @@ public abstract class TilingComponentBase<T> : InvalidatingComponentBase
 		}
 		while (tiles_.Count < items.Count && tile_prefab_ != null)
 		{
-			GameObject tile = Instantiate(tile_prefab_) as GameObject;
+			GameObject tile = Instantiate(tile_prefab_);
 			tile.transform.SetParent(root, false);
 			tile.transform.localPosition = tile_spacing_ * tiles_.Count;
 			tile.transform.localScale = Vector3.one;

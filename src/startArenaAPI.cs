@@ -90,11 +90,9 @@ public class startArenaAPI : MenuAPIBase<startArenaResponse, WebClient.API.arena
     private void SetMemoriaData(OpponentMemoria enemy)
     {
         BattlePvPEnemyData add_data = new BattlePvPEnemyData();
-        UserEquipParam _CEP = new UserEquipParam(enemy.costume_equip_data);
-        add_data.costume_ = _CEP;
+        add_data.costume_ = new UserEquipParam(enemy.costume_equip_data);
 
-        UserEquipParam WEP = new UserEquipParam(enemy.weapon_equip_data);
-        add_data.weapon_ = WEP;
+        add_data.weapon_ = new UserEquipParam(enemy.weapon_equip_data);
 
         GameSystem.instance.data_system.arena_system.battle_pvpenemy_equip_data.Add(add_data);
 

@@ -422,7 +422,7 @@ namespace Tests
 				AddCondition(enemy, ConditionKind.kDEFENSE_CRITICAL_RATE_UP, 50, 3);
 				for (int seed = 1; seed <= 20; seed++)
 				{
-					int damage = Hit(state, player, enemy, out critical, seed);
+					Hit(state, player, enemy, out critical, seed);
 					Assert.True(critical, "no critical at 100% (seed " + seed + ")");
 				}
 				Assert.InRange(Hit(state, player, enemy, out critical), (int)(plain * player.CharaParam.critical_power_ / 100f) - 1,

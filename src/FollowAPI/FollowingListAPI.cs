@@ -14,7 +14,7 @@ namespace FollowAPI
 		{
 			this.Initialize();
 			this.LogOnRequest();
-			this.API_.Request(this.session_id, offset, count, is_party ? (int)1 : (int)0);
+			this.API_.Request(this.session_id, offset, count, is_party ? 1 : 0);
 		}
 
 		protected override void LogResponse(getUserListResponse response)

@@ -89,7 +89,7 @@ namespace MemoriaAPI{
 
 			LogOnRequest( "instance_id : " + next_main_equip.instance_id );
 
-			int relative_equip_list_kind = (int)Utility.GetDictionaryKind(next_main_equip.id);
+			int relative_equip_list_kind = Utility.GetDictionaryKind(next_main_equip.id);
 
 			// Kept so Success can mark this exact object as the new main.
 			target_equip_ = next_main_equip;
@@ -126,7 +126,7 @@ namespace MemoriaAPI{
 
 			LogOnRequest( "base instance id : " + base_memoria.instance_id, "By Material" );
 
-			int relative_equip_list_kind = (int)Utility.GetDictionaryKind(base_memoria.id);
+			int relative_equip_list_kind = Utility.GetDictionaryKind(base_memoria.id);
 
 			// Material id 0 with level-up count 1 levels the skill without a material; the
 			// overload below sends a material and count 0.
@@ -139,7 +139,7 @@ namespace MemoriaAPI{
 			LogOnRequest( "base instance id     : " + base_memoria.instance_id,
 						  "material instance id : " + material.instance_id );
 
-			int relative_equip_list_kind = (int)Utility.GetDictionaryKind(base_memoria.id);
+			int relative_equip_list_kind = Utility.GetDictionaryKind(base_memoria.id);
 
 			API_.Request( session_id, base_memoria.instance_id, material.instance_id, 0/*lvlup_cnt*/ , relative_equip_list_kind);
 		}
@@ -186,7 +186,7 @@ namespace MemoriaAPI{
 
 			LogOnRequest("instance id : " + base_memoria.instance_id);
 
-			int relative_equip_list_kind = (int)Utility.GetDictionaryKind(base_memoria.id);
+			int relative_equip_list_kind = Utility.GetDictionaryKind(base_memoria.id);
 
 			API_.Request( session_id, base_memoria.instance_id, relative_equip_list_kind );
 		}
@@ -199,7 +199,7 @@ namespace MemoriaAPI{
 			Initialize();
 
 
-			int relative_equip_list_kind = (int)Utility.GetDictionaryKind(base_memoria.id);
+			int relative_equip_list_kind = Utility.GetDictionaryKind(base_memoria.id);
 
 			string material_ids = Utility.ToCsvStr(materials,(UserEquipParam memoria)=>memoria.instance_id.ToString());
 
@@ -231,7 +231,7 @@ namespace MemoriaAPI{
 
 			LogOnRequest("instance id : " + target_memoria.instance_id);
 
-			int relative_equip_list_kind = (int)Utility.GetDictionaryKind(target_memoria.id);
+			int relative_equip_list_kind = Utility.GetDictionaryKind(target_memoria.id);
 
 			target_memoria_ = target_memoria;
 

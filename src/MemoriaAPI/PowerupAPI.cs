@@ -24,7 +24,7 @@ namespace MemoriaAPI
 			LogOnRequest("instance_id : " + base_memoria.instance_id,
 				"cnt : " + powerup_times);
 
-			int equip_kind = (int)Utility.GetDictionaryKind(base_memoria.id);
+			int equip_kind = Utility.GetDictionaryKind(base_memoria.id);
 
 			// equip_kind is looked up from the master id, the same way as the other equipment
 			// requests.

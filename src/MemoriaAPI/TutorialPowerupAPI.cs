@@ -23,7 +23,7 @@ namespace MemoriaAPI
 			LogOnRequest("instance_id : " + base_memoria.instance_id,
 				"cnt : " + powerup_times);
 
-			int equip_kind = (int)Utility.GetDictionaryKind(base_memoria.id);
+			int equip_kind = Utility.GetDictionaryKind(base_memoria.id);
 
 			API_.Request( session_id, base_memoria.instance_id, powerup_times, equip_kind );
 		}

@@ -78,7 +78,7 @@ namespace MenuMemoria
 			for (int i = 0; i < common_icon_prefabs_.Count; i++)
 			{
 				if (common_icon_prefabs_[i] == null) continue;
-				MenuCommonIcon icon = Instantiate(common_icon_prefabs_[i]) as MenuCommonIcon;
+				MenuCommonIcon icon = Instantiate(common_icon_prefabs_[i]);
 				Place(icon.transform, i < common_icon_parents_.Count ? common_icon_parents_[i] : transform);
 				common_icon_instances_.Add(icon);
 			}
@@ -91,7 +91,7 @@ namespace MenuMemoria
 			for (int i = 0; i < nested_prefabs_.Count; i++)
 			{
 				if (nested_prefabs_[i] == null) continue;
-				MemoriaInfoBase nested = Instantiate(nested_prefabs_[i]) as MemoriaInfoBase;
+				MemoriaInfoBase nested = Instantiate(nested_prefabs_[i]);
 				Place(nested.transform, i < nested_parents_.Count ? nested_parents_[i] : transform);
 				nested_instance_list_.Add(nested);
 			}

@@ -74,7 +74,7 @@ namespace MenuMemoria
                 var before_mode = equip_selector_.window_mode_;
                 // Toggling to the other mode and back redraws both tabs so the item counts after a
                 // sale are current.
-                equip_selector_.window_mode_ = (SelectWindowMode)((before_mode == SelectWindowMode.Equipment) ? SelectWindowMode.Costume : SelectWindowMode.Equipment);
+                equip_selector_.window_mode_ = (before_mode == SelectWindowMode.Equipment) ? SelectWindowMode.Costume : SelectWindowMode.Equipment;
                 equip_selector_.SetWindowItem(IconWindowType.Normal, true);
                 equip_selector_.window_mode_ = before_mode;
                 equip_selector_.SetWindowItem(IconWindowType.Normal, true);

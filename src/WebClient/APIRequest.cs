@@ -69,7 +69,7 @@ namespace WebClient
 			switch (command)
 			{
 			case (int)ClientCommand.none:
-				_CommandSuccess((RES)in_response);
+				_CommandSuccess(in_response);
 				break;				
 			case (int)ClientCommand.Retray:
 				CommandRetry(in_error);

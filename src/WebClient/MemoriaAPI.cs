@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 
 using WebClient.Struct;
-using pxl = WebClient.Struct.PlayIncantationList;
 
 namespace WebClient
 {

@@ -207,7 +207,7 @@ namespace Player
 			Set(main.state_manager_, "main_state_controller_", party_controller);
 			BackGroundSprite(main.menu_back_ground_);
 			Transform[] anchors = Get<Transform[]>(main.prefab_manager_, "anchors_");
-			MenuStatusBar stamina = Built<MenuStatusBar>(Obj("StaminaWindow", anchors[(int)Anchor.TopRight].gameObject));
+			Built<MenuStatusBar>(Obj("StaminaWindow", anchors[(int)Anchor.TopRight].gameObject));
 			// The back button (MenuPartyBackButton): its ButtonObj sends PushBackButton to it.
 			Common.UI.ButtonObj back = Built<Common.UI.ButtonObj>(main.back_button_.gameObject);
 			back.function_name = "PushBackButton";

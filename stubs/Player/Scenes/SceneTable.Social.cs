@@ -538,7 +538,7 @@ namespace Player
 			{
 				GameObject go = Prefab<AlbumPlate>("AlbumPlate");
 				AlbumPlate plate = go.GetComponent<AlbumPlate>();
-				Common.UI.ButtonMessage button = Button(go, ButtonState.Normal, "PushThumbnail");
+				Button(go, ButtonState.Normal, "PushThumbnail");
 				Set(plate, "collider_", go.GetComponent<BoxCollider>());
 				return go;
 			}

@@ -245,8 +245,7 @@ namespace Player
 		/// "got" animation and the fade the 3D window uses.</summary>
 		private static GameObject LoginBonusTile()
 		{
-			GameObject tile = Prefab<LoginBonusTile>("LoginBonusTile", typeof(TweenAlpha));
-			return tile;
+			return Prefab<LoginBonusTile>("LoginBonusTile", typeof(TweenAlpha));
 		}
 
 		/// <summary>The greeting in the room (HomeLoginBonus3DADV): its controller first (the menu's messages go

@@ -101,7 +101,7 @@ namespace PathologicalGames
 			PrefabPool prefab_pool = PoolOf(prefab);
 			Transform instance = prefab_pool.Take();
 			if (instance == null) {
-				GameObject go = (GameObject)Object.Instantiate(prefab.gameObject);
+				GameObject go = Object.Instantiate(prefab.gameObject);
 				go.name = prefab.name;
 				instance = go.transform;
 				prefab_pool.AddSpawned(instance);
