@@ -80,7 +80,7 @@ public class ArenaSetMatchingListConnect : MenuPrefabBase {
 		// 対戦相手を探しなおす処理で値段が決まっている場合に消費する
 		if(paid){
 			// Gems are deducted only after the paid request succeeds, at a fixed 10 per refresh.
-			this.arena_system_.gem -= 10;
+			this.arena_system_.gem -= ArenaSystem.GEM_COST;
 			this.arena_system_.reload_status = true;
 		}
 		

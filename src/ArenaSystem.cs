@@ -202,8 +202,8 @@ public class ArenaSystem : MonoBehaviour
     public int gem
     {
         // Same pattern as medal, backed by the item count of another fixed item id.
-        get { return GameSystem.instance.data_system.user_param.get_item_data(70100003).item_count; }
-        set { GameSystem.instance.data_system.user_param.get_item_data(70100003).item_count = value; }
+        get { return GameSystem.instance.data_system.user_param.get_item_data(GachaSystem.ITEM_ID_GEM).item_count; }
+        set { GameSystem.instance.data_system.user_param.get_item_data(GachaSystem.ITEM_ID_GEM).item_count = value; }
     }
 
     public int ranking

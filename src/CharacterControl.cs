@@ -1321,7 +1321,7 @@ public class CharacterControl : MonoBehaviour
 		float rad = Mathf.Atan2(z_diff, x_diff);
 		// Angle of the XZ offset from +X toward +Z, converted to degrees (57.29578 degrees per
 		// radian). A target one unit along +Z gives 90.
-		return rad * 57.29578f;
+		return rad * Mathf.Rad2Deg;
 	}
 
 	private void GetRenderer()

@@ -81,7 +81,7 @@ public class HomeArenaRewardConnect : MenuPrefabBase
 		// 報酬を振り分ける
 		WebClient.Struct.ArenaReward ar = new WebClient.Struct.ArenaReward();
 		// Adds the same ArenaReward object four times, so all four entries share one instance.
-		ar.reward_master_id = 70800001;
+		ar.reward_master_id = ArenaSystem.ITEM_ID_MEDAL;
 		ar.reward_count = 1;
 		
 		arena_system.reward_prize_list.Add(ar);

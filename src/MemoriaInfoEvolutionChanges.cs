@@ -61,7 +61,7 @@ public class MemoriaInfoEvolutionChanges : MemoriaInfoBase
 
 		// Rarity 6 is treated as the cap: the details are hidden and the max-rarity label is
 		// shown.
-		if (equip.rare == 6)
+		if (equip.rare == EquipConstants.k_max_rarity)
 		{
 			detail.SetActive(false);
 			already_max_rarity_label.SetActive(true);
@@ -71,7 +71,7 @@ public class MemoriaInfoEvolutionChanges : MemoriaInfoBase
 		this.detail.SetActive(true);
 		this.already_max_rarity_label.SetActive(false);
 		UserEquipParam equip_after = equip.Clone();
-		if (equip.rare < 6)
+		if (equip.rare < EquipConstants.k_max_rarity)
 		{
 			// Evolving raises rarity by one and resets level to 1, which changes the max level
 			// shown.
@@ -135,7 +135,7 @@ public class MemoriaInfoEvolutionChanges : MemoriaInfoBase
 	{
 		List<DicEvolutionCost> costs = new List<DicEvolutionCost>(4);
 		
-		if(equip.rare < 6)
+		if(equip.rare < EquipConstants.k_max_rarity)
 		{
 			costs.AddRange(dict_system.GetEvolutionDictionary(equip).cost_item_list);
 		}

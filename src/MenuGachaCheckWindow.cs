@@ -78,7 +78,7 @@ public class MenuGachaCheckWindow : PopupBase
 			myitem_icon_.spriteName = costIconName;
 			
 			// Jewels show the total gem count, not only paid gems.
-			nowItemNum = u_param.get_item_data( 70100003 ).item_count;
+			nowItemNum = u_param.get_item_data( GachaSystem.ITEM_ID_GEM ).item_count;
 			myitem_text_.text = string.Empty + nowItemNum;
 			break;
 			
@@ -108,7 +108,7 @@ public class MenuGachaCheckWindow : PopupBase
 			cost_common_icon_.spriteName = costIconName;
 			myitem_icon_.spriteName = costIconName;
 			// Throws if the bond point item is missing from the list.
-			nowItemNum = u_param.item_list.Find( s_ => s_.id == 70600001 ).item_count;
+			nowItemNum = u_param.item_list.Find( s_ => s_.id == GachaSystem.ITEM_ID_FRIEND ).item_count;
 			myitem_text_.text = string.Empty + nowItemNum;
 			
 			break;

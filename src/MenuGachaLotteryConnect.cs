@@ -126,12 +126,12 @@ public class MenuGachaLotteryConnect : MenuPrefabBase
 			// アイテムリストに上書きする
 			data_system.user_param.get_item_data(70100001).item_count = data_system.user_param.free_gem;
 			data_system.user_param.get_item_data(70100002).item_count = data_system.user_param.pay_gem;			
-			data_system.user_param.get_item_data(70100003).item_count = (data_system.user_param.free_gem + data_system.user_param.pay_gem);			
+			data_system.user_param.get_item_data(GachaSystem.ITEM_ID_GEM).item_count = (data_system.user_param.free_gem + data_system.user_param.pay_gem);			
 		}
 		else if (price_type == 6)
 		{
 			// 絆ポイント
-			data_system.user_param.item_list.Find(s_ => s_.id == 70600001).item_count -= l_cost;
+			data_system.user_param.item_list.Find(s_ => s_.id == GachaSystem.ITEM_ID_FRIEND).item_count -= l_cost;
 		}
 		
 		NextState( "Success" );

@@ -208,7 +208,7 @@ public class MenuGachaMain : MenuMainBase
 		if( price_type == 1 )
 		{
 			// Price type 1 is paid with the item 70100003.
-			if(price_cost > user_param.get_item_data(70100003).item_count)
+			if(price_cost > user_param.get_item_data(GachaSystem.ITEM_ID_GEM).item_count)
 			{
 				return false;
 			}
@@ -217,7 +217,7 @@ public class MenuGachaMain : MenuMainBase
 		{
 			// Price type 6 is paid with the item 70600001; if the player does not hold it, the
 			// draw counts as unaffordable.
-			UserItemParam friend_item = user_param.item_list.Find(s_ => s_.id == 70600001);
+			UserItemParam friend_item = user_param.item_list.Find(s_ => s_.id == GachaSystem.ITEM_ID_FRIEND);
 			if(friend_item == null || price_cost > friend_item.item_count)
 			{
 				return false;

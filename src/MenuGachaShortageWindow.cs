@@ -66,7 +66,7 @@ public class MenuGachaShortageWindow : PopupBase
 			w_text = t_manager.GetTextData ("gacha_gem_shortage").text;
 			myitem_icon = "common_item_icon_jem";
 			myitem_icon_.spriteName = myitem_icon;
-			myitem_num = p_param.get_item_data(70100003).item_count;
+			myitem_num = p_param.get_item_data(GachaSystem.ITEM_ID_GEM).item_count;
 			// string.Empty + int turns the count into text.
 			myitem_text_.text = string.Empty + myitem_num;
 			w_text = string.Format (w_text, t_manager.GetTextData("item_name_70100001").text);
@@ -97,7 +97,7 @@ public class MenuGachaShortageWindow : PopupBase
 			myitem_icon_.spriteName = myitem_icon;
 			// Find returns null if the player holds no such item, and the count is then shown as
 			// 0.
-			var kizuna_item = p_param.item_list.Find(s_ => s_.id == 70600001);
+			var kizuna_item = p_param.item_list.Find(s_ => s_.id == GachaSystem.ITEM_ID_FRIEND);
 			myitem_num = kizuna_item != null ? kizuna_item.item_count : 0;
 			myitem_text_.text = string.Empty + myitem_num;
 			GameSystem.instance.button_system.back_key.enabled = true;

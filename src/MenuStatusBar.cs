@@ -111,7 +111,7 @@ public class MenuStatusBar : MenuPrefabBase
         foreach (var it in param.item_list)
 		{
             // Adds the gem change to every item entry with this id.
-            if (it.id == 70100003)
+            if (it.id == GachaSystem.ITEM_ID_GEM)
             {
                 it.item_count += up_gem;
             }
@@ -130,7 +130,7 @@ public class MenuStatusBar : MenuPrefabBase
         }
 
         // Gems are read from the shared user data, not from the user passed in.
-        int jem = gs.data_system.user_param.get_item_data(70100003).item_count;
+        int jem = gs.data_system.user_param.get_item_data(GachaSystem.ITEM_ID_GEM).item_count;
 
         if (rank_text_ != null)
         {
@@ -148,12 +148,12 @@ public class MenuStatusBar : MenuPrefabBase
         {
             // Assumes the item exists; Find returns null for a missing one and reading its count
             // throws.
-            friend_point_text_.text = string.Format(@"{0:#,0}", user.item_list.Find(s_ => s_.id == 70600001).item_count);
+            friend_point_text_.text = string.Format(@"{0:#,0}", user.item_list.Find(s_ => s_.id == GachaSystem.ITEM_ID_FRIEND).item_count);
         }
         //メダル
         if (medal_text_ != null)
         {
-            medal_text_.text = string.Format(@"{0:#,0}", user.item_list.Find(s_ => s_.id == 70800001).item_count);
+            medal_text_.text = string.Format(@"{0:#,0}", user.item_list.Find(s_ => s_.id == ArenaSystem.ITEM_ID_MEDAL).item_count);
         }
 
 		stamina_time_ = user.stamina_time;

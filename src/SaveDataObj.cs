@@ -376,7 +376,7 @@ public class SymbolParam : WebClient.Struct.SymbolData
 	/// </summary>
 	public KeyValuePair<int, int> CalcSellValue()
 	{
-		int material_id = 70200001;
+		int material_id = CommonCostUI.CostKindUtility.kStrengthenStoneItemId;
 		var dismantl_base_key = symbol_dismantle_base_value_key;
 		// 不正な値が渡された場合は戻り値0で即返す
 		if ((int)dismantl_base_key == 0)
@@ -438,7 +438,7 @@ public class UserEquipParam
 	/// </summary>
 	public UserEquipParam()
 	{
-		skill_level = Enumerable.Repeat<int>(1, 12).ToList();
+		skill_level = Enumerable.Repeat<int>(1, EquipConstants.k_num_skill_level_slots).ToList();
 	}
 
 	public UserEquipParam(WebClient.Struct.EquipData source)
@@ -873,8 +873,8 @@ public class UserEquipParam
 		}
 
 		// Makes sure the 70200001 key exists before += runs on it.
-		GenericUtility.AddIfNoKey(return_value, 70200001, 0);
-		return_value[70200001] += CalcStrengthenStone();
+		GenericUtility.AddIfNoKey(return_value, CommonCostUI.CostKindUtility.kStrengthenStoneItemId, 0);
+		return_value[CommonCostUI.CostKindUtility.kStrengthenStoneItemId] += CalcStrengthenStone();
 
 		foreach (var symbol in this.symbol)
 		{

@@ -142,10 +142,10 @@ public class ShopWindowManager : MonoBehaviour {
         if (main_ != null) {
             switch (sale_) {
                 case SaleKind.Arena:
-                    main_.cost_amount_.UpdateAmount(GameSystem.instance.data_system.user_param.get_item_count(70800001));
+                    main_.cost_amount_.UpdateAmount(GameSystem.instance.data_system.user_param.get_item_count(CommonCostUI.CostKindUtility.kBattlePointItemId));
                     break;
                 case SaleKind.Speedrun:
-                    main_.cost_amount_.UpdateAmount(GameSystem.instance.data_system.user_param.get_item_count(71000002));
+                    main_.cost_amount_.UpdateAmount(GameSystem.instance.data_system.user_param.get_item_count(CommonCostUI.CostKindUtility.kSpeedrunPointItemId));
                     break;
             }
         }

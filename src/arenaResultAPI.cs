@@ -32,7 +32,7 @@ public class arenaResultAPI : MenuAPIBase<WebClient.API.arena.arenaResultRespons
 		arena_system.add_stone = res.arena_arena_result.stone;
 		// The item with this id mirrors the medal total; Find returns null if it is absent, which
 		// would throw here.
-		GameSystem.instance.data_system.user_param.item_list.Find((s_) => s_.id == 70800001).item_count = arena_system.medal;
+		GameSystem.instance.data_system.user_param.item_list.Find((s_) => s_.id == ArenaSystem.ITEM_ID_MEDAL).item_count = arena_system.medal;
 
 		arena_system.add_score = res.arena_arena_result.battle_score;
 		// The score accumulates onto self_data, while add_score keeps this battle's gain for

@@ -31,6 +31,6 @@ public class speedrunComeBackAPI : MenuAPIBase<questSpeedrunComeBackResponse, qu
         // プレゼントポイント配布
         UserParam user_param = GameSystem.instance.data_system.user_param;
         // Adds the points to the local count of item 71000002.
-        user_param.get_item_data(71000002).item_count += res.point;
+        user_param.get_item_data(CommonCostUI.CostKindUtility.kSpeedrunPointItemId).item_count += res.point;
     }
 }

@@ -248,7 +248,7 @@ namespace Tests
 		{
 			using (User user = new User(false))
 			{
-				int books = user.Items(70400001);
+				int books = user.Items(MemoriaHandlers.SkillRaiser);
 				user.Steps("tap HomeShopIcon", "wait 3");
 				Assert.Equal("Menu_Shop", user.Player.SceneName);
 				Assert.Equal(new List<string> { "スタミナ回復薬", "バトルポイント回復薬", "スキル強化の書", "武器所持枠拡張", "コスチューム所持枠拡張" },
@@ -264,7 +264,7 @@ namespace Tests
 				user.Steps("tap ShopEndWindow/ok_button_", "wait 1");
 
 				Assert.Equal(200, user.Items(Players.Gem));
-				Assert.Equal(books + 1, user.Items(70400001));
+				Assert.Equal(books + 1, user.Items(MemoriaHandlers.SkillRaiser));
 				Assert.Equal("200", user.Label("Jem/jem_text_"));
 				Assert.Equal("Buy limit 4", user.Label("ShopSalePlate/limit_"));
 

@@ -91,7 +91,7 @@ namespace Tests
 				run.Run("wait 2");
 				Assert.Equal("Lv 2", Label(run, "PowerupResult/level_localizer_"));
 				Assert.Equal(2, Json.Int(Equip(run, 2), "level"));
-				Assert.Equal(980, Players.ItemCount(run.User, 70200001));
+				Assert.Equal(980, Players.ItemCount(run.User, Players.Stone));
 
 				// A tap on the curtain goes back to the page, which shows the new level and the next cost.
 				Assert.Equal("", run.Run("tap MenuFade"));
@@ -119,7 +119,7 @@ namespace Tests
 			{
 				((JsonObject)Json.Arr(user, "costumes")[1])["level"] = 40;
 				SetItem(user, 70300003, 6);
-				SetItem(user, 70200001, 1500);
+				SetItem(user, Players.Stone, 1500);
 			}))
 			{
 				OpenTab(run, "Memoria_Training");
@@ -140,7 +140,7 @@ namespace Tests
 				Assert.Equal(4, Json.Int(equip, "rarity"));
 				Assert.Equal(1, Json.Int(equip, "level"));
 				Assert.Equal(0, Players.ItemCount(run.User, 70300003));
-				Assert.Equal(0, Players.ItemCount(run.User, 70200001));
+				Assert.Equal(0, Players.ItemCount(run.User, Players.Stone));
 
 				// Back on the page: the evolved memoria (rarity 4, level 1 of 50), whose next evolution it cannot pay.
 				Assert.Equal("", run.Run("tap MenuFade"));
@@ -254,7 +254,7 @@ namespace Tests
 				Assert.Equal("", run.Run("tap dismantle_yes_"));
 				run.Run("wait 3");
 				Assert.Null(Equip(run, 11));
-				Assert.Equal(1200, Players.ItemCount(run.User, 70200001));
+				Assert.Equal(1200, Players.ItemCount(run.User, Players.Stone));
 				Assert.Null(GameSystem.instance.data_system.user_param.get_memoria_instance_data(11));
 				// Back on the list, which no longer holds it.
 				Assert.Equal("0/10", Label(run, "SellCount/label_"));
@@ -356,7 +356,7 @@ namespace Tests
 			{
 				((JsonObject)Json.Arr(user, "costumes")[1])["level"] = 38;
 				AddEquip(user, "costumes", 20001002, 10, 6, 70);
-				SetItem(user, 70200001, 1000);
+				SetItem(user, Players.Stone, 1000);
 			}))
 			{
 				OpenTab(run, "Memoria_Training");
@@ -368,7 +368,7 @@ namespace Tests
 				Assert.Equal("", run.Run("tap unit_button_"));
 				run.Run("wait 2");
 				Assert.Equal(40, Json.Int(Equip(run, 2), "level"));
-				Assert.Equal(210, Players.ItemCount(run.User, 70200001));
+				Assert.Equal(210, Players.ItemCount(run.User, Players.Stone));
 				Assert.Equal("", run.Run("tap MenuFade"));
 				run.Run("wait 2");
 
@@ -527,8 +527,8 @@ namespace Tests
 				run.Run("wait 2");
 				Assert.Equal("", run.Run("tap dismantle_yes_"));
 				run.Run("wait 3");
-				Assert.Equal(1000 + value, Players.ItemCount(run.User, 70200001));
-				Assert.Equal(1000 + value, GameSystem.instance.data_system.user_param.get_item_count(70200001));
+				Assert.Equal(1000 + value, Players.ItemCount(run.User, Players.Stone));
+				Assert.Equal(1000 + value, GameSystem.instance.data_system.user_param.get_item_count(Players.Stone));
 			}
 		}
 
@@ -671,8 +671,8 @@ namespace Tests
 				run.Run("wait 2");
 				JsonObject symbol = (JsonObject)Json.Arr(Equip(run, 2), "symbol")[0];
 				Assert.Equal(2, Json.Int(symbol, "level"));
-				Assert.Equal(800, Players.ItemCount(run.User, 70200001));
-				Assert.Equal(800, GameSystem.instance.data_system.user_param.get_item_count(70200001));
+				Assert.Equal(800, Players.ItemCount(run.User, Players.Stone));
+				Assert.Equal(800, GameSystem.instance.data_system.user_param.get_item_count(Players.Stone));
 				Assert.Equal(2, GameSystem.instance.data_system.user_param.get_memoria_instance_data(2).symbol[0].level);
 
 				// Back on the page, the next level's cost.

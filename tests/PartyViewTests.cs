@@ -94,7 +94,7 @@ namespace Tests
 				// The start saves the party (mission 1000: every main mission's) and starts the quest.
 				Assert.Equal("", run.Run("tap StartButton"));
 				run.Run("wait 4");
-				JsonArray party = Json.Arr(Json.Obj(run.User, "parties"), "1000");
+				JsonArray party = Json.Arr(Json.Obj(run.User, "parties"), QuestHandlers.MainParty);
 				Assert.Equal(12, Json.Long((JsonObject)party[1], "weapon"));
 				Assert.Equal(2, Json.Long((JsonObject)party[1], "costume"));
 				Assert.Equal(3, Json.Long((JsonObject)party[0], "weapon"));
@@ -190,7 +190,7 @@ namespace Tests
 				Assert.Equal(0, windows[0].memoria_.weapon_.instance_id);
 
 				// Nothing of it reached the server.
-				JsonArray party = Json.Arr(Json.Obj(run.User, "parties"), "1000");
+				JsonArray party = Json.Arr(Json.Obj(run.User, "parties"), QuestHandlers.MainParty);
 				Assert.Equal(3, Json.Long((JsonObject)party[0], "weapon"));
 				Assert.Equal(0, Json.Long((JsonObject)party[2], "costume"));
 			}

@@ -91,7 +91,7 @@ namespace Tests
 		{
 			using (GameRun run = GameRun.ToHome())
 			{
-				int gems = ItemCount(run, 70100001);
+				int gems = ItemCount(run, Players.FreeGem);
 				int costumes = Json.Arr(run.User, "costumes").Count;
 				AddGift(Json.Arr(run.User, "gifts"), 3, "W", 0, false, 31030103);
 				OpenMailbox(run);
@@ -101,7 +101,7 @@ namespace Tests
 				run.Run("wait 2");
 				Dictionary<string, string> screen = run.Screen();
 				Assert.Equal("ご登録ありがとうございます。ささやかな贈り物です。", screen["GiftPopup/message_label_"]);
-				Assert.Equal(gems + 100, ItemCount(run, 70100001));
+				Assert.Equal(gems + 100, ItemCount(run, Players.FreeGem));
 				Assert.Equal((gems + 100).ToString(), screen["Jem/jem_text_"]);
 				run.Run("tap close_button_");
 				run.Run("wait 2");
@@ -173,7 +173,7 @@ namespace Tests
 			}
 		}
 
-		private static void AddGift(JsonArray gifts, int id, string title, int expires, bool seen, int item = 70100001)
+		private static void AddGift(JsonArray gifts, int id, string title, int expires, bool seen, int item = Players.FreeGem)
 		{
 			gifts.Add(new JsonObject
 			{

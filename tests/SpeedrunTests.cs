@@ -190,7 +190,7 @@ namespace Tests
 		{
 			using (SpeedrunGame game = SpeedrunGame.AtHome())
 			{
-				int banked = game.ItemCount(71000002);
+				int banked = game.ItemCount(Players.SpeedrunPoint);
 				game.StartRun();
 				game.ClearFloor();
 				game.Step("tap SortieButton", "wait 10", "tap MenuButton", "wait 1", "tap RetireYesButton", "wait 12");
@@ -206,7 +206,7 @@ namespace Tests
 				game.Step("tap MessageButton", "wait 1", "tap MessageButton", "wait 4");
 				Assert.Equal("Menu_Lose", game.Player.SceneName);
 				Assert.Equal("Lose button speedrun", game.Screen()["LoseTop/button_center_text_"]);
-				Assert.Equal(banked, game.ItemCount(71000002));
+				Assert.Equal(banked, game.ItemCount(Players.SpeedrunPoint));
 				game.Step("tap CenterButton", "wait 6");
 				Assert.Equal("Menu_Speedrun_Top", game.Player.SceneName);
 				// The missions open on their types, and the story's chapters are listed.
@@ -235,7 +235,7 @@ namespace Tests
 		{
 			using (SpeedrunGame game = SpeedrunGame.AtHome())
 			{
-				int banked = game.ItemCount(71000002);
+				int banked = game.ItemCount(Players.SpeedrunPoint);
 				game.StartRun();
 				game.ClearFloor();
 				int points = Json.Int((JsonObject)game.User["speedrun_run"], "point");
@@ -254,7 +254,7 @@ namespace Tests
 				game.Step("tap YesButton", "wait 8");
 				Assert.Equal("SpeedrunResult", game.Player.SceneName);
 				Assert.Null(game.User["speedrun_run"]);
-				Assert.Equal(banked + points, game.ItemCount(71000002));
+				Assert.Equal(banked + points, game.ItemCount(Players.SpeedrunPoint));
 				game.Step("tap PushButton", "wait 4", "tap MessageButton", "wait 1", "tap MessageButton", "wait 6");
 				Assert.Equal("Menu_Speedrun_Top", game.Player.SceneName);
 			}
@@ -275,7 +275,7 @@ namespace Tests
 				}
 			}))
 			{
-				int banked = game.ItemCount(71000002);
+				int banked = game.ItemCount(Players.SpeedrunPoint);
 				game.StartRun();
 
 				// A floor's result: its points and bonuses as the server counted them, the next floor's map.
@@ -323,7 +323,7 @@ namespace Tests
 				Assert.Equal("獲得報酬", reward["ReturnWindow/title_label_"]);
 				Assert.Contains(points.ToString(), game.Player.LabelTexts());
 				Assert.Null(game.User["speedrun_run"]);
-				Assert.Equal(banked + points, game.ItemCount(71000002));
+				Assert.Equal(banked + points, game.ItemCount(Players.SpeedrunPoint));
 				game.Step("tap OkButton", "wait 5");
 				Assert.Equal("Menu_Speedrun_Top", game.Player.SceneName);
 				// The area is cleared now (0: safe).

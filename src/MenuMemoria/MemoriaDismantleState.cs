@@ -787,14 +787,14 @@ namespace MenuMemoria {
 				context.memoria_main.menu_fade.SetCallBack( null );
 
 				//　最大値かチェック
-				bool is_non_limit = ( raise_target.rack < 10 );
+				bool is_non_limit = ( raise_target.rack < MemoriaSettings.k_max_rack );
 				var skills = new EquipSkillList( raise_target ).all_skills_but_dummy;
 				// With no real skills this is false, so the list has to be non-empty before any
 				// skill can count as remaining.
 				bool is_remain_skill_level = skills.Count > 0 &&
 											skills
 											.Where( skill => skill.is_unlocked )
-											.Any( skill => skill.skill_level < 5 );
+											.Any( skill => skill.skill_level < MemoriaSettings.k_max_skill_level );
 
 
 				// If either the rack or a skill can still rise, return to RaiseRackState with the

@@ -31,7 +31,7 @@ namespace MenuMemoria
 			weapon_id_list_ = new List<int>();
 			Dictionary<int, int> total_num = new Dictionary<int, int>();
 			// This key is seeded with 0. It appears in the text only if some item adds to it.
-			total_num.Add(70200001, 0);
+			total_num.Add(CommonCostUI.CostKindUtility.kStrengthenStoneItemId, 0);
 
 			//ボタン登録
 			foreach (var button in button_list_.Select((param, index) => new { param, index }))

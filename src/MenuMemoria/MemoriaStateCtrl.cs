@@ -652,7 +652,7 @@ namespace MenuMemoria {
 				param.header_text_key_	= "memoria_cant_evolution";
 				// Checks run in order: max rarity 6 first, then level below max, and only then
 				// missing evolution stones.
-				if( target.rare == 6 ) {
+				if( target.rare == MemoriaSettings.k_max_rarity ) {
 					param.popup_text_key_	= "memoria_already_max_rarity";
 				} else if( target.level < target.GetLevelMax() ) {
 					param.popup_text_key_	= "memoria_not_enough_level";
@@ -835,7 +835,7 @@ namespace MenuMemoria {
 		/// the popup only closes and the flow stops.
 		/// </summary>
 		private void		CheckRarity() {
-			if( material_.rare >= 3 ) {
+			if( material_.rare >= MemoriaSettings.k_notifiy_rarity ) {
 				CreateSelectPopup( 
 					"memoria_header_agreement_material", 
 					"memoria_agreement_high_rare", 

@@ -19,7 +19,7 @@ namespace MenuMemoria
             var skill_list = new EquipSkillList(equip).all_skills;
             // Selectable while rack is below 10 or any unlocked skill is below level 5; rack 10
             // with every unlocked skill at 5 is maxed.
-            return equip.rack < 10 || skill_list.Where(skill => skill.is_unlocked).Any(skill => skill.skill_level < 5);
+            return equip.rack < MemoriaSettings.k_max_rack || skill_list.Where(skill => skill.is_unlocked).Any(skill => skill.skill_level < MemoriaSettings.k_max_skill_level);
         }
 
         protected override void OnUnselectableEquipTouched(UserEquipParam equip)

@@ -120,7 +120,7 @@ namespace MenuMemoria
             Dictionary<int, int> add_info = new Dictionary<int, int>();
             // Seeded with 0 so the final lookup cannot fail even when no item yields this
             // currency.
-            add_info.Add(70200001, 0);
+            add_info.Add(CommonCostUI.CostKindUtility.kStrengthenStoneItemId, 0);
             foreach (var reg_equip in selection)
             {
                 foreach (var item in reg_equip.CalcSellValue())
@@ -128,7 +128,7 @@ namespace MenuMemoria
                     add_info.AddOrMod(item.Key, item.Value, (current_val, addition_val) => current_val + addition_val);
                 }
             }
-            return add_info[70200001];
+            return add_info[CommonCostUI.CostKindUtility.kStrengthenStoneItemId];
         }
 
         private int CalcStrengthStoneAmount(int base_value, int rarity, int level)
@@ -176,7 +176,7 @@ namespace MenuMemoria
             {
                 CreateErrorPopup("memoria_header_selling_failed", "memoria_select_sell_equips");
             }
-            else if (selected_equips.Any(eq => (eq.rare >= 3)))
+            else if (selected_equips.Any(eq => (eq.rare >= MemoriaSettings.k_notifiy_rarity)))
             {
                 // Copied so later changes to the window's selection do not alter what the popup
                 // agreed to sell.
