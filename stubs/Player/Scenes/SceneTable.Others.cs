@@ -1,4 +1,4 @@
-// The host's stand-in (the player that Unity's runtime would be): first cut of the other scenes (root components only).
+// The host's stand-in (the player that Unity's runtime would be): the other scenes (root components only).
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -10,15 +10,15 @@ namespace Player
 	{
 		/// <summary>
 		/// Every other scene the game loads, with the root components its classes show (the scene's *Main,
-		/// *SceneCtrl, *StateCtrl), pointed at each other. A first cut: the scene's inner objects are the engine's
-		/// blank fill. The helper of a job registers its scenes again in its own file (a [SceneGroup] of a higher
-		/// order replaces these) with the wiring the job needs, as SceneTable.Home.cs does for Home.
+		/// *SceneCtrl, *StateCtrl), pointed at each other. The scene's inner objects are the engine's
+		/// blank fill. Another file may register a scene again (a [SceneGroup] of a higher
+		/// order replaces these) with the wiring it needs, as SceneTable.Home.cs does for Home.
 		/// </summary>
 		[SceneGroup(50)]
 		private static void RegisterOthers()
 		{
 			// ClearCache: no class of src/ belongs to it (the title's and the option menu's cache clear load it
-			// after their fade); left empty for the Title job.
+			// after their fade); left empty.
 			Scene("ClearCache", () => { });
 			Scene("Quest", () => RootScene("QuestMain", typeof(QuestSceneCtrl), typeof(QuestMain), typeof(QuestStateCtrl)));
 			Scene("Battle", () => RootScene("BattleMain", typeof(BattleMain)));
