@@ -18,12 +18,9 @@ public class ArenaReward : MonoBehaviour {
 		this.arena_system_ = GameSystem.instance.data_system.arena_system;
 	}
 
-	void Start() {
-		// Start runs once per instance; OnSpawned refreshes the score and rank on each later spawn.
-		this.SetScore(this.arena_system_.self_data.score);
-		this.SetRanking(this.arena_system_.self_data.rank);
-	}
-
+	/// <summary>
+	/// Runs on every spawn, the first included, so the score and rank are read again each time.
+	/// </summary>
 	void OnSpawned () {
 		// 名前ボードを設定する
 		this.main_.SetNameBoard("arena_title_reward");

@@ -57,13 +57,6 @@ public class MemberListManager : MonoBehaviour
 			{
 				this.Members.Add(new CharacterListData { master_id = id, status = 0 });
 				NotOpenID.Add(id);
-				// Provisional flags in dictionary order; they are rebuilt in the sorted order of
-				// Members below.
-				member_collider_active_list_.Add(false);
-			}
-			else if(id != 10000000)
-			{
-				member_collider_active_list_.Add(true);
 			}
 		}
 
