@@ -71,7 +71,7 @@ public class CalculatedFactor {
 	{
 		if ( ( int ) type == dic_sybol.symbol.set_effect_type )
 		{
-			return dic_sybol.symbol.main_effect_value ;
+			return dic_sybol.symbol.set_effect_value ;
 		}
 		else{
 			return 0;

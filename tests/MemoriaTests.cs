@@ -685,6 +685,8 @@ namespace Tests
 				int attack = new CalculatedEquipParam(costume, CalculatedEquipParam.CalculationType.All).attack;
 				costume.symbol[0].sub_effect.Clear();
 				Assert.Equal(50, attack - new CalculatedEquipParam(costume, CalculatedEquipParam.CalculationType.All).attack);
+				// Its set effect (HP, 50) raises the HP factor by the set effect's own value.
+				Assert.Equal(150, new CalculatedFactor(costume.rack, costume.symbol, CalculatedEquipParam.CalculationType.All, -1).factor_hp);
 			}
 		}
 
