@@ -234,21 +234,21 @@ public class CharacterAiManager : MonoBehaviour
 
 		case TargetPriorityState.ATTRIBUTE:
 
+			// Every advantageous target; with none, every neutral one; with none of those, all.
 			foreach(CharacterControl ch in target_list)
 			{
 				if (state_maanger_.attribute_determination.GetAdvantage (attack_attribute, ch.CharaParam.attribute_defense_) == AttributeAdvantage.Advantageous) {
 					ai_list.Add (ch);
 				}
-				if (ai_list.Count == 0 && state_maanger_.attribute_determination.GetAdvantage (attack_attribute, ch.CharaParam.attribute_defense_) == AttributeAdvantage.Apposition) {
-					ai_list.Add (ch);
-				}
-				if (ai_list.Count == 0) {
-					ai_list = target_list;
-				}
-
-				return ai_list;
 			}
-			break;
+			if (ai_list.Count == 0) {
+				ai_list = target_list.FindAll (ch => state_maanger_.attribute_determination.GetAdvantage (attack_attribute, ch.CharaParam.attribute_defense_) == AttributeAdvantage.Apposition);
+			}
+			if (ai_list.Count == 0) {
+				ai_list = target_list;
+			}
+
+			return ai_list;
 
 
 		default:

@@ -451,6 +451,46 @@ namespace Tests
 		}
 
 		[Fact]
+		public void EnemiesAimAtThePlayerTheirAttributeBeatsBeforeTheWeakest()
+		{
+			BattleStateManager state = battle_.State;
+			CharacterControl enemy = state.enemy_list[0];
+			CharacterControl first = state.player_list[0];
+			CharacterControl last = state.player_list[state.player_list.Count - 1];
+			Assert.NotSame(first, last);
+			Attribute attack = enemy.CharaParam.attribute_attack_;
+			List<Attribute> defenses = state.player_list.ConvertAll(p => p.CharaParam.attribute_defense_);
+			List<TargetPriority> priority = enemy.CharaParam.priority;
+			int hp = first.CharaParam.hp_;
+			try
+			{
+				// An enemy that aims by attribute, then at the weakest (as an arena opponent does): fire loses to every
+				// player's water but the last one's wind, and the first player is the weakest.
+				enemy.CharaParam.priority = new List<TargetPriority>
+				{
+					new TargetPriority { rate = 100, HighState = true, pri_state = TargetPriorityState.ATTRIBUTE },
+					new TargetPriority { rate = 100, HighState = false, pri_state = TargetPriorityState.HP },
+				};
+				enemy.CharaParam.attribute_attack_ = Attribute.Fire;
+				foreach (CharacterControl player in state.player_list) player.CharaParam.attribute_defense_ = Attribute.Water;
+				last.CharaParam.attribute_defense_ = Attribute.Wind;
+				first.CharaParam.hp_ = last.CharaParam.hp_ - 1;
+				enemy.SelectSkill = enemy.AttackParam;
+				UnityEngine.Random.InitState(7);
+				state.ai_manager.SetTargetSkill(enemy);
+				Assert.Same(last, enemy.targetCtrl);
+			}
+			finally
+			{
+				enemy.CharaParam.priority = priority;
+				enemy.CharaParam.attribute_attack_ = attack;
+				for (int i = 0; i < defenses.Count; i++) state.player_list[i].CharaParam.attribute_defense_ = defenses[i];
+				first.CharaParam.hp_ = hp;
+				enemy.SelectChageSkill = null;
+			}
+		}
+
+		[Fact]
 		public void TurnsComeInSpeedOrderAndFasterFightersWaitLess()
 		{
 			BattleStateManager state = battle_.State;
