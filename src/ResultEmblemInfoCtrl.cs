@@ -228,7 +228,7 @@ public class ResultEmblemInfoCtrl : MonoBehaviour
             emblem_before_.emblem_not_set.SetActive(false);
 
             string param00_name = user_equip.GetSubEffectName( 0 );
-            string param00_num = user_equip.GetSubEffectName( 0 );
+            string param00_num = user_equip.GetSubEffectNum( 0 );
             // A row is hidden only when both its name and number are empty.
             if( param00_name == string.Empty && param00_num == string.Empty ) emblem_before_.param00_obj_.SetActive(false);
             else
@@ -239,7 +239,7 @@ public class ResultEmblemInfoCtrl : MonoBehaviour
             }
 
             string param01_name = user_equip.GetSubEffectName( 1 );
-            string param01_num = user_equip.GetSubEffectName( 1 );
+            string param01_num = user_equip.GetSubEffectNum( 1 );
             if( param01_name == string.Empty && param01_num == string.Empty ) emblem_before_.param01_obj_.SetActive(false);
             else
             {
@@ -249,7 +249,7 @@ public class ResultEmblemInfoCtrl : MonoBehaviour
             }
 
             string param02_name = user_equip.GetSubEffectName( 2 );
-            string param02_num = user_equip.GetSubEffectName( 2 );
+            string param02_num = user_equip.GetSubEffectNum( 2 );
             if( param02_name == string.Empty && param02_num == string.Empty ) emblem_before_.param02_obj_.SetActive(false);
             else
             {

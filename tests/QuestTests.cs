@@ -173,11 +173,26 @@ namespace Tests
 
 		/// <summary>The advent missions: the advent story's plate, whose detail button opens the mission's detail page (the
 		/// web view) and Back leaves the story list; its mission is played and cleared, and the symbol it drops shows the
-		/// emblem windows at the result (the new emblem put on, then its message) before the result's end.</summary>
+		/// emblem windows at the result (the leader's emblem beside the new one, the new one put on, then its message)
+		/// before the result's end.</summary>
 		[Fact]
 		public void AdventMissionIsPlayedAndItsSymbolDropShowsTheEmblemWindows()
 		{
-			using (GameRun run = GameRun.ToHome())
+			using (GameRun run = GameRun.ToHome(setup: user =>
+			{
+				((JsonObject)Json.Arr(user, "costumes")[0])["symbol"] = new JsonArray
+				{
+					new JsonObject
+					{
+						["instance_id"] = 500, ["master_id"] = 40000001, ["level"] = 1, ["status"] = 0, ["item_type"] = 2, ["item"] = 2,
+						["sub_effect"] = new JsonArray
+						{
+							new JsonObject { ["param_type"] = 2, ["value"] = 50, ["level"] = 1 },
+							new JsonObject { ["param_type"] = 8, ["value"] = 5, ["level"] = 1 },
+						},
+					},
+				};
+			}))
 			{
 				foreach (string step in new[] { "tap HomeMissionIcon", "wait 5", "tap AdventMission", "wait 3" }) run.Run(step);
 				Assert.Equal("荒れ野の主", run.Screen()["Advent0101/story_index_"]);
@@ -205,6 +220,8 @@ namespace Tests
 				TapWhenReady(run, "CloseButton");
 				Dictionary<string, string> screen = WaitForLabel(run, "after/name_");
 				Assert.Equal("Emblem 1", screen["after/name_"]);
+				Assert.Equal("50", screen["before/param00_num_"]);
+				Assert.Equal("5%", screen["before/param01_num_"]);
 				TapWhenReady(run, "EmblemEntryButton");
 				Assert.Equal("エンブレムを装備しました。", WaitForLabel(run, "body_/message_")["body_/message_"]);
 				Assert.Equal(1, Json.Int(run.User, "symbol_equip_place"));
