@@ -423,17 +423,11 @@ public class ResultGetReward : MonoBehaviour
 	}
 
 	/// <summary>
-	/// When the player is already at max rank on entry, nothing is shown and is_play goes false
-	/// straight away.
+	/// When the player is already at max rank on entry, the gauge stays as it is and the drops are
+	/// shown.
 	/// </summary>
 	IEnumerator playCoroutine()
 	{
-		if (now_max_rank)
-		{
-			is_play_ = false;
-			yield break;
-		}
-
 		is_play_ = true;
 
 		icon_body_.SetActive(true);

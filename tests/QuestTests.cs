@@ -174,12 +174,14 @@ namespace Tests
 		/// <summary>The advent missions: the advent story's plate, whose detail button opens the mission's detail page (the
 		/// web view) and Back leaves the story list; its mission is played and cleared, and the symbol it drops shows the
 		/// emblem windows at the result (the leader's emblem beside the new one, the new one put on, then its message)
-		/// before the result's end.</summary>
+		/// before the result's end, also for a user at the top rank.</summary>
 		[Fact]
 		public void AdventMissionIsPlayedAndItsSymbolDropShowsTheEmblemWindows()
 		{
 			using (GameRun run = GameRun.ToHome(setup: user =>
 			{
+				user["user_info"]["level"] = 50;
+				user["user_info"]["exp"] = 48020;
 				((JsonObject)Json.Arr(user, "costumes")[0])["symbol"] = new JsonArray
 				{
 					new JsonObject
