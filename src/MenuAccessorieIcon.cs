@@ -23,7 +23,7 @@ public class MenuAccessorieIcon : MenuViewModeIconBase
 		// データを転送
 		ResourcesAvatar ra=data_system_.resources_data_system.GetCharacterAvatarDictionary(1);
 		// Reads the list for avatar id 1; a missing data.id throws.
-		avatar_data_= ra.hair_data_list_data_dictionary[data.id];
+		avatar_data_= ra.accessory_data_list_data_dictionary[data.id];
 		SetIcon(avatar_data_.id);
 	}
 	public override void InitIcon(int id,int chara_id=0)
