@@ -78,9 +78,6 @@ public class MenuButtonLuaCtrl : LuaScriptCtrl
 			yield return null ;
 		}
 
-		// play is started before button_make has finished, so button_loop can run while loading is
-		// still in progress.
-		play() ;
 		while( true )
 		{
 			if ( buuton_lua_.make() )
@@ -90,6 +87,9 @@ public class MenuButtonLuaCtrl : LuaScriptCtrl
 
 			yield return null;
 		}
+
+		// button_loop starts only once button_make has finished.
+		play() ;
 
 		//初期化
 		is_load_ = true ;
