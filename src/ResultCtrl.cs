@@ -455,8 +455,8 @@ public class ResultCtrl : MonoBehaviour
         int next_num = next_rank.exp - user.exp;
         int up_time = 30;
         // The gauge moves in 30 steps, one per frame. For example, a gap of 300 to the next rank
-        // gives steps of 10. Integer division means a gap under 30 gives a step of 0.
-        int rate = next_num / up_time;
+        // gives steps of 10; a gap under 30 moves one point a step.
+        int rate = Mathf.Max(next_num / up_time, 1);
 
         while (true) {
             if ( get_exp_ > 0) {
@@ -485,7 +485,7 @@ public class ResultCtrl : MonoBehaviour
                     now_rank = game_system.data_system.dictionary_data_system.GetUserRankDictionary(rank_num);
                     next_rank = game_system.data_system.dictionary_data_system.GetUserRankDictionary(rank_num + 1);
                     next_num = next_rank.exp - exp_num;
-                    rate = next_num / up_time;
+                    rate = Mathf.Max(next_num / up_time, 1);
                 }
 
             } else {
@@ -541,24 +541,24 @@ public class ResultCtrl : MonoBehaviour
         DictionaryUserRank now_rank = game_system.data_system.dictionary_data_system.GetUserRankDictionary(rank_num);
         get_exp_ = quest_data_system.result_data.exp;
 
+        DictionaryUserRank next_rank = game_system.data_system.dictionary_data_system.GetUserRankDictionary(rank_num+1);
         while (true)
         {
-            // This steps up through the rank table until the rank's exp is above the total exp
-            // after the quest. rank_num then ends as the rank whose threshold has not yet been
-            // reached.
-            if (now_rank.exp > user.exp + get_exp_)
+            // This steps up through the rank table until the next rank's exp is above the total
+            // exp after the quest. rank_num then ends as the rank reached.
+            if (next_rank.exp > user.exp + get_exp_)
             {
                 break;
             }
 
             rank_num++;
             now_rank = game_system.data_system.dictionary_data_system.GetUserRankDictionary(rank_num);
+            next_rank = game_system.data_system.dictionary_data_system.GetUserRankDictionary(rank_num+1);
         }
 
         int exp_num = quest_data_system.result_data.total_exp;
-        int next_num = now_rank.exp - quest_data_system.result_data.total_exp;
+        int next_num = next_rank.exp - quest_data_system.result_data.total_exp;
 
-        DictionaryUserRank next_rank = game_system.data_system.dictionary_data_system.GetUserRankDictionary(rank_num+1);
         // Unlike Init, this fill uses the band from now_rank to next_rank.
         sprite_gauge_.fillAmount = 1.0f - ( (float)next_num / (float)(next_rank.exp - now_rank.exp ));
         label_rank_.text = rank_num.ToString();
