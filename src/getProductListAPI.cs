@@ -52,8 +52,6 @@ public class getProductListAPI : MenuAPIBase<getProductListResponse, WebClient.A
 	/// 成功したら処理を行う
 	protected override void Success(getProductListResponse res)
 	{
-		base.Success(res);
-
 		if (res.result == 0)
 		{
 			Debug.Log("データにエラーがありそうです");
@@ -62,7 +60,6 @@ public class getProductListAPI : MenuAPIBase<getProductListResponse, WebClient.A
 		item_data_ = res.shop_item_list;
 		shop_data_ = res.shop_list;
 
-		// base.Success runs twice per response, so any effect it has happens twice.
 		base.Success(res);
 	}
 }
