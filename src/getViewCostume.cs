@@ -107,6 +107,7 @@ public class getViewCostume
 
 		this.is_end_ = true;
 		this.is_start_ = false;
+		this.is_error_ = false;
         // is_end_ is set before the callback, so the callback sees the request as done.
         if (call_back_ != null) call_back_();
     }
