@@ -274,6 +274,7 @@ public class MissionPlate : MonoBehaviour
 		{
 			if (main_.mission_type != MissionType.StoryMission)
 			{
+				status_index_ = mission.status;
 				if (mission.status == 0)
 				{
 					state_prefab_list_[0].SetActive(true);
