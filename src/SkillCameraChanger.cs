@@ -173,16 +173,16 @@ public class SkillCameraChanger : MonoBehaviour
 	private string GetSecondaryEffectCameraName(EnemySize enemy_size, CharacterKind character_kind)
 	{
 		string camera_name = string.Empty;
-		// Players and friends use the enemy camera; index 0 for LARGE and above, 1 for smaller.
+		// Players and friends use the enemy camera; index 1 for LARGE and above, 0 for smaller.
 		if (character_kind <= CharacterKind.kFriend)
 		{
 			if (enemy_size >= EnemySize.LARGE)
 			{
-				camera_name = secondary_effect_enemy_camera_name[0];
+				camera_name = secondary_effect_enemy_camera_name[1];
 			}
 			else
 			{
-				camera_name = secondary_effect_enemy_camera_name[1];
+				camera_name = secondary_effect_enemy_camera_name[0];
 			}
 		}
 		else
