@@ -8,5 +8,5 @@ using UnityEngine;
 [CreateAssetMenu(fileName = "AvatarEquipmentObj", menuName = "ScriptableObject/AvatarEquipmentObj")]
 public class AvatarEquipmentObj : ScriptableObject
 {
-	public AvatarEquipment param_ = new AvatarEquipment();
+	public AvatarEquipment param_ = null;
 }
