@@ -484,6 +484,8 @@ public class ResultCtrl : MonoBehaviour
                     yield return new WaitForSeconds(1f);
                     now_rank = game_system.data_system.dictionary_data_system.GetUserRankDictionary(rank_num);
                     next_rank = game_system.data_system.dictionary_data_system.GetUserRankDictionary(rank_num + 1);
+                    // The top rank has no next rank: the gauge stays full.
+                    if (next_rank == null) break;
                     next_num = next_rank.exp - exp_num;
                     rate = Mathf.Max(next_num / up_time, 1);
                 }
@@ -545,8 +547,8 @@ public class ResultCtrl : MonoBehaviour
         while (true)
         {
             // This steps up through the rank table until the next rank's exp is above the total
-            // exp after the quest. rank_num then ends as the rank reached.
-            if (next_rank.exp > user.exp + get_exp_)
+            // exp after the quest, or there is no next rank. rank_num then ends as the rank reached.
+            if (next_rank == null || next_rank.exp > user.exp + get_exp_)
             {
                 break;
             }
@@ -557,10 +559,10 @@ public class ResultCtrl : MonoBehaviour
         }
 
         int exp_num = quest_data_system.result_data.total_exp;
-        int next_num = next_rank.exp - quest_data_system.result_data.total_exp;
+        int next_num = next_rank != null ? next_rank.exp - quest_data_system.result_data.total_exp : 0;
 
-        // Unlike Init, this fill uses the band from now_rank to next_rank.
-        sprite_gauge_.fillAmount = 1.0f - ( (float)next_num / (float)(next_rank.exp - now_rank.exp ));
+        // Unlike Init, this fill uses the band from now_rank to next_rank; at the top rank it is full.
+        sprite_gauge_.fillAmount = next_rank != null ? 1.0f - ( (float)next_num / (float)(next_rank.exp - now_rank.exp )) : 1.0f;
         label_rank_.text = rank_num.ToString();
         label_exp_.text = string.Format("{0:#,0}", exp_num);
         label_next_.text = string.Format("{0:#,0}",next_num );
@@ -729,7 +731,7 @@ public class ResultCtrl : MonoBehaviour
         int exp_num = user.exp;
         // The gauge starts from the user's stored exp before this quest's exp is added.
         // playCoroutine animates the gain.
-        int next_num = next_rank.exp - user.exp;
+        int next_num = next_rank != null ? next_rank.exp - user.exp : 0;
 
         int stone_num = quest_data_system.result_data.material;
         int gold_num = quest_data_system.result_data.gold;
@@ -741,7 +743,7 @@ public class ResultCtrl : MonoBehaviour
 			label_title_.text = "ミッション完了";
 			
 			//経験値
-			sprite_gauge_.fillAmount = 1.0f - ((float)next_num / (float)(next_rank.exp - now_rank.exp));
+			sprite_gauge_.fillAmount = next_rank != null ? 1.0f - ((float)next_num / (float)(next_rank.exp - now_rank.exp)) : 1.0f;
 
 			label_rank_.text = rank_num.ToString();
 			label_exp_.text = string.Format("{0:#,0}", exp_num);
@@ -794,7 +796,7 @@ public class ResultCtrl : MonoBehaviour
 			label_title_.text = "ミッション失敗";
 
 			//経験値
-			sprite_gauge_.fillAmount = 1.0f - ((float)next_num / (float)(next_rank.exp - now_rank.exp));
+			sprite_gauge_.fillAmount = next_rank != null ? 1.0f - ((float)next_num / (float)(next_rank.exp - now_rank.exp)) : 1.0f;
 
 			label_rank_.text = rank_num.ToString();
 			label_exp_.text = string.Format("{0:#,0}", exp_num);
