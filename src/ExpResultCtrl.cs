@@ -123,12 +123,12 @@ public class ExpResultCtrl : MonoBehaviour
 		int rank_num = user.level;
 		int exp_num = user.exp;
 		// This is the full span of the current rank, so the gauge ratio below is 1 - span/span = 0
-		// and the bar starts hidden.
-		int next_num = next_rank.exp - now_rank.exp;
+		// and the bar starts hidden; at the top rank there is no next rank, and the bar is full.
+		int next_num = next_rank != null ? next_rank.exp - now_rank.exp : 0;
 		get_exp_ = quest_data_system.result_data.exp;
 		
 		if(win) {
-			SetGauge(1.0f - (float)next_num / (float)(next_rank.exp - now_rank.exp), sprite_gauge_size_);
+			SetGauge(next_rank != null ? 1.0f - (float)next_num / (float)(next_rank.exp - now_rank.exp) : 1.0f, sprite_gauge_size_);
 			label_rank_.text = rank_num.ToString();
 			label_exp_.text = string.Format("{0:#,0}", exp_num);
 			label_next_.text = string.Format("{0:#,0}", next_num);
@@ -144,7 +144,7 @@ public class ExpResultCtrl : MonoBehaviour
 			Utility.SetLayerAll(rank_up_effect_.gameObject.transform, LayerMask.NameToLayer("Effect"));
 			rank_up_effect_.stop();
 		}else{ 
-			SetGauge(1.0f - (float)next_num / (float)(next_rank.exp - now_rank.exp), sprite_gauge_size_);
+			SetGauge(next_rank != null ? 1.0f - (float)next_num / (float)(next_rank.exp - now_rank.exp) : 1.0f, sprite_gauge_size_);
 			label_rank_.text = rank_num.ToString();
 			label_exp_.text = string.Format("{0:#,0}", exp_num);
 			label_next_.text = string.Format("{0:#,0}", next_num);

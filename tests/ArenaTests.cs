@@ -402,7 +402,8 @@ namespace Tests
 		[Fact]
 		public void FightGivenUpIsALossOnTheServerAndLeadsBackToTheRivals()
 		{
-			using (GameRun run = ToArenaHome())
+			// A user at the rank table's top (50).
+			using (GameRun run = ToArenaHome(user => user["user_info"]["level"] = 50))
 			{
 				EnterArena(run);
 				Tap(run, "Pvp", 3f);
@@ -422,6 +423,9 @@ namespace Tests
 				Assert.Equal("-15", screen["ArenaResultPvpInfoPlate/player_reduce_text_"]);
 				Assert.Equal("(985)", screen["ArenaResultPvpInfoPlate/player_score_text_"]);
 				Assert.Equal(new[] { "0", "0" }, All(run, "ResultPointItemPlate/number_text_"));
+				// The top rank has no next one: nothing is left to it.
+				Assert.Equal("50", screen["ResultExpInfoPlate/label_rank_"]);
+				Assert.Equal("0", screen["ResultExpInfoPlate/label_next_"]);
 				JsonObject arena = Json.Obj(run.User, "arena");
 				Assert.Equal(985, Json.Int(arena, "battle_score"));
 				Assert.Equal(1, Json.Int(arena, "defeat"));
