@@ -118,9 +118,8 @@ public class CalculatedEquipParam {
 
 			float factor = factor_.factor_speed; //SPD上昇／減少（％）：乗算
 
-			// Speed multiplies by the factor directly, not by factor/100, because factor_speed is
-			// already a ratio near 1.
-			return (int)( value * factor );
+			// The factor is a percentage with 100 as neutral; the gems' flat amount is added after.
+			return (int)( value * ( factor / 100f ) + factor_.factor_speed_2 );
 		}
 	}
 

@@ -249,16 +249,14 @@ public class CalculatedFactor {
 	{
 		get
 		{
-			float symbol_value = SymbolAddParameter( GameDefine.SYMBOL_PARAM_NUM.SYMBOL_SPEED );
 			float dic_character_value = 0f;
 			if ( dic_character_ != null &&  calc_type_ == CalculatedEquipParam.CalculationType.All )
 			{
 				dic_character_value = dic_character_.speed ;
 			}
 
-			// Converted to a ratio before truncation to int, so a character bonus under 100 gives
-			// 1 plus the additive gem value.
-			int ans = ( int )( (100f + dic_character_value ) /100f  + symbol_value );
+			// Percentage where 100 means unchanged, as for HP; the additive gems are in factor_speed_2.
+			int ans = ( int )( 100f + dic_character_value );
 			return ans;
 		}
 	}
@@ -340,6 +338,16 @@ public class CalculatedFactor {
         get
         {
             float symbol_value = SymbolAddParameter(GameDefine.SYMBOL_PARAM_NUM.SYMBOL_DEFENSE); // 加算
+
+            return (int)(symbol_value);
+        }
+    }
+
+    public int factor_speed_2 // SPD上昇／減少2
+    {
+        get
+        {
+            float symbol_value = SymbolAddParameter(GameDefine.SYMBOL_PARAM_NUM.SYMBOL_SPEED); // 加算
 
             return (int)(symbol_value);
         }

@@ -633,8 +633,8 @@ namespace Tests
 		[Fact]
 		public void SymbolPowerupIsShownAndKeptByTheServer()
 		{
-			// Symbols are open (and their opening seen); costume 2 carries a symbol of rarity 1 at level 1, with a sub
-			// effect of attack +50; 1000 strengthening stones.
+			// Symbols are open (and their opening seen); costume 2 carries a symbol of rarity 1 at level 1, with sub
+			// effects of attack +50 and speed +5; 1000 strengthening stones.
 			using (GameRun run = GameRun.PastTutorialToHome(user =>
 			{
 				user["open_list"] = new JsonArray { 0, 0, 2 };
@@ -643,7 +643,11 @@ namespace Tests
 					new JsonObject
 					{
 						["instance_id"] = 500, ["master_id"] = 40000001, ["level"] = 1,
-						["sub_effect"] = new JsonArray { new JsonObject { ["param_type"] = 2, ["value"] = 50, ["level"] = 1 } },
+						["sub_effect"] = new JsonArray
+						{
+							new JsonObject { ["param_type"] = 2, ["value"] = 50, ["level"] = 1 },
+							new JsonObject { ["param_type"] = 4, ["value"] = 5, ["level"] = 1 },
+						},
 						["status"] = 0, ["item_type"] = 2, ["item"] = 2,
 					},
 				};
@@ -680,11 +684,16 @@ namespace Tests
 				run.Run("wait 2");
 				Assert.Equal("300", Label(run, "SymbolPowerupButton(Clone)/cost_amount_/amount_label_"));
 
-				// The sub effect adds its value to the costume's attack.
+				// The sub effects add their values to the costume's attack and speed.
 				UserEquipParam costume = GameSystem.instance.data_system.user_param.get_memoria_instance_data(2);
 				int attack = new CalculatedEquipParam(costume, CalculatedEquipParam.CalculationType.All).attack;
+				int speed = new CalculatedEquipParam(costume, CalculatedEquipParam.CalculationType.All).speed;
 				costume.symbol[0].sub_effect.Clear();
 				Assert.Equal(50, attack - new CalculatedEquipParam(costume, CalculatedEquipParam.CalculationType.All).attack);
+				Assert.Equal(5, speed - new CalculatedEquipParam(costume, CalculatedEquipParam.CalculationType.All).speed);
+				// A character's speed bonus of 110 gives more speed than one of 100.
+				Assert.True(new CalculatedEquipParam(costume, CalculatedEquipParam.CalculationType.All, 10000002).speed
+					> new CalculatedEquipParam(costume, CalculatedEquipParam.CalculationType.All, 10000001).speed);
 				// Its set effect (HP, 50) raises the HP factor by the set effect's own value.
 				Assert.Equal(150, new CalculatedFactor(costume.rack, costume.symbol, CalculatedEquipParam.CalculationType.All, -1).factor_hp);
 			}
