@@ -490,19 +490,18 @@ public class AbilityController
         //オートスキル付与ターン数アップ
         for (int work_index = 0; work_index < 4; ++work_index)
         {
-            // The turn bonus uses the same scheme again, so the same growth data can raise power
-            // and turn count at once.
+            // The turn bonus uses the same scheme again, with the duration growth keys.
             skill_lvup_param.auto_skill_condition_turn[work_index] += work_value;
         }
 
         //状態異常1付与ターン数アップ
-        skill_lvup_param.auto_skill_condition_turn[0] += skill_status.growth_data[GameDefine.MASTER_SKILL_GROWTH.SKILL_GROWTH_AUTO_EFFECT_VALUE_1];
+        skill_lvup_param.auto_skill_condition_turn[0] += skill_status.growth_data[GameDefine.MASTER_SKILL_GROWTH.SKILL_GROWTH_AUTO_STATE_DURATION_TIME_1];
         //状態異常2付与ターン数アップ
-        skill_lvup_param.auto_skill_condition_turn[1] += skill_status.growth_data[GameDefine.MASTER_SKILL_GROWTH.SKILL_GROWTH_AUTO_EFFECT_VALUE_2];
+        skill_lvup_param.auto_skill_condition_turn[1] += skill_status.growth_data[GameDefine.MASTER_SKILL_GROWTH.SKILL_GROWTH_AUTO_STATE_DURATION_TIME_2];
         //状態異常3付与ターン数アップ
-        skill_lvup_param.auto_skill_condition_turn[2] += skill_status.growth_data[GameDefine.MASTER_SKILL_GROWTH.SKILL_GROWTH_AUTO_EFFECT_VALUE_3];
+        skill_lvup_param.auto_skill_condition_turn[2] += skill_status.growth_data[GameDefine.MASTER_SKILL_GROWTH.SKILL_GROWTH_AUTO_STATE_DURATION_TIME_3];
         //状態異常4付与ターン数アップ
-        skill_lvup_param.auto_skill_condition_turn[3] += skill_status.growth_data[GameDefine.MASTER_SKILL_GROWTH.SKILL_GROWTH_AUTO_EFFECT_VALUE_4];
+        skill_lvup_param.auto_skill_condition_turn[3] += skill_status.growth_data[GameDefine.MASTER_SKILL_GROWTH.SKILL_GROWTH_AUTO_STATE_DURATION_TIME_4];
 
         return skill_lvup_param;
     }

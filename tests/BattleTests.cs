@@ -576,6 +576,21 @@ namespace Tests
 				AddCondition(target, ConditionKind.kDEFENSE_DAMAGE_INVALID, 0, 1);
 				target.UpdateBuffTurn(DecrementType.After);
 				Assert.True(target.CheckCondition(ConditionKind.kDEFENSE_DAMAGE_INVALID));
+
+				// An auto skill's growth: its first effect's power growth raises that effect's power, its duration growth
+				// the turns of the condition it gives.
+				BattleParam.CharacterParam param = new BattleParam.CharacterParam(target.CharaParam);
+				SkillStatus auto_skill = new SkillStatus(1, 1, 50000001, 1);
+				auto_skill.growth_data[GameDefine.MASTER_SKILL_GROWTH.SKILL_GROWTH_AUTO_EFFECT_VALUE_1] = 3;
+				auto_skill.growth_data[GameDefine.MASTER_SKILL_GROWTH.SKILL_GROWTH_AUTO_STATE_DURATION_TIME_1] = 2;
+				param.sub_skill_id_list.Clear();
+				param.ability_list.Clear();
+				param.ability_lvup_param_list.Clear();
+				param.autoskill_id_list = new List<SkillStatus> { auto_skill };
+				GameSystem.instance.data_system.battle_data_system.ability_control.SetAbility(param);
+				SkillLvupParameter growth = Assert.Single(param.ability_lvup_param_list);
+				Assert.Equal(3, growth.auto_skill_condition_power[0]);
+				Assert.Equal(2, growth.auto_skill_condition_turn[0]);
 			}
 			finally
 			{
